@@ -1,0 +1,8 @@
+namespace Taltezo.Services.Ais
+{
+	public enum	AlarmStatus
+    {
+        Active = 0,			//!< Active
+        Inactive = 1		//!< Inactive
+	}
+}

@@ -1,0 +1,16 @@
+namespace Taltezo.Services.MRU
+{
+	/// <summary>
+	/// Backed by a byte, so values must stay between 0 and 255.
+	/// </summary>
+	public enum MRUDataSet : byte
+	{
+		NONE		= 0,
+		MRUNormal	= 1,
+		EM3000		= 2,
+		HMS			= 3,
+		UKSector	= 4,
+		LPD			= 5,
+		VMM			= 6
+	}
+}

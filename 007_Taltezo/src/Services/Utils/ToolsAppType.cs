@@ -1,0 +1,15 @@
+namespace Taltezo.Services.Utils
+{
+	/// <summary>
+	/// Enumeration of possible types of external Tool Applications.
+	/// </summary>
+	public enum ToolsAppType
+	{
+		/// <summary>
+		/// Zero means internal.
+		/// </summary>
+		InternalType	= 0,
+		ExternalType	= 1,
+		ThirdPartyType	= 2
+	}
+}

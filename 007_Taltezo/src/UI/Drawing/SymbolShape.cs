@@ -1,0 +1,21 @@
+namespace Taltezo.UI.Drawing
+{
+    /// <summary>
+    /// Map symbol shapes; Point is pinned to zero and the rest follow in declaration order.
+    /// </summary>
+    public enum SymbolShape
+    {
+        Point = 0,
+        Wellhead,
+        Ship,
+        Rig,
+        Jackup_3_Leg,
+        Jackup_4_Leg,
+        AtoN,
+        Buoy,
+        Seatrack,
+        Custom,
+        Rov,
+        Transponder
+    }
+}

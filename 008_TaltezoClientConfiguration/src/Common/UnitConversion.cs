@@ -1,0 +1,62 @@
+using System;
+
+using Taltezo.Services.i18n;
+using Taltezo.Services.Conversion;
+
+namespace Taltezo.ClientConfiguration.Common
+{
+    //  Taltezo.ClientConfiguration.Common.UnitConversion 
+    static class UnitConversion
+    {
+        public static string UnitDistance
+        {
+            get
+            {
+                // Any imperial short-distance unit is labelled as feet, while the conversion
+                // methods below convert only when the unit is exactly foot.
+                if (!Distance.IsImperial(ENFormat.FrameworkCulture.Units.ShortDistance))
+                    return Distance.Unit(DistanceUnit.meter);
+                else
+                    return Distance.Unit(DistanceUnit.foot);
+            }
+        }
+
+        public static string FormatDistance(double meters, string format)
+        {
+            double value = DistanceToCurrentUnit(meters);
+            return ENFormat.DoubleToString(value, format);
+        }
+        public static double ParseDistance(string candidate)
+        {
+            double value = ENFormat.StringToDouble(candidate);
+
+            return DistanceFromCurrentUnit(value);
+        }
+        public static double ParseDistance(string candidate, int decimals)
+        {
+            double value = ENFormat.StringToDouble(candidate);
+
+            // Rounding happens after conversion to meters, so "10" feet with 2 decimals gives
+            // 3.05.
+            return Math.Round(DistanceFromCurrentUnit(value), decimals);
+        }
+
+        public static double DistanceToCurrentUnit(double meters)
+        {
+            // Values are kept in meters and converted only for display; any unit other than foot
+            // passes through unchanged.
+            if (Services.i18n.ENFormat.FrameworkCulture.Units.ShortDistance != DistanceUnit.foot)
+                return meters;
+
+            return Distance.ToUnit(meters, DistanceUnit.foot);
+        }
+        public static double DistanceFromCurrentUnit(double value)
+        {
+            if (Services.i18n.ENFormat.FrameworkCulture.Units.ShortDistance != DistanceUnit.foot)
+                return value;
+
+            return Distance.FromUnit(value, DistanceUnit.foot);
+
+        }
+    }
+}

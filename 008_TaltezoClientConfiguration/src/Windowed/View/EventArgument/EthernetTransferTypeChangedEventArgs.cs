@@ -1,0 +1,21 @@
+using System;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
+
+namespace Taltezo.ClientConfiguration.Windowed.View.EventArgument
+{
+    public class EthernetTransferTypeChangedEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Both old and new values are kept; nothing checks that they differ.
+        /// </summary>
+        public EthernetTransferTypeChangedEventArgs(NetworkType oldValue, NetworkType newValue)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+
+        public NetworkType OldValue { get; private set; }
+
+        public NetworkType NewValue { get; private set; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Taltezo.HmiLib.Models.DataEntities
+{
+    /// <summary>
+    /// To determine the orientation of the monitor - whether mounted normally or reversly
+    /// (reverse is typically port side mounted if hmi is portrait oriented hence monitor
+    /// is oriented derom discord-wize vesserl normal orientation).
+    /// </summary>
+    public enum MonitorOrientation
+    {
+        /// <summary>
+        /// Normal mounting - no requirement to reverse rendering
+        /// </summary>
+        Normal,
+        /// <summary>
+        /// Reversed mounting, such that the rendering has to be reversed
+        /// </summary>
+        Reverse
+    }
+}

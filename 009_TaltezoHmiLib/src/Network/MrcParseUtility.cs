@@ -1,0 +1,151 @@
+using System;
+
+using Taltezo.Services.MRU;
+using Taltezo.Services.Network;
+
+namespace Taltezo.HmiLib.Network
+{
+    /// <summary>
+    /// Converts between Mru5+ protocol names used in configuration text, Mru5pProtocols values and
+    /// display labels.
+    /// </summary>
+    public static class MrcParseUtility
+    {
+        /// <summary>
+        /// Matching ignores case, so "mrubin" and "MruBin" both give MruBin. Any unknown name falls
+        /// back to OFF instead of failing, so a typo silently disables the port. A null candidate
+        /// throws at ToUpperInvariant.
+        /// </summary>
+        public static Mru5pProtocols ParseMru5PlusProtocol(string candidate)
+        {
+            switch (candidate.ToUpperInvariant())
+            {
+                case "OFF":
+                    return Mru5pProtocols.OFF;
+
+                case "LISTEN":
+                    return Mru5pProtocols.Listen;
+
+                case "MRUBIN":
+                    return Mru5pProtocols.MruBin;
+
+                case "NMEAP":
+                    return Mru5pProtocols.NmeaP;
+
+                case "SOUND":
+                    return Mru5pProtocols.Sound;
+
+                case "TSS1":
+                    return Mru5pProtocols.Tss1;
+
+                case "EM3000":
+                    return Mru5pProtocols.Em3000;
+
+                case "ATLAS":
+                    return Mru5pProtocols.Atlas;
+
+                case "BIN23":
+                    return Mru5pProtocols.Bin23;
+
+                case "PFREE":
+                    return Mru5pProtocols.PFree;
+
+                default:
+                    return Mru5pProtocols.OFF;
+            }
+        }
+
+        /// <summary>
+        /// Inverse of ParseMru5PlusProtocol. Each name here must parse back to the same value, so a
+        /// protocol added to one switch needs adding to the other.
+        /// </summary>
+        public static string Mru5PlusProtocolToString(Mru5pProtocols protocol)
+        {
+            switch (protocol)
+            {
+                case Mru5pProtocols.OFF:
+                    return "OFF";
+                case Mru5pProtocols.Listen:
+                    return "LISTEN";
+                case Mru5pProtocols.MruBin:
+                    return "MRUBIN";
+                case Mru5pProtocols.NmeaP:
+                    return "NMEAP";
+                case Mru5pProtocols.Sound:
+                    return "SOUND";
+                case Mru5pProtocols.Tss1:
+                    return "TSS1";
+                case Mru5pProtocols.Em3000:
+                    return "EM3000";
+                case Mru5pProtocols.Atlas:
+                    return "ATLAS";
+                case Mru5pProtocols.Bin23:
+                    return "BIN23";
+                case Mru5pProtocols.PFree:
+                    return "PFREE";
+                // Values outside the known set are written as "OFF", matching the parse fallback.
+                default:
+                    return "OFF";
+            }
+        }
+
+        /// <summary>
+        /// Labels are for display only and are never parsed back; use Mru5PlusProtocolToString for
+        /// configuration text.
+        /// </summary>
+        public static string Mru5PlusProtocolToFriendlyString(Mru5pProtocols protocol)
+        {
+            string result = string.Empty;
+
+            switch (protocol)
+            {
+                case Mru5pProtocols.Atlas:
+                    result = "ATLAS";
+                    break;
+
+                case Mru5pProtocols.Bin23:
+                    result = "Seapath Binary 23";
+                    break;
+
+                case Mru5pProtocols.Em3000:
+                    result = "Simrad EM 3000";
+                    break;
+
+                case Mru5pProtocols.Listen:
+                    result = "Listen";
+                    break;
+
+                case Mru5pProtocols.MruBin:
+                    result = "MRU normal";
+                    break;
+
+                case Mru5pProtocols.NmeaP:
+                    result = "NMEA proprietary";
+                    break;
+
+                case Mru5pProtocols.OFF:
+                    result = "Off";
+                    break;
+
+                case Mru5pProtocols.PFree:
+                    result = "PFreeHeave";
+                    break;
+
+                case Mru5pProtocols.Sound:
+                    result = "Sounder";
+                    break;
+
+                case Mru5pProtocols.Tss1:
+                    result = "TSS1";
+                    break;
+
+                // An unknown value yields an empty string here, unlike the "OFF" fallback of the
+                // other two methods.
+                default:
+                    break;
+            }
+
+            return result;
+        }
+    }
+}

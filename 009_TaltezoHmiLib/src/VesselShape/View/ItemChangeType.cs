@@ -1,0 +1,11 @@
+namespace Taltezo.HmiLib.VesselShape.View {
+	public enum ItemChangeType {
+		Position,
+		Size,
+		Orientation,
+		/// <summary>
+		/// NotApplicable is last, so a default value reads as Position.
+		/// </summary>
+		NotApplicable
+	}
+}

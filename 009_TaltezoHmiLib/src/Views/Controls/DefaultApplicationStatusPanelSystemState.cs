@@ -1,0 +1,36 @@
+namespace Taltezo.HmiLib.Views.Controls
+{
+    using Taltezo.UI.Drawing;
+
+    /// <summary>
+    /// Immutable pair of the label text and the background colour for one state of the overall
+    /// system bar.
+    /// </summary>
+    public class DefaultApplicationStatusPanelSystemState : IApplicationStatusPanelSystemState
+    {
+        private string _labelText;
+        private StxColourTypes _backgroundColour;
+
+        public DefaultApplicationStatusPanelSystemState(string labelText, StxColourTypes backgroundColour)
+        {
+            _labelText = labelText;
+            _backgroundColour = backgroundColour;
+        }
+
+        public string LabelText
+        {
+            get 
+            {
+                return _labelText;
+            }
+        }
+
+        public StxColourTypes BackgroundColour
+        {
+            get 
+            {
+                return _backgroundColour;
+            }
+        }
+    }
+}
