@@ -1,0 +1,83 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using Xunit;
+
+namespace ImportCertificate.Tests
+{
+    /// <summary>Runs the built certificate tool as a user would, under Mono.</summary>
+    public class ImportCertificateTests
+    {
+        private static readonly string Exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ImportCertificate.exe");
+
+        private static int Run(params string[] args)
+        {
+            var psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            using (var p = Process.Start(psi))
+            {
+                p.StandardOutput.ReadToEnd();
+                p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                return (sbyte)p.ExitCode; // the shell keeps only the low byte of a negative exit code
+            }
+        }
+
+        private static string MakeCertificateFile(out X509Certificate2 certificate)
+        {
+            // Mono has no CertificateRequest: openssl makes the self-signed certificate.
+            var stem = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var psi = new ProcessStartInfo("openssl", "req -x509 -newkey rsa:2048 -nodes -days 1 -subj \"/CN=ImportCertificate test\" -keyout \"" + stem + ".key\" -outform DER -out \"" + stem + ".cer\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true
+            };
+            using (var p = Process.Start(psi))
+            {
+                p.StandardError.ReadToEnd();
+                p.WaitForExit();
+            }
+            File.Delete(stem + ".key");
+            certificate = new X509Certificate2(stem + ".cer");
+            return stem + ".cer";
+        }
+
+        [Fact]
+        public void CheckImportCheck()
+        {
+            X509Certificate2 certificate;
+            var file = MakeCertificateFile(out certificate);
+            try
+            {
+                Assert.Equal(0, Run("-c", "-spc", file));
+                Assert.Equal(0, Run("-i", "-spc", file));
+                Assert.Equal(1, Run("-c", "-spc", file));
+            }
+            finally
+            {
+                var store = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
+                store.Open(OpenFlags.ReadWrite);
+                store.Remove(certificate);
+                store.Close();
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void MissingFileGivesMinusThree()
+        {
+            Assert.Equal(-3, Run("-c", "-spc", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".cer")));
+        }
+
+        [Fact]
+        public void BadArgumentsGiveMinusOne()
+        {
+            Assert.Equal(-1, Run("-x"));
+        }
+    }
+}
