@@ -76,7 +76,7 @@ namespace Taltezo.Services.Configuration
             // Machine uses the shared program data folder and User the roaming profile, each under
             // Taltezo\<name>. Custom uses the given directory, or the working directory when it
             // is null.
-            if (configurationType == ConfigurationType.Machine)
+            if (configurationType == ConfigurationType.System)
             {
                 path = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), CompanyName), applicationName);
             }

@@ -233,7 +233,7 @@ namespace Taltezo.Services.Conversion {
         public static string DegreesToString(double deg, bool separatorchars, bool padzero) {
             // Degrees are formatted from the absolute value; sign is left to the latitude and
             // longitude wrappers.
-            if (Position.CurrentFormat == PositionFormat.DDMM) {
+            if (Position.CurrentFormat == PositionFormat.DecimalMinutes) {
                 int d = (int)Math.Floor(Math.Abs(deg));
                 double m = Math.Abs(deg) - Math.Floor(Math.Abs(deg));
                 m *= 60.0;

@@ -1,8 +1,5 @@
 using Taltezo.Services.i18n;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.GeoLib.Conversion;
-using Taltezo.Utilities;
-using Taltezo.Services.GeoLib.Helpers;
 
 namespace Taltezo.Services.GeoLib
 {
@@ -22,6 +19,12 @@ namespace Taltezo.Services.GeoLib
 		protected readonly DatumShiftType _dst;
 
 		#endregion
+
+		/// <summary>
+		/// Why a shift failed: the position lies outside the datum's valid area, or the calculation
+		/// itself failed.
+		/// </summary>
+		public enum DatumFailureCause { OutsideValidArea, CalculationFailed }
 
 		#region Public abstract methods
 		public abstract bool Validate(Geog g);
@@ -189,7 +192,7 @@ namespace Taltezo.Services.GeoLib
 			if(dst == DatumShiftType.NoShift)
 				return EllipsoidType.WGS_1984;
 			else
-				return Taltezo.Services.GeoLib.Conversion.Geocalc.OriginEllipsoid(dst);
+				return Geocalc.OriginEllipsoid(dst);
 		}
 
 		public static EllipsoidType GetTargetEllipsoid(DatumShiftType dst)
@@ -197,7 +200,7 @@ namespace Taltezo.Services.GeoLib
 			if(dst == DatumShiftType.NoShift)
 				return EllipsoidType.WGS_1984;
 			else
-				return Taltezo.Services.GeoLib.Conversion.Geocalc.TargetEllipsoid(dst);
+				return Geocalc.TargetEllipsoid(dst);
 		}
 
 		public EllipsoidType OriginEllipsoid

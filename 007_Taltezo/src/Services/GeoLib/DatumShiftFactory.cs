@@ -1,6 +1,5 @@
 using System;
 
-using Taltezo.Services.GeoLib.Helpers;
 
 namespace Taltezo.Services.GeoLib
 {

@@ -509,7 +509,7 @@ namespace Taltezo.Services.GeoLib{
             // that order, and are passed on to the Geog constructor that way.
             GeocalcResult result = DatumShift(dst, from.Latitude, from.Longitude, from.Altitude, ref new_heading, ref new_attitude, ref new_altitude);
             
-            if (result == GeocalcResult.OK) {
+            if (result == GeocalcResult.Success) {
                 t = new Geog(new_heading, new_attitude, new_altitude);
             }
             
@@ -575,7 +575,7 @@ namespace Taltezo.Services.GeoLib{
         public static Geog Transform(Geog from, EulerAngles ea, Cart arm) {
             if (Geog.IsValid(from) && Cart.IsValid(arm) && EulerAngles.IsValid(ea)) {
                 double hgt = double.NaN, lat = double.NaN, lon = double.NaN;
-                if (MovePosition(from.Latitude, from.Longitude, from.Altitude, ea.Angles, arm.Coordinates, ref lat, ref lon, ref hgt) == GeocalcResult.OK) {
+                if (MovePosition(from.Latitude, from.Longitude, from.Altitude, ea.Angles, arm.Coordinates, ref lat, ref lon, ref hgt) == GeocalcResult.Success) {
                     return new Geog(lat, lon, hgt);
                 }
             }

@@ -5,40 +5,6 @@ using System.Runtime.CompilerServices;
 
 namespace Taltezo.Services.Security
 {
-    /// <summary>
-    /// Declaration order is priority: when several licences grant a feature, AddFeature and
-    /// LicenseTypeOf both pick the lowest value. None marks "no licence".
-    /// </summary>
-    public enum LicenseType
-    {
-        None, TaltezoHWP, Superpro, Rockey
-    }
-
-    /// <summary>
-    /// NotSupported is what StringToFeature returns for unknown names, and Update uses NElements to
-    /// mean "no particular feature".
-    /// </summary>
-    public enum LicensedFeature
-    {
-        VdlMonitor,
-        VesselMonitor,
-        CoverageTool,
-        PssMonitor,
-        RemoteControl,
-        AisRouter,
-        AisDatabase,
-        Gateway,
-        Area,
-        Monitors,
-        Blueforce,
-        VdlMessageTool,
-        AisMonitor,
-        CollisionMonitor,
-        KeyOnly,
-        NotSupported,
-        NElements
-    }
-
     public class CaldeviaLicenseChecker : ICaldeviaLicense
     {
         private static CaldeviaLicenseChecker _instance;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Taltezo.Services.Statistics;
 using Taltezo.Services.MRU;
-using Taltezo.Services.Config;
 using Taltezo.Services.Conversion;
 
 #pragma warning disable 1591

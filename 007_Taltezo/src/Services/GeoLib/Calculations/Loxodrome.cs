@@ -75,8 +75,8 @@ namespace Taltezo.Services.GeoLib.Calculations {
                     double incrangle;
                     // Both wrapped longitude differences are kept so the shorter way around, east
                     // or west, can be chosen below.
-                    double diff1 = CaldeviaMath.MOD(P2.Longitude - P1.Longitude, CaldeviaMath.TPI);
-                    double diff2 = CaldeviaMath.MOD(P1.Longitude - P2.Longitude, CaldeviaMath.TPI);
+                    double diff1 = CaldeviaMath.MOD(P2.Longitude - P1.Longitude, CaldeviaMath.TWO_PI);
+                    double diff2 = CaldeviaMath.MOD(P1.Longitude - P2.Longitude, CaldeviaMath.TWO_PI);
                     // Difference of the Mercator stretched latitudes; it nears zero for an
                     // east-west course.
                     double v = CaldeviaMath.log(CaldeviaMath.tan(P2.Latitude / 2 + CaldeviaMath.PI / 4) / CaldeviaMath.tan(P1.Latitude / 2 + CaldeviaMath.PI / 4));
@@ -92,11 +92,11 @@ namespace Taltezo.Services.GeoLib.Calculations {
                     // The westward difference is shorter, so it is negated to give an azimuth west
                     // of north.
                     if (diff2 < diff1) {
-                        a = CaldeviaMath.MOD(CaldeviaMath.atan2(-diff2, v), CaldeviaMath.TPI);
+                        a = CaldeviaMath.MOD(CaldeviaMath.atan2(-diff2, v), CaldeviaMath.TWO_PI);
                         incrangle = CaldeviaMath.sqrt(CaldeviaMath.SQR(lamcoef) * CaldeviaMath.SQR(diff2) +
                             CaldeviaMath.SQR(P2.Latitude - P1.Latitude));
                     } else {
-                        a = CaldeviaMath.MOD(CaldeviaMath.atan2(diff1, v), CaldeviaMath.TPI);
+                        a = CaldeviaMath.MOD(CaldeviaMath.atan2(diff1, v), CaldeviaMath.TWO_PI);
                         incrangle = CaldeviaMath.sqrt(CaldeviaMath.SQR(lamcoef) * CaldeviaMath.SQR(diff1) +
                             CaldeviaMath.SQR(P2.Latitude - P1.Latitude));
                     }
@@ -157,7 +157,7 @@ namespace Taltezo.Services.GeoLib.Calculations {
                     double increment = d * CaldeviaMath.sin(azimuth) / lamcoef;
                     // Adding pi before MOD and subtracting it after wraps into [-pi, pi); for
                     // example 3.5 becomes 3.5 - 2pi.
-                    lon = CaldeviaMath.MOD(P1.Longitude + increment + CaldeviaMath.PI, CaldeviaMath.TPI) - CaldeviaMath.PI;
+                    lon = CaldeviaMath.MOD(P1.Longitude + increment + CaldeviaMath.PI, CaldeviaMath.TWO_PI) - CaldeviaMath.PI;
                     ret = GeocalcResult.Success;
                 }
 

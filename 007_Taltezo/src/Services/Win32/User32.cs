@@ -1,0 +1,63 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Taltezo.Services.Win32
+{
+	/// <summary>
+	/// The user32.dll calls the framework makes: window placement, mouse hooks and system cursors.
+	/// </summary>
+	public static class User32
+	{
+		public delegate int HookProc(int nCode, int wParam, IntPtr lParam);
+
+		[StructLayout(LayoutKind.Sequential)]
+		public struct POINT
+		{
+			public int x;
+			public int y;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		public struct MouseHookStruct
+		{
+			public POINT pt;
+			public IntPtr hwnd;
+			public int wHitTestCode;
+			public IntPtr dwExtraInfo;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		public struct RECT
+		{
+			public int left;
+			public int top;
+			public int right;
+			public int bottom;
+		}
+
+		public static readonly IntPtr HWND_TOP = IntPtr.Zero;
+		public static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
+		public const uint SWP_NOSIZE = 0x0001;
+
+		[DllImport("user32.dll")]
+		public static extern bool BringWindowToTop(IntPtr hWnd);
+
+		[DllImport("user32.dll")]
+		public static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
+
+		[DllImport("user32.dll")]
+		public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
+
+		[DllImport("user32.dll")]
+		public static extern int SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hInstance, int threadId);
+
+		[DllImport("user32.dll")]
+		public static extern bool UnhookWindowsHookEx(int idHook);
+
+		[DllImport("user32.dll")]
+		public static extern int CallNextHookEx(int idHook, int nCode, int wParam, IntPtr lParam);
+
+		[DllImport("user32.dll")]
+		public static extern bool SetSystemCursor(IntPtr hcur, uint id);
+	}
+}

@@ -1,0 +1,73 @@
+// Stand-in for edtFTPnet's FTPConnection and FTPFile (namespace EnterpriseDT.Net.Ftp), with only
+// the members Taltezo calls; the FTP work is handed on to the FluentFTP package.
+using System;
+using System.Linq;
+using FluentFTP;
+
+namespace EnterpriseDT.Net.Ftp
+{
+    /// <summary>A file or folder on the server, as a listing gives it.</summary>
+    public class FTPFile
+    {
+        public string Name { get; internal set; }
+        /// <summary>Full path on the server.</summary>
+        public string Path { get; internal set; }
+        public bool Dir { get; internal set; }
+        /// <summary>Unix permissions such as "drwxr-xr-x".</summary>
+        public string Permissions { get; internal set; }
+        public DateTime LastModified { get; internal set; }
+        public long Size { get; internal set; }
+    }
+
+    /// <summary>One FTP session with a server.</summary>
+    public class FTPConnection : IDisposable
+    {
+        private FtpClient client;
+
+        public string ServerAddress { get; set; }
+        public int ServerPort { get; set; } = 21;
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        /// <summary>Milliseconds to wait for the server.</summary>
+        public int Timeout { get; set; } = 5000;
+
+        public bool IsConnected { get { return client != null && client.IsConnected; } }
+
+        /// <summary>Connects and logs in; throws when either fails.</summary>
+        public void Connect()
+        {
+            Close();
+            client = new FtpClient(ServerAddress, UserName, Password, ServerPort);
+            client.Config.ConnectTimeout = Timeout;
+            client.Config.ReadTimeout = Timeout;
+            client.Config.DataConnectionConnectTimeout = Timeout;
+            client.Config.DataConnectionReadTimeout = Timeout;
+            client.Connect();
+        }
+
+        public void Close()
+        {
+            if (client != null)
+            {
+                if (client.IsConnected) client.Disconnect();
+                client.Dispose();
+                client = null;
+            }
+        }
+
+        public FTPFile[] GetFileInfos(string directory)
+        {
+            return client.GetListing(directory).Select(i => new FTPFile
+            {
+                Name = i.Name,
+                Path = i.FullName,
+                Dir = i.Type == FtpObjectType.Directory,
+                Permissions = i.RawPermissions,
+                LastModified = i.Modified,
+                Size = i.Size
+            }).ToArray();
+        }
+
+        public void Dispose() { Close(); }
+    }
+}
