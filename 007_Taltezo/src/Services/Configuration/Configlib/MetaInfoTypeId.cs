@@ -5,14 +5,14 @@ namespace Config
     /// </summary>
     public enum MetaInfoTypeId
     {
-        UNKNOWN = 0,
-        CONTEXT = 1,
-        BOOL = 2,
-        INTEGER = 3,
-        DOUBLE = 4,
-        STRING = 5,
-        ENUM = 6,
-        LIST = 7,
-        STRUCT = 8
+        UNDEFINED = 0,
+        BOOL = 1,
+        INTEGER = 2,
+        DOUBLE = 3,
+        STRING = 4,
+        ENUM = 5,
+        LIST = 6,
+        STRUCT = 7,
+        CONTEXT = 8
     }
 }
