@@ -376,10 +376,11 @@ namespace Taltezo.Services.Statistics
 				// remove sample if it contains min or max value
 				if(_calcMax || _calcMin)
 				{
-					// Only rescans when an evicted value may have been the extreme; the rescan
-					// only widens _max and _min from their current values.
+					// Only rescans when an evicted value may have been the extreme; the remaining
+					// samples then give the new extremes.
 					if(old.Val >= _max || old.Val <= _min) // new max/min
 					{
+						_max = _min = ((Sample)_queue.Peek()).Val;
 						// Find max/min of remaining samples
 						foreach(Sample s in _queue) 
 						{

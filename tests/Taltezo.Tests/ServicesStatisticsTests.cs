@@ -1,0 +1,26 @@
+using System;
+using Taltezo.Services.Statistics;
+using Xunit;
+
+namespace Taltezo.Tests
+{
+    public class ServicesStatisticsTests
+    {
+        [Fact]
+        public void StatisticQueueSummarisesTheSamplesInItsWindow()
+        {
+            var q = new StatisticQueue(0, 0, 10);
+            DateTime t0 = new DateTime(2020, 1, 1, 12, 0, 0);
+            q.AddSample(100, t0);                       // falls out of the 10 s window
+            double[] values = { 1, -1, 3, -3 };
+            for (int i = 0; i < values.Length; i++)
+                q.AddSample(values[i], t0.AddSeconds(20 + i));
+            q.UpdateStatistics();
+            Assert.Equal(4, q.SampleCount);
+            Assert.Equal(0, q.Average, 9);
+            Assert.Equal(-3, q.Min);
+            Assert.Equal(3, q.Max);
+            Assert.Equal(Math.Sqrt(5), q.RMS, 9);
+        }
+    }
+}
