@@ -57,7 +57,8 @@ namespace EnterpriseDT.Net.Ftp
 
         public FTPFile[] GetFileInfos(string directory)
         {
-            return client.GetListing(directory).Select(i => new FTPFile
+            // A LIST listing carries the Unix permission text that FTPFile.Permissions holds.
+            return client.GetListing(directory, FtpListOption.ForceList).Select(i => new FTPFile
             {
                 Name = i.Name,
                 Path = i.FullName,
