@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Taltezo.UI.Forms;
+using Taltezo.UI.Drawing;
 using Taltezo.Services.Win32;
 
 namespace Taltezo.UI.Controls

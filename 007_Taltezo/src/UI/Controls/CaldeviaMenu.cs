@@ -104,7 +104,7 @@ namespace Taltezo.UI.Controls
 				if (item.Visible)
 				{
 					verticalAdjustment += 1;
-					if (item.Scroller != ScrollStyle.NoScroller)
+					if (item.Scroller != ScrollStyle.NoScroll)
 					{ // Scroller
 						verticalAdjustment += CaldeviaFonts.TinyFont.Height;
 					}
@@ -187,7 +187,7 @@ namespace Taltezo.UI.Controls
 					// RecalculateHeight counts it the same way.
 					location.Y += 1;
 
-					if (item.Scroller != ScrollStyle.NoScroller)
+					if (item.Scroller != ScrollStyle.NoScroll)
 					{ // Scroller
 						item.ClientRectangle = new Rectangle(0, location.Y, Width, scrollerHeight);
 
@@ -586,7 +586,7 @@ namespace Taltezo.UI.Controls
 		{
 			bool updated = false;
 
-			if (scrollDirection != ScrollStyle.NoScroller)
+			if (scrollDirection != ScrollStyle.NoScroll)
 			{
 				if (scrollDirection == ScrollStyle.ScrollDown)
 				{
@@ -748,7 +748,7 @@ namespace Taltezo.UI.Controls
 			{
 				if (SelectedMenuItem.Enabled == true)
 				{
-					if (SelectedMenuItem.Scroller != ScrollStyle.NoScroller)
+					if (SelectedMenuItem.Scroller != ScrollStyle.NoScroll)
 					{
 						ScrollMenu(SelectedMenuItem.Scroller);
 					}

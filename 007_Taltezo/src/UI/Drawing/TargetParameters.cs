@@ -1,5 +1,4 @@
 using Taltezo.Services.i18n;
-using Taltezo.Services.Data;
 
 namespace Taltezo.UI.Drawing {
 	/// <summary>

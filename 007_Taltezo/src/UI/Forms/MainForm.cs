@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Taltezo.UI.Controls;
 using Taltezo.UI.Drawing;
-using Taltezo.UI.Controls.Items;
-using Taltezo.UI.Controls.Navigation;
 using Taltezo.Services;
 using Taltezo.Services.AppFramework;
 using Taltezo.UI.Controls.MenuPanel;
@@ -13,10 +11,10 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using Taltezo.Services.Win32;
 using Taltezo.UI.Controls.EventList;
-using Taltezo.Services.Events;
 using Taltezo.UI.Forms;
 using Taltezo.UI.Views;
 using System.Linq;
+using ApplicationContext = Taltezo.Services.AppFramework.ApplicationContext;
 
 namespace Taltezo.UI.Forms
 {

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Taltezo.UI.Drawing;
 
 namespace Taltezo.UI.Controls.Common
 {

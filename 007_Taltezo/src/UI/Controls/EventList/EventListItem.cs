@@ -7,7 +7,6 @@ using Taltezo.UI.Drawing;
 using Taltezo.UI.Controls;
 using Taltezo.Services.AppFramework;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.AppLog;
 
 namespace Taltezo.UI.Controls.EventList
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Taltezo.UI.Drawing;
-using Taltezo.UI.Controls.Native;
 
 namespace Taltezo.UI.Controls.MenuPanel
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Taltezo.UI.Drawing;
-using Taltezo.UI.Menu;
-using Taltezo.Services.Security;
 
 namespace Taltezo.UI.Controls.MenuPanel
 {

@@ -1,0 +1,27 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Taltezo.UI.Drawing;
+
+namespace Taltezo.UI.Controls
+{
+	/// <summary>
+	/// Combo box in the theme's font and colours.
+	/// </summary>
+	[ToolboxBitmap(typeof(ComboBox))]
+	public class CaldeviaComboBox : ComboBox
+	{
+		public CaldeviaComboBox()
+		{
+			this.FlatStyle = FlatStyle.Flat;
+			this.Font = CaldeviaFonts.GetFont(CaldeviaFontTypes.Small);
+			ApplyColours();
+			CaldeviaColours.SystemColoursChanged += (s, e) => ApplyColours();
+		}
+
+		private void ApplyColours()
+		{
+			this.BackColor = CaldeviaColours.ControlBackground;
+			this.ForeColor = CaldeviaColours.ControlText;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Taltezo.UI.Drawing;
+
+namespace Taltezo.UI.Controls
+{
+	/// <summary>
+	/// List view in the theme's font and colours.
+	/// </summary>
+	[ToolboxBitmap(typeof(ListView))]
+	public class CaldeviaListView : ListView
+	{
+		public CaldeviaListView()
+		{
+			this.Font = CaldeviaFonts.GetFont(CaldeviaFontTypes.Small);
+			this.BackColor = CaldeviaColours.ControlBackground;
+			this.ForeColor = CaldeviaColours.ControlText;
+			CaldeviaColours.SystemColoursChanged += (s, e) =>
+			{
+				this.BackColor = CaldeviaColours.ControlBackground;
+				this.ForeColor = CaldeviaColours.ControlText;
+			};
+		}
+	}
+}
