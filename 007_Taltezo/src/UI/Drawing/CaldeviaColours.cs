@@ -818,6 +818,82 @@ namespace Taltezo.UI.Drawing
                     // Of all the entries in this table, this is the only one that is partly
                     // transparent, with an alpha of 200.
                     return Color.FromArgb(200, Color.Orange);
+                case CaldeviaColourTypes.Black:
+                    return Color.Black;
+                case CaldeviaColourTypes.Normal:
+                    return Color.Black;
+                case CaldeviaColourTypes.Neutral2:
+                    return Color.FromArgb(128, 128, 128);
+                case CaldeviaColourTypes.Blue:
+                    return Color.Blue;
+                case CaldeviaColourTypes.DarkBlack:
+                    return Color.FromArgb(20, 20, 20);
+                case CaldeviaColourTypes.OutsideView:
+                    return Color.FromArgb(203, 203, 203);
+                case CaldeviaColourTypes.White:
+                    return Color.White;
+                case CaldeviaColourTypes.FontBlackForInstrumentData:
+                    return Color.Black;
+                case CaldeviaColourTypes.FontTextDark:
+                    return Color.FromArgb(40, 40, 40);
+                case CaldeviaColourTypes.Yellow100:
+                    return Color.FromArgb(255, 255, 0);
+                case CaldeviaColourTypes.GrayText:
+                    return Color.Gray;
+                case CaldeviaColourTypes.DarkLabel:
+                    return Color.FromArgb(64, 64, 64);
+                case CaldeviaColourTypes.ItemText:
+                    return Color.Black;
+                case CaldeviaColourTypes.Black1:
+                    return Color.Black;
+                case CaldeviaColourTypes.MainColor:
+                    return Color.FromArgb(0, 85, 164);
+                case CaldeviaColourTypes.ForegroundHigh:
+                    return Color.Black;
+                case CaldeviaColourTypes.Dynamic:
+                    return Color.FromArgb(0, 0, 192);
+                case CaldeviaColourTypes.DarkLine:
+                    return Color.Gray;
+                case CaldeviaColourTypes.ActiveForeground:
+                    return Color.Black;
+                case CaldeviaColourTypes.StatusOk:
+                    return Color.FromArgb(39, 154, 40);
+                case CaldeviaColourTypes.MediumBackground:
+                    return Color.FromArgb(220, 220, 220);
+                case CaldeviaColourTypes.StatusNotOk:
+                    return Color.FromArgb(216, 12, 5);
+                case CaldeviaColourTypes.LineColour:
+                    return Color.Gray;
+                case CaldeviaColourTypes.Invalid:
+                    return Color.FromArgb(216, 12, 5);
+                case CaldeviaColourTypes.GroupboxLabel:
+                    return Color.Black;
+                case CaldeviaColourTypes.Cyan:
+                    return Color.Cyan;
+                case CaldeviaColourTypes.BarColor:
+                    return Color.FromArgb(65, 105, 225);
+                case CaldeviaColourTypes.transparent:
+                    return Color.Transparent;
+                case CaldeviaColourTypes.YellowWarningLine:
+                    return Color.FromArgb(241, 234, 24);
+                case CaldeviaColourTypes.StatusWarning:
+                    return Color.FromArgb(241, 234, 24);
+                case CaldeviaColourTypes.StatusNotAvailable:
+                    return Color.Gray;
+                case CaldeviaColourTypes.Selected:
+                    return Color.FromArgb(51, 153, 255);
+                case CaldeviaColourTypes.InverseForeground:
+                    return Color.White;
+                case CaldeviaColourTypes.Error:
+                    return Color.FromArgb(216, 12, 5);
+                case CaldeviaColourTypes.Default:
+                    return Color.Black;
+                case CaldeviaColourTypes.ControlDarkDark:
+                    return Color.FromArgb(105, 105, 105);
+                case CaldeviaColourTypes.Caption:
+                    return Color.Black;
+                case CaldeviaColourTypes.Alert:
+                    return Color.FromArgb(255, 140, 0);
 			}
 			// Any type not listed in the table above, such as SelectedTargetColour in DayBright
 			// mode, falls back to Blue.

@@ -13,6 +13,21 @@ namespace Taltezo.UI.Drawing
         AlarmSmall,
         AlarmMedium,
         AlarmLarge,
-        LogoLarge
+        LogoLarge,
+        // Roles the screens of the other parts use; unlisted in CaldeviaFonts.GetFont they get the Small font.
+        Normal,
+        Arial,
+        Bold_Small,
+        BoldText,
+        NormalText,
+        BoldDefault,
+        ForceNormal,
+        Bold9,
+        Bold,
+        SubHeader,
+        ItemText,
+        Default9,
+        Standard,
+        Italic
     }
 }

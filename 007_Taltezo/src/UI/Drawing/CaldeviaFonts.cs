@@ -89,7 +89,16 @@ namespace Taltezo.UI.Drawing
                         f = new Font("Arial", 9, FontStyle.Regular);
                         break;
                     case CaldeviaFontTypes.SmallBold:
+                    case CaldeviaFontTypes.Bold:
+                    case CaldeviaFontTypes.Bold9:
+                    case CaldeviaFontTypes.Bold_Small:
+                    case CaldeviaFontTypes.BoldText:
+                    case CaldeviaFontTypes.BoldDefault:
+                    case CaldeviaFontTypes.SubHeader:
                         f = new Font("Arial", 9, FontStyle.Bold);
+                        break;
+                    case CaldeviaFontTypes.Italic:
+                        f = new Font("Arial", 9, FontStyle.Italic);
                         break;
 					case CaldeviaFontTypes.LogoLarge:
                         // A size of zero or below means the default of 14, which is what the
