@@ -3,7 +3,6 @@ namespace Taltezo.Services.Ais
     using System;
     using System.Text;
 
-    using Taltezo.Services.Ais.Messages;
     using Taltezo.Services.Nmea;
 
     /// <summary>

@@ -55,7 +55,7 @@ namespace Taltezo.Services.Ais
             Uid = NmeaData[2];
             this.Time = ConvertStringToUtcTime(NmeaData[3], "HHmmss.ff", "Time", sb);
             // Anything other than "A", including an empty field, counts as inactive.
-            this.AlarmStatus = NmeaData[4] == "A" ? AlarmStatus.SetToActive : AlarmStatus.SetToInactive;
+            this.AlarmStatus = NmeaData[4] == "A" ? AlarmStatus.Active : AlarmStatus.Inactive;
             this.SyncState = ConvertToType<SyncState>(NmeaData[5], "SyncState", sb);
 
             // Unknown letters map to NA instead of adding an error.
@@ -63,12 +63,12 @@ namespace Taltezo.Services.Ais
                 NmeaData[6] == "I" ? PositionSource.Internal :
                 NmeaData[6] == "E" ? PositionSource.External :
                 NmeaData[6] == "S" ? PositionSource.Supplied :
-                PositionSource.NA;
+                PositionSource.None;
 
             this.TimingSource =
                 NmeaData[7] == "E" ? TimingSource.External :
                 NmeaData[7] == "I" ? TimingSource.Internal :
-                TimingSource.NA;
+                TimingSource.None;
 
             if (sb.ToString() != "")
             {

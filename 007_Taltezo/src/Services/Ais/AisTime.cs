@@ -2,7 +2,6 @@ using System;
 using Taltezo.Services.Nmea;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.Statistics;
-using Taltezo.Services.Nmea.Configuration;
 using Taltezo.Services.AppFramework;
 
 namespace Taltezo.Services.Ais

@@ -114,7 +114,7 @@ namespace Taltezo.Services.Ais
             // Only "E", "I" and "X" are recognised; any other text, including an empty field or
             // lower case, becomes UtcSourceSelection.Z and is never reported as a conversion
             // error.
-            SourceSelection = ((NmeaData[4] == "E") ? UtcSourceSelection.Eb : (NmeaData[4] == "I") ? UtcSourceSelection.Iec : (NmeaData[4] == "X") ? UtcSourceSelection.X : UtcSourceSelection.Z);
+            SourceSelection = ((NmeaData[4] == "E") ? UtcSourceSelection.External : (NmeaData[4] == "I") ? UtcSourceSelection.Internal : (NmeaData[4] == "X") ? UtcSourceSelection.X : UtcSourceSelection.Z);
             AdsInterval = ConvertToType<int>(NmeaData[5], "ADSInterval", conversionErrors);
             CommentBlockControl = ConvertToType<OnOff>(NmeaData[6], "CommentBlockControl", conversionErrors);
             // The properties are set before this check, so a failing sentence leaves them partly

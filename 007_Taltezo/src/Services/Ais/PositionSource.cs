@@ -9,5 +9,6 @@ namespace Taltezo.Services.Ais
     External,
     Surveyed,
     None,
+    Supplied,
   }
 }

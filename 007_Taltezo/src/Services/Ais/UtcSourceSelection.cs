@@ -9,5 +9,7 @@ namespace Taltezo.Services.Ais
     Internal,
     ExternalWithUtcFallback,
     InternalWithUtcFallback,
+    X,
+    Z,
   }
 }

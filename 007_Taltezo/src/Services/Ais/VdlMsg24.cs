@@ -1,7 +1,6 @@
 using System;
 
 using Taltezo.Services.Nmea;
-using Taltezo.Services.Msg;
 
 namespace Taltezo.Services.Ais
 {

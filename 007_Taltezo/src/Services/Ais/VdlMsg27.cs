@@ -1,6 +1,5 @@
 using System;
 using Taltezo.Services.Nmea;
-using Taltezo.Services.Ais.AIS_Specific;
 using Taltezo.Services.GeoLib;
 
 namespace Taltezo.Services.Ais

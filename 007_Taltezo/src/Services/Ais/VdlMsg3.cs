@@ -1,5 +1,4 @@
 using Taltezo.Services.Ais;
-using Taltezo.Services.Ais.Tools;
 
 namespace Taltezo.Services.Ais
 {

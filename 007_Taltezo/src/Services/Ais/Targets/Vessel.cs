@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Collections;
 
-using Taltezo.Services.Ais.BaseStationManager;
 using Taltezo.Services.GeoLib;
 
 namespace Taltezo.Services.Ais.Targets

@@ -1,5 +1,4 @@
 using System;
-using Taltezo.Services.AppFramework.Messages.Ais;
 using Taltezo.Services.Ais.Filtering;
 using System.Drawing;
 using System.Collections;

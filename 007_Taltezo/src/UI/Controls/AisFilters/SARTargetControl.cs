@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Taltezo.Services.Ais.Filtering;
-using Taltezo.Services.Logging;
 
 namespace Taltezo.UI.Controls.AisFilters
 {
