@@ -15,7 +15,7 @@ namespace Taltezo.HmiLib.Controllers
     /// distance and bearing to the selected target otherwise. It also relays Animate calls to
     /// registered controls.
     /// </summary>
-    public class PositionDistanceController : IStxAnimator
+    public class PositionDistanceController : ICaldeviaAnimator
     {
         private PositionDistance view;
         private EventHandler<TargetEventArgs> rpchanged_handler;
@@ -23,7 +23,7 @@ namespace Taltezo.HmiLib.Controllers
         private EventHandler targetchanged_handler;
         private TargetList targets;
         private bool showSteelToSteelDistance;
-        private List<IStxAnimate> animatedControls;
+        private List<ICaldeviaAnimate> animatedControls;
 
         public PositionDistanceController(PositionDistance view)
         {
@@ -31,7 +31,7 @@ namespace Taltezo.HmiLib.Controllers
             // The view calls back through this animator, which forwards to the controls in
             // animatedControls.
             this.view.Animator = this;
-            animatedControls = new List<IStxAnimate>();
+            animatedControls = new List<ICaldeviaAnimate>();
             // The handlers are kept in fields so that the same delegate instances can be detached
             // in targets_TargetRemoved.
             rpchanged_handler = new EventHandler<TargetEventArgs>(target_SelectedRpOrMpChanged);
@@ -129,7 +129,7 @@ namespace Taltezo.HmiLib.Controllers
             }
         }
 
-        public void AddAnimation(IStxAnimate control)
+        public void AddAnimation(ICaldeviaAnimate control)
         {
             if (control != null && !animatedControls.Contains(control))
             {
@@ -137,7 +137,7 @@ namespace Taltezo.HmiLib.Controllers
             }
         }
 
-        public void RemoveAnimation(IStxAnimate control)
+        public void RemoveAnimation(ICaldeviaAnimate control)
         {
             if (control != null && animatedControls.Contains(control))
             {

@@ -6,7 +6,6 @@ namespace Taltezo.HmiLib.Network
 {
     using Services;
     using Services.i18n;
-    using StxApplicationFW;
     using Utils;
 
     /// <summary>
@@ -573,14 +572,14 @@ namespace Taltezo.HmiLib.Network
             if (ValueType == AnalogValueType.Current)
             {
                 return string.Format(ENFormat.FrameworkCulture, "{0}: min:{1}, max:{2}, type:{3}",
-                    Channel, Conversion.Current.FormatCurrent(MinValue, 2, true),
-                    Conversion.Current.FormatCurrent(MaxValue, 2, true), AnalogPortSetup.ValueTypeToString(ValueType));
+                    Channel, Services.Conversion.Current.FormatCurrent(MinValue, 2, true),
+                    Services.Conversion.Current.FormatCurrent(MaxValue, 2, true), AnalogPortSetup.ValueTypeToString(ValueType));
             }
             else
             {
                 return string.Format(ENFormat.FrameworkCulture, "{0}: min:{1}, max:{2}, type:{3}",
-                    Channel, Conversion.Voltage.FormatVoltage(MinValue, 2, false),
-                    Conversion.Voltage.FormatVoltage(MaxValue, 2, false), AnalogPortSetup.ValueTypeToString(ValueType));
+                    Channel, Services.Conversion.Voltage.FormatVoltage(MinValue, 2, false),
+                    Services.Conversion.Voltage.FormatVoltage(MaxValue, 2, false), AnalogPortSetup.ValueTypeToString(ValueType));
                         
             }
         }

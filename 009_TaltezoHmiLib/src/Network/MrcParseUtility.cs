@@ -21,37 +21,37 @@ namespace Taltezo.HmiLib.Network
             switch (candidate.ToUpperInvariant())
             {
                 case "OFF":
-                    return Mru5pProtocols.OFF;
+                    return Mru5pProtocols.MRU5P_P_OFF;
 
                 case "LISTEN":
-                    return Mru5pProtocols.Listen;
+                    return Mru5pProtocols.MRU5P_P_LISTEN;
 
                 case "MRUBIN":
-                    return Mru5pProtocols.MruBin;
+                    return Mru5pProtocols.MRU5P_P_MRUBIN;
 
                 case "NMEAP":
-                    return Mru5pProtocols.NmeaP;
+                    return Mru5pProtocols.MRU5P_P_NMEAP;
 
                 case "SOUND":
-                    return Mru5pProtocols.Sound;
+                    return Mru5pProtocols.MRU5P_P_SOUND;
 
                 case "TSS1":
-                    return Mru5pProtocols.Tss1;
+                    return Mru5pProtocols.MRU5P_P_TSS1;
 
                 case "EM3000":
-                    return Mru5pProtocols.Em3000;
+                    return Mru5pProtocols.MRU5P_P_EM3000;
 
                 case "ATLAS":
-                    return Mru5pProtocols.Atlas;
+                    return Mru5pProtocols.MRU5P_P_ATLAS;
 
                 case "BIN23":
-                    return Mru5pProtocols.Bin23;
+                    return Mru5pProtocols.MRU5P_P_BIN23;
 
                 case "PFREE":
-                    return Mru5pProtocols.PFree;
+                    return Mru5pProtocols.MRU5P_P_PFHEAVE;
 
                 default:
-                    return Mru5pProtocols.OFF;
+                    return Mru5pProtocols.MRU5P_P_OFF;
             }
         }
 
@@ -63,25 +63,25 @@ namespace Taltezo.HmiLib.Network
         {
             switch (protocol)
             {
-                case Mru5pProtocols.OFF:
+                case Mru5pProtocols.MRU5P_P_OFF:
                     return "OFF";
-                case Mru5pProtocols.Listen:
+                case Mru5pProtocols.MRU5P_P_LISTEN:
                     return "LISTEN";
-                case Mru5pProtocols.MruBin:
+                case Mru5pProtocols.MRU5P_P_MRUBIN:
                     return "MRUBIN";
-                case Mru5pProtocols.NmeaP:
+                case Mru5pProtocols.MRU5P_P_NMEAP:
                     return "NMEAP";
-                case Mru5pProtocols.Sound:
+                case Mru5pProtocols.MRU5P_P_SOUND:
                     return "SOUND";
-                case Mru5pProtocols.Tss1:
+                case Mru5pProtocols.MRU5P_P_TSS1:
                     return "TSS1";
-                case Mru5pProtocols.Em3000:
+                case Mru5pProtocols.MRU5P_P_EM3000:
                     return "EM3000";
-                case Mru5pProtocols.Atlas:
+                case Mru5pProtocols.MRU5P_P_ATLAS:
                     return "ATLAS";
-                case Mru5pProtocols.Bin23:
+                case Mru5pProtocols.MRU5P_P_BIN23:
                     return "BIN23";
-                case Mru5pProtocols.PFree:
+                case Mru5pProtocols.MRU5P_P_PFHEAVE:
                     return "PFREE";
                 // Values outside the known set are written as "OFF", matching the parse fallback.
                 default:
@@ -99,43 +99,43 @@ namespace Taltezo.HmiLib.Network
 
             switch (protocol)
             {
-                case Mru5pProtocols.Atlas:
+                case Mru5pProtocols.MRU5P_P_ATLAS:
                     result = "ATLAS";
                     break;
 
-                case Mru5pProtocols.Bin23:
+                case Mru5pProtocols.MRU5P_P_BIN23:
                     result = "Seapath Binary 23";
                     break;
 
-                case Mru5pProtocols.Em3000:
+                case Mru5pProtocols.MRU5P_P_EM3000:
                     result = "Simrad EM 3000";
                     break;
 
-                case Mru5pProtocols.Listen:
+                case Mru5pProtocols.MRU5P_P_LISTEN:
                     result = "Listen";
                     break;
 
-                case Mru5pProtocols.MruBin:
+                case Mru5pProtocols.MRU5P_P_MRUBIN:
                     result = "MRU normal";
                     break;
 
-                case Mru5pProtocols.NmeaP:
+                case Mru5pProtocols.MRU5P_P_NMEAP:
                     result = "NMEA proprietary";
                     break;
 
-                case Mru5pProtocols.OFF:
+                case Mru5pProtocols.MRU5P_P_OFF:
                     result = "Off";
                     break;
 
-                case Mru5pProtocols.PFree:
+                case Mru5pProtocols.MRU5P_P_PFHEAVE:
                     result = "PFreeHeave";
                     break;
 
-                case Mru5pProtocols.Sound:
+                case Mru5pProtocols.MRU5P_P_SOUND:
                     result = "Sounder";
                     break;
 
-                case Mru5pProtocols.Tss1:
+                case Mru5pProtocols.MRU5P_P_TSS1:
                     result = "TSS1";
                     break;
 

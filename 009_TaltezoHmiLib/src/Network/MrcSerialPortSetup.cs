@@ -35,7 +35,7 @@ namespace Taltezo.HmiLib.Network {
 		/// com1 and com2 are in/out, every other port is input only. StartsWith also matches a name
 		/// such as "com10".
 		/// </summary>
-		public InterfaceDirection Direction {
+		public override InterfaceDirection Direction {
 			get {
 				if (SerialPortKey.PortName.ToLower().StartsWith("com1") || SerialPortKey.PortName.ToLower().StartsWith("com2"))
 					return InterfaceDirection.InOut;
@@ -45,14 +45,14 @@ namespace Taltezo.HmiLib.Network {
 		}
 
 		/// <summary>
-		/// Only Normal and Precision protocols can be invalid, and only when neither a positive
+		/// Only the MruBin and NmeaP protocols can be invalid, and only when neither a positive
 		/// interval nor a positive token is set. Example: Interval -1, Token -1 is invalid;
 		/// Interval 0, Token 5 is not.
 		/// </summary>
 		public override bool IsInvalid { 
 			get {
 				Mru5pProtocols protocol = MrcParseUtility.ParseMru5PlusProtocol(Protocol);
-				if (protocol == Mru5pProtocols.Normal || protocol == Mru5pProtocols.Precision)
+				if (protocol == Mru5pProtocols.MRU5P_P_MRUBIN || protocol == Mru5pProtocols.MRU5P_P_NMEAP)
 					return (Interval <= 0 && !(Token > 0));
 				else
 					return false;

@@ -41,11 +41,11 @@ namespace Taltezo.HmiLib.Network
                 Mru5pProtocols protocol = MrcParseUtility.ParseMru5PlusProtocol(this.Protocol);
                 // Invalid only when interval is not positive and token is not positive too; a
                 // positive value in either one is enough to pass.
-                return (protocol == Mru5pProtocols.MruBin || protocol == Mru5pProtocols.NmeaP) && this.Interval <= 0 && !(this.Token > 0);
+                return (protocol == Mru5pProtocols.MRU5P_P_MRUBIN || protocol == Mru5pProtocols.MRU5P_P_NMEAP) && this.Interval <= 0 && !(this.Token > 0);
             }
         }
 
-        public InterfaceDirection Direction
+        public override InterfaceDirection Direction
         {
             get
             {

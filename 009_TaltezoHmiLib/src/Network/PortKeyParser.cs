@@ -41,7 +41,7 @@ namespace Taltezo.HmiLib.Network
             string serialRx = null;
             string udpRx = null;
 
-            if (format == PortKeyFormat.Async)
+            if (format == PortKeyFormat.Configuration)
             {
                 serialRx = @"^\s*(?:async\s+)?(?<PortName>none|(?:com|tty[a-z]{1,2})\d{1,3})\s+(?<BaudRate>\d{2,})\s+(?<Parity>[eon]{1})\s+(?<DataBits>[5-8]{1})\s+(?<StopBits>[12]{1})\s*(?<ElectricalInterface>n\S*|rs-?(?:232|422))?\s*$";
                 udpRx = @"^udp\s+(?<UdpType>uc|bctx|bcrx|mctx|mcrx)\s+(?<NetworkInterface>(?:ether|eth|lan)\d{1}|any)\s+(?<RemoteAddress>(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)|any)\s+(?<LocalPort>\d{3,}|any)\s+(?<RemotePort>\d{3,}|any)(?: \d*)?$";

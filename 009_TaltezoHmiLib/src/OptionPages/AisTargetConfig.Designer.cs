@@ -28,20 +28,20 @@ namespace Taltezo.HmiLib.OptionPages
         /// </summary>
         private void InitializeComponent()
         {
-            this.grpAisTargets = new Taltezo.UI.Controls.StxGroupBox();
-            this.aisConnectionSettings = new Taltezo.UI.Controls.StxGroupBox();
-            this.lblMessage = new Taltezo.UI.Controls.StxLabel();
-            this.txtPort = new Taltezo.UI.Controls.StxTextBox();
-            this.txtHost = new Taltezo.UI.Controls.StxTextBox();
-            this.lblPort = new Taltezo.UI.Controls.StxLabel();
-            this.lblAddress = new Taltezo.UI.Controls.StxLabel();
-            this.rbBroadcast = new Taltezo.UI.Controls.StxRadioButton();
-            this.rbMulticast = new Taltezo.UI.Controls.StxRadioButton();
-            this.rbTcp = new Taltezo.UI.Controls.StxRadioButton();
-            this.lblType = new Taltezo.UI.Controls.StxLabel();
-            this.txtMMSI = new Taltezo.UI.Controls.StxTextBox();
-            this.lblSelfMMSI = new Taltezo.UI.Controls.StxLabel();
-            this.chkAisLayer = new Taltezo.UI.Controls.StxCheckBox();
+            this.grpAisTargets = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.aisConnectionSettings = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.lblMessage = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.txtPort = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.txtHost = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.lblPort = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblAddress = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.rbBroadcast = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.rbMulticast = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.rbTcp = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.lblType = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.txtMMSI = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.lblSelfMMSI = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.chkAisLayer = new Taltezo.UI.Controls.CaldeviaCheckBox();
             this.grpAisTargets.SuspendLayout();
             this.aisConnectionSettings.SuspendLayout();
             this.SuspendLayout();
@@ -88,8 +88,8 @@ namespace Taltezo.HmiLib.OptionPages
             this.lblMessage.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
                                      | System.Windows.Forms.AnchorStyles.Right;
             this.lblMessage.BackColor = System.Drawing.Color.Transparent;
-            this.lblMessage.FontColour = Taltezo.UI.Drawing.StxColourTypes.Alert;
-            this.lblMessage.FontType = Taltezo.UI.Drawing.StxFontTypes.SubHeader;
+            this.lblMessage.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Alert;
+            this.lblMessage.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.SubHeader;
             this.lblMessage.ForeColor = System.Drawing.Color.Red;
             this.lblMessage.Location = new System.Drawing.Point(174, 118);
             this.lblMessage.Name = "lblMessage";
@@ -125,8 +125,8 @@ namespace Taltezo.HmiLib.OptionPages
             // lblPort
             //
             this.lblPort.BackColor = System.Drawing.Color.Transparent;
-            this.lblPort.FontColour = Taltezo.UI.Drawing.StxColourTypes.ActiveForeground;
-            this.lblPort.FontType = Taltezo.UI.Drawing.StxFontTypes.SubHeader;
+            this.lblPort.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ActiveForeground;
+            this.lblPort.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.SubHeader;
             this.lblPort.ForeColor = System.Drawing.Color.Black;
             this.lblPort.Location = new System.Drawing.Point(7, 118);
             this.lblPort.Name = "lblPort";
@@ -138,8 +138,8 @@ namespace Taltezo.HmiLib.OptionPages
             // lblAddress
             //
             this.lblAddress.BackColor = System.Drawing.Color.Transparent;
-            this.lblAddress.FontColour = Taltezo.UI.Drawing.StxColourTypes.ActiveForeground;
-            this.lblAddress.FontType = Taltezo.UI.Drawing.StxFontTypes.SubHeader;
+            this.lblAddress.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ActiveForeground;
+            this.lblAddress.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.SubHeader;
             this.lblAddress.ForeColor = System.Drawing.Color.Black;
             this.lblAddress.Location = new System.Drawing.Point(7, 94);
             this.lblAddress.Name = "lblAddress";
@@ -199,8 +199,8 @@ namespace Taltezo.HmiLib.OptionPages
             // lblType
             //
             this.lblType.BackColor = System.Drawing.Color.Transparent;
-            this.lblType.FontColour = Taltezo.UI.Drawing.StxColourTypes.ActiveForeground;
-            this.lblType.FontType = Taltezo.UI.Drawing.StxFontTypes.SubHeader;
+            this.lblType.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ActiveForeground;
+            this.lblType.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.SubHeader;
             this.lblType.ForeColor = System.Drawing.Color.Black;
             this.lblType.Location = new System.Drawing.Point(7, 20);
             this.lblType.Name = "lblType";
@@ -223,8 +223,8 @@ namespace Taltezo.HmiLib.OptionPages
             // lblSelfMMSI
             //
             this.lblSelfMMSI.BackColor = System.Drawing.Color.Transparent;
-            this.lblSelfMMSI.FontColour = Taltezo.UI.Drawing.StxColourTypes.ActiveForeground;
-            this.lblSelfMMSI.FontType = Taltezo.UI.Drawing.StxFontTypes.SubHeader;
+            this.lblSelfMMSI.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ActiveForeground;
+            this.lblSelfMMSI.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.SubHeader;
             this.lblSelfMMSI.ForeColor = System.Drawing.Color.Black;
             this.lblSelfMMSI.Location = new System.Drawing.Point(16, 39);
             this.lblSelfMMSI.Name = "lblSelfMMSI";
@@ -261,19 +261,19 @@ namespace Taltezo.HmiLib.OptionPages
 
         #endregion
 
-        private Taltezo.UI.Controls.StxGroupBox grpAisTargets;
-        private Taltezo.UI.Controls.StxCheckBox chkAisLayer;
-        private Taltezo.UI.Controls.StxTextBox txtMMSI;
-        private Taltezo.UI.Controls.StxLabel lblSelfMMSI;
-        private Taltezo.UI.Controls.StxGroupBox aisConnectionSettings;
-        private Taltezo.UI.Controls.StxTextBox txtPort;
-        private Taltezo.UI.Controls.StxTextBox txtHost;
-        private Taltezo.UI.Controls.StxLabel lblPort;
-        private Taltezo.UI.Controls.StxLabel lblAddress;
-        private Taltezo.UI.Controls.StxRadioButton rbBroadcast;
-        private Taltezo.UI.Controls.StxRadioButton rbMulticast;
-        private Taltezo.UI.Controls.StxRadioButton rbTcp;
-        private Taltezo.UI.Controls.StxLabel lblType;
-        private Taltezo.UI.Controls.StxLabel lblMessage;
+        private Taltezo.UI.Controls.CaldeviaGroupBox grpAisTargets;
+        private Taltezo.UI.Controls.CaldeviaCheckBox chkAisLayer;
+        private Taltezo.UI.Controls.CaldeviaTextBox txtMMSI;
+        private Taltezo.UI.Controls.CaldeviaLabel lblSelfMMSI;
+        private Taltezo.UI.Controls.CaldeviaGroupBox aisConnectionSettings;
+        private Taltezo.UI.Controls.CaldeviaTextBox txtPort;
+        private Taltezo.UI.Controls.CaldeviaTextBox txtHost;
+        private Taltezo.UI.Controls.CaldeviaLabel lblPort;
+        private Taltezo.UI.Controls.CaldeviaLabel lblAddress;
+        private Taltezo.UI.Controls.CaldeviaRadioButton rbBroadcast;
+        private Taltezo.UI.Controls.CaldeviaRadioButton rbMulticast;
+        private Taltezo.UI.Controls.CaldeviaRadioButton rbTcp;
+        private Taltezo.UI.Controls.CaldeviaLabel lblType;
+        private Taltezo.UI.Controls.CaldeviaLabel lblMessage;
     }
 }

@@ -6,7 +6,7 @@ using Taltezo.Services.Network;
 
 namespace Taltezo.HmiLib.OptionPages
 {
-    public partial class AisTargetConfig : Taltezo.UI.Controls.StxOptionPage
+    public partial class AisTargetConfig : Taltezo.UI.Controls.CaldeviaOptionPage
     {
         public AisTargetConfig()
         {

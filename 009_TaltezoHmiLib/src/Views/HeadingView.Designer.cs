@@ -33,7 +33,7 @@ namespace Taltezo.HmiLib.Views
             // 
             // headingControl
             // 
-            this.headingControl.DialColor = Taltezo.UI.Drawing.StxColourTypes.ControlDarkDark;
+            this.headingControl.DialColor = Taltezo.UI.Drawing.CaldeviaColourTypes.ControlDarkDark;
             this.headingControl.Location = new System.Drawing.Point(0, 1);
             this.headingControl.Name = "headingControl";
             this.headingControl.Size = new System.Drawing.Size(327, 326);

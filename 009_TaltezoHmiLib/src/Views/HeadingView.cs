@@ -123,10 +123,10 @@ namespace Taltezo.HmiLib.Views
                     // While there is no heading, the compass control is animated. The animation is
                     // removed once a real heading arrives.
                     if (double.IsNaN(_heading)){
-                        base.AddAnimation((IStxAnimate)headingControl);
+                        base.AddAnimation((ICaldeviaAnimate)headingControl);
                     }
                     else{
-                        base.RemoveAnimation((IStxAnimate)headingControl);
+                        base.RemoveAnimation((ICaldeviaAnimate)headingControl);
                     }
                 }
             }
@@ -160,8 +160,8 @@ namespace Taltezo.HmiLib.Views
         }
 
         [Description("Status label colour")]
-        [DefaultValue(StxColourTypes.Caption)]
-        public StxColourTypes StatusColour
+        [DefaultValue(CaldeviaColourTypes.Caption)]
+        public CaldeviaColourTypes StatusColour
         {
             get { return headingControl.StatusColour; }
             set { headingControl.StatusColour = value; }
@@ -194,22 +194,22 @@ namespace Taltezo.HmiLib.Views
         /// Faulty and NotAvailable get their own colour types. Every other status falls through to
         /// the default branch.
         /// </summary>
-        private static StxColourTypes HeadingStatusToStxColourType(SensorStatus status)
+        private static CaldeviaColourTypes HeadingStatusToStxColourType(SensorStatus status)
         {
             switch (status)
             {
                 case SensorStatus.Disabled:
-                    return StxColourTypes.Invalid;
+                    return CaldeviaColourTypes.Invalid;
 
                 case SensorStatus.Faulty:
-                    return StxColourTypes.Warning;
+                    return CaldeviaColourTypes.Warning;
 
                 case SensorStatus.NotAvailable:
-                    return StxColourTypes.StatusNotAvailable;
+                    return CaldeviaColourTypes.StatusNotAvailable;
 
                 case SensorStatus.Valid:
                 default:
-                    return StxColourTypes.Invalid;
+                    return CaldeviaColourTypes.Invalid;
             }
         }
 

@@ -9,7 +9,7 @@ using Taltezo.UI.Controls;
 
 namespace Taltezo.HmiLib.Views
 {
-    public class PositionDistance : StxUserControl
+    public class PositionDistance : CaldeviaUserControl
     {
         private Geog pos;
 
@@ -22,20 +22,20 @@ namespace Taltezo.HmiLib.Views
         private bool showPosition;
         private bool showEte;
 
-        private IStxAnimator animator;
-        private StxFillLabel measpoint;
-        private StxFillLabel datum;
-        private StxFillLabel labelDT;
-        private StxFillLabel valueDT;
-        private StxFillLabel unitDT;
-        private StxFillLabel labelBT;
-        private StxFillLabel valueBT;
-        private StxFillLabel unitBT;
-        private StxFillLabel valueLat;
-        private StxFillLabel valueLon;
-        private StxFillLabel utmzone;
-        private StxFillLabel labelEte;
-        private StxFillLabel valueEte;
+        private ICaldeviaAnimator animator;
+        private CaldeviaFillLabel measpoint;
+        private CaldeviaFillLabel datum;
+        private CaldeviaFillLabel labelDT;
+        private CaldeviaFillLabel valueDT;
+        private CaldeviaFillLabel unitDT;
+        private CaldeviaFillLabel labelBT;
+        private CaldeviaFillLabel valueBT;
+        private CaldeviaFillLabel unitBT;
+        private CaldeviaFillLabel valueLat;
+        private CaldeviaFillLabel valueLon;
+        private CaldeviaFillLabel utmzone;
+        private CaldeviaFillLabel labelEte;
+        private CaldeviaFillLabel valueEte;
         private System.ComponentModel.IContainer components;
 
         public PositionDistance()
@@ -49,8 +49,8 @@ namespace Taltezo.HmiLib.Views
             ShowPosition = true;
             ShowETE = false;
             UpdateTexts();
-            valueLat.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
-            valueLon.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
+            valueLat.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
+            valueLon.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
             datum.TextAlign = System.Drawing.ContentAlignment.BottomRight;
         }
 
@@ -59,7 +59,7 @@ namespace Taltezo.HmiLib.Views
         /// </summary>
         private bool ShowUTMZone { get { return showPosition && Taltezo.Services.Conversion.Position.CurrentFormat == PositionFormat.UTM; } }
 
-        public IStxAnimator Animator
+        public ICaldeviaAnimator Animator
         {
             get { return animator; }
             set { animator = value; }
@@ -130,9 +130,9 @@ namespace Taltezo.HmiLib.Views
         {
             // The animator is taken from the parent on first use only if none was set, so an
             // explicitly assigned animator is never replaced.
-            if (animator == null && Parent is IStxAnimator)
+            if (animator == null && Parent is ICaldeviaAnimator)
             {
-                animator = Parent as IStxAnimator;
+                animator = Parent as ICaldeviaAnimator;
             }
             
             // On loss the last fix is dropped instead of kept, so stale coordinates are not
@@ -411,19 +411,19 @@ namespace Taltezo.HmiLib.Views
 
         private void InitializeComponent()
         {
-            this.utmzone = new Taltezo.UI.Controls.StxFillLabel();
-            this.valueLon = new Taltezo.UI.Controls.StxFillLabel();
-            this.valueLat = new Taltezo.UI.Controls.StxFillLabel();
-            this.unitBT = new Taltezo.UI.Controls.StxFillLabel();
-            this.datum = new Taltezo.UI.Controls.StxFillLabel();
-            this.measpoint = new Taltezo.UI.Controls.StxFillLabel();
-            this.valueBT = new Taltezo.UI.Controls.StxFillLabel();
-            this.labelBT = new Taltezo.UI.Controls.StxFillLabel();
-            this.unitDT = new Taltezo.UI.Controls.StxFillLabel();
-            this.valueDT = new Taltezo.UI.Controls.StxFillLabel();
-            this.labelDT = new Taltezo.UI.Controls.StxFillLabel();
-            this.labelEte = new Taltezo.UI.Controls.StxFillLabel();
-            this.valueEte = new Taltezo.UI.Controls.StxFillLabel();
+            this.utmzone = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.valueLon = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.valueLat = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.unitBT = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.datum = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.measpoint = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.valueBT = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.labelBT = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.unitDT = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.valueDT = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.labelDT = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.labelEte = new Taltezo.UI.Controls.CaldeviaFillLabel();
+            this.valueEte = new Taltezo.UI.Controls.CaldeviaFillLabel();
             this.SuspendLayout();
             // 
             // utmzone
@@ -433,8 +433,8 @@ namespace Taltezo.HmiLib.Views
             this.utmzone.FillRatio = 1.3F;
             this.utmzone.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.utmzone.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontTextDark;
-            this.utmzone.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.utmzone.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontTextDark;
+            this.utmzone.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.utmzone.ForeColor = System.Drawing.Color.Gray;
             this.utmzone.Location = new System.Drawing.Point(605, 78);
             this.utmzone.MaxText = "";
@@ -453,8 +453,8 @@ namespace Taltezo.HmiLib.Views
             this.valueLon.FillRatio = 1.3F;
             this.valueLon.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Bold,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.valueLon.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
-            this.valueLon.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.valueLon.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
+            this.valueLon.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.valueLon.ForeColor = System.Drawing.Color.Black;
             this.valueLon.Location = new System.Drawing.Point(537, 37);
             this.valueLon.MaxText = "###° ##\' ##.##\'\' E";
@@ -472,8 +472,8 @@ namespace Taltezo.HmiLib.Views
             this.valueLat.FillRatio = 1.3F;
             this.valueLat.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Bold,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.valueLat.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
-            this.valueLat.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.valueLat.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
+            this.valueLat.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.valueLat.ForeColor = System.Drawing.Color.Black;
             this.valueLat.Location = new System.Drawing.Point(3, 37);
             this.valueLat.MaxText = "###° ##\' ##.##\'\' N ";
@@ -491,8 +491,8 @@ namespace Taltezo.HmiLib.Views
             this.unitBT.FillRatio = 1.3F;
             this.unitBT.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.unitBT.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontTextDark;
-            this.unitBT.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.unitBT.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontTextDark;
+            this.unitBT.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.unitBT.ForeColor = System.Drawing.Color.Gray;
             this.unitBT.Location = new System.Drawing.Point(345, 60);
             this.unitBT.MaxText = "";
@@ -510,8 +510,8 @@ namespace Taltezo.HmiLib.Views
             this.datum.FillRatio = 1.3F;
             this.datum.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.datum.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontTextDark;
-            this.datum.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.datum.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontTextDark;
+            this.datum.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.datum.ForeColor = System.Drawing.Color.Gray;
             this.datum.Location = new System.Drawing.Point(605, 0);
             this.datum.MaxText = "";
@@ -529,8 +529,8 @@ namespace Taltezo.HmiLib.Views
             this.measpoint.FillRatio = 1.3F;
             this.measpoint.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.measpoint.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
-            this.measpoint.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.measpoint.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
+            this.measpoint.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.measpoint.ForeColor = System.Drawing.Color.Gray;
             this.measpoint.Location = new System.Drawing.Point(3, 0);
             this.measpoint.MaxText = "";
@@ -548,8 +548,8 @@ namespace Taltezo.HmiLib.Views
             this.valueBT.FillRatio = 1.2F;
             this.valueBT.Font = new System.Drawing.Font("Microsoft Sans Serif", 17F, System.Drawing.FontStyle.Bold,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.valueBT.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
-            this.valueBT.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.valueBT.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
+            this.valueBT.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.valueBT.ForeColor = System.Drawing.Color.Black;
             this.valueBT.Location = new System.Drawing.Point(239, 60);
             this.valueBT.MaxText = "#####";
@@ -568,8 +568,8 @@ namespace Taltezo.HmiLib.Views
             this.labelBT.FillRatio = 1.3F;
             this.labelBT.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.labelBT.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontTextDark;
-            this.labelBT.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.labelBT.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontTextDark;
+            this.labelBT.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.labelBT.ForeColor = System.Drawing.Color.Gray;
             this.labelBT.Location = new System.Drawing.Point(196, 60);
             this.labelBT.MaxText = "";
@@ -588,8 +588,8 @@ namespace Taltezo.HmiLib.Views
             this.unitDT.FillRatio = 1.3F;
             this.unitDT.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.unitDT.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontTextDark;
-            this.unitDT.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.unitDT.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontTextDark;
+            this.unitDT.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.unitDT.ForeColor = System.Drawing.Color.Gray;
             this.unitDT.Location = new System.Drawing.Point(153, 60);
             this.unitDT.MaxText = "";
@@ -608,8 +608,8 @@ namespace Taltezo.HmiLib.Views
             this.valueDT.FillRatio = 1.2F;
             this.valueDT.Font = new System.Drawing.Font("Arial", 19.16667F, System.Drawing.FontStyle.Bold,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.valueDT.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
-            this.valueDT.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.valueDT.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
+            this.valueDT.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.valueDT.ForeColor = System.Drawing.Color.Black;
             this.valueDT.Location = new System.Drawing.Point(71, 60);
             this.valueDT.MaxText = "#####";
@@ -628,8 +628,8 @@ namespace Taltezo.HmiLib.Views
             this.labelDT.FillRatio = 1.3F;
             this.labelDT.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.labelDT.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontTextDark;
-            this.labelDT.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.labelDT.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontTextDark;
+            this.labelDT.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.labelDT.ForeColor = System.Drawing.Color.Gray;
             this.labelDT.Location = new System.Drawing.Point(20, 60);
             this.labelDT.MaxText = "";
@@ -648,8 +648,8 @@ namespace Taltezo.HmiLib.Views
             this.labelEte.FillRatio = 1.3F;
             this.labelEte.Font = new System.Drawing.Font("Arial", 17.69231F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.labelEte.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontTextDark;
-            this.labelEte.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.labelEte.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontTextDark;
+            this.labelEte.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.labelEte.ForeColor = System.Drawing.Color.Gray;
             this.labelEte.Location = new System.Drawing.Point(380, 60);
             this.labelEte.MaxText = "";
@@ -668,8 +668,8 @@ namespace Taltezo.HmiLib.Views
             this.valueEte.FillRatio = 1.4F;
             this.valueEte.Font = new System.Drawing.Font("Microsoft Sans Serif", 17F, System.Drawing.FontStyle.Bold,
                 System.Drawing.GraphicsUnit.Pixel);
-            this.valueEte.FontColour = Taltezo.UI.Drawing.StxColourTypes.FontBlackForInstrumentData;
-            this.valueEte.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.valueEte.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.FontBlackForInstrumentData;
+            this.valueEte.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.valueEte.ForeColor = System.Drawing.Color.Black;
             this.valueEte.Location = new System.Drawing.Point(434, 60);
             this.valueEte.MaxText = "#####";

@@ -5,7 +5,6 @@ namespace Taltezo.HmiLib.Models.DataEntities
 {
     using Services;
     using Services.i18n;
-    using StxApplicationFW;
 
     /// <summary>
     /// Unique id-format for Darps

@@ -28,9 +28,9 @@ namespace Taltezo.HmiLib.Utils.UsbSourceSelector
         /// </summary>
         private void InitializeComponent()
         {
-            this.stxGrpMedia = new Taltezo.UI.Controls.StxGroupBox();
-            this.stxBtnSwitchMedia = new Taltezo.UI.Controls.StxButton();
-            this.stxLblMediaStatus = new Taltezo.UI.Controls.StxLabel();
+            this.stxGrpMedia = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.stxBtnSwitchMedia = new Taltezo.UI.Controls.CaldeviaButton();
+            this.stxLblMediaStatus = new Taltezo.UI.Controls.CaldeviaLabel();
             this.stxGrpMedia.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -50,7 +50,7 @@ namespace Taltezo.HmiLib.Utils.UsbSourceSelector
             // 
             this.stxBtnSwitchMedia.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.stxBtnSwitchMedia.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxBtnSwitchMedia.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
+            this.stxBtnSwitchMedia.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
             this.stxBtnSwitchMedia.ForeColor = System.Drawing.Color.Black;
             this.stxBtnSwitchMedia.Location = new System.Drawing.Point(508, 16);
             this.stxBtnSwitchMedia.Name = "stxBtnSwitchMedia";
@@ -67,8 +67,8 @@ namespace Taltezo.HmiLib.Utils.UsbSourceSelector
             // 
             this.stxLblMediaStatus.AutoSize = true;
             this.stxLblMediaStatus.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLblMediaStatus.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.stxLblMediaStatus.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLblMediaStatus.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLblMediaStatus.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLblMediaStatus.ForeColor = System.Drawing.Color.Black;
             this.stxLblMediaStatus.Location = new System.Drawing.Point(12, 20);
             this.stxLblMediaStatus.Name = "stxLblMediaStatus";
@@ -92,8 +92,8 @@ namespace Taltezo.HmiLib.Utils.UsbSourceSelector
 
         #endregion
 
-        private Taltezo.UI.Controls.StxGroupBox stxGrpMedia;
-        private Taltezo.UI.Controls.StxButton stxBtnSwitchMedia;
-        private Taltezo.UI.Controls.StxLabel stxLblMediaStatus;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGrpMedia;
+        private Taltezo.UI.Controls.CaldeviaButton stxBtnSwitchMedia;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLblMediaStatus;
     }
 }

@@ -4,7 +4,7 @@ using Taltezo.UI.Controls;
 
 namespace Taltezo.HmiLib.Utils.UsbSourceSelector
 {
-    public partial class UsbSourceSelectorView : StxUserControl
+    public partial class UsbSourceSelectorView : CaldeviaUserControl
     {
         /// <summary>
         /// The setters may be called from any thread. Each update is marshalled to the UI thread

@@ -121,7 +121,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
 
         public string ToString(string format)
         {
-            StxCultureInfo culture = ENFormat.FrameworkCulture;
+            CaldeviaCultureInfo culture = ENFormat.FrameworkCulture;
             // The format applies to each coordinate. For example, "0.00" gives "1.50 2.00 3.00"
             // with the framework decimal separator.
             string pattern = "{0:" + format + "} {1:" + format + "} {2:" + format + "}";

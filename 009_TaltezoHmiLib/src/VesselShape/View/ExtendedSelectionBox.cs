@@ -173,8 +173,8 @@ namespace Taltezo.HmiLib.VesselShape.View
 
         protected void DrawExtendedSelectionRectangle(Graphics g, RectangleF selectionRectangle)
         {
-            Pen pen = new Pen(UI.Drawing.StxColours.GetColour(Color.Turquoise));
-            SolidBrush brush = new SolidBrush(UI.Drawing.StxColours.GetColour(Color.Turquoise));
+            Pen pen = new Pen(UI.Drawing.CaldeviaColours.GetColour(Color.Turquoise));
+            SolidBrush brush = new SolidBrush(UI.Drawing.CaldeviaColours.GetColour(Color.Turquoise));
             float offset = 2.5f;
 
             // Grows the outline by Margin on every side before drawing.

@@ -8,7 +8,7 @@ namespace Taltezo.HmiLib.Views.Controls
     using Taltezo.UI.Controls;
     using Taltezo.UI.Drawing;
 
-    public class ApplicationStatusPanel : StxTopBarPanel
+    public class ApplicationStatusPanel : CaldeviaTopBarPanel
     {
         private ApplicationStatusPanelIndicator[][] _panelLayout;
         private ApplicationStatusPanelSystemIndicator _systemStatus;
@@ -131,7 +131,7 @@ namespace Taltezo.HmiLib.Views.Controls
             // When the system bar is shown, it takes one extra row of the height.
             int indicatorHeight = this.ClientRectangle.Height / (_panelLayout.Length + systemIndicatorRow) - 4;
 
-            Font scaledFont = Taltezo.UI.Drawing.StxFonts.GetScaledFont(Taltezo.UI.Drawing.StxFonts.TinyFont, indicatorHeight);
+            Font scaledFont = Taltezo.UI.Drawing.CaldeviaFonts.GetScaledFont(Taltezo.UI.Drawing.CaldeviaFonts.TinyFont, indicatorHeight);
 
             Rectangle indicatorRect = new Rectangle(new Point(4 + (2 + indicatorWidth) * x, 2 + (2 + indicatorHeight) * y), new Size(indicatorWidth, indicatorHeight));
 
@@ -174,14 +174,14 @@ namespace Taltezo.HmiLib.Views.Controls
                 int indicatorWidth = this.ClientRectangle.Width - 1 - 8;
                 int indicatorHeight = rowHeight;
 
-                Color bgColor = StxColours.GetColour(_systemStatus.CurrentStateDescription.BackgroundColour);
+                Color bgColor = CaldeviaColours.GetColour(_systemStatus.CurrentStateDescription.BackgroundColour);
                 // The brush, path and font are disposed only at the end, so an exception while
                 // drawing would leak them.
                 Brush bg = new SolidBrush(bgColor);
 
-                Pen outline = StxPens.ControlText;
+                Pen outline = CaldeviaPens.ControlText;
 
-                Color fgColor = StxColours.ControlText;
+                Color fgColor = CaldeviaColours.ControlText;
 
                 string label = _systemStatus.CurrentStateDescription.LabelText;
 
@@ -200,7 +200,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 e.Graphics.FillPath(bg, gp);
                 e.Graphics.DrawPath(outline, gp);
 
-                Font scaledFont = Taltezo.UI.Drawing.StxFonts.GetScaledFont(Taltezo.UI.Drawing.StxFonts.TinyFont, indicatorHeight);
+                Font scaledFont = Taltezo.UI.Drawing.CaldeviaFonts.GetScaledFont(Taltezo.UI.Drawing.CaldeviaFonts.TinyFont, indicatorHeight);
 
                 TextRenderer.DrawText(e.Graphics, label, scaledFont, new Rectangle(indicatorLeft, indicatorTop, indicatorWidth, indicatorHeight), fgColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
                 bg.Dispose();

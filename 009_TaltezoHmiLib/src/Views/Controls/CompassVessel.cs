@@ -38,8 +38,8 @@ namespace Taltezo.HmiLib.Views.Controls
 		/// Same value HeadingFormat computes for the default "0.00": 0.01° in radians.
 		/// </summary>
 		private double _threshold = 0.00017453292519943294;
-		private StxValueDisplay _headingDisplay;
-		private StxValueDisplay _magneticDeviationDisplay;
+		private CaldeviaValueDisplay _headingDisplay;
+		private CaldeviaValueDisplay _magneticDeviationDisplay;
 		private ICustomVesselView _vesselShape;
 		private Bitmap _backgroundBitmap;
 		private PointF _leftTop = new PointF();
@@ -58,18 +58,18 @@ namespace Taltezo.HmiLib.Views.Controls
 					 ControlStyles.OptimizedDoubleBuffer, true);
 
 			_compassRose = new CompassRoseShape();
-			_compassRose.LightColour = StxColourTypes.Selected;
-			_compassRose.DarkColour = StxColourTypes.Default;
+			_compassRose.LightColour = CaldeviaColourTypes.Selected;
+			_compassRose.DarkColour = CaldeviaColourTypes.Default;
 			_compassRose.ShowLabels = true;
 
-			_headingDisplay = new StxValueDisplay();
+			_headingDisplay = new CaldeviaValueDisplay();
 			_headingDisplay.Value = Speed.FormatSpeed( double.NaN );
 			_headingDisplay.ValueName = "Hdg";
 			_headingDisplay.ValueUnit = Angle.Unit( 1.0 );
 			_headingDisplay.Visible = false;
 			this.Controls.Add( _headingDisplay );
 
-			_magneticDeviationDisplay = new StxValueDisplay();
+			_magneticDeviationDisplay = new CaldeviaValueDisplay();
 			_magneticDeviationDisplay.Value = Speed.FormatSpeed( double.NaN );
 			_magneticDeviationDisplay.ValueName = "Var";
 			_magneticDeviationDisplay.ValueUnit = Angle.Unit( 1.0 );
@@ -80,10 +80,10 @@ namespace Taltezo.HmiLib.Views.Controls
 			ReCalcSize();
 
 			// hook up colours changed event
-			StxColours.SystemColoursChanged += new EventHandler( StxColours_SystemColoursChanged );
+			CaldeviaColours.SystemColoursChanged += new EventHandler( CaldeviaColours_SystemColoursChanged );
 
-			_indicatorFont = StxFonts.GetScaledFont( StxFonts.MediumFont, OuterDiagramBounds.Width * 0.037f );
-			_staticIndicatorFont = StxFonts.GetScaledFont( StxFonts.MediumFont, OuterDiagramBounds.Width * 0.03f );
+			_indicatorFont = CaldeviaFonts.GetScaledFont( CaldeviaFonts.MediumFont, OuterDiagramBounds.Width * 0.037f );
+			_staticIndicatorFont = CaldeviaFonts.GetScaledFont( CaldeviaFonts.MediumFont, OuterDiagramBounds.Width * 0.03f );
 		}
 
 		[Browsable( false )]
@@ -167,7 +167,7 @@ namespace Taltezo.HmiLib.Views.Controls
 		{
 			get
 			{
-				return StxPens.DarkDarkLine;
+				return CaldeviaPens.DarkDarkLine;
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace Taltezo.HmiLib.Views.Controls
 		{
 			get
 			{
-				return StxBrushes.LightBackground;
+				return CaldeviaBrushes.LightBackground;
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace Taltezo.HmiLib.Views.Controls
 		{
 			get
 			{
-				return StxBrushes.WindowBackground;
+				return CaldeviaBrushes.WindowBackground;
 			}
 		}
 
@@ -444,7 +444,7 @@ namespace Taltezo.HmiLib.Views.Controls
 			{
 				// no background
 				pevent.Graphics.Clear( 
-					StxColours.WindowBackground );
+					CaldeviaColours.WindowBackground );
 			}
 		}
 
@@ -473,7 +473,7 @@ namespace Taltezo.HmiLib.Views.Controls
 			{
 				// SystemColoursChanged is a static event, which would keep this control reachable
 				// if left hooked.
-				StxColours.SystemColoursChanged -= new EventHandler( StxColours_SystemColoursChanged );
+				CaldeviaColours.SystemColoursChanged -= new EventHandler( CaldeviaColours_SystemColoursChanged );
 				if (_backgroundBitmap != null)
 					_backgroundBitmap.Dispose();
 				if (_indicatorFont != null)
@@ -522,10 +522,10 @@ namespace Taltezo.HmiLib.Views.Controls
 
 			if (_indicatorFont != null)
 				_indicatorFont.Dispose();
-			_indicatorFont = StxFonts.GetScaledFont( StxFonts.MediumFont, OuterDiagramBounds.Width * 0.037f );
+			_indicatorFont = CaldeviaFonts.GetScaledFont( CaldeviaFonts.MediumFont, OuterDiagramBounds.Width * 0.037f );
 			if (_staticIndicatorFont != null)
 				_staticIndicatorFont.Dispose();
-			_staticIndicatorFont = StxFonts.GetScaledFont( StxFonts.MediumFont, OuterDiagramBounds.Width * 0.03f );
+			_staticIndicatorFont = CaldeviaFonts.GetScaledFont( CaldeviaFonts.MediumFont, OuterDiagramBounds.Width * 0.03f );
 
 			Size displaySize = new Size( (int)Math.Round( ClientSize.Width * 0.275 ), (int)Math.Round( ClientSize.Height * 0.055 ) );
 
@@ -560,7 +560,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
 				using (Graphics g = Graphics.FromImage( _backgroundBitmap ))
 				{
-					g.Clear( StxColours.WindowBackground );
+					g.Clear( CaldeviaColours.WindowBackground );
 					// This order sets the stacking: the north label and rose are drawn over the
 					// dial.
 					DrawBackground( g );
@@ -580,7 +580,7 @@ namespace Taltezo.HmiLib.Views.Controls
 				labelLocation.X += LeftTop.X;
 				labelLocation.Y += LeftTop.Y;
 
-				using (Font directionIndicatorFont = StxFonts.GetScaledFont( StxFonts.MediumFont, CanvasWidth * 0.03f ))
+				using (Font directionIndicatorFont = CaldeviaFonts.GetScaledFont( CaldeviaFonts.MediumFont, CanvasWidth * 0.03f ))
 				using (StringFormat s = new StringFormat())
 				{
 					s.Alignment = StringAlignment.Center;
@@ -595,7 +595,7 @@ namespace Taltezo.HmiLib.Views.Controls
 						direction = "Magnetic\nN";
 					}
 
-					g.DrawString( direction, directionIndicatorFont, StxBrushes.LabelText, labelLocation, s );
+					g.DrawString( direction, directionIndicatorFont, CaldeviaBrushes.LabelText, labelLocation, s );
 				}
 			}
 		}
@@ -616,7 +616,7 @@ namespace Taltezo.HmiLib.Views.Controls
 				// do magnetic label too
 				if (_useMagneticNorth)
 				{
-					using (Font magneticFont = StxFonts.GetScaledFont( StxFonts.SmallFont, size * 0.1f ))
+					using (Font magneticFont = CaldeviaFonts.GetScaledFont( CaldeviaFonts.SmallFont, size * 0.1f ))
 					using (StringFormat s = new StringFormat())
 					{
 						s.Alignment = StringAlignment.Far;
@@ -627,7 +627,7 @@ namespace Taltezo.HmiLib.Views.Controls
 						loc.X = _compassRose.Location.X + size / 2;
 						loc.Y = _compassRose.Location.Y + size / 2;
 
-						g.DrawString( magneticText, magneticFont, StxBrushes.LabelText, loc, s );
+						g.DrawString( magneticText, magneticFont, CaldeviaBrushes.LabelText, loc, s );
 					}
 				}
 			}
@@ -669,12 +669,12 @@ namespace Taltezo.HmiLib.Views.Controls
 					format.LineAlignment = StringAlignment.Far;
 
 					PointF hdgLocation = new PointF( offset.Width + offset.Height, 0 );
-					g.DrawString( "Magnetic var", StaticIndicatorFont, StxBrushes.LabelText, 0, 0, format );
+					g.DrawString( "Magnetic var", StaticIndicatorFont, CaldeviaBrushes.LabelText, 0, 0, format );
 
 					string deviationText = String.Format( ENFormat.FrameworkCulture, "{0}{1} {2}", Angle.FormatAngle( deviation, 1 ), Angle.Unit( deviation ), magneticDeviation );
 					
 					// this is magnetic variation
-					g.DrawString( deviationText, StaticIndicatorFont, StxBrushes.ControlText, hdgLocation, format );
+					g.DrawString( deviationText, StaticIndicatorFont, CaldeviaBrushes.ControlText, hdgLocation, format );
 				}
 
 				g.EndContainer( containerState );
@@ -705,8 +705,8 @@ namespace Taltezo.HmiLib.Views.Controls
 						mat.RotateAt( Convert.ToSingle( Units.RadToDeg( CurrentHeading ) ) - 90, new PointF( bounds.Width / 2, bounds.Height / 2) );
 						g.Transform = mat;
 
-						VesselShape.VesselForegroundColour = StxColours.DarkDarkLine;
-						VesselShape.VesselBackgroundColour = Color.FromArgb( 50, StxColours.DarkDarkLine);
+						VesselShape.VesselForegroundColour = CaldeviaColours.DarkDarkLine;
+						VesselShape.VesselBackgroundColour = Color.FromArgb( 50, CaldeviaColours.DarkDarkLine);
 
 						VesselShape.Paint( g );
 					}
@@ -719,7 +719,7 @@ namespace Taltezo.HmiLib.Views.Controls
 						g.Transform = mat;
 
 						// draw shape
-						Shapes.DrawShape( _symbolShape, g, StxColours.DarkDarkLine, Color.FromArgb( 50, StxColours.DarkDarkLine ), _canvasWidth * _shapeWidth, _canvasWidth * _shapeHeight );
+						Shapes.DrawShape( _symbolShape, g, CaldeviaColours.DarkDarkLine, Color.FromArgb( 50, CaldeviaColours.DarkDarkLine ), _canvasWidth * _shapeWidth, _canvasWidth * _shapeHeight );
 					}
 
 					g.EndContainer( containerState );
@@ -753,7 +753,7 @@ namespace Taltezo.HmiLib.Views.Controls
 			// background at the rim, grey 10% in, black at the centre. The dial drawn on top
 			// leaves only the rim showing, as a shadow.
 			cb.Positions = new float[] { 0, 0.1f, 1 };
-			cb.Colors = new Color[] { Color.FromArgb( 16, StxColours.WindowBackground ), StxColours.GetColour( Color.FromArgb( 95, 95, 95 ) ), StxColours.GetColour( Color.Black ) };
+			cb.Colors = new Color[] { Color.FromArgb( 16, CaldeviaColours.WindowBackground ), CaldeviaColours.GetColour( Color.FromArgb( 95, 95, 95 ) ), CaldeviaColours.GetColour( Color.Black ) };
 			PathGradientBrush brush = new PathGradientBrush( path );
 			brush.InterpolationColors = cb;
 			g.FillEllipse( brush, bounds );
@@ -815,7 +815,7 @@ namespace Taltezo.HmiLib.Views.Controls
 			UpdateBitmapCache();
 		}
 
-		private void StxColours_SystemColoursChanged( object sender, EventArgs e )
+		private void CaldeviaColours_SystemColoursChanged( object sender, EventArgs e )
 		{
 			UpdateBitmapCache();
 		}

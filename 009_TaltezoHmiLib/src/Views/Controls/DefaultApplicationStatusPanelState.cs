@@ -9,15 +9,15 @@ namespace Taltezo.HmiLib.Views.Controls
     /// </summary>
     public class DefaultApplicationStatusPanelState : IApplicationStatusPanelState
     {
-        private StxColourTypes _fillColour;
-        private StxColourTypes _textColour;
+        private CaldeviaColourTypes _fillColour;
+        private CaldeviaColourTypes _textColour;
 
         /// <summary>
         /// Initializes a new instance of the DefaultApplicationStatusPanelState class.
         /// </summary>
         /// <param name="fillColour">Background colour of indicator.</param>
         /// <param name="textColour">Colour of text.</param>
-        public DefaultApplicationStatusPanelState(StxColourTypes fillColour, StxColourTypes textColour)
+        public DefaultApplicationStatusPanelState(CaldeviaColourTypes fillColour, CaldeviaColourTypes textColour)
         {
             _fillColour = fillColour;
             _textColour = textColour;
@@ -34,14 +34,14 @@ namespace Taltezo.HmiLib.Views.Controls
         {
             // The brush is created per paint and disposed. The border pen comes from a shared set
             // and is not disposed here.
-            using (Brush b = new SolidBrush(StxColours.GetColour(_fillColour)))
+            using (Brush b = new SolidBrush(CaldeviaColours.GetColour(_fillColour)))
             {
                 g.FillRectangle(b, rect);
-                g.DrawRectangle(StxPens.DisabledControlText, rect);
+                g.DrawRectangle(CaldeviaPens.DisabledControlText, rect);
 
                 // NoPrefix stops an ampersand in the label from being treated as a mnemonic
                 // underline.
-                TextRenderer.DrawText(g, label, font, rect, StxColours.GetColour(_textColour), TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
+                TextRenderer.DrawText(g, label, font, rect, CaldeviaColours.GetColour(_textColour), TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
             }
         }
     }

@@ -9,9 +9,9 @@ namespace Taltezo.HmiLib.Views.Controls
     public class DefaultApplicationStatusPanelSystemState : IApplicationStatusPanelSystemState
     {
         private string _labelText;
-        private StxColourTypes _backgroundColour;
+        private CaldeviaColourTypes _backgroundColour;
 
-        public DefaultApplicationStatusPanelSystemState(string labelText, StxColourTypes backgroundColour)
+        public DefaultApplicationStatusPanelSystemState(string labelText, CaldeviaColourTypes backgroundColour)
         {
             _labelText = labelText;
             _backgroundColour = backgroundColour;
@@ -25,7 +25,7 @@ namespace Taltezo.HmiLib.Views.Controls
             }
         }
 
-        public StxColourTypes BackgroundColour
+        public CaldeviaColourTypes BackgroundColour
         {
             get 
             {

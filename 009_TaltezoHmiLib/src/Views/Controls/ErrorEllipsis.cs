@@ -20,7 +20,7 @@ namespace Taltezo.HmiLib.Views.Controls
     /// edge of the circle, with optional distance rings and labels, and fills it by PVT sensor
     /// status.
     /// </summary>
-    public class ErrorEllipsis : StxPanel, IRedrawModeSupport
+    public class ErrorEllipsis : CaldeviaPanel, IRedrawModeSupport
     {
         private delegate void UpdateMethodDelegate();
         
@@ -144,7 +144,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
         protected override void OnPaintBackground(PaintEventArgs e)
         {
-            e.Graphics.Clear(StxColours.WindowBackground);
+            e.Graphics.Clear(CaldeviaColours.WindowBackground);
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             e.Graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
@@ -153,8 +153,8 @@ namespace Taltezo.HmiLib.Views.Controls
             // falls inside.
             RectangleF evBounds = EllipseClientRectangle;
             Taltezo.UI.Controls.Common.Common.DrawCircularShadow(e.Graphics, evBounds, evBounds.Width * 0.015f);
-            e.Graphics.FillEllipse(StxBrushes.WindowBackground, evBounds);
-            e.Graphics.DrawEllipse(StxPens.DarkDarkLine, evBounds);
+            e.Graphics.FillEllipse(CaldeviaBrushes.WindowBackground, evBounds);
+            e.Graphics.DrawEllipse(CaldeviaPens.DarkDarkLine, evBounds);
             
         }
 
@@ -193,9 +193,9 @@ namespace Taltezo.HmiLib.Views.Controls
             g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
             // The label size follows the control size, 2% of Diameter. The font is created on each
             // call and disposed after drawing.
-            Font labelFont = ScaleFont(StxFonts.SmallFont, Diameter * 0.02f);
+            Font labelFont = ScaleFont(CaldeviaFonts.SmallFont, Diameter * 0.02f);
             PointF transPoint = new PointF(upperLeftLocation.X, upperLeftLocation.Y);
-            g.DrawString(text, labelFont, StxBrushes.DarkDarkLine, transPoint);
+            g.DrawString(text, labelFont, CaldeviaBrushes.DarkDarkLine, transPoint);
             labelFont.Dispose();
         }
 
@@ -245,7 +245,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
                 // Draw the ellipse shape
                 e.Graphics.FillEllipse(EllipsisBrush, el);
-                g.DrawEllipse(StxPens.DarkDarkLine, el);
+                g.DrawEllipse(CaldeviaPens.DarkDarkLine, el);
 
                 // Reset the transformation
                 e.Graphics.ResetTransform();
@@ -299,16 +299,16 @@ namespace Taltezo.HmiLib.Views.Controls
                 {
                     cutterBand.Inflate(-inflateWidth, -inflateWidth);
                     CalculateTick(new PointF(extraEllW, cutterBand.Top), false, out start, out end);
-                    g.DrawLine(StxPens.DarkDarkLine, start, end);
+                    g.DrawLine(CaldeviaPens.DarkDarkLine, start, end);
 
                     CalculateTick(new PointF(cutterBand.Right, extraEllH), true, out start, out end);
-                    g.DrawLine(StxPens.DarkDarkLine, start, end);
+                    g.DrawLine(CaldeviaPens.DarkDarkLine, start, end);
 
                     CalculateTick(new PointF(extraEllW, cutterBand.Bottom), false, out start, out end);
-                    g.DrawLine(StxPens.DarkDarkLine, start, end);
+                    g.DrawLine(CaldeviaPens.DarkDarkLine, start, end);
 
                     CalculateTick(new PointF(cutterBand.Left, extraEllH), true, out start, out end);
-                    g.DrawLine(StxPens.DarkDarkLine, start, end);
+                    g.DrawLine(CaldeviaPens.DarkDarkLine, start, end);
 
                     // Labels above the crosshairs in the ellipse
                     PointF topLabelUpperLeft = new PointF(cutterBand.Left + cutterBand.Width / 2, cutterBand.Top);
@@ -316,8 +316,8 @@ namespace Taltezo.HmiLib.Views.Controls
 
                 }
 
-                g.DrawLine(StxPens.DarkDarkLine, new PointF(extraEllW, ellipseSpace.Top), new PointF(extraEllW, ellipseSpace.Bottom));
-                g.DrawLine(StxPens.DarkDarkLine, new PointF(ellipseSpace.Left, extraEllH), new PointF(ellipseSpace.Right, extraEllH));
+                g.DrawLine(CaldeviaPens.DarkDarkLine, new PointF(extraEllW, ellipseSpace.Top), new PointF(extraEllW, ellipseSpace.Bottom));
+                g.DrawLine(CaldeviaPens.DarkDarkLine, new PointF(ellipseSpace.Left, extraEllH), new PointF(ellipseSpace.Right, extraEllH));
 
             }
             g.EndContainer(cnt);
@@ -504,9 +504,9 @@ namespace Taltezo.HmiLib.Views.Controls
             {
                 switch (PVTSensorStatus)
                 {
-                    case SensorStatus.OK: return StxBrushes.SafeBackground;
-                    case SensorStatus.Caution: return StxBrushes.CautionBackground;
-                    default: return StxBrushes.UnsafeBackground;
+                    case SensorStatus.OK: return CaldeviaBrushes.SafeBackground;
+                    case SensorStatus.Caution: return CaldeviaBrushes.CautionBackground;
+                    default: return CaldeviaBrushes.UnsafeBackground;
                 }
 
             }

@@ -14,7 +14,7 @@ namespace Taltezo.HmiLib.Views.Controls
     /// This is a custom control displaying compass headings. The control
     /// is scalable, anti-aliased and colored using Taltezo dynamic colours.
     /// </summary>
-    public class HeadingControl : Control, IStxAnimate
+    public class HeadingControl : Control, ICaldeviaAnimate
     {
         /// <summary>
         /// Heading values are in radians, so this threshold is half a degree (pi/360 rad). Changes
@@ -28,16 +28,16 @@ namespace Taltezo.HmiLib.Views.Controls
         private RectangleF _centerCircle;
 
         private bool _headUp;
-        private StxColourTypes _dialColour; // Colour of compass dial
-        private StxColourTypes _indicatorColour; // Colour of the dial indicator(s)
+        private CaldeviaColourTypes _dialColour; // Colour of compass dial
+        private CaldeviaColourTypes _indicatorColour; // Colour of the dial indicator(s)
 
         private PointF[] _upperIndicator; // List of vertices for upper (within dial) indicator
         private PointF[] _lowerIndicator; // List of vertices for heading indicator just below the dial
 
         private float _tickFontSize = 18;
-        private StxFillLabel _lblStatus;
+        private CaldeviaFillLabel _lblStatus;
         private HeadingLabel _lblValue;
-        private StxFillLabel _lblUnit;
+        private CaldeviaFillLabel _lblUnit;
 
         /// <summary>
         /// Holds the dial face and its labels, drawn for a heading of 0. Head-up rotation is
@@ -65,15 +65,15 @@ namespace Taltezo.HmiLib.Views.Controls
                 ControlStyles.AllPaintingInWmPaint |
                 ControlStyles.OptimizedDoubleBuffer, true);
 
-            _dialColour = StxColourTypes.WindowBackground;
-            _indicatorColour = StxColourTypes.DarkLine;
+            _dialColour = CaldeviaColourTypes.WindowBackground;
+            _indicatorColour = CaldeviaColourTypes.DarkLine;
 
             _clientRectangle = RectangleF.Empty;
 
-            _lblStatus = new StxFillLabel();
+            _lblStatus = new CaldeviaFillLabel();
             _lblStatus.FillRatio = 1.3f;
-            _lblStatus.FontColour = StxColourTypes.MediumBackground;
-            _lblStatus.FontType = StxFontTypes.Normal;
+            _lblStatus.FontColour = CaldeviaColourTypes.MediumBackground;
+            _lblStatus.FontType = CaldeviaFontTypes.Normal;
             _lblStatus.Name = "lblValue";
             _lblStatus.ScaleHeightOnly = true;
             _lblStatus.Text = string.Empty;
@@ -83,18 +83,18 @@ namespace Taltezo.HmiLib.Views.Controls
 
             _lblValue = new HeadingLabel();
             _lblValue.FillRatio = 1.3f;
-            _lblValue.FontColour = StxColourTypes.DarkLine;
-            _lblValue.FontType = StxFontTypes.Normal;
+            _lblValue.FontColour = CaldeviaColourTypes.DarkLine;
+            _lblValue.FontType = CaldeviaFontTypes.Normal;
             _lblValue.Name = "lblValue";
             _lblValue.Heading = double.NaN;
             _lblValue.TextAlign = ContentAlignment.BottomCenter;
 
             Controls.Add(_lblValue);
 
-            _lblUnit = new StxFillLabel();
+            _lblUnit = new CaldeviaFillLabel();
             _lblUnit.FillRatio = 1.3f;
-            _lblUnit.FontColour = StxColourTypes.MediumBackground;
-            _lblUnit.FontType = StxFontTypes.Normal;
+            _lblUnit.FontColour = CaldeviaColourTypes.MediumBackground;
+            _lblUnit.FontType = CaldeviaFontTypes.Normal;
             _lblUnit.Name = "lblUnit";
             _lblUnit.ScaleHeightOnly = true;
             _lblUnit.Text = "deg";
@@ -104,7 +104,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
             // This is a static event, so it keeps a reference to this control until Dispose
             // unsubscribes.
-            StxColours.SystemColoursChanged += OnSystemColoursChanged;
+            CaldeviaColours.SystemColoursChanged += OnSystemColoursChanged;
         }
 
         /// <summary>
@@ -137,8 +137,8 @@ namespace Taltezo.HmiLib.Views.Controls
         /// Gets or sets the colour of the compass dial
         /// </summary>
         [Description("Colour of compass dial")]
-        [DefaultValue(StxColourTypes.WindowBackground)]
-        public StxColourTypes DialColor
+        [DefaultValue(CaldeviaColourTypes.WindowBackground)]
+        public CaldeviaColourTypes DialColor
         {
             get
             {
@@ -158,9 +158,9 @@ namespace Taltezo.HmiLib.Views.Controls
         /// <summary>
         /// Gets or sets the colour of the indicators
         /// </summary>
-        [DefaultValue(StxColourTypes.DarkLine)]
+        [DefaultValue(CaldeviaColourTypes.DarkLine)]
         [Description("Colour of indicator arrows")]
-        public StxColourTypes IndicatorColor
+        public CaldeviaColourTypes IndicatorColor
         {
             get
             {
@@ -215,8 +215,8 @@ namespace Taltezo.HmiLib.Views.Controls
         /// Gets or sets the heading label
         /// </summary>
         [Description("Heading label colour")]
-        [DefaultValue(StxColourTypes.DarkLine)]
-        public StxColourTypes HeadingColour
+        [DefaultValue(CaldeviaColourTypes.DarkLine)]
+        public CaldeviaColourTypes HeadingColour
         {
             get
             {
@@ -276,8 +276,8 @@ namespace Taltezo.HmiLib.Views.Controls
         /// Gets or sets the status label colour
         /// </summary>
         [Description("Status label colour")]
-        [DefaultValue(StxColourTypes.MediumBackground)]
-        public StxColourTypes StatusColour
+        [DefaultValue(CaldeviaColourTypes.MediumBackground)]
+        public CaldeviaColourTypes StatusColour
         {
             get
             {
@@ -296,14 +296,14 @@ namespace Taltezo.HmiLib.Views.Controls
         protected override void OnPaintBackground(PaintEventArgs pevent)
         {
             // Make sure the control is empty when painting, even if too small to cover the control
-            pevent.Graphics.Clear(StxColours.WindowBackground);
+            pevent.Graphics.Clear(CaldeviaColours.WindowBackground);
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Color dialShadowColour = StxColours.GetColour(Color.Black);
+            Color dialShadowColour = CaldeviaColours.GetColour(Color.Black);
 
-            Color dialColor = StxColours.GetColour(DialColor);
+            Color dialColor = CaldeviaColours.GetColour(DialColor);
 
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -367,10 +367,10 @@ namespace Taltezo.HmiLib.Views.Controls
                 
                 // The centre is filled with the window background so that only the labels, which
                 // are child controls, show there.
-                e.Graphics.FillEllipse(StxBrushes.WindowBackground, inner);
-                e.Graphics.FillPath(StxBrushes.WindowBackground, roundBorder);
+                e.Graphics.FillEllipse(CaldeviaBrushes.WindowBackground, inner);
+                e.Graphics.FillPath(CaldeviaBrushes.WindowBackground, roundBorder);
 
-                using (Pen whiteLinePen2 = new Pen(StxColours.DarkDarkLine, 2))
+                using (Pen whiteLinePen2 = new Pen(CaldeviaColours.DarkDarkLine, 2))
                     e.Graphics.DrawEllipse(whiteLinePen2, _clientRectangle);
             }
 
@@ -385,7 +385,7 @@ namespace Taltezo.HmiLib.Views.Controls
             {
                 dialgraph.SmoothingMode = SmoothingMode.AntiAlias;
                 dialgraph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                dialgraph.Clear(StxColours.WindowBackground); // fill the whole cache with the window background
+                dialgraph.Clear(CaldeviaColours.WindowBackground); // fill the whole cache with the window background
                 // Paint dial background
                 using (SolidBrush b = new SolidBrush(dialColour))
                 {
@@ -451,7 +451,7 @@ namespace Taltezo.HmiLib.Views.Controls
                     m.RotateAt(angle, center, MatrixOrder.Append);
                     g.Transform = m;
 
-                    using (var indicatorBrush = new SolidBrush(StxColours.GetColour(IndicatorColor)))
+                    using (var indicatorBrush = new SolidBrush(CaldeviaColours.GetColour(IndicatorColor)))
                     {
                         g.FillPolygon(indicatorBrush, _upperIndicator);
                         g.FillPolygon(indicatorBrush, _lowerIndicator);
@@ -489,16 +489,16 @@ namespace Taltezo.HmiLib.Views.Controls
 
             // In head-up mode north is shown in the value colour so it can still be found as the
             // dial turns.
-            Brush northColour = (HeadUp) ? StxBrushes.ValueColour : StxBrushes.LightBackground;
-            PaintMajorLabels(g, rotationPoint, basePoint, northColour, StxBrushes.LightBackground);
-            PaintMinorLabels(g, rotationPoint, basePoint, StxBrushes.LightBackground);
+            Brush northColour = (HeadUp) ? CaldeviaBrushes.ValueColour : CaldeviaBrushes.LightBackground;
+            PaintMajorLabels(g, rotationPoint, basePoint, northColour, CaldeviaBrushes.LightBackground);
+            PaintMinorLabels(g, rotationPoint, basePoint, CaldeviaBrushes.LightBackground);
             // The four calls draw every 15-degree value except multiples of 45, which carry
             // letters. For example, a start of 15 gives 15, 105, 195 and 285.
-            PaintValueLabels(g, rotationPoint, basePoint, 15, StxBrushes.WindowBackground);
+            PaintValueLabels(g, rotationPoint, basePoint, 15, CaldeviaBrushes.WindowBackground);
 
-            PaintValueLabels(g, rotationPoint, basePoint, 30, StxBrushes.WindowBackground);
-            PaintValueLabels(g, rotationPoint, basePoint, 60, StxBrushes.WindowBackground);
-            PaintValueLabels(g, rotationPoint, basePoint, 75, StxBrushes.WindowBackground);
+            PaintValueLabels(g, rotationPoint, basePoint, 30, CaldeviaBrushes.WindowBackground);
+            PaintValueLabels(g, rotationPoint, basePoint, 60, CaldeviaBrushes.WindowBackground);
+            PaintValueLabels(g, rotationPoint, basePoint, 75, CaldeviaBrushes.WindowBackground);
 
             g.EndContainer(gc);
         }
@@ -519,12 +519,12 @@ namespace Taltezo.HmiLib.Views.Controls
 
             using (Matrix m = new Matrix())
             {
-                using (Font northFont = StxFonts.GetScaledFont(StxFonts.SmallFont, _tickFontSize * NORTH_SCALE))
+                using (Font northFont = CaldeviaFonts.GetScaledFont(CaldeviaFonts.SmallFont, _tickFontSize * NORTH_SCALE))
                 {
                     g.DrawString("N", northFont, northBrush, basePoint, sf);
                 }
 
-                using (Font otherFont = StxFonts.GetScaledFont(StxFonts.SmallFont, _tickFontSize))
+                using (Font otherFont = CaldeviaFonts.GetScaledFont(CaldeviaFonts.SmallFont, _tickFontSize))
                 {
                     // Reset matrix
                     m.Reset();
@@ -568,7 +568,7 @@ namespace Taltezo.HmiLib.Views.Controls
             using (Matrix m = new Matrix())
             {
                 // Intercardinal letters use half the cardinal font size.
-                using (Font otherFont = StxFonts.GetScaledFont(StxFonts.SmallFont, _tickFontSize / 2))
+                using (Font otherFont = CaldeviaFonts.GetScaledFont(CaldeviaFonts.SmallFont, _tickFontSize / 2))
                 {
                     // Reset matrix
                     m.Reset();
@@ -617,7 +617,7 @@ namespace Taltezo.HmiLib.Views.Controls
             using (Matrix m = new Matrix())
             {
                 // Degree labels use a third of the cardinal font size.
-                using (Font otherFont = StxFonts.GetScaledFont(StxFonts.SmallFont, _tickFontSize / 3))
+                using (Font otherFont = CaldeviaFonts.GetScaledFont(CaldeviaFonts.SmallFont, _tickFontSize / 3))
                 {
                     // Reset matrix
                     m.Reset();
@@ -759,7 +759,7 @@ namespace Taltezo.HmiLib.Views.Controls
             base.Dispose(disposing);
             if (disposing)
             {
-                StxColours.SystemColoursChanged -= OnSystemColoursChanged;
+                CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
                 _lblStatus.Dispose();
                 _lblValue.Dispose();
                 _lblUnit.Dispose();
@@ -807,7 +807,7 @@ namespace Taltezo.HmiLib.Views.Controls
             }
         }
 
-        #region IStxAnimate
+        #region ICaldeviaAnimate
 
         public void Animate()
         {
@@ -824,7 +824,7 @@ namespace Taltezo.HmiLib.Views.Controls
         /// This label draws the whole-degree part of the heading in a large font and the decimal
         /// part, including the point, in a half-size font, with the baselines aligned.
         /// </summary>
-        private class HeadingLabel : StxLabel
+        private class HeadingLabel : CaldeviaLabel
         {
             double _heading;
             float _ratio;
@@ -919,7 +919,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 sf.FormatFlags = StringFormatFlags.FitBlackBox | StringFormatFlags.NoWrap | StringFormatFlags.LineLimit;
                 sf.Trimming = StringTrimming.EllipsisWord;
 
-                using (SolidBrush fontBrush = new SolidBrush(StxColours.GetColour(base.FontColour)))
+                using (SolidBrush fontBrush = new SolidBrush(CaldeviaColours.GetColour(base.FontColour)))
                 {
                     if (HeadingLabelDecimals > 0)
                     {
@@ -999,7 +999,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
             private void CheckFont()
             {
-                Font baseFont = StxFonts.GetFont(base.FontType);
+                Font baseFont = CaldeviaFonts.GetFont(base.FontType);
                 // The font size follows the label height. For example, a height of 52 with a ratio
                 // of 1.3 gives a 40 px main font and a 20 px small font.
                 float size = this.Height / _ratio;

@@ -33,18 +33,18 @@ namespace Taltezo.HmiLib.Views.Controls
         /// Runs from the base constructor, before this class's constructor body has executed, so
         /// the property values read here are the field defaults.
         /// </summary>
-        protected override void InitializeToolTip(StxToolTip toolTip)
+        protected override void InitializeToolTip(CaldeviaToolTip toolTip)
         {
             toolTip.Size = new Size(190, 100);
 
-            StxToolTipLabelItem linkNameItem = new StxToolTipLabelItem("LinkName", ValueFormatting.FormatLabel, "Link:", this.LinkName);
-            StxToolTipLabelItem stationCountItem = new StxToolTipLabelItem("StationCount", ValueFormatting.FormatStationCount, "Stations:", this.DeviceCount);
-            StxToolTipLabelItem stationCountUsedItem = new StxToolTipLabelItem("StationUsedCount", ValueFormatting.FormatStationCount, "Stations used:", this.ActiveDeviceCount);
-            StxToolTipLabelItem averageAgeItem = new StxToolTipLabelItem("AverageAge", this.FormatAverageAge, "Average age:", this.SignalAge);
-            StxToolTipLabelItem maxAgeItem = new StxToolTipLabelItem("MaxAge", ValueFormatting.FormatAge, "Max age:", this.MaxSignalAge);
+            CaldeviaToolTipLabelItem linkNameItem = new CaldeviaToolTipLabelItem("LinkName", ValueFormatting.FormatLabel, "Link:", this.LinkName);
+            CaldeviaToolTipLabelItem stationCountItem = new CaldeviaToolTipLabelItem("StationCount", ValueFormatting.FormatStationCount, "Stations:", this.DeviceCount);
+            CaldeviaToolTipLabelItem stationCountUsedItem = new CaldeviaToolTipLabelItem("StationUsedCount", ValueFormatting.FormatStationCount, "Stations used:", this.ActiveDeviceCount);
+            CaldeviaToolTipLabelItem averageAgeItem = new CaldeviaToolTipLabelItem("AverageAge", this.FormatAverageAge, "Average age:", this.SignalAge);
+            CaldeviaToolTipLabelItem maxAgeItem = new CaldeviaToolTipLabelItem("MaxAge", ValueFormatting.FormatAge, "Max age:", this.MaxSignalAge);
             // The identifiers registered here must match the strings used by the property setters
             // and by the base class ("LinkName", "LinkStatus").
-            StxToolTipLabelItem linkStatusItem = new StxToolTipLabelItem("LinkStatus", ValueFormatting.FormatStatus, "Link status:", this.LinkStatus);
+            CaldeviaToolTipLabelItem linkStatusItem = new CaldeviaToolTipLabelItem("LinkStatus", ValueFormatting.FormatStatus, "Link status:", this.LinkStatus);
 
             toolTip.AddToolTipItem(linkNameItem);
             toolTip.AddToolTipItem(stationCountItem);
@@ -86,7 +86,7 @@ namespace Taltezo.HmiLib.Views.Controls
             { 
                 this.deviceCount = value;
 
-                StxToolTipLabelItem stationCountItem = this.GetToolTipItemByIdentifier("StationCount");
+                CaldeviaToolTipLabelItem stationCountItem = this.GetToolTipItemByIdentifier("StationCount");
                 stationCountItem.Value = value;
             }
         }
@@ -114,7 +114,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 {
                     this.activeDeviceCount = value;
 
-                    StxToolTipLabelItem stationCountUsedItem = this.GetToolTipItemByIdentifier("StationUsedCount");
+                    CaldeviaToolTipLabelItem stationCountUsedItem = this.GetToolTipItemByIdentifier("StationUsedCount");
                     stationCountUsedItem.Value = value;
                 }
             }
@@ -139,7 +139,7 @@ namespace Taltezo.HmiLib.Views.Controls
             {
                 this.signalAge = value;
 
-                StxToolTipLabelItem averageAgeItem = this.GetToolTipItemByIdentifier("AverageAge");
+                CaldeviaToolTipLabelItem averageAgeItem = this.GetToolTipItemByIdentifier("AverageAge");
                 averageAgeItem.Value = value;
             }
         }
@@ -163,7 +163,7 @@ namespace Taltezo.HmiLib.Views.Controls
             {
                 this.maxSignalAge = value;
 
-                StxToolTipLabelItem maxAgeItem = this.GetToolTipItemByIdentifier("MaxAge");
+                CaldeviaToolTipLabelItem maxAgeItem = this.GetToolTipItemByIdentifier("MaxAge");
                 maxAgeItem.Value = value;
             }
         }

@@ -24,7 +24,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
         private LinkTypes linkType;
         private string linkName;
-        private StxToolTip toolTip;
+        private CaldeviaToolTip toolTip;
         #endregion Fields
 
         #region Events
@@ -127,7 +127,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
                     // The cast result is used directly, so InitializeToolTip in a derived class
                     // must register a label item with the identifier "LinkName".
-                    StxToolTipLabelItem linkNameItem = this.toolTip.ToolTipItemByIdentifier("LinkName") as StxToolTipLabelItem;
+                    CaldeviaToolTipLabelItem linkNameItem = this.toolTip.ToolTipItemByIdentifier("LinkName") as CaldeviaToolTipLabelItem;
                     linkNameItem.Value = value;
 
                     //// Since string value is changed it must be calculated again
@@ -163,7 +163,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
                     // A derived tooltip must register a label item named "LinkStatus", or this
                     // assignment throws.
-                    StxToolTipLabelItem linkStatusItem = this.toolTip.ToolTipItemByIdentifier("LinkStatus") as StxToolTipLabelItem;
+                    CaldeviaToolTipLabelItem linkStatusItem = this.toolTip.ToolTipItemByIdentifier("LinkStatus") as CaldeviaToolTipLabelItem;
                     linkStatusItem.Value = value;
                 }
             }
@@ -210,14 +210,14 @@ namespace Taltezo.HmiLib.Views.Controls
             //// Link labels
             this.linkLabelLine1 = new BarItemLabel
                                 { TextAlign = ContentAlignment.MiddleLeft, 
-                                  FontType = StxFontTypes.Standard,
-                                  FontColour = StxColourTypes.WindowText
+                                  FontType = CaldeviaFontTypes.Standard,
+                                  FontColour = CaldeviaColourTypes.WindowText
                                 };
 
             this.linkLabelLine2 = new BarItemLabel
                                 { TextAlign = ContentAlignment.MiddleLeft,
-                                  FontType = StxFontTypes.Standard,
-                                  FontColour = StxColourTypes.WindowText
+                                  FontType = CaldeviaFontTypes.Standard,
+                                  FontColour = CaldeviaColourTypes.WindowText
                                 };
 
             this.linkStatus = LinkStatus.Unknown;
@@ -225,12 +225,12 @@ namespace Taltezo.HmiLib.Views.Controls
             //// Button which indicate link status and will be used for enable/disable
             this.linkStatusIndicator = new BevelRoundButton
                             {
-                                FontColour = StxColourTypes.WindowText,
+                                FontColour = CaldeviaColourTypes.WindowText,
 
                                 FontSizeRelation = 0.05f,
-                                FontType = StxFontTypes.Standard,
+                                FontType = CaldeviaFontTypes.Standard,
 
-                                ButtonColour = StxColourTypes.ButtonFace,
+                                ButtonColour = CaldeviaColourTypes.ButtonFace,
 
                                 Enabled = enableButton,
 
@@ -245,13 +245,13 @@ namespace Taltezo.HmiLib.Views.Controls
 
             this.Controls.Add(this.linkStatusIndicator);
 
-            this.BackColor = StxColours.WindowBackground;
+            this.BackColor = CaldeviaColours.WindowBackground;
 
             // This subscribes to a static event and is never unsubscribed in Dispose, so the event
             // keeps a reference to this control after it is disposed.
-            StxColours.SystemColoursChanged += this.OnSystemColoursChanged;
+            CaldeviaColours.SystemColoursChanged += this.OnSystemColoursChanged;
 
-            this.toolTip = new StxToolTip();
+            this.toolTip = new CaldeviaToolTip();
             this.InitializeToolTip(this.toolTip);
 
             // The tooltip must exist and be filled before this point, because the LinkName and
@@ -268,7 +268,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
         protected void OnSystemColoursChanged(object sender, EventArgs e)
         {
-            this.BackColor = StxColours.WindowBackground;
+            this.BackColor = CaldeviaColours.WindowBackground;
         }
 
         /// <summary>
@@ -420,26 +420,26 @@ namespace Taltezo.HmiLib.Views.Controls
         /// </summary>
         /// <param name="status">Link status that should be converted.</param>
         /// <returns>Converted color.</returns>
-        protected static StxColourTypes LinkStatusToStxColourType(LinkStatus status)
+        protected static CaldeviaColourTypes LinkStatusToStxColourType(LinkStatus status)
         {
             // NoData and TimeOut share the failure colour, and Inactive, Unknown and any unlisted
             // value fall back to the neutral button face.
             switch (status)
             {
                 case LinkStatus.OK:
-                    return StxColourTypes.StatusOk;
+                    return CaldeviaColourTypes.StatusOk;
 
                 case LinkStatus.NoData:
                 case LinkStatus.TimeOut:
-                    return StxColourTypes.StatusNotOk;
+                    return CaldeviaColourTypes.StatusNotOk;
 
                 case LinkStatus.Warning:
-                    return StxColourTypes.StatusWarning;
+                    return CaldeviaColourTypes.StatusWarning;
 
                 case LinkStatus.Inactive:
                 case LinkStatus.Unknown:
                 default:
-                    return StxColourTypes.ButtonFace;
+                    return CaldeviaColourTypes.ButtonFace;
             }
         }
 
@@ -448,10 +448,10 @@ namespace Taltezo.HmiLib.Views.Controls
         /// </summary>
         /// <param name="linkStatusColor">Link status color to be converted</param>
         /// <returns>BooleanToLinkStatusColor depending on link status color.</returns>
-        protected static bool LinkStatusColorToBoolean(StxColourTypes linkStatusColor)
+        protected static bool LinkStatusColorToBoolean(CaldeviaColourTypes linkStatusColor)
         {
             // Only StatusOk counts as true. Warning and every other colour map to false.
-            if (linkStatusColor == StxColourTypes.StatusOk)
+            if (linkStatusColor == CaldeviaColourTypes.StatusOk)
             {
                 return true;
             }
@@ -466,17 +466,17 @@ namespace Taltezo.HmiLib.Views.Controls
         /// </summary>
         /// <param name="linkIsOk">Indicate if link state is ok.</param>
         /// <returns>LinkStatusColor depending on boolean variable.</returns>
-        protected static StxColourTypes BooleanToLinkStatusColor(bool linkIsOk)
+        protected static CaldeviaColourTypes BooleanToLinkStatusColor(bool linkIsOk)
         {
             // This is not the inverse of LinkStatusToStxColourType: false always gives
             // StatusNotOk, never Warning or the neutral colour.
             if (linkIsOk)
             {
-                return StxColourTypes.StatusOk;
+                return CaldeviaColourTypes.StatusOk;
             }
             else
             {
-                return StxColourTypes.StatusNotOk;
+                return CaldeviaColourTypes.StatusNotOk;
             }
         }
         #endregion Static methods
@@ -485,15 +485,15 @@ namespace Taltezo.HmiLib.Views.Controls
         /// Returns null when the identifier is unknown or the item is not a label item. Callers in
         /// this file dereference the result without checking.
         /// </summary>
-        protected StxToolTipLabelItem GetToolTipItemByIdentifier(string id)
+        protected CaldeviaToolTipLabelItem GetToolTipItemByIdentifier(string id)
         {
-            return this.toolTip.ToolTipItemByIdentifier(id) as StxToolTipLabelItem;
+            return this.toolTip.ToolTipItemByIdentifier(id) as CaldeviaToolTipLabelItem;
         }
 
         /// <summary>
         /// Initializes the tool tip.
         /// </summary>
-        protected abstract void InitializeToolTip(StxToolTip toolTip);
+        protected abstract void InitializeToolTip(CaldeviaToolTip toolTip);
 
         #endregion Methods
 

@@ -47,29 +47,29 @@ namespace Taltezo.HmiLib.Views.Controls
             _vcuStatus = LinkStatus.Unknown;
         }
 
-        protected override void InitializeToolTip( Taltezo.UI.Forms.StxToolTip toolTip )
+        protected override void InitializeToolTip( Taltezo.UI.Forms.CaldeviaToolTip toolTip )
         {
             // The string identifiers given here are the keys the property setters use to find
             // their tooltip items.
             toolTip.Size = new Size( 190, 100 );
 
             // LinkName
-            StxToolTipLabelItem hdr1 = new StxToolTipLabelItem( "LinkName", new StxToolTipLabelItem.FormatValue( ValueFormatting.FormatLabel ), "Link:", LinkName );
+            CaldeviaToolTipLabelItem hdr1 = new CaldeviaToolTipLabelItem( "LinkName", new CaldeviaToolTipLabelItem.FormatValue( ValueFormatting.FormatLabel ), "Link:", LinkName );
 
             // SerialNo
-            StxToolTipLabelItem hdr2 = new StxToolTipLabelItem( "SerialNo", new StxToolTipLabelItem.FormatValue( FormatSerialNo ), "Serial no:", SerialNo );
+            CaldeviaToolTipLabelItem hdr2 = new CaldeviaToolTipLabelItem( "SerialNo", new CaldeviaToolTipLabelItem.FormatValue( FormatSerialNo ), "Serial no:", SerialNo );
 
             // SlotNo
-            StxToolTipLabelItem hdr3 = new StxToolTipLabelItem( "SlotNo", new StxToolTipLabelItem.FormatValue( FormatSlotNo ), "Slot no:", SlotNo );
+            CaldeviaToolTipLabelItem hdr3 = new CaldeviaToolTipLabelItem( "SlotNo", new CaldeviaToolTipLabelItem.FormatValue( FormatSlotNo ), "Slot no:", SlotNo );
 
             // Frequency
-            StxToolTipLabelItem hdr4 = new StxToolTipLabelItem( "Frequency", new StxToolTipLabelItem.FormatValue( FormatFrequency ), "Frequency:", Frequency );
+            CaldeviaToolTipLabelItem hdr4 = new CaldeviaToolTipLabelItem( "Frequency", new CaldeviaToolTipLabelItem.FormatValue( FormatFrequency ), "Frequency:", Frequency );
 
             // VCU Status
-            StxToolTipLabelItem hdr5 = new StxToolTipLabelItem( "VcuStatus", new StxToolTipLabelItem.FormatValue( ValueFormatting.FormatStatus ), "VCU status:", VcuStatus );
+            CaldeviaToolTipLabelItem hdr5 = new CaldeviaToolTipLabelItem( "VcuStatus", new CaldeviaToolTipLabelItem.FormatValue( ValueFormatting.FormatStatus ), "VCU status:", VcuStatus );
 
             // LinkStatus
-            StxToolTipLabelItem hdr6 = new StxToolTipLabelItem( "LinkStatus", new StxToolTipLabelItem.FormatValue( ValueFormatting.FormatStatus ), "Link status:", LinkStatus );
+            CaldeviaToolTipLabelItem hdr6 = new CaldeviaToolTipLabelItem( "LinkStatus", new CaldeviaToolTipLabelItem.FormatValue( ValueFormatting.FormatStatus ), "Link status:", LinkStatus );
 
             // add tool tip items
             toolTip.AddToolTipItem( hdr1 );
@@ -121,7 +121,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 _serialNo = value;
                 // The identifier must match the one given in InitializeToolTip, which has to have
                 // run before this setter is used.
-                StxToolTipLabelItem littemSerial = GetToolTipItemByIdentifier( "SerialNo" );
+                CaldeviaToolTipLabelItem littemSerial = GetToolTipItemByIdentifier( "SerialNo" );
                 littemSerial.Value = value;
             }
         }
@@ -135,7 +135,7 @@ namespace Taltezo.HmiLib.Views.Controls
             set
             {
                 _slotNo = value;
-                StxToolTipLabelItem littemSlot = GetToolTipItemByIdentifier( "SlotNo" );
+                CaldeviaToolTipLabelItem littemSlot = GetToolTipItemByIdentifier( "SlotNo" );
                 littemSlot.Value = value;
             }
         }
@@ -149,7 +149,7 @@ namespace Taltezo.HmiLib.Views.Controls
             set
             {
                 _frequency = value;
-                StxToolTipLabelItem litemFrq = GetToolTipItemByIdentifier( "Frequency" );
+                CaldeviaToolTipLabelItem litemFrq = GetToolTipItemByIdentifier( "Frequency" );
                 litemFrq.Value = value;
             }
         }
@@ -190,7 +190,7 @@ namespace Taltezo.HmiLib.Views.Controls
             set
             {
                 _vcuStatus = value;
-                StxToolTipLabelItem littemVcuStatus = GetToolTipItemByIdentifier( "VcuStatus" );
+                CaldeviaToolTipLabelItem littemVcuStatus = GetToolTipItemByIdentifier( "VcuStatus" );
                 littemVcuStatus.Value = value;
             }
         }

@@ -10,7 +10,7 @@ namespace Taltezo.HmiLib.Views.Controls
 		/// Top-bar panel with three stacked bands: data status, a middle band with nothing drawn in
 		/// it, and the system mode.
 		/// </summary>
-		public class SystemStatusPanel : StxTopBarPanel
+		public class SystemStatusPanel : CaldeviaTopBarPanel
 		{
 			private SystemMode _mode;
 			private SystemDataSourceCategory _category;
@@ -198,7 +198,7 @@ namespace Taltezo.HmiLib.Views.Controls
 				Rectangle modeArea = new Rectangle(1, freqArea.Bottom, this.ClientRectangle.Width - 2, this.ClientRectangle.Bottom - freqArea.Bottom-3);
 
 				string str = "";
-				Color clr = Taltezo.UI.Drawing.StxColours.DisabledControlText;
+				Color clr = Taltezo.UI.Drawing.CaldeviaColours.DisabledControlText;
 				if (!_connected)
 				{
 					// While disconnected, the licence state decides the message and the text stays
@@ -207,7 +207,7 @@ namespace Taltezo.HmiLib.Views.Controls
 				}
 				else
 				{
-					clr = Taltezo.UI.Drawing.StxColours.Value;
+					clr = Taltezo.UI.Drawing.CaldeviaColours.Value;
 					switch (_category)
 					{
 						case SystemDataSourceCategory.Replay:
@@ -241,26 +241,26 @@ namespace Taltezo.HmiLib.Views.Controls
 
 				// Live sources get a smaller font, half the band height, because the text there
 				// may be an address and pool ID; other sources use 0.8 of the height.
-				Font statusFont = Taltezo.UI.Drawing.StxFonts.GetScaledFont(Taltezo.UI.Drawing.StxFonts.TinyFont, statusArea.Height * (_category == SystemDataSourceCategory.Live ? 0.50f : 0.8f));
+				Font statusFont = Taltezo.UI.Drawing.CaldeviaFonts.GetScaledFont(Taltezo.UI.Drawing.CaldeviaFonts.TinyFont, statusArea.Height * (_category == SystemDataSourceCategory.Live ? 0.50f : 0.8f));
 				TextRenderer.DrawText(e.Graphics, str, statusFont, statusArea, clr, TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);				
 				// Each scaled font is disposed right after use because a new one is made on every
 				// paint.
 				statusFont.Dispose();
 
-				statusFont = Taltezo.UI.Drawing.StxFonts.GetScaledFont(Taltezo.UI.Drawing.StxFonts.TinyFont, modeArea.Height * 0.75f);
+				statusFont = Taltezo.UI.Drawing.CaldeviaFonts.GetScaledFont(Taltezo.UI.Drawing.CaldeviaFonts.TinyFont, modeArea.Height * 0.75f);
 				// Any mode other than Operation is drawn as light text on a filled dark band so it
 				// stands out.
 				if (_mode != SystemMode.Operation)
 				{
-					e.Graphics.FillRectangle(Taltezo.UI.Drawing.StxBrushes.DarkDarkLine, modeArea);
-					TextRenderer.DrawText(e.Graphics, ModeString, statusFont, modeArea, Taltezo.UI.Drawing.StxColours.LightBackground, TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);				
+					e.Graphics.FillRectangle(Taltezo.UI.Drawing.CaldeviaBrushes.DarkDarkLine, modeArea);
+					TextRenderer.DrawText(e.Graphics, ModeString, statusFont, modeArea, Taltezo.UI.Drawing.CaldeviaColours.LightBackground, TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);				
 				}
 				else
 				{
-					TextRenderer.DrawText(e.Graphics, ModeString, statusFont, modeArea, Taltezo.UI.Drawing.StxColours.Value, TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);				
+					TextRenderer.DrawText(e.Graphics, ModeString, statusFont, modeArea, Taltezo.UI.Drawing.CaldeviaColours.Value, TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);				
 				
 				}
-				e.Graphics.DrawRectangle(Taltezo.UI.Drawing.StxPens.DarkDarkLine, modeArea);
+				e.Graphics.DrawRectangle(Taltezo.UI.Drawing.CaldeviaPens.DarkDarkLine, modeArea);
 				statusFont.Dispose();
 
 			}

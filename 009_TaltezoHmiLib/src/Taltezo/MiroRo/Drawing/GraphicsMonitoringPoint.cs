@@ -97,15 +97,15 @@ namespace Taltezo.MiroRo.Drawing
 			clientRegion = new Region(gp);
 			gp.Dispose();
 			if (selected) {
-				context.Graphics.DrawEllipse(StxPens.ControlText, new RectangleF(bounds.X-3, bounds.Y-3, bounds.Width+6, bounds.Height+6));
+				context.Graphics.DrawEllipse(CaldeviaPens.ControlText, new RectangleF(bounds.X-3, bounds.Y-3, bounds.Width+6, bounds.Height+6));
 			}
-			context.Graphics.FillEllipse(StxBrushes.DarkDarkLine, bounds);
+			context.Graphics.FillEllipse(CaldeviaBrushes.DarkDarkLine, bounds);
 
 			if (label) {
-				Pen p = new Pen(StxColours.GetColour(System.Drawing.Color.Black));
-				SolidBrush tb = new SolidBrush(StxColours.GetColour(System.Drawing.Color.Black));
-				SolidBrush sb = new SolidBrush(StxColours.GetColour(Color.FromArgb(128, Color.Silver)));
-				SizeF sz = context.Graphics.MeasureString(refpoint.Name, StxFonts.TinyFont);
+				Pen p = new Pen(CaldeviaColours.GetColour(System.Drawing.Color.Black));
+				SolidBrush tb = new SolidBrush(CaldeviaColours.GetColour(System.Drawing.Color.Black));
+				SolidBrush sb = new SolidBrush(CaldeviaColours.GetColour(Color.FromArgb(128, Color.Silver)));
+				SizeF sz = context.Graphics.MeasureString(refpoint.Name, CaldeviaFonts.TinyFont);
 				// A NaN heading is treated as 0, so with no heading the label goes below and to
 				// the left of the point.
 				double angle = Units.RadToDeg(Units.NormalizeHeading(double.IsNaN(heading) ? 0 : heading));
@@ -132,7 +132,7 @@ namespace Taltezo.MiroRo.Drawing
 				context.Graphics.DrawLine(p, pt, p2);
 				context.Graphics.FillRectangle(sb, rect);
 				context.Graphics.DrawRectangle(p, rect.X, rect.Y, rect.Width, rect.Height);
-				context.Graphics.DrawString(refpoint.Name, StxFonts.TinyFont, tb, rect.X, rect.Y);
+				context.Graphics.DrawString(refpoint.Name, CaldeviaFonts.TinyFont, tb, rect.X, rect.Y);
 
 				p.Dispose();
 				tb.Dispose();

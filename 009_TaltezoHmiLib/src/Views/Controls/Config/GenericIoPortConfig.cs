@@ -4,7 +4,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
     using Taltezo.UI.Controls;
     using System;
 
-    public class GenericIoPortConfig : StxUserControl
+    public class GenericIoPortConfig : CaldeviaUserControl
     {
         public enum EPortType
         {
@@ -15,33 +15,33 @@ namespace Taltezo.HmiLib.Views.Controls.Config
 
         private EventHandler dataChanged;
         private System.ComponentModel.IContainer components = null;
-        private Taltezo.UI.Controls.StxGroupBox stxGroupBox1;
-        private StxComboBox cbType; // Serial, UDP
-        private StxLabel stxLabel1;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGroupBox1;
+        private CaldeviaComboBox cbType; // Serial, UDP
+        private CaldeviaLabel stxLabel1;
         private System.Windows.Forms.Panel udpPanel;
-        private StxLabel stxLabel2; // Mode
-        private StxComboBox cbUdpType;
-        private StxLabel stxLabel3; // Local network interface
-        private StxTextBox tbLocalPort;
-        private StxTextBox tbRemoteIp;
-        private StxLabel stxLabel5; // Local UDP port
-        private StxLabel stxLabel4; // Remote IP
-        private StxTextBox tbRemotePort;
-        private StxLabel stxLabel6; // Remote port
+        private CaldeviaLabel stxLabel2; // Mode
+        private CaldeviaComboBox cbUdpType;
+        private CaldeviaLabel stxLabel3; // Local network interface
+        private CaldeviaTextBox tbLocalPort;
+        private CaldeviaTextBox tbRemoteIp;
+        private CaldeviaLabel stxLabel5; // Local UDP port
+        private CaldeviaLabel stxLabel4; // Remote IP
+        private CaldeviaTextBox tbRemotePort;
+        private CaldeviaLabel stxLabel6; // Remote port
         private System.Windows.Forms.Panel serialPanel;
-        private StxTextBox tbStopBits;
-        private StxTextBox tbDataBits;
-        private StxLabel stxLabel7;
-        private StxLabel stxLabel8;
-        private StxLabel stxLabel9;
-        private StxLabel stxLabel10;
-        private StxLabel stxLabel12;
-        private StxComboBox cbParity;
-        private StxComboBox cbSerialType;
-        private StxLabel stxLabel13;
-        private StxComboBox cbNetworkIf;
-        private StxComboBox cbSerialPortName;
-        private StxComboBox cbBaudRate;
+        private CaldeviaTextBox tbStopBits;
+        private CaldeviaTextBox tbDataBits;
+        private CaldeviaLabel stxLabel7;
+        private CaldeviaLabel stxLabel8;
+        private CaldeviaLabel stxLabel9;
+        private CaldeviaLabel stxLabel10;
+        private CaldeviaLabel stxLabel12;
+        private CaldeviaComboBox cbParity;
+        private CaldeviaComboBox cbSerialType;
+        private CaldeviaLabel stxLabel13;
+        private CaldeviaComboBox cbNetworkIf;
+        private CaldeviaComboBox cbSerialPortName;
+        private CaldeviaComboBox cbBaudRate;
         private System.Windows.Forms.TextBox tbTtl = new System.Windows.Forms.TextBox();
 
         private string PortTypeText(EPortType p)
@@ -446,33 +446,33 @@ namespace Taltezo.HmiLib.Views.Controls.Config
         /// </summary>
         private void InitializeComponent()
         {
-            this.stxGroupBox1 = new Taltezo.UI.Controls.StxGroupBox();
-            this.cbType = new Taltezo.UI.Controls.StxComboBox();
-            this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
+            this.stxGroupBox1 = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.cbType = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
             this.serialPanel = new System.Windows.Forms.Panel();
-            this.cbSerialType = new Taltezo.UI.Controls.StxComboBox();
-            this.cbSerialPortName = new Taltezo.UI.Controls.StxComboBox();
-            this.cbParity = new Taltezo.UI.Controls.StxComboBox();
-            this.tbStopBits = new Taltezo.UI.Controls.StxTextBox();
-            this.tbDataBits = new Taltezo.UI.Controls.StxTextBox();
-            this.stxLabel13 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel7 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel8 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel9 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel10 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel12 = new Taltezo.UI.Controls.StxLabel();
+            this.cbSerialType = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.cbSerialPortName = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.cbParity = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.tbStopBits = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.tbDataBits = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.stxLabel13 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel7 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel8 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel9 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel10 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel12 = new Taltezo.UI.Controls.CaldeviaLabel();
             this.udpPanel = new System.Windows.Forms.Panel();
-            this.tbRemotePort = new Taltezo.UI.Controls.StxTextBox();
-            this.tbLocalPort = new Taltezo.UI.Controls.StxTextBox();
-            this.tbRemoteIp = new Taltezo.UI.Controls.StxTextBox();
-            this.stxLabel6 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel5 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel4 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel3 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel2 = new Taltezo.UI.Controls.StxLabel();
-            this.cbNetworkIf = new Taltezo.UI.Controls.StxComboBox();
-            this.cbUdpType = new Taltezo.UI.Controls.StxComboBox();
-            this.cbBaudRate = new Taltezo.UI.Controls.StxComboBox();
+            this.tbRemotePort = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.tbLocalPort = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.tbRemoteIp = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.stxLabel6 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel5 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel4 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel3 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel2 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.cbNetworkIf = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.cbUdpType = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.cbBaudRate = new Taltezo.UI.Controls.CaldeviaComboBox();
             this.stxGroupBox1.SuspendLayout();
             this.serialPanel.SuspendLayout();
             this.udpPanel.SuspendLayout();
@@ -508,8 +508,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel1.ForeColor = System.Drawing.Color.Black;
             this.stxLabel1.Location = new System.Drawing.Point(6, 34);
             this.stxLabel1.Name = "stxLabel1";
@@ -599,8 +599,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel13.AutoSize = true;
             this.stxLabel13.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel13.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel13.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel13.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel13.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel13.ForeColor = System.Drawing.Color.Black;
             this.stxLabel13.Location = new System.Drawing.Point(4, 143);
             this.stxLabel13.Name = "stxLabel13";
@@ -613,8 +613,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel7.AutoSize = true;
             this.stxLabel7.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel7.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel7.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel7.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel7.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel7.ForeColor = System.Drawing.Color.Black;
             this.stxLabel7.Location = new System.Drawing.Point(4, 116);
             this.stxLabel7.Name = "stxLabel7";
@@ -627,8 +627,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel8.AutoSize = true;
             this.stxLabel8.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel8.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel8.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel8.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel8.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel8.ForeColor = System.Drawing.Color.Black;
             this.stxLabel8.Location = new System.Drawing.Point(4, 89);
             this.stxLabel8.Name = "stxLabel8";
@@ -641,8 +641,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel9.AutoSize = true;
             this.stxLabel9.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel9.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel9.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel9.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel9.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel9.ForeColor = System.Drawing.Color.Black;
             this.stxLabel9.Location = new System.Drawing.Point(4, 62);
             this.stxLabel9.Name = "stxLabel9";
@@ -655,8 +655,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel10.AutoSize = true;
             this.stxLabel10.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel10.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel10.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel10.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel10.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel10.ForeColor = System.Drawing.Color.Black;
             this.stxLabel10.Location = new System.Drawing.Point(4, 35);
             this.stxLabel10.Name = "stxLabel10";
@@ -669,8 +669,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel12.AutoSize = true;
             this.stxLabel12.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel12.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel12.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel12.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel12.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel12.ForeColor = System.Drawing.Color.Black;
             this.stxLabel12.Location = new System.Drawing.Point(4, 8);
             this.stxLabel12.Name = "stxLabel12";
@@ -730,8 +730,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel6.AutoSize = true;
             this.stxLabel6.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel6.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel6.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel6.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel6.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel6.ForeColor = System.Drawing.Color.Black;
             this.stxLabel6.Location = new System.Drawing.Point(3, 116);
             this.stxLabel6.Name = "stxLabel6";
@@ -744,8 +744,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel5.AutoSize = true;
             this.stxLabel5.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel5.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel5.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel5.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel5.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel5.ForeColor = System.Drawing.Color.Black;
             this.stxLabel5.Location = new System.Drawing.Point(3, 89);
             this.stxLabel5.Name = "stxLabel5";
@@ -758,8 +758,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel4.AutoSize = true;
             this.stxLabel4.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel4.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel4.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel4.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel4.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel4.ForeColor = System.Drawing.Color.Black;
             this.stxLabel4.Location = new System.Drawing.Point(3, 62);
             this.stxLabel4.Name = "stxLabel4";
@@ -772,8 +772,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel3.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel3.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel3.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel3.ForeColor = System.Drawing.Color.Black;
             this.stxLabel3.Location = new System.Drawing.Point(3, 35);
             this.stxLabel3.Name = "stxLabel3";
@@ -786,8 +786,8 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             // 
             this.stxLabel2.AutoSize = true;
             this.stxLabel2.BackColor = System.Drawing.Color.FromArgb(((int) (((byte) (239)))), ((int) (((byte) (239)))), ((int) (((byte) (239)))));
-            this.stxLabel2.FontColour = Taltezo.UI.Drawing.StxColourTypes.Neutral2;
-            this.stxLabel2.FontType = Taltezo.UI.Drawing.StxFontTypes.BoldText;
+            this.stxLabel2.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Neutral2;
+            this.stxLabel2.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.BoldText;
             this.stxLabel2.ForeColor = System.Drawing.Color.Black;
             this.stxLabel2.Location = new System.Drawing.Point(3, 6);
             this.stxLabel2.Name = "stxLabel2";

@@ -31,7 +31,7 @@ namespace Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen
 
         protected override void DrawTopViewToBitmap(Graphics gTop, SizeF topSize)
         {
-            Pen pen = new Pen(Taltezo.UI.Drawing.StxColours.GetColour(FOREGROUND_COLOUR));
+            Pen pen = new Pen(Taltezo.UI.Drawing.CaldeviaColours.GetColour(FOREGROUND_COLOUR));
             gTop.SmoothingMode = SmoothingMode.AntiAlias;
             gTop.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
@@ -54,7 +54,7 @@ namespace Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen
 
         protected override void DrawSideViewToBitmap(Graphics gSide, SizeF sideSize)
         {
-            Pen pen = new Pen(Taltezo.UI.Drawing.StxColours.GetColour(FOREGROUND_COLOUR));
+            Pen pen = new Pen(Taltezo.UI.Drawing.CaldeviaColours.GetColour(FOREGROUND_COLOUR));
             gSide.SmoothingMode = SmoothingMode.AntiAlias;
             gSide.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
@@ -69,7 +69,7 @@ namespace Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen
             gSide.DrawLine(pen, 0, bounds.Top, 0, bounds.Bottom);
 
             // Offset from the centre by a quarter of the width and height.
-            gSide.DrawString(Name, Taltezo.UI.Drawing.StxFonts.SmallFont, Brushes.Black, bounds.Width / 4f, bounds.Height / 4f);
+            gSide.DrawString(Name, Taltezo.UI.Drawing.CaldeviaFonts.SmallFont, Brushes.Black, bounds.Width / 4f, bounds.Height / 4f);
             
             pen.Dispose();
         }

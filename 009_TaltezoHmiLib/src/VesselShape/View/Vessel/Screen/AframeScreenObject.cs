@@ -93,7 +93,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
             if (DesignMode)
             {
                 /* design operation draws the name of this object beneath the actual object during design mode */
-                gSide.DrawString(Name, Taltezo.UI.Drawing.StxFonts.SmallFont, base.TextBrush, 0, sideSize.Height);
+                gSide.DrawString(Name, Taltezo.UI.Drawing.CaldeviaFonts.SmallFont, base.TextBrush, 0, sideSize.Height);
             }
         }
 

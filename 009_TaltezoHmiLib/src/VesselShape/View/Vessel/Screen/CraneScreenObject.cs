@@ -126,7 +126,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
 
             if( this.DesignMode )
             {
-                gSide.DrawString( this.Name, StxFonts.SmallFont, TextBrush, 0, 0 );
+                gSide.DrawString( this.Name, CaldeviaFonts.SmallFont, TextBrush, 0, 0 );
             }
 
             gSide.EndContainer( gCont );

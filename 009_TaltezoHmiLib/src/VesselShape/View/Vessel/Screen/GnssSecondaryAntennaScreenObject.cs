@@ -51,7 +51,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
                 {
                     return ForegroundPen;
                 }
-                return StxPens.WindColour;
+                return CaldeviaPens.WindColour;
             }
         }
 

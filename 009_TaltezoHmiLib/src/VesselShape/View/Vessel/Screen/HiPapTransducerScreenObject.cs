@@ -99,7 +99,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
 
             if( DesignMode )
             {
-                gSide.DrawString( this.Name, StxFonts.SmallFont, TextBrush, 0, sideSize.Height );
+                gSide.DrawString( this.Name, CaldeviaFonts.SmallFont, TextBrush, 0, sideSize.Height );
             }
         }
 

@@ -37,7 +37,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
         
         protected Brush BlueBrush
         {
-            get { return UI.Drawing.StxBrushes.WindColour; }
+            get { return UI.Drawing.CaldeviaBrushes.WindColour; }
         }
 
         protected override void DrawSideViewToBitmap(Graphics gSide, SizeF sideSize)
@@ -53,7 +53,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
             if (DesignMode)
             {
                 // The name sits below the box, offset by 5% of its height.
-                gSide.DrawString(Name, UI.Drawing.StxFonts.SmallFont, TextBrush, 0, sideSize.Height + (sideSize.Height * 0.05f) ); 
+                gSide.DrawString(Name, UI.Drawing.CaldeviaFonts.SmallFont, TextBrush, 0, sideSize.Height + (sideSize.Height * 0.05f) ); 
             }
         }
 

@@ -64,7 +64,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
                 g.DrawLine( ForegroundPen, r2.Left, center.Y, r2.Right, center.Y );
                 g.DrawLine( ForegroundPen, center.X, r2.Top, center.X, r2.Bottom );
                 // The name is drawn just below the circle, starting at its horizontal middle.
-                g.DrawString( this.Name, StxFonts.SmallFont, TextBrush, size.Width/2, size.Height );
+                g.DrawString( this.Name, CaldeviaFonts.SmallFont, TextBrush, size.Width/2, size.Height );
             }
         }
     }
