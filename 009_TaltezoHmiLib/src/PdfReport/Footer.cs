@@ -1,8 +1,6 @@
 using System;
 using Taltezo.Services;
-using Taltezo.Models;
 using O2S.Components.PDF4NET.Graphics;
-using Taltezo.Services.Utility;
 using O2S.Components.PDF4NET.Graphics.Fonts;
 using Taltezo.Services.i18n;
 using Taltezo.UI.Drawing;
