@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 using Taltezo.Services.i18n;
-using Taltezo.Services.Assertion;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.Logger;
-using Taltezo.DataAccessProvider.NavigationEngine;
 using Taltezo.Services.Win32;
 using Taltezo.HmiLib.Utils;
 

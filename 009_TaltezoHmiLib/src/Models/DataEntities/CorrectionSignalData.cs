@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Taltezo.HmiLib.Services.MessageDispatching;
 using Taltezo.Services.DataStructures.DapSwLib;
 
 namespace Taltezo.HmiLib.Models.DataEntities

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using System.Xml;
-using Taltezo.Services.Logger;
 using Taltezo.Services.Win32;
 using Taltezo.Services.Utils;
 

@@ -1,4 +1,3 @@
-using Taltezo.Services.Serialize;
 
 namespace Taltezo.HmiLib.Models.NavEngine
 {

@@ -1,7 +1,4 @@
 using Taltezo.Utils;
-using Taltezo.DataAccessProvider.NavigationEngine;
-using Taltezo.DataAccessProvider.Motion;
-using Taltezo.Services.Logger;
 using Taltezo.HmiLib.Models.DataEntities;
 
 

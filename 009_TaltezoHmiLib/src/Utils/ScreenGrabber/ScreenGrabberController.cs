@@ -13,7 +13,6 @@ using Taltezo.Services.FtpUtilities;
 using Taltezo.Services.HWP;
 using Taltezo.Services.i18n;
 using Taltezo.Services.Utils;
-using Taltezo.SwLibs.CanServerLib;
 using Taltezo.UI.Forms;
 using Button = System.Windows.Forms.Button;
 

@@ -1,5 +1,3 @@
-using Taltezo.HmiLib.VesselShape.Common.SimpleShapes;
-using Taltezo.HmiLib.VesselShape.Collision;
 using Taltezo.HmiLib.VesselShape.Configuration;
 using Taltezo.HmiLib.VesselShape.View;
 

@@ -13,14 +13,9 @@ using Taltezo.HmiLib.VesselShape.View.Vessel;
 using Taltezo.HmiLib.VesselShape.View.Vessel.Screen;
 using Taltezo.HmiLib.VesselShape.View.MonitoringPoint;
 using Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen;
-using Taltezo.HmiLib.VesselShape.View.Antenna;
-using Taltezo.HmiLib.VesselShape.View.Antenna.Screen;
-using Taltezo.HmiLib.VesselShape.View.Icon;
-using Taltezo.HmiLib.VesselShape.View.Icon.Screen;
 
 using Taltezo.Services;
 using Taltezo.Services.Utils;
-using Taltezo.Services.Configuration.Storage;
 using Taltezo.Services.Configuration.Configlib;
 using Taltezo.Services.Network;
 

@@ -1,5 +1,4 @@
 using Taltezo.HmiLib.VesselShape.Common;
-using Taltezo.HmiLib.VesselShape.View.Ownship;
 using Taltezo.UI.Drawing;
 
 namespace Taltezo.HmiLib.VesselShape.Drawing

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Designer;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 

@@ -7,7 +7,6 @@ using Taltezo.Services;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.i18n;
 using Taltezo.Services.GeoLib;
-using Taltezo.Services.WindHeaveLib;
 
 using Taltezo.UI.Forms;
 using Taltezo.UI.Drawing;

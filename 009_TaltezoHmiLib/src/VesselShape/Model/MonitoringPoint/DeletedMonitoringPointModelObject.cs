@@ -76,7 +76,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.MonitoringPoint
         /// <param name="sensorList">List of sensors, having parent context as key</param>
         /// <param name="supportsStatistics">Whether to support statistics object for the sensor.</param>
         /// <returns>Always false</returns>
-        public bool Load(Storage.IStorageContainer container, IReferencePointTranslator translator, System.Collections.Generic.IDictionary<string, ISensorModelObject> sensorList, bool supportsStatistics)
+        public bool Load(IStorageContainer container, IReferencePointTranslator translator, System.Collections.Generic.IDictionary<string, ISensorModelObject> sensorList, bool supportsStatistics)
         {
             return false;
         }
@@ -154,7 +154,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.MonitoringPoint
         /// </summary>
         /// <param name="container">Monitoring point object storage container</param>
         /// <returns>Always false</returns>
-        public bool Load(Storage.IStorageContainer container, IReferencePointTranslator translator)
+        public bool Load(IStorageContainer container, IReferencePointTranslator translator)
         {
             return false;
         }
@@ -163,7 +163,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.MonitoringPoint
         /// </summary>
         /// <param name="container">Monitoring point storage container</param>
         /// <returns>True if the container matches the context of the monitoring point</returns>
-        public bool Save(Storage.IStorageContainer container, IReferencePointTranslator translator)
+        public bool Save(IStorageContainer container, IReferencePointTranslator translator)
         {
             bool result = false;
             // Writes only when the container's identifier matches the stored context name,

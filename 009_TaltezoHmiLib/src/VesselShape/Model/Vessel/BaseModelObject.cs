@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using Taltezo.HmiLib.VesselShape.Common;
-using Taltezo.HmiLib.VesselShape.Common.Exceptions;
 using Taltezo.HmiLib.VesselShape.Common.Utility;
 
 namespace Taltezo.HmiLib.VesselShape.Model.Vessel

@@ -4,7 +4,6 @@ using Taltezo.HmiLib.VesselShape.Common.Utility;
 using Taltezo.Services.GeoLib;
 using Taltezo.Services;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.CoordSystem;
 using Taltezo.Services.i18n;
 
 namespace Taltezo.HmiLib.VesselShape.Model.Vessel

@@ -5,7 +5,6 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Drawing;
-using Taltezo.HmiLib.VesselShape.View.Sensors.Screen;
 using Taltezo.UI.Drawing;
 
 namespace Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen

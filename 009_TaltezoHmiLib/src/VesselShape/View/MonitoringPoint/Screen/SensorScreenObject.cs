@@ -1,12 +1,8 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Taltezo.HmiLib.ICD.Alarms;
-using Taltezo.HmiLib.Sensor;
-using Taltezo.Services.Value;
 using System.Windows.Forms;
-using Taltezo.Services.VesselShapeValueChanged;
 using Taltezo.HmiLib.VesselShape.Common;
-using Taltezo.HmiLib.VesselShape.Resources;
 
 namespace Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen
 {

@@ -5,7 +5,6 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
     using System.Drawing.Drawing2D;
 
     using Taltezo.HmiLib.VesselShape.Common;
-    using Taltezo.HmiLib.VesselShape.Screen;
     using Taltezo.HmiLib.VesselShape.View.Vessel;
     using Taltezo.UI.Drawing;
 
