@@ -11,7 +11,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
     /// <summary>
     /// DataGridView cell editor for Triple values. Used to edit Coordinates in DataGridView cells in a 'XXX YYY ZZZ' format
     /// </summary>
-    public class DataGridViewTripleEditor : Taltezo.UI.Controls.StxUserControl, IDataGridViewEditingControl
+    public class DataGridViewTripleEditor : Taltezo.UI.Controls.CaldeviaUserControl, IDataGridViewEditingControl
     {
         #region Private members
         /// <summary>
@@ -59,12 +59,12 @@ namespace Taltezo.ClientConfiguration.Common.Control
 
         #region ControlComponents
         private System.ComponentModel.IContainer components;
-        private Taltezo.UI.Controls.StxLabel xCoordinateLabel;
-        private Taltezo.UI.Controls.StxTextBox xCoordinateTextBox;
-        private Taltezo.UI.Controls.StxTextBox yCoordinateTextBox;
-        private Taltezo.UI.Controls.StxLabel yCoordinateLabel;
-        private Taltezo.UI.Controls.StxTextBox zCoordinateTextBox;
-        private Taltezo.UI.Controls.StxLabel zCoordinateLabel;
+        private Taltezo.UI.Controls.CaldeviaLabel xCoordinateLabel;
+        private Taltezo.UI.Controls.CaldeviaTextBox xCoordinateTextBox;
+        private Taltezo.UI.Controls.CaldeviaTextBox yCoordinateTextBox;
+        private Taltezo.UI.Controls.CaldeviaLabel yCoordinateLabel;
+        private Taltezo.UI.Controls.CaldeviaTextBox zCoordinateTextBox;
+        private Taltezo.UI.Controls.CaldeviaLabel zCoordinateLabel;
         private ErrorProvider errorProvider;
         #endregion
 
@@ -80,7 +80,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
             // Initialize GUI components
             InitializeComponent();
             // Owner column will have the same look&feel+icons as main error provider
-            errorProvider.Icon = StxIcons.GetIcon(errorProvider.Icon);
+            errorProvider.Icon = CaldeviaIcons.GetIcon(errorProvider.Icon);
         }
 
         #region Public exposure
@@ -597,7 +597,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
         /// <param name="performResetOnError">True if the value should be reset to the externally provided valid value, false if only the error should be shown</param>
         /// <param name="valid">Validation for cell value be continued</param>
         /// <returns>If external validation was performed</returns>
-        private bool TryExternalValueValidation(Taltezo.UI.Controls.StxTextBox source, DataGridViewTripleValue newValue, bool performResetOnError, out bool valid)
+        private bool TryExternalValueValidation(Taltezo.UI.Controls.CaldeviaTextBox source, DataGridViewTripleValue newValue, bool performResetOnError, out bool valid)
         {
             // This returns true only when a subscriber exists and marked the result IsValidated,
             // and valid then mirrors its verdict. Otherwise it returns false with valid false, and
@@ -638,7 +638,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
         /// <param name="minimumValue">The minimum value, NaN if not specified</param>
         /// <param name="maximumValue">The maximum value, NaN if not specified</param>
         /// <returns>If the coordinate is valid</returns>
-        private bool CoordinateTextBoxValidating(Taltezo.UI.Controls.StxTextBox textBox, float minimumValue, float maximumValue)
+        private bool CoordinateTextBoxValidating(Taltezo.UI.Controls.CaldeviaTextBox textBox, float minimumValue, float maximumValue)
         {
             // Clear previous errors
             errorProvider.SetError(textBox, string.Empty);
@@ -680,7 +680,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
 
         protected void OnCoordinateTextBoxValidated(object sender, EventArgs e)
         {
-            TextBoxValidated(sender as Taltezo.UI.Controls.StxTextBox);
+            TextBoxValidated(sender as Taltezo.UI.Controls.CaldeviaTextBox);
         }
 
         /// <summary>
@@ -699,7 +699,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
             }
         }
 
-        protected bool TextBoxValidating(Taltezo.UI.Controls.StxTextBox textBox)
+        protected bool TextBoxValidating(Taltezo.UI.Controls.CaldeviaTextBox textBox)
         {
             return CheckCoordinateValue(textBox.Text);
         }
@@ -710,7 +710,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
         /// reports only its own change. This needs a grid with a current cell and writes the cell
         /// each time a box is validated.
         /// </summary>
-        protected void TextBoxValidated(Taltezo.UI.Controls.StxTextBox textBox)
+        protected void TextBoxValidated(Taltezo.UI.Controls.CaldeviaTextBox textBox)
         {
             // Supports multi-edit, is any of the text boxes changed?
             valueChanged = valueChanged || textBoxChanged;
@@ -779,12 +779,12 @@ namespace Taltezo.ClientConfiguration.Common.Control
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.xCoordinateLabel = new Taltezo.UI.Controls.StxLabel();
-            this.xCoordinateTextBox = new Taltezo.UI.Controls.StxTextBox();
-            this.yCoordinateTextBox = new Taltezo.UI.Controls.StxTextBox();
-            this.yCoordinateLabel = new Taltezo.UI.Controls.StxLabel();
-            this.zCoordinateTextBox = new Taltezo.UI.Controls.StxTextBox();
-            this.zCoordinateLabel = new Taltezo.UI.Controls.StxLabel();
+            this.xCoordinateLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.xCoordinateTextBox = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.yCoordinateTextBox = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.yCoordinateLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.zCoordinateTextBox = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.zCoordinateLabel = new Taltezo.UI.Controls.CaldeviaLabel();
             this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
@@ -793,8 +793,8 @@ namespace Taltezo.ClientConfiguration.Common.Control
             // 
             this.xCoordinateLabel.AutoSize = true;
             this.xCoordinateLabel.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.xCoordinateLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.xCoordinateLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.xCoordinateLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.xCoordinateLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.xCoordinateLabel.ForeColor = System.Drawing.Color.Black;
             this.xCoordinateLabel.Location = new System.Drawing.Point(3, 3);
             this.xCoordinateLabel.Name = "xCoordinateLabel";
@@ -839,8 +839,8 @@ namespace Taltezo.ClientConfiguration.Common.Control
             // 
             this.yCoordinateLabel.AutoSize = true;
             this.yCoordinateLabel.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.yCoordinateLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.yCoordinateLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.yCoordinateLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.yCoordinateLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.yCoordinateLabel.ForeColor = System.Drawing.Color.Black;
             this.yCoordinateLabel.Location = new System.Drawing.Point(97, 3);
             this.yCoordinateLabel.Name = "yCoordinateLabel";
@@ -869,8 +869,8 @@ namespace Taltezo.ClientConfiguration.Common.Control
             // 
             this.zCoordinateLabel.AutoSize = true;
             this.zCoordinateLabel.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.zCoordinateLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.zCoordinateLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.zCoordinateLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.zCoordinateLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.zCoordinateLabel.ForeColor = System.Drawing.Color.Black;
             this.zCoordinateLabel.Location = new System.Drawing.Point(190, 3);
             this.zCoordinateLabel.Name = "zCoordinateLabel";

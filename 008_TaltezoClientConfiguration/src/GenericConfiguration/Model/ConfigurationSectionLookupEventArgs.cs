@@ -1,5 +1,5 @@
 using System;
-using StxApplicationFW.Commands;
+using CaldeviaApplicationFW.Commands;
 using System.Configuration;
 
 namespace Taltezo.ClientConfiguration.GenericConfiguration.Model

@@ -15,7 +15,7 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.View
     /// <summary>
     /// Default view for the ConfigurationItemEditor item
     /// </summary>
-    public partial class ConfigurationEditorView : StxUserControl, IConfigurationEditorView
+    public partial class ConfigurationEditorView : CaldeviaUserControl, IConfigurationEditorView
     {
         /// <summary>
         /// Dictionary connecting the configuration items id with the corresponding tree node
@@ -45,15 +45,15 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.View
             // the designer gives it no items.
             this.popUpMenu.Opening += this.OnPopUpMenuOpening;
 
-            this.propertyGrid.LineColor = StxColours.DarkBackground;
+            this.propertyGrid.LineColor = CaldeviaColours.DarkBackground;
 
-            splitContainer.BackColor = StxColours.WindowBackground;
-            splitContainer.Panel1.BackColor = StxColours.WindowBackground;
-            splitContainer.Panel2.BackColor = StxColours.WindowBackground;
+            splitContainer.BackColor = CaldeviaColours.WindowBackground;
+            splitContainer.Panel1.BackColor = CaldeviaColours.WindowBackground;
+            splitContainer.Panel2.BackColor = CaldeviaColours.WindowBackground;
 
             // Keep these colour assignments in step with OnSystemColoursChanged, which reapplies
             // them when the system colours change.
-            StxColours.SystemColoursChanged += OnSystemColoursChanged;
+            CaldeviaColours.SystemColoursChanged += OnSystemColoursChanged;
         }
 
         #region IConfigurationEditorView Members
@@ -373,11 +373,11 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.View
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void OnSystemColoursChanged(object sender, EventArgs e)
         {
-            propertyGrid.LineColor = StxColours.DarkBackground;
+            propertyGrid.LineColor = CaldeviaColours.DarkBackground;
 
-            splitContainer.BackColor = StxColours.WindowBackground;
-            splitContainer.Panel1.BackColor = StxColours.WindowBackground;
-            splitContainer.Panel2.BackColor = StxColours.WindowBackground;
+            splitContainer.BackColor = CaldeviaColours.WindowBackground;
+            splitContainer.Panel1.BackColor = CaldeviaColours.WindowBackground;
+            splitContainer.Panel2.BackColor = CaldeviaColours.WindowBackground;
         }
 
         #endregion

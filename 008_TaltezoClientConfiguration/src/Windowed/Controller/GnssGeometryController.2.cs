@@ -362,7 +362,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
         {
             if (this.QueryInterface.IsConfigurationDirty)
             {
-                StxMessageBox.Show("Please save your changes before starting the calibration process",
+                CaldeviaMessageBox.Show("Please save your changes before starting the calibration process",
                                    "Warning", MessageButtons.OK, MessageIcons.Warning);
                 return;
             }
@@ -525,7 +525,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
         /// "VesselGeometry" container, the view is returned without clearing or loading anything.
         /// Null is returned when the antenna fails to load.
         /// </summary>
-        public StxUserControl PrepareForView(IStorageContainer storageContainer,
+        public CaldeviaUserControl PrepareForView(IStorageContainer storageContainer,
             IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
         {
             _model.Clear();
@@ -571,7 +571,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             }
 
             _view.DataChanged += OnDataChanged;
-            return _view as StxUserControl;
+            return _view as CaldeviaUserControl;
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
 		public override bool HasErrors => _vesselGeometryInvalid || _referencePointInvalid;
 
-		public StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+		public CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
 		{
 			// Loading fills the model and view, which would otherwise raise DataChanged on every
 			// step. Every return path must call ResumeEvents, or the counter stays above zero and
@@ -153,7 +153,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 			}
 			this.ResumeEvents();
 
-			return this.View as StxUserControl;
+			return this.View as CaldeviaUserControl;
 		}
 
 		public bool PrepareForSave(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals)
@@ -317,7 +317,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 						// is false, the failure only leaves the placeholder shape in place.
 						if (e.ReportError)
 						{
-							StxMessageBox.Show(msg, "Error loading vessel illustration", MessageButtons.OK, MessageIcons.Error);
+							CaldeviaMessageBox.Show(msg, "Error loading vessel illustration", MessageButtons.OK, MessageIcons.Error);
 						}
 					}
 					break;

@@ -564,7 +564,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
                     }
                     else
                     {
-                        StxMessageBox.Show(errorMessage, "Error loading vessel illustration", MessageButtons.Ok, MessageIcons.Error);
+                        CaldeviaMessageBox.Show(errorMessage, "Error loading vessel illustration", MessageButtons.Ok, MessageIcons.Error);
                         result = false;
                     }
                 }

@@ -18,10 +18,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View
         private void InitializeComponent()
         {
             Taltezo.HmiLib.VesselShape.Common.ReferencePoint referencePoint1 = new Taltezo.HmiLib.VesselShape.Common.ReferencePoint();
-            this.splitContainer = new Taltezo.UI.Controls.StxSplitContainer();
-            this.chkShowMonitoringPoints = new Taltezo.UI.Controls.StxCheckBox();
-            this.chkShowConfiguredEquipment = new Taltezo.UI.Controls.StxCheckBox();
-            this.chkShowConfiguredSensors = new Taltezo.UI.Controls.StxCheckBox();
+            this.splitContainer = new Taltezo.UI.Controls.CaldeviaSplitContainer();
+            this.chkShowMonitoringPoints = new Taltezo.UI.Controls.CaldeviaCheckBox();
+            this.chkShowConfiguredEquipment = new Taltezo.UI.Controls.CaldeviaCheckBox();
+            this.chkShowConfiguredSensors = new Taltezo.UI.Controls.CaldeviaCheckBox();
             this.vesselShapeView = new Taltezo.ClientConfiguration.VesselConfiguration.View.VesselEditorView();
             this.splitContainer.Panel1.SuspendLayout();
             this.splitContainer.SuspendLayout();
@@ -133,9 +133,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View
         #endregion
 
         private Taltezo.ClientConfiguration.VesselConfiguration.View.VesselEditorView vesselShapeView;
-        protected Taltezo.UI.Controls.StxSplitContainer splitContainer;
-        private Taltezo.UI.Controls.StxCheckBox chkShowMonitoringPoints;
-        private Taltezo.UI.Controls.StxCheckBox chkShowConfiguredEquipment;
-        private Taltezo.UI.Controls.StxCheckBox chkShowConfiguredSensors;
+        protected Taltezo.UI.Controls.CaldeviaSplitContainer splitContainer;
+        private Taltezo.UI.Controls.CaldeviaCheckBox chkShowMonitoringPoints;
+        private Taltezo.UI.Controls.CaldeviaCheckBox chkShowConfiguredEquipment;
+        private Taltezo.UI.Controls.CaldeviaCheckBox chkShowConfiguredSensors;
     }
 }

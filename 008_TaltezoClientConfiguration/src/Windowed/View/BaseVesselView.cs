@@ -471,7 +471,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
         protected virtual void ReportVesselShapeLoadError(string message)
         {
             string msg = "There was a problem loading the vessel shape (" + message + "). Switching to default.";
-            StxMessageBox.Show(msg, "Problem loading vessel", MessageButtons.OK, MessageIcons.Warning);
+            CaldeviaMessageBox.Show(msg, "Problem loading vessel", MessageButtons.OK, MessageIcons.Warning);
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                           {
                               AutoSize = false,
                               DisplayStyle = ToolStripItemDisplayStyle.Image,
-                              Image = StxImages.GetImage(Resources.aframe_passive),
+                              Image = CaldeviaImages.GetImage(Resources.aframe_passive),
                               ImageScaling = ToolStripItemImageScaling.None,
                               ImageTransparentColor = Color.Magenta,
                               Name = "aFrame",
@@ -500,7 +500,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                          {
                              AutoSize = false,
                              DisplayStyle = ToolStripItemDisplayStyle.Image,
-                             Image = StxImages.GetImage(Resources.crane_passive),
+                             Image = CaldeviaImages.GetImage(Resources.crane_passive),
                              ImageScaling = ToolStripItemImageScaling.None,
                              ImageTransparentColor = Color.Magenta,
                              Name = "crane",
@@ -516,7 +516,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                             {
                                 AutoSize = false,
                                 DisplayStyle = ToolStripItemDisplayStyle.Image,
-                                Image = StxImages.GetImage(Resources.moonpool_passive),
+                                Image = CaldeviaImages.GetImage(Resources.moonpool_passive),
                                 ImageScaling = ToolStripItemImageScaling.None,
                                 ImageTransparentColor = Color.Magenta,
                                 Name = "moonPool",
@@ -532,7 +532,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                             {
                                 AutoSize = false,
                                 DisplayStyle = ToolStripItemDisplayStyle.Image,
-                                Image = StxImages.GetImage(Resources.helideck_passive),
+                                Image = CaldeviaImages.GetImage(Resources.helideck_passive),
                                 ImageScaling = ToolStripItemImageScaling.None,
                                 ImageTransparentColor = Color.Magenta,
                                 Name = "helideck",
@@ -548,7 +548,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                                 {
                                     AutoSize = false,
                                     DisplayStyle = ToolStripItemDisplayStyle.Image,
-                                    Image = StxImages.GetImage(Resources.gps_passive),
+                                    Image = CaldeviaImages.GetImage(Resources.gps_passive),
                                     ImageScaling = ToolStripItemImageScaling.None,
                                     ImageTransparentColor = Color.Magenta,
                                     Name = "dgnssAntenna",
@@ -564,7 +564,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                          {
                              AutoSize = false,
                              DisplayStyle = ToolStripItemDisplayStyle.Image,
-                             Image = StxImages.GetImage(Resources.burner_passive),
+                             Image = CaldeviaImages.GetImage(Resources.burner_passive),
                              ImageScaling = ToolStripItemImageScaling.None,
                              ImageTransparentColor = Color.Magenta,
                              Name = "torch",
@@ -580,7 +580,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                          {
                              AutoSize = false,
                              DisplayStyle = ToolStripItemDisplayStyle.Image,
-                             Image = StxImages.GetImage(Resources.hipap_passive),
+                             Image = CaldeviaImages.GetImage(Resources.hipap_passive),
                              ImageScaling = ToolStripItemImageScaling.None,
                              ImageTransparentColor = Color.Magenta,
                              Name = "hiPAP",
@@ -628,72 +628,72 @@ namespace Taltezo.ClientConfiguration.Windowed.View
 
         private void OnAframeMouseEnter(object sender, EventArgs e)
         {
-            _aFrame.Image = StxImages.GetImage(Resources.aframe_active);
+            _aFrame.Image = CaldeviaImages.GetImage(Resources.aframe_active);
         }
 
         private void OnAframeMouseLeave(object sender, EventArgs e)
         {
-            _aFrame.Image = StxImages.GetImage(Resources.aframe_passive);
+            _aFrame.Image = CaldeviaImages.GetImage(Resources.aframe_passive);
         }
 
         private void OnCraneMouseLeave(object sender, EventArgs e)
         {
-            _crane.Image = StxImages.GetImage(Resources.crane_passive);
+            _crane.Image = CaldeviaImages.GetImage(Resources.crane_passive);
         }
 
         private void OnCraneMouseEnter(object sender, EventArgs e)
         {
-            _crane.Image = StxImages.GetImage(Resources.crane_active);
+            _crane.Image = CaldeviaImages.GetImage(Resources.crane_active);
         }
 
         private void OnMoonpoolMouseEnter(object sender, EventArgs e)
         {
-            _moonPool.Image = StxImages.GetImage(Resources.moonpool_active);
+            _moonPool.Image = CaldeviaImages.GetImage(Resources.moonpool_active);
         }
 
         private void OnMoonpoolMouseLeave(object sender, EventArgs e)
         {
-            _moonPool.Image = StxImages.GetImage(Resources.moonpool_passive);
+            _moonPool.Image = CaldeviaImages.GetImage(Resources.moonpool_passive);
         }
 
         private void OnHelideckMouseLeave(object sender, EventArgs e)
         {
-            _helideck.Image = StxImages.GetImage(Resources.helideck_passive);
+            _helideck.Image = CaldeviaImages.GetImage(Resources.helideck_passive);
         }
 
         private void OnHelideckMouseEnter(object sender, EventArgs e)
         {
-            _helideck.Image = StxImages.GetImage(Resources.helideck_active);
+            _helideck.Image = CaldeviaImages.GetImage(Resources.helideck_active);
         }
 
         private void OnDgnssAntennaMouseLeave(object sender, EventArgs e)
         {
-            _dgnssAntenna.Image = StxImages.GetImage(Resources.gps_passive);
+            _dgnssAntenna.Image = CaldeviaImages.GetImage(Resources.gps_passive);
         }
 
         private void OnDgnssAntennaMouseEnter(object sender, EventArgs e)
         {
-            _dgnssAntenna.Image = StxImages.GetImage(Resources.gps_active);
+            _dgnssAntenna.Image = CaldeviaImages.GetImage(Resources.gps_active);
         }
 
         private void OnTorchMouseLeave(object sender, EventArgs e)
         {
-            _torch.Image = StxImages.GetImage(Resources.burner_passive);
+            _torch.Image = CaldeviaImages.GetImage(Resources.burner_passive);
         }
 
         private void OnTorchMouseEnter(object sender, EventArgs e)
         {
-            _torch.Image = StxImages.GetImage(Resources.burner_active);
+            _torch.Image = CaldeviaImages.GetImage(Resources.burner_active);
         }
 
         private void OnHiPapMouseLeave(object sender, EventArgs e)
         {
-            _hiPAP.Image = StxImages.GetImage(Resources.hipap_passive);
+            _hiPAP.Image = CaldeviaImages.GetImage(Resources.hipap_passive);
         }
 
         private void OnHiPapMouseEnter(object sender, EventArgs e)
         {
-            _hiPAP.Image = StxImages.GetImage(Resources.hipap_active);
+            _hiPAP.Image = CaldeviaImages.GetImage(Resources.hipap_active);
         }
 
         /// <summary>
@@ -1021,9 +1021,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View
         /// </summary>
         protected override void OnPaintBackground(PaintEventArgs e)
         {
-            // The background colour is read from StxColours on every paint, just before the base
+            // The background colour is read from CaldeviaColours on every paint, just before the base
             // class fills the background.
-            BackColor = StxColours.WindowBackground;
+            BackColor = CaldeviaColours.WindowBackground;
             base.OnPaintBackground(e);
         }
 

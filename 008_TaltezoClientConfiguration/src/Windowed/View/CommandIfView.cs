@@ -10,9 +10,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View
     public class CommandIfView : BaseView, ICommandIfView
     {
         private System.ComponentModel.IContainer components;
-        private StxLabel stxLabel5;
-        private StxTextBox tbTcpPort;
-        private StxGroupBox stxGroupBox1;
+        private CaldeviaLabel stxLabel5;
+        private CaldeviaTextBox tbTcpPort;
+        private CaldeviaGroupBox stxGroupBox1;
 
         public CommandIfView():base()
         {
@@ -52,9 +52,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View
 
         private void InitializeComponent()
         {
-            this.stxLabel5 = new StxLabel();
-            this.tbTcpPort = new StxTextBox();
-            this.stxGroupBox1 = new StxGroupBox();
+            this.stxLabel5 = new CaldeviaLabel();
+            this.tbTcpPort = new CaldeviaTextBox();
+            this.stxGroupBox1 = new CaldeviaGroupBox();
             this.stxGroupBox1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -62,8 +62,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View
             // 
             this.stxLabel5.AutoSize = true;
             this.stxLabel5.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel5.FontColour = StxColourTypes.Black;
-            this.stxLabel5.FontType = StxFontTypes.Normal;
+            this.stxLabel5.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel5.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel5.ForeColor = Color.Black;
             this.stxLabel5.Location = new Point(16, 22);
             this.stxLabel5.Name = "stxLabel5";

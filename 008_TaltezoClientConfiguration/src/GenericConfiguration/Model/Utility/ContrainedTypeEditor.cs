@@ -34,7 +34,7 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.Model.Utility
             if (edSvc != null)
             {
                 ConstrainedType typedValue = (ConstrainedType)value;
-                using (StxListBox list = new StxListBox())
+                using (CaldeviaListBox list = new CaldeviaListBox())
                 {
                     list.BorderStyle = BorderStyle.None;
                     list.ScrollAlwaysVisible = false;

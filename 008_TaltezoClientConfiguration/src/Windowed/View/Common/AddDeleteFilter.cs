@@ -13,21 +13,21 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
     /// <summary>
     /// Top-right filter bar whose display check boxes are separated by disabled "|" labels.
     /// </summary>
-    public class AddDeleteFilter : StxUserControl
+    public class AddDeleteFilter : CaldeviaUserControl
     {
         #region Fields (11) 
 
         private System.ComponentModel.IContainer components;
-        private StxCheckBox chkAnalog;
-        private StxCheckBox chkIn;
-        private StxCheckBox chkNet;
-        private StxCheckBox chkOut;
-        private StxCheckBox chkSerial;
-        private StxLabel lblDisplay;
-        private StxLabel lblSpacer;
-        private StxLabel lblSpacer2;
-        private StxLabel lblSpacer3;
-        private StxLabel lblSpacer4;
+        private CaldeviaCheckBox chkAnalog;
+        private CaldeviaCheckBox chkIn;
+        private CaldeviaCheckBox chkNet;
+        private CaldeviaCheckBox chkOut;
+        private CaldeviaCheckBox chkSerial;
+        private CaldeviaLabel lblDisplay;
+        private CaldeviaLabel lblSpacer;
+        private CaldeviaLabel lblSpacer2;
+        private CaldeviaLabel lblSpacer3;
+        private CaldeviaLabel lblSpacer4;
 
         #endregion Fields 
 
@@ -79,7 +79,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
                 using (InterfaceSelector dialog = new InterfaceSelector(ev.InterfaceList))
                 {
                     dialog.InterfaceSelected += new EventHandler<ConfigurationPropertiesChangedEventArgs>(dialog_InterfaceSelected);
-                    StxApplication.ShowDialog(dialog);
+                    CaldeviaApplication.ShowDialog(dialog);
                 }
             }
         }
@@ -131,16 +131,16 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
         private void InitializeComponent()
         {
-            this.lblDisplay = new StxLabel();
-            this.chkAnalog = new StxCheckBox();
-            this.chkNet = new StxCheckBox();
-            this.chkSerial = new StxCheckBox();
-            this.chkIn = new StxCheckBox();
-            this.chkOut = new StxCheckBox();
-            this.lblSpacer = new StxLabel();
-            this.lblSpacer2 = new StxLabel();
-            this.lblSpacer3 = new StxLabel();
-            this.lblSpacer4 = new StxLabel();
+            this.lblDisplay = new CaldeviaLabel();
+            this.chkAnalog = new CaldeviaCheckBox();
+            this.chkNet = new CaldeviaCheckBox();
+            this.chkSerial = new CaldeviaCheckBox();
+            this.chkIn = new CaldeviaCheckBox();
+            this.chkOut = new CaldeviaCheckBox();
+            this.lblSpacer = new CaldeviaLabel();
+            this.lblSpacer2 = new CaldeviaLabel();
+            this.lblSpacer3 = new CaldeviaLabel();
+            this.lblSpacer4 = new CaldeviaLabel();
             this.SuspendLayout();
             // 
             // lblDisplay
@@ -148,8 +148,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             this.lblDisplay.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.lblDisplay.AutoSize = true;
             this.lblDisplay.BackColor = Color.Transparent;
-            this.lblDisplay.FontColour = StxColourTypes.Black;
-            this.lblDisplay.FontType = StxFontTypes.Normal;
+            this.lblDisplay.FontColour = CaldeviaColourTypes.Black;
+            this.lblDisplay.FontType = CaldeviaFontTypes.Normal;
             this.lblDisplay.ForeColor = Color.Black;
             this.lblDisplay.Location = new Point(347, 5);
             this.lblDisplay.Name = "lblDisplay";
@@ -224,8 +224,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             this.lblSpacer.AutoSize = true;
             this.lblSpacer.BackColor = Color.FromArgb(239, 239, 239);
             this.lblSpacer.Enabled = false;
-            this.lblSpacer.FontColour = StxColourTypes.Black;
-            this.lblSpacer.FontType = StxFontTypes.Normal;
+            this.lblSpacer.FontColour = CaldeviaColourTypes.Black;
+            this.lblSpacer.FontType = CaldeviaFontTypes.Normal;
             this.lblSpacer.ForeColor = Color.Black;
             this.lblSpacer.Location = new Point(460, 4);
             this.lblSpacer.Name = "lblSpacer";
@@ -240,8 +240,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             this.lblSpacer2.AutoSize = true;
             this.lblSpacer2.BackColor = Color.FromArgb(239, 239, 239);
             this.lblSpacer2.Enabled = false;
-            this.lblSpacer2.FontColour = StxColourTypes.Black;
-            this.lblSpacer2.FontType = StxFontTypes.Normal;
+            this.lblSpacer2.FontColour = CaldeviaColourTypes.Black;
+            this.lblSpacer2.FontType = CaldeviaFontTypes.Normal;
             this.lblSpacer2.ForeColor = Color.Black;
             this.lblSpacer2.Location = new Point(507, 4);
             this.lblSpacer2.Name = "lblSpacer2";
@@ -256,8 +256,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             this.lblSpacer3.AutoSize = true;
             this.lblSpacer3.BackColor = Color.FromArgb(239, 239, 239);
             this.lblSpacer3.Enabled = false;
-            this.lblSpacer3.FontColour = StxColourTypes.Black;
-            this.lblSpacer3.FontType = StxFontTypes.Normal;
+            this.lblSpacer3.FontColour = CaldeviaColourTypes.Black;
+            this.lblSpacer3.FontType = CaldeviaFontTypes.Normal;
             this.lblSpacer3.ForeColor = Color.Black;
             this.lblSpacer3.Location = new Point(567, 4);
             this.lblSpacer3.Name = "lblSpacer3";
@@ -272,8 +272,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             this.lblSpacer4.AutoSize = true;
             this.lblSpacer4.BackColor = Color.FromArgb(239, 239, 239);
             this.lblSpacer4.Enabled = false;
-            this.lblSpacer4.FontColour = StxColourTypes.Black;
-            this.lblSpacer4.FontType = StxFontTypes.Normal;
+            this.lblSpacer4.FontColour = CaldeviaColourTypes.Black;
+            this.lblSpacer4.FontType = CaldeviaFontTypes.Normal;
             this.lblSpacer4.ForeColor = Color.Black;
             this.lblSpacer4.Location = new Point(605, 4);
             this.lblSpacer4.Name = "lblSpacer4";

@@ -4,7 +4,7 @@ using Taltezo.UI.Controls;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Common
 {
-    public class CommunicationBaseControl : StxUserControl
+    public class CommunicationBaseControl : CaldeviaUserControl
     {
         #region Variables
 

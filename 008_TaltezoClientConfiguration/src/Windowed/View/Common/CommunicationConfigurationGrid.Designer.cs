@@ -24,25 +24,25 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
     private void InitializeComponent()
     {
-      this.interfaceList = new Taltezo.UI.Controls.StxListView();
+      this.interfaceList = new Taltezo.UI.Controls.CaldeviaListView();
       this.Interface = new System.Windows.Forms.ColumnHeader();
       this.Type = new System.Windows.Forms.ColumnHeader();
       this.Direction = new System.Windows.Forms.ColumnHeader();
       this.Properties = new System.Windows.Forms.ColumnHeader();
       this.Description = new System.Windows.Forms.ColumnHeader();
-      this.lblOk = new Taltezo.UI.Controls.StxLabel();
-      this.lblDisabled = new Taltezo.UI.Controls.StxLabel();
-      this.lblError = new Taltezo.UI.Controls.StxLabel();
+      this.lblOk = new Taltezo.UI.Controls.CaldeviaLabel();
+      this.lblDisabled = new Taltezo.UI.Controls.CaldeviaLabel();
+      this.lblError = new Taltezo.UI.Controls.CaldeviaLabel();
       this.pictureDisabled = new System.Windows.Forms.PictureBox();
       this.pictureOk = new System.Windows.Forms.PictureBox();
       this.pictureError = new System.Windows.Forms.PictureBox();
-      this.lblSpacer2 = new Taltezo.UI.Controls.StxLabel();
-      this.lblSpacer = new Taltezo.UI.Controls.StxLabel();
+      this.lblSpacer2 = new Taltezo.UI.Controls.CaldeviaLabel();
+      this.lblSpacer = new Taltezo.UI.Controls.CaldeviaLabel();
       this.pictureWarning = new System.Windows.Forms.PictureBox();
-      this.lblWarning = new Taltezo.UI.Controls.StxLabel();
-      this.lblSpacer3 = new Taltezo.UI.Controls.StxLabel();
-      this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
-      this.lblMessage = new Taltezo.UI.Controls.StxLabel();
+      this.lblWarning = new Taltezo.UI.Controls.CaldeviaLabel();
+      this.lblSpacer3 = new Taltezo.UI.Controls.CaldeviaLabel();
+      this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
+      this.lblMessage = new Taltezo.UI.Controls.CaldeviaLabel();
       ((System.ComponentModel.ISupportInitialize)(this.pictureDisabled)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(this.pictureOk)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(this.pictureError)).BeginInit();
@@ -110,8 +110,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.lblOk.AutoSize = true;
       this.lblOk.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblOk.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblOk.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblOk.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblOk.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblOk.ForeColor = System.Drawing.Color.Black;
       this.lblOk.Location = new System.Drawing.Point(460, 178);
       this.lblOk.Name = "lblOk";
@@ -125,8 +125,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblDisabled.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.lblDisabled.AutoSize = true;
       this.lblDisabled.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblDisabled.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblDisabled.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblDisabled.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblDisabled.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblDisabled.ForeColor = System.Drawing.Color.Black;
       this.lblDisabled.Location = new System.Drawing.Point(375, 178);
       this.lblDisabled.Name = "lblDisabled";
@@ -140,8 +140,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblError.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.lblError.AutoSize = true;
       this.lblError.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblError.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblError.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblError.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblError.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblError.ForeColor = System.Drawing.Color.Black;
       this.lblError.Location = new System.Drawing.Point(594, 178);
       this.lblError.Name = "lblError";
@@ -183,8 +183,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblSpacer2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.lblSpacer2.AutoSize = true;
       this.lblSpacer2.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblSpacer2.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblSpacer2.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblSpacer2.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblSpacer2.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblSpacer2.ForeColor = System.Drawing.Color.Black;
       this.lblSpacer2.Location = new System.Drawing.Point(483, 178);
       this.lblSpacer2.Name = "lblSpacer2";
@@ -198,8 +198,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblSpacer.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.lblSpacer.AutoSize = true;
       this.lblSpacer.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblSpacer.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblSpacer.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblSpacer.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblSpacer.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblSpacer.ForeColor = System.Drawing.Color.Black;
       this.lblSpacer.Location = new System.Drawing.Point(428, 178);
       this.lblSpacer.Name = "lblSpacer";
@@ -223,8 +223,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblWarning.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.lblWarning.AutoSize = true;
       this.lblWarning.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblWarning.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblWarning.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblWarning.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblWarning.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblWarning.ForeColor = System.Drawing.Color.Black;
       this.lblWarning.Location = new System.Drawing.Point(515, 178);
       this.lblWarning.Name = "lblWarning";
@@ -238,8 +238,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblSpacer3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.lblSpacer3.AutoSize = true;
       this.lblSpacer3.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblSpacer3.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblSpacer3.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblSpacer3.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblSpacer3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblSpacer3.ForeColor = System.Drawing.Color.Black;
       this.lblSpacer3.Location = new System.Drawing.Point(562, 178);
       this.lblSpacer3.Name = "lblSpacer3";
@@ -253,8 +253,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.stxLabel1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
       this.stxLabel1.AutoSize = true;
       this.stxLabel1.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.stxLabel1.ForeColor = System.Drawing.Color.Black;
       this.stxLabel1.Location = new System.Drawing.Point(562, 178);
       this.stxLabel1.Name = "stxLabel1";
@@ -268,8 +268,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       this.lblMessage.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
       this.lblMessage.AutoSize = true;
       this.lblMessage.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-      this.lblMessage.FontColour = Taltezo.UI.Drawing.StxColourTypes.WindowText;
-      this.lblMessage.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+      this.lblMessage.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.WindowText;
+      this.lblMessage.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
       this.lblMessage.ForeColor = System.Drawing.Color.Black;
       this.lblMessage.Location = new System.Drawing.Point(4, 177);
       this.lblMessage.Name = "lblMessage";
@@ -313,19 +313,19 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
     private System.Windows.Forms.ColumnHeader Direction;
     private System.Windows.Forms.ColumnHeader Properties;
     private System.Windows.Forms.ColumnHeader Description;
-    public Taltezo.UI.Controls.StxListView interfaceList;
-    private Taltezo.UI.Controls.StxLabel lblOk;
-    private Taltezo.UI.Controls.StxLabel lblDisabled;
-    private Taltezo.UI.Controls.StxLabel lblError;
+    public Taltezo.UI.Controls.CaldeviaListView interfaceList;
+    private Taltezo.UI.Controls.CaldeviaLabel lblOk;
+    private Taltezo.UI.Controls.CaldeviaLabel lblDisabled;
+    private Taltezo.UI.Controls.CaldeviaLabel lblError;
     public System.Windows.Forms.PictureBox pictureDisabled;
     public System.Windows.Forms.PictureBox pictureError;
     public System.Windows.Forms.PictureBox pictureOk;
-    private Taltezo.UI.Controls.StxLabel lblSpacer2;
-    private Taltezo.UI.Controls.StxLabel lblSpacer;
+    private Taltezo.UI.Controls.CaldeviaLabel lblSpacer2;
+    private Taltezo.UI.Controls.CaldeviaLabel lblSpacer;
     public System.Windows.Forms.PictureBox pictureWarning;
-    private Taltezo.UI.Controls.StxLabel lblWarning;
-    private Taltezo.UI.Controls.StxLabel lblSpacer3;
-    private Taltezo.UI.Controls.StxLabel stxLabel1;
-    private Taltezo.UI.Controls.StxLabel lblMessage;
+    private Taltezo.UI.Controls.CaldeviaLabel lblWarning;
+    private Taltezo.UI.Controls.CaldeviaLabel lblSpacer3;
+    private Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
+    private Taltezo.UI.Controls.CaldeviaLabel lblMessage;
   }
 }

@@ -4,7 +4,7 @@ using Taltezo.UI.Drawing;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Common
 {
-  public partial class CommunicationConfigurationGrid : UI.Controls.StxUserControl
+  public partial class CommunicationConfigurationGrid : UI.Controls.CaldeviaUserControl
   {
     /// <summary>
     /// Return status for each interface
@@ -46,7 +46,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
       {
         lblMessage.Text = String.Empty;
       }
-      StxColours.SystemColoursChanged += OnSystemColoursChanged;
+      CaldeviaColours.SystemColoursChanged += OnSystemColoursChanged;
     }
 
     /// <summary>
@@ -57,22 +57,22 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
     {
       var imageList = new ImageList();
       // Images are keyed by the Status name, so every Status member needs an entry here.
-      imageList.Images.Add(Status.Disabled.ToString(), UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeO));
-      imageList.Images.Add(Status.OK.ToString(), UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeG));
-      imageList.Images.Add(Status.Warning.ToString(), UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeY));
-      imageList.Images.Add(Status.Alarm.ToString(), UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeR));
+      imageList.Images.Add(Status.Disabled.ToString(), UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeO));
+      imageList.Images.Add(Status.OK.ToString(), UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeG));
+      imageList.Images.Add(Status.Warning.ToString(), UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeY));
+      imageList.Images.Add(Status.Alarm.ToString(), UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeR));
       imageList.ColorDepth = ColorDepth.Depth24Bit;
       imageList.TransparentColor = System.Drawing.Color.Transparent;
       interfaceList.SmallImageList = imageList;
       interfaceList.CheckBoxes = true;
-      pictureError.Image = UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeR);
-      pictureError.BackColor = StxColours.WindowBackground;
-      pictureDisabled.Image = UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeO);
-      pictureDisabled.BackColor = StxColours.WindowBackground;
-      pictureOk.Image = UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeG);
-      pictureOk.BackColor = StxColours.WindowBackground;
-      pictureWarning.Image = UI.Drawing.StxImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeY);
-      pictureWarning.BackColor = StxColours.WindowBackground;
+      pictureError.Image = UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeR);
+      pictureError.BackColor = CaldeviaColours.WindowBackground;
+      pictureDisabled.Image = UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeO);
+      pictureDisabled.BackColor = CaldeviaColours.WindowBackground;
+      pictureOk.Image = UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeG);
+      pictureOk.BackColor = CaldeviaColours.WindowBackground;
+      pictureWarning.Image = UI.Drawing.CaldeviaImages.GetImage(global::Taltezo.ClientConfiguration.Properties.Resources.modeY);
+      pictureWarning.BackColor = CaldeviaColours.WindowBackground;
     }
 
     private void OnSystemColoursChanged(object sender, EventArgs e)

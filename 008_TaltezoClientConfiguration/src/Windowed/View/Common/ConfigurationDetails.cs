@@ -315,18 +315,18 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         private DirtyValue<string> _cableID;
 
         private IContainer components;
-        private StxLabel lblDescription;
-        private StxLabel lblType;
-        private StxLabel lblDirection;
-        private StxLabel lblInterface;
-        public StxExpandableGroupBox grpConfigurationDetails;
-        private StxTextBox txtDescription;
-        private StxComboBox cmbDirection;
-        private StxComboBox cmbType;
-        private StxTextBox txtInterface;
-        private StxLabel lblInfoValue;
-        private StxTextBox txtCableID;
-        private StxLabel lblCableID;
+        private CaldeviaLabel lblDescription;
+        private CaldeviaLabel lblType;
+        private CaldeviaLabel lblDirection;
+        private CaldeviaLabel lblInterface;
+        public CaldeviaExpandableGroupBox grpConfigurationDetails;
+        private CaldeviaTextBox txtDescription;
+        private CaldeviaComboBox cmbDirection;
+        private CaldeviaComboBox cmbType;
+        private CaldeviaTextBox txtInterface;
+        private CaldeviaLabel lblInfoValue;
+        private CaldeviaTextBox txtCableID;
+        private CaldeviaLabel lblCableID;
 
         protected override void Dispose(bool disposing)
         {
@@ -341,18 +341,18 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
         private void InitializeComponent()
         {
-            grpConfigurationDetails = new StxExpandableGroupBox();
-            txtCableID = new StxTextBox();
-            lblCableID = new StxLabel();
-            lblInfoValue = new StxLabel();
-            txtDescription = new StxTextBox();
-            cmbDirection = new StxComboBox();
-            cmbType = new StxComboBox();
-            txtInterface = new StxTextBox();
-            lblDescription = new StxLabel();
-            lblType = new StxLabel();
-            lblDirection = new StxLabel();
-            lblInterface = new StxLabel();
+            grpConfigurationDetails = new CaldeviaExpandableGroupBox();
+            txtCableID = new CaldeviaTextBox();
+            lblCableID = new CaldeviaLabel();
+            lblInfoValue = new CaldeviaLabel();
+            txtDescription = new CaldeviaTextBox();
+            cmbDirection = new CaldeviaComboBox();
+            cmbType = new CaldeviaComboBox();
+            txtInterface = new CaldeviaTextBox();
+            lblDescription = new CaldeviaLabel();
+            lblType = new CaldeviaLabel();
+            lblDirection = new CaldeviaLabel();
+            lblInterface = new CaldeviaLabel();
             grpConfigurationDetails.SuspendLayout();
             SuspendLayout();
             // 
@@ -373,7 +373,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             grpConfigurationDetails.Controls.Add(lblInterface);
             grpConfigurationDetails.Expanded = true;
             grpConfigurationDetails.ExpandedHeight = 100;
-            grpConfigurationDetails.FontType = StxFontTypes.Normal;
+            grpConfigurationDetails.FontType = CaldeviaFontTypes.Normal;
             grpConfigurationDetails.Location = new Point(0, 0);
             grpConfigurationDetails.Name = "grpConfigurationDetails";
             grpConfigurationDetails.Size = new Size(600, 143);
@@ -387,7 +387,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             txtCableID.BackColor = Color.White;
             txtCableID.Font = new Font("Arial", 9F);
-            txtCableID.FontType = StxFontTypes.Normal;
+            txtCableID.FontType = CaldeviaFontTypes.Normal;
             txtCableID.ForeColor = Color.Black;
             txtCableID.Location = new Point(87, 110);
             txtCableID.MaxLength = 100;
@@ -400,8 +400,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             lblCableID.AutoSize = true;
             lblCableID.BackColor = Color.FromArgb(239, 239, 239);
-            lblCableID.FontColour = StxColourTypes.Text;
-            lblCableID.FontType = StxFontTypes.Normal;
+            lblCableID.FontColour = CaldeviaColourTypes.Text;
+            lblCableID.FontType = CaldeviaFontTypes.Normal;
             lblCableID.ForeColor = Color.Black;
             lblCableID.Location = new Point(25, 113);
             lblCableID.Name = "lblCableID";
@@ -414,8 +414,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             lblInfoValue.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
             lblInfoValue.BackColor = Color.FromArgb(239, 239, 239);
-            lblInfoValue.FontColour = StxColourTypes.Text;
-            lblInfoValue.FontType = StxFontTypes.Italic;
+            lblInfoValue.FontColour = CaldeviaColourTypes.Text;
+            lblInfoValue.FontType = CaldeviaFontTypes.Italic;
             lblInfoValue.ForeColor = Color.Black;
             lblInfoValue.Location = new Point(333, 64);
             lblInfoValue.Name = "lblInfoValue";
@@ -430,7 +430,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             txtDescription.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             txtDescription.BackColor = Color.White;
             txtDescription.Font = new Font("Arial", 9F);
-            txtDescription.FontType = StxFontTypes.Normal;
+            txtDescription.FontType = CaldeviaFontTypes.Normal;
             txtDescription.ForeColor = Color.Black;
             txtDescription.Location = new Point(333, 19);
             txtDescription.MaximumSize = new Size(274, 42);
@@ -470,7 +470,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             txtInterface.BackColor = Color.White;
             txtInterface.Font = new Font("Arial", 9F);
-            txtInterface.FontType = StxFontTypes.Normal;
+            txtInterface.FontType = CaldeviaFontTypes.Normal;
             txtInterface.ForeColor = Color.Black;
             txtInterface.Location = new Point(87, 19);
             txtInterface.Name = "txtInterface";
@@ -483,8 +483,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             lblDescription.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             lblDescription.AutoSize = true;
             lblDescription.BackColor = Color.FromArgb(239, 239, 239);
-            lblDescription.FontColour = StxColourTypes.Text;
-            lblDescription.FontType = StxFontTypes.Normal;
+            lblDescription.FontColour = CaldeviaColourTypes.Text;
+            lblDescription.FontType = CaldeviaFontTypes.Normal;
             lblDescription.ForeColor = Color.Black;
             lblDescription.Location = new Point(257, 22);
             lblDescription.MaximumSize = new Size(70, 15);
@@ -498,8 +498,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             lblType.AutoSize = true;
             lblType.BackColor = Color.FromArgb(239, 239, 239);
-            lblType.FontColour = StxColourTypes.Text;
-            lblType.FontType = StxFontTypes.Normal;
+            lblType.FontColour = CaldeviaColourTypes.Text;
+            lblType.FontType = CaldeviaFontTypes.Normal;
             lblType.ForeColor = Color.Black;
             lblType.Location = new Point(25, 53);
             lblType.Name = "lblType";
@@ -512,8 +512,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             lblDirection.AutoSize = true;
             lblDirection.BackColor = Color.FromArgb(239, 239, 239);
-            lblDirection.FontColour = StxColourTypes.Text;
-            lblDirection.FontType = StxFontTypes.Normal;
+            lblDirection.FontColour = CaldeviaColourTypes.Text;
+            lblDirection.FontType = CaldeviaFontTypes.Normal;
             lblDirection.ForeColor = Color.Black;
             lblDirection.Location = new Point(25, 84);
             lblDirection.Name = "lblDirection";
@@ -526,8 +526,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             lblInterface.AutoSize = true;
             lblInterface.BackColor = Color.FromArgb(239, 239, 239);
-            lblInterface.FontColour = StxColourTypes.Text;
-            lblInterface.FontType = StxFontTypes.Normal;
+            lblInterface.FontColour = CaldeviaColourTypes.Text;
+            lblInterface.FontType = CaldeviaFontTypes.Normal;
             lblInterface.ForeColor = Color.Black;
             lblInterface.Location = new Point(25, 22);
             lblInterface.Name = "lblInterface";

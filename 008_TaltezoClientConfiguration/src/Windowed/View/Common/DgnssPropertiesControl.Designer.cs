@@ -29,21 +29,21 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.grpDGNSS = new Taltezo.UI.Controls.StxExpandableGroupBox();
-            this.pnlAntenna = new Taltezo.UI.Controls.StxPanel();
-            this.cmbAntenna = new Taltezo.UI.Controls.StxComboBox();
-            this.lblAntenna = new Taltezo.UI.Controls.StxLabel();
-            this.txtGgaInterval = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.chkGgaInterval = new Taltezo.UI.Controls.StxCheckBox();
-            this.combSupplier = new Taltezo.UI.Controls.StxComboBox();
-            this.combFormat = new Taltezo.UI.Controls.StxComboBox();
-            this.lblSupplier = new Taltezo.UI.Controls.StxLabel();
-            this.chbShortRange = new Taltezo.UI.Controls.StxCheckBox();
-            this.txtTimeout = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.txtName = new Taltezo.UI.Controls.StxTextBox();
-            this.lblFormat = new Taltezo.UI.Controls.StxLabel();
-            this.lblTimeout = new Taltezo.UI.Controls.StxLabel();
-            this.lblName = new Taltezo.UI.Controls.StxLabel();
+            this.grpDGNSS = new Taltezo.UI.Controls.CaldeviaExpandableGroupBox();
+            this.pnlAntenna = new Taltezo.UI.Controls.CaldeviaPanel();
+            this.cmbAntenna = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.lblAntenna = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.txtGgaInterval = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.chkGgaInterval = new Taltezo.UI.Controls.CaldeviaCheckBox();
+            this.combSupplier = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.combFormat = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.lblSupplier = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.chbShortRange = new Taltezo.UI.Controls.CaldeviaCheckBox();
+            this.txtTimeout = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.txtName = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.lblFormat = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblTimeout = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblName = new Taltezo.UI.Controls.CaldeviaLabel();
             this.antennaToolTip = new System.Windows.Forms.ToolTip(this.components);
             this.grpDGNSS.SuspendLayout();
             this.pnlAntenna.SuspendLayout();
@@ -105,8 +105,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblAntenna.AutoSize = true;
             this.lblAntenna.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblAntenna.FontColour = Taltezo.UI.Drawing.StxColourTypes.ItemText;
-            this.lblAntenna.FontType = Taltezo.UI.Drawing.StxFontTypes.ItemText;
+            this.lblAntenna.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ItemText;
+            this.lblAntenna.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.ItemText;
             this.lblAntenna.ForeColor = System.Drawing.Color.Black;
             this.lblAntenna.Location = new System.Drawing.Point(0, 3);
             this.lblAntenna.Name = "lblAntenna";
@@ -172,8 +172,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblSupplier.AutoSize = true;
             this.lblSupplier.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblSupplier.FontColour = Taltezo.UI.Drawing.StxColourTypes.ItemText;
-            this.lblSupplier.FontType = Taltezo.UI.Drawing.StxFontTypes.ItemText;
+            this.lblSupplier.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ItemText;
+            this.lblSupplier.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.ItemText;
             this.lblSupplier.ForeColor = System.Drawing.Color.Black;
             this.lblSupplier.Location = new System.Drawing.Point(25, 47);
             this.lblSupplier.Name = "lblSupplier";
@@ -222,8 +222,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblFormat.AutoSize = true;
             this.lblFormat.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblFormat.FontColour = Taltezo.UI.Drawing.StxColourTypes.ItemText;
-            this.lblFormat.FontType = Taltezo.UI.Drawing.StxFontTypes.ItemText;
+            this.lblFormat.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ItemText;
+            this.lblFormat.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.ItemText;
             this.lblFormat.ForeColor = System.Drawing.Color.Black;
             this.lblFormat.Location = new System.Drawing.Point(25, 19);
             this.lblFormat.Name = "lblFormat";
@@ -236,8 +236,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblTimeout.AutoSize = true;
             this.lblTimeout.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblTimeout.FontColour = Taltezo.UI.Drawing.StxColourTypes.ItemText;
-            this.lblTimeout.FontType = Taltezo.UI.Drawing.StxFontTypes.ItemText;
+            this.lblTimeout.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ItemText;
+            this.lblTimeout.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.ItemText;
             this.lblTimeout.ForeColor = System.Drawing.Color.Black;
             this.lblTimeout.Location = new System.Drawing.Point(441, 19);
             this.lblTimeout.Name = "lblTimeout";
@@ -250,8 +250,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblName.AutoSize = true;
             this.lblName.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblName.FontColour = Taltezo.UI.Drawing.StxColourTypes.ItemText;
-            this.lblName.FontType = Taltezo.UI.Drawing.StxFontTypes.ItemText;
+            this.lblName.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.ItemText;
+            this.lblName.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.ItemText;
             this.lblName.ForeColor = System.Drawing.Color.Black;
             this.lblName.Location = new System.Drawing.Point(237, 19);
             this.lblName.Name = "lblName";
@@ -277,21 +277,21 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
         #endregion
 
-        private Taltezo.UI.Controls.StxExpandableGroupBox grpDGNSS;        
-        private Taltezo.UI.Controls.StxLabel lblFormat;        
-        private Taltezo.UI.Controls.StxLabel lblTimeout;        
-        private Taltezo.UI.Controls.StxLabel lblSupplier;        
-        private Taltezo.UI.Controls.StxLabel lblName;        
-        private Taltezo.UI.Controls.StxComboBox combFormat;        
-        private Taltezo.UI.Controls.StxTextBox txtName;        
-        private StxLimitedTextBox txtTimeout;
-        private Taltezo.UI.Controls.StxCheckBox chbShortRange;
-        private Taltezo.UI.Controls.StxComboBox combSupplier;
-        private StxLimitedTextBox txtGgaInterval;
-        private Taltezo.UI.Controls.StxCheckBox chkGgaInterval;
-        private Taltezo.UI.Controls.StxComboBox cmbAntenna;
-        private Taltezo.UI.Controls.StxLabel lblAntenna;
-        private Taltezo.UI.Controls.StxPanel pnlAntenna;
+        private Taltezo.UI.Controls.CaldeviaExpandableGroupBox grpDGNSS;        
+        private Taltezo.UI.Controls.CaldeviaLabel lblFormat;        
+        private Taltezo.UI.Controls.CaldeviaLabel lblTimeout;        
+        private Taltezo.UI.Controls.CaldeviaLabel lblSupplier;        
+        private Taltezo.UI.Controls.CaldeviaLabel lblName;        
+        private Taltezo.UI.Controls.CaldeviaComboBox combFormat;        
+        private Taltezo.UI.Controls.CaldeviaTextBox txtName;        
+        private CaldeviaLimitedTextBox txtTimeout;
+        private Taltezo.UI.Controls.CaldeviaCheckBox chbShortRange;
+        private Taltezo.UI.Controls.CaldeviaComboBox combSupplier;
+        private CaldeviaLimitedTextBox txtGgaInterval;
+        private Taltezo.UI.Controls.CaldeviaCheckBox chkGgaInterval;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbAntenna;
+        private Taltezo.UI.Controls.CaldeviaLabel lblAntenna;
+        private Taltezo.UI.Controls.CaldeviaPanel pnlAntenna;
         private System.Windows.Forms.ToolTip antennaToolTip;
     }
 }

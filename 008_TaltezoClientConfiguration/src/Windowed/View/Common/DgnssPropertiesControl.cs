@@ -131,8 +131,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
                     // is bound.
                     this.cmbAntenna.DataSource = null;                  
                    	this.cmbAntenna.Items.Clear();
-                    antennaToolTip.ForeColor = StxColours.InfoText;
-                    antennaToolTip.BackColor = StxColours.InfoColour;
+                    antennaToolTip.ForeColor = CaldeviaColours.InfoText;
+                    antennaToolTip.BackColor = CaldeviaColours.InfoColour;
                     antennaToolTip.SetToolTip(cmbAntenna, "No antenna defined in equipment");
                 }
             }

@@ -28,20 +28,20 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         /// </summary>
         private void InitializeComponent()
         {
-            this.grpDgps464 = new Taltezo.UI.Controls.StxExpandableGroupBox();
-            this.pnlSerialPort = new Taltezo.UI.Controls.StxPanel();
-            this.lblInvalidPortLabel = new Taltezo.UI.Controls.StxLabel();
-            this.cmbPort = new Taltezo.UI.Controls.StxComboBox();
-            this.lblPort = new Taltezo.UI.Controls.StxLabel();
-            this.pnlEthernetPort = new Taltezo.UI.Controls.StxPanel();
-            this.txtIpAddress = new Taltezo.UI.Controls.StxIpAddressTextBox();
-            this.lblIPAddress = new Taltezo.UI.Controls.StxLabel();
-            this.txtCableID = new Taltezo.UI.Controls.StxTextBox();
-            this.lblCableID = new Taltezo.UI.Controls.StxLabel();
-            this.txtDescription = new Taltezo.UI.Controls.StxTextBox();
-            this.cmbType = new Taltezo.UI.Controls.StxComboBox();
-            this.lblDescription = new Taltezo.UI.Controls.StxLabel();
-            this.lblType = new Taltezo.UI.Controls.StxLabel();
+            this.grpDgps464 = new Taltezo.UI.Controls.CaldeviaExpandableGroupBox();
+            this.pnlSerialPort = new Taltezo.UI.Controls.CaldeviaPanel();
+            this.lblInvalidPortLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.cmbPort = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.lblPort = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.pnlEthernetPort = new Taltezo.UI.Controls.CaldeviaPanel();
+            this.txtIpAddress = new Taltezo.UI.Controls.CaldeviaIpAddressTextBox();
+            this.lblIPAddress = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.txtCableID = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.lblCableID = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.txtDescription = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.cmbType = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.lblDescription = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblType = new Taltezo.UI.Controls.CaldeviaLabel();
             this.grpDgps464.SuspendLayout();
             this.pnlSerialPort.SuspendLayout();
             this.pnlEthernetPort.SuspendLayout();
@@ -86,8 +86,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblInvalidPortLabel.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
             this.lblInvalidPortLabel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.lblInvalidPortLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Yellow100;
-            this.lblInvalidPortLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Bold9;
+            this.lblInvalidPortLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Yellow100;
+            this.lblInvalidPortLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Bold9;
             this.lblInvalidPortLabel.ForeColor = System.Drawing.Color.Black;
             this.lblInvalidPortLabel.Location = new System.Drawing.Point(90, 1);
             this.lblInvalidPortLabel.Name = "lblInvalidPortLabel";
@@ -115,8 +115,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblPort.AutoSize = true;
             this.lblPort.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblPort.FontColour = Taltezo.UI.Drawing.StxColourTypes.Yellow100;
-            this.lblPort.FontType = Taltezo.UI.Drawing.StxFontTypes.Bold9;
+            this.lblPort.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Yellow100;
+            this.lblPort.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Bold9;
             this.lblPort.ForeColor = System.Drawing.Color.Black;
             this.lblPort.Location = new System.Drawing.Point(17, 5);
             this.lblPort.Name = "lblPort";
@@ -153,8 +153,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblIPAddress.AutoSize = true;
             this.lblIPAddress.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblIPAddress.FontColour = Taltezo.UI.Drawing.StxColourTypes.Yellow100;
-            this.lblIPAddress.FontType = Taltezo.UI.Drawing.StxFontTypes.Bold9;
+            this.lblIPAddress.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Yellow100;
+            this.lblIPAddress.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Bold9;
             this.lblIPAddress.ForeColor = System.Drawing.Color.Black;
             this.lblIPAddress.Location = new System.Drawing.Point(17, 5);
             this.lblIPAddress.Name = "lblIPAddress";
@@ -179,8 +179,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblCableID.AutoSize = true;
             this.lblCableID.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblCableID.FontColour = Taltezo.UI.Drawing.StxColourTypes.Yellow100;
-            this.lblCableID.FontType = Taltezo.UI.Drawing.StxFontTypes.Bold9;
+            this.lblCableID.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Yellow100;
+            this.lblCableID.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Bold9;
             this.lblCableID.ForeColor = System.Drawing.Color.Black;
             this.lblCableID.Location = new System.Drawing.Point(25, 53);
             this.lblCableID.Name = "lblCableID";
@@ -223,8 +223,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
                         | System.Windows.Forms.AnchorStyles.Right));
             this.lblDescription.AutoSize = true;
             this.lblDescription.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblDescription.FontColour = Taltezo.UI.Drawing.StxColourTypes.Yellow100;
-            this.lblDescription.FontType = Taltezo.UI.Drawing.StxFontTypes.Bold9;
+            this.lblDescription.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Yellow100;
+            this.lblDescription.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Bold9;
             this.lblDescription.ForeColor = System.Drawing.Color.Black;
             this.lblDescription.Location = new System.Drawing.Point(280, 19);
             this.lblDescription.MaximumSize = new System.Drawing.Size(70, 15);
@@ -238,8 +238,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lblType.AutoSize = true;
             this.lblType.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblType.FontColour = Taltezo.UI.Drawing.StxColourTypes.Yellow100;
-            this.lblType.FontType = Taltezo.UI.Drawing.StxFontTypes.Bold9;
+            this.lblType.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Yellow100;
+            this.lblType.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Bold9;
             this.lblType.ForeColor = System.Drawing.Color.Black;
             this.lblType.Location = new System.Drawing.Point(25, 19);
             this.lblType.Name = "lblType";
@@ -267,19 +267,19 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
         #endregion
 
-        private Taltezo.UI.Controls.StxExpandableGroupBox grpDgps464;
-        private Taltezo.UI.Controls.StxTextBox txtCableID;
-        private Taltezo.UI.Controls.StxLabel lblCableID;
-        private Taltezo.UI.Controls.StxTextBox txtDescription;
-        private Taltezo.UI.Controls.StxComboBox cmbType;
-        private Taltezo.UI.Controls.StxLabel lblDescription;
-        private Taltezo.UI.Controls.StxLabel lblType;
-        private Taltezo.UI.Controls.StxPanel pnlEthernetPort;
-        private Taltezo.UI.Controls.StxPanel pnlSerialPort;
-        private Taltezo.UI.Controls.StxIpAddressTextBox txtIpAddress;
-        private Taltezo.UI.Controls.StxLabel lblIPAddress;
-        private Taltezo.UI.Controls.StxLabel lblPort;
-        private Taltezo.UI.Controls.StxComboBox cmbPort;
-        private Taltezo.UI.Controls.StxLabel lblInvalidPortLabel;
+        private Taltezo.UI.Controls.CaldeviaExpandableGroupBox grpDgps464;
+        private Taltezo.UI.Controls.CaldeviaTextBox txtCableID;
+        private Taltezo.UI.Controls.CaldeviaLabel lblCableID;
+        private Taltezo.UI.Controls.CaldeviaTextBox txtDescription;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbType;
+        private Taltezo.UI.Controls.CaldeviaLabel lblDescription;
+        private Taltezo.UI.Controls.CaldeviaLabel lblType;
+        private Taltezo.UI.Controls.CaldeviaPanel pnlEthernetPort;
+        private Taltezo.UI.Controls.CaldeviaPanel pnlSerialPort;
+        private Taltezo.UI.Controls.CaldeviaIpAddressTextBox txtIpAddress;
+        private Taltezo.UI.Controls.CaldeviaLabel lblIPAddress;
+        private Taltezo.UI.Controls.CaldeviaLabel lblPort;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbPort;
+        private Taltezo.UI.Controls.CaldeviaLabel lblInvalidPortLabel;
     }
 }

@@ -7,21 +7,21 @@ using Taltezo.UI.Drawing;
 namespace Taltezo.ClientConfiguration.Windowed.View.Common {
     partial class EthernetProperties {
         private IContainer components;
-        private StxExpandableGroupBox grpProperties;
-        private StxLabel lblLocalPort;
-        private StxLabel lblIPAddress;
-        private StxLabel lblLocalInterface;
-        private StxLimitedTextBox txtLocalPort;
+        private CaldeviaExpandableGroupBox grpProperties;
+        private CaldeviaLabel lblLocalPort;
+        private CaldeviaLabel lblIPAddress;
+        private CaldeviaLabel lblLocalInterface;
+        private CaldeviaLimitedTextBox txtLocalPort;
         private IPAddressEditor txtIpAddress;
-        private StxLabel lblErrorLabel;
-        private StxRadioButton rbBroadcast;
-        private StxRadioButton rbMulticast;
-        private StxRadioButton rbUnicast;
-        private StxComboBox cmbLocalInterface;
+        private CaldeviaLabel lblErrorLabel;
+        private CaldeviaRadioButton rbBroadcast;
+        private CaldeviaRadioButton rbMulticast;
+        private CaldeviaRadioButton rbUnicast;
+        private CaldeviaComboBox cmbLocalInterface;
         private NetworkInterfaceLabel lbNetworkInterface;
         private ToolTip networkInterfaceToolTip;
-        private StxLabel lblRemotePort;
-        private StxLimitedTextBox txtRemotePort;
+        private CaldeviaLabel lblRemotePort;
+        private CaldeviaLimitedTextBox txtRemotePort;
 
         protected override void Dispose(bool disposing) {
             if (disposing && this.components != null) {
@@ -34,20 +34,20 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
 
         private void InitializeComponent() {
             this.components = new Container();
-            this.grpProperties = new StxExpandableGroupBox();
-            this.lblRemotePort = new StxLabel();
-            this.txtRemotePort = new StxLimitedTextBox();
+            this.grpProperties = new CaldeviaExpandableGroupBox();
+            this.lblRemotePort = new CaldeviaLabel();
+            this.txtRemotePort = new CaldeviaLimitedTextBox();
             this.lbNetworkInterface = new NetworkInterfaceLabel();
-            this.rbBroadcast = new StxRadioButton();
-            this.rbMulticast = new StxRadioButton();
-            this.rbUnicast = new StxRadioButton();
-            this.lblErrorLabel = new StxLabel();
+            this.rbBroadcast = new CaldeviaRadioButton();
+            this.rbMulticast = new CaldeviaRadioButton();
+            this.rbUnicast = new CaldeviaRadioButton();
+            this.lblErrorLabel = new CaldeviaLabel();
             this.txtIpAddress = new IPAddressEditor();
-            this.txtLocalPort = new StxLimitedTextBox();
-            this.cmbLocalInterface = new StxComboBox();
-            this.lblLocalPort = new StxLabel();
-            this.lblIPAddress = new StxLabel();
-            this.lblLocalInterface = new StxLabel();
+            this.txtLocalPort = new CaldeviaLimitedTextBox();
+            this.cmbLocalInterface = new CaldeviaComboBox();
+            this.lblLocalPort = new CaldeviaLabel();
+            this.lblIPAddress = new CaldeviaLabel();
+            this.lblLocalInterface = new CaldeviaLabel();
             this.networkInterfaceToolTip = new ToolTip(this.components);
             this.grpProperties.SuspendLayout();
             this.SuspendLayout();
@@ -71,7 +71,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             this.grpProperties.Controls.Add(this.lblLocalInterface);
             this.grpProperties.Expanded = true;
             this.grpProperties.ExpandedHeight = 100;
-            this.grpProperties.FontType = StxFontTypes.Normal;
+            this.grpProperties.FontType = CaldeviaFontTypes.Normal;
             this.grpProperties.Location = new Point(0, 0);
             this.grpProperties.Name = "grpProperties";
             this.grpProperties.Size = new Size(565, 98);
@@ -85,8 +85,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // 
             this.lblRemotePort.AutoSize = true;
             this.lblRemotePort.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblRemotePort.FontColour = StxColourTypes.Black;
-            this.lblRemotePort.FontType = StxFontTypes.Normal;
+            this.lblRemotePort.FontColour = CaldeviaColourTypes.Black;
+            this.lblRemotePort.FontType = CaldeviaFontTypes.Normal;
             this.lblRemotePort.ForeColor = Color.Black;
             this.lblRemotePort.Location = new Point(281, 73);
             this.lblRemotePort.Name = "lblRemotePort";
@@ -99,7 +99,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // 
             this.txtRemotePort.BackColor = Color.White;
             this.txtRemotePort.Font = new Font("Arial", 9F);
-            this.txtRemotePort.FontType = StxFontTypes.Normal;
+            this.txtRemotePort.FontType = CaldeviaFontTypes.Normal;
             this.txtRemotePort.ForeColor = Color.Black;
             this.txtRemotePort.Location = new Point(362, 70);
             this.txtRemotePort.MaximumSize = new Size(150, 21);
@@ -114,8 +114,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // 
             this.lbNetworkInterface.BackColor = Color.FromArgb(239, 239, 239);
             this.lbNetworkInterface.BorderStyle = BorderStyle.FixedSingle;
-            this.lbNetworkInterface.FontColour = StxColourTypes.Black;
-            this.lbNetworkInterface.FontType = StxFontTypes.Normal;
+            this.lbNetworkInterface.FontColour = CaldeviaColourTypes.Black;
+            this.lbNetworkInterface.FontType = CaldeviaFontTypes.Normal;
             this.lbNetworkInterface.ForeColor = Color.Black;
             this.lbNetworkInterface.InvalidInterface = false;
             this.lbNetworkInterface.Location = new Point(115, 41);
@@ -170,8 +170,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // lblErrorLabel
             // 
             this.lblErrorLabel.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblErrorLabel.FontColour = StxColourTypes.Black;
-            this.lblErrorLabel.FontType = StxFontTypes.Normal;
+            this.lblErrorLabel.FontColour = CaldeviaColourTypes.Black;
+            this.lblErrorLabel.FontType = CaldeviaFontTypes.Normal;
             this.lblErrorLabel.ForeColor = Color.Black;
             this.lblErrorLabel.Location = new Point(381, 65);
             this.lblErrorLabel.Name = "lblErrorLabel";
@@ -198,7 +198,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // 
             this.txtLocalPort.BackColor = Color.White;
             this.txtLocalPort.Font = new Font("Arial", 9F);
-            this.txtLocalPort.FontType = StxFontTypes.Normal;
+            this.txtLocalPort.FontType = CaldeviaFontTypes.Normal;
             this.txtLocalPort.ForeColor = Color.Black;
             this.txtLocalPort.Location = new Point(115, 70);
             this.txtLocalPort.MaximumSize = new Size(150, 21);
@@ -226,8 +226,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // 
             this.lblLocalPort.AutoSize = true;
             this.lblLocalPort.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblLocalPort.FontColour = StxColourTypes.Black;
-            this.lblLocalPort.FontType = StxFontTypes.Normal;
+            this.lblLocalPort.FontColour = CaldeviaColourTypes.Black;
+            this.lblLocalPort.FontType = CaldeviaFontTypes.Normal;
             this.lblLocalPort.ForeColor = Color.Black;
             this.lblLocalPort.Location = new Point(22, 73);
             this.lblLocalPort.Name = "lblLocalPort";
@@ -240,8 +240,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // 
             this.lblIPAddress.AutoSize = true;
             this.lblIPAddress.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblIPAddress.FontColour = StxColourTypes.Black;
-            this.lblIPAddress.FontType = StxFontTypes.Normal;
+            this.lblIPAddress.FontColour = CaldeviaColourTypes.Black;
+            this.lblIPAddress.FontType = CaldeviaFontTypes.Normal;
             this.lblIPAddress.ForeColor = Color.Black;
             this.lblIPAddress.Location = new Point(281, 44);
             this.lblIPAddress.Name = "lblIPAddress";
@@ -254,8 +254,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
             // 
             this.lblLocalInterface.AutoSize = true;
             this.lblLocalInterface.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblLocalInterface.FontColour = StxColourTypes.Black;
-            this.lblLocalInterface.FontType = StxFontTypes.Normal;
+            this.lblLocalInterface.FontColour = CaldeviaColourTypes.Black;
+            this.lblLocalInterface.FontType = CaldeviaFontTypes.Normal;
             this.lblLocalInterface.ForeColor = Color.Black;
             this.lblLocalInterface.Location = new Point(22, 44);
             this.lblLocalInterface.Name = "lblLocalInterface";

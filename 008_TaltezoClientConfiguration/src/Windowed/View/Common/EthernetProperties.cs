@@ -18,7 +18,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common {
         /// Routes a click to one of two events by InvalidInterface, so the owner can tell an
         /// invalid interface from an unlisted valid one.
         /// </summary>
-        private class NetworkInterfaceLabel : StxLabel {
+        private class NetworkInterfaceLabel : CaldeviaLabel {
 
             public event EventHandler InvalidNetworkInterfaceClick;
             public event EventHandler AdvancedNetworkInterfaceClick;

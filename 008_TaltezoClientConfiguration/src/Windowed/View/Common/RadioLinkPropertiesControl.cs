@@ -43,21 +43,21 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
 		private void InitializeComponent()
 		{
-			grpRadioLink = new StxExpandableGroupBox();
-			pnlMonitoringPoint = new StxPanel();
-			lblMP = new StxLabel();
-			combMP = new StxComboBox();
-			pnlVcu = new StxPanel();
-			combSlotNumber = new StxAdvancedComboBox();
-			lblFrequency = new StxLabel();
-			lblSlotNumber = new StxLabel();
-			txtFrequency = new StxLimitedTextBox();
-			txtVesselID = new StxLimitedTextBox();
-			lblVesselID = new StxLabel();
-			txtTimeout = new StxLimitedTextBox();
-			txtName = new StxTextBox();
-			lblTimeout = new StxLabel();
-			lblName = new StxLabel();
+			grpRadioLink = new CaldeviaExpandableGroupBox();
+			pnlMonitoringPoint = new CaldeviaPanel();
+			lblMP = new CaldeviaLabel();
+			combMP = new CaldeviaComboBox();
+			pnlVcu = new CaldeviaPanel();
+			combSlotNumber = new CaldeviaAdvancedComboBox();
+			lblFrequency = new CaldeviaLabel();
+			lblSlotNumber = new CaldeviaLabel();
+			txtFrequency = new CaldeviaLimitedTextBox();
+			txtVesselID = new CaldeviaLimitedTextBox();
+			lblVesselID = new CaldeviaLabel();
+			txtTimeout = new CaldeviaLimitedTextBox();
+			txtName = new CaldeviaTextBox();
+			lblTimeout = new CaldeviaLabel();
+			lblName = new CaldeviaLabel();
 			grpRadioLink.SuspendLayout();
 			pnlMonitoringPoint.SuspendLayout();
 			pnlVcu.SuspendLayout();
@@ -102,8 +102,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			lblMP.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
 			lblMP.AutoSize = true;
 			lblMP.BackColor = Color.FromArgb(239, 239, 239);
-			lblMP.FontColour = StxColourTypes.GrayText;
-			lblMP.FontType = StxFontTypes.Bold;
+			lblMP.FontColour = CaldeviaColourTypes.GrayText;
+			lblMP.FontType = CaldeviaFontTypes.Bold;
 			lblMP.ForeColor = Color.Black;
 			lblMP.Location = new Point(135, 6);
 			lblMP.Name = "lblMP";
@@ -161,8 +161,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblFrequency.AutoSize = true;
 			lblFrequency.BackColor = Color.FromArgb(239, 239, 239);
-			lblFrequency.FontColour = StxColourTypes.GrayText;
-			lblFrequency.FontType = StxFontTypes.Bold;
+			lblFrequency.FontColour = CaldeviaColourTypes.GrayText;
+			lblFrequency.FontType = CaldeviaFontTypes.Bold;
 			lblFrequency.ForeColor = Color.Black;
 			lblFrequency.Location = new Point(4, 6);
 			lblFrequency.Name = "lblFrequency";
@@ -176,8 +176,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			lblSlotNumber.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
 			lblSlotNumber.AutoSize = true;
 			lblSlotNumber.BackColor = Color.FromArgb(239, 239, 239);
-			lblSlotNumber.FontColour = StxColourTypes.GrayText;
-			lblSlotNumber.FontType = StxFontTypes.Bold;
+			lblSlotNumber.FontColour = CaldeviaColourTypes.GrayText;
+			lblSlotNumber.FontType = CaldeviaFontTypes.Bold;
 			lblSlotNumber.ForeColor = Color.Black;
 			lblSlotNumber.Location = new Point(229, 6);
 			lblSlotNumber.Name = "lblSlotNumber";
@@ -218,8 +218,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblVesselID.AutoSize = true;
 			lblVesselID.BackColor = Color.FromArgb(239, 239, 239);
-			lblVesselID.FontColour = StxColourTypes.GrayText;
-			lblVesselID.FontType = StxFontTypes.Bold;
+			lblVesselID.FontColour = CaldeviaColourTypes.GrayText;
+			lblVesselID.FontType = CaldeviaFontTypes.Bold;
 			lblVesselID.ForeColor = Color.Black;
 			lblVesselID.Location = new Point(250, 19);
 			lblVesselID.Name = "lblVesselID";
@@ -257,8 +257,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblTimeout.AutoSize = true;
 			lblTimeout.BackColor = Color.FromArgb(239, 239, 239);
-			lblTimeout.FontColour = StxColourTypes.GrayText;
-			lblTimeout.FontType = StxFontTypes.Bold;
+			lblTimeout.FontColour = CaldeviaColourTypes.GrayText;
+			lblTimeout.FontType = CaldeviaFontTypes.Bold;
 			lblTimeout.ForeColor = Color.Black;
 			lblTimeout.Location = new Point(440, 19);
 			lblTimeout.Name = "lblTimeout";
@@ -271,8 +271,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblName.AutoSize = true;
 			lblName.BackColor = Color.FromArgb(239, 239, 239);
-			lblName.FontColour = StxColourTypes.GrayText;
-			lblName.FontType = StxFontTypes.Bold;
+			lblName.FontColour = CaldeviaColourTypes.GrayText;
+			lblName.FontType = CaldeviaFontTypes.Bold;
 			lblName.ForeColor = Color.Black;
 			lblName.Location = new Point(25, 19);
 			lblName.Name = "lblName";
@@ -300,21 +300,21 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 		#endregion
 
 		private IContainer components;
-		private StxExpandableGroupBox grpRadioLink;
-		private StxLabel lblFrequency;
-		private StxLimitedTextBox txtTimeout;
-		private StxTextBox txtName;
-		private StxLabel lblTimeout;
-		private StxLabel lblName;
-		private StxLimitedTextBox txtFrequency;
-		private StxLabel lblSlotNumber;
-		private StxLabel lblVesselID;
-		private StxLimitedTextBox txtVesselID;
-		private StxLabel lblMP;
-		private StxComboBox combMP;
-		private StxAdvancedComboBox combSlotNumber;
-		private StxPanel pnlVcu;
-		private StxPanel pnlMonitoringPoint;
+		private CaldeviaExpandableGroupBox grpRadioLink;
+		private CaldeviaLabel lblFrequency;
+		private CaldeviaLimitedTextBox txtTimeout;
+		private CaldeviaTextBox txtName;
+		private CaldeviaLabel lblTimeout;
+		private CaldeviaLabel lblName;
+		private CaldeviaLimitedTextBox txtFrequency;
+		private CaldeviaLabel lblSlotNumber;
+		private CaldeviaLabel lblVesselID;
+		private CaldeviaLimitedTextBox txtVesselID;
+		private CaldeviaLabel lblMP;
+		private CaldeviaComboBox combMP;
+		private CaldeviaAdvancedComboBox combSlotNumber;
+		private CaldeviaPanel pnlVcu;
+		private CaldeviaPanel pnlMonitoringPoint;
 
 		public RadioLinkPropertiesControl()
 		{

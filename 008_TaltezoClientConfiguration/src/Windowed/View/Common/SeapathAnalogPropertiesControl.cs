@@ -27,11 +27,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         private readonly DirtyValue<string> _variable;
 
         private IContainer components;
-        private StxComboBox combVariable;
-        private StxLabel lblVariable;
-        private StxLabel lblMP;
-        private StxComboBox combMP;
-        private StxExpandableGroupBox stxExpandableGroupBox1;
+        private CaldeviaComboBox combVariable;
+        private CaldeviaLabel lblVariable;
+        private CaldeviaLabel lblMP;
+        private CaldeviaComboBox combMP;
+        private CaldeviaExpandableGroupBox stxExpandableGroupBox1;
 
         public SeapathAnalogPropertiesControl ()
             {
@@ -175,11 +175,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
         private void InitializeComponent()
             {
-            combVariable = new StxComboBox();
-            lblVariable = new StxLabel();
-            lblMP = new StxLabel();
-            combMP = new StxComboBox();
-            stxExpandableGroupBox1 = new StxExpandableGroupBox();
+            combVariable = new CaldeviaComboBox();
+            lblVariable = new CaldeviaLabel();
+            lblMP = new CaldeviaLabel();
+            combMP = new CaldeviaComboBox();
+            stxExpandableGroupBox1 = new CaldeviaExpandableGroupBox();
             stxExpandableGroupBox1.SuspendLayout();
             SuspendLayout();
             //
@@ -200,8 +200,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             //
             lblVariable.AutoSize = true;
             lblVariable.BackColor = Color.FromArgb(239, 239, 239);
-            lblVariable.FontColour = StxColourTypes.Black;
-            lblVariable.FontType = StxFontTypes.Normal;
+            lblVariable.FontColour = CaldeviaColourTypes.Black;
+            lblVariable.FontType = CaldeviaFontTypes.Normal;
             lblVariable.ForeColor = Color.Black;
             lblVariable.Location = new Point(25, 22);
             lblVariable.Name = "lblVariable";
@@ -214,8 +214,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             //
             lblMP.AutoSize = true;
             lblMP.BackColor = Color.FromArgb(239, 239, 239);
-            lblMP.FontColour = StxColourTypes.Black;
-            lblMP.FontType = StxFontTypes.Normal;
+            lblMP.FontColour = CaldeviaColourTypes.Black;
+            lblMP.FontType = CaldeviaFontTypes.Normal;
             lblMP.ForeColor = Color.Black;
             lblMP.Location = new Point(265, 22);
             lblMP.Name = "lblMP";

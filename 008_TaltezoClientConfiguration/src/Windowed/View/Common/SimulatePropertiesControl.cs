@@ -8,15 +8,15 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 	{
 		private IContainer components;
 
-		private Taltezo.UI.Controls.StxExpandableGroupBox grpSimulateSettings;
+		private Taltezo.UI.Controls.CaldeviaExpandableGroupBox grpSimulateSettings;
 
-		private StxLimitedTextBox txtSimulationInterval;
+		private CaldeviaLimitedTextBox txtSimulationInterval;
 
-		private Taltezo.UI.Controls.StxLabel lblSimulationIntervalUnit;
+		private Taltezo.UI.Controls.CaldeviaLabel lblSimulationIntervalUnit;
 
-		private Taltezo.UI.Controls.StxLabel lblSimulationInterval;
+		private Taltezo.UI.Controls.CaldeviaLabel lblSimulationInterval;
 
-		private Taltezo.UI.Controls.StxCheckBox chkSimulate;
+		private Taltezo.UI.Controls.CaldeviaCheckBox chkSimulate;
 
 		public bool Simulate
 		{
@@ -53,11 +53,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 		}
 		private void InitializeComponent()
 		{
-			this.grpSimulateSettings = new Taltezo.UI.Controls.StxExpandableGroupBox();
-			this.txtSimulationInterval = new StxLimitedTextBox();
-			this.lblSimulationIntervalUnit = new Taltezo.UI.Controls.StxLabel();
-			this.lblSimulationInterval = new Taltezo.UI.Controls.StxLabel();
-			this.chkSimulate = new Taltezo.UI.Controls.StxCheckBox();
+			this.grpSimulateSettings = new Taltezo.UI.Controls.CaldeviaExpandableGroupBox();
+			this.txtSimulationInterval = new CaldeviaLimitedTextBox();
+			this.lblSimulationIntervalUnit = new Taltezo.UI.Controls.CaldeviaLabel();
+			this.lblSimulationInterval = new Taltezo.UI.Controls.CaldeviaLabel();
+			this.chkSimulate = new Taltezo.UI.Controls.CaldeviaCheckBox();
 			this.grpSimulateSettings.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -98,8 +98,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			this.lblSimulationIntervalUnit.AutoSize = true;
 			this.lblSimulationIntervalUnit.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
 			this.lblSimulationIntervalUnit.Enabled = false;
-			this.lblSimulationIntervalUnit.FontColour = Taltezo.UI.Drawing.StxColourTypes.GroupboxLabel;
-			this.lblSimulationIntervalUnit.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+			this.lblSimulationIntervalUnit.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.GroupboxLabel;
+			this.lblSimulationIntervalUnit.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
 			this.lblSimulationIntervalUnit.ForeColor = System.Drawing.Color.Black;
 			this.lblSimulationIntervalUnit.Location = new System.Drawing.Point(286, 21);
 			this.lblSimulationIntervalUnit.Name = "lblSimulationIntervalUnit";
@@ -113,8 +113,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			this.lblSimulationInterval.AutoSize = true;
 			this.lblSimulationInterval.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
 			this.lblSimulationInterval.Enabled = false;
-			this.lblSimulationInterval.FontColour = Taltezo.UI.Drawing.StxColourTypes.GroupboxLabel;
-			this.lblSimulationInterval.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+			this.lblSimulationInterval.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.GroupboxLabel;
+			this.lblSimulationInterval.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
 			this.lblSimulationInterval.ForeColor = System.Drawing.Color.Black;
 			this.lblSimulationInterval.Location = new System.Drawing.Point(117, 21);
 			this.lblSimulationInterval.Name = "lblSimulationInterval";

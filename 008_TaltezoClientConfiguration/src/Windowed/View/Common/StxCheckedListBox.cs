@@ -5,18 +5,18 @@ using Taltezo.UI.Drawing;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Common
 {
-	[ToolboxBitmap(typeof(Taltezo.UI.Controls.StxListBox))]
-	public class StxCheckedListBox : CheckedListBox
+	[ToolboxBitmap(typeof(Taltezo.UI.Controls.CaldeviaListBox))]
+	public class CaldeviaCheckedListBox : CheckedListBox
 	{
 		private const int WM_ERASEBKGND = 0x0014;
 		private const int WM_PAINT = 0x000F;
 		private const int WM_NCPAINT = 0x0085;
 
-		public StxCheckedListBox() : base()
+		public CaldeviaCheckedListBox() : base()
 		{
 			SelectionMode = SelectionMode.One;
 			
-			Font = StxFonts.SmallFont;
+			Font = CaldeviaFonts.SmallFont;
 		}
 
 		//disallow changing of back and fore colors
@@ -27,10 +27,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			{
 				if (!Enabled)
 				{
-					return StxColours.WindowBackground;
+					return CaldeviaColours.WindowBackground;
 				}
 
-				return StxColours.ControlBackground;
+				return CaldeviaColours.ControlBackground;
 			}
 			// Assignments are ignored; only Enabled decides the colour.
 			set
@@ -41,10 +41,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 		public override Color ForeColor
 		{
 			get{ if (!Enabled){
-					return StxColours.DisabledControlText;
+					return CaldeviaColours.DisabledControlText;
 				}
 
-				return StxColours.ControlText;
+				return CaldeviaColours.ControlText;
 			}
 			set{}
 		}
@@ -100,7 +100,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			{
 				// Width - 1 and Height - 1 keep the one-pixel outline inside the control; at 100
 				// pixels wide it spans x 0 to 99.
-				g.DrawRectangle(StxPens.DarkDarkLine, 0, 0, Width - 1, Height - 1);
+				g.DrawRectangle(CaldeviaPens.DarkDarkLine, 0, 0, Width - 1, Height - 1);
 			}
 		}
 	}

@@ -8,9 +8,9 @@ using System.Windows.Forms;
 namespace Taltezo.ClientConfiguration.Windowed.View.Common
 {
     /// <summary>
-    /// StxLimitedTextBox is a textbox that will only allow input values that is satisfying a Regex-string that can be given as input.
+    /// CaldeviaLimitedTextBox is a textbox that will only allow input values that is satisfying a Regex-string that can be given as input.
     /// </summary>
-    public class StxLimitedTextBox : StxTextBox
+    public class CaldeviaLimitedTextBox : CaldeviaTextBox
     {
         /// <summary>
         /// The default pattern accepts only a single period. Because of this, each typed key that
@@ -19,9 +19,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         private Regex _regex = new Regex(@"^[.]$");
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="StxLimitedTextBox"/> class.
+        /// Initializes a new instance of the <see cref="CaldeviaLimitedTextBox"/> class.
         /// </summary>
-        public StxLimitedTextBox()
+        public CaldeviaLimitedTextBox()
         {
             // Set to true to match the DefaultValue attribute on ReplaceComma.
             ReplaceComma = true;

@@ -10,14 +10,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
     /// <summary>
     /// A Modified Textbox that can limit input based on a supplied Regex pattern
     /// </summary>
-    public class StxLimitedTextBox : StxTextBox
+    public class CaldeviaLimitedTextBox : CaldeviaTextBox
     {
         /// <summary>
         /// The working Regex
         /// </summary>
         private Regex _regex = new Regex(@"^[.]$");
 
-        public StxLimitedTextBox()
+        public CaldeviaLimitedTextBox()
         {
             // Commas become periods by default.
             ReplaceComma = true;

@@ -47,27 +47,27 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 		private bool _priorityVisible = true;
 
 		private IContainer components;
-		private StxExpandableGroupBox grpTelegramIn;
-		private StxLabel lblInterval;
-		private StxLabel lblFormat;
-		private StxComboBox combFormat;
-		private StxLimitedTextBox txtInterval;
-		private StxLimitedTextBox txtTimeout;
-		private StxLabel lblTimeout;
-		private StxCheckBox chkCheckSum;
-		private StxNumericUpDown numPriority;
-		private StxLabel lblPriority;
-		private StxPanel pnlFixedHeading;
-		private StxLimitedTextBox txtFixedHeading;
-		private StxLabel stxLabel1;
-		private StxGroupBox grpGgaVtgInterval;
-		private StxLabel lbGgaVtgInterval;
-		private StxLimitedTextBox txtGgaVtgInterval;
-		private StxCheckBox chkGgaVtgInterval;
-		private StxPanel ggaVtgPanel;
-		private StxLabel lblReadOnlyFormat;
+		private CaldeviaExpandableGroupBox grpTelegramIn;
+		private CaldeviaLabel lblInterval;
+		private CaldeviaLabel lblFormat;
+		private CaldeviaComboBox combFormat;
+		private CaldeviaLimitedTextBox txtInterval;
+		private CaldeviaLimitedTextBox txtTimeout;
+		private CaldeviaLabel lblTimeout;
+		private CaldeviaCheckBox chkCheckSum;
+		private CaldeviaNumericUpDown numPriority;
+		private CaldeviaLabel lblPriority;
+		private CaldeviaPanel pnlFixedHeading;
+		private CaldeviaLimitedTextBox txtFixedHeading;
+		private CaldeviaLabel stxLabel1;
+		private CaldeviaGroupBox grpGgaVtgInterval;
+		private CaldeviaLabel lbGgaVtgInterval;
+		private CaldeviaLimitedTextBox txtGgaVtgInterval;
+		private CaldeviaCheckBox chkGgaVtgInterval;
+		private CaldeviaPanel ggaVtgPanel;
+		private CaldeviaLabel lblReadOnlyFormat;
 		private ToolTip toolTip;
-		private StxCheckBox chkIgnoreDpTarget;
+		private CaldeviaCheckBox chkIgnoreDpTarget;
 
 		public TelegramInPropertiesControl()
 		{
@@ -284,7 +284,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// becomes 10.
 			var heading = Angle.ParseAngle(txtFixedHeading.Text, 1);
 		    if (!double.IsNaN(heading))
-				heading = StxMath.MOD(heading, 360);
+				heading = CaldeviaMath.MOD(heading, 360);
 
             FixedHeading.Value = Units.NormalizeHeading(heading);
 		}
@@ -550,26 +550,26 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 		private void InitializeComponent()
 		{
 			components = new Container();
-			grpTelegramIn = new StxExpandableGroupBox();
-			chkIgnoreDpTarget = new StxCheckBox();
-			lblReadOnlyFormat = new StxLabel();
-			ggaVtgPanel = new StxPanel();
-			grpGgaVtgInterval = new StxGroupBox();
-			lbGgaVtgInterval = new StxLabel();
-			txtGgaVtgInterval = new StxLimitedTextBox();
-			chkGgaVtgInterval = new StxCheckBox();
-			pnlFixedHeading = new StxPanel();
-			txtFixedHeading = new StxLimitedTextBox();
-			stxLabel1 = new StxLabel();
-			chkCheckSum = new StxCheckBox();
-			numPriority = new StxNumericUpDown();
-			lblPriority = new StxLabel();
-			txtTimeout = new StxLimitedTextBox();
-			lblTimeout = new StxLabel();
-			combFormat = new StxComboBox();
-			txtInterval = new StxLimitedTextBox();
-			lblInterval = new StxLabel();
-			lblFormat = new StxLabel();
+			grpTelegramIn = new CaldeviaExpandableGroupBox();
+			chkIgnoreDpTarget = new CaldeviaCheckBox();
+			lblReadOnlyFormat = new CaldeviaLabel();
+			ggaVtgPanel = new CaldeviaPanel();
+			grpGgaVtgInterval = new CaldeviaGroupBox();
+			lbGgaVtgInterval = new CaldeviaLabel();
+			txtGgaVtgInterval = new CaldeviaLimitedTextBox();
+			chkGgaVtgInterval = new CaldeviaCheckBox();
+			pnlFixedHeading = new CaldeviaPanel();
+			txtFixedHeading = new CaldeviaLimitedTextBox();
+			stxLabel1 = new CaldeviaLabel();
+			chkCheckSum = new CaldeviaCheckBox();
+			numPriority = new CaldeviaNumericUpDown();
+			lblPriority = new CaldeviaLabel();
+			txtTimeout = new CaldeviaLimitedTextBox();
+			lblTimeout = new CaldeviaLabel();
+			combFormat = new CaldeviaComboBox();
+			txtInterval = new CaldeviaLimitedTextBox();
+			lblInterval = new CaldeviaLabel();
+			lblFormat = new CaldeviaLabel();
 			toolTip = new ToolTip(components);
 			grpTelegramIn.SuspendLayout();
 			ggaVtgPanel.SuspendLayout();
@@ -597,7 +597,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			grpTelegramIn.Controls.Add(lblFormat);
 			grpTelegramIn.Expanded = true;
 			grpTelegramIn.ExpandedHeight = 100;
-			grpTelegramIn.FontType = StxFontTypes.Normal;
+			grpTelegramIn.FontType = CaldeviaFontTypes.Normal;
 			grpTelegramIn.Location = new Point(0, 0);
 			grpTelegramIn.Name = "grpTelegramIn";
 			grpTelegramIn.Size = new Size(700, 165);
@@ -611,7 +611,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			chkIgnoreDpTarget.AutoSize = true;
 			chkIgnoreDpTarget.Cursor = Cursors.Hand;
-			chkIgnoreDpTarget.FontType = StxFontTypes.Normal;
+			chkIgnoreDpTarget.FontType = CaldeviaFontTypes.Normal;
 			chkIgnoreDpTarget.Location = new Point(427, 59);
 			chkIgnoreDpTarget.Name = "chkIgnoreDpTarget";
 			chkIgnoreDpTarget.Size = new Size(139, 15);
@@ -625,8 +625,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			lblReadOnlyFormat.BackColor = Color.White;
 			lblReadOnlyFormat.BorderStyle = BorderStyle.Fixed3D;
 			lblReadOnlyFormat.Font = new Font("Arial", 9F);
-			lblReadOnlyFormat.FontColour = StxColourTypes.Black;
-			lblReadOnlyFormat.FontType = StxFontTypes.Normal;
+			lblReadOnlyFormat.FontColour = CaldeviaColourTypes.Black;
+			lblReadOnlyFormat.FontType = CaldeviaFontTypes.Normal;
 			lblReadOnlyFormat.ForeColor = Color.Black;
 			lblReadOnlyFormat.Location = new Point(77, 20);
 			lblReadOnlyFormat.Name = "lblReadOnlyFormat";
@@ -655,7 +655,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			grpGgaVtgInterval.Controls.Add(txtGgaVtgInterval);
 			grpGgaVtgInterval.Controls.Add(chkGgaVtgInterval);
 			grpGgaVtgInterval.Dock = DockStyle.Fill;
-			grpGgaVtgInterval.FontType = StxFontTypes.Normal;
+			grpGgaVtgInterval.FontType = CaldeviaFontTypes.Normal;
 			grpGgaVtgInterval.Location = new Point(0, 0);
 			grpGgaVtgInterval.Name = "grpGgaVtgInterval";
 			grpGgaVtgInterval.Size = new Size(585, 41);
@@ -667,8 +667,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			lbGgaVtgInterval.AutoSize = true;
 			lbGgaVtgInterval.BackColor = Color.FromArgb(239, 239, 239);
 			lbGgaVtgInterval.Enabled = false;
-			lbGgaVtgInterval.FontColour = StxColourTypes.Black;
-			lbGgaVtgInterval.FontType = StxFontTypes.Normal;
+			lbGgaVtgInterval.FontColour = CaldeviaColourTypes.Black;
+			lbGgaVtgInterval.FontType = CaldeviaFontTypes.Normal;
 			lbGgaVtgInterval.ForeColor = Color.Black;
 			lbGgaVtgInterval.Location = new Point(6, 18);
 			lbGgaVtgInterval.Name = "lbGgaVtgInterval";
@@ -682,7 +682,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			txtGgaVtgInterval.BackColor = Color.White;
 			txtGgaVtgInterval.Enabled = false;
 			txtGgaVtgInterval.Font = new Font("Arial", 9F);
-			txtGgaVtgInterval.FontType = StxFontTypes.Normal;
+			txtGgaVtgInterval.FontType = CaldeviaFontTypes.Normal;
 			txtGgaVtgInterval.ForeColor = Color.Black;
 			txtGgaVtgInterval.Location = new Point(74, 15);
 			txtGgaVtgInterval.MaxLength = 10;
@@ -697,7 +697,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			chkGgaVtgInterval.AutoSize = true;
 			chkGgaVtgInterval.Cursor = Cursors.Hand;
-			chkGgaVtgInterval.FontType = StxFontTypes.Normal;
+			chkGgaVtgInterval.FontType = CaldeviaFontTypes.Normal;
 			chkGgaVtgInterval.Location = new Point(6, 0);
 			chkGgaVtgInterval.Name = "chkGgaVtgInterval";
 			chkGgaVtgInterval.Size = new Size(73, 15);
@@ -722,7 +722,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			txtFixedHeading.BackColor = Color.White;
 			txtFixedHeading.Font = new Font("Arial", 9F);
-			txtFixedHeading.FontType = StxFontTypes.Normal;
+			txtFixedHeading.FontType = CaldeviaFontTypes.Normal;
 			txtFixedHeading.ForeColor = Color.Black;
 			txtFixedHeading.Location = new Point(92, 0);
 			txtFixedHeading.MaxLength = 6;
@@ -738,8 +738,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			stxLabel1.AutoSize = true;
 			stxLabel1.BackColor = Color.FromArgb(239, 239, 239);
-			stxLabel1.FontColour = StxColourTypes.Black;
-			stxLabel1.FontType = StxFontTypes.Normal;
+			stxLabel1.FontColour = CaldeviaColourTypes.Black;
+			stxLabel1.FontType = CaldeviaFontTypes.Normal;
 			stxLabel1.ForeColor = Color.Black;
 			stxLabel1.Location = new Point(7, 3);
 			stxLabel1.Name = "stxLabel1";
@@ -752,7 +752,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			chkCheckSum.AutoSize = true;
 			chkCheckSum.Cursor = Cursors.Hand;
-			chkCheckSum.FontType = StxFontTypes.Normal;
+			chkCheckSum.FontType = CaldeviaFontTypes.Normal;
 			chkCheckSum.Location = new Point(226, 59);
 			chkCheckSum.Name = "chkCheckSum";
 			chkCheckSum.Size = new Size(131, 15);
@@ -778,8 +778,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblPriority.AutoSize = true;
 			lblPriority.BackColor = Color.FromArgb(239, 239, 239);
-			lblPriority.FontColour = StxColourTypes.Black;
-			lblPriority.FontType = StxFontTypes.Normal;
+			lblPriority.FontColour = CaldeviaColourTypes.Black;
+			lblPriority.FontType = CaldeviaFontTypes.Normal;
 			lblPriority.ForeColor = Color.Black;
 			lblPriority.Location = new Point(25, 58);
 			lblPriority.Name = "lblPriority";
@@ -792,7 +792,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			txtTimeout.BackColor = Color.White;
 			txtTimeout.Font = new Font("Arial", 9F);
-			txtTimeout.FontType = StxFontTypes.Normal;
+			txtTimeout.FontType = CaldeviaFontTypes.Normal;
 			txtTimeout.ForeColor = Color.Black;
 			txtTimeout.Location = new Point(297, 20);
 			txtTimeout.MaxLength = 10;
@@ -807,8 +807,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblTimeout.AutoSize = true;
 			lblTimeout.BackColor = Color.FromArgb(239, 239, 239);
-			lblTimeout.FontColour = StxColourTypes.Black;
-			lblTimeout.FontType = StxFontTypes.Normal;
+			lblTimeout.FontColour = CaldeviaColourTypes.Black;
+			lblTimeout.FontType = CaldeviaFontTypes.Normal;
 			lblTimeout.ForeColor = Color.Black;
 			lblTimeout.Location = new Point(223, 23);
 			lblTimeout.Name = "lblTimeout";
@@ -834,7 +834,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			txtInterval.BackColor = Color.White;
 			txtInterval.Font = new Font("Arial", 9F);
-			txtInterval.FontType = StxFontTypes.Normal;
+			txtInterval.FontType = CaldeviaFontTypes.Normal;
 			txtInterval.ForeColor = Color.Black;
 			txtInterval.Location = new Point(492, 20);
 			txtInterval.MaxLength = 10;
@@ -849,8 +849,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblInterval.AutoSize = true;
 			lblInterval.BackColor = Color.FromArgb(239, 239, 239);
-			lblInterval.FontColour = StxColourTypes.Black;
-			lblInterval.FontType = StxFontTypes.Normal;
+			lblInterval.FontColour = CaldeviaColourTypes.Black;
+			lblInterval.FontType = CaldeviaFontTypes.Normal;
 			lblInterval.ForeColor = Color.Black;
 			lblInterval.Location = new Point(424, 23);
 			lblInterval.Name = "lblInterval";
@@ -863,8 +863,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 			// 
 			lblFormat.AutoSize = true;
 			lblFormat.BackColor = Color.FromArgb(239, 239, 239);
-			lblFormat.FontColour = StxColourTypes.Black;
-			lblFormat.FontType = StxFontTypes.Normal;
+			lblFormat.FontColour = CaldeviaColourTypes.Black;
+			lblFormat.FontType = CaldeviaFontTypes.Normal;
 			lblFormat.ForeColor = Color.Black;
 			lblFormat.Location = new Point(25, 23);
 			lblFormat.Name = "lblFormat";

@@ -115,13 +115,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         /// </summary>
         private void InitializeComponent()
         {
-            grpVmsAnalogSettings = new Taltezo.UI.Controls.StxExpandableGroupBox();
-            txtRangeMax = new StxLimitedTextBox();
-            lbMaxUnit = new Taltezo.UI.Controls.StxLabel();
-            stxLabel3 = new Taltezo.UI.Controls.StxLabel();
-            lbMinUnit = new Taltezo.UI.Controls.StxLabel();
-            txtRangeMin = new StxLimitedTextBox();
-            stxLabel1 = new Taltezo.UI.Controls.StxLabel();
+            grpVmsAnalogSettings = new Taltezo.UI.Controls.CaldeviaExpandableGroupBox();
+            txtRangeMax = new CaldeviaLimitedTextBox();
+            lbMaxUnit = new Taltezo.UI.Controls.CaldeviaLabel();
+            stxLabel3 = new Taltezo.UI.Controls.CaldeviaLabel();
+            lbMinUnit = new Taltezo.UI.Controls.CaldeviaLabel();
+            txtRangeMin = new CaldeviaLimitedTextBox();
+            stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
             grpVmsAnalogSettings.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -163,8 +163,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lbMaxUnit.AutoSize = true;
             this.lbMaxUnit.BackColor = Color.FromArgb(239, 239, 239);
-            this.lbMaxUnit.FontColour = Taltezo.UI.Drawing.StxColourTypes.Dynamic;
-            this.lbMaxUnit.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.lbMaxUnit.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Dynamic;
+            this.lbMaxUnit.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.lbMaxUnit.ForeColor = Color.Black;
             this.lbMaxUnit.Location = new Point(336, 19);
             this.lbMaxUnit.Name = "lbMaxUnit";
@@ -177,8 +177,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel3.FontColour = Taltezo.UI.Drawing.StxColourTypes.Dynamic;
-            this.stxLabel3.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.stxLabel3.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Dynamic;
+            this.stxLabel3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.stxLabel3.ForeColor = Color.Black;
             this.stxLabel3.Location = new Point(195, 19);
             this.stxLabel3.Name = "stxLabel3";
@@ -191,8 +191,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.lbMinUnit.AutoSize = true;
             this.lbMinUnit.BackColor = Color.FromArgb(239, 239, 239);
-            this.lbMinUnit.FontColour = Taltezo.UI.Drawing.StxColourTypes.Dynamic;
-            this.lbMinUnit.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.lbMinUnit.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Dynamic;
+            this.lbMinUnit.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.lbMinUnit.ForeColor = Color.Black;
             this.lbMinUnit.Location = new Point(164, 19);
             this.lbMinUnit.Name = "lbMinUnit";
@@ -219,8 +219,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.Dynamic;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Small;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Dynamic;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Small;
             this.stxLabel1.ForeColor = Color.Black;
             this.stxLabel1.Location = new Point(25, 19);
             this.stxLabel1.Name = "stxLabel1";
@@ -243,13 +243,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 
         #region Controls
 
-        private Taltezo.UI.Controls.StxExpandableGroupBox grpVmsAnalogSettings;
-        private Taltezo.UI.Controls.StxLabel lbMinUnit;
-        private StxLimitedTextBox txtRangeMin;
-        private Taltezo.UI.Controls.StxLabel stxLabel1;
-        private StxLimitedTextBox txtRangeMax;
-        private Taltezo.UI.Controls.StxLabel lbMaxUnit;
-        private Taltezo.UI.Controls.StxLabel stxLabel3;
+        private Taltezo.UI.Controls.CaldeviaExpandableGroupBox grpVmsAnalogSettings;
+        private Taltezo.UI.Controls.CaldeviaLabel lbMinUnit;
+        private CaldeviaLimitedTextBox txtRangeMin;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
+        private CaldeviaLimitedTextBox txtRangeMax;
+        private Taltezo.UI.Controls.CaldeviaLabel lbMaxUnit;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel3;
 
         #endregion
     }

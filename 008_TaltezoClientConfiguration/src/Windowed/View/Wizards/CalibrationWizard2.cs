@@ -8,7 +8,7 @@ using Taltezo.UI.Drawing;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
 {
-    public class CalibrationWizard2 : StxUserControl
+    public class CalibrationWizard2 : CaldeviaUserControl
     {
         /// <summary>
         /// Both flags start true, so ValidationStatus reads true until a TextChanged handler first
@@ -18,15 +18,15 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
         bool _messageIntervalValid = true;
 
         private IContainer components;
-        private StxGroupBox stxGroupBox2;
-        private StxLabel stxLabel8;
-        private StxLabel stxLabel9;
-        private StxLabel stxLabel11;
-        private StxTextBox messageInterval;
-        private StxLabel stxLabel15;
-        private StxLabel stxLabel14;
-        private StxLabel stxLabel13;
-        private StxTextBox calibrationPeriod;
+        private CaldeviaGroupBox stxGroupBox2;
+        private CaldeviaLabel stxLabel8;
+        private CaldeviaLabel stxLabel9;
+        private CaldeviaLabel stxLabel11;
+        private CaldeviaTextBox messageInterval;
+        private CaldeviaLabel stxLabel15;
+        private CaldeviaLabel stxLabel14;
+        private CaldeviaLabel stxLabel13;
+        private CaldeviaTextBox calibrationPeriod;
         private PictureBox pictureBox1;
         private ErrorProvider errorProvider;
 
@@ -37,7 +37,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             InitializeComponent();
             // Runs after InitializeComponent, because the designer always loads gpsant_b; the flag
             // decides which picture stays.
-            pictureBox1.Image = StxImages.GetImage(beamMountedAntenna ? Resources.gpsant_b : Resources.gpsant_2);
+            pictureBox1.Image = CaldeviaImages.GetImage(beamMountedAntenna ? Resources.gpsant_b : Resources.gpsant_2);
         }
 
         public bool ValidationStatus { get { return _calibrationPeriodValid && _messageIntervalValid; } }
@@ -105,15 +105,15 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
         private void InitializeComponent()
         {
             this.components = new Container();
-            this.stxGroupBox2 = new StxGroupBox();
-            this.stxLabel15 = new StxLabel();
-            this.stxLabel14 = new StxLabel();
-            this.stxLabel8 = new StxLabel();
-            this.stxLabel9 = new StxLabel();
-            this.stxLabel13 = new StxLabel();
-            this.stxLabel11 = new StxLabel();
-            this.calibrationPeriod = new StxTextBox();
-            this.messageInterval = new StxTextBox();
+            this.stxGroupBox2 = new CaldeviaGroupBox();
+            this.stxLabel15 = new CaldeviaLabel();
+            this.stxLabel14 = new CaldeviaLabel();
+            this.stxLabel8 = new CaldeviaLabel();
+            this.stxLabel9 = new CaldeviaLabel();
+            this.stxLabel13 = new CaldeviaLabel();
+            this.stxLabel11 = new CaldeviaLabel();
+            this.calibrationPeriod = new CaldeviaTextBox();
+            this.messageInterval = new CaldeviaTextBox();
             this.pictureBox1 = new PictureBox();
             this.errorProvider = new ErrorProvider(this.components);
             this.stxGroupBox2.SuspendLayout();
@@ -131,7 +131,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             this.stxGroupBox2.Controls.Add(this.stxLabel11);
             this.stxGroupBox2.Controls.Add(this.calibrationPeriod);
             this.stxGroupBox2.Controls.Add(this.messageInterval);
-            this.stxGroupBox2.FontType = StxFontTypes.Normal;
+            this.stxGroupBox2.FontType = CaldeviaFontTypes.Normal;
             this.stxGroupBox2.Location = new Point(13, 163);
             this.stxGroupBox2.Name = "stxGroupBox2";
             this.stxGroupBox2.Size = new Size(533, 103);
@@ -142,8 +142,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel15
             // 
             this.stxLabel15.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel15.FontColour = StxColourTypes.Black;
-            this.stxLabel15.FontType = StxFontTypes.Normal;
+            this.stxLabel15.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel15.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel15.ForeColor = Color.Black;
             this.stxLabel15.Location = new Point(212, 20);
             this.stxLabel15.Name = "stxLabel15";
@@ -157,8 +157,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // 
             this.stxLabel14.AutoSize = true;
             this.stxLabel14.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel14.FontColour = StxColourTypes.Black;
-            this.stxLabel14.FontType = StxFontTypes.Normal;
+            this.stxLabel14.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel14.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel14.ForeColor = Color.Black;
             this.stxLabel14.Location = new Point(182, 22);
             this.stxLabel14.Name = "stxLabel14";
@@ -170,8 +170,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel8
             // 
             this.stxLabel8.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel8.FontColour = StxColourTypes.Black;
-            this.stxLabel8.FontType = StxFontTypes.Normal;
+            this.stxLabel8.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel8.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel8.ForeColor = Color.Black;
             this.stxLabel8.Location = new Point(212, 50);
             this.stxLabel8.Name = "stxLabel8";
@@ -185,8 +185,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // 
             this.stxLabel9.AutoSize = true;
             this.stxLabel9.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel9.FontColour = StxColourTypes.Black;
-            this.stxLabel9.FontType = StxFontTypes.Normal;
+            this.stxLabel9.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel9.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel9.ForeColor = Color.Black;
             this.stxLabel9.Location = new Point(182, 50);
             this.stxLabel9.Name = "stxLabel9";
@@ -199,8 +199,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // 
             this.stxLabel13.AutoSize = true;
             this.stxLabel13.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel13.FontColour = StxColourTypes.Black;
-            this.stxLabel13.FontType = StxFontTypes.Normal;
+            this.stxLabel13.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel13.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel13.ForeColor = Color.Black;
             this.stxLabel13.Location = new Point(11, 22);
             this.stxLabel13.Name = "stxLabel13";
@@ -213,8 +213,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // 
             this.stxLabel11.AutoSize = true;
             this.stxLabel11.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel11.FontColour = StxColourTypes.Black;
-            this.stxLabel11.FontType = StxFontTypes.Normal;
+            this.stxLabel11.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel11.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel11.ForeColor = Color.Black;
             this.stxLabel11.Location = new Point(11, 49);
             this.stxLabel11.Name = "stxLabel11";
@@ -227,7 +227,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // 
             this.calibrationPeriod.BackColor = Color.White;
             this.calibrationPeriod.Font = new Font("Arial", 9F);
-            this.calibrationPeriod.FontType = StxFontTypes.Normal;
+            this.calibrationPeriod.FontType = CaldeviaFontTypes.Normal;
             this.calibrationPeriod.ForeColor = Color.Black;
             this.calibrationPeriod.Location = new Point(123, 19);
             this.calibrationPeriod.Name = "calibrationPeriod";
@@ -240,7 +240,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // 
             this.messageInterval.BackColor = Color.White;
             this.messageInterval.Font = new Font("Arial", 9F);
-            this.messageInterval.FontType = StxFontTypes.Normal;
+            this.messageInterval.FontType = CaldeviaFontTypes.Normal;
             this.messageInterval.ForeColor = Color.Black;
             this.messageInterval.Location = new Point(123, 46);
             this.messageInterval.Name = "messageInterval";

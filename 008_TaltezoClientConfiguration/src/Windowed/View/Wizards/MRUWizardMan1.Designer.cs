@@ -8,39 +8,39 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
 
         private void InitializeComponent()
         {
-            this.stxGroupBox1 = new Taltezo.UI.Controls.StxGroupBox();
-            this.mainRotPitch = new Taltezo.UI.Controls.StxTextBox();
-            this.mainRotYaw = new Taltezo.UI.Controls.StxTextBox();
-            this.stxLabel12 = new Taltezo.UI.Controls.StxLabel();
-            this.mainRotRoll = new Taltezo.UI.Controls.StxTextBox();
-            this.stxLabel10 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel18 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel14 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel15 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel16 = new Taltezo.UI.Controls.StxLabel();
-            this.stxGroupBox3 = new Taltezo.UI.Controls.StxGroupBox();
-            this.arrDirDown = new Taltezo.UI.Controls.StxRadioButton();
-            this.arrDirUp = new Taltezo.UI.Controls.StxRadioButton();
-            this.arrDirPort = new Taltezo.UI.Controls.StxRadioButton();
-            this.arrDirAft = new Taltezo.UI.Controls.StxRadioButton();
-            this.arrDirStarboard = new Taltezo.UI.Controls.StxRadioButton();
-            this.arrDirBow = new Taltezo.UI.Controls.StxRadioButton();
-            this.stxGroupBox2 = new Taltezo.UI.Controls.StxGroupBox();
-            this.connDirStarboard = new Taltezo.UI.Controls.StxRadioButton();
-            this.connDirBow = new Taltezo.UI.Controls.StxRadioButton();
-            this.connDirPort = new Taltezo.UI.Controls.StxRadioButton();
-            this.connDirAft = new Taltezo.UI.Controls.StxRadioButton();
-            this.connDirUp = new Taltezo.UI.Controls.StxRadioButton();
-            this.connDirDown = new Taltezo.UI.Controls.StxRadioButton();
-            this.stxLabel8 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel2 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
-            this.prevBtn = new Taltezo.UI.Controls.StxButton();
-            this.nextBtn = new Taltezo.UI.Controls.StxButton();
-            this.stxLabel3 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel5 = new Taltezo.UI.Controls.StxLabel();
+            this.stxGroupBox1 = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.mainRotPitch = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.mainRotYaw = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.stxLabel12 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.mainRotRoll = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.stxLabel10 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel18 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel14 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel15 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel16 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxGroupBox3 = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.arrDirDown = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.arrDirUp = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.arrDirPort = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.arrDirAft = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.arrDirStarboard = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.arrDirBow = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.stxGroupBox2 = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.connDirStarboard = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.connDirBow = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.connDirPort = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.connDirAft = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.connDirUp = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.connDirDown = new Taltezo.UI.Controls.CaldeviaRadioButton();
+            this.stxLabel8 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel2 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.prevBtn = new Taltezo.UI.Controls.CaldeviaButton();
+            this.nextBtn = new Taltezo.UI.Controls.CaldeviaButton();
+            this.stxLabel3 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel5 = new Taltezo.UI.Controls.CaldeviaLabel();
             this.mruPicture = new System.Windows.Forms.PictureBox();
-            this.configNo = new Taltezo.UI.Controls.StxLabel();
+            this.configNo = new Taltezo.UI.Controls.CaldeviaLabel();
             this.stxGroupBox1.SuspendLayout();
             this.stxGroupBox3.SuspendLayout();
             this.stxGroupBox2.SuspendLayout();
@@ -64,7 +64,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             this.stxGroupBox1.Controls.Add(this.stxLabel8);
             this.stxGroupBox1.Controls.Add(this.stxLabel2);
             this.stxGroupBox1.Controls.Add(this.stxLabel1);
-            this.stxGroupBox1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxGroupBox1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxGroupBox1.Location = new System.Drawing.Point(421, 30);
             this.stxGroupBox1.Name = "stxGroupBox1";
             this.stxGroupBox1.Size = new System.Drawing.Size(318, 375);
@@ -77,7 +77,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             this.mainRotPitch.BackColor = System.Drawing.Color.White;
             this.mainRotPitch.Enabled = false;
             this.mainRotPitch.Font = new System.Drawing.Font("Arial", 9F);
-            this.mainRotPitch.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.mainRotPitch.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.mainRotPitch.ForeColor = System.Drawing.Color.Black;
             this.mainRotPitch.Location = new System.Drawing.Point(141, 255);
             this.mainRotPitch.Name = "mainRotPitch";
@@ -90,7 +90,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             this.mainRotYaw.BackColor = System.Drawing.Color.White;
             this.mainRotYaw.Enabled = false;
             this.mainRotYaw.Font = new System.Drawing.Font("Arial", 9F);
-            this.mainRotYaw.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.mainRotYaw.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.mainRotYaw.ForeColor = System.Drawing.Color.Black;
             this.mainRotYaw.Location = new System.Drawing.Point(242, 256);
             this.mainRotYaw.Name = "mainRotYaw";
@@ -101,8 +101,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel12
             // 
             this.stxLabel12.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel12.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel12.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel12.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel12.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel12.ForeColor = System.Drawing.Color.Black;
             this.stxLabel12.Location = new System.Drawing.Point(299, 258);
             this.stxLabel12.Name = "stxLabel12";
@@ -117,7 +117,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             this.mainRotRoll.BackColor = System.Drawing.Color.White;
             this.mainRotRoll.Enabled = false;
             this.mainRotRoll.Font = new System.Drawing.Font("Arial", 9F);
-            this.mainRotRoll.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.mainRotRoll.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.mainRotRoll.ForeColor = System.Drawing.Color.Black;
             this.mainRotRoll.Location = new System.Drawing.Point(40, 255);
             this.mainRotRoll.Name = "mainRotRoll";
@@ -128,8 +128,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel10
             // 
             this.stxLabel10.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel10.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel10.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel10.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel10.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel10.ForeColor = System.Drawing.Color.Black;
             this.stxLabel10.Location = new System.Drawing.Point(208, 258);
             this.stxLabel10.Name = "stxLabel10";
@@ -142,8 +142,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel18
             // 
             this.stxLabel18.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel18.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel18.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel18.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel18.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel18.ForeColor = System.Drawing.Color.Black;
             this.stxLabel18.Location = new System.Drawing.Point(7, 258);
             this.stxLabel18.Name = "stxLabel18";
@@ -156,8 +156,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel14
             // 
             this.stxLabel14.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel14.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel14.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel14.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel14.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel14.ForeColor = System.Drawing.Color.Black;
             this.stxLabel14.Location = new System.Drawing.Point(103, 258);
             this.stxLabel14.Name = "stxLabel14";
@@ -170,8 +170,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel15
             // 
             this.stxLabel15.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel15.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel15.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel15.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel15.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel15.ForeColor = System.Drawing.Color.Black;
             this.stxLabel15.Location = new System.Drawing.Point(200, 258);
             this.stxLabel15.Name = "stxLabel15";
@@ -184,8 +184,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel16
             // 
             this.stxLabel16.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel16.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel16.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel16.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel16.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel16.ForeColor = System.Drawing.Color.Black;
             this.stxLabel16.Location = new System.Drawing.Point(97, 258);
             this.stxLabel16.Name = "stxLabel16";
@@ -203,7 +203,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             this.stxGroupBox3.Controls.Add(this.arrDirAft);
             this.stxGroupBox3.Controls.Add(this.arrDirStarboard);
             this.stxGroupBox3.Controls.Add(this.arrDirBow);
-            this.stxGroupBox3.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxGroupBox3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxGroupBox3.Location = new System.Drawing.Point(163, 56);
             this.stxGroupBox3.Name = "stxGroupBox3";
             this.stxGroupBox3.Size = new System.Drawing.Size(128, 149);
@@ -297,7 +297,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             this.stxGroupBox2.Controls.Add(this.connDirAft);
             this.stxGroupBox2.Controls.Add(this.connDirUp);
             this.stxGroupBox2.Controls.Add(this.connDirDown);
-            this.stxGroupBox2.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxGroupBox2.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxGroupBox2.Location = new System.Drawing.Point(25, 56);
             this.stxGroupBox2.Name = "stxGroupBox2";
             this.stxGroupBox2.Size = new System.Drawing.Size(128, 149);
@@ -386,8 +386,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel8
             // 
             this.stxLabel8.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel8.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel8.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel8.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel8.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel8.ForeColor = System.Drawing.Color.Black;
             this.stxLabel8.Location = new System.Drawing.Point(17, 341);
             this.stxLabel8.Name = "stxLabel8";
@@ -400,8 +400,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel2
             // 
             this.stxLabel2.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel2.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel2.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel2.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel2.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel2.ForeColor = System.Drawing.Color.Black;
             this.stxLabel2.Location = new System.Drawing.Point(11, 235);
             this.stxLabel2.Name = "stxLabel2";
@@ -414,8 +414,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel1
             // 
             this.stxLabel1.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel1.ForeColor = System.Drawing.Color.Black;
             this.stxLabel1.Location = new System.Drawing.Point(17, 21);
             this.stxLabel1.Name = "stxLabel1";
@@ -428,8 +428,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // prevBtn
             // 
             this.prevBtn.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.prevBtn.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.prevBtn.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.prevBtn.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.prevBtn.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.prevBtn.ForeColor = System.Drawing.Color.Black;
             this.prevBtn.Location = new System.Drawing.Point(123, 362);
             this.prevBtn.Name = "prevBtn";
@@ -444,8 +444,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // nextBtn
             // 
             this.nextBtn.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.nextBtn.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.nextBtn.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.nextBtn.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.nextBtn.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.nextBtn.ForeColor = System.Drawing.Color.Black;
             this.nextBtn.Location = new System.Drawing.Point(207, 362);
             this.nextBtn.Name = "nextBtn";
@@ -460,8 +460,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel3
             // 
             this.stxLabel3.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel3.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel3.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel3.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel3.ForeColor = System.Drawing.Color.Black;
             this.stxLabel3.Location = new System.Drawing.Point(71, 368);
             this.stxLabel3.Name = "stxLabel3";
@@ -474,8 +474,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // stxLabel5
             // 
             this.stxLabel5.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel5.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.stxLabel5.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel5.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.stxLabel5.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel5.ForeColor = System.Drawing.Color.Black;
             this.stxLabel5.Location = new System.Drawing.Point(288, 368);
             this.stxLabel5.Name = "stxLabel5";
@@ -498,8 +498,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // configNo
             // 
             this.configNo.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.configNo.FontColour = Taltezo.UI.Drawing.StxColourTypes.Normal;
-            this.configNo.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.configNo.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Normal;
+            this.configNo.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.configNo.ForeColor = System.Drawing.Color.Black;
             this.configNo.Location = new System.Drawing.Point(344, 368);
             this.configNo.Name = "configNo";
@@ -534,38 +534,38 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
 
         #endregion
 
-        private Taltezo.UI.Controls.StxGroupBox stxGroupBox1;
-        private Taltezo.UI.Controls.StxLabel stxLabel1;
-        private Taltezo.UI.Controls.StxGroupBox stxGroupBox2;
-        private Taltezo.UI.Controls.StxLabel stxLabel8;
-        private Taltezo.UI.Controls.StxTextBox mainRotPitch;
-        private Taltezo.UI.Controls.StxTextBox mainRotYaw;
-        private Taltezo.UI.Controls.StxLabel stxLabel12;
-        private Taltezo.UI.Controls.StxTextBox mainRotRoll;
-        private Taltezo.UI.Controls.StxLabel stxLabel10;
-        private Taltezo.UI.Controls.StxLabel stxLabel18;
-        private Taltezo.UI.Controls.StxLabel stxLabel14;
-        private Taltezo.UI.Controls.StxLabel stxLabel15;
-        private Taltezo.UI.Controls.StxLabel stxLabel16;
-        private Taltezo.UI.Controls.StxGroupBox stxGroupBox3;
-        private Taltezo.UI.Controls.StxRadioButton arrDirDown;
-        private Taltezo.UI.Controls.StxRadioButton arrDirUp;
-        private Taltezo.UI.Controls.StxRadioButton arrDirPort;
-        private Taltezo.UI.Controls.StxRadioButton arrDirAft;
-        private Taltezo.UI.Controls.StxRadioButton arrDirStarboard;
-        private Taltezo.UI.Controls.StxRadioButton arrDirBow;
-        private Taltezo.UI.Controls.StxRadioButton connDirStarboard;
-        private Taltezo.UI.Controls.StxRadioButton connDirBow;
-        private Taltezo.UI.Controls.StxRadioButton connDirPort;
-        private Taltezo.UI.Controls.StxRadioButton connDirAft;
-        private Taltezo.UI.Controls.StxRadioButton connDirUp;
-        private Taltezo.UI.Controls.StxRadioButton connDirDown;
-        private Taltezo.UI.Controls.StxLabel stxLabel2;
-        private Taltezo.UI.Controls.StxButton prevBtn;
-        private Taltezo.UI.Controls.StxButton nextBtn;
-        private Taltezo.UI.Controls.StxLabel stxLabel3;
-        private Taltezo.UI.Controls.StxLabel stxLabel5;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGroupBox1;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGroupBox2;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel8;
+        private Taltezo.UI.Controls.CaldeviaTextBox mainRotPitch;
+        private Taltezo.UI.Controls.CaldeviaTextBox mainRotYaw;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel12;
+        private Taltezo.UI.Controls.CaldeviaTextBox mainRotRoll;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel10;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel18;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel14;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel15;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel16;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGroupBox3;
+        private Taltezo.UI.Controls.CaldeviaRadioButton arrDirDown;
+        private Taltezo.UI.Controls.CaldeviaRadioButton arrDirUp;
+        private Taltezo.UI.Controls.CaldeviaRadioButton arrDirPort;
+        private Taltezo.UI.Controls.CaldeviaRadioButton arrDirAft;
+        private Taltezo.UI.Controls.CaldeviaRadioButton arrDirStarboard;
+        private Taltezo.UI.Controls.CaldeviaRadioButton arrDirBow;
+        private Taltezo.UI.Controls.CaldeviaRadioButton connDirStarboard;
+        private Taltezo.UI.Controls.CaldeviaRadioButton connDirBow;
+        private Taltezo.UI.Controls.CaldeviaRadioButton connDirPort;
+        private Taltezo.UI.Controls.CaldeviaRadioButton connDirAft;
+        private Taltezo.UI.Controls.CaldeviaRadioButton connDirUp;
+        private Taltezo.UI.Controls.CaldeviaRadioButton connDirDown;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel2;
+        private Taltezo.UI.Controls.CaldeviaButton prevBtn;
+        private Taltezo.UI.Controls.CaldeviaButton nextBtn;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel3;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel5;
         private System.Windows.Forms.PictureBox mruPicture;
-        private Taltezo.UI.Controls.StxLabel configNo;
+        private Taltezo.UI.Controls.CaldeviaLabel configNo;
     }
 }

@@ -13,7 +13,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
     using Taltezo.ClientConfiguration.Properties;
     using Taltezo.HmiLib.VesselShape.Common;
 
-    public partial class MRUWizardMan1 : StxUserControl
+    public partial class MRUWizardMan1 : CaldeviaUserControl
     {
         /// <summary>
         /// Static, so every instance of this control shares one count. While it is above 0, both
@@ -127,7 +127,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
         {
             InitializeComponent();
             // Shown until OnLoad sets the image for the loaded orientation.
-            mruPicture.Image = StxImages.GetImage(Resources.MRUV_Down_Starboard);
+            mruPicture.Image = CaldeviaImages.GetImage(Resources.MRUV_Down_Starboard);
 
             // Keys 0 to 15 give the browse order and are the shown number minus one; CheckIndex
             // and UpdateOrientation rely on exactly these keys. Arguments run connector, connector
@@ -386,7 +386,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
             // Example: "MRU?_Down_Bow" becomes "MRUV_Down_Bow" for MRUV and "MRU5_Down_Bow" for
             // every other sensor type. The result has to name an image in Resources.
             _imageString = imageString.Replace("?",(SensorType == IMUType.MRUV ? "V" : "5"));
-            mruPicture.Image = StxImages.GetImage((Image)Resources.ResourceManager.GetObject(_imageString));
+            mruPicture.Image = CaldeviaImages.GetImage((Image)Resources.ResourceManager.GetObject(_imageString));
             stxGroupBox3.Text = SensorType == IMUType.MRUV ? "+x arrow direction" : "+R arrow direction";
         }
 
@@ -502,7 +502,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
                 return;
             // CheckedChanged also fires on the button being unchecked; only the newly checked one
             // is acted on.
-            if (!((StxRadioButton)sender).Checked)
+            if (!((CaldeviaRadioButton)sender).Checked)
                 return;
             SuspendEvent();
             FlagConfig foundConfig = null;            
@@ -512,7 +512,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
                 // Text has to be exactly "Down", "Up", "Port", "Starboard", "Aft" or "Bow". Every
                 // connector and arrow pair occurs in exactly one entry, so the first match is the
                 // only one and dictionary order does not matter.
-                if ((enumConfig.Value.ConnectionDirection).ToString() == ((StxRadioButton)sender).Text)
+                if ((enumConfig.Value.ConnectionDirection).ToString() == ((CaldeviaRadioButton)sender).Text)
                     if (enumConfig.Value.ArrowDirection == _selArrDir)
                     {
                         foundConfig = enumConfig.Value;
@@ -546,13 +546,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
         {
             if (IsEventSuspended)
                 return;
-            if (!((StxRadioButton)sender).Checked)
+            if (!((CaldeviaRadioButton)sender).Checked)
                 return;
             SuspendEvent();
             FlagConfig foundConfig = null;            
             foreach (KeyValuePair<int, FlagConfig> enumConfig in _configFlags)
             {                
-                if ((enumConfig.Value.ArrowDirection).ToString() == ((StxRadioButton)sender).Text)
+                if ((enumConfig.Value.ArrowDirection).ToString() == ((CaldeviaRadioButton)sender).Text)
                 {
                     if (enumConfig.Value.ConnectionDirection == _selConnDir)
                     {

@@ -30,7 +30,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
         {
             object obj1 = Resources.ResourceManager.GetObject(imageName);
 
-            return StxImages.GetImage((Image)obj1);
+            return CaldeviaImages.GetImage((Image)obj1);
         }
         private static bool IsMgc(IMUType sensorType)
         {

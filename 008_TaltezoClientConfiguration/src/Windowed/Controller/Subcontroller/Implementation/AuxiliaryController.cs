@@ -209,7 +209,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// <param name="externals">The Externals</param>
         /// <param name="panels">List of available UI panels.</param>
         /// <returns></returns>
-        public StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+        public CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
         {
             // Detached while the view is filled from the model, so those assignments do not raise
             // DataChanged. It is reattached at the end. Removing the handler first also stops
@@ -263,7 +263,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             _view.InitializeView(panels);
 
             _view.DataChanged += OnDataChanged;
-            return _view as StxUserControl;
+            return _view as CaldeviaUserControl;
         }
 
         /// <summary>

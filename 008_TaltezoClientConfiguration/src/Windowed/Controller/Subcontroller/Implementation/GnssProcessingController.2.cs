@@ -102,7 +102,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// </summary>
         /// <param name="storageContainer">The storage container.</param>
         /// <param name="externals">The external storage containers for read only fields.</param>
-        public UI.Controls.StxUserControl PrepareForView(HmiLib.VesselShape.Model.IStorageContainer storageContainer, IDictionary<string, HmiLib.VesselShape.Model.IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+        public UI.Controls.CaldeviaUserControl PrepareForView(HmiLib.VesselShape.Model.IStorageContainer storageContainer, IDictionary<string, HmiLib.VesselShape.Model.IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
         {
             // The RTK check decides what the model loads and whether the RTK part of the view is
             // shown. PrepareForSave runs the same check again for SaveData.
@@ -136,7 +136,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 ErrorStatusMessage = "Unable to load GNSS:Processing data";
                 return null;
             }
-            return View as StxUserControl;
+            return View as CaldeviaUserControl;
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         private void OnReadOnlyModeClick(object sender, EventArgs e)
         {
             // Any answer other than Yes leaves both the mode and the read-only flag unchanged.
-            if (StxMessageBox.Show(
+            if (CaldeviaMessageBox.Show(
                 "This mode has been selected by Advanced configuration. You will not be able to select it in Standard configuration. Are you sure you want to proceed?",
                 "Changing advanced setting",
                 MessageButtons.YesNo,

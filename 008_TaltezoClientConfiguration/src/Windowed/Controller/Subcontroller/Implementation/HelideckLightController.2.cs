@@ -88,7 +88,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 			set { /* Do nothing */ }
 		}
 
-		public Taltezo.UI.Controls.StxUserControl PrepareForView(Taltezo.HmiLib.VesselShape.Model.IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+		public Taltezo.UI.Controls.CaldeviaUserControl PrepareForView(Taltezo.HmiLib.VesselShape.Model.IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
 		{
 			if ((storageContainer != null) && this.Model.Load(storageContainer)) {
 				// The view is hidden while the data source and value are set, and the data source
@@ -98,7 +98,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 				this.View.OperationState = this.Model.OperationState;
 				this.View.InitializeView(panels);
 				this.ShowView();
-				return this.View as StxUserControl;
+				return this.View as CaldeviaUserControl;
 			}
 			// Reached either when no container is given or when the model fails to load it.
 			ErrorStatusMessage = "Helideck light: Loading parameters failed.";

@@ -48,7 +48,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// </summary>
         private void _view_AdvancedModeClick(object sender, EventArgs e)
         {
-            if (StxMessageBox.Show("This format has been selected by Advanced configuration. You will not be able to select it in Standard configuration. Are you sure you want to proceed?", "Changing advanced setting", MessageButtons.YESNO, MessageIcons.WARNING) == DialogResult.Yes)
+            if (CaldeviaMessageBox.Show("This format has been selected by Advanced configuration. You will not be able to select it in Standard configuration. Are you sure you want to proceed?", "Changing advanced setting", MessageButtons.YESNO, MessageIcons.WARNING) == DialogResult.Yes)
             {
                 _view.Mode.Value = HpXpG2Mode.Off;
 
@@ -96,7 +96,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// ErrorStatusMessage set), or the configured view. A null container skips loading and
         /// returns the view as it is.
         /// </summary>
-        public StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+        public CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
         {
             if (storageContainer != null)
             {
@@ -153,7 +153,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 }
             }
 
-            return _view as StxUserControl;
+            return _view as CaldeviaUserControl;
         }
 
 
@@ -204,7 +204,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             // when links are visible, but the view is still shown afterwards.
             if (_model.PrimaryLink < 0 && _view.PrimaryLinkVisible)
             {
-                StxMessageBox.Show("There exist HP/XP/G2 links, but none of them are set to primary. Please select a primary link", "Inconsitency warning", MessageButtons.OK, MessageIcons.WARNING);
+                CaldeviaMessageBox.Show("There exist HP/XP/G2 links, but none of them are set to primary. Please select a primary link", "Inconsitency warning", MessageButtons.OK, MessageIcons.WARNING);
             }
 
             _view.ShowView();

@@ -75,7 +75,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// GUI component to be placed by (normally) parent controller in for instance a dialog.
         /// May be <see langref="null" />.
         /// </returns>
-        public StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+        public CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
         {
             // Load must succeed before the product check; on load failure nothing is shown and an
             // error message is set.
@@ -99,7 +99,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 // which values to copy back.
                 ToggleSearchMode(_model.SearchMode);
 
-                return _view as StxUserControl;
+                return _view as CaldeviaUserControl;
             }
             ErrorStatusMessage = @"IALA: Error loading configuration";
             return null;

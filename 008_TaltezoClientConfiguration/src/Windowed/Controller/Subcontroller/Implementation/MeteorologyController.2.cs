@@ -59,7 +59,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// </summary>
         public TaltezoProduct Product { protected get { return _product; } set { _product = value; _view.Product = value; } }
 
-        public StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+        public CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
         {
             // A null container or a failed model load returns null with ErrorStatusMessage set,
             // and the view is left as it was.
@@ -77,7 +77,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 _view.PressureHelideckOffset = _model.PressureOffset;
                 
                 _view.ShowView();
-                return _view as StxUserControl;
+                return _view as CaldeviaUserControl;
             }
 
             ErrorStatusMessage = "Meteorology: Error loading model.";

@@ -113,7 +113,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// </summary>
         /// <param name="storageContainer">container to be loaded</param>
         /// <returns>The GUI to be displayed (or null if loading fails)</returns>
-        public Taltezo.UI.Controls.StxUserControl PrepareForView(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, System.Collections.Generic.IDictionary<string, ConfigurationPanelSpecification> panels)
+        public Taltezo.UI.Controls.CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, System.Collections.Generic.IDictionary<string, ConfigurationPanelSpecification> panels)
       {
             // With no container nothing is loaded, but the view is still returned with whatever
             // angles it held before.
@@ -130,7 +130,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 _view.MaxAngle = Model.MaxAngel;
                 _view.UpdateAngles();
             }
-            return View as Taltezo.UI.Controls.StxUserControl;
+            return View as Taltezo.UI.Controls.CaldeviaUserControl;
         }
         
         /// <summary>

@@ -48,7 +48,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 			get { return "Vessel.Equipment"; }
 		}
 
-		public StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+		public CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
 		{
 			// With a null container, nothing is cleared or loaded and the view is returned
 			// unchanged.
@@ -74,8 +74,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 					Reload();
 				}
 			}
-			// Yields null if the view is not an StxUserControl.
-			return View as StxUserControl;
+			// Yields null if the view is not an CaldeviaUserControl.
+			return View as CaldeviaUserControl;
 		}
 
 		public bool PrepareForSave(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals)

@@ -58,7 +58,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
         /// </summary>
         /// <param name="storageContainer">container to be loaded</param>
         /// <returns>The GUI to be displayed</returns>
-      public Taltezo.UI.Controls.StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
+      public Taltezo.UI.Controls.CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels)
       {
             if (storageContainer != null)
             {
@@ -95,7 +95,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                     Reload();
                 }
             }
-            return View as Taltezo.UI.Controls.StxUserControl;
+            return View as Taltezo.UI.Controls.CaldeviaUserControl;
     }
 
         /// <summary>

@@ -110,8 +110,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Interfac
         /// <param name="storageContainer">The storage container to prepare from</param>
         /// <param name="externals">The external containers to include in the preparation</param>
         /// <param name="panels">Panel specifications to be used in the creation of the views</param>
-        /// <returns>A <see cref="T:Taltezo.UI.Controls.StxUserControl"/> containing the the view of this particular subcontroller.</returns>
-		StxUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels);
+        /// <returns>A <see cref="T:Taltezo.UI.Controls.CaldeviaUserControl"/> containing the the view of this particular subcontroller.</returns>
+		CaldeviaUserControl PrepareForView(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, IDictionary<string, ConfigurationPanelSpecification> panels);
 
         /// <summary>
         /// Function to write what this particular subcontroller has made into the storage container.

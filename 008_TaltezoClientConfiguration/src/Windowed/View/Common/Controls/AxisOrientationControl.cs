@@ -13,7 +13,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 	/// Lets an operator flip each of three axes between positive and negative. The directions are
 	/// drawn as arrows around a centre point, and a per-axis event is raised on each change.
 	/// </summary>
-	internal class AxisOrientationControl : StxUserControl
+	internal class AxisOrientationControl : CaldeviaUserControl
 	{
 		public event EventHandler OrientationXChanged;
 
@@ -31,61 +31,61 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 
 		private AxisOrientation _orientationZ;
 
-		private StxButton _negativeAxisX;
+		private CaldeviaButton _negativeAxisX;
 
-		private StxButton _positiveAxisX;
+		private CaldeviaButton _positiveAxisX;
 
-		private StxButton _negativeAxisY;
+		private CaldeviaButton _negativeAxisY;
 
-		private StxButton _positiveAxisY;
+		private CaldeviaButton _positiveAxisY;
 
-		private StxButton _negativeAxisZ;
+		private CaldeviaButton _negativeAxisZ;
 
-		private StxButton _positiveAxisZ;
+		private CaldeviaButton _positiveAxisZ;
 
 		private RectangleF _coordinateRectangle;
 
 		public AxisOrientationControl()
 			: base()
 		{
-			this._negativeAxisX = new StxButton();
+			this._negativeAxisX = new CaldeviaButton();
 			this._negativeAxisX.Name = "negativeAxisX";
 			this._negativeAxisX.Text = "-X";
-			this._negativeAxisX.Font = StxFonts.SmallFont;
+			this._negativeAxisX.Font = CaldeviaFonts.SmallFont;
 			this._negativeAxisX.Click += new EventHandler(OnNegativeAxisXButtonClick);
 
-			this._positiveAxisX = new StxButton();
+			this._positiveAxisX = new CaldeviaButton();
 			this._positiveAxisX.Name = "positiveAxisX";
 			this._positiveAxisX.Text = "+X";
-			this._positiveAxisX.Font = StxFonts.SmallFont;
+			this._positiveAxisX.Font = CaldeviaFonts.SmallFont;
 			// Only the "+" buttons start pushed, which keeps them consistent with the Positive
 			// starting orientation.
 			this._positiveAxisX.Pushed = true;
 			this._positiveAxisX.Click += new EventHandler(OnPositiveAxisXButtonClick);
 
-			this._negativeAxisY = new StxButton();
+			this._negativeAxisY = new CaldeviaButton();
 			this._negativeAxisY.Name = "negativeAxisY";
 			this._negativeAxisY.Text = "-Y";
-			this._negativeAxisY.Font = StxFonts.SmallFont;
+			this._negativeAxisY.Font = CaldeviaFonts.SmallFont;
 			this._negativeAxisY.Click += new EventHandler(OnNegativeAxisYButtonClick);
 
-			this._positiveAxisY = new StxButton();
+			this._positiveAxisY = new CaldeviaButton();
 			this._positiveAxisY.Name = "positiveAxisY";
 			this._positiveAxisY.Text = "+Y";
-			this._positiveAxisY.Font = StxFonts.SmallFont;
+			this._positiveAxisY.Font = CaldeviaFonts.SmallFont;
 			this._positiveAxisY.Pushed = true;
 			this._positiveAxisY.Click += new EventHandler(OnPositiveAxisYButtonClick);
 
-			this._negativeAxisZ = new StxButton();
+			this._negativeAxisZ = new CaldeviaButton();
 			this._negativeAxisZ.Name = "negativeAxisZ";
 			this._negativeAxisZ.Text = "-Z";
-			this._negativeAxisZ.Font = StxFonts.SmallFont;
+			this._negativeAxisZ.Font = CaldeviaFonts.SmallFont;
 			this._negativeAxisZ.Click += new EventHandler(OnNegativeAxisZButtonClick);
 
-			this._positiveAxisZ = new StxButton();
+			this._positiveAxisZ = new CaldeviaButton();
 			this._positiveAxisZ.Name = "positiveAxisZ";
 			this._positiveAxisZ.Text = "+Z";
-			this._positiveAxisZ.Font = StxFonts.SmallFont;
+			this._positiveAxisZ.Font = CaldeviaFonts.SmallFont;
 			this._positiveAxisZ.Pushed = true;
 			this._positiveAxisZ.Click += new EventHandler(OnPositiveAxisZButtonClick);
 
@@ -160,7 +160,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
-			using (Pen linePen = new Pen(StxColours.DarkDarkLine))
+			using (Pen linePen = new Pen(CaldeviaColours.DarkDarkLine))
 			{
 				linePen.Width = 5f;
 				linePen.EndCap = LineCap.ArrowAnchor;
@@ -260,7 +260,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		/// the 200x100 example (rectangle left 22, width 155) and a button width of 20, this gives
 		/// round(22 + 77.5 - 10) = 90.
 		/// </summary>
-		private int MidXButtonPosition(StxButton button)
+		private int MidXButtonPosition(CaldeviaButton button)
 		{
 			return (int)Math.Round(this._coordinateRectangle.Left + this._coordinateRectangle.Width / 2.0 - button.Width / 2.0);
 		}
@@ -270,7 +270,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		/// the 200x100 example (rectangle top 12, height 75) and a button height of 10, this gives
 		/// round(12 + 37.5 - 5) = 45.
 		/// </summary>
-		private int MidYButtonPosition(StxButton button)
+		private int MidYButtonPosition(CaldeviaButton button)
 		{
 			return (int)Math.Round(this._coordinateRectangle.Top + this._coordinateRectangle.Height / 2.0 - button.Height / 2.0);
 		}
@@ -336,7 +336,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		/// <summary>
 		/// Keeps exactly one button of the pair pushed, matching the given orientation.
 		/// </summary>
-		private void SwitchButtons(AxisOrientation orientation, string axisLabel, StxButton positiveButton, StxButton negativeButton)
+		private void SwitchButtons(AxisOrientation orientation, string axisLabel, CaldeviaButton positiveButton, CaldeviaButton negativeButton)
 		{
 			if (orientation == AxisOrientation.Positive)
 			{

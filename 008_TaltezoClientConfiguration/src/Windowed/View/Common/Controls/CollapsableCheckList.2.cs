@@ -12,7 +12,7 @@ using Taltezo.UI.Forms;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 {
-    public partial class CollapsableCheckList : StxUserControl
+    public partial class CollapsableCheckList : CaldeviaUserControl
     {
         /// <summary>
         /// Turns a data-source key into the text shown in the text box; used both for checked items
@@ -36,7 +36,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
             _selection.ItemCheck += OnSelectionItemCheck;
 
             cmdShowSelection.BackgroundImage = Resources.down;
-            txtSelection.BackColor = StxColours.WindowBackground;
+            txtSelection.BackColor = CaldeviaColours.WindowBackground;
 
             _selectionDataSource = new List<object>();
             // Keyed by list index and sorted, so the text box lists picks in list order, not in
@@ -106,8 +106,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
                         _toolTip.Dispose();
                     }
                     // The tooltip is rebuilt on every set, and the previous one is disposed first.
-                    _toolTip = new StxToolTip(txtSelection);
-                    _toolTipLabelItem = new StxToolTipLabelItem("ToolTip", FormatLabel, "", "", 1.0);
+                    _toolTip = new CaldeviaToolTip(txtSelection);
+                    _toolTipLabelItem = new CaldeviaToolTipLabelItem("ToolTip", FormatLabel, "", "", 1.0);
                     _toolTip.AddToolTipItem(_toolTipLabelItem);
                     _toolTipLabelItem.LabelText = string.Format("Value {0} is not valid.", invalidValue);
                     _toolTip.SetToolTip(0, 1000);
@@ -288,7 +288,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
         /// Only checked rows are touched, so ItemCheck fires just for rows that really change;
         /// Indeterminate rows stay as they are.
         /// </summary>
-        private void UncheckListBox ( StxCheckedListBox listBox )
+        private void UncheckListBox ( CaldeviaCheckedListBox listBox )
         {
             for ( int i = 0; i < listBox.Items.Count; ++i )
             {
@@ -304,7 +304,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
             return value != null ? value.ToString() : string.Empty;
         }
 
-        private void ShowFloatingForm ( Point location, StxCheckedListBox control )
+        private void ShowFloatingForm ( Point location, CaldeviaCheckedListBox control )
         {
             if ( _floatingForm == null )
             {
@@ -458,7 +458,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
                         
             public FloatingForm ( Form ownerForm )
             {
-                BackColor = StxColours.WindowBackground;
+                BackColor = CaldeviaColours.WindowBackground;
                 ControlBox = false;
                 FormBorderStyle = FormBorderStyle.None;
                 MaximizeBox = false;
@@ -535,8 +535,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
         private FloatingForm _floatingForm = null;
         private SortedList<int, object> _checkedSelection;
         private List<object> _selectionDataSource;
-        private StxToolTip _toolTip;
-        private StxToolTipLabelItem _toolTipLabelItem;
+        private CaldeviaToolTip _toolTip;
+        private CaldeviaToolTipLabelItem _toolTipLabelItem;
         private int _disableEventCounter;
         private bool _isExpanded = false;
         private bool _isMultiLine;

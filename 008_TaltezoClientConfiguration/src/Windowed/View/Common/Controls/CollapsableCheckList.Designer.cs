@@ -29,8 +29,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
         /// </summary>
         private void InitializeComponent ()
         {
-            this.txtSelection = new StxTextBox();
-            this.cmdShowSelection = new StxButton();
+            this.txtSelection = new CaldeviaTextBox();
+            this.cmdShowSelection = new CaldeviaButton();
             this.SuspendLayout();
             // 
             // txtSelection
@@ -59,7 +59,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
             this.cmdShowSelection.BackColor = System.Drawing.Color.Transparent;
             this.cmdShowSelection.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.cmdShowSelection.Font = new System.Drawing.Font( "Microsoft Sans Serif", 3.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte) ( 0 ) );
-            this.cmdShowSelection.FontColour = Taltezo.UI.Drawing.StxColourTypes.InverseForeground;
+            this.cmdShowSelection.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.InverseForeground;
             this.cmdShowSelection.ForeColor = System.Drawing.Color.Black;
             this.cmdShowSelection.Image = Taltezo.ClientConfiguration.Properties.Resources.down;
             this.cmdShowSelection.Location = new System.Drawing.Point( 485, 0 );
@@ -89,8 +89,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 
         #endregion
 
-        private StxCheckedListBox _selection = new StxCheckedListBox ();
-        private StxButton cmdShowSelection;
-        private StxTextBox txtSelection;
+        private CaldeviaCheckedListBox _selection = new CaldeviaCheckedListBox ();
+        private CaldeviaButton cmdShowSelection;
+        private CaldeviaTextBox txtSelection;
     }
 }

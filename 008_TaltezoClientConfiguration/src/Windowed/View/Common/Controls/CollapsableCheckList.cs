@@ -14,7 +14,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
 
     #region CollapsableCheckList
 
-    public class CollapsableCheckList:StxUserControl {
+    public class CollapsableCheckList:CaldeviaUserControl {
 
         #region FloatingForm
 
@@ -32,7 +32,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
             #endregion
 
             public FloatingForm(Form ownerForm) {
-                BackColor = StxColours.WindowBackground;
+                BackColor = CaldeviaColours.WindowBackground;
                 ControlBox = false;
                 FormBorderStyle = FormBorderStyle.None;
                 MaximizeBox = false;
@@ -145,9 +145,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
 
         #region Private variables
 
-        private StxCheckedListBox _selection = new StxCheckedListBox();
-        private StxToolTip _toolTip = null;
-        private StxToolTipLabelItem _toolTipLabelItem = null;
+        private CaldeviaCheckedListBox _selection = new CaldeviaCheckedListBox();
+        private CaldeviaToolTip _toolTip = null;
+        private CaldeviaToolTipLabelItem _toolTipLabelItem = null;
         private FloatingForm _floatingForm = null;
         /// <summary>
         /// Keyed by list index, so values come back in list order. The index into
@@ -164,8 +164,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
         private bool _isReadOnly = false;
 
         private IContainer components = null;
-        private StxTextBox txtSelection;
-        private StxButton cmdShowSelection;
+        private CaldeviaTextBox txtSelection;
+        private CaldeviaButton cmdShowSelection;
 
         #endregion
 
@@ -180,13 +180,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
             _selection.ItemCheck += OnSelectionItemCheck;
 
             cmdShowSelection.BackgroundImage = Resources.down;
-            txtSelection.ForeColor = StxColours.Value;
-            txtSelection.BackColor = StxColours.WindowBackground;
+            txtSelection.ForeColor = CaldeviaColours.Value;
+            txtSelection.BackColor = CaldeviaColours.WindowBackground;
 
             _selectionDataSource = new List<object>();
             _checkedSelection = new SortedList<int, object>();
 
-            StxColours.SystemColoursChanged += OnSystemColoursChanged;
+            CaldeviaColours.SystemColoursChanged += OnSystemColoursChanged;
         }
 
         #endregion
@@ -254,8 +254,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
                         _toolTip.Dispose();
                     }
 
-                    _toolTip = new StxToolTip(txtSelection);
-                    _toolTipLabelItem = new StxToolTipLabelItem("ToolTip", new StxToolTipLabelItem.FormatValue(FormatLabel), "", "", 1.0);
+                    _toolTip = new CaldeviaToolTip(txtSelection);
+                    _toolTipLabelItem = new CaldeviaToolTipLabelItem("ToolTip", new CaldeviaToolTipLabelItem.FormatValue(FormatLabel), "", "", 1.0);
                     _toolTip.AddToolTipItem(_toolTipLabelItem);
 
                     _toolTipLabelItem.LabelText = String.Format("Value {0} is not valid.", invalidValue);
@@ -408,7 +408,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
             return new List<T>(0);
         }
 
-        private void UncheckListBox(StxCheckedListBox listBox) {
+        private void UncheckListBox(CaldeviaCheckedListBox listBox) {
 
             for(int i = 0; i < listBox.Items.Count; i++) {
                 if(listBox.GetItemCheckState(i) == CheckState.Checked) {
@@ -447,7 +447,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
             return string.Empty;
         }
 
-        private void ShowFloatingForm(Point location, StxCheckedListBox control) {
+        private void ShowFloatingForm(Point location, CaldeviaCheckedListBox control) {
             // Only one pop-up exists at a time. A new form is built on each opening because hiding
             // disposes it.
             if(_floatingForm == null) {
@@ -586,7 +586,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
         }
 
         private void OnSystemColoursChanged(object sender, EventArgs e) {
-            txtSelection.ForeColor = StxColours.Value;
+            txtSelection.ForeColor = CaldeviaColours.Value;
         }
 
         #endregion
@@ -594,8 +594,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
         #region Component Designer generated code
 
         private void InitializeComponent() {
-            this.txtSelection = new StxTextBox();
-            this.cmdShowSelection = new StxButton();
+            this.txtSelection = new CaldeviaTextBox();
+            this.cmdShowSelection = new CaldeviaButton();
             this.SuspendLayout();
             // 
             // txtSelection
@@ -623,7 +623,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls {
             this.cmdShowSelection.BackColor = Color.Transparent;
             this.cmdShowSelection.BackgroundImageLayout = ImageLayout.Center;
             this.cmdShowSelection.Font = new Font("Microsoft Sans Serif", 3.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.cmdShowSelection.FontColour = StxColourTypes.Value;
+            this.cmdShowSelection.FontColour = CaldeviaColourTypes.Value;
             this.cmdShowSelection.ForeColor = Color.Black;
             this.cmdShowSelection.Image = Resources.down;
             this.cmdShowSelection.Location = new Point(485, 0);

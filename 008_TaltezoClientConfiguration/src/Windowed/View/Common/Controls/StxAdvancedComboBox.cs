@@ -11,10 +11,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
     /// Shows a bordered label over this box in the parent whenever nothing is selected. Clicking it
     /// asks for confirmation, then either raises AdvancedSettingClick or selects DefaultIndex.
     /// </summary>
-    public class StxAdvancedComboBox : StxComboBox
+    public class CaldeviaAdvancedComboBox : CaldeviaComboBox
     {
-        private StxLabel advancedLabel;
-        private StxToolTip advancedToolTip;
+        private CaldeviaLabel advancedLabel;
+        private CaldeviaToolTip advancedToolTip;
         private object advancedItem;
         private bool showAdvancedItem = false;
         private string advancedToolTipText = string.Empty;
@@ -30,7 +30,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
         public string MessageBoxText { private get; set; }
         public string MessageBoxTitle { private get; set; }
 
-        public StxAdvancedComboBox()
+        public CaldeviaAdvancedComboBox()
         {
             AdvancedItem = null;
 
@@ -68,7 +68,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
                     {
                         // Looks up the item by the "AdvancedText" key that CreateAdvancedToolTip
                         // adds.
-                        StxToolTipTextItem item = advancedToolTip.GetToolTipItem("AdvancedText") as StxToolTipTextItem;
+                        CaldeviaToolTipTextItem item = advancedToolTip.GetToolTipItem("AdvancedText") as CaldeviaToolTipTextItem;
                         item.Text = advancedToolTipText;
                     }
                 }
@@ -146,7 +146,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 
         private void OnAdvancedLabelClick(object sender, EventArgs e)
         {
-            if (StxMessageBox.Show(MessageBoxText, MessageBoxTitle, MessageButtons.YesNo, MessageIcons.QuestionMark) == DialogResult.Yes)
+            if (CaldeviaMessageBox.Show(MessageBoxText, MessageBoxTitle, MessageButtons.YesNo, MessageIcons.QuestionMark) == DialogResult.Yes)
             {
                 // Any subscriber replaces the default reset, even if it does nothing.
                 if (!OnAdvancedSettingClick(EventArgs.Empty))
@@ -186,7 +186,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
             {
                 if (advancedLabel == null)
                 {
-                    advancedLabel = new StxLabel();
+                    advancedLabel = new CaldeviaLabel();
                     advancedLabel.Text = AdvancedItem != null ? AdvancedItem.ToString() : "Advanced";
                     advancedLabel.TextAlign = ContentAlignment.MiddleCenter;
                     advancedLabel.BorderStyle = BorderStyle.Fixed3D;
@@ -203,14 +203,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
             }
         }
         
-        private void CreateAdvancedToolTip(Control parent, StxLabel advancedLabel)
+        private void CreateAdvancedToolTip(Control parent, CaldeviaLabel advancedLabel)
         {
             if (parent != null && advancedLabel != null)
             {
                 if (advancedToolTip == null)
                 {
-                    advancedToolTip = new StxToolTip(advancedLabel);
-                    StxToolTipTextItem item = new StxToolTipTextItem("AdvancedText", AdvancedToolTipText);
+                    advancedToolTip = new CaldeviaToolTip(advancedLabel);
+                    CaldeviaToolTipTextItem item = new CaldeviaToolTipTextItem("AdvancedText", AdvancedToolTipText);
                     advancedToolTip.AddToolTipItem(item);
                     advancedToolTip.SetToolTip(advancedLabel, 3000, 1000);
                     advancedToolTip.UpdateScale();

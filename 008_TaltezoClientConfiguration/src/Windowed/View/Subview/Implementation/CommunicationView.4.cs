@@ -262,7 +262,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation {
 						// value. The item was never disabled, so EnableItem then returns true
 						// without acting.
 						e.Item.Checked = true;
-						StxMessageBox.Show(message, "Unable to disable item", MessageButtons.OK, MessageIcons.Warning);
+						CaldeviaMessageBox.Show(message, "Unable to disable item", MessageButtons.OK, MessageIcons.Warning);
 						return;
 					}
 				}
@@ -272,7 +272,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation {
 
 					if(!itemEnabled) {
 						e.Item.Checked = false;
-						StxMessageBox.Show(message, "Unable to enable item", MessageButtons.OK, MessageIcons.Warning);
+						CaldeviaMessageBox.Show(message, "Unable to enable item", MessageButtons.OK, MessageIcons.Warning);
 					}
 				}
 			}
@@ -303,7 +303,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation {
 				// setup is defined.
 				if(this.IsInvalid(e.Index)) { //Invalid data element
 					e.NewValue = CheckState.Unchecked;
-					StxMessageBox.Show("The settings used for the interface are invalid. Please correct before enabling", "Invalid settings", MessageButtons.OK, MessageIcons.Information);
+					CaldeviaMessageBox.Show("The settings used for the interface are invalid. Please correct before enabling", "Invalid settings", MessageButtons.OK, MessageIcons.Information);
 					return;
 				}
 				if(!_checkedItems.Contains(e.Index)) { //Not already registered to be enabled
@@ -373,7 +373,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation {
 		}
 
 		private void inputOutputList_InterfaceSelected(object sender, InterfaceSelectedEventArgs e) {
-			var control = sender as StxListView;
+			var control = sender as CaldeviaListView;
 
 			bool wasCurrentlyExpanded = _ioListCurrExpanded;
 			// Clicking the already selected item toggles the list. Selecting any other item always
@@ -407,7 +407,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation {
 							}
 
 							if(swapInterface != null) {
-								StxMessageBox.Show(selectedClass.LinkedMessage, "Interface link", MessageButtons.OK, MessageIcons.Information);
+								CaldeviaMessageBox.Show(selectedClass.LinkedMessage, "Interface link", MessageButtons.OK, MessageIcons.Information);
 								// Both are set before Selected changes so the list has them when
 								// that selection change is handled.
 								inputOutputList.IgnoreSelectionItem = lastSelectedItem;

@@ -1146,7 +1146,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                if (!selectedHasChanged)
                {
                   e.Item.Checked = true;
-                  StxMessageBox.Show(message, "Unable to disable item", MessageButtons.OK, MessageIcons.Information);
+                  CaldeviaMessageBox.Show(message, "Unable to disable item", MessageButtons.OK, MessageIcons.Information);
                }
             }
          }
@@ -1159,7 +1159,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                if (!selectedHasChanged)
                {
                   e.Item.Checked = false;
-                  StxMessageBox.Show(message, "Unable to enable item", MessageButtons.OK, MessageIcons.Information);
+                  CaldeviaMessageBox.Show(message, "Unable to enable item", MessageButtons.OK, MessageIcons.Information);
                }
             }
          }
@@ -1293,7 +1293,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       /// </summary>
       private void inputOutputList_InterfaceSelected(object sender, InterfaceSelectedEventArgs e)
       {
-         var v = sender as StxListView;
+         var v = sender as CaldeviaListView;
          bool wasCurrExpanded = _ioListCurrExpanded;
          IoListExpand(e.AlreadySelected ? !_ioListCurrExpanded : false);
          var selected = v.SelectedItems.Count > 0 ? v.SelectedItems[0] : null;
@@ -1327,7 +1327,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                      }
                      if (other != null)
                      {
-                        StxMessageBox.Show(selectedInterface.LinkedMessage, "Interface link", MessageButtons.OK, MessageIcons.None);
+                        CaldeviaMessageBox.Show(selectedInterface.LinkedMessage, "Interface link", MessageButtons.OK, MessageIcons.None);
 
                         inputOutputList.IgnoreSelectionItem = selected;
                         inputOutputList.SwapSelectionItem = other;
@@ -2108,7 +2108,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       }
       #endregion Initialize methods
       #region Private methods
-      private void LocalizePropertiesControl(StxUserControl propertiesControl)
+      private void LocalizePropertiesControl(CaldeviaUserControl propertiesControl)
       {
          // We want the control to be placed right below the control that is in the panel,
          // which we do not know, so we need to determine this
@@ -2394,7 +2394,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                {
                   string message = string.Empty;
                   CommunicationConfigurationGrid.Status status = CheckInterfaceStatus(item.Tag as SharedProperties, out message);
-                  item.ForeColor = StxColours.ControlText;
+                  item.ForeColor = CaldeviaColours.ControlText;
                   item.ImageKey = status.ToString();
                   if (status == CommunicationConfigurationGrid.Status.Alarm)
                   {
@@ -2403,7 +2403,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                }
                if (!item.Checked)
                {
-                  item.ForeColor = StxColours.DisabledControlText;
+                  item.ForeColor = CaldeviaColours.DisabledControlText;
                   item.ImageKey = CommunicationConfigurationGrid.Status.Disabled.ToString();
                }
             }
@@ -2660,7 +2660,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          // Returns true only when the row actually changed from checked to unchecked.
          if (row.Checked)
          {
-            row.ForeColor = StxColours.DisabledControlText;
+            row.ForeColor = CaldeviaColours.DisabledControlText;
             row.Checked = false;
             row.ImageKey = CommunicationConfigurationGrid.Status.Disabled.ToString();
 
@@ -2684,7 +2684,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       {
          // An undefined row is always unchecked. It gets the Warning icon while a port setup is
          // still present, and the Disabled icon when there is none.
-         row.ForeColor = StxColours.DisabledControlText;
+         row.ForeColor = CaldeviaColours.DisabledControlText;
          row.Checked = false;
 
          var eff = row.Tag as ISharedProperties;
@@ -2996,19 +2996,19 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             msg += "\n\r\n\rSelect \"Send to MRU\" or \"Save\" from the \"Configuration\" menu.";
          }
 
-         StxMessageBox.Show(msg, "MRU variable mapping", MessageButtons.OK, MessageIcons.None);
+         CaldeviaMessageBox.Show(msg, "MRU variable mapping", MessageButtons.OK, MessageIcons.None);
          OnConfigurationChanged(this, EventArgs.Empty);
       }
       #endregion
 
       #region Component Designer generated code
       private System.ComponentModel.IContainer components;
-      private StxGroupBox grpInputOutputList;
+      private CaldeviaGroupBox grpInputOutputList;
       private CommunicationConfigurationGrid inputOutputList;
-      private StxScrollPanel pnlConfiguration;
-      private StxLabel lblStatusLabel;
+      private CaldeviaScrollPanel pnlConfiguration;
+      private CaldeviaLabel lblStatusLabel;
       public PictureBox pbLed;
-      private StxPanel conflictPanel;
+      private CaldeviaPanel conflictPanel;
 
       protected override void Dispose(bool disposing)
       {
@@ -3021,12 +3021,12 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
       private void InitializeComponent()
       {
-         grpInputOutputList = new StxGroupBox();
+         grpInputOutputList = new CaldeviaGroupBox();
          inputOutputList = new CommunicationConfigurationGrid();
-         pnlConfiguration = new StxScrollPanel();
-         lblStatusLabel = new StxLabel();
+         pnlConfiguration = new CaldeviaScrollPanel();
+         lblStatusLabel = new CaldeviaLabel();
          pbLed = new PictureBox();
-         conflictPanel = new StxPanel();
+         conflictPanel = new CaldeviaPanel();
          grpInputOutputList.SuspendLayout();
          ((System.ComponentModel.ISupportInitialize)pbLed).BeginInit();
          conflictPanel.SuspendLayout();
@@ -3068,8 +3068,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          lblStatusLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
          lblStatusLabel.AutoSize = true;
          lblStatusLabel.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-         lblStatusLabel.FontColour = StxColourTypes.Black;
-         lblStatusLabel.FontType = StxFontTypes.Normal;
+         lblStatusLabel.FontColour = CaldeviaColourTypes.Black;
+         lblStatusLabel.FontType = CaldeviaFontTypes.Normal;
          lblStatusLabel.ForeColor = System.Drawing.Color.Black;
          lblStatusLabel.Location = new System.Drawing.Point(22, 2);
          lblStatusLabel.Name = "lblStatusLabel";

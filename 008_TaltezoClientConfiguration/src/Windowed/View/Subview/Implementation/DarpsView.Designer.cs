@@ -32,27 +32,27 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.stxGroupBox1 = new StxGroupBox();
-            this.rbDarpsTwo = new StxRadioButton();
-            this.rbDarpsOne = new StxRadioButton();
-            this.txtIdentifier = new StxLimitedTextBox();
-            this.stxLabel1 = new StxLabel();
-            this.cmbMonitoringPoint = new StxComboBox();
-            this.stxLabel2 = new StxLabel();
+            this.stxGroupBox1 = new CaldeviaGroupBox();
+            this.rbDarpsTwo = new CaldeviaRadioButton();
+            this.rbDarpsOne = new CaldeviaRadioButton();
+            this.txtIdentifier = new CaldeviaLimitedTextBox();
+            this.stxLabel1 = new CaldeviaLabel();
+            this.cmbMonitoringPoint = new CaldeviaComboBox();
+            this.stxLabel2 = new CaldeviaLabel();
             this.mpErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.idErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
-            this.stxGroupBox2 = new StxGroupBox();
-            this.stxGroupBox3 = new StxGroupBox();
-            this.cmbAnchorPoint2 = new StxComboBox();
-            this.stxLabel3 = new StxLabel();
-            this.stxLabel4 = new StxLabel();
-            this.cmbAnchorPoint1 = new StxComboBox();
-            this.stxLabel7 = new StxLabel();
-            this.stxGroupBox4 = new StxGroupBox();
-            this.rbAntennaAft = new StxRadioButton();
-            this.rbAntennaForward = new StxRadioButton();
-            this.stxGroupBox5 = new StxGroupBox();
-            this.cbBridgeWingDisplay = new StxCheckBox();
+            this.stxGroupBox2 = new CaldeviaGroupBox();
+            this.stxGroupBox3 = new CaldeviaGroupBox();
+            this.cmbAnchorPoint2 = new CaldeviaComboBox();
+            this.stxLabel3 = new CaldeviaLabel();
+            this.stxLabel4 = new CaldeviaLabel();
+            this.cmbAnchorPoint1 = new CaldeviaComboBox();
+            this.stxLabel7 = new CaldeviaLabel();
+            this.stxGroupBox4 = new CaldeviaGroupBox();
+            this.rbAntennaAft = new CaldeviaRadioButton();
+            this.rbAntennaForward = new CaldeviaRadioButton();
+            this.stxGroupBox5 = new CaldeviaGroupBox();
+            this.cbBridgeWingDisplay = new CaldeviaCheckBox();
             this.stxGroupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.mpErrorProvider)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.idErrorProvider)).BeginInit();
@@ -68,7 +68,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.stxGroupBox1.Controls.Add(this.rbDarpsOne);
             this.stxGroupBox1.Controls.Add(this.txtIdentifier);
             this.stxGroupBox1.Controls.Add(this.stxLabel1);
-            this.stxGroupBox1.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxGroupBox1.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxGroupBox1.Location = new System.Drawing.Point(4, 4);
             this.stxGroupBox1.Name = "stxGroupBox1";
             this.stxGroupBox1.Size = new System.Drawing.Size(324, 75);
@@ -106,7 +106,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.txtIdentifier.BackColor = System.Drawing.Color.White;
             this.txtIdentifier.Font = new System.Drawing.Font("Arial", 9F);
-            this.txtIdentifier.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.txtIdentifier.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.txtIdentifier.ForeColor = System.Drawing.Color.Black;
             this.txtIdentifier.Location = new System.Drawing.Point(152, 40);
             this.txtIdentifier.MaxLength = 5;
@@ -123,8 +123,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = UI.Drawing.StxColourTypes.Black;
-            this.stxLabel1.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxLabel1.FontColour = UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel1.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxLabel1.ForeColor = System.Drawing.Color.Black;
             this.stxLabel1.Location = new System.Drawing.Point(6, 43);
             this.stxLabel1.Name = "stxLabel1";
@@ -150,8 +150,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel2.AutoSize = true;
             this.stxLabel2.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel2.FontColour = UI.Drawing.StxColourTypes.Black;
-            this.stxLabel2.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxLabel2.FontColour = UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel2.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxLabel2.ForeColor = System.Drawing.Color.Black;
             this.stxLabel2.Location = new System.Drawing.Point(6, 24);
             this.stxLabel2.Name = "stxLabel2";
@@ -172,7 +172,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxGroupBox2.Controls.Add(this.cmbMonitoringPoint);
             this.stxGroupBox2.Controls.Add(this.stxLabel2);
-            this.stxGroupBox2.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxGroupBox2.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxGroupBox2.Location = new System.Drawing.Point(4, 192);
             this.stxGroupBox2.Name = "stxGroupBox2";
             this.stxGroupBox2.Size = new System.Drawing.Size(324, 63);
@@ -186,7 +186,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.stxGroupBox3.Controls.Add(this.stxLabel3);
             this.stxGroupBox3.Controls.Add(this.stxLabel4);
             this.stxGroupBox3.Controls.Add(this.cmbAnchorPoint1);
-            this.stxGroupBox3.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxGroupBox3.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxGroupBox3.Location = new System.Drawing.Point(4, 261);
             this.stxGroupBox3.Name = "stxGroupBox3";
             this.stxGroupBox3.Size = new System.Drawing.Size(324, 91);
@@ -211,8 +211,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel3.FontColour = UI.Drawing.StxColourTypes.Black;
-            this.stxLabel3.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxLabel3.FontColour = UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel3.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxLabel3.ForeColor = System.Drawing.Color.Black;
             this.stxLabel3.Location = new System.Drawing.Point(7, 24);
             this.stxLabel3.Name = "stxLabel3";
@@ -225,8 +225,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel4.AutoSize = true;
             this.stxLabel4.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel4.FontColour = UI.Drawing.StxColourTypes.Black;
-            this.stxLabel4.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxLabel4.FontColour = UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel4.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxLabel4.ForeColor = System.Drawing.Color.Black;
             this.stxLabel4.Location = new System.Drawing.Point(7, 53);
             this.stxLabel4.Name = "stxLabel4";
@@ -252,8 +252,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel7.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
             this.stxLabel7.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.stxLabel7.FontColour = UI.Drawing.StxColourTypes.Black;
-            this.stxLabel7.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxLabel7.FontColour = UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel7.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxLabel7.ForeColor = System.Drawing.Color.Black;
             this.stxLabel7.Location = new System.Drawing.Point(10, 355);
             this.stxLabel7.Name = "stxLabel7";
@@ -267,7 +267,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxGroupBox4.Controls.Add(this.rbAntennaAft);
             this.stxGroupBox4.Controls.Add(this.rbAntennaForward);
-            this.stxGroupBox4.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxGroupBox4.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxGroupBox4.Location = new System.Drawing.Point(4, 141);
             this.stxGroupBox4.Name = "stxGroupBox4";
             this.stxGroupBox4.Size = new System.Drawing.Size(324, 45);
@@ -303,7 +303,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // stxGroupBox5
             // 
             this.stxGroupBox5.Controls.Add(this.cbBridgeWingDisplay);
-            this.stxGroupBox5.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.stxGroupBox5.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.stxGroupBox5.Location = new System.Drawing.Point(4, 85);
             this.stxGroupBox5.Name = "stxGroupBox5";
             this.stxGroupBox5.Size = new System.Drawing.Size(324, 51);
@@ -315,7 +315,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.cbBridgeWingDisplay.AutoSize = true;
             this.cbBridgeWingDisplay.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.cbBridgeWingDisplay.FontType = UI.Drawing.StxFontTypes.Bold_Small;
+            this.cbBridgeWingDisplay.FontType = UI.Drawing.CaldeviaFontTypes.Bold_Small;
             this.cbBridgeWingDisplay.Location = new System.Drawing.Point(10, 23);
             this.cbBridgeWingDisplay.Name = "cbBridgeWingDisplay";
             this.cbBridgeWingDisplay.Size = new System.Drawing.Size(225, 15);
@@ -354,26 +354,26 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         #endregion
 
-        private StxGroupBox stxGroupBox1;
-        private StxComboBox cmbMonitoringPoint;
-        private StxLimitedTextBox txtIdentifier;
-        private StxLabel stxLabel2;
-        private StxLabel stxLabel1;
+        private CaldeviaGroupBox stxGroupBox1;
+        private CaldeviaComboBox cmbMonitoringPoint;
+        private CaldeviaLimitedTextBox txtIdentifier;
+        private CaldeviaLabel stxLabel2;
+        private CaldeviaLabel stxLabel1;
         private System.Windows.Forms.ErrorProvider mpErrorProvider;
         private System.Windows.Forms.ErrorProvider idErrorProvider;
-        private StxRadioButton rbDarpsTwo;
-        private StxRadioButton rbDarpsOne;
-        private StxGroupBox stxGroupBox2;
-        private StxLabel stxLabel7;
-        private StxGroupBox stxGroupBox3;
-        private StxComboBox cmbAnchorPoint2;
-        private StxLabel stxLabel3;
-        private StxLabel stxLabel4;
-        private StxComboBox cmbAnchorPoint1;
-        private StxGroupBox stxGroupBox4;
-        private StxRadioButton rbAntennaAft;
-        private StxRadioButton rbAntennaForward;
-        private StxGroupBox stxGroupBox5;
-        private StxCheckBox cbBridgeWingDisplay;
+        private CaldeviaRadioButton rbDarpsTwo;
+        private CaldeviaRadioButton rbDarpsOne;
+        private CaldeviaGroupBox stxGroupBox2;
+        private CaldeviaLabel stxLabel7;
+        private CaldeviaGroupBox stxGroupBox3;
+        private CaldeviaComboBox cmbAnchorPoint2;
+        private CaldeviaLabel stxLabel3;
+        private CaldeviaLabel stxLabel4;
+        private CaldeviaComboBox cmbAnchorPoint1;
+        private CaldeviaGroupBox stxGroupBox4;
+        private CaldeviaRadioButton rbAntennaAft;
+        private CaldeviaRadioButton rbAntennaForward;
+        private CaldeviaGroupBox stxGroupBox5;
+        private CaldeviaCheckBox cbBridgeWingDisplay;
     }
 }

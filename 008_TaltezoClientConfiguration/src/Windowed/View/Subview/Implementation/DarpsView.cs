@@ -56,9 +56,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             _monitoringPoints = new Dictionary<int, string>();
 
             // Set icons on error providers
-            idErrorProvider.Icon = StxIcons.GetIcon(idErrorProvider.Icon);
+            idErrorProvider.Icon = CaldeviaIcons.GetIcon(idErrorProvider.Icon);
             idErrorProvider.SetIconAlignment(txtIdentifier, ErrorIconAlignment.MiddleLeft);
-            mpErrorProvider.Icon = StxIcons.GetIcon(mpErrorProvider.Icon);
+            mpErrorProvider.Icon = CaldeviaIcons.GetIcon(mpErrorProvider.Icon);
             mpErrorProvider.SetIconAlignment(cmbMonitoringPoint, ErrorIconAlignment.MiddleLeft);
         }
 

@@ -62,7 +62,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             _rtkGlonassOption.InitialValueChanged += OnUseGlonassForRtkInitialValueChanged;
             _rtkGlonassOption.ValueChanged += OnValueChanged;
             InitializeComponent();
-            errorProvider.Icon = StxIcons.GetIcon(errorProvider.Icon);
+            errorProvider.Icon = CaldeviaIcons.GetIcon(errorProvider.Icon);
             ChangeUnits();
         }
 
@@ -232,15 +232,15 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         /// Required designer variable.
         /// </summary>
         private IContainer components;
-        private StxLabel stxLabel1;
-        private StxLabel stxLabel2;
-        private StxLabel maxPitchRollUnit;
-        private StxLabel averagePitchRollUnit;
-        private Windowed.View.Common.StxLimitedTextBox maxPitchRollValue;
-        private Windowed.View.Common.StxLimitedTextBox averagePitchRollValue;
-        private StxLabel stxLabel3;
-        private StxLabel stxLabel4;
-        private StxGroupBox stxGroupBox1;
+        private CaldeviaLabel stxLabel1;
+        private CaldeviaLabel stxLabel2;
+        private CaldeviaLabel maxPitchRollUnit;
+        private CaldeviaLabel averagePitchRollUnit;
+        private Windowed.View.Common.CaldeviaLimitedTextBox maxPitchRollValue;
+        private Windowed.View.Common.CaldeviaLimitedTextBox averagePitchRollValue;
+        private CaldeviaLabel stxLabel3;
+        private CaldeviaLabel stxLabel4;
+        private CaldeviaGroupBox stxGroupBox1;
         private ErrorProvider errorProvider;
         private Windowed.View.Common.Controls.GlonassOption glonassOption;
 
@@ -251,15 +251,15 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new Container();
-            this.stxLabel1 = new StxLabel();
-            this.stxLabel2 = new StxLabel();
-            this.maxPitchRollUnit = new StxLabel();
-            this.averagePitchRollUnit = new StxLabel();
-            this.maxPitchRollValue = new Windowed.View.Common.StxLimitedTextBox();
-            this.averagePitchRollValue = new Windowed.View.Common.StxLimitedTextBox();
-            this.stxLabel3 = new StxLabel();
-            this.stxLabel4 = new StxLabel();
-            this.stxGroupBox1 = new StxGroupBox();
+            this.stxLabel1 = new CaldeviaLabel();
+            this.stxLabel2 = new CaldeviaLabel();
+            this.maxPitchRollUnit = new CaldeviaLabel();
+            this.averagePitchRollUnit = new CaldeviaLabel();
+            this.maxPitchRollValue = new Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.averagePitchRollValue = new Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.stxLabel3 = new CaldeviaLabel();
+            this.stxLabel4 = new CaldeviaLabel();
+            this.stxGroupBox1 = new CaldeviaGroupBox();
             this.glonassOption = new Windowed.View.Common.Controls.GlonassOption();
             this.errorProvider = new ErrorProvider(this.components);
             this.stxGroupBox1.SuspendLayout();
@@ -270,8 +270,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = StxColourTypes.DarkLabel;
-            this.stxLabel1.FontType = StxFontTypes.BoldDefault;
+            this.stxLabel1.FontColour = CaldeviaColourTypes.DarkLabel;
+            this.stxLabel1.FontType = CaldeviaFontTypes.BoldDefault;
             this.stxLabel1.ForeColor = Color.Black;
             this.stxLabel1.Location = new Point(6, 18);
             this.stxLabel1.Name = "stxLabel1";
@@ -284,8 +284,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel2.AutoSize = true;
             this.stxLabel2.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel2.FontColour = StxColourTypes.DarkLabel;
-            this.stxLabel2.FontType = StxFontTypes.BoldDefault;
+            this.stxLabel2.FontColour = CaldeviaColourTypes.DarkLabel;
+            this.stxLabel2.FontType = CaldeviaFontTypes.BoldDefault;
             this.stxLabel2.ForeColor = Color.Black;
             this.stxLabel2.Location = new Point(6, 45);
             this.stxLabel2.Name = "stxLabel2";
@@ -298,8 +298,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.maxPitchRollUnit.AutoSize = true;
             this.maxPitchRollUnit.BackColor = Color.FromArgb(239, 239, 239);
-            this.maxPitchRollUnit.FontColour = StxColourTypes.DarkLabel;
-            this.maxPitchRollUnit.FontType = StxFontTypes.BoldDefault;
+            this.maxPitchRollUnit.FontColour = CaldeviaColourTypes.DarkLabel;
+            this.maxPitchRollUnit.FontType = CaldeviaFontTypes.BoldDefault;
             this.maxPitchRollUnit.ForeColor = Color.Black;
             this.maxPitchRollUnit.Location = new Point(241, 18);
             this.maxPitchRollUnit.Name = "maxPitchRollUnit";
@@ -312,8 +312,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.averagePitchRollUnit.AutoSize = true;
             this.averagePitchRollUnit.BackColor = Color.FromArgb(239, 239, 239);
-            this.averagePitchRollUnit.FontColour = StxColourTypes.DarkLabel;
-            this.averagePitchRollUnit.FontType = StxFontTypes.BoldDefault;
+            this.averagePitchRollUnit.FontColour = CaldeviaColourTypes.DarkLabel;
+            this.averagePitchRollUnit.FontType = CaldeviaFontTypes.BoldDefault;
             this.averagePitchRollUnit.ForeColor = Color.Black;
             this.averagePitchRollUnit.Location = new Point(241, 45);
             this.averagePitchRollUnit.Name = "averagePitchRollUnit";
@@ -326,7 +326,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.maxPitchRollValue.BackColor = Color.White;
             this.maxPitchRollValue.Font = new Font("Arial", 9F);
-            this.maxPitchRollValue.FontType = StxFontTypes.BoldDefault;
+            this.maxPitchRollValue.FontType = CaldeviaFontTypes.BoldDefault;
             this.maxPitchRollValue.ForeColor = Color.Black;
             this.maxPitchRollValue.Location = new Point(176, 15);
             this.maxPitchRollValue.MaxLength = 10;
@@ -342,7 +342,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.averagePitchRollValue.BackColor = Color.White;
             this.averagePitchRollValue.Font = new Font("Arial", 9F);
-            this.averagePitchRollValue.FontType = StxFontTypes.BoldDefault;
+            this.averagePitchRollValue.FontType = CaldeviaFontTypes.BoldDefault;
             this.averagePitchRollValue.ForeColor = Color.Black;
             this.averagePitchRollValue.Location = new Point(176, 42);
             this.averagePitchRollValue.MaxLength = 10;
@@ -358,8 +358,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel3.FontColour = StxColourTypes.DarkLabel;
-            this.stxLabel3.FontType = StxFontTypes.BoldDefault;
+            this.stxLabel3.FontColour = CaldeviaColourTypes.DarkLabel;
+            this.stxLabel3.FontType = CaldeviaFontTypes.BoldDefault;
             this.stxLabel3.ForeColor = Color.Black;
             this.stxLabel3.Location = new Point(259, 18);
             this.stxLabel3.Name = "stxLabel3";
@@ -372,8 +372,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel4.AutoSize = true;
             this.stxLabel4.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel4.FontColour = StxColourTypes.DarkLabel;
-            this.stxLabel4.FontType = StxFontTypes.BoldDefault;
+            this.stxLabel4.FontColour = CaldeviaColourTypes.DarkLabel;
+            this.stxLabel4.FontType = CaldeviaFontTypes.BoldDefault;
             this.stxLabel4.ForeColor = Color.Black;
             this.stxLabel4.Location = new Point(259, 45);
             this.stxLabel4.Name = "stxLabel4";
@@ -395,7 +395,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.stxGroupBox1.Controls.Add(this.averagePitchRollValue);
             this.stxGroupBox1.Controls.Add(this.averagePitchRollUnit);
             this.stxGroupBox1.Controls.Add(this.maxPitchRollValue);
-            this.stxGroupBox1.FontType = StxFontTypes.BoldDefault;
+            this.stxGroupBox1.FontType = CaldeviaFontTypes.BoldDefault;
             this.stxGroupBox1.Location = new Point(4, 3);
             this.stxGroupBox1.Name = "stxGroupBox1";
             this.stxGroupBox1.Size = new Size(373, 104);

@@ -54,7 +54,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
             InitializeComponent();
 
-            errorProvider.Icon = StxIcons.GetIcon(errorProvider.Icon);
+            errorProvider.Icon = CaldeviaIcons.GetIcon(errorProvider.Icon);
 
             InitializeIonoActivityLevel();
             InitializeRtkSearchMode();

@@ -21,28 +21,28 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.heightAidingGroupBox = new StxGroupBox();
-            this.lblAidMode = new StxLabel();
-            this.aidedHeightValue = new StxLimitedTextBox();
-            this.lblAidedHeight = new StxLabel();
-            this.aidedModeValue = new StxComboBox();
-            this.stxLabel1 = new StxLabel();
-            this.aidedHeightUnitLabel = new StxLabel();
-            this.svMaskingGroupBox = new StxGroupBox();
-            this.elevationMaskUnitLabel = new StxLabel();
-            this.elevationMaskValue = new StxNumericUpDown();
-            this.stxLabel3 = new StxLabel();
-            this.rtkGroupBox = new StxGroupBox();
-            this.rtkSearchModeValue = new StxComboBox();
-            this.stxLabel5 = new StxLabel();
-            this.ionoGroupBox = new StxGroupBox();
-            this.ionoActivityLevelValue = new StxComboBox();
-            this.stxLabel4 = new StxLabel();
-            this.integrityGroupBox = new StxGroupBox();
-            this.accLimValue = new StxLimitedTextBox();
-            this.stxLabel6 = new StxLabel();
-            this.accLimUnit = new StxLabel();
-            this.stxLabel7 = new StxLabel();
+            this.heightAidingGroupBox = new CaldeviaGroupBox();
+            this.lblAidMode = new CaldeviaLabel();
+            this.aidedHeightValue = new CaldeviaLimitedTextBox();
+            this.lblAidedHeight = new CaldeviaLabel();
+            this.aidedModeValue = new CaldeviaComboBox();
+            this.stxLabel1 = new CaldeviaLabel();
+            this.aidedHeightUnitLabel = new CaldeviaLabel();
+            this.svMaskingGroupBox = new CaldeviaGroupBox();
+            this.elevationMaskUnitLabel = new CaldeviaLabel();
+            this.elevationMaskValue = new CaldeviaNumericUpDown();
+            this.stxLabel3 = new CaldeviaLabel();
+            this.rtkGroupBox = new CaldeviaGroupBox();
+            this.rtkSearchModeValue = new CaldeviaComboBox();
+            this.stxLabel5 = new CaldeviaLabel();
+            this.ionoGroupBox = new CaldeviaGroupBox();
+            this.ionoActivityLevelValue = new CaldeviaComboBox();
+            this.stxLabel4 = new CaldeviaLabel();
+            this.integrityGroupBox = new CaldeviaGroupBox();
+            this.accLimValue = new CaldeviaLimitedTextBox();
+            this.stxLabel6 = new CaldeviaLabel();
+            this.accLimUnit = new CaldeviaLabel();
+            this.stxLabel7 = new CaldeviaLabel();
             this.toolTip1 = new System.Windows.Forms.ToolTip( this.components );
             this.errorProvider = new System.Windows.Forms.ErrorProvider( this.components );
             this.heightAidingGroupBox.SuspendLayout();
@@ -75,8 +75,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblAidMode.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
             this.lblAidMode.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.lblAidMode.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.lblAidMode.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.lblAidMode.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.lblAidMode.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.lblAidMode.ForeColor = System.Drawing.Color.Black;
             this.lblAidMode.Location = new System.Drawing.Point( 124, 18 );
             this.lblAidMode.Name = "lblAidMode";
@@ -105,8 +105,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblAidedHeight.AutoSize = true;
             this.lblAidedHeight.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.lblAidedHeight.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.lblAidedHeight.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.lblAidedHeight.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.lblAidedHeight.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.lblAidedHeight.ForeColor = System.Drawing.Color.Black;
             this.lblAidedHeight.Location = new System.Drawing.Point( 261, 22 );
             this.lblAidedHeight.Name = "lblAidedHeight";
@@ -133,8 +133,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.stxLabel1.ForeColor = System.Drawing.Color.Black;
             this.stxLabel1.Location = new System.Drawing.Point( 6, 22 );
             this.stxLabel1.Name = "stxLabel1";
@@ -147,8 +147,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.aidedHeightUnitLabel.AutoSize = true;
             this.aidedHeightUnitLabel.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.aidedHeightUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.aidedHeightUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.aidedHeightUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.aidedHeightUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.aidedHeightUnitLabel.ForeColor = System.Drawing.Color.Black;
             this.aidedHeightUnitLabel.Location = new System.Drawing.Point( 444, 22 );
             this.aidedHeightUnitLabel.Name = "aidedHeightUnitLabel";
@@ -175,8 +175,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.elevationMaskUnitLabel.AutoSize = true;
             this.elevationMaskUnitLabel.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.elevationMaskUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.elevationMaskUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.elevationMaskUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.elevationMaskUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.elevationMaskUnitLabel.ForeColor = System.Drawing.Color.Black;
             this.elevationMaskUnitLabel.Location = new System.Drawing.Point( 222, 20 );
             this.elevationMaskUnitLabel.Name = "elevationMaskUnitLabel";
@@ -210,8 +210,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel3.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.stxLabel3.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.stxLabel3.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.stxLabel3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.stxLabel3.ForeColor = System.Drawing.Color.Black;
             this.stxLabel3.Location = new System.Drawing.Point( 6, 20 );
             this.stxLabel3.Name = "stxLabel3";
@@ -250,8 +250,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel5.AutoSize = true;
             this.stxLabel5.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel5.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.stxLabel5.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.stxLabel5.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.stxLabel5.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.stxLabel5.ForeColor = System.Drawing.Color.Black;
             this.stxLabel5.Location = new System.Drawing.Point( 6, 22 );
             this.stxLabel5.Name = "stxLabel5";
@@ -290,8 +290,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel4.AutoSize = true;
             this.stxLabel4.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel4.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.stxLabel4.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.stxLabel4.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.stxLabel4.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.stxLabel4.ForeColor = System.Drawing.Color.Black;
             this.stxLabel4.Location = new System.Drawing.Point( 6, 22 );
             this.stxLabel4.Name = "stxLabel4";
@@ -333,8 +333,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel6.AutoSize = true;
             this.stxLabel6.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel6.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.stxLabel6.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.stxLabel6.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.stxLabel6.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.stxLabel6.ForeColor = System.Drawing.Color.Black;
             this.stxLabel6.Location = new System.Drawing.Point( 6, 22 );
             this.stxLabel6.Name = "stxLabel6";
@@ -347,8 +347,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.accLimUnit.AutoSize = true;
             this.accLimUnit.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.accLimUnit.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.accLimUnit.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.accLimUnit.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.accLimUnit.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.accLimUnit.ForeColor = System.Drawing.Color.Black;
             this.accLimUnit.Location = new System.Drawing.Point( 222, 22 );
             this.accLimUnit.Name = "accLimUnit";
@@ -361,8 +361,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel7.AutoSize = true;
             this.stxLabel7.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel7.FontColour = Taltezo.UI.Drawing.StxColourTypes.DarkBlack;
-            this.stxLabel7.FontType = Taltezo.UI.Drawing.StxFontTypes.NormalText;
+            this.stxLabel7.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.DarkBlack;
+            this.stxLabel7.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.NormalText;
             this.stxLabel7.ForeColor = System.Drawing.Color.Black;
             this.stxLabel7.Location = new System.Drawing.Point( 3, 4 );
             this.stxLabel7.Name = "stxLabel7";
@@ -404,28 +404,28 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         }
 
-        private StxGroupBox heightAidingGroupBox;
-        private StxGroupBox svMaskingGroupBox;
-        private StxGroupBox rtkGroupBox;
-        private StxLabel lblAidedHeight;
-        private StxComboBox aidedModeValue;
-        private StxLabel stxLabel1;
-        private StxLimitedTextBox aidedHeightValue;
-        private StxLabel aidedHeightUnitLabel;
-        private StxLabel elevationMaskUnitLabel;
-        private StxNumericUpDown elevationMaskValue;
-        private StxLabel stxLabel3;
-        private StxComboBox rtkSearchModeValue;
-        private StxLabel stxLabel5;
-        private StxGroupBox ionoGroupBox;
-        private StxComboBox ionoActivityLevelValue;
-        private StxLabel stxLabel4;
-        private StxGroupBox integrityGroupBox;
-        private StxLabel accLimUnit;
-        private StxLimitedTextBox accLimValue;
-        private StxLabel stxLabel6;
-        private StxLabel stxLabel7;
-        private StxLabel lblAidMode;
+        private CaldeviaGroupBox heightAidingGroupBox;
+        private CaldeviaGroupBox svMaskingGroupBox;
+        private CaldeviaGroupBox rtkGroupBox;
+        private CaldeviaLabel lblAidedHeight;
+        private CaldeviaComboBox aidedModeValue;
+        private CaldeviaLabel stxLabel1;
+        private CaldeviaLimitedTextBox aidedHeightValue;
+        private CaldeviaLabel aidedHeightUnitLabel;
+        private CaldeviaLabel elevationMaskUnitLabel;
+        private CaldeviaNumericUpDown elevationMaskValue;
+        private CaldeviaLabel stxLabel3;
+        private CaldeviaComboBox rtkSearchModeValue;
+        private CaldeviaLabel stxLabel5;
+        private CaldeviaGroupBox ionoGroupBox;
+        private CaldeviaComboBox ionoActivityLevelValue;
+        private CaldeviaLabel stxLabel4;
+        private CaldeviaGroupBox integrityGroupBox;
+        private CaldeviaLabel accLimUnit;
+        private CaldeviaLimitedTextBox accLimValue;
+        private CaldeviaLabel stxLabel6;
+        private CaldeviaLabel stxLabel7;
+        private CaldeviaLabel lblAidMode;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.ErrorProvider errorProvider;
     }

@@ -44,7 +44,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
             _heightAidingModes = new Dictionary<HeightAidingType, string>();
             InitializeComponent();
-            errorProvider.Icon = StxIcons.GetIcon(errorProvider.Icon);
+            errorProvider.Icon = CaldeviaIcons.GetIcon(errorProvider.Icon);
 
             InitializeIonoActivityLevel();
             ChangeUnits();
@@ -389,24 +389,24 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new Container();
-            this.heightAidingGroupBox = new StxGroupBox();
-            this.lblAidMode = new StxLabel();
-            this.aidedHeightValue = new StxLimitedTextBox();
-            this.lblAidedHeight = new StxLabel();
-            this.aidedModeValue = new StxComboBox();
-            this.stxLabel1 = new StxLabel();
-            this.aidedHeightUnitLabel = new StxLabel();
-            this.svMaskingGroupBox = new StxGroupBox();
-            this.elevationMaskUnitLabel = new StxLabel();
-            this.elevationMaskValue = new StxNumericUpDown();
-            this.stxLabel3 = new StxLabel();
-            this.ionoGroupBox = new StxGroupBox();
-            this.ionoActivityLevelValue = new StxComboBox();
-            this.stxLabel4 = new StxLabel();
-            this.integrityGroupBox = new StxGroupBox();
-            this.accLimValue = new StxLimitedTextBox();
-            this.stxLabel6 = new StxLabel();
-            this.accLimUnit = new StxLabel();
+            this.heightAidingGroupBox = new CaldeviaGroupBox();
+            this.lblAidMode = new CaldeviaLabel();
+            this.aidedHeightValue = new CaldeviaLimitedTextBox();
+            this.lblAidedHeight = new CaldeviaLabel();
+            this.aidedModeValue = new CaldeviaComboBox();
+            this.stxLabel1 = new CaldeviaLabel();
+            this.aidedHeightUnitLabel = new CaldeviaLabel();
+            this.svMaskingGroupBox = new CaldeviaGroupBox();
+            this.elevationMaskUnitLabel = new CaldeviaLabel();
+            this.elevationMaskValue = new CaldeviaNumericUpDown();
+            this.stxLabel3 = new CaldeviaLabel();
+            this.ionoGroupBox = new CaldeviaGroupBox();
+            this.ionoActivityLevelValue = new CaldeviaComboBox();
+            this.stxLabel4 = new CaldeviaLabel();
+            this.integrityGroupBox = new CaldeviaGroupBox();
+            this.accLimValue = new CaldeviaLimitedTextBox();
+            this.stxLabel6 = new CaldeviaLabel();
+            this.accLimUnit = new CaldeviaLabel();
             this.toolTip1 = new ToolTip(this.components);
             this.errorProvider = new ErrorProvider(this.components);
             this.heightAidingGroupBox.SuspendLayout();
@@ -426,7 +426,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.heightAidingGroupBox.Controls.Add(this.aidedModeValue);
             this.heightAidingGroupBox.Controls.Add(this.stxLabel1);
             this.heightAidingGroupBox.Controls.Add(this.aidedHeightUnitLabel);
-            this.heightAidingGroupBox.FontType = StxFontTypes.Normal;
+            this.heightAidingGroupBox.FontType = CaldeviaFontTypes.Normal;
             this.heightAidingGroupBox.Location = new Point(3, 3);
             this.heightAidingGroupBox.Name = "heightAidingGroupBox";
             this.heightAidingGroupBox.Size = new Size(568, 52);
@@ -438,8 +438,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblAidMode.BackColor = Color.FromArgb(239, 239, 239);
             this.lblAidMode.BorderStyle = BorderStyle.Fixed3D;
-            this.lblAidMode.FontColour = StxColourTypes.Value;
-            this.lblAidMode.FontType = StxFontTypes.Normal;
+            this.lblAidMode.FontColour = CaldeviaColourTypes.Value;
+            this.lblAidMode.FontType = CaldeviaFontTypes.Normal;
             this.lblAidMode.ForeColor = Color.Black;
             this.lblAidMode.Location = new Point(124, 18);
             this.lblAidMode.Name = "lblAidMode";
@@ -455,7 +455,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.aidedHeightValue.BackColor = Color.White;
             this.aidedHeightValue.Enabled = false;
             this.aidedHeightValue.Font = new Font("Arial", 9F);
-            this.aidedHeightValue.FontType = StxFontTypes.Normal;
+            this.aidedHeightValue.FontType = CaldeviaFontTypes.Normal;
             this.aidedHeightValue.ForeColor = Color.Black;
             this.aidedHeightValue.Location = new Point(342, 19);
             this.aidedHeightValue.MaxLength = 10;
@@ -469,8 +469,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblAidedHeight.AutoSize = true;
             this.lblAidedHeight.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblAidedHeight.FontColour = StxColourTypes.Label;
-            this.lblAidedHeight.FontType = StxFontTypes.Normal;
+            this.lblAidedHeight.FontColour = CaldeviaColourTypes.Label;
+            this.lblAidedHeight.FontType = CaldeviaFontTypes.Normal;
             this.lblAidedHeight.ForeColor = Color.Black;
             this.lblAidedHeight.Location = new Point(261, 22);
             this.lblAidedHeight.Name = "lblAidedHeight";
@@ -497,8 +497,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = StxColourTypes.Label;
-            this.stxLabel1.FontType = StxFontTypes.Normal;
+            this.stxLabel1.FontColour = CaldeviaColourTypes.Label;
+            this.stxLabel1.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel1.ForeColor = Color.Black;
             this.stxLabel1.Location = new Point(6, 22);
             this.stxLabel1.Name = "stxLabel1";
@@ -511,8 +511,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.aidedHeightUnitLabel.AutoSize = true;
             this.aidedHeightUnitLabel.BackColor = Color.FromArgb(239, 239, 239);
-            this.aidedHeightUnitLabel.FontColour = StxColourTypes.Label;
-            this.aidedHeightUnitLabel.FontType = StxFontTypes.Normal;
+            this.aidedHeightUnitLabel.FontColour = CaldeviaColourTypes.Label;
+            this.aidedHeightUnitLabel.FontType = CaldeviaFontTypes.Normal;
             this.aidedHeightUnitLabel.ForeColor = Color.Black;
             this.aidedHeightUnitLabel.Location = new Point(444, 22);
             this.aidedHeightUnitLabel.Name = "aidedHeightUnitLabel";
@@ -527,7 +527,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.svMaskingGroupBox.Controls.Add(this.elevationMaskUnitLabel);
             this.svMaskingGroupBox.Controls.Add(this.elevationMaskValue);
             this.svMaskingGroupBox.Controls.Add(this.stxLabel3);
-            this.svMaskingGroupBox.FontType = StxFontTypes.Normal;
+            this.svMaskingGroupBox.FontType = CaldeviaFontTypes.Normal;
             this.svMaskingGroupBox.Location = new Point(3, 61);
             this.svMaskingGroupBox.Name = "svMaskingGroupBox";
             this.svMaskingGroupBox.Size = new Size(568, 56);
@@ -539,8 +539,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.elevationMaskUnitLabel.AutoSize = true;
             this.elevationMaskUnitLabel.BackColor = Color.FromArgb(239, 239, 239);
-            this.elevationMaskUnitLabel.FontColour = StxColourTypes.Label;
-            this.elevationMaskUnitLabel.FontType = StxFontTypes.Normal;
+            this.elevationMaskUnitLabel.FontColour = CaldeviaColourTypes.Label;
+            this.elevationMaskUnitLabel.FontType = CaldeviaFontTypes.Normal;
             this.elevationMaskUnitLabel.ForeColor = Color.Black;
             this.elevationMaskUnitLabel.Location = new Point(222, 20);
             this.elevationMaskUnitLabel.Name = "elevationMaskUnitLabel";
@@ -566,8 +566,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel3.FontColour = StxColourTypes.Label;
-            this.stxLabel3.FontType = StxFontTypes.Normal;
+            this.stxLabel3.FontColour = CaldeviaColourTypes.Label;
+            this.stxLabel3.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel3.ForeColor = Color.Black;
             this.stxLabel3.Location = new Point(6, 20);
             this.stxLabel3.Name = "stxLabel3";
@@ -581,7 +581,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.ionoGroupBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.ionoGroupBox.Controls.Add(this.ionoActivityLevelValue);
             this.ionoGroupBox.Controls.Add(this.stxLabel4);
-            this.ionoGroupBox.FontType = StxFontTypes.Normal;
+            this.ionoGroupBox.FontType = CaldeviaFontTypes.Normal;
             this.ionoGroupBox.Location = new Point(0, 183);
             this.ionoGroupBox.Name = "ionoGroupBox";
             this.ionoGroupBox.Size = new Size(568, 54);
@@ -606,8 +606,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel4.AutoSize = true;
             this.stxLabel4.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel4.FontColour = StxColourTypes.Label;
-            this.stxLabel4.FontType = StxFontTypes.Normal;
+            this.stxLabel4.FontColour = CaldeviaColourTypes.Label;
+            this.stxLabel4.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel4.ForeColor = Color.Black;
             this.stxLabel4.Location = new Point(6, 22);
             this.stxLabel4.Name = "stxLabel4";
@@ -622,7 +622,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.integrityGroupBox.Controls.Add(this.accLimValue);
             this.integrityGroupBox.Controls.Add(this.stxLabel6);
             this.integrityGroupBox.Controls.Add(this.accLimUnit);
-            this.integrityGroupBox.FontType = StxFontTypes.Normal;
+            this.integrityGroupBox.FontType = CaldeviaFontTypes.Normal;
             this.integrityGroupBox.Location = new Point(3, 123);
             this.integrityGroupBox.Name = "integrityGroupBox";
             this.integrityGroupBox.Size = new Size(568, 54);
@@ -634,7 +634,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.accLimValue.BackColor = Color.White;
             this.accLimValue.Font = new Font("Arial", 9F);
-            this.accLimValue.FontType = StxFontTypes.Normal;
+            this.accLimValue.FontType = CaldeviaFontTypes.Normal;
             this.accLimValue.ForeColor = Color.Black;
             this.accLimValue.Location = new Point(124, 19);
             this.accLimValue.MaxLength = 10;
@@ -650,8 +650,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel6.AutoSize = true;
             this.stxLabel6.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel6.FontColour = StxColourTypes.Label;
-            this.stxLabel6.FontType = StxFontTypes.Normal;
+            this.stxLabel6.FontColour = CaldeviaColourTypes.Label;
+            this.stxLabel6.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel6.ForeColor = Color.Black;
             this.stxLabel6.Location = new Point(6, 22);
             this.stxLabel6.Name = "stxLabel6";
@@ -664,8 +664,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.accLimUnit.AutoSize = true;
             this.accLimUnit.BackColor = Color.FromArgb(239, 239, 239);
-            this.accLimUnit.FontColour = StxColourTypes.Label;
-            this.accLimUnit.FontType = StxFontTypes.Normal;
+            this.accLimUnit.FontColour = CaldeviaColourTypes.Label;
+            this.accLimUnit.FontType = CaldeviaFontTypes.Normal;
             this.accLimUnit.ForeColor = Color.Black;
             this.accLimUnit.Location = new Point(222, 22);
             this.accLimUnit.Name = "accLimUnit";
@@ -702,24 +702,24 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         }
 
         private IContainer components;
-        private StxGroupBox heightAidingGroupBox;
-        private StxGroupBox svMaskingGroupBox;
-        private StxLabel lblAidedHeight;
-        private StxComboBox aidedModeValue;
-        private StxLabel stxLabel1;
-        private StxLimitedTextBox aidedHeightValue;
-        private StxLabel aidedHeightUnitLabel;
-        private StxLabel elevationMaskUnitLabel;
-        private StxNumericUpDown elevationMaskValue;
-        private StxLabel stxLabel3;
-        private StxGroupBox ionoGroupBox;
-        private StxComboBox ionoActivityLevelValue;
-        private StxLabel stxLabel4;
-        private StxGroupBox integrityGroupBox;
-        private StxLabel accLimUnit;
-        private StxLimitedTextBox accLimValue;
-        private StxLabel stxLabel6;
-        private StxLabel lblAidMode;
+        private CaldeviaGroupBox heightAidingGroupBox;
+        private CaldeviaGroupBox svMaskingGroupBox;
+        private CaldeviaLabel lblAidedHeight;
+        private CaldeviaComboBox aidedModeValue;
+        private CaldeviaLabel stxLabel1;
+        private CaldeviaLimitedTextBox aidedHeightValue;
+        private CaldeviaLabel aidedHeightUnitLabel;
+        private CaldeviaLabel elevationMaskUnitLabel;
+        private CaldeviaNumericUpDown elevationMaskValue;
+        private CaldeviaLabel stxLabel3;
+        private CaldeviaGroupBox ionoGroupBox;
+        private CaldeviaComboBox ionoActivityLevelValue;
+        private CaldeviaLabel stxLabel4;
+        private CaldeviaGroupBox integrityGroupBox;
+        private CaldeviaLabel accLimUnit;
+        private CaldeviaLimitedTextBox accLimValue;
+        private CaldeviaLabel stxLabel6;
+        private CaldeviaLabel lblAidMode;
         private ToolTip toolTip1;
         private ErrorProvider errorProvider;
     }

@@ -16,14 +16,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
-            this.lblFrquency = new Taltezo.UI.Controls.StxLabel();
-            this.lblBitRate = new Taltezo.UI.Controls.StxLabel();
-            this.cmbSearchMode = new Taltezo.UI.Controls.StxComboBox();
-            this.cmbBitRate = new Taltezo.UI.Controls.StxComboBox();
-            this.txtFrequency = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.lblFrequencyUnit = new Taltezo.UI.Controls.StxLabel();
-            this.lblBitRateUnit = new Taltezo.UI.Controls.StxLabel();
+            this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblFrquency = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblBitRate = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.cmbSearchMode = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.cmbBitRate = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.txtFrequency = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.lblFrequencyUnit = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblBitRateUnit = new Taltezo.UI.Controls.CaldeviaLabel();
             this.frequencyErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.frequencyErrorProvider)).BeginInit();
             this.SuspendLayout();
@@ -32,8 +32,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel1.ForeColor = System.Drawing.Color.Black;
             this.stxLabel1.Location = new System.Drawing.Point(3, 19);
             this.stxLabel1.Name = "stxLabel1";
@@ -46,8 +46,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblFrquency.AutoSize = true;
             this.lblFrquency.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblFrquency.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.lblFrquency.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.lblFrquency.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.lblFrquency.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.lblFrquency.ForeColor = System.Drawing.Color.Black;
             this.lblFrquency.Location = new System.Drawing.Point(3, 48);
             this.lblFrquency.Name = "lblFrquency";
@@ -60,8 +60,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblBitRate.AutoSize = true;
             this.lblBitRate.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblBitRate.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.lblBitRate.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.lblBitRate.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.lblBitRate.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.lblBitRate.ForeColor = System.Drawing.Color.Black;
             this.lblBitRate.Location = new System.Drawing.Point(3, 75);
             this.lblBitRate.Name = "lblBitRate";
@@ -113,8 +113,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblFrequencyUnit.AutoSize = true;
             this.lblFrequencyUnit.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblFrequencyUnit.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.lblFrequencyUnit.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.lblFrequencyUnit.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.lblFrequencyUnit.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.lblFrequencyUnit.ForeColor = System.Drawing.Color.Black;
             this.lblFrequencyUnit.Location = new System.Drawing.Point(196, 48);
             this.lblFrequencyUnit.Name = "lblFrequencyUnit";
@@ -127,8 +127,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblBitRateUnit.AutoSize = true;
             this.lblBitRateUnit.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.lblBitRateUnit.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.lblBitRateUnit.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.lblBitRateUnit.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.lblBitRateUnit.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.lblBitRateUnit.ForeColor = System.Drawing.Color.Black;
             this.lblBitRateUnit.Location = new System.Drawing.Point(196, 75);
             this.lblBitRateUnit.Name = "lblBitRateUnit";
@@ -160,14 +160,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.PerformLayout();
         }
 
-        private Taltezo.UI.Controls.StxLabel stxLabel1;
-        private Taltezo.UI.Controls.StxLabel lblFrquency;
-        private Taltezo.UI.Controls.StxLabel lblBitRate;
-        private Taltezo.UI.Controls.StxComboBox cmbSearchMode;
-        private Taltezo.UI.Controls.StxComboBox cmbBitRate;
-        private Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox txtFrequency;
-        private Taltezo.UI.Controls.StxLabel lblFrequencyUnit;
-        private Taltezo.UI.Controls.StxLabel lblBitRateUnit;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
+        private Taltezo.UI.Controls.CaldeviaLabel lblFrquency;
+        private Taltezo.UI.Controls.CaldeviaLabel lblBitRate;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbSearchMode;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbBitRate;
+        private Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox txtFrequency;
+        private Taltezo.UI.Controls.CaldeviaLabel lblFrequencyUnit;
+        private Taltezo.UI.Controls.CaldeviaLabel lblBitRateUnit;
         private System.Windows.Forms.ErrorProvider frequencyErrorProvider;
     }
 }

@@ -18,7 +18,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             InitializeComponent();
             // Runs after InitializeComponent, because the error provider only exists once the
             // designer code has created it.
-            frequencyErrorProvider.Icon = StxIcons.GetIcon(frequencyErrorProvider.Icon);
+            frequencyErrorProvider.Icon = CaldeviaIcons.GetIcon(frequencyErrorProvider.Icon);
         }
 
         public IDictionary<IalaSearchMode, string> SearchModeDataSet

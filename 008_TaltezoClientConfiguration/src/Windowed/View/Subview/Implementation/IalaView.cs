@@ -21,7 +21,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
             // The icon is replaced after InitializeComponent, which is where the provider is
             // created.
-            frequencyErrorProvider.Icon = StxIcons.GetIcon(frequencyErrorProvider.Icon);           
+            frequencyErrorProvider.Icon = CaldeviaIcons.GetIcon(frequencyErrorProvider.Icon);           
         }
         /// <inheritdoc /> 
         public event EventHandler<FrequencyValidationEventArgs> FrequencyValidating;

@@ -23,16 +23,16 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
     public partial class IalaView
     {
         private System.ComponentModel.IContainer components;
-        private Taltezo.UI.Controls.StxLabel stxLabel1;
-        private Taltezo.UI.Controls.StxLabel lblFrquency;
-        private Taltezo.UI.Controls.StxLabel lblBitRate;
-        private Taltezo.UI.Controls.StxComboBox cmbSearchMode;
-        private Taltezo.UI.Controls.StxComboBox cmbBitRate;
-        private Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox txtFrequency;
-        private Taltezo.UI.Controls.StxLabel lblFrequencyUnit;
-        private Taltezo.UI.Controls.StxLabel lblBitRateUnit;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
+        private Taltezo.UI.Controls.CaldeviaLabel lblFrquency;
+        private Taltezo.UI.Controls.CaldeviaLabel lblBitRate;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbSearchMode;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbBitRate;
+        private Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox txtFrequency;
+        private Taltezo.UI.Controls.CaldeviaLabel lblFrequencyUnit;
+        private Taltezo.UI.Controls.CaldeviaLabel lblBitRateUnit;
         private System.Windows.Forms.ErrorProvider frequencyErrorProvider;
-        private Taltezo.UI.Controls.StxGroupBox stxGroupBox1;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGroupBox1;
 
         /// <inheritdoc />
         protected override void Dispose(bool disposing)
@@ -51,16 +51,16 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            stxLabel1 = new Taltezo.UI.Controls.StxLabel();
-            lblFrquency = new Taltezo.UI.Controls.StxLabel();
-            lblBitRate = new Taltezo.UI.Controls.StxLabel();
-            cmbSearchMode = new Taltezo.UI.Controls.StxComboBox();
-            cmbBitRate = new Taltezo.UI.Controls.StxComboBox();
-            txtFrequency = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            lblFrequencyUnit = new Taltezo.UI.Controls.StxLabel();
-            lblBitRateUnit = new Taltezo.UI.Controls.StxLabel();
+            stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
+            lblFrquency = new Taltezo.UI.Controls.CaldeviaLabel();
+            lblBitRate = new Taltezo.UI.Controls.CaldeviaLabel();
+            cmbSearchMode = new Taltezo.UI.Controls.CaldeviaComboBox();
+            cmbBitRate = new Taltezo.UI.Controls.CaldeviaComboBox();
+            txtFrequency = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            lblFrequencyUnit = new Taltezo.UI.Controls.CaldeviaLabel();
+            lblBitRateUnit = new Taltezo.UI.Controls.CaldeviaLabel();
             frequencyErrorProvider = new System.Windows.Forms.ErrorProvider(components);
-            stxGroupBox1 = new Taltezo.UI.Controls.StxGroupBox();
+            stxGroupBox1 = new Taltezo.UI.Controls.CaldeviaGroupBox();
             ((System.ComponentModel.ISupportInitialize)(frequencyErrorProvider)).BeginInit();
             stxGroupBox1.SuspendLayout();
             SuspendLayout();
@@ -69,8 +69,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             stxLabel1.AutoSize = true;
             stxLabel1.BackColor = Color.FromArgb(239, 239, 239);
-            stxLabel1.FontColour = StxColourTypes.Black1;
-            stxLabel1.FontType = StxFontTypes.ForceNormal;
+            stxLabel1.FontColour = CaldeviaColourTypes.Black1;
+            stxLabel1.FontType = CaldeviaFontTypes.ForceNormal;
             stxLabel1.ForeColor = Color.Black;
             stxLabel1.Location = new System.Drawing.Point(7, 23);
             stxLabel1.Name = "stxLabel1";
@@ -83,8 +83,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             lblFrquency.AutoSize = true;
             lblFrquency.BackColor = Color.FromArgb(239, 239, 239);
-            lblFrquency.FontColour = StxColourTypes.Black1;
-            lblFrquency.FontType = StxFontTypes.ForceNormal;
+            lblFrquency.FontColour = CaldeviaColourTypes.Black1;
+            lblFrquency.FontType = CaldeviaFontTypes.ForceNormal;
             lblFrquency.ForeColor = Color.Black;
             lblFrquency.Location = new System.Drawing.Point(7, 52);
             lblFrquency.Name = "lblFrquency";
@@ -97,8 +97,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             lblBitRate.AutoSize = true;
             lblBitRate.BackColor = Color.FromArgb(239, 239, 239);
-            lblBitRate.FontColour = StxColourTypes.Black1;
-            lblBitRate.FontType = StxFontTypes.ForceNormal;
+            lblBitRate.FontColour = CaldeviaColourTypes.Black1;
+            lblBitRate.FontType = CaldeviaFontTypes.ForceNormal;
             lblBitRate.ForeColor = Color.Black;
             lblBitRate.Location = new System.Drawing.Point(7, 79);
             lblBitRate.Name = "lblBitRate";
@@ -137,7 +137,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             txtFrequency.BackColor = Color.White;
             txtFrequency.Font = new System.Drawing.Font("Arial", 9F);
-            txtFrequency.FontType = StxFontTypes.ForceNormal;
+            txtFrequency.FontType = CaldeviaFontTypes.ForceNormal;
             txtFrequency.ForeColor = Color.Black;
             txtFrequency.Location = new System.Drawing.Point(94, 49);
             txtFrequency.MaxLength = 20;
@@ -152,8 +152,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             lblFrequencyUnit.AutoSize = true;
             lblFrequencyUnit.BackColor = Color.FromArgb(239, 239, 239);
-            lblFrequencyUnit.FontColour = StxColourTypes.Black1;
-            lblFrequencyUnit.FontType = StxFontTypes.ForceNormal;
+            lblFrequencyUnit.FontColour = CaldeviaColourTypes.Black1;
+            lblFrequencyUnit.FontType = CaldeviaFontTypes.ForceNormal;
             lblFrequencyUnit.ForeColor = Color.Black;
             lblFrequencyUnit.Location = new System.Drawing.Point(200, 52);
             lblFrequencyUnit.Name = "lblFrequencyUnit";
@@ -166,8 +166,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             lblBitRateUnit.AutoSize = true;
             lblBitRateUnit.BackColor = Color.FromArgb(239, 239, 239);
-            lblBitRateUnit.FontColour = StxColourTypes.Black1;
-            lblBitRateUnit.FontType = StxFontTypes.ForceNormal;
+            lblBitRateUnit.FontColour = CaldeviaColourTypes.Black1;
+            lblBitRateUnit.FontType = CaldeviaFontTypes.ForceNormal;
             lblBitRateUnit.ForeColor = Color.Black;
             lblBitRateUnit.Location = new System.Drawing.Point(200, 79);
             lblBitRateUnit.Name = "lblBitRateUnit";
@@ -190,7 +190,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             stxGroupBox1.Controls.Add(txtFrequency);
             stxGroupBox1.Controls.Add(cmbSearchMode);
             stxGroupBox1.Controls.Add(cmbBitRate);
-            stxGroupBox1.FontType = StxFontTypes.ForceNormal;
+            stxGroupBox1.FontType = CaldeviaFontTypes.ForceNormal;
             stxGroupBox1.Location = new System.Drawing.Point(0, 3);
             stxGroupBox1.Name = "stxGroupBox1";
             stxGroupBox1.Size = new System.Drawing.Size(254, 122);

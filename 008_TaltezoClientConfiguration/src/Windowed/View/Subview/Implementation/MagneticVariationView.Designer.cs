@@ -19,21 +19,21 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             this.components = new System.ComponentModel.Container();
             this.pnlMagVarInputManual = new System.Windows.Forms.Panel();
-            this.stxGroupBox1 = new Taltezo.UI.Controls.StxGroupBox();
-            this.txtMagneticVar = new Taltezo.UI.Controls.StxTextBox();
-            this.cmbMagneticVarHeading = new Taltezo.UI.Controls.StxComboBox();
-            this.stxLabel2 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel4 = new Taltezo.UI.Controls.StxLabel();
+            this.stxGroupBox1 = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.txtMagneticVar = new Taltezo.UI.Controls.CaldeviaTextBox();
+            this.cmbMagneticVarHeading = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.stxLabel2 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel4 = new Taltezo.UI.Controls.CaldeviaLabel();
             this.pnlMagVarInputNmea = new System.Windows.Forms.Panel();
-            this.stxGroupBox2 = new Taltezo.UI.Controls.StxGroupBox();
-            this.cmbMagneticVarInterface = new Taltezo.UI.Controls.StxComboBox();
-            this.stxLabel3 = new Taltezo.UI.Controls.StxLabel();
+            this.stxGroupBox2 = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.cmbMagneticVarInterface = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.stxLabel3 = new Taltezo.UI.Controls.CaldeviaLabel();
             this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.pnlMagVarInputHost = new System.Windows.Forms.Panel();
             this.pnlError = new System.Windows.Forms.Panel();
-            this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
-            this.cmbMagneticVarSource = new Taltezo.UI.Controls.StxComboBox();
-            this.grpMagneticHeading = new Taltezo.UI.Controls.StxGroupBox();
+            this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.cmbMagneticVarSource = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.grpMagneticHeading = new Taltezo.UI.Controls.CaldeviaGroupBox();
             this.pnlMagVarInputManual.SuspendLayout();
             this.stxGroupBox1.SuspendLayout();
             this.pnlMagVarInputNmea.SuspendLayout();
@@ -56,7 +56,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.stxGroupBox1.Controls.Add(this.cmbMagneticVarHeading);
             this.stxGroupBox1.Controls.Add(this.stxLabel2);
             this.stxGroupBox1.Controls.Add(this.stxLabel4);
-            this.stxGroupBox1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxGroupBox1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxGroupBox1.Location = new System.Drawing.Point(12, 3);
             this.stxGroupBox1.Name = "stxGroupBox1";
             this.stxGroupBox1.Size = new System.Drawing.Size(370, 60);
@@ -68,7 +68,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.txtMagneticVar.BackColor = System.Drawing.Color.White;
             this.txtMagneticVar.Font = new System.Drawing.Font("Arial", 9F);
-            this.txtMagneticVar.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.txtMagneticVar.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.txtMagneticVar.ForeColor = System.Drawing.Color.Black;
             this.txtMagneticVar.Location = new System.Drawing.Point(222, 19);
             this.txtMagneticVar.Name = "txtMagneticVar";
@@ -92,8 +92,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel2.AutoSize = true;
             this.stxLabel2.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel2.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.stxLabel2.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel2.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel2.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel2.ForeColor = System.Drawing.Color.Black;
             this.stxLabel2.Location = new System.Drawing.Point(22, 22);
             this.stxLabel2.Name = "stxLabel2";
@@ -106,8 +106,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel4.AutoSize = true;
             this.stxLabel4.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel4.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.stxLabel4.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel4.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel4.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel4.ForeColor = System.Drawing.Color.Black;
             this.stxLabel4.Location = new System.Drawing.Point(264, 19);
             this.stxLabel4.Name = "stxLabel4";
@@ -128,7 +128,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxGroupBox2.Controls.Add(this.cmbMagneticVarInterface);
             this.stxGroupBox2.Controls.Add(this.stxLabel3);
-            this.stxGroupBox2.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxGroupBox2.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxGroupBox2.Location = new System.Drawing.Point(12, 3);
             this.stxGroupBox2.Name = "stxGroupBox2";
             this.stxGroupBox2.Size = new System.Drawing.Size(370, 60);
@@ -153,8 +153,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel3.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.stxLabel3.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel3.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel3.ForeColor = System.Drawing.Color.Black;
             this.stxLabel3.Location = new System.Drawing.Point(22, 22);
             this.stxLabel3.Name = "stxLabel3";
@@ -187,8 +187,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel1.ForeColor = System.Drawing.Color.Black;
             this.stxLabel1.Location = new System.Drawing.Point(17, 27);
             this.stxLabel1.Name = "stxLabel1";
@@ -216,7 +216,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.grpMagneticHeading.Controls.Add(this.stxLabel1);
             this.grpMagneticHeading.Controls.Add(this.cmbMagneticVarSource);
             this.grpMagneticHeading.Controls.Add(this.pnlMagVarInputHost);
-            this.grpMagneticHeading.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.grpMagneticHeading.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.grpMagneticHeading.Location = new System.Drawing.Point(15, 13);
             this.grpMagneticHeading.Name = "grpMagneticHeading";
             this.grpMagneticHeading.Size = new System.Drawing.Size(476, 176);
@@ -250,19 +250,19 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         private System.Windows.Forms.Panel pnlMagVarInputManual;
         private System.Windows.Forms.Panel pnlMagVarInputNmea;
-        private Taltezo.UI.Controls.StxLabel stxLabel2;
-        private Taltezo.UI.Controls.StxLabel stxLabel3;
-        private Taltezo.UI.Controls.StxComboBox cmbMagneticVarInterface;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel2;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel3;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbMagneticVarInterface;
         private System.Windows.Forms.ErrorProvider errorProvider;
-        private Taltezo.UI.Controls.StxGroupBox grpMagneticHeading;
-        private Taltezo.UI.Controls.StxLabel stxLabel1;
-        private Taltezo.UI.Controls.StxComboBox cmbMagneticVarSource;
+        private Taltezo.UI.Controls.CaldeviaGroupBox grpMagneticHeading;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbMagneticVarSource;
         private System.Windows.Forms.Panel pnlMagVarInputHost;
         private System.Windows.Forms.Panel pnlError;
-        private Taltezo.UI.Controls.StxComboBox cmbMagneticVarHeading;
-        private Taltezo.UI.Controls.StxLabel stxLabel4;
-        private Taltezo.UI.Controls.StxGroupBox stxGroupBox1;
-        private Taltezo.UI.Controls.StxGroupBox stxGroupBox2;
-        private Taltezo.UI.Controls.StxTextBox txtMagneticVar;
+        private Taltezo.UI.Controls.CaldeviaComboBox cmbMagneticVarHeading;
+        private Taltezo.UI.Controls.CaldeviaLabel stxLabel4;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGroupBox1;
+        private Taltezo.UI.Controls.CaldeviaGroupBox stxGroupBox2;
+        private Taltezo.UI.Controls.CaldeviaTextBox txtMagneticVar;
     }
 }

@@ -26,21 +26,21 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private bool _changingInterface;
 
         private IContainer components;
-        private StxGroupBox networkGroupBox;
-        private StxLabel lbIpAddress;
-        private StxIpAddressTextBox ipAddress;
-        private StxLabel lbSubnetMask;
-        private StxIpAddressTextBox subnetMask;
-        private StxComboBox cmbInterface;
-        private StxLabel stxLabel4;
-        private StxGroupBox grpGateway;
-        private StxComboBox cmbGatewayInterface;
-        private StxLabel stxLabel3;
-        private StxLabel lblDefaultGateway;
-        private StxIpAddressTextBox defaultGateway;
+        private CaldeviaGroupBox networkGroupBox;
+        private CaldeviaLabel lbIpAddress;
+        private CaldeviaIpAddressTextBox ipAddress;
+        private CaldeviaLabel lbSubnetMask;
+        private CaldeviaIpAddressTextBox subnetMask;
+        private CaldeviaComboBox cmbInterface;
+        private CaldeviaLabel stxLabel4;
+        private CaldeviaGroupBox grpGateway;
+        private CaldeviaComboBox cmbGatewayInterface;
+        private CaldeviaLabel stxLabel3;
+        private CaldeviaLabel lblDefaultGateway;
+        private CaldeviaIpAddressTextBox defaultGateway;
         private ErrorProvider errorProvider;
-        private StxCheckBox chkUseDhcp;
-        private StxPanel pnlInterfaceSettings;
+        private CaldeviaCheckBox chkUseDhcp;
+        private CaldeviaPanel pnlInterfaceSettings;
 
         public event EventHandler<IpAddressValidationEventArgs> ValidatingIpAddress;        
 
@@ -146,7 +146,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             _gateway = new NetworkInterfaceViewItem();
             InitializeComponent();
             // Done after InitializeComponent, because that is where errorProvider is created.
-            errorProvider.Icon = StxIcons.GetIcon(errorProvider.Icon);
+            errorProvider.Icon = CaldeviaIcons.GetIcon(errorProvider.Icon);
         }
 
         #region Populate
@@ -377,20 +377,20 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new Container();
-            this.networkGroupBox = new StxGroupBox();
-            this.pnlInterfaceSettings = new StxPanel();
-            this.lbIpAddress = new StxLabel();
-            this.ipAddress = new StxIpAddressTextBox();
-            this.subnetMask = new StxIpAddressTextBox();
-            this.lbSubnetMask = new StxLabel();
-            this.chkUseDhcp = new StxCheckBox();
-            this.cmbInterface = new StxComboBox();
-            this.stxLabel4 = new StxLabel();
-            this.grpGateway = new StxGroupBox();
-            this.cmbGatewayInterface = new StxComboBox();
-            this.stxLabel3 = new StxLabel();
-            this.lblDefaultGateway = new StxLabel();
-            this.defaultGateway = new StxIpAddressTextBox();
+            this.networkGroupBox = new CaldeviaGroupBox();
+            this.pnlInterfaceSettings = new CaldeviaPanel();
+            this.lbIpAddress = new CaldeviaLabel();
+            this.ipAddress = new CaldeviaIpAddressTextBox();
+            this.subnetMask = new CaldeviaIpAddressTextBox();
+            this.lbSubnetMask = new CaldeviaLabel();
+            this.chkUseDhcp = new CaldeviaCheckBox();
+            this.cmbInterface = new CaldeviaComboBox();
+            this.stxLabel4 = new CaldeviaLabel();
+            this.grpGateway = new CaldeviaGroupBox();
+            this.cmbGatewayInterface = new CaldeviaComboBox();
+            this.stxLabel3 = new CaldeviaLabel();
+            this.lblDefaultGateway = new CaldeviaLabel();
+            this.defaultGateway = new CaldeviaIpAddressTextBox();
             this.errorProvider = new ErrorProvider(this.components);
             this.networkGroupBox.SuspendLayout();
             this.pnlInterfaceSettings.SuspendLayout();
@@ -428,8 +428,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lbIpAddress.AutoSize = true;
             this.lbIpAddress.BackColor = Color.FromArgb(239, 239, 239);
-            this.lbIpAddress.FontColour = StxColourTypes.Black;
-            this.lbIpAddress.FontType = StxFontTypes.Normal;
+            this.lbIpAddress.FontColour = CaldeviaColourTypes.Black;
+            this.lbIpAddress.FontType = CaldeviaFontTypes.Normal;
             this.lbIpAddress.ForeColor = Color.Black;
             this.lbIpAddress.Location = new Point(4, 5);
             this.lbIpAddress.Name = "lbIpAddress";
@@ -466,8 +466,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lbSubnetMask.AutoSize = true;
             this.lbSubnetMask.BackColor = Color.FromArgb(239, 239, 239);
-            this.lbSubnetMask.FontColour = StxColourTypes.Black;
-            this.lbSubnetMask.FontType = StxFontTypes.Normal;
+            this.lbSubnetMask.FontColour = CaldeviaColourTypes.Black;
+            this.lbSubnetMask.FontType = CaldeviaFontTypes.Normal;
             this.lbSubnetMask.ForeColor = Color.Black;
             this.lbSubnetMask.Location = new Point(3, 32);
             this.lbSubnetMask.Name = "lbSubnetMask";
@@ -505,8 +505,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel4.AutoSize = true;
             this.stxLabel4.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel4.FontColour = StxColourTypes.Black;
-            this.stxLabel4.FontType = StxFontTypes.Normal;
+            this.stxLabel4.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel4.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel4.ForeColor = Color.Black;
             this.stxLabel4.Location = new Point(10, 25);
             this.stxLabel4.Name = "stxLabel4";
@@ -545,8 +545,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel3.AutoSize = true;
             this.stxLabel3.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel3.FontColour = StxColourTypes.Black;
-            this.stxLabel3.FontType = StxFontTypes.Normal;
+            this.stxLabel3.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel3.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel3.ForeColor = Color.Black;
             this.stxLabel3.Location = new Point(10, 29);
             this.stxLabel3.Name = "stxLabel3";
@@ -559,8 +559,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblDefaultGateway.AutoSize = true;
             this.lblDefaultGateway.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblDefaultGateway.FontColour = StxColourTypes.Black;
-            this.lblDefaultGateway.FontType = StxFontTypes.Normal;
+            this.lblDefaultGateway.FontColour = CaldeviaColourTypes.Black;
+            this.lblDefaultGateway.FontType = CaldeviaFontTypes.Normal;
             this.lblDefaultGateway.ForeColor = Color.Black;
             this.lblDefaultGateway.Location = new Point(10, 58);
             this.lblDefaultGateway.Name = "lblDefaultGateway";

@@ -29,20 +29,20 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.vesselTypePanel = new Taltezo.UI.Controls.StxGroupBox();
-            this.chkUseVesselModel = new Taltezo.UI.Controls.StxCheckBox();
-            this.btnImageBrowse = new Taltezo.UI.Controls.StxButton();
-            this.stxGroupBox1 = new Taltezo.UI.Controls.StxGroupBox();
-            this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
-            this.txtRemoteID = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.stxLabel12 = new Taltezo.UI.Controls.StxLabel();
-            this.txtLocalID = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
+            this.vesselTypePanel = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.chkUseVesselModel = new Taltezo.UI.Controls.CaldeviaCheckBox();
+            this.btnImageBrowse = new Taltezo.UI.Controls.CaldeviaButton();
+            this.stxGroupBox1 = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.txtRemoteID = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.stxLabel12 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.txtLocalID = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
             this.openImageDialog = new System.Windows.Forms.OpenFileDialog();
             this.localIdErrorProvider = new System.Windows.Forms.ErrorProvider( this.components );
             this.remoteIdErrorProvider = new System.Windows.Forms.ErrorProvider( this.components );
-            this.grpRemoteMp = new Taltezo.UI.Controls.StxGroupBox();
-            this.lblMP = new Taltezo.UI.Controls.StxLabel();
-            this.combMP = new Taltezo.UI.Controls.StxComboBox();
+            this.grpRemoteMp = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.lblMP = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.combMP = new Taltezo.UI.Controls.CaldeviaComboBox();
             this.splitContainer.Panel2.SuspendLayout();
             this.splitContainer.SuspendLayout();
             this.vesselTypePanel.SuspendLayout();
@@ -66,7 +66,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                         | System.Windows.Forms.AnchorStyles.Right ) ) );
             this.vesselTypePanel.Controls.Add( this.chkUseVesselModel );
             this.vesselTypePanel.Controls.Add( this.btnImageBrowse );
-            this.vesselTypePanel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.vesselTypePanel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.vesselTypePanel.Location = new System.Drawing.Point( 3, 3 );
             this.vesselTypePanel.Name = "vesselTypePanel";
             this.vesselTypePanel.Size = new System.Drawing.Size( 712, 54 );
@@ -78,7 +78,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.chkUseVesselModel.AutoSize = true;
             this.chkUseVesselModel.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.chkUseVesselModel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.chkUseVesselModel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.chkUseVesselModel.Location = new System.Drawing.Point( 10, 24 );
             this.chkUseVesselModel.Name = "chkUseVesselModel";
             this.chkUseVesselModel.Size = new System.Drawing.Size( 131, 15 );
@@ -91,8 +91,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.btnImageBrowse.BackColor = System.Drawing.Color.Transparent;
             this.btnImageBrowse.Enabled = false;
-            this.btnImageBrowse.FontColour = Taltezo.UI.Drawing.StxColourTypes.White;
-            this.btnImageBrowse.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.btnImageBrowse.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.White;
+            this.btnImageBrowse.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.btnImageBrowse.ForeColor = System.Drawing.Color.Black;
             this.btnImageBrowse.Location = new System.Drawing.Point( 147, 19 );
             this.btnImageBrowse.Name = "btnImageBrowse";
@@ -112,7 +112,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.stxGroupBox1.Controls.Add( this.txtRemoteID );
             this.stxGroupBox1.Controls.Add( this.stxLabel12 );
             this.stxGroupBox1.Controls.Add( this.txtLocalID );
-            this.stxGroupBox1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxGroupBox1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxGroupBox1.Location = new System.Drawing.Point( 4, 63 );
             this.stxGroupBox1.Name = "stxGroupBox1";
             this.stxGroupBox1.Size = new System.Drawing.Size( 711, 53 );
@@ -124,8 +124,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.White;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.White;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel1.ForeColor = System.Drawing.Color.Black;
             this.stxLabel1.Location = new System.Drawing.Point( 289, 23 );
             this.stxLabel1.Name = "stxLabel1";
@@ -138,7 +138,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.txtRemoteID.BackColor = System.Drawing.Color.White;
             this.txtRemoteID.Font = new System.Drawing.Font( "Arial", 9F );
-            this.txtRemoteID.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.txtRemoteID.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.txtRemoteID.ForeColor = System.Drawing.Color.Black;
             this.txtRemoteID.Location = new System.Drawing.Point( 380, 20 );
             this.txtRemoteID.MaxLength = 5;
@@ -154,8 +154,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel12.AutoSize = true;
             this.stxLabel12.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.stxLabel12.FontColour = Taltezo.UI.Drawing.StxColourTypes.White;
-            this.stxLabel12.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel12.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.White;
+            this.stxLabel12.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel12.ForeColor = System.Drawing.Color.Black;
             this.stxLabel12.Location = new System.Drawing.Point( 6, 23 );
             this.stxLabel12.Name = "stxLabel12";
@@ -168,7 +168,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.txtLocalID.BackColor = System.Drawing.Color.White;
             this.txtLocalID.Font = new System.Drawing.Font( "Arial", 9F );
-            this.txtLocalID.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.txtLocalID.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.txtLocalID.ForeColor = System.Drawing.Color.Black;
             this.txtLocalID.Location = new System.Drawing.Point( 147, 20 );
             this.txtLocalID.MaxLength = 5;
@@ -200,7 +200,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                         | System.Windows.Forms.AnchorStyles.Right ) ) );
             this.grpRemoteMp.Controls.Add( this.lblMP );
             this.grpRemoteMp.Controls.Add( this.combMP );
-            this.grpRemoteMp.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.grpRemoteMp.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.grpRemoteMp.Location = new System.Drawing.Point( 4, 122 );
             this.grpRemoteMp.Name = "grpRemoteMp";
             this.grpRemoteMp.Size = new System.Drawing.Size( 711, 59 );
@@ -212,8 +212,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblMP.AutoSize = true;
             this.lblMP.BackColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ), ( (int)( ( (byte)( 239 ) ) ) ) );
-            this.lblMP.FontColour = Taltezo.UI.Drawing.StxColourTypes.White;
-            this.lblMP.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.lblMP.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.White;
+            this.lblMP.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.lblMP.ForeColor = System.Drawing.Color.Black;
             this.lblMP.Location = new System.Drawing.Point( 7, 21 );
             this.lblMP.Name = "lblMP";
@@ -260,19 +260,19 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         #endregion
 
-        private UI.Controls.StxGroupBox vesselTypePanel;
-        private UI.Controls.StxCheckBox chkUseVesselModel;
-        private UI.Controls.StxButton btnImageBrowse;
-        private UI.Controls.StxGroupBox stxGroupBox1;
-        private UI.Controls.StxLabel stxLabel12;
-        private Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox txtLocalID;
-        private UI.Controls.StxLabel stxLabel1;
-        private Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox txtRemoteID;
+        private UI.Controls.CaldeviaGroupBox vesselTypePanel;
+        private UI.Controls.CaldeviaCheckBox chkUseVesselModel;
+        private UI.Controls.CaldeviaButton btnImageBrowse;
+        private UI.Controls.CaldeviaGroupBox stxGroupBox1;
+        private UI.Controls.CaldeviaLabel stxLabel12;
+        private Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox txtLocalID;
+        private UI.Controls.CaldeviaLabel stxLabel1;
+        private Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox txtRemoteID;
         private System.Windows.Forms.OpenFileDialog openImageDialog;
         private System.Windows.Forms.ErrorProvider localIdErrorProvider;
         private System.Windows.Forms.ErrorProvider remoteIdErrorProvider;
-        private UI.Controls.StxGroupBox grpRemoteMp;
-        private UI.Controls.StxLabel lblMP;
-        private UI.Controls.StxComboBox combMP;
+        private UI.Controls.CaldeviaGroupBox grpRemoteMp;
+        private UI.Controls.CaldeviaLabel lblMP;
+        private UI.Controls.CaldeviaComboBox combMP;
     }
 }

@@ -46,9 +46,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             _monitoringPoint.InitialValueChanged += OnMonitoringPointInitialValueChanged;
             _monitoringPoint.ValueChanged += OnValueChanged;
 
-            // The designer icons are replaced through StxIcons.
-            localIdErrorProvider.Icon = StxIcons.GetIcon( localIdErrorProvider.Icon );
-            remoteIdErrorProvider.Icon = StxIcons.GetIcon( remoteIdErrorProvider.Icon );
+            // The designer icons are replaced through CaldeviaIcons.
+            localIdErrorProvider.Icon = CaldeviaIcons.GetIcon( localIdErrorProvider.Icon );
+            remoteIdErrorProvider.Icon = CaldeviaIcons.GetIcon( remoteIdErrorProvider.Icon );
         }
 
         public DirtyValue<UInt16> LocalIdentifier
@@ -259,7 +259,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 }
                 catch ( VesselSpecificationException )
                 {
-                    StxMessageBox.Show ( String.Format ( ENFormat.FrameworkCulture, "Vessel definition in file \"{0}\" has incorrect format.", Path.GetFileName ( openImageDialog.FileName ) ),
+                    CaldeviaMessageBox.Show ( String.Format ( ENFormat.FrameworkCulture, "Vessel definition in file \"{0}\" has incorrect format.", Path.GetFileName ( openImageDialog.FileName ) ),
                                          "Wrong vessel file format",
                                          MessageButtons.OK,
                                          MessageIcons.Error );

@@ -20,13 +20,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private readonly DirtyValue<SerialPortExtenderType> _extenderType;
 
         private IContainer components;
-        private StxLabel stxLabel1;
-        private StxTextBox txtAddress;
-        private StxButton btnOpenConfig;
+        private CaldeviaLabel stxLabel1;
+        private CaldeviaTextBox txtAddress;
+        private CaldeviaButton btnOpenConfig;
         private ErrorProvider errorProvider;
-        private StxButton btnOpenAddRemovePorts;
-        private StxLabel lblType;
-        private StxComboBox cmbType;
+        private CaldeviaButton btnOpenAddRemovePorts;
+        private CaldeviaLabel lblType;
+        private CaldeviaComboBox cmbType;
 
         public SerialPortExtenderView()
         {
@@ -104,7 +104,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             {
                 dialog.Title = "Serial port extender configuration";
                 dialog.Url = url;
-                StxApplication.ShowDialog(dialog);
+                CaldeviaApplication.ShowDialog(dialog);
             }
         }
 
@@ -195,13 +195,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void InitializeComponent()
         {
             this.components = new Container();
-            this.stxLabel1 = new StxLabel();
-            this.txtAddress = new StxTextBox();
-            this.btnOpenConfig = new StxButton();
+            this.stxLabel1 = new CaldeviaLabel();
+            this.txtAddress = new CaldeviaTextBox();
+            this.btnOpenConfig = new CaldeviaButton();
             this.errorProvider = new ErrorProvider(this.components);
-            this.btnOpenAddRemovePorts = new StxButton();
-            this.lblType = new StxLabel();
-            this.cmbType = new StxComboBox();
+            this.btnOpenAddRemovePorts = new CaldeviaButton();
+            this.lblType = new CaldeviaLabel();
+            this.cmbType = new CaldeviaComboBox();
             ((ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
             // 
@@ -209,8 +209,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = Color.FromArgb(239, 239, 239);
-            this.stxLabel1.FontColour = StxColourTypes.Black;
-            this.stxLabel1.FontType = StxFontTypes.Normal;
+            this.stxLabel1.FontColour = CaldeviaColourTypes.Black;
+            this.stxLabel1.FontType = CaldeviaFontTypes.Normal;
             this.stxLabel1.ForeColor = Color.Black;
             this.stxLabel1.Location = new Point(3, 7);
             this.stxLabel1.Name = "stxLabel1";
@@ -234,7 +234,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // btnOpenConfig
             // 
             this.btnOpenConfig.BackColor = Color.FromArgb(239, 239, 239);
-            this.btnOpenConfig.FontColour = StxColourTypes.Black;
+            this.btnOpenConfig.FontColour = CaldeviaColourTypes.Black;
             this.btnOpenConfig.ForeColor = Color.Black;
             this.btnOpenConfig.Location = new Point(168, 3);
             this.btnOpenConfig.Name = "btnOpenConfig";
@@ -253,7 +253,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // btnOpenAddRemovePorts
             // 
             this.btnOpenAddRemovePorts.BackColor = Color.FromArgb(239, 239, 239);
-            this.btnOpenAddRemovePorts.FontColour = StxColourTypes.Black;
+            this.btnOpenAddRemovePorts.FontColour = CaldeviaColourTypes.Black;
             this.btnOpenAddRemovePorts.ForeColor = Color.Black;
             this.btnOpenAddRemovePorts.Location = new Point(168, 33);
             this.btnOpenAddRemovePorts.Name = "btnOpenAddRemovePorts";
@@ -269,8 +269,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblType.AutoSize = true;
             this.lblType.BackColor = Color.FromArgb(239, 239, 239);
-            this.lblType.FontColour = StxColourTypes.Black;
-            this.lblType.FontType = StxFontTypes.Normal;
+            this.lblType.FontColour = CaldeviaColourTypes.Black;
+            this.lblType.FontType = CaldeviaFontTypes.Normal;
             this.lblType.ForeColor = Color.Black;
             this.lblType.Location = new Point(3, 37);
             this.lblType.Name = "lblType";

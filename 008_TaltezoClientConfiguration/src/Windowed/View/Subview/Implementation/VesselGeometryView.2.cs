@@ -49,7 +49,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             InitializeComponent();
 
-            errorProvider.Icon = StxIcons.GetIcon(errorProvider.Icon);
+            errorProvider.Icon = CaldeviaIcons.GetIcon(errorProvider.Icon);
 
             // Runs after InitializeComponent because it overwrites the designer's unit labels with
             // the current distance unit.
@@ -370,7 +370,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 }
                 catch (VesselSpecificationException)
                 {
-                    StxMessageBox.Show(
+                    CaldeviaMessageBox.Show(
                         string.Format(ENFormat.FrameworkCulture, "Vessel definition in file \"{0}\" has incorrect format.", 
                             Path.GetFileName(openImageDialog.FileName)),
                         "Unsupported vessel file format",

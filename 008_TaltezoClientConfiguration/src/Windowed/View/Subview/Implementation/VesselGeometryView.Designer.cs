@@ -8,42 +8,42 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         private global::System.ComponentModel.IContainer components = null;
         private global::System.Windows.Forms.OpenFileDialog openImageDialog;
-        private global::Taltezo.UI.Controls.StxGroupBox vesselTypePanel;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox _vesselDepth;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox _vesselWidth;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox _vesselLength;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel4;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel3;
-        private global::Taltezo.UI.Controls.StxLabel depthUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel beamUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel loaUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel2;
-        private global::Taltezo.UI.Controls.StxButton btnImageBrowse;
-        private global::Taltezo.UI.Controls.StxGroupBox nrpPanel;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel6;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox nrpZ;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox nrpY;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox nrpX;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel7;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel8;
-        private global::Taltezo.UI.Controls.StxLabel nrpZUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel nrpYUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel nrpXUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel lblOriginToRefPoint;
-        private global::Taltezo.UI.Controls.StxComboBox shapeSelector;
+        private global::Taltezo.UI.Controls.CaldeviaGroupBox vesselTypePanel;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox _vesselDepth;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox _vesselWidth;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox _vesselLength;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel4;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel3;
+        private global::Taltezo.UI.Controls.CaldeviaLabel depthUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel beamUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel loaUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel2;
+        private global::Taltezo.UI.Controls.CaldeviaButton btnImageBrowse;
+        private global::Taltezo.UI.Controls.CaldeviaGroupBox nrpPanel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel6;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox nrpZ;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox nrpY;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox nrpX;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel7;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel8;
+        private global::Taltezo.UI.Controls.CaldeviaLabel nrpZUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel nrpYUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel nrpXUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel lblOriginToRefPoint;
+        private global::Taltezo.UI.Controls.CaldeviaComboBox shapeSelector;
         private global::System.Windows.Forms.ErrorProvider errorProvider;
-        private global::Taltezo.UI.Controls.StxGroupBox drawingOffsetPanel;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel1;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox vesselOffsetZ;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox vesselOffsetY;
-        private global::Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox vesselOffsetX;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel5;
-        private global::Taltezo.UI.Controls.StxLabel stxLabel9;
-        private global::Taltezo.UI.Controls.StxLabel vesselOffsetZUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel vesselOffsetYUnitLabel;
-        private global::Taltezo.UI.Controls.StxLabel vesselOffsetXUnitLabel;
-        private global::Taltezo.UI.Controls.StxGroupBox vesselDimensionPanel;
-        private global::Taltezo.UI.Controls.StxLabel lblShapeDescription;
+        private global::Taltezo.UI.Controls.CaldeviaGroupBox drawingOffsetPanel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox vesselOffsetZ;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox vesselOffsetY;
+        private global::Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox vesselOffsetX;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel5;
+        private global::Taltezo.UI.Controls.CaldeviaLabel stxLabel9;
+        private global::Taltezo.UI.Controls.CaldeviaLabel vesselOffsetZUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel vesselOffsetYUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel vesselOffsetXUnitLabel;
+        private global::Taltezo.UI.Controls.CaldeviaGroupBox vesselDimensionPanel;
+        private global::Taltezo.UI.Controls.CaldeviaLabel lblShapeDescription;
         #endregion // Winform Designer
 
         #endregion // Fields
@@ -73,42 +73,42 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             this.components = new System.ComponentModel.Container();
             this.openImageDialog = new System.Windows.Forms.OpenFileDialog();
-            this.vesselTypePanel = new Taltezo.UI.Controls.StxGroupBox();
-            this.lblShapeDescription = new Taltezo.UI.Controls.StxLabel();
-            this.shapeSelector = new Taltezo.UI.Controls.StxComboBox();
-            this.btnImageBrowse = new Taltezo.UI.Controls.StxButton();
-            this._vesselDepth = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this._vesselWidth = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this._vesselLength = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.stxLabel4 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel3 = new Taltezo.UI.Controls.StxLabel();
-            this.depthUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.beamUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.loaUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel2 = new Taltezo.UI.Controls.StxLabel();
-            this.nrpPanel = new Taltezo.UI.Controls.StxGroupBox();
-            this.stxLabel6 = new Taltezo.UI.Controls.StxLabel();
-            this.nrpZ = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.nrpY = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.nrpX = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.stxLabel7 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel8 = new Taltezo.UI.Controls.StxLabel();
-            this.nrpZUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.nrpYUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.nrpXUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.lblOriginToRefPoint = new Taltezo.UI.Controls.StxLabel();
+            this.vesselTypePanel = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.lblShapeDescription = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.shapeSelector = new Taltezo.UI.Controls.CaldeviaComboBox();
+            this.btnImageBrowse = new Taltezo.UI.Controls.CaldeviaButton();
+            this._vesselDepth = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this._vesselWidth = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this._vesselLength = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.stxLabel4 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel3 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.depthUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.beamUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.loaUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel2 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.nrpPanel = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.stxLabel6 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.nrpZ = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.nrpY = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.nrpX = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.stxLabel7 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel8 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.nrpZUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.nrpYUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.nrpXUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.lblOriginToRefPoint = new Taltezo.UI.Controls.CaldeviaLabel();
             this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
-            this.drawingOffsetPanel = new Taltezo.UI.Controls.StxGroupBox();
-            this.vesselOffsetZ = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.vesselOffsetY = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.vesselOffsetX = new Taltezo.ClientConfiguration.Windowed.View.Common.StxLimitedTextBox();
-            this.vesselOffsetZUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.vesselOffsetYUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.vesselOffsetXUnitLabel = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel5 = new Taltezo.UI.Controls.StxLabel();
-            this.stxLabel9 = new Taltezo.UI.Controls.StxLabel();
-            this.vesselDimensionPanel = new Taltezo.UI.Controls.StxGroupBox();
+            this.drawingOffsetPanel = new Taltezo.UI.Controls.CaldeviaGroupBox();
+            this.vesselOffsetZ = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.vesselOffsetY = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.vesselOffsetX = new Taltezo.ClientConfiguration.Windowed.View.Common.CaldeviaLimitedTextBox();
+            this.vesselOffsetZUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.vesselOffsetYUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.vesselOffsetXUnitLabel = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel5 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.stxLabel9 = new Taltezo.UI.Controls.CaldeviaLabel();
+            this.vesselDimensionPanel = new Taltezo.UI.Controls.CaldeviaGroupBox();
             this.splitContainer.Panel2.SuspendLayout();
             this.splitContainer.SuspendLayout();
             this.vesselTypePanel.SuspendLayout();
@@ -150,8 +150,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblShapeDescription.AutoSize = true;
             this.lblShapeDescription.BackColor = global::System.Drawing.Color.FromArgb(((int)(((byte)(239)))), ((int)(((byte)(239)))), ((int)(((byte)(239)))));
-            this.lblShapeDescription.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.lblShapeDescription.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.lblShapeDescription.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.lblShapeDescription.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.lblShapeDescription.ForeColor = global::System.Drawing.Color.Black;
             this.lblShapeDescription.Location = new global::System.Drawing.Point(270, 20);
             this.lblShapeDescription.Name = "lblShapeDescription";
@@ -177,7 +177,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.btnImageBrowse.BackColor = global::System.Drawing.Color.Transparent;
             this.btnImageBrowse.Enabled = false;
-            this.btnImageBrowse.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
+            this.btnImageBrowse.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
             this.btnImageBrowse.ForeColor = global::System.Drawing.Color.Black;
             this.btnImageBrowse.Location = new global::System.Drawing.Point(172, 16);
             this.btnImageBrowse.Name = "btnImageBrowse";
@@ -240,8 +240,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // stxLabel4
             // 
             this.stxLabel4.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel4.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel4.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel4.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel4.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel4.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel4.Location = new global::System.Drawing.Point(10, 69);
             this.stxLabel4.Name = "stxLabel4";
@@ -253,8 +253,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // stxLabel3
             // 
             this.stxLabel3.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel3.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel3.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel3.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel3.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel3.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel3.Location = new global::System.Drawing.Point(10, 42);
             this.stxLabel3.Name = "stxLabel3";
@@ -266,8 +266,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // depthUnitLabel
             // 
             this.depthUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.depthUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.depthUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.depthUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.depthUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.depthUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.depthUnitLabel.Location = new global::System.Drawing.Point(170, 70);
             this.depthUnitLabel.Name = "depthUnitLabel";
@@ -279,8 +279,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // beamUnitLabel
             // 
             this.beamUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.beamUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.beamUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.beamUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.beamUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.beamUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.beamUnitLabel.Location = new global::System.Drawing.Point(170, 43);
             this.beamUnitLabel.Name = "beamUnitLabel";
@@ -292,8 +292,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // loaUnitLabel
             // 
             this.loaUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.loaUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.loaUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.loaUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.loaUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.loaUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.loaUnitLabel.Location = new global::System.Drawing.Point(170, 18);
             this.loaUnitLabel.Name = "loaUnitLabel";
@@ -305,8 +305,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // stxLabel2
             // 
             this.stxLabel2.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel2.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel2.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel2.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel2.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel2.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel2.Location = new global::System.Drawing.Point(11, 17);
             this.stxLabel2.Name = "stxLabel2";
@@ -338,8 +338,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel6.AutoSize = true;
             this.stxLabel6.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel6.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel6.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel6.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel6.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel6.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel6.Location = new global::System.Drawing.Point(90, 73);
             this.stxLabel6.Name = "stxLabel6";
@@ -400,8 +400,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel7.AutoSize = true;
             this.stxLabel7.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel7.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel7.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel7.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel7.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel7.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel7.Location = new global::System.Drawing.Point(91, 46);
             this.stxLabel7.Name = "stxLabel7";
@@ -414,8 +414,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel8.AutoSize = true;
             this.stxLabel8.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel8.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel8.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel8.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel8.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel8.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel8.Location = new global::System.Drawing.Point(90, 21);
             this.stxLabel8.Name = "stxLabel8";
@@ -427,8 +427,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // nrpZUnitLabel
             // 
             this.nrpZUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.nrpZUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.nrpZUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.nrpZUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.nrpZUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.nrpZUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.nrpZUnitLabel.Location = new global::System.Drawing.Point(169, 69);
             this.nrpZUnitLabel.Name = "nrpZUnitLabel";
@@ -440,8 +440,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // nrpYUnitLabel
             // 
             this.nrpYUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.nrpYUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.nrpYUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.nrpYUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.nrpYUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.nrpYUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.nrpYUnitLabel.Location = new global::System.Drawing.Point(169, 42);
             this.nrpYUnitLabel.Name = "nrpYUnitLabel";
@@ -453,8 +453,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // nrpXUnitLabel
             // 
             this.nrpXUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.nrpXUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.nrpXUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.nrpXUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.nrpXUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.nrpXUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.nrpXUnitLabel.Location = new global::System.Drawing.Point(169, 19);
             this.nrpXUnitLabel.Name = "nrpXUnitLabel";
@@ -467,8 +467,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.lblOriginToRefPoint.AutoSize = true;
             this.lblOriginToRefPoint.BackColor = global::System.Drawing.Color.Transparent;
-            this.lblOriginToRefPoint.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.lblOriginToRefPoint.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.lblOriginToRefPoint.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.lblOriginToRefPoint.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.lblOriginToRefPoint.ForeColor = global::System.Drawing.Color.Black;
             this.lblOriginToRefPoint.Location = new global::System.Drawing.Point(6, 21);
             this.lblOriginToRefPoint.Name = "lblOriginToRefPoint";
@@ -550,8 +550,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // vesselOffsetZUnitLabel
             // 
             this.vesselOffsetZUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.vesselOffsetZUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.vesselOffsetZUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.vesselOffsetZUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.vesselOffsetZUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.vesselOffsetZUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.vesselOffsetZUnitLabel.Location = new global::System.Drawing.Point(143, 70);
             this.vesselOffsetZUnitLabel.Name = "vesselOffsetZUnitLabel";
@@ -563,8 +563,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // vesselOffsetYUnitLabel
             // 
             this.vesselOffsetYUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.vesselOffsetYUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.vesselOffsetYUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.vesselOffsetYUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.vesselOffsetYUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.vesselOffsetYUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.vesselOffsetYUnitLabel.Location = new global::System.Drawing.Point(143, 44);
             this.vesselOffsetYUnitLabel.Name = "vesselOffsetYUnitLabel";
@@ -576,8 +576,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // vesselOffsetXUnitLabel
             // 
             this.vesselOffsetXUnitLabel.BackColor = global::System.Drawing.Color.Transparent;
-            this.vesselOffsetXUnitLabel.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window;
-            this.vesselOffsetXUnitLabel.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.vesselOffsetXUnitLabel.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window;
+            this.vesselOffsetXUnitLabel.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.vesselOffsetXUnitLabel.ForeColor = global::System.Drawing.Color.Black;
             this.vesselOffsetXUnitLabel.Location = new global::System.Drawing.Point(143, 19);
             this.vesselOffsetXUnitLabel.Name = "vesselOffsetXUnitLabel";
@@ -590,8 +590,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel1.AutoSize = true;
             this.stxLabel1.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel1.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel1.Location = new global::System.Drawing.Point(17, 74);
             this.stxLabel1.Name = "stxLabel1";
@@ -604,8 +604,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel5.AutoSize = true;
             this.stxLabel5.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel5.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel5.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel5.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel5.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel5.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel5.Location = new global::System.Drawing.Point(18, 47);
             this.stxLabel5.Name = "stxLabel5";
@@ -618,8 +618,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             // 
             this.stxLabel9.AutoSize = true;
             this.stxLabel9.BackColor = global::System.Drawing.Color.Transparent;
-            this.stxLabel9.FontColour = Taltezo.UI.Drawing.StxColourTypes.Window_Text;
-            this.stxLabel9.FontType = Taltezo.UI.Drawing.StxFontTypes.Normal;
+            this.stxLabel9.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Window_Text;
+            this.stxLabel9.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Normal;
             this.stxLabel9.ForeColor = global::System.Drawing.Color.Black;
             this.stxLabel9.Location = new global::System.Drawing.Point(17, 21);
             this.stxLabel9.Name = "stxLabel9";

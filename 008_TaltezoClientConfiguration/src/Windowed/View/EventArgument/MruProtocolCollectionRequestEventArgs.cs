@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Taltezo.Services.MRU;
 
-namespace Taltezo.Apps.MRC.View.Subviews.EventArguments
+namespace Taltezo.ClientConfiguration.Windowed.View.EventArgument
 {
     using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 
