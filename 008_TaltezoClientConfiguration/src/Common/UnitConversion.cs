@@ -15,9 +15,9 @@ namespace Taltezo.ClientConfiguration.Common
                 // Any imperial short-distance unit is labelled as feet, while the conversion
                 // methods below convert only when the unit is exactly foot.
                 if (!Distance.IsImperial(ENFormat.FrameworkCulture.Units.ShortDistance))
-                    return Distance.Unit(DistanceUnit.meter);
+                    return Distance.Unit(DistanceUnit.Meters);
                 else
-                    return Distance.Unit(DistanceUnit.foot);
+                    return Distance.Unit(DistanceUnit.Feet);
             }
         }
 
@@ -45,17 +45,17 @@ namespace Taltezo.ClientConfiguration.Common
         {
             // Values are kept in meters and converted only for display; any unit other than foot
             // passes through unchanged.
-            if (Services.i18n.ENFormat.FrameworkCulture.Units.ShortDistance != DistanceUnit.foot)
+            if (Services.i18n.ENFormat.FrameworkCulture.Units.ShortDistance != DistanceUnit.Feet)
                 return meters;
 
-            return Distance.ToUnit(meters, DistanceUnit.foot);
+            return Distance.ToUnit(meters, DistanceUnit.Feet);
         }
         public static double DistanceFromCurrentUnit(double value)
         {
-            if (Services.i18n.ENFormat.FrameworkCulture.Units.ShortDistance != DistanceUnit.foot)
+            if (Services.i18n.ENFormat.FrameworkCulture.Units.ShortDistance != DistanceUnit.Feet)
                 return value;
 
-            return Distance.FromUnit(value, DistanceUnit.foot);
+            return Distance.FromUnit(value, DistanceUnit.Feet);
 
         }
     }

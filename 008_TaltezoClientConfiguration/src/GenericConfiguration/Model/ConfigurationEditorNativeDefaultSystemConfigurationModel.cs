@@ -336,7 +336,7 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.Model {
 						String newValue = data.Value.ToString();
 						if (!String.Equals(oldValue, newValue, StringComparison.Ordinal)) {
 							ConfigWrapper.Instance.SetParamByName(data.Name, data.Value.ToString(), configContext);
-							data.Change = new StorageChange(oldValue, newValue, StorageChangeType.DATA_UPDATED);
+							data.Change = new StorageChange(oldValue, newValue, StorageChangeType.Change);
 						} else {
 							data.Change = null;
 						}

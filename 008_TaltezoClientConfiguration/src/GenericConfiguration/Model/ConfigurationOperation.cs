@@ -1,5 +1,4 @@
 using System;
-using CaldeviaApplicationFW.Commands;
 
 namespace Taltezo.ClientConfiguration.GenericConfiguration.Model
 {

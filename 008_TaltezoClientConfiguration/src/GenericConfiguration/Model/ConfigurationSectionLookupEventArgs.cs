@@ -1,5 +1,4 @@
 using System;
-using CaldeviaApplicationFW.Commands;
 using System.Configuration;
 
 namespace Taltezo.ClientConfiguration.GenericConfiguration.Model

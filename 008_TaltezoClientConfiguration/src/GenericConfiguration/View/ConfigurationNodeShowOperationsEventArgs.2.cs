@@ -1,4 +1,3 @@
-using Taltezo.ClientConfiguration.Core.AppCore;
 
 namespace Taltezo.ClientConfiguration.GenericConfiguration.View
 {

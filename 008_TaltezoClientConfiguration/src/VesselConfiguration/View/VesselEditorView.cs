@@ -8,7 +8,6 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 
 	using Taltezo.ClientConfiguration.Properties;
 	using Taltezo.ClientConfiguration.Common.View;
-    using Taltezo.Extensions;
 	using Taltezo.UI.Controls;
 	using Taltezo.UI.Drawing;
 	using Taltezo.UI.Forms;

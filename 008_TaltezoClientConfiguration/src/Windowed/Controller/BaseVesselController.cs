@@ -4,7 +4,6 @@ using System.Drawing;
 
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Common.View;
-using Taltezo.ClientConfiguration.Common.View.RubberBanding;
 using Taltezo.ClientConfiguration.VesselConfiguration.Model;
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.View;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Interface;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
-using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataProvider.Interface;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Interface;
@@ -600,6 +599,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
             return _view as CaldeviaUserControl;
         }
+
+        public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation.SaveReason reason) { return PrepareForSave(storageContainer, externals); }
 
         /// <summary>
         /// This method processes a configuration and returns the buffer for being save to disk

@@ -4,7 +4,6 @@ using System.Drawing;
 
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Common.View;
-using Taltezo.ClientConfiguration.Common.Resources;
 using Taltezo.ClientConfiguration.MonitoringPointConfiguration.Model;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Interface;
 using Taltezo.ClientConfiguration.Windowed.Model;
@@ -23,7 +22,6 @@ using Taltezo.HmiLib.VesselShape.View.MonitoringPoint;
 using Taltezo.HmiLib.VesselShape.View.Vessel;
 using Taltezo.HmiLib.VesselShape.View.Vessel.Screen;
 using Taltezo.Services.Utils;
-using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.EventArgument;
 
 namespace Taltezo.ClientConfiguration.Windowed.Controller
 {
@@ -378,6 +376,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             }
             return _view as Taltezo.UI.Controls.CaldeviaUserControl;
         }
+
+        public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation.SaveReason reason) { return PrepareForSave(storageContainer, externals); }
 
         /// <summary>
         /// Save must use the same translators that were used at load, or the saved locations will

@@ -114,6 +114,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             return View as CaldeviaUserControl;
         }
 
+        public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation.SaveReason reason) { return PrepareForSave(storageContainer, externals); }
+
         public bool PrepareForSave(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals)
         {
 			// Nothing is written for products without SBAS, and true is returned so the save

@@ -93,6 +93,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 			return _view as CaldeviaUserControl;
 		}
 
+		public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation.SaveReason reason) { return PrepareForSave(storageContainer, externals); }
+
 		/// <summary>
 		/// A null container counts as a failed save.
 		/// </summary>

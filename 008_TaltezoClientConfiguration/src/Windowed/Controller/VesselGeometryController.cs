@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Taltezo.ClientConfiguration.Windowed.View.SubView.Interface;
-using Taltezo.ClientConfiguration.Windowed.Model.SubModel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 
 using Taltezo.HmiLib.VesselShape.Common;

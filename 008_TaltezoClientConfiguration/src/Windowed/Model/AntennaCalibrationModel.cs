@@ -1,5 +1,4 @@
 using System;
-using Taltezo.ClientConfiguration.Windowed.Common;
 using Taltezo.HmiLib.ICD.Commands.TaltezoICD;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.Statistics;

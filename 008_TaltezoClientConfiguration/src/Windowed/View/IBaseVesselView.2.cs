@@ -1,5 +1,4 @@
 using System;
-using Taltezo.ClientConfiguration.CalibrationConfiguration.Controller;
 using Taltezo.ClientConfiguration.Common.View;
 using Taltezo.ClientConfiguration.VesselConfiguration.View;
 using Taltezo.ClientConfiguration.Windowed.Controller;

@@ -65,12 +65,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity
                         // value never throws a validation error.
                         if (Value == null || !Value.Equals(value))
                         {
-                            ValidationResult result = ValidationResult.Valid;
+                            ValidationResult result = ValidationResult.Success;
                             if (_validator != null)
                             {
                                 result = _validator.ValidateValue(value);
                             }
-                            if (result == ValidationResult.Valid)
+                            if (result == ValidationResult.Success)
                             {
                                 _value = value;
                             }

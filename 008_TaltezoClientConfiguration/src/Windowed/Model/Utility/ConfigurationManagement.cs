@@ -314,7 +314,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Utility
                 {
                     foreach (IStorageParameter parameter in node.StorageContainer.Parameters)
                     {
-                        parameter.Change = new StorageChange(null, null, StorageChangeType.Deleted);
+                        parameter.Change = new StorageChange(null, null, StorageChangeType.Delete);
                     }
                 }
                 else
@@ -335,7 +335,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Utility
                                 if (!oldValue.Equals(newValue))
                                 {
                                     configuration.SetParamByName(parameter.Identifier, parameter.Value.ToString(), context);
-                                    parameter.Change = new StorageChange(oldValue, newValue, StorageChangeType.Updated);
+                                    parameter.Change = new StorageChange(oldValue, newValue, StorageChangeType.Change);
                                 }
                                 else
                                 {
@@ -347,13 +347,13 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Utility
                             catch (InvalidCastException)
                             {
                                 configuration.SetParamByName(parameter.Identifier, parameter.Value.ToString(), context);
-                                parameter.Change = new StorageChange(contextValue.Value, parameter.Value.ToString(), StorageChangeType.Updated);
+                                parameter.Change = new StorageChange(contextValue.Value, parameter.Value.ToString(), StorageChangeType.Change);
                             }
                         }
                         else if (addIfNotExists)
                         {
                             configuration.AddParam(parameter.Identifier, parameter.Value.ToString(), context, null);
-                            parameter.Change = new StorageChange(null, parameter.Value, StorageChangeType.Added);
+                            parameter.Change = new StorageChange(null, parameter.Value, StorageChangeType.Add);
                         }
                     }
                 }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
-using Taltezo.ClientConfiguration.Windowed.View.Provider;
 using Taltezo.Services.AppFramework;
 using Taltezo.UI.Controls;
 using Taltezo.UI.Drawing;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using Taltezo.ClientConfiguration.Common;
-using Taltezo.ClientConfiguration.Windowed.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.UI.Controls;

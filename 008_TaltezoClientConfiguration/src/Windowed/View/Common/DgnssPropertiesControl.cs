@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.UI.Drawing;
-using Taltezo.ClientConfiguration.Windowed.Resources;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity.DgnssProperties;
 using Taltezo.Services.i18n;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.Services.Utils;
-using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataObject;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.EventArgument
 {

@@ -266,6 +266,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             return _view as CaldeviaUserControl;
         }
 
+        public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation.SaveReason reason) { return PrepareForSave(storageContainer, externals); }
+
         /// <summary>
         /// Prepares for the save.
         /// </summary>

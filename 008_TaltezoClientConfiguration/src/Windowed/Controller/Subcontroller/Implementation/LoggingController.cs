@@ -113,6 +113,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 	        return null;
         }
 
+        public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation.SaveReason reason) { return PrepareForSave(storageContainer, externals); }
+
         public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals)
         {
             if (storageContainer != null)

@@ -6,7 +6,6 @@ using System.Linq;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation.CommunicationModel;
-using Taltezo.ClientConfiguration.Windowed.Model.UdpMultiCastManager;
 using Taltezo.HmiLib.Network;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 using Taltezo.HmiLib.VesselShape.Model;
-using Taltezo.Services.Settings.Synchronization.Protocol.Entities;
 using Taltezo.HmiLib.Network;
 using Taltezo.Services.Sensors;
 using Taltezo.Services.MRU;

@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Sensors;
 using Taltezo.HmiLib.Network;
-using Taltezo.Services.Settings.Synchronization.Protocol.Entities;
 
 #endregion // Using Directives
 

@@ -8,7 +8,6 @@ using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Nmea;
 using Taltezo.Services.Sensors;
 using Taltezo.Services.MRU;
-using Taltezo.Services.Settings.Synchronization.Protocol.Entities;
 using Taltezo.Services.i18n;
 using Taltezo.HmiLib.Network;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
-using Taltezo.ComponentLibrary;
 using Taltezo.HmiLib.VesselShape.Model;
 using System.ComponentModel;
 using Taltezo.Services.i18n;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
-using Taltezo.ClientConfiguration.Windowed.Properties;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Logging;
 using Taltezo.Services.i18n;

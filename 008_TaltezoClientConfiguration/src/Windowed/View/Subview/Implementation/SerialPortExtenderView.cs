@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
-using Taltezo.ClientConfiguration.Windowed.View.Dialog;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Interface;
 using Taltezo.Services.AppFramework;

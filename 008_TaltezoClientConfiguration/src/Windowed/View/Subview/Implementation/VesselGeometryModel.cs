@@ -1,12 +1,4 @@
-using Taltezo.ClientConfiguration.Windowed.Interface;
 using Taltezo.ClientConfiguration.Windowed.Model;
-using Taltezo.ClientConfiguration.Windowed.Model.SubModel;
-using Taltezo.ClientConfiguration.Windowed.Model.SubModel.Interface;
-using Taltezo.ClientConfiguration.Windowed.View.Interface;
-using Taltezo.ClientConfiguration.Windowed.View.ViewModel;
-using Taltezo.ClientConfiguration.WinForm.Configuration.Presenters;
-using Taltezo.ClientConfiguration.WinForm.Configuration.Views;
-using Taltezo.ClientConfiguration.WinForm.Exceptions;
 using Taltezo.HmiLib.Utils;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.HmiLib.VesselShape.Model.Vessel.Gnss;

@@ -8,7 +8,6 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
     using System.Windows.Forms;
 
     using Taltezo.ClientConfiguration.Common;
-    using Taltezo.ClientConfiguration.Windowed.Resource;
     using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
     using Taltezo.ClientConfiguration.Windowed.View.SubView.Interface;
     using Taltezo.HmiLib.VesselShape.Common;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Taltezo.Services.GeoLib;
 
-using Taltezo.ClientConfiguration.View.FormObjects;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Interface {
 	public interface IMagneticVariationView : ISubView, IDisposable {

@@ -9,7 +9,6 @@ using Taltezo.Services.GeoLib;
 
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.VesselConfiguration.View;
-using Taltezo.ClientConfiguration.Windowed.Model.Constants;
 using Taltezo.ClientConfiguration.Common.View;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using System.Windows.Forms;
