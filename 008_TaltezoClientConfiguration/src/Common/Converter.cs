@@ -25,7 +25,7 @@ namespace Taltezo.ClientConfiguration.Common
 			if (source != null)
 			{
 				// Period statistics are plain seconds, so the variable's own unit is ignored.
-				if (statistic == StatisticType.MeanPeriod || statistic == StatisticType.Period)
+				if (statistic == StatisticType.AveragePeriod || statistic == StatisticType.Period)
 				{
 					returnValue = ENFormat.DoubleToString(value, "0.0");
 				}
@@ -130,7 +130,7 @@ namespace Taltezo.ClientConfiguration.Common
 			{
 				// This matches ConvertMeasurementForView, where period statistics are read as
 				// plain numbers.
-				if (statistic == StatisticType.MeanPeriod || statistic == StatisticType.Period)
+				if (statistic == StatisticType.AveragePeriod || statistic == StatisticType.Period)
 				{
 					returnValue = ENFormat.StringToDouble(value);
 				}
@@ -218,7 +218,7 @@ namespace Taltezo.ClientConfiguration.Common
 			var unit = source.DefaultUnit;
 
 			// Period statistics always get seconds, and forceSI is ignored for them.
-			if (statistic == StatisticType.MeanPeriod || statistic == StatisticType.Period)
+			if (statistic == StatisticType.AveragePeriod || statistic == StatisticType.Period)
 			{
 				unit = SensorUnit.Second;
 			}
@@ -404,7 +404,7 @@ namespace Taltezo.ClientConfiguration.Common
 				case StatisticType.RealTime:
 					returnValue = "RT";
 					break;
-				case StatisticType.Rms:
+				case StatisticType.RMS:
 					returnValue = "RMS";
 					break;
 				case StatisticType.StandardDeviation:
@@ -416,7 +416,7 @@ namespace Taltezo.ClientConfiguration.Common
 				case StatisticType.Peak:
 					returnValue = "Peak";
 					break;
-				case StatisticType.Undef:
+				case StatisticType.Undefined:
 					returnValue = "Undef";
 					break;
 				default:
@@ -450,7 +450,7 @@ namespace Taltezo.ClientConfiguration.Common
 				case StatisticType.RealTime:
 					ret = "Real time";
 					break;
-				case StatisticType.Rms:
+				case StatisticType.RMS:
 					ret = "RMS";
 					break;
 				case StatisticType.StandardDeviation:
@@ -462,7 +462,7 @@ namespace Taltezo.ClientConfiguration.Common
 				case StatisticType.Peak:
 					ret = "Peak";
 					break;
-				case StatisticType.Undef:
+				case StatisticType.Undefined:
 				default:
 					ret = type.ToString();
 					break;
@@ -520,7 +520,7 @@ namespace Taltezo.ClientConfiguration.Common
 		{
 			switch (type)
 			{
-				case StatisticType.MeanPeriod:
+				case StatisticType.AveragePeriod:
 				case StatisticType.Period:
 					return true;
 				default:

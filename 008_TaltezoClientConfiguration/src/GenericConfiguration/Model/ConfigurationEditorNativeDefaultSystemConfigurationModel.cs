@@ -14,6 +14,7 @@ using System.Globalization;
 using Taltezo.ClientConfiguration.GenericConfiguration.Model.Utility;
 using Taltezo.Services.i18n;
 using Taltezo.Services.Utils;
+using Taltezo.HmiLib.VesselShape.Model;
 
 namespace Taltezo.ClientConfiguration.GenericConfiguration.Model {
 	/// <summary>

@@ -131,7 +131,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 GetTrackedSatellites(trackingMode, out firstTrackedPrn, out secondTrackedPrn);
 
                 // The PRNs come from the view's tracking mode, not from the model's loaded value.
-                return Model.Save(storageContainer, firstTrackedPrn, secondTrackedPrn, View.TestModeEnabled);
+                return Model.Save(storageContainer, trackingMode, firstTrackedPrn, secondTrackedPrn, View.TestModeEnabled);
             }    
             return true;
         }

@@ -2,7 +2,6 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity
 {
     using System;
     using Taltezo.HmiLib.VesselShape.Model;
-    using Taltezo.HmiLib.VesselShape.Model.Vessel.SailingProperties;
     using Taltezo.Services.i18n;
 
     public class ConfigurationParameter : IStorageParameter

@@ -330,7 +330,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         /// </summary>
         private void ValidateAccuracyLimit(bool useValue)
         {
-            var value = UnitConversion.ParseDistance(accLimValue.Text, UnitConversion.Units.Meter);
+            var value = UnitConversion.ParseDistance(accLimValue.Text);
             var validateEvent = new ValidationEventArgs<double>(value);
             OnAccuracyLimitValidationRequest(validateEvent);
 
