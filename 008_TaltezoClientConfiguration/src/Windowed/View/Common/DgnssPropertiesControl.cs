@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.UI.Drawing;
-using Taltezo.ClientConfiguration.Windowed.Resources;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity.DgnssProperties;
 using Taltezo.Services.i18n;
@@ -131,8 +130,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
                     // is bound.
                     this.cmbAntenna.DataSource = null;                  
                    	this.cmbAntenna.Items.Clear();
-                    antennaToolTip.ForeColor = StxColours.InfoText;
-                    antennaToolTip.BackColor = StxColours.InfoColour;
+                    antennaToolTip.ForeColor = CaldeviaColours.InfoText;
+                    antennaToolTip.BackColor = CaldeviaColours.InfoColour;
                     antennaToolTip.SetToolTip(cmbAntenna, "No antenna defined in equipment");
                 }
             }
