@@ -13,26 +13,27 @@ namespace Taltezo.Services.AppFramework
 		/// <summary>
 		/// The main window of the running ApplicationFilter.
 		/// </summary>
-		internal static MainForm MainWindow { get; set; }
+		internal static Form MainWindow { get; set; }
 
 		public static DialogResult ShowDialog(Form dialog)
 		{
-			MainForm main = MainWindow;
+			Form main = MainWindow;
 			if (main == null || main.IsDisposed || !main.Visible)
 			{
 				return dialog.ShowDialog();
 			}
+			ICaldeviaAppWindow window = main as ICaldeviaAppWindow;
 			DialogBox box = dialog as DialogBox;
-			if (box != null && main.MainView != null)
+			if (window != null && box != null && window.DialogView != null)
 			{
-				return main.ShowDlg(box);
+				return window.ShowDlg(box);
 			}
 			return dialog.ShowDialog(main);
 		}
 
 		public static void ShowDialogModeless(Form dialog)
 		{
-			MainForm main = MainWindow;
+			Form main = MainWindow;
 			if (main != null && !main.IsDisposed && main.Visible)
 			{
 				dialog.Owner = main;
