@@ -1,4 +1,5 @@
 using System;
+using Taltezo.Services.AppFramework;
 
 namespace Taltezo.Services.Conversion
 {
@@ -33,6 +34,22 @@ namespace Taltezo.Services.Conversion
         public static double DateTimeToGpsTime(DateTime utc)
         {
             return (utc - UTCRefTime).TotalSeconds;
+        }
+
+        /// <summary>
+        /// Normal on GPS time, Reduced on the unsynchronised PC clock, Invalid on the uptime clock.
+        /// </summary>
+        public static SensorStatus ClockStatus
+        {
+            get
+            {
+                switch (_clockMode)
+                {
+                    case GPSClockModes.GPSClock: return SensorStatus.Normal;
+                    case GPSClockModes.PCClock: return SensorStatus.Reduced;
+                    default: return SensorStatus.Invalid;
+                }
+            }
         }
 
         public static GPSClockModes ClockMode
