@@ -340,21 +340,16 @@ SWLIB_API uint32_t VesselShapeDLL_SaveShapeToBuffer(char *buf, uint32_t len, Sha
 
 SWLIB_API uint32_t VesselShapeDLL_SaveShapeToFile(const char *file, Shape *s)
 {
-    char path[4096], *b;
-    size_t n, i;
+    char *b;
+    size_t n;
     FILE *f;
     uint32_t r = OK;
     if (!s || !file) return NOT_FOUND;
-    /* A UTF-16 path (CharSet.Auto on a wide platform) is narrowed. */
-    if (file[0] && !file[1]) {
-        for (i = 0; i < sizeof path - 1 && (file[2 * i] || file[2 * i + 1]); i++) path[i] = file[2 * i];
-        path[i] = 0;
-    } else
-        snprintf(path, sizeof path, "%s", file);
     n = to_text(s, NULL, 0) + 1;
     b = malloc(n);
     to_text(s, b, n);
-    if (!(f = fopen(path, "w")) || fputs(b, f) < 0) r = NOT_FOUND;
+    /* The path comes as UTF-8: CharSet.Auto under Mono on Linux. */
+    if (!(f = fopen(file, "w")) || fputs(b, f) < 0) r = NOT_FOUND;
     if (f && fclose(f) != 0) r = NOT_FOUND;
     free(b);
     return r;
