@@ -14,6 +14,7 @@ using System.Globalization;
 using Taltezo.ClientConfiguration.GenericConfiguration.Model.Utility;
 using Taltezo.Services.i18n;
 using Taltezo.Services.Utils;
+using Taltezo.HmiLib.VesselShape.Model;
 
 namespace Taltezo.ClientConfiguration.GenericConfiguration.Model {
 	/// <summary>
@@ -336,7 +337,7 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.Model {
 						String newValue = data.Value.ToString();
 						if (!String.Equals(oldValue, newValue, StringComparison.Ordinal)) {
 							ConfigWrapper.Instance.SetParamByName(data.Name, data.Value.ToString(), configContext);
-							data.Change = new StorageChange(oldValue, newValue, StorageChangeType.DATA_UPDATED);
+							data.Change = new StorageChange(oldValue, newValue, StorageChangeType.Change);
 						} else {
 							data.Change = null;
 						}
