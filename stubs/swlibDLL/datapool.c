@@ -3,12 +3,12 @@
  * subscribe of data structures between the processes of this machine.
  *
  * StartDataPool(id, name, address, port, ...) joins the POSIX shared memory segment
- * "/swlibDataPool.<address>.<port>" (created on first use): a table of pools, the published blocks
- * (sender, structure, instance, data), the subscriptions and one event queue per pool, under a
- * process-shared mutex. PutData stores a block and queues an event for every matching subscription;
- * ProcessEvents delivers the caller's events to the registered callback. All pools are local, so
- * their source (IP) id is 0. Records written by GetSources (32 bytes) and GetPools (76 bytes)
- * follow the offsets DataPool.cs reads.
+ * "/swlibDataPool.<address>.<port>" (created on first use, removed by the last pool to stop): a
+ * table of pools, the published blocks (sender, structure, instance, data), the subscriptions and
+ * one event queue per pool, under a process-shared mutex. PutData stores a block and queues an
+ * event for every matching subscription; ProcessEvents delivers the caller's events to the
+ * registered callback. All pools are local, so their source (IP) id is 0. Records written by
+ * GetSources (32 bytes) and GetPools (76 bytes) follow the offsets DataPool.cs reads.
  */
 #include <errno.h>
 #include <fcntl.h>
@@ -54,6 +54,7 @@ typedef struct {
 typedef void (*DataCb)(uint16_t, uint32_t, uint32_t, uint16_t);
 static DataCb data_cb;
 static Shm *shm;
+static char shmname[128];
 static uint16_t my_id;
 static int network = 1, skip_cleanup;
 
@@ -99,7 +100,7 @@ static void prune(void)
 SWLIB_API BOOL32 StartDataPool(const char *id, const char *name, const char *address, uint16_t port, uint16_t ttl,
                                const char *ifname, uint16_t timeout, const char *errfile, const char *errpath)
 {
-    char shmname[128], *c;
+    char *c;
     int fd, i;
     Pool *p = NULL;
     (void)ttl; (void)ifname; (void)timeout; (void)errfile; (void)errpath;
@@ -150,9 +151,14 @@ SWLIB_API BOOL32 StartDataPool(const char *id, const char *name, const char *add
 SWLIB_API void StopDataPool(void)
 {
     Pool *p;
+    int i, left = 0;
     if (!shm) return;
     lock();
     if ((p = pool_of(my_id))) drop_pool(p, !skip_cleanup);
+    prune();
+    for (i = 0; i < MAXPOOLS; i++) left |= shm->pools[i].sender != 0;
+    /* The last pool out removes the segment, unless its data is to stay. */
+    if (!left && !skip_cleanup) shm_unlink(shmname);
     unlock();
     munmap(shm, sizeof(Shm));
     shm = NULL;
