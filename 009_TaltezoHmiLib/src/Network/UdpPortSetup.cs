@@ -352,7 +352,7 @@ namespace Taltezo.HmiLib.Network
 				}
 				else
 				{
-					result = ip.IsBroadcastAddress();
+					result = IPAddressUtil.IsBroadcastAddress(ip);
 				}
 			}
 			return result;

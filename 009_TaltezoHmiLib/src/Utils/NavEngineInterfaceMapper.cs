@@ -541,9 +541,9 @@ namespace Taltezo.HmiLib.Utils {
             // Each sentence is parsed from a raw NMEA string. The loop above reads the physical
             // name from field 5 and the logical name from field 6 of each sentence.
             return new List<Taltezo.Services.Nmea.NmeaSentence>(3) { 
-                new Services.Nmea.NmeaSentence("$PSXNR,1,ANALIST,3,1,adc1,ADC1*3C\r\n", Taltezo.Services.Nmea.NmeaSentence.NMEATreatment.ForceRawNmea),
-                new Services.Nmea.NmeaSentence("$PSXNR,2,ANALIST,3,2,adc2,ADC2*3C\r\n", Taltezo.Services.Nmea.NmeaSentence.NMEATreatment.ForceRawNmea),
-                new Services.Nmea.NmeaSentence("$PSXNR,2,ANALIST,3,3,adc3,ADC3*3C\r\n", Taltezo.Services.Nmea.NmeaSentence.NMEATreatment.ForceRawNmea)
+                new Services.Nmea.NmeaSentence("$PSXNR,1,ANALIST,3,1,adc1,ADC1*3C\r\n", Taltezo.Services.Nmea.NmeaSentence.NMEATreatment.None),
+                new Services.Nmea.NmeaSentence("$PSXNR,2,ANALIST,3,2,adc2,ADC2*3C\r\n", Taltezo.Services.Nmea.NmeaSentence.NMEATreatment.None),
+                new Services.Nmea.NmeaSentence("$PSXNR,2,ANALIST,3,3,adc3,ADC3*3C\r\n", Taltezo.Services.Nmea.NmeaSentence.NMEATreatment.None)
             };
         }
     }
