@@ -3,7 +3,6 @@ using Taltezo.Services;
 using O2S.Components.PDF4NET.Graphics;
 using O2S.Components.PDF4NET.Graphics.Fonts;
 using Taltezo.Services.i18n;
-using Taltezo.UI.Drawing;
 
 namespace Taltezo.HmiLib.PdfReport
 {

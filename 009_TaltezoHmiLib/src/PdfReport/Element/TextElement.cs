@@ -9,7 +9,6 @@ using O2S.Components.PDF4NET.Graphics.Shapes;
 using O2S.Components.PDF4NET.Graphics.Fonts;
 using System.Text.RegularExpressions;
 using System.Windows.Forms.VisualStyles;
-using Taltezo.UI.Drawing;
 
 
 namespace Taltezo.HmiLib.PdfReport.Element
