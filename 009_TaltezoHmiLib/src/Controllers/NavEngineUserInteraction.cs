@@ -170,7 +170,7 @@ namespace Taltezo.HmiLib.Controllers
                 menuSystemNavEngineStandardConfiguration.Enabled = (currMode != SystemMode.Offline);
 
             if (menuSystemNavEngineExpertConfiguration != null)
-                menuSystemNavEngineExpertConfiguration.Enabled = (currMode == SystemMode.Operational);
+                menuSystemNavEngineExpertConfiguration.Enabled = (currMode == SystemMode.Operation);
 
             if (menuSystemNavEngineConfiguration != null)
                 menuSystemNavEngineConfiguration.Enabled = (currMode != SystemMode.Offline);
@@ -181,15 +181,15 @@ namespace Taltezo.HmiLib.Controllers
             if (menuSystemRestartNavEngine != null)
             {
                 menuSystemRestartNavEngine.Visible = true;
-                menuSystemRestartNavEngine.Enabled = (currMode == SystemMode.Operational);
+                menuSystemRestartNavEngine.Enabled = (currMode == SystemMode.Operation);
                 menuSystemRestartProcessingUnit.Visible = true;
-                menuSystemRestartProcessingUnit.Enabled = (currMode == SystemMode.Operational);
+                menuSystemRestartProcessingUnit.Enabled = (currMode == SystemMode.Operation);
             }
 
             if (menuSystemShutdownProcessingUnit != null)
             {
                 menuSystemShutdownProcessingUnit.Visible = true;
-                menuSystemShutdownProcessingUnit.Enabled = (currMode == SystemMode.Operational);
+                menuSystemShutdownProcessingUnit.Enabled = (currMode == SystemMode.Operation);
             }
         }
 

@@ -104,7 +104,7 @@ namespace Taltezo.HmiLib.Controllers
             else
             {
                 double timeTag = posIntegrityData != null ? posIntegrityData.TimeTag : 0d;
-                _view.SetIntegrityData(SystemStatus.Invalid, SensorStatus.Invalid, 
+                _view.SetIntegrityData(SystemStatus.Unknown, SensorStatus.Invalid, 
                     Double.NaN, Double.NaN, Single.NaN, Single.NaN, Single.NaN, Single.NaN, timeTag );
             }
         }
@@ -114,7 +114,7 @@ namespace Taltezo.HmiLib.Controllers
         /// </summary>
         private void OnReliabilityStatusTimeout(object sender, EventArgs e)
         {
-            _view.SetIntegrityData(SystemStatus.Invalid, SensorStatus.Invalid, Double.NaN, Double.NaN, 
+            _view.SetIntegrityData(SystemStatus.Unknown, SensorStatus.Invalid, Double.NaN, Double.NaN, 
                 Single.NaN, Single.NaN, Single.NaN, Single.NaN, 0d ); 
         }
 
@@ -133,7 +133,7 @@ namespace Taltezo.HmiLib.Controllers
             }
             else
             {
-                _view.SetIntegrityData(SystemStatus.Invalid, SensorStatus.Invalid, 
+                _view.SetIntegrityData(SystemStatus.Unknown, SensorStatus.Invalid, 
                     Double.NaN, Double.NaN, Single.NaN, Single.NaN, Single.NaN, Single.NaN, e.PosIntegrityData.TimeTag);
             }
         

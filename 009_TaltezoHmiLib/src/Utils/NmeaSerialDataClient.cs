@@ -66,7 +66,7 @@ namespace Taltezo.HmiLib.Utils
         /// <summary>
         /// The current client status
         /// </summary>
-        private DataClientStatus status = DataClientStatus.Unknown;
+        private DataClientStatus status = DataClientStatus.None;
 
         /// <summary>
         /// When false, the reading thread ends after the first failed connect, exception or data
@@ -237,7 +237,7 @@ namespace Taltezo.HmiLib.Utils
             }
             catch (Exception)
             {
-                this.Status = DataClientStatus.Error;
+                this.Status = DataClientStatus.ErrorConnecting;
                 this.server = null;
                 return false;
             }
@@ -479,7 +479,7 @@ namespace Taltezo.HmiLib.Utils
                         return true;
                     }
 
-                    this.Status = DataClientStatus.Error;
+                    this.Status = DataClientStatus.ErrorConnecting;
                     this.server = null;
                     return false;
                 }
@@ -487,7 +487,7 @@ namespace Taltezo.HmiLib.Utils
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message, "ConnectToServer");
-                this.Status = DataClientStatus.Error;
+                this.Status = DataClientStatus.ErrorConnecting;
                 this.server = null;
                 return false;
             }

@@ -22,7 +22,7 @@ namespace Taltezo.HmiLib.Views
         /// NaN means no heading. Starting at NaN makes the first real heading count as a change.
         /// </summary>
         private double _heading = double.NaN;
-        private SensorStatus _headingStatus = SensorStatus.Valid;
+        private SensorStatus _headingStatus = SensorStatus.Normal;
         private bool _headUp = false;
 	    private int _headingLabelDecimals = 1;
 
@@ -136,7 +136,7 @@ namespace Taltezo.HmiLib.Views
         /// Gets or sets the current heading status.
         /// </summary>
         [Description("Current heading status.")]
-        [DefaultValue(SensorStatus.Valid)]
+        [DefaultValue(SensorStatus.Normal)]
         public SensorStatus HeadingStatus
         {
             get { return _headingStatus; }
@@ -201,13 +201,13 @@ namespace Taltezo.HmiLib.Views
                 case SensorStatus.Disabled:
                     return CaldeviaColourTypes.Invalid;
 
-                case SensorStatus.Faulty:
+                case SensorStatus.Invalid:
                     return CaldeviaColourTypes.Warning;
 
                 case SensorStatus.NotAvailable:
                     return CaldeviaColourTypes.StatusNotAvailable;
 
-                case SensorStatus.Valid:
+                case SensorStatus.Normal:
                 default:
                     return CaldeviaColourTypes.Invalid;
             }

@@ -9,6 +9,8 @@ namespace Taltezo.Services.AppFramework
     Invalid,
     Reduced,
     Normal,
-    Unknown
+    Unknown,
+    NotAvailable,
+    Disabled
   }
 }

@@ -19,6 +19,10 @@ namespace Taltezo.Services.AppFramework
     /// <remarks>When switching to engineering mode the system will enter navigating mode. When switching to navigating mode from engineering mode, the engine will restart.</remarks>
     /// <seealso cref="SystemMode.Operation"/>
     /// <seealso cref="SystemMode.Configuration"/>
-    Engineering
+    Engineering,
+    /// <summary>
+    /// No navigation engine is running (the HMI works without one).
+    /// </summary>
+    Offline
   }
 }

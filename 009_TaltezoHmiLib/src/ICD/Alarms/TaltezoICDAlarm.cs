@@ -148,7 +148,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
         /// <returns></returns>
         bool GetSeverity(string sev_str)
         {
-            EventSeverity new_severity = EventSeverity.None;
+            EventSeverity new_severity = EventSeverity.Unknown;
 
             // An empty string passes both tests, and indexing it below would throw
             // IndexOutOfRangeException. Only a single letter from EAWI gets through.
@@ -163,13 +163,13 @@ namespace Taltezo.HmiLib.ICD.Alarms
                     new_severity = EventSeverity.Emergency;
                     break;
                 case 'A':
-                    new_severity = EventSeverity.CriticalAlarm;
+                    new_severity = EventSeverity.Alarm;
                     break;
                 case 'W':
-                    new_severity = EventSeverity.AlarmWarning;
+                    new_severity = EventSeverity.Warning;
                     break;
                 case 'I':
-                    new_severity = EventSeverity.Information;
+                    new_severity = EventSeverity.Info;
                     break;
             }
 
@@ -214,22 +214,22 @@ namespace Taltezo.HmiLib.ICD.Alarms
             {
                 case 0: // Alarm active, not acknowledged
                     Stateless = false;
-                    new_state |= EventState.Condition;
+                    new_state |= EventState.Active;
                     new_state &= ~EventState.Acknowledged;
                     break;
                 case 1: // Alarm active, acknowledged
                     Stateless = false;
-                    new_state |= EventState.Condition;
+                    new_state |= EventState.Active;
                     new_state |= EventState.Acknowledged;
                     break;
                 case 2: // Alarm passive, not acknowledged
                     Stateless = false;
-                    new_state &= ~EventState.Condition;
+                    new_state &= ~EventState.Active;
                     new_state &= ~EventState.Acknowledged;
                     break;
                 case 3: // Alarm passive, acknowledged
                     Stateless = false;
-                    new_state &= ~EventState.Condition;
+                    new_state &= ~EventState.Active;
                     new_state |= EventState.Acknowledged;
                     break;
                 // Codes 4 and 5 mark the alarm stateless. Condition is always cleared for them,
@@ -237,12 +237,12 @@ namespace Taltezo.HmiLib.ICD.Alarms
                 case 4: // Stateless: Not applicable
                     Stateless = true;
                     new_state &= ~EventState.Acknowledged;
-                    new_state &= ~EventState.Condition;
+                    new_state &= ~EventState.Active;
                     break;
                 case 5: // Stateless: Acknowledged - log only
                     Stateless = true;
                     new_state |= EventState.Acknowledged;
-                    new_state &= ~EventState.Condition;
+                    new_state &= ~EventState.Active;
                     break;
                 default:
                     return false;
@@ -390,9 +390,9 @@ namespace Taltezo.HmiLib.ICD.Alarms
                 switch (ValidateSentence(sentence))
                 {
                     case TaltezoICDAlarmValidate.Invalid:
-                        return EventStateChange.Invalid;
+                        return EventStateChange.Failed;
                     case TaltezoICDAlarmValidate.Empty:
-                        return EventStateChange.NotChanged;
+                        return EventStateChange.NoChange;
                 }
 
                 // History sentences carry two extra fields. Every field index below is shifted by
@@ -417,7 +417,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
                 if (i == sentence.FieldCount)
                 {
                     // Extended fields empty, ignore
-                    return EventStateChange.NotChanged;
+                    return EventStateChange.NoChange;
                 }
 
                 // Optional sequence number, to handle out-of-order sentences.
@@ -436,39 +436,39 @@ namespace Taltezo.HmiLib.ICD.Alarms
                             sentence[6 + hist_offset],
                             out new_key))
                 {
-                    return EventStateChange.Invalid;
+                    return EventStateChange.Failed;
                 }
 
 
                 if (!GetSeverity(sentence[7 + hist_offset]))
                 {
-                    return EventStateChange.Invalid;
+                    return EventStateChange.Failed;
                 }
 
                 if (!GetState(sentence[8 + hist_offset], out new_state))
                 {
-                    return EventStateChange.Invalid;
+                    return EventStateChange.Failed;
                 }
 
                 if (!GetActivationCounter(sentence[9 + hist_offset], out new_count))
                 {
-                    return EventStateChange.Invalid;
+                    return EventStateChange.Failed;
                 }
 
                 if (!GetAutoAck(sentence[10 + hist_offset]))
                 {
-                    return EventStateChange.Invalid;
+                    return EventStateChange.Failed;
                 }
 
                 if (!GetMessageAndSource(sentence[11 + hist_offset]))
                 {
-                    return EventStateChange.Invalid;
+                    return EventStateChange.Failed;
                 }
 
                 // Operating modes...
                 if (IsNew)
                 {
-                    changed |= EventStateChange.NewActivation;
+                    changed |= EventStateChange.New;
                     // State must be assigned before IsAcknowledged is read on the next line,
                     // because that check reflects the new state.
                     State = new_state;
@@ -485,7 +485,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
                     // Check activation counter.
                     if (ActivationCounter != new_count)
                     {
-                        changed |= EventStateChange.ActivationInSameGroup;
+                        changed |= EventStateChange.Count;
                         // The stored counter is capped at 99, but the comparison above uses the
                         // raw value. A count above 99 therefore reports a change on every
                         // sentence.
@@ -494,20 +494,20 @@ namespace Taltezo.HmiLib.ICD.Alarms
 
                     // Allow transition to active even if already active.
                     // Detect changes over time with the timetag.
-                    if ((new_state & EventState.Condition) != (State & EventState.Condition))
+                    if ((new_state & EventState.Active) != (State & EventState.Active))
                     {
                         // New activation
-                        changed |= EventStateChange.BecameActive;
+                        changed |= EventStateChange.Activation;
                     }
                     else
                     {
-                        changed &= ~EventStateChange.BecameActive;
+                        changed &= ~EventStateChange.Activation;
                     }
 
                     if ((new_state & EventState.Acknowledged) != (State & EventState.Acknowledged))
                     {
                         // Changed acknowledge status (automatically or not)
-                        changed |= EventStateChange.Acknowledged;
+                        changed |= EventStateChange.Acknowledge;
                         // Acknowledgement detail is filled in only if none was recorded yet. An
                         // earlier operator acknowledgement is kept.
                         if (AcknowledgedTime == null)
@@ -518,7 +518,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
                     }
                     else
                     {
-                        changed &= ~EventStateChange.Acknowledged;
+                        changed &= ~EventStateChange.Acknowledge;
                     }
 
                     State = new_state;
@@ -527,17 +527,17 @@ namespace Taltezo.HmiLib.ICD.Alarms
                     // flagged as Restored, although TimeTag itself is only set for a new alarm.
                     if (TimeTag.Value.Equals(new_key.TimeTag))
                     {
-                        changed &= ~EventStateChange.Restored;
+                        changed &= ~EventStateChange.Time;
                     }
                     else
                     {
-                        changed |= EventStateChange.Restored;
+                        changed |= EventStateChange.Time;
                     }
                 }
 
                 // This runs after State is updated, so IsActive and IsAcknowledged reflect the
                 // incoming sentence.
-                if (AutoAck && !IsActive && (changed & (EventStateChange.NewActivation | EventStateChange.BecameActive)) != 0 && !IsAcknowledged)
+                if (AutoAck && !IsActive && (changed & (EventStateChange.New | EventStateChange.Activation)) != 0 && !IsAcknowledged)
                 {
                     AcknowledgedBy = "Automatic";
                     AcknowledgedTime = GPSTime.UtcNow;
@@ -546,7 +546,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
                     // assignment up would change this branch and the ones before it.
                     if (!IsNew) // New activation handled above
                     {
-                        changed |= EventStateChange.Acknowledged;
+                        changed |= EventStateChange.Acknowledge;
                     }
                 }
 

@@ -12,14 +12,14 @@ namespace Taltezo.HmiLib.Models.DataEntities
         /// <summary>
         /// Every sensor starts Down, and the GNSS list starts with a single Down entry.
         /// </summary>
-        private SensorStatus _imuStatus = SensorStatus.Down;
-        private SensorStatus _gyroStatus = SensorStatus.Down;
+        private SensorStatus _imuStatus = SensorStatus.Invalid;
+        private SensorStatus _gyroStatus = SensorStatus.Invalid;
         private readonly List<SensorStatus> _gnssStatusCollection;
-        private SensorStatus _linkStatus = SensorStatus.Down;
+        private SensorStatus _linkStatus = SensorStatus.Invalid;
 
         public SystemSensorStatus()
         {
-            this._gnssStatusCollection = new List<SensorStatus> { SensorStatus.Down };
+            this._gnssStatusCollection = new List<SensorStatus> { SensorStatus.Invalid };
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Taltezo.HmiLib.Models.DataEntities
             SensorStatus imu = NEDMUtilities.ConvertStatusIndicatorFlag(sensorStatus.Imu.Status);
 
             // Extract the Gyro data
-            var gyro = SensorStatus.Down;
+            var gyro = SensorStatus.Invalid;
             // The best enabled gyro wins in the order OK, Degraded, Unknown, Down; once OK, later
             // gyros change nothing. Down when no gyro is enabled.
             for (int gyro_no = 0; gyro_no < sensorStatus.Gyro.Length; gyro_no++)
@@ -99,15 +99,15 @@ namespace Taltezo.HmiLib.Models.DataEntities
                     SensorStatus g = NEDMUtilities.ConvertStatusIndicatorFlag(sensorStatus.Gyro[gyro_no].Status);
                     switch (gyro)
                     {
-                        case SensorStatus.Degraded:
-                            if (g == SensorStatus.OK)
+                        case SensorStatus.Reduced:
+                            if (g == SensorStatus.Normal)
                                 gyro = g;
                             break;
                         case SensorStatus.Unknown:
-                            if (g == SensorStatus.OK || g == SensorStatus.Degraded)
+                            if (g == SensorStatus.Normal || g == SensorStatus.Reduced)
                                 gyro = g;
                             break;
-                        case SensorStatus.Down:
+                        case SensorStatus.Invalid:
                             gyro = g;
                             break;
                     }
@@ -115,7 +115,7 @@ namespace Taltezo.HmiLib.Models.DataEntities
             }
 
             // Extract the Link data
-            var linkStatus = SensorStatus.Down;
+            var linkStatus = SensorStatus.Invalid;
             // The last enabled link wins; Down when none is enabled.
             for (int dgnss_no = 0; dgnss_no < sensorStatus.Link.Length; dgnss_no++)
             {

@@ -287,13 +287,13 @@ namespace Taltezo.HmiLib.Models.NavEngine
             switch (pvt.IntegrityFlag)
             {
                 case SxIntFlag.Ok:
-                    IntegrityStatus = SystemStatus.Ok;
+                    IntegrityStatus = SystemStatus.Safe;
                     break;
                 case SxIntFlag.Warning:
-                    IntegrityStatus = SystemStatus.Warning;
+                    IntegrityStatus = SystemStatus.Caution;
                     break;
                 case SxIntFlag.Alarm:
-                    IntegrityStatus = SystemStatus.Alarm;
+                    IntegrityStatus = SystemStatus.Unsafe;
                     break;
             }
             _PVTSensorStatus = NEDMUtilities.ConvertSystemStatusFlag(pvt.StatusPosVel);
@@ -522,10 +522,10 @@ namespace Taltezo.HmiLib.Models.NavEngine
           get {
             // Neither differential flag gives Alarm, exactly one gives Warning, and both give Ok.
             if (!DGlonass && !DGPS)
-              return SystemStatus.Alarm;
+              return SystemStatus.Unsafe;
             if (DGlonass ^ DGPS)
-              return SystemStatus.Warning;
-            return SystemStatus.Ok;
+              return SystemStatus.Caution;
+            return SystemStatus.Safe;
           }
         }
 

@@ -504,8 +504,8 @@ namespace Taltezo.HmiLib.Views.Controls
             {
                 switch (PVTSensorStatus)
                 {
-                    case SensorStatus.OK: return CaldeviaBrushes.SafeBackground;
-                    case SensorStatus.Caution: return CaldeviaBrushes.CautionBackground;
+                    case SensorStatus.Normal: return CaldeviaBrushes.SafeBackground;
+                    case SensorStatus.Reduced: return CaldeviaBrushes.CautionBackground;
                     default: return CaldeviaBrushes.UnsafeBackground;
                 }
 

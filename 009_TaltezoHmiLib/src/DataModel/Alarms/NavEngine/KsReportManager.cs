@@ -39,7 +39,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                 if (_reportSource != null)
                 {
                     _reportSource.DataArrived -= _dataEventHandler;
-                    if (_reportSource.Status == DataClientStatus.Opened)
+                    if (_reportSource.Status == DataClientStatus.Connected)
                         _reportSource.Disconnect(); 
                 }               
                 _reportSource = value;

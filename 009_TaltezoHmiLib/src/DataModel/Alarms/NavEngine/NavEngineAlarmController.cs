@@ -160,7 +160,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
         /// </summary>
         public void Disconnect()
         {
-            if(DataSource.Status != DataClientStatus.NotConnected)
+            if(DataSource.Status != DataClientStatus.Disconnected)
                 DataSource.Disconnect();
         }
         #endregion Connection do NavEngine
@@ -453,7 +453,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     GetAlarmHistoryFromNavEngine();
                     break;
 
-                case Services.Nmea.DataClientStatus.NotConnected:
+                case Services.Nmea.DataClientStatus.Disconnected:
                     break;
             }
         }
@@ -536,9 +536,9 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
 
                             // Only entries whose update changed the alarm's state go into history.
                             // Acknowledge-only changes are skipped.
-                            if (state != EventStateChange.Invalid &&
+                            if (state != EventStateChange.Failed &&
                                 state != EventStateChange.NoChange &&
-                                state != EventStateChange.AckStateChanged)
+                                state != EventStateChange.Acknowledge)
                             {
                                 AlarmHistoryKey ahk = new AlarmHistoryKey(newEntry.Key, newEntry.State, (DateTime)newEntry.TimeTag);
 
@@ -582,11 +582,11 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
 
             // Activated, Deactivated and Stateless map to 0, 1 and 2. Any other category keeps 0,
             // the same as Activated.
-            if (state == EventCategory.Activated)
+            if (state == EventCategory.Activation)
                 stateNumber = 0;
-            if (state == EventCategory.Deactivated)
+            if (state == EventCategory.Deactivation)
                 stateNumber = 1;
-            if (state == EventCategory.Stateless)
+            if (state == EventCategory.Once)
                 stateNumber = 2;
             
             // Casting to uint makes negative IDs very large, so they fail this check too. Accepted
@@ -941,11 +941,11 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                 if( hmita.SendToNavEngine )
                 {
                     if (alm.Stateless)
-                        SendAsyncEventToNavEngine(alm, EventCategory.Stateless, callback);
+                        SendAsyncEventToNavEngine(alm, EventCategory.Once, callback);
                     else if (alm.IsActive)
-                        SendAsyncEventToNavEngine(alm, EventCategory.Activated, callback);
+                        SendAsyncEventToNavEngine(alm, EventCategory.Activation, callback);
                     else
-                        SendAsyncEventToNavEngine(alm, EventCategory.Deactivated, callback);
+                        SendAsyncEventToNavEngine(alm, EventCategory.Deactivation, callback);
                 }
             }
         }
@@ -967,7 +967,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
         /// <param name="change"></param>
         private void HandleEvent(IAlarmEntry entry, EventStateChange change)
         {
-            if (change == EventStateChange.Invalid)
+            if (change == EventStateChange.Failed)
                 return;
 
             if (change != EventStateChange.NoChange)
@@ -1009,14 +1009,14 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     {
                         // A stateless entry that has no listed predecessor is not added. change is
                         // reset to NoChange before the notification checks below.
-                        if (entry.State == EventState.Stateless && entry.Stateless)
+                        if (entry.State == EventState.InactiveUnack && entry.Stateless)
                             change = EventStateChange.NoChange;
                         else
                             events.Add(entry.Key, entry);
                     }
                 }
 
-                if ((change & (EventStateChange.State | EventStateChange.StateAndAck)) != 0)
+                if ((change & (EventStateChange.Activation | EventStateChange.New)) != 0)
                 {
                     if (entry.IsActive && alarmActivated != null)
                         alarmActivated(this, new AlarmEntryEventArgs<IAlarmEntry> { Alarm = entry });
@@ -1024,10 +1024,10 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                         alarmDeactivated(this, new AlarmEntryEventArgs<IAlarmEntry> { Alarm = entry });
                 }
 
-                if ((change & (EventStateChange.Ack | EventStateChange.StateAndAck)) != 0 && entry.IsAcknowledged && alarmAcknowledged != null)
+                if ((change & (EventStateChange.Acknowledge)) != 0 && entry.IsAcknowledged && alarmAcknowledged != null)
                     alarmAcknowledged(this, new AlarmEntryEventArgs<IAlarmEntry> { Alarm = entry });
 
-                if ((change & EventStateChange.Occurence) != 0 && alarmCountUpdated != null)
+                if ((change & EventStateChange.Count) != 0 && alarmCountUpdated != null)
                     alarmCountUpdated(this, new AlarmEntryEventArgs<IAlarmEntry> { Alarm = entry });
 
                 // The panels are refreshed before both lists are trimmed, and EventListChanged is
@@ -1315,7 +1315,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     retVal = ica.Acknowledge(ica.FromHistory ? "History" : "Automatic", GPSTime.UtcNow, false);
                     if (retVal)
                     {
-                        HandleEvent(alm, EventStateChange.Ack);
+                        HandleEvent(alm, EventStateChange.Acknowledge);
                         UpdateUnacked();
                         UpdateActive();
                     }
@@ -1350,7 +1350,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                 retVal = alm.Acknowledge(ica != null && ica.AutoAck ? "ONCE alarm" : Environment.UserName);
                 if (retVal)
                 {
-                    HandleEvent(alm, EventStateChange.Ack);
+                    HandleEvent(alm, EventStateChange.Acknowledge);
                     UpdateUnacked();
                     UpdateActive();
                 }
@@ -1402,7 +1402,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     WorkerManager.Instance.RegisterForProcessing(
                         new Worker.WorkerAction(AcknowledgeIcdEventToNavEngine),
                         alm,
-                        EventCategory.Acknowledged,
+                        EventCategory.Acknowledge,
                         callback);
                 }
                 else
@@ -1410,7 +1410,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     retVal = ica.Acknowledge(ica.FromHistory ? "History" : "Automatic", GPSTime.UtcNow, false);
                     if (retVal)
                     {
-                        HandleEvent(alm, EventStateChange.Ack);
+                        HandleEvent(alm, EventStateChange.Acknowledge);
                         UpdateUnacked();
                         UpdateActive();
                     }
@@ -1423,7 +1423,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     WorkerManager.Instance.RegisterForProcessing(
                         new Worker.WorkerAction(AcknowledgeHmiEventToNavEngine),
                         alm,
-                        EventCategory.Acknowledged,
+                        EventCategory.Acknowledge,
                         callback);
                 }
                 else
@@ -1431,7 +1431,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     retVal = alm.Acknowledge(ica != null && ica.AutoAck ? "ONCE alarm" : Environment.UserName);
                     if (retVal)
                     {
-                        HandleEvent(alm, EventStateChange.Ack);
+                        HandleEvent(alm, EventStateChange.Acknowledge);
                         UpdateUnacked();
                         UpdateActive();
                     }
@@ -1446,7 +1446,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
             WorkerManager.Instance.RegisterForProcessing(
                 new Worker.WorkerAction(MuteAlarmsInNavEngine),
                 null,
-                EventCategory.Acknowledged,
+                EventCategory.Acknowledge,
                 null);
         }
 
