@@ -16,6 +16,11 @@ namespace Taltezo.UI.Drawing
         Seatrack,
         Custom,
         Rov,
-        Transponder
+        Transponder,
+        // Own-ship symbols of the compass display
+        TriangleShape,
+        TriangleShapeFilled,
+        ArrowShape,
+        GhostShape
     }
 }

@@ -73,9 +73,9 @@ namespace Taltezo.HmiLib.Models.DataEntities
 
             // Shape, Length and Beam changes set doDimensionUpdate. The event is raised once,
             // after every property has been updated.
-            if (Shape != SymbolShape.Vessel)
+            if (Shape != SymbolShape.Ship)
             {
-                Shape = SymbolShape.Vessel;
+                Shape = SymbolShape.Ship;
                 result = true;
                 doDimensionUpdate = true;
             }

@@ -89,7 +89,7 @@ namespace Taltezo.HmiLib.Models.DataEntities
 
                 case RovVesselType.Transponder:
                 default:
-                    this.Shape = SymbolShape.Transducer;
+                    this.Shape = SymbolShape.Transponder;
                     break;
             }
             

@@ -318,13 +318,13 @@ namespace Taltezo.HmiLib.VesselShape.Common
                 case SymbolShape.Rig:
                     shapeType = eVesselShape.VS_RIG;
                     break;
-                case SymbolShape.Jackup3Leg:
+                case SymbolShape.Jackup_3_Leg:
                     shapeType = eVesselShape.VS_JACKUP3;
                     break;
-                case SymbolShape.Jackup4Leg:
+                case SymbolShape.Jackup_4_Leg:
                     shapeType = eVesselShape.VS_JACKUP4;
                     break;
-                case SymbolShape.Vessel:
+                case SymbolShape.Ship:
                 default:
                     shapeType = eVesselShape.VS_SHIP;
                     break;

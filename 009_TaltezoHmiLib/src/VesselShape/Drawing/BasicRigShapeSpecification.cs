@@ -26,7 +26,7 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
         /// </summary>
         public override SymbolShape VesselShape
         {
-            get { return SymbolShape.OwnRig; }
+            get { return SymbolShape.Rig; }
         }
 
         public override IVesselShapeImplementation CreateImplementation()

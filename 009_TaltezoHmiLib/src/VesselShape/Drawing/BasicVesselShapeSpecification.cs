@@ -29,7 +29,7 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 
 		public virtual SymbolShape VesselShape
 		{
-			get { return SymbolShape.Elliptical; }
+			get { return SymbolShape.Ship; }
 		}
 
 		public SizeF3D VesselWorldSize

@@ -365,13 +365,13 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
                 case SymbolShape.Custom:
                     shape = new BasicCustomShapeSpecification(shapeDrawingFormat);
                     break;
-                case SymbolShape.Jackup3LegMobileOffshoreUnit:
+                case SymbolShape.Jackup_3_Leg:
                     shape = new BasicJackup3LegShapeSpecification();
                     break;
-                case SymbolShape.Jackup4LegMobileOffshoreUnit:
+                case SymbolShape.Jackup_4_Leg:
                     shape = new BasicJackup4LegShapeSpecification();
                     break;
-                case SymbolShape.RigMobileOffshoreUnit:
+                case SymbolShape.Rig:
                     shape = new BasicRigShapeSpecification();
                     break;
                 default:
