@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+
+namespace CommonCode
+{
+    /// <summary>
+    /// Plays a recorded receiver session back as if it came from a receiver: option 0 is the demo
+    /// file built into the program, option 1 a file the user chose. Lines are handed on one second
+    /// at a time (a second starts at each GGA sentence) and the file starts over at its end. Nothing
+    /// answers commands, so Connected is never raised; the demo mode is entered by its caller.
+    /// </summary>
+    public class GPSFileStream : ISerialStream
+    {
+        public const string BuiltInDemoResource = "CommonCode.DemoData.txt";
+        private int option;
+        private string fileName = "";
+        private volatile bool open;
+        private DateTime lastData = DateTime.Now;
+
+        public event StringChangedEventArgs PropertyChanged;
+        public event NewSerialDataEventArgs NewSerialDataReceived;
+        public event EventHandler SearchCancelled;
+        public event EventHandler SearchStarted;
+        public event EventHandler Connected;
+        public event QuerySettingsEventArgs QuerySettings;
+
+        public bool IgnoreTimeout { get; set; }
+        public bool IsOpen { get { return open; } }
+        public TimeSpan TimeSinceDataReceived { get { return DateTime.Now - lastData; } }
+
+        public void SetConnection(int Option, string Filename)
+        {
+            option = Option;
+            fileName = Filename ?? "";
+        }
+
+        private List<string> ReadLines()
+        {
+            TextReader reader;
+            if (option == 1 && fileName.Length > 0)
+                reader = new StreamReader(fileName);
+            else
+                reader = new StreamReader(typeof(GPSFileStream).Assembly.GetManifestResourceStream(BuiltInDemoResource));
+            var lines = new List<string>();
+            using (reader)
+            {
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                    if (line.Trim().Length > 0) lines.Add(line.Trim());
+            }
+            return lines;
+        }
+
+        public void Open()
+        {
+            List<string> lines;
+            try
+            {
+                lines = ReadLines();
+            }
+            catch (Exception ex)
+            {
+                if (PropertyChanged != null) PropertyChanged(this, "Status1", ex.Message);
+                if (SearchCancelled != null) SearchCancelled(this, EventArgs.Empty);
+                return;
+            }
+            open = true;
+            if (SearchStarted != null) SearchStarted(this, EventArgs.Empty);
+            if (PropertyChanged != null) PropertyChanged(this, "Status1", "Playing " + (option == 1 ? fileName : "the built-in demo data"));
+            new Thread(() => Play(lines)) { IsBackground = true }.Start();
+        }
+
+        private void Play(List<string> lines)
+        {
+            var second = new StringBuilder();
+            while (open && lines.Count > 0)
+            {
+                foreach (string line in lines)
+                {
+                    if (!open) return;
+                    if (line.Contains("GGA,") && second.Length > 0)
+                    {
+                        Deliver(second.ToString());
+                        second.Length = 0;
+                        Thread.Sleep(1000);
+                    }
+                    second.Append(line + "\r\n");
+                }
+            }
+        }
+
+        private void Deliver(string text)
+        {
+            byte[] b = Encoding.ASCII.GetBytes(text);
+            lastData = DateTime.Now;
+            if (NewSerialDataReceived != null) NewSerialDataReceived(this, b, b.Length);
+        }
+
+        /// <summary>A recording cannot take commands; they are shown in the terminal only.</summary>
+        public void WriteLine(string str)
+        {
+            GPSDatabase.Instance.AddToTerminalData(str + "\r\n");
+        }
+
+        public void WriteBytes(byte[] inbytes, int size)
+        {
+        }
+
+        public void Close()
+        {
+            open = false;
+        }
+
+        public void ResetConnectionTimer()
+        {
+            lastData = DateTime.Now;
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using CommonCode;
+using Xunit;
+
+namespace TalteDor.Tests
+{
+    [Collection("receiver")]
+    public class TransportTests
+    {
+        private readonly SimulatedReceiver sim;
+        private readonly GPSDatabase db = GPSDatabase.Instance;
+
+        public TransportTests(SimulatedReceiver sim)
+        {
+            this.sim = sim;
+            sim.Server.Receiver.Silent = false;
+            sim.Server.Receiver.Reset();
+            db.Initialize();
+        }
+
+        private SerialConnection OpenCAN()
+        {
+            var factory = new CANFactory();
+            factory.SetConnection("PCAN_USB 1 (51h)", "PCAN_USB 1 (51h)", "250000");
+            SerialConnection c = factory.GetSerialConnection();
+            c.Stream.Open();
+            return c;
+        }
+
+        private void AssertReceiverData()
+        {
+            Assert.True(Wait.For(() => db.Latitude > 50.9 && db.DataVectorConfig.fHeading > 0, 10), "no position or heading");
+            Assert.Equal(12345678, db.SerialNumber);
+            Assert.InRange(db.Latitude, 50.99, 51.01);
+            Assert.InRange(db.Longitude, -114.01, -113.99);
+            Assert.InRange(db.DataVectorConfig.fHeading, Math.Max(0, sim.Server.Receiver.Heading - 20), 360);
+        }
+
+        [Fact]
+        public void CanConnectionReadsPositionHeadingAndSerialNumber()
+        {
+            SerialConnection c = OpenCAN();
+            try
+            {
+                Assert.True(c.Stream.IsOpen);
+                AssertReceiverData();
+                Assert.Equal("VS33", db.ReceiverEngine);
+                Assert.True(Wait.For(() => db.iSatsTracked == 10, 5));
+            }
+            finally
+            {
+                c.Stream.Close();
+            }
+        }
+
+        [Fact]
+        public void CommandThroughCanPortChangesTheSettingAndReadsBack()
+        {
+            SerialConnection c = OpenCAN();
+            try
+            {
+                Assert.Equal("0", db.DataVectorConfig.HBias);
+                c.Stream.WriteLine("$JATT,HBIAS,2.5");
+                Assert.Equal("2.5", sim.Server.Receiver.Get("HBIAS"));
+                Assert.Equal("2.5", db.DataVectorConfig.HBias);
+                Assert.Contains("$>JATT,HBIAS,2.5", db.TerminalData);
+            }
+            finally
+            {
+                c.Stream.Close();
+            }
+        }
+
+        [Fact]
+        public void TcpConnectionDeliversTheSameData()
+        {
+            var factory = new SocketFactory();
+            factory.SetConnection("127.0.0.1", sim.Server.TextPort.ToString());
+            SerialConnection c = factory.GetSerialConnection();
+            bool connected = false;
+            c.Stream.Connected += (s, e) => connected = true;
+            c.Stream.Open();
+            try
+            {
+                Assert.True(Wait.For(() => connected, 15), "no receiver found over TCP");
+                AssertReceiverData();
+                Assert.Equal("YES", db.DataVectorConfig.GyroAid);
+                Assert.True(Wait.For(() => db.iSatsTracked == 10, 5));
+            }
+            finally
+            {
+                c.Stream.Close();
+            }
+        }
+
+        [Fact]
+        public void BuiltInDemoFileDeliversTheSameData()
+        {
+            var factory = new FileStreamFactory();
+            factory.SetConnection(0, "");
+            SerialConnection c = factory.GetSerialConnection();
+            c.Stream.Open();
+            try
+            {
+                Assert.True(Wait.For(() => db.Latitude > 50.9 && db.DataVectorConfig.fHeading > 0, 5));
+                Assert.Equal(12345678, db.SerialNumber);
+                Assert.InRange(db.Latitude, 50.99, 51.01);
+                Assert.True(Wait.For(() => db.iSatsTracked == 10, 5));
+            }
+            finally
+            {
+                c.Stream.Close();
+            }
+        }
+
+        [Fact]
+        public void SilentReceiverOnCanEndsInTheSearchTimeout()
+        {
+            sim.Server.Receiver.Silent = true;
+            var factory = new CANFactory();
+            factory.SetConnection("PCAN_USB 1 (51h)", "PCAN_USB 1 (51h)", "250000");
+            SerialConnection c = factory.GetSerialConnection();
+            bool cancelled = false, connected = false;
+            c.Stream.SearchCancelled += (s, e) => cancelled = true;
+            c.Stream.Connected += (s, e) => connected = true;
+            DateTime start = DateTime.Now;
+            c.Stream.Open();
+            Assert.True(cancelled);
+            Assert.False(connected);
+            Assert.InRange((DateTime.Now - start).TotalSeconds, 55, 90);
+            Assert.False(c.Stream.IsOpen);
+        }
+    }
+}
