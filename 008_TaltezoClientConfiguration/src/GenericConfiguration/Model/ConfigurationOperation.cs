@@ -1,5 +1,4 @@
 using System;
-using StxApplicationFW.Commands;
 
 namespace Taltezo.ClientConfiguration.GenericConfiguration.Model
 {

@@ -2,7 +2,6 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity
 {
     using System;
     using Taltezo.HmiLib.VesselShape.Model;
-    using Taltezo.HmiLib.VesselShape.Model.Vessel.SailingProperties;
     using Taltezo.Services.i18n;
 
     public class ConfigurationParameter : IStorageParameter
@@ -65,12 +64,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity
                         // value never throws a validation error.
                         if (Value == null || !Value.Equals(value))
                         {
-                            ValidationResult result = ValidationResult.Valid;
+                            ValidationResult result = ValidationResult.Success;
                             if (_validator != null)
                             {
                                 result = _validator.ValidateValue(value);
                             }
-                            if (result == ValidationResult.Valid)
+                            if (result == ValidationResult.Success)
                             {
                                 _value = value;
                             }
