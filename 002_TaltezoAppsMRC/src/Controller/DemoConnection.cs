@@ -47,7 +47,7 @@ namespace Taltezo.Apps.MRC.Controller
             string nmeaSentence = string.Empty;
             switch (type)
             {
-                case MruInfoRequestType.MruTime:
+                case MruInfoRequestType.Clock:
                     // The clock value is whole seconds since the Unix epoch in UTC; the cast drops
                     // any fraction.
                     DateTime Origin = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
@@ -60,10 +60,10 @@ namespace Taltezo.Apps.MRC.Controller
                 case MruInfoRequestType.MruType:
                     nmeaSentence = string.Format(ENFormat.FrameworkCulture, NMEA_FORMAT, "MRUTYPE", "5+");
                     break;
-                case MruInfoRequestType.MruVersion:
+                case MruInfoRequestType.SW_Version:
                     nmeaSentence = string.Format(ENFormat.FrameworkCulture, NMEA_FORMAT, "SW_VER", "530");
                     break;
-                case MruInfoRequestType.MruStatus:
+                case MruInfoRequestType.Status:
                     nmeaSentence = string.Format(ENFormat.FrameworkCulture, NMEA_FORMAT, "STATUS", "1");
                     break;
             }

@@ -31,7 +31,7 @@ namespace Taltezo.Apps.MRC.Controller
                 case MruInfoRequestType.MruType:
                     nmeaSentence = string.Format(ENFormat.FrameworkCulture, NMEA_FORMAT, "MRUTYPE", "R3");
                     break;
-                case MruInfoRequestType.MruVersion:
+                case MruInfoRequestType.SW_Version:
                     nmeaSentence = string.Format(ENFormat.FrameworkCulture, NMEA_FORMAT, "SW_VER", "5301");
                     break;
                 default:

@@ -200,7 +200,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Configuration
                 _configFile = new MruConfigFile();
                 using (FileStream defaultFile = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
-                    return _configFile.ReadFile(defaultFile, IMUType.Mru5, true);
+                    return _configFile.ReadFile(defaultFile, IMUType.MRU_5, true);
                 }
             }
             else

@@ -49,7 +49,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
         /// </summary>
         public override AnalogPortType SupportedTypes
         {
-            get { return AnalogPortType.GainOffset; }
+            get { return AnalogPortType.Function; }
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
             // turned into null, and any other exception propagates.
             try
             {
-                return new MrcAnalogPortSetup(channel) { SourceID = source, Option = option, Gain = gain, Offset = offset, Type = AnalogPortType.GainOffset, ValueType = AnalogValueType.RadianUnsigned };
+                return new MrcAnalogPortSetup(channel) { SourceID = source, Option = option, Gain = gain, Offset = offset, Type = AnalogPortType.Function, ValueType = AnalogValueType.RadianUnsigned };
             }
             catch (ArgumentException)
             {
@@ -220,7 +220,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
         /// <returns>Short status string of the analog port</returns>
         public override string ToDisplayString()
         {
-            if (Type == AnalogPortType.GainOffset)
+            if (Type == AnalogPortType.Function)
             {
                 return string.Format(ENFormat.FrameworkCulture, "{0}: Gain:{1:0.0000} Offset:{2:0.0000}", Channel, Gain, Offset);
             }
@@ -235,7 +235,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
             string physicalName = NavEngineInterfaceMapper.Instance.GetPhysicalName(Channel);
             string source = SourceID.ToString(ENFormat.FrameworkCulture);
 
-            if (Type == AnalogPortType.GainOffset)
+            if (Type == AnalogPortType.Function)
             {
                 // The source is right-aligned to 3 characters and the numbers to 8 characters with
                 // 4 decimals. Example: "ANA1 0  12   1.0000   0.0000".

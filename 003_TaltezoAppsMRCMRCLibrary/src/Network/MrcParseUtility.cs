@@ -15,37 +15,37 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
             switch (candidate.ToUpperInvariant())
             {
                 case "OFF":
-                    return Mru5pProtocols.Off;
+                    return Mru5pProtocols.MRU5P_P_OFF;
                 case "LISTEN":
-                    return Mru5pProtocols.Listen;
+                    return Mru5pProtocols.MRU5P_P_LISTEN;
                 case "MRUBIN":
-                    return Mru5pProtocols.BinaryNormal;
+                    return Mru5pProtocols.MRU5P_P_MRUBIN;
                 case "NMEAP":
-                    return Mru5pProtocols.NmeaProprietary;
+                    return Mru5pProtocols.MRU5P_P_NMEAP;
                 case "NMEAN":
                     return Mru5pProtocols.Nmea0182;
                 case "SOUND":
-                    return Mru5pProtocols.Sounder;
+                    return Mru5pProtocols.MRU5P_P_SOUND;
                 case "TSS1":
-                    return Mru5pProtocols.Tss1;
+                    return Mru5pProtocols.MRU5P_P_TSS1;
                 case "EM3000":
-                    return Mru5pProtocols.Em3000;
+                    return Mru5pProtocols.MRU5P_P_EM3000;
                 case "ATLAS":
-                    return Mru5pProtocols.Atlas;
+                    return Mru5pProtocols.MRU5P_P_ATLAS;
                 case "BIN23":
-                    return Mru5pProtocols.BinaryProprietary;
+                    return Mru5pProtocols.MRU5P_P_BIN23;
                 case "BIN25":
                     return Mru5pProtocols.BinaryProprietary2x;
                 case "BIN26":
                     return Mru5pProtocols.BinaryProprietary3x;
                 case "PFREE":
-                    return Mru5pProtocols.PFreeHeave;
+                    return Mru5pProtocols.MRU5P_P_PFHEAVE;
                 case "RDID":
                     return Mru5pProtocols.RdiAdcp;
                 // Unknown names fall back to Off rather than failing, so a typo in a file turns
                 // the port off without any message.
                 default:
-                    return Mru5pProtocols.Off;
+                    return Mru5pProtocols.MRU5P_P_OFF;
             }
         }
 
@@ -57,31 +57,31 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
         {
             switch (protocol)
             {
-                case Mru5pProtocols.Off:
+                case Mru5pProtocols.MRU5P_P_OFF:
                     return "OFF";
-                case Mru5pProtocols.Listen:
+                case Mru5pProtocols.MRU5P_P_LISTEN:
                     return "LISTEN";
-                case Mru5pProtocols.BinaryNormal:
+                case Mru5pProtocols.MRU5P_P_MRUBIN:
                     return "MRUBIN";
-                case Mru5pProtocols.NmeaProprietary:
+                case Mru5pProtocols.MRU5P_P_NMEAP:
                     return "NMEAP";
                 case Mru5pProtocols.Nmea0182:
                     return "NMEAN";
-                case Mru5pProtocols.Sounder:
+                case Mru5pProtocols.MRU5P_P_SOUND:
                     return "SOUND";
-                case Mru5pProtocols.Tss1:
+                case Mru5pProtocols.MRU5P_P_TSS1:
                     return "TSS1";
-                case Mru5pProtocols.Em3000:
+                case Mru5pProtocols.MRU5P_P_EM3000:
                     return "EM3000";
-                case Mru5pProtocols.Atlas:
+                case Mru5pProtocols.MRU5P_P_ATLAS:
                     return "ATLAS";
-                case Mru5pProtocols.BinaryProprietary:
+                case Mru5pProtocols.MRU5P_P_BIN23:
                     return "BIN23";
                 case Mru5pProtocols.BinaryProprietary2x:
                     return "BIN25";
                 case Mru5pProtocols.BinaryProprietary3x:
                     return "BIN26";
-                case Mru5pProtocols.PFreeHeave:
+                case Mru5pProtocols.MRU5P_P_PFHEAVE:
                     return "PFREE";
                 case Mru5pProtocols.RdiAdcp:
                     return "RDID";
@@ -101,10 +101,10 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
 
             switch (protocol)
             {
-                case Mru5pProtocols.Atlas:
+                case Mru5pProtocols.MRU5P_P_ATLAS:
                     retVal = "ATLAS";
                     break;
-                case Mru5pProtocols.BinaryProprietary:
+                case Mru5pProtocols.MRU5P_P_BIN23:
                     retVal = "Seapath Binary 23";
                     break;
                 case Mru5pProtocols.BinaryProprietary2x:
@@ -113,31 +113,31 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
                 case Mru5pProtocols.BinaryProprietary3x:
                     retVal = "Seapath Binary 26";
                     break;
-                case Mru5pProtocols.Em3000:
+                case Mru5pProtocols.MRU5P_P_EM3000:
                     retVal = "Simrad EM 3000";
                     break;
-                case Mru5pProtocols.Listen:
+                case Mru5pProtocols.MRU5P_P_LISTEN:
                     retVal = "Listen";
                     break;
-                case Mru5pProtocols.BinaryNormal:
+                case Mru5pProtocols.MRU5P_P_MRUBIN:
                     retVal = "MRU normal";
                     break;
-                case Mru5pProtocols.NmeaProprietary:
+                case Mru5pProtocols.MRU5P_P_NMEAP:
                     retVal = "NMEA proprietary";
                     break;
                 case Mru5pProtocols.Nmea0182:
                     retVal = "NMEA normal";
                     break;
-                case Mru5pProtocols.Off:
+                case Mru5pProtocols.MRU5P_P_OFF:
                     retVal = "Off";
                     break;
-                case Mru5pProtocols.PFreeHeave:
+                case Mru5pProtocols.MRU5P_P_PFHEAVE:
                     retVal = "PFreeHeave";
                     break;
-                case Mru5pProtocols.Sounder:
+                case Mru5pProtocols.MRU5P_P_SOUND:
                     retVal = "Sounder";
                     break;
-                case Mru5pProtocols.Tss1:
+                case Mru5pProtocols.MRU5P_P_TSS1:
                     retVal = "TSS1";
                     break;
                 case Mru5pProtocols.RdiAdcp:

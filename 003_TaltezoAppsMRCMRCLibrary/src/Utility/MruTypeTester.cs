@@ -20,5 +20,22 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Utility
 
             return false;
         }
+
+        /// <summary>
+        /// The type an MRUTYPE answer names: "5+" an MRU 5+, "5" an MRU 5, "R3" an MGC R3.
+        /// </summary>
+        public static IMUType FromInfo(string mruType)
+        {
+            switch ((mruType ?? string.Empty).Trim().ToUpperInvariant())
+            {
+                case "5+":
+                    return IMUType.MRU_5P;
+                case "5":
+                    return IMUType.MRU_5;
+                case "R3":
+                    return IMUType.MGC3;
+            }
+            return IMUType.Unknown;
+        }
     }
 }
