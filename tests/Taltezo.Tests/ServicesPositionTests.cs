@@ -1,0 +1,30 @@
+using System;
+using Taltezo.Services.Conversion;
+using Taltezo.Services.GeoLib;
+using Xunit;
+
+namespace Taltezo.Tests
+{
+    /// <summary>Position text as the formatters write it and the parsers read it.</summary>
+    public class ServicesPositionTests
+    {
+        [Fact]
+        public void PositionFormattedAndParsedBack()
+        {
+            double lat = -33.8568, lon = 151.2153;
+            var g = new Geog(Units.DegToRad(lat), Units.DegToRad(lon), 12.5);
+            Assert.Equal("S 33°51'24.48\"", Position.FormatLatitude(g, 2, PositionFormat.DecimalSeconds));
+            Assert.Equal("E 151°12.9180'", Position.FormatLongitude(g, 2, PositionFormat.DecimalMinutes));
+
+            PositionFormat saved = Position.CurrentFormat;
+            try
+            {
+                Position.SetCurrentFormat(PositionFormat.DecimalSeconds);
+                Assert.Equal(-lat, Strings.PositionToDegrees(Strings.DegreesToString(lat, false, true)), 5);
+                Position.SetCurrentFormat(PositionFormat.DecimalMinutes);
+                Assert.Equal(lon, Strings.PositionToDegrees(Strings.DegreesToString(lon, false, true)), 5);
+            }
+            finally { Position.SetCurrentFormat(saved); }
+        }
+    }
+}
