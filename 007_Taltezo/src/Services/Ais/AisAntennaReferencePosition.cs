@@ -1,3 +1,5 @@
+using Taltezo.Services.GeoLib;
+
 namespace Taltezo.Services.Ais
 {
     /// <summary>
@@ -25,6 +27,20 @@ namespace Taltezo.Services.Ais
         /// Overall width, C + D.
         /// </summary>
         public int Width { get { return c + d; } }
+
+        /// <summary>
+        /// The antenna relative to the middle of the hull: X forward, Y to starboard, Z 0, in
+        /// metres; null while the length or width is not known.
+        /// </summary>
+        public Cart? AntennaPosition
+        {
+            get
+            {
+                if (Length == 0 || Width == 0)
+                    return null;
+                return new Cart((b - a) / 2.0, (c - d) / 2.0, 0);
+            }
+        }
 
         public void Set(short toBow, short toStern, short toPort, short toStarboard)
         {
