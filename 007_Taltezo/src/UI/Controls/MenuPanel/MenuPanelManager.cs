@@ -7,7 +7,7 @@ namespace Taltezo.UI.Controls.MenuPanel
 {
 	/// <summary>
 	/// Keeps the buttons of a menu panel and the drop-down menu behind each. A button's id is its
-	/// text; a button made for a menu stays disabled until AddMenu takes that menu into use. The
+	/// text; a placeholder button stays disabled until AddMenu takes its menu into use. The
 	/// menus live in the panel's parent, so that they can drop below the panel; the owner lays out
 	/// the buttons on ResizeRequired and places the menus on RelocateRequired.
 	/// </summary>
@@ -60,8 +60,9 @@ namespace Taltezo.UI.Controls.MenuPanel
 		}
 
 		/// <summary>
-		/// Makes a button with the given id in the owner, with an empty menu behind it when
-		/// createMenu is set. The caller adds it to Buttons.
+		/// Makes a button with the given id in the owner, with an empty menu behind it; without
+		/// createMenu it is a disabled placeholder until AddMenu takes its menu into use. The
+		/// caller adds it to Buttons.
 		/// </summary>
 		public MenuButton CreateButton(string id, bool createMenu)
 		{
@@ -69,12 +70,9 @@ namespace Taltezo.UI.Controls.MenuPanel
 			button.Text = id;
 			button.Name = id;
 			button.Appearance = Appearance.Button;
-			button.Enabled = false;
-			if (createMenu)
-			{
-				button.Menu = new CaldeviaMenu();
-				AttachMenu(button);
-			}
+			button.Enabled = createMenu;
+			button.Menu = new CaldeviaMenu();
+			AttachMenu(button);
 			owner.Controls.Add(button);
 			return button;
 		}
@@ -104,11 +102,6 @@ namespace Taltezo.UI.Controls.MenuPanel
 			if (button == null || buttons.Count > maxMenus)
 			{
 				return null;
-			}
-			if (button.Menu == null)
-			{
-				button.Menu = new CaldeviaMenu();
-				AttachMenu(button);
 			}
 			button.InUse = true;
 			button.Enabled = true;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.i18n;
 
-namespace Taltezo.Services.UI.Controls.PositionEditor
+namespace Taltezo.UI.Controls.PositionEditor
 {
 	/// <summary>
 	/// Summary description for DegreeEditor.

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Taltezo.Services.AppFramework;
+using Taltezo.Services.AppFramework.Events;
+using Taltezo.UI.Controls;
+using Xunit;
+
+namespace Taltezo.Tests
+{
+	[Collection("UI")]
+	public class UiAlarmPanelTests
+	{
+		[Fact]
+		public void AlarmGivenToTheTopBarPanelShowsInItsList()
+		{
+			UiTestController app = new UiTestController();
+			using (ApplicationFilter host = new ApplicationFilter(app))
+			{
+				host.Start(ApplicationType.WindowedWindows);
+				host.MainWindow.Show();
+				Application.DoEvents();
+
+				TaltezoHMIAlarm alarm = new TaltezoHMIAlarm(7, EventSeverity.Alarm, DateTime.UtcNow, "Gyro", "Heading lost");
+				app.AlarmView.SetEvents(new List<IAlarmEntry> { alarm }, new Dictionary<AlarmHistoryKey, IAlarmEntry>());
+				Application.DoEvents();
+
+				Control panel = (Control)app.AlarmView;
+				Assert.Contains(panel.Controls.OfType<CaldeviaFillLabel>(), label => label.Visible && label.Text.Trim() == "Heading lost");
+				Assert.Contains(panel.Controls.OfType<CaldeviaFillLabel>(), label => label.Visible && label.Text.Trim() == "Gyro");
+			}
+		}
+	}
+}
