@@ -7,7 +7,7 @@ using Taltezo.UI.Drawing;
 
 namespace Taltezo.ClientConfiguration.Windowed.View
 {
-    public class CommandIfView : BaseView, ICommandIfView
+    public class CommandIfView : BaseView, ICommandIfView, IPortMonitorView
     {
         private System.ComponentModel.IContainer components;
         private CaldeviaLabel stxLabel5;
