@@ -1,0 +1,25 @@
+using System;
+using Taltezo.Services.i18n;
+
+namespace Taltezo.Services.Conversion
+{
+    /// <summary>
+    /// Formats values that have the dimension of electric current (analog output ports).
+    /// </summary>
+    public static class Current
+    {
+        ///<summary>
+        ///Formats a current given in A to the given number of decimals, in mA when useMilliAmpere
+        ///is set; NaN as Strings.FormatNaN gives it.
+        ///</summary>
+        public static String FormatCurrent(double current, int decimals, bool useMilliAmpere)
+        {
+            string format = decimals > 0 ? "0." + new string('0', decimals) : "0";
+            if (Double.IsNaN(current))
+            {
+                return Strings.FormatNaN(format);
+            }
+            return ENFormat.DoubleToString(useMilliAmpere ? current * 1000.0 : current, format);
+        }
+    }
+}
