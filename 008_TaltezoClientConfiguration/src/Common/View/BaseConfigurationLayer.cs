@@ -15,7 +15,7 @@ namespace Taltezo.ClientConfiguration.Common.View
     {
         private string _name;
 
-        private Control _hostControl;
+        private System.Windows.Forms.Control _hostControl;
 
         private Dictionary<int, T> _items;
 
@@ -55,7 +55,7 @@ namespace Taltezo.ClientConfiguration.Common.View
             get { return _items.Values; }
         }
 
-        public Control HostControl
+        public System.Windows.Forms.Control HostControl
         {
             get { return _hostControl; }
         }

@@ -17,7 +17,7 @@ namespace Taltezo.ClientConfiguration.Common.View
         /// <param name="name">Name of the layer.</param>
         /// <param name="hostControl">Parent of the layer</param>
         /// <param name="onScreen">Delegate that converts from meters to pixel</param>
-        public ConfigurationLayer(String name, Control hostControl, ConfigurationDelegates.PixelConversion onScreen)
+        public ConfigurationLayer(String name, System.Windows.Forms.Control hostControl, ConfigurationDelegates.PixelConversion onScreen)
             : base(name, hostControl, onScreen)
         { }
         #endregion

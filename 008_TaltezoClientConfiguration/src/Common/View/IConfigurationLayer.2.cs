@@ -41,7 +41,7 @@ namespace Taltezo.ClientConfiguration.Common.View
         /// <see cref="IConfiguration2dEditor{T}"/> if the layer is to be managed by that 
         /// editor.
         /// </summary>
-        Control HostControl { get; }
+        System.Windows.Forms.Control HostControl { get; }
 
         /// <summary>
         /// Gets or sets the visible state of this layer

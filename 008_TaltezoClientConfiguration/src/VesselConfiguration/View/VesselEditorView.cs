@@ -17,7 +17,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 	using Taltezo.HmiLib.VesselShape.Common;
 	using Taltezo.HmiLib.VesselShape.View;
 	using Taltezo.HmiLib.VesselShape.View.Vessel;
-	using Taltezo.HmiLib.VesselShape.View.ConfigurationDelegates;
+	using static Taltezo.HmiLib.VesselShape.View.ConfigurationDelegates;
 	using Taltezo.HmiLib.VesselShape.View.Vessel.Screen;
 
 	/// <summary>

@@ -13,7 +13,6 @@ using Taltezo.ClientConfiguration.Windowed.View;
 using Taltezo.ClientConfiguration.Windowed.View.VMS;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.HmiLib.VesselShape.Common;
-using Taltezo.HmiLib.VesselShape.Control;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.HmiLib.VesselShape.Model.MonitoringPoint;
 using Taltezo.HmiLib.VesselShape.Model.Vessel;

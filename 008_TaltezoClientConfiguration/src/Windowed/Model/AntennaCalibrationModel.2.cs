@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Taltezo.HmiLib.ICD.Commands.TaltezoICD;
+using static Taltezo.HmiLib.ICD.Commands.TaltezoICD;
 using Taltezo.ClientConfiguration.Windowed.View;
 using Taltezo.Services.Statistics;
 using Taltezo.Services.Conversion;

@@ -1,5 +1,5 @@
 using System;
-using Taltezo.HmiLib.ICD.Commands.TaltezoICD;
+using static Taltezo.HmiLib.ICD.Commands.TaltezoICD;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.Statistics;
 using System.Collections.Generic;

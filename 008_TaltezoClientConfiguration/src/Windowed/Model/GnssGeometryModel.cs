@@ -9,12 +9,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
     using Taltezo.HmiLib.ICD.Commands;
     using Taltezo.HmiLib.VesselShape.Common;
     using Taltezo.HmiLib.VesselShape.Model;
-    using Taltezo.HmiLib.VesselShape.Common.Storage;
     using Taltezo.HmiLib.VesselShape.Model.Vessel;
-    using Taltezo.HmiLib.VesselShape.Receiver;
     using Taltezo.Services.Utils;
     using Taltezo.Services.i18n;
-    using Taltezo.HmiLib.DynamicPositioning.Data;
 
     public class SampleReceivedEventArgs : EventArgs
     {

@@ -1,4 +1,4 @@
-using Taltezo.HmiLib.ICD.Commands.TaltezoICD;
+using static Taltezo.HmiLib.ICD.Commands.TaltezoICD;
 using System;
 using System.Net;
 

@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Timers;
-using Taltezo.HmiLib.ICD.Commands.TaltezoICD;
+using static Taltezo.HmiLib.ICD.Commands.TaltezoICD;
 using Taltezo.Services.Diagnostics;
 
 

@@ -14,7 +14,7 @@ using Taltezo.HmiLib.VesselShape.Drawing;
 using Taltezo.HmiLib.VesselShape.View;
 using Taltezo.HmiLib.VesselShape.View.Vessel;
 using Taltezo.HmiLib.VesselShape.View.Vessel.Screen;
-using Taltezo.HmiLib.VesselShape.View.ConfigurationDelegates;
+using static Taltezo.HmiLib.VesselShape.View.ConfigurationDelegates;
 
 using Taltezo.ClientConfiguration.Properties;
 using Taltezo.ClientConfiguration.Common.View;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Taltezo.HmiLib.ICD.Commands.TaltezoICD;
+using static Taltezo.HmiLib.ICD.Commands.TaltezoICD;
 using Taltezo.UI.Controls.Wizard;
 
 namespace Taltezo.ClientConfiguration.Windowed.View {

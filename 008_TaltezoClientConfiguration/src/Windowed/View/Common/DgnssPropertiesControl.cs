@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.UI.Drawing;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
-using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity.DgnssProperties;
+using static Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity.DgnssProperties;
 using Taltezo.Services.i18n;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Common

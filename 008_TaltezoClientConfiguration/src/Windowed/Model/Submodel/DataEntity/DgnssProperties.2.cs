@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
-using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation.CommunicationModel;
+using static Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation.CommunicationModel;
 using Taltezo.HmiLib.Network;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.i18n;

@@ -5,7 +5,7 @@ using System.IO.Ports;
 using System.Linq;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
-using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation.CommunicationModel;
+using static Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation.CommunicationModel;
 using Taltezo.HmiLib.Network;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services;

@@ -1,6 +1,4 @@
-using Taltezo.Services.LifeCycle;
 using Taltezo.Services.Sensors;
-using Taltezo.Services.Validation;
 using Taltezo.Services.i18n;
 
 namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Taltezo.Services.MRU;
 using Taltezo.Services.Sensors;
-using Taltezo.Services.Configuration.Common;
 using Taltezo.Services.Utils;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.Services.i18n;

@@ -4,7 +4,6 @@ using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.HmiLib.VesselShape.Model;
-using Taltezo.Services.Logging;
 using Taltezo.Services.i18n;
 
 namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation

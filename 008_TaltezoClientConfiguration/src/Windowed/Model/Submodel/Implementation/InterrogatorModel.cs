@@ -4,7 +4,6 @@ using System.Linq;
 using Taltezo.ClientConfiguration.VesselConfiguration.Model;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Model;
-using Taltezo.HmiLib.VesselShape.Model.TransformComponents;
 using Taltezo.HmiLib.VesselShape.Model.Vessel;
 using Taltezo.Services.Utils;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;

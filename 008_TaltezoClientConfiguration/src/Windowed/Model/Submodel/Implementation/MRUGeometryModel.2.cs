@@ -6,7 +6,6 @@ using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.HmiLib.VesselShape.Model.Vessel;
-using Taltezo.HmiLib.VesselShape.View.EventArgument;
 using Taltezo.Services.GeoLib;
 using Taltezo.Services.i18n;
 using Taltezo.Services.Utils;

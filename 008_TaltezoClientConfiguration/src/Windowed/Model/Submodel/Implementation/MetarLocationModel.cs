@@ -7,7 +7,6 @@ using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.HmiLib.VesselShape.Model;
 
 using StringResources=Taltezo.ClientConfiguration.Windowed.Controller.StringResources;
-using Taltezo.Services.Logging;
 
 namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 {

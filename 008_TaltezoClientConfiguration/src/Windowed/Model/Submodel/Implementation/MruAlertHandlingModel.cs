@@ -3,7 +3,6 @@ using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.HmiLib.VesselShape.Model;
-using Taltezo.Services.Logging;
 
 namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 {

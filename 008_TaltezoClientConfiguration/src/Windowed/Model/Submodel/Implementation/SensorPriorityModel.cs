@@ -5,7 +5,6 @@ using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.HmiLib.VesselShape.Model;
-using Taltezo.Services.Math.Geometry;
 using Taltezo.Services.i18n;
 using StringResources=Taltezo.ClientConfiguration.Windowed.Controller.StringResources;
 

@@ -4,11 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity.DgnssProperties;
+using static Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity.DgnssProperties;
 using Taltezo.ClientConfiguration.Windowed.View.Common;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Interface;
-using Taltezo.HmiLib.Network.SerialPortSetup;
+using static Taltezo.HmiLib.Network.SerialPortSetup;
 using Taltezo.UI.Controls;
 
 #endregion

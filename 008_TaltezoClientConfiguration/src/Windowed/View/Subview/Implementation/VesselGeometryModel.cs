@@ -1,9 +1,6 @@
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.HmiLib.Utils;
 using Taltezo.HmiLib.VesselShape.Model;
-using Taltezo.HmiLib.VesselShape.Model.Vessel.Gnss;
-using WindowKeys = Taltezo.ClientConfiguration.Windowed.Enums.WindowKeys;
-using System.Windows;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Interface;
 using Taltezo.Services.Utils;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.HmiLib.Network;
-using Taltezo.HmiLib.Network.SerialPortSetup;
+using static Taltezo.HmiLib.Network.SerialPortSetup;
 using Taltezo.ClientConfiguration.Common;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Interface {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Taltezo.HmiLib.Network.SerialPortSetup;
+using static Taltezo.HmiLib.Network.SerialPortSetup;
 using Taltezo.Services.NetworkSetup;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Interface;

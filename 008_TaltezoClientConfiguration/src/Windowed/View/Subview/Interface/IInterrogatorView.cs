@@ -5,7 +5,7 @@ using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.ClientConfiguration.VesselConfiguration.View;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Interface {
-	public interface IInterrogatorView : IBaseVesselView, IVesselEditor, Common.View.IViewEvents, Common.View.IViewDelegates, ISubView, IDisposable {
+	public interface IInterrogatorView : IBaseVesselView, IVesselEditor, ClientConfiguration.Common.View.IViewEvents, ClientConfiguration.Common.View.IViewDelegates, ISubView, IDisposable {
 		/// <summary>
 		/// Adds one interrogator to the vessel drawing with its ids, serial, name, IP address,
 		/// position, orientation and attached transponders.

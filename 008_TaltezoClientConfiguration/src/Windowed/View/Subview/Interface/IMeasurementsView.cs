@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-using VMS = Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS;
 
 using Taltezo.ClientConfiguration.Common;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Interface {
+	using VMS = Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS;
 	public interface IMeasurementsView : ISubView, IDisposable {
 		/// <summary>
 		/// Raised when the user adds or deletes an observation variable. The event args carry the

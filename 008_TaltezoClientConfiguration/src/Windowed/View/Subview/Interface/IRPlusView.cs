@@ -14,7 +14,7 @@ using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using System.Windows.Forms;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Interface {
-	public interface IRPlusView : IBaseVesselView, IVesselEditor, IViewEvents, Common.View.IViewDelegates, IDisposable {
+	public interface IRPlusView : IBaseVesselView, IVesselEditor, IViewEvents, ClientConfiguration.Common.View.IViewDelegates, IDisposable {
 		/// <summary>
 		/// Raised when the user switches the vessel outline type, with the new type in the args.
 		/// </summary>
