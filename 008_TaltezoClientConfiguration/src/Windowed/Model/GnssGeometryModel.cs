@@ -13,15 +13,6 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
     using Taltezo.Services.Utils;
     using Taltezo.Services.i18n;
 
-    public class SampleReceivedEventArgs : EventArgs
-    {
-        public TaltezoICD.BaselineResponse sample;
-        public SampleReceivedEventArgs(TaltezoICD.BaselineResponse s)
-        {
-            sample = s;
-        }
-    }
-
     /// <summary>
     /// Holds the GNSS antenna geometry, the antenna type and the baseline and height-difference
     /// accuracies. It also keeps the storage paths those accuracies were read from, because the
