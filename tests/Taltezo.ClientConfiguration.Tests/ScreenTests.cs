@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
+using Taltezo.HmiLib.VesselShape.Model;
+using Taltezo.Services.Utils;
+using Xunit;
+
+namespace Taltezo.ClientConfiguration.Tests
+{
+    /// <summary>
+    /// Configuration screens through their controller, model and view on a storage container, as the host runs
+    /// them: PrepareForView loads, the view is edited, PrepareForSave writes back.
+    /// </summary>
+    public class ScreenTests
+    {
+        private static ConfigurationStorageContainer Container(string name, params string[] nameValuePairs)
+        {
+            ConfigurationStorageContainer container = new ConfigurationStorageContainer(name);
+            for (int i = 0; i < nameValuePairs.Length; i += 2)
+            {
+                container.AddParameter(new ConfigurationParameter(nameValuePairs[i], nameValuePairs[i + 1]));
+            }
+            return container;
+        }
+
+        /// <summary>The user's edit: the text of the named control changes.</summary>
+        private static void TypeInto(Control view, string controlName, string text)
+        {
+            view.Controls.Find(controlName, true)[0].Text = text;
+        }
+
+        [Fact]
+        public void IalaFrequencyEditedInTheViewIsSavedAndAnOutOfRangeOneIsAnError()
+        {
+            ConfigurationStorageContainer container = Container("Iala", "Mode", "3", "Frequency", "300.0", "Bitrate", "100");
+            IalaView view = new IalaView();
+            IalaController controller = new IalaController(new IalaModel(), view);
+            controller.Product = TaltezoProduct.DPS232;
+
+            Assert.Same(view, controller.PrepareForView(container, new Dictionary<string, IStorageContainer>(), new Dictionary<string, ConfigurationPanelSpecification>()));
+            controller.ShowView();
+            Assert.Equal(300.0, view.Frequency);
+
+            TypeInto(view, "txtFrequency", "310.5");
+            string message;
+            Assert.False(controller.CheckForErrors(out message));
+            Assert.True(controller.PrepareForSave(container, null, SaveReason.ForApply));
+            Assert.Equal(310.5, container.GetDouble("Frequency"));
+            Assert.Equal(3, container.GetInteger("Mode"));
+
+            TypeInto(view, "txtFrequency", "400");
+            Assert.True(controller.CheckForErrors(out message));
+            Assert.Equal("Frequency is out of range", message);
+        }
+    }
+}
