@@ -1,0 +1,133 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
+using Taltezo.UI.Controls;
+
+namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
+{
+    /// <summary>
+    /// Data pool set-up: its name, the network interface and the UDP multicast address and port it sends on.
+    /// </summary>
+    public class DataPoolView : BaseView, IDataPoolView
+    {
+        private CaldeviaGroupBox grpDataPool;
+        private CaldeviaTextBox tbName;
+        private CaldeviaComboBox cmbNetworkInterface;
+        private CaldeviaTextBox tbUdpAddress;
+        private CaldeviaTextBox tbUdpPort;
+        private ErrorProvider errorProvider;
+
+        public event EventHandler<ValidationEventArgs<string>> ValidatingUdpAddress;
+        public event EventHandler<ValidationEventArgs<string>> ValidatingUdpPort;
+
+        public DataPoolView() : base()
+        {
+            errorProvider = new ErrorProvider();
+            grpDataPool = new CaldeviaGroupBox();
+            grpDataPool.Text = "Data pool";
+            grpDataPool.Location = new Point(0, 3);
+            grpDataPool.Size = new Size(320, 135);
+            tbName = AddText("Name", 22, 150);
+            AddLabel("Network interface", 50);
+            cmbNetworkInterface = new CaldeviaComboBox();
+            cmbNetworkInterface.DropDownStyle = ComboBoxStyle.DropDownList;
+            cmbNetworkInterface.Location = new Point(130, 47);
+            cmbNetworkInterface.Size = new Size(170, 21);
+            cmbNetworkInterface.SelectedIndexChanged += OnDataFieldChanged;
+            grpDataPool.Controls.Add(cmbNetworkInterface);
+            tbUdpAddress = AddText("UDP address", 78, 110);
+            tbUdpAddress.TextChanged += (s, e) => Validate(tbUdpAddress, ValidatingUdpAddress);
+            tbUdpPort = AddText("UDP port", 106, 60);
+            tbUdpPort.TextChanged += (s, e) => Validate(tbUdpPort, ValidatingUdpPort);
+            Controls.Add(grpDataPool);
+            Size = new Size(353, 145);
+        }
+
+        public void Clear()
+        {
+            tbName.Clear();
+            tbUdpAddress.Clear();
+            tbUdpPort.Clear();
+            cmbNetworkInterface.Items.Clear();
+        }
+
+        public void PopulateNetworkInterfaceList(string[] values)
+        {
+            cmbNetworkInterface.Items.Clear();
+            cmbNetworkInterface.Items.AddRange(values);
+        }
+
+        public string DataPoolName
+        {
+            get { return tbName.Text; }
+            set { tbName.Text = value; }
+        }
+
+        /// <summary>
+        /// The item shown, e.g. "eth0 (10.0.0.1)"; setting selects the item that starts with the interface name.
+        /// </summary>
+        public string NetworkInterface
+        {
+            get { return cmbNetworkInterface.SelectedItem as string ?? String.Empty; }
+            set
+            {
+                foreach (string item in cmbNetworkInterface.Items)
+                {
+                    if (item == value || item.StartsWith(value + " (", StringComparison.Ordinal))
+                    {
+                        cmbNetworkInterface.SelectedItem = item;
+                    }
+                }
+            }
+        }
+
+        public string UdpAddress
+        {
+            get { return tbUdpAddress.Text; }
+            set { tbUdpAddress.Text = value; }
+        }
+
+        public string UdpPort
+        {
+            get { return tbUdpPort.Text; }
+            set { tbUdpPort.Text = value; }
+        }
+
+        private void Validate(Control field, EventHandler<ValidationEventArgs<string>> validating)
+        {
+            ValidationEventArgs<string> args = new ValidationEventArgs<string>(field.Text);
+            if (validating != null)
+            {
+                validating(this, args);
+                errorProvider.SetError(field, args.ValidationResult ? String.Empty : args.Message);
+            }
+        }
+
+        private CaldeviaTextBox AddText(string label, int top, int width)
+        {
+            AddLabel(label, top);
+            CaldeviaTextBox text = new CaldeviaTextBox();
+            text.Location = new Point(130, top - 3);
+            text.Size = new Size(width, 21);
+            text.TextChanged += OnDataFieldChanged;
+            grpDataPool.Controls.Add(text);
+            return text;
+        }
+
+        private void AddLabel(string text, int top)
+        {
+            CaldeviaLabel label = new CaldeviaLabel();
+            label.Text = text;
+            label.TextAlign = ContentAlignment.MiddleLeft;
+            label.Location = new Point(16, top);
+            label.Size = new Size(110, 15);
+            grpDataPool.Controls.Add(label);
+        }
+
+        private void OnDataFieldChanged(object sender, EventArgs e)
+        {
+            RaiseDataChangedEvent();
+        }
+    }
+}
