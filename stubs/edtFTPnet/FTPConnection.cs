@@ -1,6 +1,7 @@
 // Stand-in for edtFTPnet's FTPConnection and FTPFile (namespace EnterpriseDT.Net.Ftp), with only
 // the members Taltezo calls; the FTP work is handed on to the FluentFTP package.
 using System;
+using System.IO;
 using System.Linq;
 using FluentFTP;
 
@@ -19,6 +20,9 @@ namespace EnterpriseDT.Net.Ftp
         public long Size { get; internal set; }
     }
 
+    /// <summary>How file contents go over the wire.</summary>
+    public enum FTPTransferType { BINARY, ASCII }
+
     /// <summary>One FTP session with a server.</summary>
     public class FTPConnection : IDisposable
     {
@@ -30,6 +34,8 @@ namespace EnterpriseDT.Net.Ftp
         public string Password { get; set; }
         /// <summary>Milliseconds to wait for the server.</summary>
         public int Timeout { get; set; } = 5000;
+
+        public FTPTransferType TransferType { get; set; } = FTPTransferType.BINARY;
 
         public bool IsConnected { get { return client != null && client.IsConnected; } }
 
@@ -68,6 +74,27 @@ namespace EnterpriseDT.Net.Ftp
                 Size = i.Size
             }).ToArray();
         }
+
+        /// <summary>Writes the stream's remaining bytes to the remote file; progress goes 0 to 100.</summary>
+        public void UploadStream(Stream source, string remoteFile, Action<int> progress)
+        {
+            client.Config.UploadDataType = TransferType == FTPTransferType.ASCII ? FtpDataType.ASCII : FtpDataType.Binary;
+            FtpStatus status = client.UploadStream(source, remoteFile, FtpRemoteExists.Overwrite, true,
+                p => { if (progress != null && p.Progress >= 0) progress((int)p.Progress); });
+            if (status != FtpStatus.Success)
+                throw new IOException("Upload of " + remoteFile + " failed");
+        }
+
+        /// <summary>Reads the remote file into the stream; progress goes 0 to 100.</summary>
+        public void DownloadStream(Stream target, string remoteFile, Action<int> progress)
+        {
+            client.Config.DownloadDataType = TransferType == FTPTransferType.ASCII ? FtpDataType.ASCII : FtpDataType.Binary;
+            if (!client.DownloadStream(target, remoteFile, 0,
+                p => { if (progress != null && p.Progress >= 0) progress((int)p.Progress); }))
+                throw new IOException("Download of " + remoteFile + " failed");
+        }
+
+        public void DeleteFile(string remoteFile) { client.DeleteFile(remoteFile); }
 
         public void Dispose() { Close(); }
     }
