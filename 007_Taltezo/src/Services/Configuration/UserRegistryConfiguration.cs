@@ -20,7 +20,7 @@ namespace Taltezo.Services.Configuration
 
         private string RegistryKeyName
         {
-            get { return string.Format("SOFTWARE\\Taltezo\\{0}", appname); }
+            get { return string.Format("SOFTWARE\\Taltezo\\{0}", ApplicationName); }
         }
 
         /// <summary>
