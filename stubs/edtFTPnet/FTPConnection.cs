@@ -28,6 +28,7 @@ namespace EnterpriseDT.Net.Ftp
     {
         private FtpClient client;
 
+        /// <summary>Host name or address, optionally followed by ":port".</summary>
         public string ServerAddress { get; set; }
         public int ServerPort { get; set; } = 21;
         public string UserName { get; set; }
@@ -43,7 +44,14 @@ namespace EnterpriseDT.Net.Ftp
         public void Connect()
         {
             Close();
-            client = new FtpClient(ServerAddress, UserName, Password, ServerPort);
+            // "host:port" selects another port than ServerPort.
+            string host = ServerAddress;
+            int port = ServerPort, colon = host.IndexOf(':');
+            if (colon > 0 && colon == host.LastIndexOf(':') && int.TryParse(host.Substring(colon + 1), out port))
+                host = host.Substring(0, colon);
+            else
+                port = ServerPort;
+            client = new FtpClient(host, UserName, Password, port);
             client.Config.ConnectTimeout = Timeout;
             client.Config.ReadTimeout = Timeout;
             client.Config.DataConnectionConnectTimeout = Timeout;

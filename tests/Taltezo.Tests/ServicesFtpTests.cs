@@ -12,19 +12,25 @@ using Xunit;
 
 namespace Taltezo.Tests
 {
-    /// <summary>FTP with pyftpdlib serving a folder on 127.0.0.1 (port 21).</summary>
+    /// <summary>FTP with pyftpdlib serving a folder on 127.0.0.1 (a free port).</summary>
     public class ServicesFtpTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "svc-ftp-" + Guid.NewGuid().ToString("N"));
         private readonly Process server;
+        private readonly string address;
 
         public ServicesFtpTests()
         {
             Directory.CreateDirectory(Path.Combine(dir, "logs"));
             File.WriteAllText(Path.Combine(dir, "screen1.png"), "12345");
+            var probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            address = "127.0.0.1:" + port;
             server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-                "-m pyftpdlib -w -i 127.0.0.1 -p 21 -u hmi -P secret -d " + dir) { UseShellExecute = false, RedirectStandardError = true });
-            Assert.True(SpinWait.SpinUntil(() => { try { using (new TcpClient("127.0.0.1", 21)) return true; } catch (SocketException) { return false; } }, 10000));
+                "-m pyftpdlib -w -i 127.0.0.1 -p " + port + " -u hmi -P secret -d " + dir) { UseShellExecute = false, RedirectStandardError = true });
+            Assert.True(SpinWait.SpinUntil(() => { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }, 10000));
         }
 
         public void Dispose()
@@ -38,9 +44,9 @@ namespace Taltezo.Tests
         public void SessionListsTheServersFiles()
         {
             string error;
-            Assert.Null(FtpSession.BeginSession("127.0.0.1", "hmi", "wrong", out error));
+            Assert.Null(FtpSession.BeginSession(address, "hmi", "wrong", out error));
             Assert.NotNull(error);
-            FTPConnection session = FtpSession.BeginSession("127.0.0.1", "hmi", "secret", out error);
+            FTPConnection session = FtpSession.BeginSession(address, "hmi", "secret", out error);
             Assert.True(session != null && session.IsConnected, error);
             FtpFileInfo[] files = session.GetFileInfos("/").Select(FtpFileInfo.FromFTPFile).OrderBy(f => f.Name).ToArray();
             Assert.Equal(new[] { "logs", "screen1.png" }, files.Select(f => f.Name));
@@ -54,7 +60,7 @@ namespace Taltezo.Tests
         public void FileIsUploadedListedDownloadedAndDeleted()
         {
             byte[] data = Encoding.ASCII.GetBytes("calibration 1.5");
-            using (var up = new FtpUploadWorker("127.0.0.1", "/logs/cal.txt", new MemoryStream(data), "hmi", "secret", "Save calibration file", true, true) { SimpleMode = true })
+            using (var up = new FtpUploadWorker(address, "/logs/cal.txt", new MemoryStream(data), "hmi", "secret", "Save calibration file", true, true) { SimpleMode = true })
             {
                 up.RunWorkerSynchronous();
                 Assert.Equal(FtpBackgroundWorkerResult.Success, up.FtpResult);
@@ -62,7 +68,7 @@ namespace Taltezo.Tests
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "logs", "cal.txt")));
 
             string error;
-            FTPConnection session = FtpSession.BeginSession("127.0.0.1", "hmi", "secret", out error);
+            FTPConnection session = FtpSession.BeginSession(address, "hmi", "secret", out error);
             try
             {
                 FTPFile[] found;
