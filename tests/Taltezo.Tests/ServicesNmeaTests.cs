@@ -22,21 +22,24 @@ namespace Taltezo.Tests
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var client = new NmeaDataClient("test") { Reconnect = false };
+            var client = new NmeaDataClient("test") { Reconnect = false, SetFilter = "NMEA NONE +HDT" };
             NmeaSentenceEventArgs got = null;
+            int count = 0;
             var arrived = new ManualResetEventSlim();
-            client.NmeaSentenceArrived += (s, e) => { got = e; arrived.Set(); };
+            client.NmeaSentenceArrived += (s, e) => { got = e; Interlocked.Increment(ref count); arrived.Set(); };
             try
             {
                 Assert.True(client.Connect("127.0.0.1", port, ProtocolType.Tcp));
                 using (var peer = listener.AcceptTcpClient())
                 {
-                    byte[] data = Encoding.ASCII.GetBytes(Hdt(123.4));
+                    var gll = new GLL("GP") { Latitude = 5930.1, Longitude = 1045.2 };
+                    byte[] data = Encoding.ASCII.GetBytes(gll.Sentence + Hdt(123.4));   // the filter lets HDT through only
                     peer.GetStream().Write(data, 0, data.Length);
                     Assert.True(arrived.Wait(5000));
                 }
             }
             finally { client.Disconnect(); listener.Stop(); }
+            Assert.Equal(1, count);
             Assert.Equal("HDT", got.Sentence.SentenceFormatter);
             Assert.Equal(123.4, new HDT(got.Sentence).HeadingTrue, 6);
         }
