@@ -39,7 +39,15 @@ namespace Taltezo.HmiLib.Tests
         /// </summary>
         public static string Reply(params string[] fields)
         {
-            StringBuilder text = new StringBuilder("PSXNR");
+            return Sentence("PSXNR", fields);
+        }
+
+        /// <summary>
+        /// An NMEA sentence of the address and fields, with its checksum.
+        /// </summary>
+        public static string Sentence(string address, params string[] fields)
+        {
+            StringBuilder text = new StringBuilder(address);
             foreach (string field in fields)
                 text.Append(',').Append(field);
             byte checksum = 0;
