@@ -4,7 +4,6 @@ using Taltezo.UI.Controls;
 using System.Windows.Forms;
 using System.Drawing;
 using Taltezo.UI.Drawing;
-using Taltezo.UI.Native;
 using Taltezo.Services.i18n;
 using Taltezo.HmiLib.Views.Controls;
 using Taltezo.HmiLib.Models.DataEntities;
