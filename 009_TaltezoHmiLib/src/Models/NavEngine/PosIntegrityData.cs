@@ -315,7 +315,7 @@ namespace Taltezo.HmiLib.Models.NavEngine
             // hex value, then one text per set flag in this fixed order, joined by "," and CRLF
             // with no trailing separator.
             string str = "";
-            if (status != PosVelStatus.PVST_NONE)
+            if (status != PosVelStatus.Ok)
             {
                 str = string.Format("PVT Status: {0:X8}h:\r\n", (int)status); 
 

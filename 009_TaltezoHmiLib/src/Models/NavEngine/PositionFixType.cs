@@ -12,7 +12,8 @@ namespace Taltezo.HmiLib.Models.NavEngine
         /// Fix bits are not declared in value order; SBASFilter 0x20 sits between the D fixes, and
         /// IMU and DrametixG2 use high bits.
         /// </summary>
-        Multiref=0x1
+        Unknown=0
+        ,Multiref=0x1
         ,GPS=0x2
         ,Glonass=0x4
         ,Galileo=0x8

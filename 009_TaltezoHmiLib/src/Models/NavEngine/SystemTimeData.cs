@@ -67,7 +67,7 @@ namespace Taltezo.HmiLib.Models.NavEngine
 
             // In standby the GPS time reads NaN and the GPS-UTC difference reads zero; the
             // incoming values are ignored.
-            if (this._timeMode == SystemTimeStatus.Stdby)
+            if (this._timeMode == SystemTimeStatus.Unknown)
             {
                 this._gpsTime = Double.NaN;
                 this._diffGpsUtc = 0;
