@@ -32,7 +32,7 @@ namespace Taltezo.Services.Ais
         /// The antenna relative to the middle of the hull: X forward, Y to starboard, Z 0, in
         /// metres; null while the length or width is not known.
         /// </summary>
-        public Cart? AntennaPosition
+        public Cart AntennaPosition
         {
             get
             {
