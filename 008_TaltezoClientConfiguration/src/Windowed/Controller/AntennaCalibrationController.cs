@@ -50,7 +50,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
         private CalibrationPreSendDelegate _preSendDelegate;
         private CalibrationResetDelegate _resetDelegate;
         private ICDConnectState _icd;
-        private DateTime _start;
+        private double _firstTimestamp;
+        private int _elapsed;
         private bool _accuraciesSent;
 
         /// <summary>Raised when the wizard has been taken out of its container (finished or cancelled).</summary>
@@ -166,7 +167,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             _view.StartCalibration();
             _view.NextButtonEnabled = false;
             _view.MeasurementsAvailable = false;
-            _start = DateTime.Now;
+            _firstTimestamp = double.NaN;
+            _elapsed = 0;
             try
             {
                 _icd = TaltezoICD.BeginTransaction(_address == null ? "127.0.0.1" : _address.ToString(), _port);
@@ -191,14 +193,19 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             }
         }
 
-        /// <summary>Asks the NavEngine for one BASELINE sample and ends the sampling after the period.</summary>
+        /// <summary>
+        /// Asks the NavEngine for one BASELINE sample and ends the sampling after the period; the time
+        /// of a sample is the engine's time tag less that of the first sample.
+        /// </summary>
         private void PollSample()
         {
-            int elapsed = (int)(DateTime.Now - _start).TotalSeconds;
             TaltezoICD.BaselineResponse response;
             if (_icd != null && TaltezoICD.SendBaseline(_icd, IcdTimeout, out response) && TaltezoICD.LastBaselineError == TaltezoICD.BaselineError.OK)
             {
-                _model.AddSample(elapsed, response.gnssHeading, response.gyroHeading, response.baseLength, response.baseHeightDiff);
+                if (double.IsNaN(_firstTimestamp))
+                    _firstTimestamp = response.timestamp;
+                _elapsed = (int)(response.timestamp - _firstTimestamp);
+                _model.AddSample(_elapsed, response.gnssHeading, response.gyroHeading, response.baseLength, response.baseHeightDiff);
                 _view.SetStatusText("", true);
             }
             else
@@ -207,9 +214,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             }
 
             int period = Math.Max(1, _model.CalibrationPeriod);
-            _view.TimeLeft = Math.Max(0, period - elapsed);
-            _view.Progress = (uint)Math.Min(100, elapsed * 100 / period);
-            if (elapsed >= period)
+            _view.TimeLeft = Math.Max(0, period - _elapsed);
+            _view.Progress = (uint)Math.Min(100, _elapsed * 100 / period);
+            if (_elapsed >= period)
             {
                 StopSampling();
                 _view.Progress = 100;
