@@ -583,7 +583,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
         /// </summary>
         private static bool SupportsHorizontalConnector(IMUType mruType)
         {
-            if (mruType == IMUType.MRUE ||
+            if (mruType == IMUType.MRU_E ||
                 mruType == IMUType.MRUATS ||
                 mruType == IMUType.MRU1)
             {
