@@ -7,6 +7,7 @@ using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Interface;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.Services.Utils;
 using Taltezo.UI.Controls;
