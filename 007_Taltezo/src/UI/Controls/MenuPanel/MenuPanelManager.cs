@@ -32,6 +32,10 @@ namespace Taltezo.UI.Controls.MenuPanel
 				{
 					AttachMenu(b);
 				}
+				if (owner.Parent != null)
+				{
+					owner.Parent.HandleCreated += OnHostHandleCreated;
+				}
 				OnRelocateRequired();
 			};
 		}
@@ -179,6 +183,23 @@ namespace Taltezo.UI.Controls.MenuPanel
 			if (button.Menu != null && host != null && button.Menu.Parent != host)
 			{
 				host.Controls.Add(button.Menu);
+			}
+		}
+
+		/// <summary>
+		/// A menu whose window was made before the panel's parent had one is put into that parent
+		/// again, so that its window moves into the parent's (Mono keeps it where it was made).
+		/// </summary>
+		private void OnHostHandleCreated(object sender, EventArgs e)
+		{
+			Control host = (Control)sender;
+			foreach (MenuButton b in buttons)
+			{
+				if (b.Menu != null && b.Menu.Parent == host && b.Menu.IsHandleCreated)
+				{
+					host.Controls.Remove(b.Menu);
+					host.Controls.Add(b.Menu);
+				}
 			}
 		}
 
