@@ -21,6 +21,17 @@ namespace Taltezo.UI.Drawing
         TriangleShape,
         TriangleShapeFilled,
         ArrowShape,
-        GhostShape
+        GhostShape,
+        // Shapes the vessel and monitoring point screens of 008 choose from
+        File,
+        Gps,
+        Gyroscope,
+        MonitorPoint,
+        MooringTug,
+        Mru,
+        Other,
+        Scalable,
+        Surface,
+        Text
     }
 }
