@@ -12,7 +12,11 @@ namespace CustomControls
         TextBox = 1,
         ComboBox = 2,
         SaveFileDialog = 3,
-        OpenFileDialog = 4
+        OpenFileDialog = 4,
+        // The callers' other names for a combo box: list-only or free text is set per item.
+        DropDown = ComboBox,
+        SelectableTextBox = ComboBox,
+        ComboBoxEdit = ComboBox
     }
 
     /// <summary>

@@ -119,9 +119,9 @@ namespace CustomControls
             BindColumns();
             BindRows();
 
-            // The using block disposes the list view's original font once it has been restored at
-            // the end of the block.
-            using (Font f = listView1.Font)
+            // The list view's original font is restored at the end of the block and stays in use,
+            // so it is not disposed (it may be the font its parents share).
+            Font f = listView1.Font;
             {
                 if (ColumnHeaderFont != null)
                 {

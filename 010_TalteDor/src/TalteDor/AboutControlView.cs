@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 
-using TorriMex;
 using CommonCode;
-using CommonUI;
 
 namespace TalteDor
 {

@@ -15,11 +15,11 @@ namespace TalteDor
 		/// 100). Scale labels are fixed text, so changing a Maximum also needs the matching Top
 		/// label changed.
 		/// </summary>
-		protected CustomControls.VerticalProgressBar verticalProgressBar1;
-		protected CustomControls.VerticalProgressBar verticalProgressBar4;
-		protected CustomControls.VerticalProgressBar verticalProgressBar3;
+		protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar1;
+		protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar4;
+		protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar3;
 		protected System.Windows.Forms.Label labelWER;
-		protected CustomControls.VerticalProgressBar verticalProgressBar2;
+		protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar2;
 		protected System.Windows.Forms.Label labelSSValue;
 		protected System.Windows.Forms.Label labelSSBottom;
 		protected System.Windows.Forms.Label labelSS;
@@ -55,11 +55,11 @@ namespace TalteDor
 		void InitializeComponent()
 		{
 			this.panelContent = new System.Windows.Forms.Panel();
-			this.verticalProgressBar1 = new CustomControls.VerticalProgressBar();
-			this.verticalProgressBar4 = new CustomControls.VerticalProgressBar();
-			this.verticalProgressBar3 = new CustomControls.VerticalProgressBar();
+			this.verticalProgressBar1 = new CustomControls.VerticalProgressBarHeaderText();
+			this.verticalProgressBar4 = new CustomControls.VerticalProgressBarHeaderText();
+			this.verticalProgressBar3 = new CustomControls.VerticalProgressBarHeaderText();
 			this.labelWER = new System.Windows.Forms.Label();
-			this.verticalProgressBar2 = new CustomControls.VerticalProgressBar();
+			this.verticalProgressBar2 = new CustomControls.VerticalProgressBarHeaderText();
 			this.labelSSValue = new System.Windows.Forms.Label();
 			this.labelSSBottom = new System.Windows.Forms.Label();
 			this.labelSS = new System.Windows.Forms.Label();

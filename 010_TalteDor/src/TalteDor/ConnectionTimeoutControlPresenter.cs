@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using CommonCode;
-using SerialMessage = CommonCode.SerialMessageFormat;
 
 namespace TalteDor
 {

@@ -10,7 +10,7 @@ namespace TalteDor
   /// </summary>
   public class HeadingInfoControlView : HeadingControl, 
                                     IHeadingStatusControlView,
-                                    Core.ICustomControl
+                                    TalteDor.ICustomControl
   {
     #region IView Members
     public event EventHandler ControlLoad;

@@ -31,7 +31,7 @@ namespace TalteDor
             this.panelContent = new System.Windows.Forms.Panel();
             this.panel2 = new System.Windows.Forms.Panel();
             this.labelStatusInfo = new System.Windows.Forms.Label();
-            this.verticalProgressBar1 = new CustomControls.VerticalProgressBar();
+            this.verticalProgressBar1 = new CustomControls.VerticalProgressBarHeaderText();
             this.label1 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.labelBERValue = new System.Windows.Forms.Label();
@@ -584,7 +584,7 @@ namespace TalteDor
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Label labelStatusInfo;
-        protected CustomControls.VerticalProgressBar verticalProgressBar1;
+        protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar1;
         protected System.Windows.Forms.Label label1;
         protected System.Windows.Forms.Label label4;
         protected System.Windows.Forms.Label labelBERValue;

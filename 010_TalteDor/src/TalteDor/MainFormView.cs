@@ -48,6 +48,7 @@ namespace TalteDor
             MainFormPresenter presenter = new MainFormPresenter(view);
 
             buttonBack.Click += new EventHandler(buttonBack_Click);
+            buttonHome.Click += new EventHandler(buttonHome_Click);
             Icon = TalteDor.Properties.Resources.PribeTro;
             StartPosition = FormStartPosition.CenterScreen;
 

@@ -6,7 +6,6 @@ using System.IO;
 
 
 using CommonCode;
-using CommonUILibrary;
 
 namespace TalteDor
 {

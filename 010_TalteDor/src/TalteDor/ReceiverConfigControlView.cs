@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using CommonCode;
 using SR;
-using VectorNMS;
 
 namespace TalteDor
 {

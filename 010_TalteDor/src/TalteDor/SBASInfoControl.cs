@@ -19,9 +19,9 @@ namespace TalteDor
 		protected CustomControls.CustomPanel panelBERErrorPlot;
 		protected System.Windows.Forms.Button buttonXLeft;
 		protected System.Windows.Forms.Button buttonXRight;
-		protected CustomControls.VerticalProgressBar verticalProgressBar3;
-		protected CustomControls.VerticalProgressBar verticalProgressBar2;
-		protected CustomControls.VerticalProgressBar verticalProgressBar1;
+		protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar3;
+		protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar2;
+		protected CustomControls.VerticalProgressBarHeaderText verticalProgressBar1;
 		protected System.Windows.Forms.TextBox textBoxPRN2_Az;
 		protected System.Windows.Forms.TextBox textBoxPRN2_Ele;
 		protected System.Windows.Forms.TextBox textBoxPRN2_Lon;
@@ -116,9 +116,9 @@ namespace TalteDor
             this.panelBERErrorPlot = new CustomControls.CustomPanel();
             this.buttonXLeft = new System.Windows.Forms.Button();
             this.buttonXRight = new System.Windows.Forms.Button();
-            this.verticalProgressBar3 = new CustomControls.VerticalProgressBar();
-            this.verticalProgressBar2 = new CustomControls.VerticalProgressBar();
-            this.verticalProgressBar1 = new CustomControls.VerticalProgressBar();
+            this.verticalProgressBar3 = new CustomControls.VerticalProgressBarHeaderText();
+            this.verticalProgressBar2 = new CustomControls.VerticalProgressBarHeaderText();
+            this.verticalProgressBar1 = new CustomControls.VerticalProgressBarHeaderText();
             this.textBoxPRN2_Az = new System.Windows.Forms.TextBox();
             this.textBoxPRN2_Ele = new System.Windows.Forms.TextBox();
             this.textBoxPRN2_Lon = new System.Windows.Forms.TextBox();

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-using TorriMex.Stream;
-using TorriMex.SBAS;
 using CommonCode;
 
 namespace TalteDor

@@ -1,6 +1,5 @@
 using System;
 using CommonCode;
-using SerialControls;
 using System.Windows.Forms;
 
 namespace TalteDor

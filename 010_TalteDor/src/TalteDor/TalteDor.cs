@@ -204,7 +204,7 @@ namespace TalteDor
         /// This is the only view here whose SerialConnection has a setter; every other view can
         /// only read the connection.
         /// </summary>
-        TalteDor.CommonCode.SerialConnection SerialConnection { set; get; }
+        global::CommonCode.SerialConnection SerialConnection { set; get; }
 
         bool buttonDemo_Enabled { set; get; }
         bool buttonSearch_Enabled { set; get; }
@@ -304,7 +304,7 @@ namespace TalteDor
         event PaintEventHandler panelVectorDashboardROTPaint;
         event PaintEventHandler panelVectorDashboardSpeedPaint;
         
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         string textBoxSpeed_Text { set; get; }
 
@@ -393,7 +393,7 @@ namespace TalteDor
         void propertiesControlView1_UpdateRows();
         void propertiesControlView1_Bind();
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         void ShowPanelStatus();
         void HidePanelStatus();
@@ -427,7 +427,7 @@ namespace TalteDor
         Image pictureBoxDiffLED_Image { set; }
         Image pictureBoxHeadingLED_Image { set; }
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         string labelHeadingStatus_Text { set; get; }
         bool pictureBoxHeadingLED_Visible { set; get; }
@@ -487,7 +487,7 @@ namespace TalteDor
         /// </summary>
         void panelSatellitePolarPlot_Invalidate();
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
     }
 
     public interface ISBASInfoControlView
@@ -569,7 +569,7 @@ namespace TalteDor
         int verticalProgressBar2_Value1 { set; get; }
         int verticalProgressBar3_Value1 { set; get; }
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         /// <summary>
         /// Any child control that has not set its own BackColor takes on this value, so setting it
@@ -678,7 +678,7 @@ namespace TalteDor
         System.Windows.Forms.ComboBox.ObjectCollection comboBoxStation_Items { get; }
         System.Windows.Forms.ComboBox.ObjectCollection comboBoxRegion_Items { get; }
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         void propertiesControlView1_UpdateRows();
         void propertiesControlView1_Bind();
@@ -695,7 +695,7 @@ namespace TalteDor
         event EventHandler buttonAllOffPortBClick;
         event EventHandler buttonAllOffPortCClick;
             
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         bool panelStatus_Visible { set; get; }
         string labelStatus_Text { set; get; }
@@ -724,7 +724,7 @@ namespace TalteDor
         event EventHandler buttonSaveConfigClick;
         event EventHandler buttonShowConfigClick; 
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         string labelStatus_Text { set; get; }
 
@@ -736,7 +736,7 @@ namespace TalteDor
 
     public interface ISerialStreamTimeoutControlView
     {
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
         event EventHandler buttonIgnoreClick;
         event EventHandler buttonReConnectClick;
         string labelReset_Text { set; get; }
@@ -752,7 +752,7 @@ namespace TalteDor
 
     public interface ISaveSettingsControlView
     {
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         event EventHandler buttonCloseClick;
         event EventHandler buttonWriteSettingsClick;
@@ -801,7 +801,7 @@ namespace TalteDor
         void propertiesControlView1_UpdateRows();
         void propertiesControlView1_Bind();
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         CustomControls.CustomRowCollection propertiesControlView1_Rows { get; }
         CustomControls.CustomColumnCollection propertiesControlView1_Columns { get; }
@@ -838,7 +838,7 @@ namespace TalteDor
         // Occurs when form is loaded
         event EventHandler ControlLoad;
 
-        TalteDor.CommonCode.SerialConnection SerialConnection { get; }
+        global::CommonCode.SerialConnection SerialConnection { get; }
 
         /// <summary>
         /// The same closing rule applies: set FormDialogResult before this value.
