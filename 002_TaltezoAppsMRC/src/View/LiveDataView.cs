@@ -46,7 +46,7 @@ namespace Taltezo.Apps.MRC.View
             set
             {
                 _model = value;
-                _model.PropertyChanged += (s, e) => BeginInvoke((Action)Redraw);
+                _model.PropertyChanged += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)Redraw); };
             }
         }
 
