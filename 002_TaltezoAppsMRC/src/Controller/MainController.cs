@@ -39,6 +39,7 @@ namespace Taltezo.Apps.MRC.Controller
         private IDataReceiver _receiver;
         private Mru5pProtocols _protocol;
         private byte _token;
+        private byte[] _pending = new byte[0];
 
         public MainController(MainForm view, MrcSettings settings)
         {
@@ -234,17 +235,26 @@ namespace Taltezo.Apps.MRC.Controller
             }
         }
 
-        /// <summary>Decodes one frame of the configured protocol and adds its roll to the chart.</summary>
+        /// <summary>
+        /// Decodes the frames of the configured protocol and adds their roll to the chart; a frame
+        /// cut at the end waits for the rest (a serial read can end inside one).
+        /// </summary>
         public void OnData(byte[] data)
         {
             var desc = new MruDecoder.Mru5pDialogDesc(_token);
             desc.AddChannel(ROLL, Taltezo.Services.Conversion.DataType.FFLOAT);
-            var output = new MruDecoder.Mru5pOutData();
-            int length = data.Length;
-            if (MruDecoder.Decode(_protocol, data, ref length, desc, ref output) <= 0) return;
-            foreach (var channel in output.Channels.Where(c => c.Source == ROLL))
+            _pending = _pending.Concat(data).ToArray();
+            while (true)
             {
-                Chart.AddSample(channel.Value * 180.0 / Math.PI, !channel.Unstable);
+                var output = new MruDecoder.Mru5pOutData();
+                int length = _pending.Length;
+                int channels = length == 0 ? 0 : MruDecoder.Decode(_protocol, _pending, ref length, desc, ref output);
+                foreach (var channel in output.Channels.Where(c => channels > 0 && c.Source == ROLL))
+                {
+                    Chart.AddSample(channel.Value * 180.0 / Math.PI, !channel.Unstable);
+                }
+                if (length <= 0) break;
+                _pending = _pending.Skip(length).ToArray();
             }
             var x = Chart.ChartData.XValues;
             var y = Chart.ChartData.YValues;
@@ -265,6 +275,7 @@ namespace Taltezo.Apps.MRC.Controller
         {
             _protocol = MrcParseUtility.ParseMru5PlusProtocol(protocol);
             _token = (byte)Math.Max(token, 0);
+            _pending = new byte[0];
             Chart.ClearSamples();
             _receiver = receiver;
             _receiver.DataReceivedEvent += (s, e) => OnData(e.Data);
