@@ -28,17 +28,17 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             grpDataPool.Text = "Data pool";
             grpDataPool.Location = new Point(0, 3);
             grpDataPool.Size = new Size(320, 135);
-            tbName = AddText("Name", 22, 150);
-            AddLabel("Network interface", 50);
+            tbName = ViewRows.AddText(grpDataPool, "Name", 22, 130, 150, OnDataFieldChanged);
+            ViewRows.AddLabel(grpDataPool, "Network interface", 50, 110);
             cmbNetworkInterface = new CaldeviaComboBox();
             cmbNetworkInterface.DropDownStyle = ComboBoxStyle.DropDownList;
             cmbNetworkInterface.Location = new Point(130, 47);
             cmbNetworkInterface.Size = new Size(170, 21);
             cmbNetworkInterface.SelectedIndexChanged += OnDataFieldChanged;
             grpDataPool.Controls.Add(cmbNetworkInterface);
-            tbUdpAddress = AddText("UDP address", 78, 110);
+            tbUdpAddress = ViewRows.AddText(grpDataPool, "UDP address", 78, 130, 110, OnDataFieldChanged);
             tbUdpAddress.TextChanged += (s, e) => Validate(tbUdpAddress, ValidatingUdpAddress);
-            tbUdpPort = AddText("UDP port", 106, 60);
+            tbUdpPort = ViewRows.AddText(grpDataPool, "UDP port", 106, 130, 60, OnDataFieldChanged);
             tbUdpPort.TextChanged += (s, e) => Validate(tbUdpPort, ValidatingUdpPort);
             Controls.Add(grpDataPool);
             Size = new Size(353, 145);
@@ -102,27 +102,6 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 validating(this, args);
                 errorProvider.SetError(field, args.ValidationResult ? String.Empty : args.Message);
             }
-        }
-
-        private CaldeviaTextBox AddText(string label, int top, int width)
-        {
-            AddLabel(label, top);
-            CaldeviaTextBox text = new CaldeviaTextBox();
-            text.Location = new Point(130, top - 3);
-            text.Size = new Size(width, 21);
-            text.TextChanged += OnDataFieldChanged;
-            grpDataPool.Controls.Add(text);
-            return text;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            CaldeviaLabel label = new CaldeviaLabel();
-            label.Text = text;
-            label.TextAlign = ContentAlignment.MiddleLeft;
-            label.Location = new Point(16, top);
-            label.Size = new Size(110, 15);
-            grpDataPool.Controls.Add(label);
         }
 
         private void OnDataFieldChanged(object sender, EventArgs e)

@@ -25,7 +25,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             grpMeteorology.Text = "Meteorology";
             grpMeteorology.Location = new Point(0, 3);
             grpMeteorology.Size = new Size(300, 110);
-            AddLabel("Wind observation period", 22);
+            ViewRows.AddLabel(grpMeteorology, "Wind observation period", 22, 150);
             cmbWindPeriod = new CaldeviaComboBox();
             cmbWindPeriod.DropDownStyle = ComboBoxStyle.DropDownList;
             cmbWindPeriod.DisplayMember = "Key";
@@ -34,10 +34,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             cmbWindPeriod.Size = new Size(110, 21);
             cmbWindPeriod.SelectedIndexChanged += OnDataFieldChanged;
             grpMeteorology.Controls.Add(cmbWindPeriod);
-            AddLabel("Pressure helideck offset", 50);
-            tbPressureOffset = AddText(47);
-            AddLabel("Pressure MSL to helideck", 78);
-            tbPressureMslToHelideck = AddText(75);
+            tbPressureOffset = ViewRows.AddText(grpMeteorology, "Pressure helideck offset", 50, 170, 70, OnDataFieldChanged);
+            tbPressureMslToHelideck = ViewRows.AddText(grpMeteorology, "Pressure MSL to helideck", 78, 170, 70, OnDataFieldChanged);
             Controls.Add(grpMeteorology);
             Size = new Size(353, 135);
         }
@@ -63,26 +61,6 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             get { return ENFormat.StringToDouble(tbPressureMslToHelideck.Text); }
             set { tbPressureMslToHelideck.Text = ENFormat.DoubleToString(value, "0.0"); }
-        }
-
-        private CaldeviaTextBox AddText(int top)
-        {
-            CaldeviaTextBox text = new CaldeviaTextBox();
-            text.Location = new Point(170, top);
-            text.Size = new Size(70, 21);
-            text.TextChanged += OnDataFieldChanged;
-            grpMeteorology.Controls.Add(text);
-            return text;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            CaldeviaLabel label = new CaldeviaLabel();
-            label.Text = text;
-            label.TextAlign = ContentAlignment.MiddleLeft;
-            label.Location = new Point(16, top);
-            label.Size = new Size(150, 15);
-            grpMeteorology.Controls.Add(label);
         }
 
         private void OnDataFieldChanged(object sender, EventArgs e)

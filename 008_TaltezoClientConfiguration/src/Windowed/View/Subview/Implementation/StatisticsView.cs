@@ -42,7 +42,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             numFileLength = AddNumber("Max file length", 46, _maxFileLength);
             numHistoryLength = AddNumber("Max history length", 72, _maxHistoryLength);
             numPeriodLength = AddNumber("Max period length", 98, _maxPeriodLength);
-            AddLabel("Logged interface", 124);
+            ViewRows.AddLabel(grpStatistics, "Logged interface", 124, 130);
             cmbLoggedInterface = new CaldeviaComboBox();
             cmbLoggedInterface.DropDownStyle = ComboBoxStyle.DropDownList;
             cmbLoggedInterface.DisplayMember = "Value";
@@ -79,7 +79,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         private CaldeviaNumericUpDown AddNumber(string text, int top, DirtyValue<int> target)
         {
-            AddLabel(text, top);
+            ViewRows.AddLabel(grpStatistics, text, top, 130);
             CaldeviaNumericUpDown number = new CaldeviaNumericUpDown();
             number.Maximum = int.MaxValue;
             number.Location = new Point(150, top - 3);
@@ -87,16 +87,6 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             number.ValueChanged += (s, e) => target.Value = (int)number.Value;
             grpStatistics.Controls.Add(number);
             return number;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            CaldeviaLabel label = new CaldeviaLabel();
-            label.Text = text;
-            label.TextAlign = ContentAlignment.MiddleLeft;
-            label.Location = new Point(16, top);
-            label.Size = new Size(130, 15);
-            grpStatistics.Controls.Add(label);
         }
 
         private void OnValueChanged(object sender, EventArgs e)
