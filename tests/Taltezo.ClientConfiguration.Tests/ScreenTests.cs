@@ -55,5 +55,27 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.True(controller.CheckForErrors(out message));
             Assert.Equal("Frequency is out of range", message);
         }
+
+        [Fact]
+        public void HeavePeriodInRangeIsSavedToTheFilterContainerAndOneOutOfRangeIsNot()
+        {
+            ConfigurationStorageContainer heave = Container("Heave");
+            ConfigurationStorageContainer filter = Container("Filter", "Option", "0", "Damping", "0.7", "Period", "10.0", "FilterMode", "0");
+            heave.AddChildContainer(filter);
+            HeaveConfigView view = new HeaveConfigView();
+            HeaveConfigController controller = new HeaveConfigController(view, new HeaveConfigModel());
+            controller.Product = TaltezoProduct.Seapath330;
+
+            Assert.Same(view, controller.PrepareForView(heave, new Dictionary<string, IStorageContainer>(), new Dictionary<string, ConfigurationPanelSpecification>()));
+            Assert.Equal(10.0, view.HeavePeriod.Value);
+
+            TypeInto(view, "tbPeriod", "12.5");
+            Assert.True(controller.PrepareForSave(heave, null, SaveReason.ForApply));
+            Assert.Equal(12.5, filter.GetDouble("Period"));
+
+            TypeInto(view, "tbPeriod", "40");
+            Assert.True(controller.PrepareForSave(heave, null, SaveReason.ForApply));
+            Assert.Equal(12.5, filter.GetDouble("Period"));
+        }
     }
 }

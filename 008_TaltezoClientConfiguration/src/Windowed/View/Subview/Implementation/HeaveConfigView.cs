@@ -49,6 +49,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             cmbFilter.SelectedIndexChanged += OnFilterChanged;
             grpHeave.Controls.Add(cmbFilter);
             tbPeriod = ViewRows.AddText(grpHeave, "Period [s]", 50, 130, 60, OnPeriodOrDampingChanged);
+            tbPeriod.Name = "tbPeriod";
             tbDamping = ViewRows.AddText(grpHeave, "Damping", 78, 130, 60, OnPeriodOrDampingChanged);
             chkFilterMode = new CaldeviaCheckBox();
             chkFilterMode.Text = "Filter mode";
