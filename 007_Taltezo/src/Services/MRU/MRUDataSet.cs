@@ -11,6 +11,8 @@ namespace Taltezo.Services.MRU
 		HMS			= 3,
 		UKSector	= 4,
 		LPD			= 5,
-		VMM			= 6
+		VMM			= 6,
+		/// <summary>Every variable (Seapath sensors).</summary>
+		All			= 7
 	}
 }

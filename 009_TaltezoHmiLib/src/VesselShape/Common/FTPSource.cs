@@ -48,7 +48,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
                     ftpDownload.RunWorkerSynchronous();
                     // Any result other than Ok aborts construction, so an existing instance always
                     // holds the downloaded bytes.
-                    if (ftpDownload.FtpResult != FtpBackgroundWorkerResult.Ok)
+                    if (ftpDownload.FtpResult != FtpBackgroundWorkerResult.Success)
                     {
                         throw new VesselSpecificationException("Failed to transfer file from FTP server: " + FriendlyFtpResult(ftpDownload.FtpResult));
                     }
@@ -77,7 +77,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
                 {
                     ftpDownload.SimpleMode = !serverSupportsCompletePaths;
                     ftpDownload.RunWorkerSynchronous();
-                    if (ftpDownload.FtpResult != FtpBackgroundWorkerResult.Ok)
+                    if (ftpDownload.FtpResult != FtpBackgroundWorkerResult.Success)
                     {
                         throw new VesselSpecificationException("Failed to transfer file from FTP server: " + FriendlyFtpResult(ftpDownload.FtpResult));
                     }
@@ -148,17 +148,17 @@ namespace Taltezo.HmiLib.VesselShape.Common
             {
                 case FtpBackgroundWorkerResult.ConnectionFailed:
                     return "Failed to connect to server.";
-                case FtpBackgroundWorkerResult.WrongUsernameOrPassword:
+                case FtpBackgroundWorkerResult.LoginFailed:
                     return "Wrong username or password.";
-                case FtpBackgroundWorkerResult.Unauthorized:
+                case FtpBackgroundWorkerResult.FailedToDeleteFile:
                     return "Specified file could not be deleted on server.";
-                case FtpBackgroundWorkerResult.NewDirectoryError:
+                case FtpBackgroundWorkerResult.FailedToMakeDirectory:
                     return "Unable to create directory on server.";
-                case FtpBackgroundWorkerResult.DirectoryDoesNotExist:
+                case FtpBackgroundWorkerResult.FailedToSetDirectory:
                     return "Directory not found on server.";
                 case FtpBackgroundWorkerResult.FileNotFound:
                     return "Specified file was not found on server.";
-                case FtpBackgroundWorkerResult.TransferFailed:
+                case FtpBackgroundWorkerResult.FileTransferFailed:
                     return "Unable to transfer file from server.";
                 default:
                     return "Unknown error occured";

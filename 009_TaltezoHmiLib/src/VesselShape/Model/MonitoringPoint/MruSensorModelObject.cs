@@ -34,7 +34,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.MonitoringPoint
         /// </summary>
         public override SensorType SensorType
         {
-            get { return SensorType.MRU; }
+            get { return SensorType.Mru; }
         }
         
         /// <summary>

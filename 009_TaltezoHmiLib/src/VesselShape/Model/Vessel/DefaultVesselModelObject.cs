@@ -1,6 +1,7 @@
 using System;
 using Taltezo.HmiLib.VesselShape.Drawing;
 using Taltezo.HmiLib.VesselShape.Common;
+using Taltezo.UI.Drawing;
 
 namespace Taltezo.HmiLib.VesselShape.Model.Vessel
 {

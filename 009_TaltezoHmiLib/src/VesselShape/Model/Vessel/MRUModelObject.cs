@@ -22,7 +22,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
         private readonly bool _excludeMountingAngles;
 
         public MRUModelObject(string contextName)
-            : this(contextName, AngleUnit.Degree)
+            : this(contextName, AngleUnit.Degrees)
         {
         }
 
@@ -192,7 +192,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
 
         private static string ProcessAngle(string candidate, AngleUnit unit)
         {
-            if (unit == AngleUnit.Degree)
+            if (unit == AngleUnit.Degrees)
             {
                 return candidate + " [deg]";
             }
