@@ -320,7 +320,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
             try
             {
-                double value = paramValue.StringToDouble();
+                double value = ENFormat.StringToDouble(paramValue);
 
                 // NaN needs its own check because every comparison with NaN is false, so it would
                 // pass the range test below.

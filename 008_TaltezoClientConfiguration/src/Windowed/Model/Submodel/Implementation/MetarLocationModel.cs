@@ -6,7 +6,6 @@ using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.HmiLib.VesselShape.Model;
 
-using StringResources=Taltezo.ClientConfiguration.Windowed.Controller.StringResources;
 
 namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 {
