@@ -1,7 +1,6 @@
 using System;
 using Taltezo.Services.AppFramework;
 using Taltezo.UI.Controls;
-using Taltezo.HmiLib.Dialogs;
 using Taltezo.UI.Forms;
 using Taltezo.Services.Win32;
 using System.Threading;

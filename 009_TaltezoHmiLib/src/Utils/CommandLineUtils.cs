@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using Taltezo.HmiLib.Models.DataEntities;
-using Taltezo.HmiLib.Models.DataEnums;
-using Taltezo.Services.DataStructures.DapSw;
 using Taltezo.Services.i18n;
 using Taltezo.Services.Network;
 using Taltezo.Services.Utils;

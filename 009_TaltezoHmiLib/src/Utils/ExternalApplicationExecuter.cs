@@ -7,10 +7,7 @@ using System.IO;
 using System.Security;
 using System.Threading;
 
-using Taltezo.Services.Logging;
 using Taltezo.Services.AppFramework;
-using Taltezo.Services.AppFramework.Configuration;
-using Taltezo.Services.AppFramework.Properties;
 using Taltezo.Services.Win32;
 using Taltezo.UI.Forms;
 using Taltezo.Services;

@@ -4,7 +4,7 @@ using System.Threading;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.GenericIO;
 using Taltezo.Services.Nmea;
-using Taltezo.HmiLib.Network.SerialPortSetup;
+using static Taltezo.HmiLib.Network.SerialPortSetup;
 
 namespace Taltezo.HmiLib.Utils
 {

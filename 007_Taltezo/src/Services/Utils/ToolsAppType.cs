@@ -10,6 +10,8 @@ namespace Taltezo.Services.Utils
 		/// </summary>
 		InternalType	= 0,
 		ExternalType	= 1,
-		ThirdPartyType	= 2
+		ThirdPartyType	= 2,
+		/// <summary>A tool run against an emulated engine; it takes the log path as it is.</summary>
+		Emulation		= 3
 	}
 }

@@ -2,7 +2,6 @@ using Taltezo.Services.GeoLib;
 using Taltezo.HmiLib.Utils;
 using System;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.DataStructures.DapLib;
 using Taltezo.HmiLib.Models.NavEngine;
 using Cart = Taltezo.Services.GeoLib.Cart;
 using Taltezo.Services.Utility;

@@ -1,11 +1,9 @@
 using Taltezo.Services.GeoLib;
 using Cart = Taltezo.Services.GeoLib.Cart;
-using Taltezo.Services.DataStructures.DapLib;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.Utility;
 using Taltezo.HmiLib.Models.NavEngine;
 using Taltezo.UI.Drawing;
-using Taltezo.Services.DataStructures.SignalRCP;
 using Taltezo.Services.Ais.Targets;
 using Taltezo.Services.Ais;
 

@@ -225,7 +225,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
         
         /// <summary>
-        /// SeaShell adjusted by colour mode: -10 in Yellow, -80 in Red, -150 in Black. Any other
+        /// SeaShell adjusted by colour mode: -10 in DayBright, -80 in Dusk, -150 in Night. Any other
         /// mode uses it unchanged.
         /// </summary>
         private Color AdjustedWhite
@@ -234,11 +234,11 @@ namespace Taltezo.HmiLib.Views.Controls
             {
                 switch (CaldeviaColours.ColourMode)
                 {
-                    case ColourMode.Yellow:
+                    case ColourMode.DayBright:
                         return Taltezo.UI.Controls.Common.Common.AdjustColor(Color.SeaShell, -10);
-                    case ColourMode.Red:
+                    case ColourMode.Dusk:
                         return Taltezo.UI.Controls.Common.Common.AdjustColor(Color.SeaShell, -80);
-                    case ColourMode.Black:
+                    case ColourMode.Night:
                         return Taltezo.UI.Controls.Common.Common.AdjustColor(Color.SeaShell, -150);
                 }
                 return Color.SeaShell;

@@ -45,7 +45,7 @@ namespace Taltezo.HmiLib.Views.Controls
                       | ControlStyles.AllPaintingInWmPaint 
                       | ControlStyles.OptimizedDoubleBuffer, true );
             _suspendedUpdates = new List<UpdateMethodDelegate>();
-            RedrawMode = ControlRedrawMode.Normal;
+            RedrawMode = ControlRedrawMode.Immediate;
             DrawEdge = false;
         }
 
@@ -69,7 +69,7 @@ namespace Taltezo.HmiLib.Views.Controls
         /// </summary>
         public override void Refresh()
         {
-            if (RedrawMode == ControlRedrawMode.Normal)
+            if (RedrawMode == ControlRedrawMode.Immediate)
             {
                 if (Updating)
                 {
@@ -88,7 +88,7 @@ namespace Taltezo.HmiLib.Views.Controls
         /// </summary>
         public void TriggerRedraw()
         {
-            if (RedrawMode == ControlRedrawMode.AlwaysBelowMinimumSampleRate)
+            if (RedrawMode == ControlRedrawMode.Interval)
             {
                 base.Refresh();
             }

@@ -82,8 +82,8 @@ namespace Taltezo.HmiLib.Views.SatelliteView
         {
             get
             {
-                // The two high-contrast modes use 60, and every other mode uses 200.
-                if (CaldeviaColours.ColourMode == ColourMode.HighCon3 || CaldeviaColours.ColourMode == ColourMode.HighCon2)
+                // The two dark modes (dusk, night) use 60, and every other mode uses 200.
+                if (CaldeviaColours.ColourMode == ColourMode.Dusk || CaldeviaColours.ColourMode == ColourMode.Night)
                     return 60;
                 else
                     return 200; // initial default value from the scheme color table
@@ -115,20 +115,20 @@ namespace Taltezo.HmiLib.Views.SatelliteView
             // unchanged.
             switch (CaldeviaColours.ColourMode)
             {
-                case ColourMode.Default:
+                case ColourMode.DayWhite:
                     returnCol = col;
                     break;
-                case ColourMode.Inverted:
+                case ColourMode.DayBlack:
                     returnCol = Common.AdjustColor(col, 50);
                     break;
-                case ColourMode.Contrast:
+                case ColourMode.DayBright:
                     returnCol = col;
                     break;
-                case ColourMode.HighCon3:
+                case ColourMode.Dusk:
                     // make the colour strong-lighter-brighter
                     returnCol = Common.AdjustColor(col, -100);
                     break;
-                case ColourMode.HighCon2:
+                case ColourMode.Night:
                     // make the colour strong-lighter-brighter
                     returnCol = Common.AdjustColor(col, -150);
                     break;
@@ -218,7 +218,7 @@ namespace Taltezo.HmiLib.Views.SatelliteView
             {
                 // In HighCon2, not-tracked satellites take the Masked colour passed through
                 // CaldeviaColours.GetColour instead of their own table entry.
-                if (CaldeviaColours.ColourMode == ColourMode.HighCon2)
+                if (CaldeviaColours.ColourMode == ColourMode.Night)
                 {
                     return CaldeviaColours.GetColour(Masked);
                 }
@@ -241,7 +241,7 @@ namespace Taltezo.HmiLib.Views.SatelliteView
             {
                 // In HighCon2, not-used satellites share the Masked-based colour with not-tracked
                 // ones.
-                if (CaldeviaColours.ColourMode == ColourMode.HighCon2)
+                if (CaldeviaColours.ColourMode == ColourMode.Night)
                 {
                     return CaldeviaColours.GetColour(Masked);
                 }
