@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 
-using Taltezo.HmiLib.Positions;
 using Taltezo.Services.GeoLib;
 using Taltezo.Services.Nmea;
 using Taltezo.Services.i18n;
@@ -383,7 +382,7 @@ namespace Taltezo.HmiLib.Utils
                 GeocalcResult result =
                     Geocalc.GeogToUtm(p1, p2, Double.NaN, ref easting, ref northing);
                 // Any result other than Ok leaves Cart.Empty, and positionIsRelative stays false.
-                if(result == GeocalcResult.Ok)
+                if(result == GeocalcResult.Success)
                 {
                     location = new Cart(northing, easting, depth);
                 }

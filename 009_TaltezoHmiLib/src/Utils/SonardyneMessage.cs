@@ -5,7 +5,6 @@ using Taltezo.Services.Nmea;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.GeoLib;
 using Taltezo.Services.i18n;
-using Taltezo.HmiLib.Positions;
 
 namespace Taltezo.HmiLib.Utils
 {

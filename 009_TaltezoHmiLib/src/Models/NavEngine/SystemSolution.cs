@@ -1,4 +1,3 @@
-using Taltezo.Utils;
 using Taltezo.HmiLib.Models.DataEntities;
 
 

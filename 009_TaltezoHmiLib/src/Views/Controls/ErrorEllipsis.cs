@@ -257,7 +257,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 // Ring spacing. With MaxEpe 10 and resolution 5, rings fall at 2, 4, 6, 8 and 10,
                 // and only the outermost label shows the unit.
                 double tickDist = _maxEpe / _epeResolution;
-                string errorUnit = (ENFormat.FrameworkCulture.Units.ShortDistance == DistanceUnit.Feet ? Distance.Unit(DistanceUnit.Feet) : Distance.Unit(DistanceUnit.Metre));
+                string errorUnit = (ENFormat.FrameworkCulture.Units.ShortDistance == DistanceUnit.Feet ? Distance.Unit(DistanceUnit.Feet) : Distance.Unit(DistanceUnit.Meters));
                 for (int i = 1; i <= _epeResolution; i++)
                 {
                     // the value we want

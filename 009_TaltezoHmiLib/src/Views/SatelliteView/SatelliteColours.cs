@@ -167,7 +167,7 @@ namespace Taltezo.HmiLib.Views.SatelliteView
             // The colour follows the active ColourMode through the properties below.
             switch (sys)
             {
-                case SatelliteSystem.Corrections: return Corrsat;
+                case SatelliteSystem.CorrSat: return Corrsat;
                 case SatelliteSystem.Galileo: return Galileo;
                 case SatelliteSystem.GPS: return GPS;
                 case SatelliteSystem.Glonass: return Glonass;
