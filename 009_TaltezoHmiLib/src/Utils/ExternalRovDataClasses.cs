@@ -190,7 +190,7 @@ namespace Taltezo.HmiLib.Utils
                     update = true;
                 }
             }
-            else if (ErrorCode != AposRovErrorCode.NoError)
+            else if (ErrorCode != AposRovErrorCode.Unknown)
             {
                 ErrorCode = AposRovErrorCode.Unknown;
                 update = true;
