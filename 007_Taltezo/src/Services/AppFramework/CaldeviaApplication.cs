@@ -26,6 +26,8 @@ namespace Taltezo.Services.AppFramework
 			DialogBox box = dialog as DialogBox;
 			if (window != null && box != null && window.DialogView != null)
 			{
+				// The window places the dialog itself.
+				box.StartPosition = FormStartPosition.Manual;
 				return window.ShowDlg(box);
 			}
 			return dialog.ShowDialog(main);
