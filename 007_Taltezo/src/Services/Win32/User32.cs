@@ -39,8 +39,14 @@ namespace Taltezo.Services.Win32
 		public static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
 		public const uint SWP_NOSIZE = 0x0001;
 
-		[DllImport("user32.dll")]
-		public static extern bool BringWindowToTop(IntPtr hWnd);
+		[DllImport("user32.dll", EntryPoint = "BringWindowToTop")]
+		private static extern bool NativeBringWindowToTop(IntPtr hWnd);
+
+		/// <summary>Raises the window; false where there is no user32 (Mono on Linux).</summary>
+		public static bool BringWindowToTop(IntPtr hWnd)
+		{
+			return Environment.OSVersion.Platform == PlatformID.Win32NT && NativeBringWindowToTop(hWnd);
+		}
 
 		[DllImport("user32.dll")]
 		public static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
