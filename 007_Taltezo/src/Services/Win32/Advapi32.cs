@@ -11,10 +11,13 @@ namespace Taltezo.Services.Win32
 		[DllImport("advapi32.dll", CharSet = CharSet.Auto, SetLastError = true)]
 		private static extern bool InitiateSystemShutdown(string machineName, string message, uint timeout, bool forceAppsClosed, bool rebootAfterShutdown);
 
-		/// <summary>Restarts (true) or shuts down (false) this machine at once.</summary>
+		/// <summary>
+		/// Restarts (true) or shuts down (false) this machine at once; false where there is no
+		/// advapi32 (Mono on Linux).
+		/// </summary>
 		public static bool InitiateSystemShutdown(bool restart)
 		{
-			return InitiateSystemShutdown(null, null, 0, true, restart);
+			return Environment.OSVersion.Platform == PlatformID.Win32NT && InitiateSystemShutdown(null, null, 0, true, restart);
 		}
 	}
 }
