@@ -14,34 +14,7 @@ namespace Taltezo.Services.Win32
 
 		#region gdi32.dll
 		[DllImport("gdi32.dll", EntryPoint="GetDeviceCaps")]
-		private static extern int NativeGetDeviceCaps(IntPtr hdc, int captype);
-
-		/// <summary>
-		/// gdi32's GetDeviceCaps on Windows. Elsewhere gdi32 is libgdiplus, which lacks it; the
-		/// screen's sizes then come from its bounds and resolution.
-		/// </summary>
-		private static int GetDeviceCaps(IntPtr hdc, int captype)
-		{
-			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-				return NativeGetDeviceCaps(hdc, captype);
-			Rectangle screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-			float dpiX, dpiY;
-			using (Graphics sg = Graphics.FromHwnd(IntPtr.Zero))
-			{
-				dpiX = sg.DpiX;
-				dpiY = sg.DpiY;
-			}
-			switch ((DeviceCaps)captype)
-			{
-				case DeviceCaps.HORZRES: return screen.Width;
-				case DeviceCaps.VERTRES: return screen.Height;
-				case DeviceCaps.HORZSIZE: return (int)Math.Round(screen.Width * 25.4 / dpiX);
-				case DeviceCaps.VERTSIZE: return (int)Math.Round(screen.Height * 25.4 / dpiY);
-				case DeviceCaps.LOGPIXELSX: return (int)dpiX;
-				case DeviceCaps.LOGPIXELSY: return (int)dpiY;
-				default: return 0;
-			}
-		}
+		private static extern int GetDeviceCaps(IntPtr hdc, int captype);
 		#endregion
 
 		#region user32.dll
