@@ -75,6 +75,8 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.Equal(7, model.GetSamples().Length);
                 Assert.True(engine.Received.Count(s => s.Contains(",BASELINE")) >= 7);
                 Assert.Equal(7, File.ReadAllLines(Path.Combine(logDir, "Calibration_2.cal")).Length);
+                // Sample standard deviation of four 90.2 and three 90.4 deg.
+                Assert.Equal(Math.Sqrt(12 * 0.04 / 7 / 6), Units.RadToDeg(model.GetStandardDeviation(BaselineMeasurement.GNSSHeading)), 4);
 
                 wizard.Move(StepDirection.Next);
                 Assert.Equal(2u, view.CurrentPage);

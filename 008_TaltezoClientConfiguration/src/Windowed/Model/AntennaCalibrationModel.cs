@@ -168,10 +168,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
             // The stored sample holds the heading normalized to the reference, not the raw value.
             br.gnssHeading = Units.NormalizeHeadingToRef(gnssHeading, _gnssHeadingNormalizeReference);
 
-            // Heading statistics use RunningHeadingAverage in degrees; length and height
+            // Heading statistics use RunningHeadingAverage in radians, the unit of the samples; length and height
             // difference use a plain RunningAverage.
             if (!_stat.ContainsKey(BaselineMeasurement.GNSSHeading))
-                _stat.Add(BaselineMeasurement.GNSSHeading, new RunningHeadingAverage(Services.i18n.AngleUnit.Degrees));
+                _stat.Add(BaselineMeasurement.GNSSHeading, new RunningHeadingAverage(Services.i18n.AngleUnit.Radians));
             _stat[BaselineMeasurement.GNSSHeading].AddSample(br.gnssHeading);
 
             // hold the first reference
@@ -180,7 +180,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
             br.gyroHeading = Units.NormalizeHeadingToRef(gyroHeading, _gyroHeadingNormalizeReference);
 
             if (!_stat.ContainsKey(BaselineMeasurement.GyroHeading))
-                _stat.Add(BaselineMeasurement.GyroHeading, new RunningHeadingAverage(Services.i18n.AngleUnit.Degrees));
+                _stat.Add(BaselineMeasurement.GyroHeading, new RunningHeadingAverage(Services.i18n.AngleUnit.Radians));
             _stat[BaselineMeasurement.GyroHeading].AddSample(br.gyroHeading);
 
             
