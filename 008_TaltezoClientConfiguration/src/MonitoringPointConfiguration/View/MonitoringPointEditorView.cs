@@ -6,6 +6,7 @@ using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Common.View;
 using Taltezo.ClientConfiguration.Properties;
 using Taltezo.HmiLib.VesselShape.Common;
+using Taltezo.HmiLib.VesselShape.Configuration;
 using Taltezo.HmiLib.VesselShape.Drawing;
 using Taltezo.HmiLib.VesselShape.View;
 using Taltezo.HmiLib.VesselShape.View.MonitoringPoint;
@@ -18,7 +19,7 @@ using VesselTop = Taltezo.HmiLib.VesselShape.Drawing.VesselTopProjection;
 
 namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
 {
-    public partial class MonitoringPointEditorView : BaseConfigurationView, IMonitoringPointEditorView
+    public partial class MonitoringPointEditorView : BaseConfigurationView, IMonitoringPointEditorView, IItemList<IMonitoringPointScreenObject>, IEnvironmentState<IMonitoringPointScreenObject>
     {
         public override string Title
         {
@@ -70,7 +71,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
         /// Starting at NoAction matches the designer, which sets ShowVesselCoords to false in both
         /// views.
         /// </summary>
-        ConfigurationEditorItemAction _currentAction = ConfigurationEditorItemAction.NoAction;
+        ConfigurationEditorItemAction _currentAction = ConfigurationEditorItemAction.None;
         public ConfigurationEditorItemAction CurrentAction
         {
             get { return _currentAction; }
@@ -84,8 +85,8 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
                     _currentAction = value;
                     switch (_currentAction)
                     {
-                        case ConfigurationEditorItemAction.Add:
-                        case ConfigurationEditorItemAction.MoveItem:
+                        case ConfigurationEditorItemAction.AddNewItem:
+                        case ConfigurationEditorItemAction.Move:
                             _vesselSideView.ShowVesselCoords = true;
                             _vesselTopView.ShowVesselCoords = true;
                             break;
@@ -319,7 +320,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // progress, it gets the default dialog-key handling.
             if (keyData == Keys.Escape)
             {
-                if (CurrentAction != ConfigurationEditorItemAction.NoAction)
+                if (CurrentAction != ConfigurationEditorItemAction.None)
                 {
                     AbortAction(CurrentAction);
                     return true;
@@ -343,7 +344,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
 
             // The edit state is reset first so the views leave add mode before the new point is
             // stored and drawn.
-            CurrentAction = ConfigurationEditorItemAction.NoAction;
+            CurrentAction = ConfigurationEditorItemAction.None;
 
             _vesselTopView.ShowCursorLines = false;
             _vesselSideView.ShowCursorLines = false;
@@ -547,7 +548,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // Leaving a selection handle ends any handle action. Through the CurrentAction setter,
             // this also hides the coordinate readouts.
             Cursor = Cursors.Default;
-            CurrentAction = ConfigurationEditorItemAction.NoAction;
+            CurrentAction = ConfigurationEditorItemAction.None;
         }
 
         private void OnSelectionHandleEnter(object sender, SelectionBoxEventArgs e)
@@ -556,29 +557,29 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // actions change nothing.
             switch (e.Action)
             {
-                case SelectionBoxActions.ResizeNorthWest:
+                case SelectionBoxActions.SizeTopLeft:
                     Cursor = Cursors.SizeNWSE;
-                    CurrentAction = ConfigurationEditorItemAction.Northwest;
+                    CurrentAction = ConfigurationEditorItemAction.SizeTopLeft;
                     break;
-                case SelectionBoxActions.ResizeNorthEast:
+                case SelectionBoxActions.SizeTopRight:
                     Cursor = Cursors.SizeNESW;
-                    CurrentAction = ConfigurationEditorItemAction.Northeast;
+                    CurrentAction = ConfigurationEditorItemAction.SizeTopRight;
                     break;
-                case SelectionBoxActions.ResizeSouthEast:
+                case SelectionBoxActions.SizeLowerRight:
                     Cursor = Cursors.SizeNESW;
-                    CurrentAction = ConfigurationEditorItemAction.Southeast;
+                    CurrentAction = ConfigurationEditorItemAction.SizeLowerRight;
                     break;
-                case SelectionBoxActions.ResizeSouthWest:
+                case SelectionBoxActions.SizeLowerLeft:
                     Cursor = Cursors.SizeNWSE;
-                    CurrentAction = ConfigurationEditorItemAction.Southwest;
+                    CurrentAction = ConfigurationEditorItemAction.SizeLowerLeft;
                     break;
-                case SelectionBoxActions.Rotate:
+                case SelectionBoxActions.RotateCenter:
                     Cursor = Cursors.Cross;
-                    CurrentAction = ConfigurationEditorItemAction.Rotate;
+                    CurrentAction = ConfigurationEditorItemAction.RotateCenter;
                     break;
-                case SelectionBoxActions.MoveItem:
+                case SelectionBoxActions.Move:
                     Cursor = Cursors.SizeAll;
-                    CurrentAction = ConfigurationEditorItemAction.MoveItem;
+                    CurrentAction = ConfigurationEditorItemAction.Move;
                     break;
                 default:
                     break;
@@ -618,7 +619,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
                 // drive the click prompts shown in both views.
                 _addMonitoringPointStatus = new AddConfigurationItemStatus<IMonitoringPointScreenObject>(monitoringPoint);
                 _addMonitoringPointStatus.StageChanged += OnAddMonitoringPointStageChanged;
-                CurrentAction = ConfigurationEditorItemAction.Add;
+                CurrentAction = ConfigurationEditorItemAction.AddNewItem;
             }
             else
             {
@@ -681,7 +682,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // ends with no action, the default cursor and a redraw.
             switch (abortedAction)
             {
-                case ConfigurationEditorItemAction.Add:
+                case ConfigurationEditorItemAction.AddNewItem:
                     _vesselTopView.ShowCursorLines = false;
                     _vesselSideView.ShowCursorLines = false;
                     _vesselTopView.CursorLinesLabel = string.Empty;
@@ -689,7 +690,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
                     break;
             }
 
-            CurrentAction = ConfigurationEditorItemAction.NoAction;
+            CurrentAction = ConfigurationEditorItemAction.None;
             Cursor = Cursors.Default;
             Invalidate();
         }

@@ -15,6 +15,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 	using Taltezo.Services.i18n;
 	
 	using Taltezo.HmiLib.VesselShape.Common;
+	using Taltezo.HmiLib.VesselShape.Configuration;
 	using Taltezo.HmiLib.VesselShape.View;
 	using Taltezo.HmiLib.VesselShape.View.Vessel;
 	using static Taltezo.HmiLib.VesselShape.View.ConfigurationDelegates;
@@ -25,7 +26,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 	/// item list, environment state and vessel specification, so they draw the same equipment
 	/// objects. Changes made in either view are raised as this control's own events.
 	/// </summary>
-	public class VesselEditorView : BaseConfigurationView, IVesselEditorView
+	public class VesselEditorView : BaseConfigurationView, IVesselEditorView, IItemList<IEquipmentScreenObject>, IEnvironmentState<IEquipmentScreenObject>
 	{
 		/// <summary>
 		/// Passed to ResizeView together with the smaller of the two view sizes. For example, views
@@ -373,7 +374,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 
         private void OnAddAframeClick (object sender, EventArgs e)
         {
-            ActivateAddEquipment(EquipmentType.AFrame);
+            ActivateAddEquipment(EquipmentType.Aframe);
         }
 
         private void OnAddCraneClick (object sender, EventArgs e)
@@ -383,7 +384,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 
         private void OnAddMoonPoolClick (object sender, EventArgs e)
         {
-            ActivateAddEquipment(EquipmentType.MoonPool);
+            ActivateAddEquipment(EquipmentType.Moonpool);
         }
 
         private void OnAddHelideckClick (object sender, EventArgs e)
@@ -586,7 +587,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
                     switch (_currentAction)
                     {
                         case ConfigurationEditorItemAction.AddNewItem:
-                        case ConfigurationEditorItemAction.MoveItem:
+                        case ConfigurationEditorItemAction.Move:
                             _vesselSideView.ShowVesselCoords = true;
                             _vesselTopView.ShowVesselCoords = true;
                             break;
@@ -779,34 +780,34 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
         {
             switch (e.Action)
             {
-                case SelectionBoxActions.NW:
+                case SelectionBoxActions.SizeTopLeft:
                     this.Cursor = Cursors.SizeNWSE;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeNorthWestCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeTopLeft;
                     break;
 
-                case SelectionBoxActions.NE:
+                case SelectionBoxActions.SizeTopRight:
                     this.Cursor = Cursors.SizeNESW;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeNorthEastCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeTopRight;
                     break;
 
-                case SelectionBoxActions.SE:
+                case SelectionBoxActions.SizeLowerRight:
                     this.Cursor = Cursors.SizeNESW;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeSouthEastCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeLowerRight;
                     break;
 
-                case SelectionBoxActions.SW:
+                case SelectionBoxActions.SizeLowerLeft:
                     this.Cursor = Cursors.SizeNWSE;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeSouthWestCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeLowerLeft;
                     break;
 
-                case SelectionBoxActions.Rotate:
+                case SelectionBoxActions.RotateCenter:
                     this.Cursor = Cursors.Cross;
-                    this.CurrentAction = ConfigurationEditorItemAction.RotateItem;
+                    this.CurrentAction = ConfigurationEditorItemAction.RotateCenter;
                     break;
 
                 case SelectionBoxActions.Move:
                     this.Cursor = Cursors.SizeAll;
-                    this.CurrentAction = ConfigurationEditorItemAction.MoveItem;
+                    this.CurrentAction = ConfigurationEditorItemAction.Move;
                     break;
 
                 default:
