@@ -720,7 +720,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
         protected override bool FilterEquipmentItem(EquipmentType type)
         {
-            if (type == EquipmentType.MRU || type == EquipmentType.Seapath)
+            if (type == EquipmentType.Mru || type == EquipmentType.Seapath)
                 return true;
             else
                 return base.FilterEquipmentItem(type);

@@ -206,7 +206,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 else
                 {
                     IEquipmentViewObject viewEquipment = 
-                        EquipmentViewObjectFactory.Instance.CreateEquipment(EquipmentType.GpsAntenna, equipment.Id, equipment.Name, localLocation, new SizeF3D(5, 5, 2), equipment.Direction);
+                        EquipmentViewObjectFactory.Instance.CreateEquipment(EquipmentType.GnssAntenna, equipment.Id, equipment.Name, localLocation, new SizeF3D(5, 5, 2), equipment.Direction);
                     sensorLayer.AddItem(EquipmentScreenObjectFactory.CreateEquipment(viewEquipment, false));
                 }
             }
@@ -227,7 +227,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 // The cast assumes every GpsAntenna item is a GnssAntennaModelObject. Each
                 // secondary antenna gets its own screen object on the sensor layer and is linked
                 // to the main antenna view.
-                if (equipment.EquipmentType == EquipmentType.GpsAntenna)
+                if (equipment.EquipmentType == EquipmentType.GnssAntenna)
                 {
                     GnssAntennaModelObject gnssAntenna = equipment as GnssAntennaModelObject;
                     foreach (GnssSecondaryAntennaModelObject secAntenna in gnssAntenna.SecondaryAntennas)
@@ -244,7 +244,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 // visibility follows the sensors toggle. All other types go on the equipment
                 // layer.
                 if (equipment.EquipmentType == EquipmentType.IMU 
-                 || equipment.EquipmentType == EquipmentType.GpsAntenna
+                 || equipment.EquipmentType == EquipmentType.GnssAntenna
                  || equipment.EquipmentType == EquipmentType.CPF)
                 {
                     sensorLayer.AddItem(EquipmentScreenObjectFactory.CreateEquipment(viewEquipment, false));

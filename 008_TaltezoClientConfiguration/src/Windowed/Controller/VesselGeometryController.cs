@@ -529,7 +529,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                     }
                     break;
                 // Drawing offsets must be a number within ±100 on each axis.
-                case VesselValidationType.VesselDrawingOffsetX:
+                case VesselValidationType.ModelOffsetX:
                     if (Single.IsNaN(e.Value) || Math.Abs(e.Value) > 100f)
                     {
                         e.Valid = false;
@@ -541,7 +541,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                         e.Valid = true;
                     }
                     break;
-                case VesselValidationType.VesselDrawingOffsetY:
+                case VesselValidationType.ModelOffsetY:
                     if (Single.IsNaN(e.Value) || Math.Abs(e.Value) > 100f)
                     {
                         e.Valid = false;
@@ -553,7 +553,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                         e.Valid = true;
                     }
                     break;
-                case VesselValidationType.VesselDrawingOffsetZ:
+                case VesselValidationType.ModelOffsetZ:
                     if (Single.IsNaN(e.Value) || Math.Abs(e.Value) > 100f)
                     {
                         e.Valid = false;

@@ -709,7 +709,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
 
         protected virtual void OnAddAframeClick(object sender, EventArgs e)
         {
-            vesselShapeView.ActivateAddEquipment(EquipmentType.AFrame);
+            vesselShapeView.ActivateAddEquipment(EquipmentType.Aframe);
         }
 
         protected virtual void OnAddCraneClick(object sender, EventArgs e)
@@ -719,7 +719,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
 
         protected virtual void OnAddMoonPoolClick(object sender, EventArgs e)
         {
-            vesselShapeView.ActivateAddEquipment(EquipmentType.MoonPool);
+            vesselShapeView.ActivateAddEquipment(EquipmentType.Moonpool);
         }
 
         protected virtual void OnAddHelideckClick(object sender, EventArgs e)
@@ -729,7 +729,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
 
         protected virtual void OnAddDgnssAntennaClick(object sender, EventArgs e)
         {
-            vesselShapeView.ActivateAddEquipment(EquipmentType.DGNSSAntenna);
+            vesselShapeView.ActivateAddEquipment(EquipmentType.DgnssAntenna);
         }
 
         protected virtual void OnAddTorchClick(object sender, EventArgs e)

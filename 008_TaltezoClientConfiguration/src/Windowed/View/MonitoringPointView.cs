@@ -965,7 +965,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
             monitoringPoint.Location = location;
             monitoringPoint.Name = name;
             monitoringPoint.Sensor = sensor;
-            ItemValidationEventArgs<IMonitoringPointViewObject> validationEventArgs = new ItemValidationEventArgs<IMonitoringPointViewObject>(monitoringPoint, ItemChangeType.LocationChange);
+            ItemValidationEventArgs<IMonitoringPointViewObject> validationEventArgs = new ItemValidationEventArgs<IMonitoringPointViewObject>(monitoringPoint, ItemChangeType.Position);
             OnMonitoringPointValidating(validationEventArgs);
 
             if (validationEventArgs.Cancel)
@@ -1113,7 +1113,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
         {
             // Validation runs before the grid is touched. If it is cancelled, only the screen
             // object's location is reset and the grid row keeps the last accepted values.
-            ItemValidationEventArgs<IMonitoringPointViewObject> validationEventArgs = new ItemValidationEventArgs<IMonitoringPointViewObject>(e.Item.ViewObject as IMonitoringPointViewObject, ItemChangeType.LocationChange);
+            ItemValidationEventArgs<IMonitoringPointViewObject> validationEventArgs = new ItemValidationEventArgs<IMonitoringPointViewObject>(e.Item.ViewObject as IMonitoringPointViewObject, ItemChangeType.Position);
             OnMonitoringPointValidating(validationEventArgs);
             if (validationEventArgs.Cancel)
             {

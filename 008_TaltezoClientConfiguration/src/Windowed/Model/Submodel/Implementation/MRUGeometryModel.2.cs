@@ -396,9 +396,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             switch (type)
             {
-                case IMUType.MRU5Plus:
+                case IMUType.MRU_5P:
                     return "MRU 5+";
-                case IMUType.MRU5:
+                case IMUType.MRU_5:
                     return "MRU 5";
                 default:
                     return "Unknown";
@@ -433,7 +433,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 }
             }
             
-            return IMUType.Undefined;
+            return IMUType.Unknown;
         }
 
         #endregion Utils

@@ -394,7 +394,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                     SelectMountImage(value, SensorType, SensorVariant);
                     // With AnglePrecision 3 the format is "0.000". The first three space-separated
                     // tokens are taken as roll, pitch and yaw.
-                    var angles = value.ToString("0." + new string('0', AnglePrecision), AngleUnit.Degree).Split(" ".ToCharArray());
+                    var angles = value.ToString("0." + new string('0', AnglePrecision), AngleUnit.Degrees).Split(" ".ToCharArray());
                     mountAngRoll.Text = angles[0];
                     mountAngPitch.Text = angles[1];
                     mountAngYaw.Text = angles[2];

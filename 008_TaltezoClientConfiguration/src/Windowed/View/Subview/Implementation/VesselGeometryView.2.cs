@@ -207,7 +207,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             base.OnEquipmentChanged(e);
 
             // Centre of gravity and navigation reference point are edited through the same fields.
-            if (e.Item.EquipmentType == EquipmentType.CenterOfGravity || e.Item.EquipmentType == EquipmentType.NavigationReferencePoint)
+            if (e.Item.EquipmentType == EquipmentType.CG || e.Item.EquipmentType == EquipmentType.NavigationReferencePoint)
             {
                 // The setter above marks the point as validated, so UpdateVessselDetails would
                 // find no change. That is why the recalculation is requested here directly.
@@ -245,7 +245,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
             // Only the first equipment item of either type is moved. If none exists, only the text
             // boxes change.
-            IEquipmentViewObject nrp = EquipmentDictionary.Values.FirstOrDefault(candidate => candidate.EquipmentType == EquipmentType.CenterOfGravity || candidate.EquipmentType == EquipmentType.NavigationReferencePoint);
+            IEquipmentViewObject nrp = EquipmentDictionary.Values.FirstOrDefault(candidate => candidate.EquipmentType == EquipmentType.CG || candidate.EquipmentType == EquipmentType.NavigationReferencePoint);
 
             if (nrp != null)
             {
@@ -546,47 +546,47 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             if (object.ReferenceEquals(control, _vesselLength))
             {
-                return VesselValidationType.VesselLength;
+                return VesselValidationType.Loa;
             }
 
             if (object.ReferenceEquals(control, _vesselWidth))
             {
-                return VesselValidationType.VesselWidth;
+                return VesselValidationType.Beam;
             }
 
             if (object.ReferenceEquals(control, _vesselDepth))
             {
-                return VesselValidationType.VesselDepth;
+                return VesselValidationType.Height;
             }
 
             if (object.ReferenceEquals(control, nrpX))
             {
-                return VesselValidationType.NavReferenceX;
+                return VesselValidationType.NrpX;
             }
 
             if (object.ReferenceEquals(control, nrpY))
             {
-                return VesselValidationType.NavReferenceY;
+                return VesselValidationType.NrpY;
             }
 
             if (object.ReferenceEquals(control, nrpZ))
             {
-                return VesselValidationType.NavReferenceZ;
+                return VesselValidationType.NrpZ;
             }
 
             if (object.ReferenceEquals(control, vesselOffsetX))
             {
-                return VesselValidationType.DrawingOffsetX;
+                return VesselValidationType.ModelOffsetX;
             }
 
             if (object.ReferenceEquals(control, vesselOffsetY))
             {
-                return VesselValidationType.DrawingOffsetY;
+                return VesselValidationType.ModelOffsetY;
             }
 
             if (object.ReferenceEquals(control, vesselOffsetZ))
             {
-                return VesselValidationType.DrawingOffsetZ;
+                return VesselValidationType.ModelOffsetZ;
             }
 
             // Controls not listed here are validated as None.
