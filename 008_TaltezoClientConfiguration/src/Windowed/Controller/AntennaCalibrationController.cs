@@ -314,12 +314,32 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             if (_view.CurrentPage > 0 &&
                 CaldeviaMessageBox.Show("Do you want to cancel the calibration?", "Canceling wizard", MessageButtons.YesNo, MessageIcons.Question) != DialogResult.Yes)
                 return;
+            Abort();
+        }
+
+        /// <summary>Ends the wizard as cancelled: the accuracies sent are reset, the caller is told.</summary>
+        private void Abort()
+        {
             StopSampling();
             if (_accuraciesSent && _resetDelegate != null)
                 _resetDelegate();
             Close();
             if (_cancelDelegate != null)
                 _cancelDelegate();
+        }
+
+        /// <summary>
+        /// The program may close while the wizard is shown only when the user gives up the calibration,
+        /// which then ends as a cancel does.
+        /// </summary>
+        public bool CanShutDown()
+        {
+            if (!_view.Visible)
+                return true;
+            if (CaldeviaMessageBox.Show("The antenna calibration is running. Do you want to cancel it?", "Antenna calibration", MessageButtons.YesNo, MessageIcons.Question) != DialogResult.Yes)
+                return false;
+            Abort();
+            return true;
         }
 
         private void Close()

@@ -218,6 +218,20 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             return success;
         }
 
+        /// <summary>
+        /// Loads as LoadGeometryFromContainers does, then the sensors' status (enabled, port set up) from
+        /// the sensor status container.
+        /// </summary>
+        protected virtual bool LoadGeometryAndStatusFromContainers(IStorageContainer vesselGeometry, IStorageContainer sensorGeometry, IStorageContainer sensorStatus, IStorageContainer equipmentGeometry, IStorageContainer monitoringPointGeometry)
+        {
+            bool success = LoadGeometryFromContainers(vesselGeometry, sensorGeometry, equipmentGeometry, monitoringPointGeometry);
+            if (sensorStatus != null)
+            {
+                success &= DataModel.LoadSensorStatus(sensorStatus);
+            }
+            return success;
+        }
+
         private SizeF3D VesselSize
         {
             get 

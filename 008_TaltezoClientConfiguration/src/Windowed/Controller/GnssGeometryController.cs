@@ -1190,7 +1190,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
         /// </summary>
         private IStorageContainer LocateSensorContainer(IStorageContainer candidate)
         {
-            if (TaltezoProductUtils.IsVMM(Product) || TaltezoProductUtils.IsHMS(Product))
+            if (TaltezoProductUtils.IsVMS(Product) || TaltezoProductUtils.IsHMS(Product))
             {
                 return null;
             }

@@ -289,7 +289,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
         protected override void LoadNavigationReferencePoint()
         {
             // VMM and HMS products show no navigation reference point at all.
-            if (!TaltezoProductUtils.IsVMM(Product) && !TaltezoProductUtils.IsHMS(Product))
+            if (!TaltezoProductUtils.IsVMS(Product) && !TaltezoProductUtils.IsHMS(Product))
             {
                 if (TaltezoProductUtils.SupportsIMU(Product))
                 {
@@ -576,7 +576,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             // For products outside this list, the event's reference point is replaced by the NRP
             // converted to the user reference system. Listed products pass the event through
             // unchanged.
-            if (!(TaltezoProductUtils.IsVMM(Product) || TaltezoProductUtils.IsHMS(Product) || TaltezoProductUtils.SupportsIMU(Product) || TaltezoProductUtils.IsMrc(Product) || TaltezoProductUtils.IsRadius(Product)))
+            if (!(TaltezoProductUtils.IsVMS(Product) || TaltezoProductUtils.IsHMS(Product) || TaltezoProductUtils.SupportsIMU(Product) || TaltezoProductUtils.IsMrc(Product) || TaltezoProductUtils.IsRadius(Product)))
             {
                 VesselDefinitionEventArgs newEventArgs = new VesselDefinitionEventArgs(e.LOA, e.Beam, e.Depth, PointToUserReferencePointSystem(DataModel.NavReferencePoint.Location));
                 base.OnVesselDefinitionChanged(sender, newEventArgs);

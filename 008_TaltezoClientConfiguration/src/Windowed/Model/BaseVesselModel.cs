@@ -328,7 +328,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model {
 			// VMM, HMS and Radius products have no navigation reference point. For them the method
 			// returns true and leaves NavReferencePoint as it was.
 			if(
-				!TaltezoProductUtils.IsVMM(product) &&
+				!TaltezoProductUtils.IsVMS(product) &&
 				!TaltezoProductUtils.IsHMS(product) &&
 				!TaltezoProductUtils.IsRadius(product)
 				) {
@@ -482,7 +482,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model {
 					translator = new NavEngineReferencePointTranslator(this.FirstMru.Location);
 				}
 			}
-			else if(TaltezoProductUtils.IsVMM(product) || TaltezoProductUtils.IsHMS(product)) {
+			else if(TaltezoProductUtils.IsVMS(product) || TaltezoProductUtils.IsHMS(product)) {
 				translator = CreateDefaultTranslator(product);
 			}
 			else if(this.NavReferencePoint != null) {

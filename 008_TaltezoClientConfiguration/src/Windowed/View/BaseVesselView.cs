@@ -236,6 +236,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View
             }
         }
 
+        /// <summary>The most equipment items the user may have on the vessel.</summary>
+        public int MaxEquipmentCount
+        {
+            get { return vesselShapeView.MaxEquipmentItems; }
+            set { vesselShapeView.MaxEquipmentItems = value; }
+        }
+
         public bool DrawMeasureLines
         {
             get { return vesselShapeView.DrawMeasureLines; }

@@ -422,7 +422,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             string message;
 
             // Fetch VMM output manager mappings from external containers
-            if ((TaltezoProductUtils.IsVMM(this.Product) || TaltezoProductUtils.IsHMS(this.Product)) && externals.ContainsKey("OutputManager")) {
+            if ((TaltezoProductUtils.IsVMS(this.Product) || TaltezoProductUtils.IsHMS(this.Product)) && externals.ContainsKey("OutputManager")) {
                 IStorageContainer container = externals["OutputManager"];
                 foreach (ConfigurationStorageContainer subContainer in container.ChildContainers)
                 {
@@ -488,7 +488,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             }
 
             // Same again, for products where input is defined ONLY in external mappings
-            if ((TaltezoProductUtils.IsVMM(this.Product) || TaltezoProductUtils.IsHMS(this.Product)) && externals.ContainsKey("OutputManager")) {
+            if ((TaltezoProductUtils.IsVMS(this.Product) || TaltezoProductUtils.IsHMS(this.Product)) && externals.ContainsKey("OutputManager")) {
                 IStorageContainer container = externals["OutputManager"];
                 foreach (ConfigurationStorageContainer subContainer in container.ChildContainers)
                 {
@@ -649,7 +649,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             this._sensorCollection.Clear();
 
-            if (TaltezoProductUtils.IsVMM(this.Product) || TaltezoProductUtils.IsHMS(this.Product)) 
+            if (TaltezoProductUtils.IsVMS(this.Product) || TaltezoProductUtils.IsHMS(this.Product)) 
             {
                 if (externals.ContainsKey("Sensors"))
                 {
@@ -686,7 +686,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             {
                 IStorageContainer monitorPointsContainer = externals["MonitoringPoints"];
 
-                if (!TaltezoProductUtils.IsVMM(this.Product) && !TaltezoProductUtils.IsHMS(this.Product)) 
+                if (!TaltezoProductUtils.IsVMS(this.Product) && !TaltezoProductUtils.IsHMS(this.Product)) 
                 {
                     string gnssPrefix = TaltezoProductUtils.SupportsDualReceivers(Product) ? "GNSS antenna 1":"GNSS antenna";
                     // For products other than VMM and HMS, the fixed entries "0" and "GPS" go in
@@ -1145,7 +1145,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     }
                     else if (UdpPortSetup.IsUnicast(udpPortSetup.UdpType))
                     {
-                        if (TaltezoProductUtils.IsVMM(this.Product) || TaltezoProductUtils.IsHMS(this.Product))
+                        if (TaltezoProductUtils.IsVMS(this.Product) || TaltezoProductUtils.IsHMS(this.Product))
                         {
                             interfaceList.AddRange(NavEngineInterfaceMapper.Instance.GetIpLogicalNames(false));
                         }
@@ -1459,7 +1459,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 portName = ports.First();
             }
 
-            if (TaltezoProductUtils.IsVMM(product) || TaltezoProductUtils.IsHMS(product))
+            if (TaltezoProductUtils.IsVMS(product) || TaltezoProductUtils.IsHMS(product))
             {
                 // An existing setup of the matching analog kind is copied field by field. A setup
                 // of the other product family's kind is not reused, and a fresh default is built
@@ -1726,7 +1726,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 case ClientConfiguration.Windowed.View.EventArgument.DataSourceType.NmeaFilter:
                     if (properties is NmeaProperties || properties is TelegramOutProperties)
                     {
-                        if (TaltezoProductUtils.IsVMM(Product))
+                        if (TaltezoProductUtils.IsVMS(Product))
                         {
                             dict.Add(NmeaType.GGA, NmeaTypeConversion.NmeaTypeToString(NmeaType.GGA));
                             dict.Add(NmeaType.GLL, NmeaTypeConversion.NmeaTypeToString(NmeaType.GLL));
@@ -2061,7 +2061,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 {
                     nmeaProps.Output.Value = TelegramOutProperties.TelegramOutFormat.PSXRAD;
                 }
-                else if (TaltezoProductUtils.IsVMM(this.Product))
+                else if (TaltezoProductUtils.IsVMS(this.Product))
                 {
                     nmeaProps.Output.Value = TelegramOutProperties.TelegramOutFormat.HMS_MRU;
                 }
@@ -2171,7 +2171,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
                     // Not valid check.
                     if (tProperties.Output.Value == TelegramOutProperties.TelegramOutFormat.NMEA &&
-                        !TaltezoProductUtils.IsVMM(Product) &&
+                        !TaltezoProductUtils.IsVMS(Product) &&
                         !TaltezoProductUtils.IsHMS(Product) &&
                         tProperties.NmeaMessage.Value.Count == 0)
                     {

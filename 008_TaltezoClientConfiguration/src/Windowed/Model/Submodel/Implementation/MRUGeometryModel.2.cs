@@ -31,6 +31,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
         #endregion Member Variables
 
+        /// <summary>
+        /// Initializes a new instance of the MRUGeometryModel.
+        /// </summary>
+        /// <param name="p">A TaltezoProduct</param>
+        public MRUGeometryModel( TaltezoProduct p ) : base( p ) { }
+
         #region IMRUGeometryModel Members
 
         /// <summary>Gets the MRU list.</summary>

@@ -120,6 +120,15 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             }
 
             /// <summary>
+            /// The R+ vessel is drawn from its basic shape until the custom shape is read from the
+            /// remote unit.
+            /// </summary>
+            public void LoadSpecification(UI.Drawing.SymbolShape shapeType, string shapeFormat, bool shapeRemote)
+            {
+                _specification = new HmiLib.VesselShape.Drawing.BasicVesselShapeSpecification(shapeType);
+            }
+
+            /// <summary>
             /// Validation always passes because the dimensions are never stored.
             /// </summary>
             public bool ValidateLoa(float newLoa, out string errorMessage)
@@ -601,6 +610,40 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             set
             {
             }
+        }
+
+        /// <summary>
+        /// The R+ vessel carries no MRU or other equipment: nothing is found, added, changed or deleted.
+        /// </summary>
+        public IEquipmentModelObject FirstMru
+        {
+            get { return null; }
+            set { }
+        }
+
+        public IEquipmentModelObject EquipmentById(int id)
+        {
+            return null;
+        }
+
+        public bool AddNewEquipment(IEquipmentModelObject equipment)
+        {
+            return false;
+        }
+
+        public bool AddNewEquipment(TaltezoProduct product, int id, EquipmentType type, PointF3D location, SizeF3D size, float direction, string name)
+        {
+            return false;
+        }
+
+        public bool UpdateEquipment(int id, PointF3D location, SizeF3D size, float direction, string name)
+        {
+            return false;
+        }
+
+        public bool DeleteEquipment(int id)
+        {
+            return false;
         }
 
         /// <summary>

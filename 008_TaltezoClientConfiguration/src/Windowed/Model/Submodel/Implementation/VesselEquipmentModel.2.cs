@@ -11,7 +11,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         /// <summary>
         /// Constructs a VesselEquipmentModel instance.
         /// </summary>
-        public VesselEquipmentModel()
+        public VesselEquipmentModel(TaltezoProduct product)
+            : base(product)
         {
         }
 
