@@ -45,7 +45,7 @@ namespace Taltezo.HmiLib.Views.Controls
                       | ControlStyles.AllPaintingInWmPaint 
                       | ControlStyles.OptimizedDoubleBuffer, true );
             _suspendedUpdates = new List<UpdateMethodDelegate>();
-            RedrawMode = ControlRedrawMode.Normal;
+            RedrawMode = ControlRedrawMode.Immediate;
             DrawEdge = false;
         }
 
@@ -69,7 +69,7 @@ namespace Taltezo.HmiLib.Views.Controls
         /// </summary>
         public override void Refresh()
         {
-            if (RedrawMode == ControlRedrawMode.Normal)
+            if (RedrawMode == ControlRedrawMode.Immediate)
             {
                 if (Updating)
                 {
@@ -88,7 +88,7 @@ namespace Taltezo.HmiLib.Views.Controls
         /// </summary>
         public void TriggerRedraw()
         {
-            if (RedrawMode == ControlRedrawMode.AlwaysBelowMinimumSampleRate)
+            if (RedrawMode == ControlRedrawMode.Interval)
             {
                 base.Refresh();
             }
@@ -257,7 +257,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 // Ring spacing. With MaxEpe 10 and resolution 5, rings fall at 2, 4, 6, 8 and 10,
                 // and only the outermost label shows the unit.
                 double tickDist = _maxEpe / _epeResolution;
-                string errorUnit = (ENFormat.FrameworkCulture.Units.ShortDistance == DistanceUnit.Feet ? Distance.Unit(DistanceUnit.Feet) : Distance.Unit(DistanceUnit.Metre));
+                string errorUnit = (ENFormat.FrameworkCulture.Units.ShortDistance == DistanceUnit.Feet ? Distance.Unit(DistanceUnit.Feet) : Distance.Unit(DistanceUnit.Meters));
                 for (int i = 1; i <= _epeResolution; i++)
                 {
                     // the value we want
