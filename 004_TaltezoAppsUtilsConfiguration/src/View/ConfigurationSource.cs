@@ -15,22 +15,22 @@ namespace Taltezo.Apps.Utils.Configuration.View
 	/// <summary>
 	/// Left 40% frames the source, right 60% the time it was taken.
 	/// </summary>
-	public class ConfigurationSource : StxUserControl
+	public class ConfigurationSource : CaldeviaUserControl
 		{
 		private Rectangle _leftRectangle;
 		private Rectangle _rightRectangle;
-        private StxLabel _sourceLabel;
-        private StxLabel _timeLabel;
+        private CaldeviaLabel _sourceLabel;
+        private CaldeviaLabel _timeLabel;
 
 		public ConfigurationSource()
 			{
 			// ResizeRedraw repaints on every size change, since the frames depend on the size.
 			SetStyle( ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true );
 
-            _sourceLabel = new StxLabel();
+            _sourceLabel = new CaldeviaLabel();
             Controls.Add( _sourceLabel );
 
-            _timeLabel = new StxLabel();
+            _timeLabel = new CaldeviaLabel();
             Controls.Add( _timeLabel );
 
 			// Empty until the first OnResize sets them.
@@ -78,8 +78,8 @@ namespace Taltezo.Apps.Utils.Configuration.View
 			base.OnPaintBackground( e );
 
 			// Draw rectangles around left and right portions.
-			e.Graphics.DrawRectangle( StxPens.DarkBackground, _leftRectangle );
-			e.Graphics.DrawRectangle( StxPens.DarkBackground, _rightRectangle );
+			e.Graphics.DrawRectangle( CaldeviaPens.DarkBackground, _leftRectangle );
+			e.Graphics.DrawRectangle( CaldeviaPens.DarkBackground, _rightRectangle );
 		}
 
 		protected override void OnResize( EventArgs e )

@@ -25,7 +25,7 @@ namespace Taltezo.Apps.Utils.Configuration.View
 			// Must follow InitializeComponent, which sets both to true.
 			base.ShowStatusBar = false;
 
-			iconBox.Image = StxImages.GetImage( iconBox.Image );
+			iconBox.Image = CaldeviaImages.GetImage( iconBox.Image );
 			}
 
 		#region DELEGATES
@@ -107,7 +107,7 @@ namespace Taltezo.Apps.Utils.Configuration.View
 		#region COMPONENT DESIGNER GENERATED CODE
 
 		private System.ComponentModel.IContainer components = null;
-		private Taltezo.UI.Controls.StxLabel stxLabel1;
+		private Taltezo.UI.Controls.CaldeviaLabel stxLabel1;
 		private System.Windows.Forms.PictureBox iconBox;
 
 		protected override void Dispose( bool disposing )
@@ -121,7 +121,7 @@ namespace Taltezo.Apps.Utils.Configuration.View
 
 		private void InitializeComponent()
 			{
-			this.stxLabel1 = new Taltezo.UI.Controls.StxLabel();
+			this.stxLabel1 = new Taltezo.UI.Controls.CaldeviaLabel();
 			this.iconBox = new System.Windows.Forms.PictureBox();
 			((System.ComponentModel.ISupportInitialize)(this.iconBox)).BeginInit();
 			this.SuspendLayout();
@@ -133,8 +133,8 @@ namespace Taltezo.Apps.Utils.Configuration.View
 			// stxLabel1
 			// 
 			this.stxLabel1.BackColor = System.Drawing.Color.FromArgb(239, 239, 239);
-			this.stxLabel1.FontColour = Taltezo.UI.Drawing.StxColourTypes.Black;
-			this.stxLabel1.FontType = Taltezo.UI.Drawing.StxFontTypes.Medium;
+			this.stxLabel1.FontColour = Taltezo.UI.Drawing.CaldeviaColourTypes.Black;
+			this.stxLabel1.FontType = Taltezo.UI.Drawing.CaldeviaFontTypes.Medium;
 			this.stxLabel1.ForeColor = System.Drawing.Color.Black;
 			this.stxLabel1.Location = new System.Drawing.Point(134, 43);
 			this.stxLabel1.Name = "stxLabel1";

@@ -7,20 +7,20 @@ using System.Windows.Forms;
 
 namespace Taltezo.Apps.Utils.Configuration.View
 {
-    public class ToolTipsMenuItem : StxMenuItem
+    public class ToolTipsMenuItem : CaldeviaMenuItem
     {
         /// <summary>
         /// Stays null when no help text is given, so every use checks for null first.
         /// </summary>
-        private StxToolTip _toolTip = null;
+        private CaldeviaToolTip _toolTip = null;
 
-        public ToolTipsMenuItem(string text, string toolTipText, StxMenuEventHandler eventhandler) : base(text, eventhandler)
+        public ToolTipsMenuItem(string text, string toolTipText, CaldeviaMenuEventHandler eventhandler) : base(text, eventhandler)
         {
             if (!string.IsNullOrEmpty(toolTipText))
             {  
-                _toolTip = new StxToolTip();
+                _toolTip = new CaldeviaToolTip();
                  
-                StxToolTipLabelItem toolTipInfo = new StxToolTipLabelItem("ToolTip", new StxToolTipLabelItem.FormatValue(FormatLabel), "", "", 1.0d);
+                CaldeviaToolTipLabelItem toolTipInfo = new CaldeviaToolTipLabelItem("ToolTip", new CaldeviaToolTipLabelItem.FormatValue(FormatLabel), "", "", 1.0d);
                 
                 toolTipInfo.LabelText = toolTipText;
                 
@@ -79,11 +79,11 @@ namespace Taltezo.Apps.Utils.Configuration.View
         /// <summary>
         /// Estimeate the needed size for the tool tip.
         /// </summary>
-        private Size EstimateSize(StxToolTipItem item, string toolTipText)
+        private Size EstimateSize(CaldeviaToolTipItem item, string toolTipText)
         {
             using (Graphics g = Graphics.FromHwnd(this._toolTip.Handle))
             {
-                Font font = StxFonts.GetFont(item.FontType);
+                Font font = CaldeviaFonts.GetFont(item.FontType);
                 Size labelSize = Size.Round(g.MeasureString( toolTipText , font));
                 // Measured size is rounded, then padded by 2 wide and 5 high; 120.4 x 15.6 becomes
                 // 122 x 21.
