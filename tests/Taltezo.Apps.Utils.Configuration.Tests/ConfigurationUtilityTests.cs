@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Xml.Linq;
+using Taltezo.Apps.Utils.Configuration;
+using Taltezo.Apps.Utils.Configuration.Controller;
+using Taltezo.Apps.Utils.Configuration.Model;
+using Taltezo.Apps.Utils.Configuration.Model.Configuration;
+using Taltezo.Apps.Utils.Configuration.View;
+using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.Services.Configuration;
+using Taltezo.Services.Utils;
+using Xunit;
+
+namespace Taltezo.Apps.Utils.Configuration.Tests
+{
+    /// <summary>
+    /// The configuration utility as Program starts it, against the NavEngine stand-in
+    /// (stubs/NavEngine) on free ports of this machine with a store of its own.
+    /// </summary>
+    public class ConfigurationUtilityTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "navengine-" + Guid.NewGuid().ToString("N"));
+        private readonly Process _navEngine;
+        private readonly ushort _port = FreePort();
+
+        private class AcceptingView : MainForm
+        {
+            public ICollection<StorageChangeDescriptor> Shown;
+
+            public override bool DisplayChangesPreview(bool withAcceptance, ICollection<StorageChangeDescriptor> changes, out string comment)
+            {
+                Shown = changes;
+                comment = string.Empty;
+                return changes.Count > 0;
+            }
+        }
+
+        public ConfigurationUtilityTests()
+        {
+            string stub = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/NavEngine"));
+            Directory.CreateDirectory(_folder);
+            string ini = File.ReadAllText(Path.Combine(stub, "navengine.ini"))
+                .Replace("command_port = 31001", "command_port = " + _port)
+                .Replace("ftp_port = 2121", "ftp_port = " + FreePort())
+                .Replace("store = run/configuration.xml", "store = " + Path.Combine(_folder, "configuration.xml"))
+                .Replace("ftp_root = run/ftp", "ftp_root = " + Path.Combine(_folder, "ftp"));
+            File.WriteAllText(Path.Combine(_folder, "navengine.ini"), ini);
+            _navEngine = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(stub, "navengine.py") + "\" \"" + Path.Combine(_folder, "navengine.ini") + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            _navEngine.StandardOutput.ReadLine();
+            Environment.SetEnvironmentVariable("SWLIB_CONFIG_FILE", Path.Combine(_folder, "configuration.xml"));
+            ConfigDb.SetConfigDb(new NavEngineConfigDb("ConfigurationTests"));
+        }
+
+        public void Dispose()
+        {
+            _navEngine.Kill();
+            _navEngine.WaitForExit();
+            Directory.Delete(_folder, true);
+        }
+
+        private static ushort FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            ushort port = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static ConfigurationNode Find(IEnumerable<ConfigurationNode> nodes, string identifier)
+        {
+            foreach (ConfigurationNode node in nodes)
+            {
+                ConfigurationNode found = node.Identifier == identifier ? node : Find(node.Children, identifier);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void AppliedScreenValueReachesTheNavEngineStore()
+        {
+            var view = new AcceptingView();
+            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
+            var controller = new ConfigurationController(view, model);
+
+            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
+            Assert.True(model.Load());
+            Assert.True(controller.PrepareViews());
+            Assert.Equal(TaltezoProduct.Seapath330, model.Product);
+
+            ConfigurationNode iala = Find(model.Nodes, "Sensors.DGNSS.IALA");
+            Assert.Equal(300.0, iala.StorageContainer.GetDouble("Frequency"));
+            iala.StorageContainer.SetDouble("Frequency", 310.5);
+            controller.ShowPage(iala);
+
+            Assert.True(controller.Apply());
+            StorageChangeDescriptor change = view.Shown.Single();
+            Assert.Equal("Frequency", change.Parameter);
+            XElement stored = XDocument.Load(Path.Combine(_folder, "configuration.xml")).Descendants("context")
+                .Single(c => (string)c.Attribute("name") == "IALA").Elements("param").Single(p => (string)p.Attribute("name") == "Frequency");
+            Assert.Equal(310.5, double.Parse((string)stored.Attribute("value"), System.Globalization.CultureInfo.InvariantCulture));
+            model.Disconnect();
+        }
+
+        [Fact]
+        public void NoNavEngineAnsweringMeansNoConnection()
+        {
+            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
+            Assert.False(model.Connect("127.0.0.1", FreePort(), TaltezoProduct.Unknown));
+            Assert.False(model.Connected);
+        }
+    }
+}
