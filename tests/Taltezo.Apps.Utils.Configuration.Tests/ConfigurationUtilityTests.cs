@@ -46,7 +46,7 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             Directory.CreateDirectory(_folder);
             string ini = File.ReadAllText(Path.Combine(stub, "navengine.ini"))
                 .Replace("command_port = 31001", "command_port = " + _port)
-                .Replace("ftp_port = 2121", "ftp_port = " + FreePort())
+                .Replace("ftp_port = 21", "ftp_port = " + FreePort())
                 .Replace("store = run/configuration.xml", "store = " + Path.Combine(_folder, "configuration.xml"))
                 .Replace("ftp_root = run/ftp", "ftp_root = " + Path.Combine(_folder, "ftp"));
             File.WriteAllText(Path.Combine(_folder, "navengine.ini"), ini);

@@ -27,6 +27,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
         private readonly ConfigurationModel _model;
         private readonly IDictionary<string, ISubController> _screens;
         private readonly IDictionary<ISubController, ConfigurationNode> _shown = new Dictionary<ISubController, ConfigurationNode>();
+        private readonly IDictionary<string, object> _prismObjects = new Dictionary<string, object>();
         private ISubController _current;
         private bool _dirty;
 
@@ -300,7 +301,8 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
 
         /// <summary>
         /// Answers the screens' requests for NavEngine objects: its address and login, and the
-        /// directories of its files.
+        /// directories of its files; other objects (the vessel drawings' sources) are kept for the
+        /// screens as they write them.
         /// </summary>
         private void OnPrismObjectRequest(object sender, PrismObjectEventArgs e)
         {
@@ -319,6 +321,14 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
                     break;
                 case "MiscDirectory":
                     e.Data = db.GetRemoteMiscDirectory(settings.RemoteMiscDirectory);
+                    break;
+                default:
+                    if (e.AccessMode == PrismObjectEventArgs.Access.Write)
+                        _prismObjects[e.Id] = e.Data;
+                    else if (e.AccessMode == PrismObjectEventArgs.Access.Delete)
+                        _prismObjects.Remove(e.Id);
+                    else if (_prismObjects.ContainsKey(e.Id))
+                        e.Data = _prismObjects[e.Id];
                     break;
             }
         }
