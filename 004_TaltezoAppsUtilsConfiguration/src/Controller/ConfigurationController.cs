@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -85,13 +86,20 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
                 foreach (ConstructorInfo constructor in type.GetConstructors())
                 {
                     ParameterInfo[] parameters = constructor.GetParameters();
-                    object[] arguments = parameters.Select(p => types.Where(t => p.ParameterType.IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)
-                                                                      .Select(Activator.CreateInstance).FirstOrDefault()).ToArray();
-                    if (parameters.Length == 0 || arguments.Any(a => a == null))
+                    Type[] classes = parameters.Select(p => types.FirstOrDefault(t => p.ParameterType.IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)).ToArray();
+                    if (parameters.Length == 0 || classes.Any(c => c == null))
                         continue;
-                    var screen = (ISubController)constructor.Invoke(arguments);
-                    if (!screens.ContainsKey(screen.Identifier))
-                        screens.Add(screen.Identifier, screen);
+                    try
+                    {
+                        var screen = (ISubController)constructor.Invoke(classes.Select(Activator.CreateInstance).ToArray());
+                        if (!screens.ContainsKey(screen.Identifier))
+                            screens.Add(screen.Identifier, screen);
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        // That page then shows no screen; the others stay usable.
+                        Trace.WriteLine(type.Name + ": " + e.InnerException.Message, "ConfigurationController");
+                    }
                     break;
                 }
             }
