@@ -40,7 +40,8 @@ namespace Taltezo.Apps.Utils.Configuration.View
         {
             Text = "Configuration";
             Size = new Size(1024, 720);
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 260 };
+            var split = new SplitContainer { Dock = DockStyle.Fill, Size = ClientSize, FixedPanel = FixedPanel.Panel1 };
+            split.SplitterDistance = 260;
             split.Panel1.Controls.Add(_pages);
             split.Panel2.Controls.Add(_content);
             var tools = new ToolStrip();
