@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Utils;
@@ -76,6 +77,23 @@ namespace Taltezo.ClientConfiguration.Tests
             TypeInto(view, "tbPeriod", "40");
             Assert.True(controller.PrepareForSave(heave, null, SaveReason.ForApply));
             Assert.Equal(12.5, filter.GetDouble("Period"));
+        }
+
+        [Fact]
+        public void GyroVariationIsReadFromAndWrittenBackAsValueAndDirection()
+        {
+            ConfigurationStorageContainer gyro = Container("Gyro", "MagneticVariation", "2.5 E");
+            GyroView view = new GyroView();
+            GyroController controller = new GyroController(new GyroModel(), view);
+
+            Assert.Same(view, controller.PrepareForView(gyro, null, null));
+            Assert.Equal(2.5, view.MagneticVariation);
+            Assert.Equal(MagneticVariationDirection.East, view.MagneticDirection);
+
+            view.MagneticVariation = 3.25;
+            view.MagneticDirection = MagneticVariationDirection.West;
+            Assert.True(controller.PrepareForSave(gyro, null, SaveReason.ForApply));
+            Assert.Equal("3.25 W", gyro.GetString("MagneticVariation"));
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             tbVariation = ViewRows.AddText(grpGyro, "Variation [deg]", 22, 130, 60, OnDataFieldChanged);
             cmbDirection = new CaldeviaComboBox();
             cmbDirection.DropDownStyle = ComboBoxStyle.DropDownList;
-            cmbDirection.DataSource = Enum.GetValues(typeof(MagneticVariationDirection));
+            cmbDirection.Items.AddRange(new object[] { MagneticVariationDirection.West, MagneticVariationDirection.East });
             cmbDirection.Location = new Point(196, 19);
             cmbDirection.Size = new Size(80, 21);
             cmbDirection.SelectedIndexChanged += OnDataFieldChanged;
@@ -38,7 +38,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         public double MagneticVariation
         {
             get { return ENFormat.StringToDouble(tbVariation.Text); }
-            set { tbVariation.Text = ENFormat.DoubleToString(value, "0.0"); }
+            set { tbVariation.Text = ENFormat.DoubleToString(value, "0.0#"); }
         }
 
         public MagneticVariationDirection MagneticDirection
