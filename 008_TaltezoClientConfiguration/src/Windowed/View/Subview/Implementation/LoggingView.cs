@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Interface;
 using Taltezo.UI.Controls;
 
@@ -12,7 +13,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
     {
         private CaldeviaGroupBox grpLogging;
         private CaldeviaCheckBox chkLoggingEnabled;
-        private CaldeviaNumericUpDown numHistoryHours;
+        private NumericUpDown numHistoryHours;
 
         public LoggingView() : base()
         {
@@ -26,7 +27,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             chkLoggingEnabled.Size = new Size(200, 20);
             chkLoggingEnabled.CheckedChanged += OnDataFieldChanged;
             ViewRows.AddLabel(grpLogging, "Log history [h]", 50, 110);
-            numHistoryHours = new CaldeviaNumericUpDown();
+            numHistoryHours = new NumericUpDown();
             numHistoryHours.Maximum = 100000;
             numHistoryHours.Location = new Point(130, 47);
             numHistoryHours.Size = new Size(80, 21);

@@ -13,7 +13,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
     {
         private CaldeviaGroupBox grpAlertHandling;
         private CaldeviaLabel lblAlertHandling;
-        private CaldeviaNumericUpDown numAlertHandling;
+        private NumericUpDown numAlertHandling;
 
         public MruAlertHandlingView() : base()
         {
@@ -22,7 +22,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             lblAlertHandling.TextAlign = ContentAlignment.MiddleLeft;
             lblAlertHandling.Location = new Point(16, 22);
             lblAlertHandling.Size = new Size(100, 15);
-            numAlertHandling = new CaldeviaNumericUpDown();
+            numAlertHandling = new NumericUpDown();
             numAlertHandling.Minimum = UInt16.MinValue;
             numAlertHandling.Maximum = UInt16.MaxValue;
             numAlertHandling.Location = new Point(122, 19);

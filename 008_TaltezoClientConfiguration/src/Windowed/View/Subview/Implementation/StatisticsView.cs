@@ -22,9 +22,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         private CaldeviaGroupBox grpStatistics;
         private CaldeviaCheckBox chkEnabled;
-        private CaldeviaNumericUpDown numFileLength;
-        private CaldeviaNumericUpDown numHistoryLength;
-        private CaldeviaNumericUpDown numPeriodLength;
+        private NumericUpDown numFileLength;
+        private NumericUpDown numHistoryLength;
+        private NumericUpDown numPeriodLength;
         private CaldeviaComboBox cmbLoggedInterface;
 
         public StatisticsView() : base()
@@ -77,10 +77,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             set { cmbLoggedInterface.DataSource = value.ToList(); }
         }
 
-        private CaldeviaNumericUpDown AddNumber(string text, int top, DirtyValue<int> target)
+        private NumericUpDown AddNumber(string text, int top, DirtyValue<int> target)
         {
             ViewRows.AddLabel(grpStatistics, text, top, 130);
-            CaldeviaNumericUpDown number = new CaldeviaNumericUpDown();
+            NumericUpDown number = new NumericUpDown();
             number.Maximum = int.MaxValue;
             number.Location = new Point(150, top - 3);
             number.Size = new Size(80, 21);
