@@ -70,7 +70,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
         /// Starting at NoAction matches the designer, which sets ShowVesselCoords to false in both
         /// views.
         /// </summary>
-        ConfigurationEditorItemAction _currentAction = ConfigurationEditorItemAction.NoAction;
+        ConfigurationEditorItemAction _currentAction = ConfigurationEditorItemAction.None;
         public ConfigurationEditorItemAction CurrentAction
         {
             get { return _currentAction; }
@@ -84,8 +84,8 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
                     _currentAction = value;
                     switch (_currentAction)
                     {
-                        case ConfigurationEditorItemAction.Add:
-                        case ConfigurationEditorItemAction.MoveItem:
+                        case ConfigurationEditorItemAction.AddNewItem:
+                        case ConfigurationEditorItemAction.Move:
                             _vesselSideView.ShowVesselCoords = true;
                             _vesselTopView.ShowVesselCoords = true;
                             break;
@@ -319,7 +319,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // progress, it gets the default dialog-key handling.
             if (keyData == Keys.Escape)
             {
-                if (CurrentAction != ConfigurationEditorItemAction.NoAction)
+                if (CurrentAction != ConfigurationEditorItemAction.None)
                 {
                     AbortAction(CurrentAction);
                     return true;
@@ -343,7 +343,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
 
             // The edit state is reset first so the views leave add mode before the new point is
             // stored and drawn.
-            CurrentAction = ConfigurationEditorItemAction.NoAction;
+            CurrentAction = ConfigurationEditorItemAction.None;
 
             _vesselTopView.ShowCursorLines = false;
             _vesselSideView.ShowCursorLines = false;
@@ -547,7 +547,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // Leaving a selection handle ends any handle action. Through the CurrentAction setter,
             // this also hides the coordinate readouts.
             Cursor = Cursors.Default;
-            CurrentAction = ConfigurationEditorItemAction.NoAction;
+            CurrentAction = ConfigurationEditorItemAction.None;
         }
 
         private void OnSelectionHandleEnter(object sender, SelectionBoxEventArgs e)
@@ -558,27 +558,27 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             {
                 case SelectionBoxActions.ResizeNorthWest:
                     Cursor = Cursors.SizeNWSE;
-                    CurrentAction = ConfigurationEditorItemAction.Northwest;
+                    CurrentAction = ConfigurationEditorItemAction.SizeTopLeft;
                     break;
                 case SelectionBoxActions.ResizeNorthEast:
                     Cursor = Cursors.SizeNESW;
-                    CurrentAction = ConfigurationEditorItemAction.Northeast;
+                    CurrentAction = ConfigurationEditorItemAction.SizeTopRight;
                     break;
                 case SelectionBoxActions.ResizeSouthEast:
                     Cursor = Cursors.SizeNESW;
-                    CurrentAction = ConfigurationEditorItemAction.Southeast;
+                    CurrentAction = ConfigurationEditorItemAction.SizeLowerRight;
                     break;
                 case SelectionBoxActions.ResizeSouthWest:
                     Cursor = Cursors.SizeNWSE;
-                    CurrentAction = ConfigurationEditorItemAction.Southwest;
+                    CurrentAction = ConfigurationEditorItemAction.SizeLowerLeft;
                     break;
                 case SelectionBoxActions.Rotate:
                     Cursor = Cursors.Cross;
-                    CurrentAction = ConfigurationEditorItemAction.Rotate;
+                    CurrentAction = ConfigurationEditorItemAction.RotateCenter;
                     break;
                 case SelectionBoxActions.MoveItem:
                     Cursor = Cursors.SizeAll;
-                    CurrentAction = ConfigurationEditorItemAction.MoveItem;
+                    CurrentAction = ConfigurationEditorItemAction.Move;
                     break;
                 default:
                     break;
@@ -618,7 +618,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
                 // drive the click prompts shown in both views.
                 _addMonitoringPointStatus = new AddConfigurationItemStatus<IMonitoringPointScreenObject>(monitoringPoint);
                 _addMonitoringPointStatus.StageChanged += OnAddMonitoringPointStageChanged;
-                CurrentAction = ConfigurationEditorItemAction.Add;
+                CurrentAction = ConfigurationEditorItemAction.AddNewItem;
             }
             else
             {
@@ -681,7 +681,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // ends with no action, the default cursor and a redraw.
             switch (abortedAction)
             {
-                case ConfigurationEditorItemAction.Add:
+                case ConfigurationEditorItemAction.AddNewItem:
                     _vesselTopView.ShowCursorLines = false;
                     _vesselSideView.ShowCursorLines = false;
                     _vesselTopView.CursorLinesLabel = string.Empty;
@@ -689,7 +689,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
                     break;
             }
 
-            CurrentAction = ConfigurationEditorItemAction.NoAction;
+            CurrentAction = ConfigurationEditorItemAction.None;
             Cursor = Cursors.Default;
             Invalidate();
         }

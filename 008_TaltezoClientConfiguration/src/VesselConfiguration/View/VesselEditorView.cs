@@ -586,7 +586,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
                     switch (_currentAction)
                     {
                         case ConfigurationEditorItemAction.AddNewItem:
-                        case ConfigurationEditorItemAction.MoveItem:
+                        case ConfigurationEditorItemAction.Move:
                             _vesselSideView.ShowVesselCoords = true;
                             _vesselTopView.ShowVesselCoords = true;
                             break;
@@ -781,32 +781,32 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
             {
                 case SelectionBoxActions.NW:
                     this.Cursor = Cursors.SizeNWSE;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeNorthWestCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeTopLeft;
                     break;
 
                 case SelectionBoxActions.NE:
                     this.Cursor = Cursors.SizeNESW;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeNorthEastCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeTopRight;
                     break;
 
                 case SelectionBoxActions.SE:
                     this.Cursor = Cursors.SizeNESW;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeSouthEastCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeLowerRight;
                     break;
 
                 case SelectionBoxActions.SW:
                     this.Cursor = Cursors.SizeNWSE;
-                    this.CurrentAction = ConfigurationEditorItemAction.AdjustSizeSouthWestCorner;
+                    this.CurrentAction = ConfigurationEditorItemAction.SizeLowerLeft;
                     break;
 
                 case SelectionBoxActions.Rotate:
                     this.Cursor = Cursors.Cross;
-                    this.CurrentAction = ConfigurationEditorItemAction.RotateItem;
+                    this.CurrentAction = ConfigurationEditorItemAction.RotateCenter;
                     break;
 
                 case SelectionBoxActions.Move:
                     this.Cursor = Cursors.SizeAll;
-                    this.CurrentAction = ConfigurationEditorItemAction.MoveItem;
+                    this.CurrentAction = ConfigurationEditorItemAction.Move;
                     break;
 
                 default:

@@ -700,8 +700,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 // each round trip.
                 return new PointF3D(
                     (orient.X == AxisOrientation.Negative) ? -location.X : location.X,
-                    (userReferencePoint.Orientation.Y == AxisOrientation.Positive) ? -location.Y : location.Y,
-                    (userReferencePoint.Orientation.Z == AxisOrientation.Positive) ? -location.Z : location.Z);
+                    (userReferencePoint.Orientation.Y == AxisOrientation.Postive) ? -location.Y : location.Y,
+                    (userReferencePoint.Orientation.Z == AxisOrientation.Postive) ? -location.Z : location.Z);
             }
             else
             {
@@ -720,8 +720,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 // of -3 gives 3 + 10 = 13 in vessel coordinates.
                 PointF3D userLocation = new PointF3D(
                     (userReferencePoint.Orientation.X == AxisOrientation.Negative) ? -candidate.X : candidate.X,
-                    (userReferencePoint.Orientation.Y == AxisOrientation.Positive) ? -candidate.Y : candidate.Y,
-                    (userReferencePoint.Orientation.Z == AxisOrientation.Positive) ? -candidate.Z : candidate.Z);
+                    (userReferencePoint.Orientation.Y == AxisOrientation.Postive) ? -candidate.Y : candidate.Y,
+                    (userReferencePoint.Orientation.Z == AxisOrientation.Postive) ? -candidate.Z : candidate.Z);
 
                 return new PointF3D(
                     userLocation.X + translationArm.X,

@@ -830,7 +830,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             if (!user.Equals(DataModel.ReferencePoint))
             {
                 var secondaryAntennaOffsets = candidate;
-                return new PointF3D(secondaryAntennaOffsets.X, secondaryAntennaOffsets.Y, user.Orientation.Z == AxisOrientation.Positive ? -secondaryAntennaOffsets.Z : secondaryAntennaOffsets.Z);
+                return new PointF3D(secondaryAntennaOffsets.X, secondaryAntennaOffsets.Y, user.Orientation.Z == AxisOrientation.Postive ? -secondaryAntennaOffsets.Z : secondaryAntennaOffsets.Z);
             }
             return candidate;
         }

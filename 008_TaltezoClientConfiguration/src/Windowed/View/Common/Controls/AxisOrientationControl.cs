@@ -99,9 +99,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 			// Stays empty until the first resize, so any paint before that draws every line at the
 			// origin.
 			this._coordinateRectangle = RectangleF.Empty;
-			this._orientationX = AxisOrientation.Positive;
-			this._orientationY = AxisOrientation.Positive;
-			this._orientationZ = AxisOrientation.Positive;
+			this._orientationX = AxisOrientation.Postive;
+			this._orientationY = AxisOrientation.Postive;
+			this._orientationZ = AxisOrientation.Postive;
 		}
 
 		public AxisOrientation OrientationX
@@ -173,7 +173,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 					PointF center = new PointF(this._coordinateRectangle.Left + this._coordinateRectangle.Width / 2,
 						this._coordinateRectangle.Top + this._coordinateRectangle.Height / 2);
 
-					if (OrientationX == AxisOrientation.Positive)
+					if (OrientationX == AxisOrientation.Postive)
 					{
 						e.Graphics.DrawLine(linePen, center.X, center.Y, this._coordinateRectangle.Right, this._coordinateRectangle.Top + this._coordinateRectangle.Height / 2);
 						e.Graphics.DrawLine(activeNegativeLine, center.X, center.Y, this._coordinateRectangle.Left, this._coordinateRectangle.Top + this._coordinateRectangle.Height / 2);
@@ -186,7 +186,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 
 					// Positive Y points to the upper-right corner and negative Y to the lower-left
 					// corner, which gives a pseudo-3D depth axis.
-					if (OrientationY == AxisOrientation.Positive)
+					if (OrientationY == AxisOrientation.Postive)
 					{
 						e.Graphics.DrawLine(linePen, center.X, center.Y, this._coordinateRectangle.Right, this._coordinateRectangle.Top);
 						e.Graphics.DrawLine(activeNegativeLine, center.X, center.Y, this._coordinateRectangle.Left, this._coordinateRectangle.Bottom);
@@ -197,7 +197,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 						e.Graphics.DrawLine(activeNegativeLine, center.X, center.Y, this._coordinateRectangle.Right, this._coordinateRectangle.Top);
 					}
 
-					if (OrientationZ == AxisOrientation.Positive)
+					if (OrientationZ == AxisOrientation.Postive)
 					{
 						e.Graphics.DrawLine(linePen, center.X, center.Y, this._coordinateRectangle.Left + this._coordinateRectangle.Width / 2, this._coordinateRectangle.Top);
 						e.Graphics.DrawLine(activeNegativeLine, center.X, center.Y, this._coordinateRectangle.Left + this._coordinateRectangle.Width / 2, this._coordinateRectangle.Bottom);
@@ -281,7 +281,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		/// </summary>
 		private void OnNegativeAxisXButtonClick(object sender, EventArgs e)
 		{
-			if (OrientationX == AxisOrientation.Positive)
+			if (OrientationX == AxisOrientation.Postive)
 			{
 				OrientationX = AxisOrientation.Negative;
 				Invalidate();
@@ -292,14 +292,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		{
 			if (OrientationX == AxisOrientation.Negative)
 			{
-				OrientationX = AxisOrientation.Positive;
+				OrientationX = AxisOrientation.Postive;
 				Invalidate();
 			}
 		}
 
 		private void OnNegativeAxisYButtonClick(object sender, EventArgs e)
 		{
-			if (OrientationY == AxisOrientation.Positive)
+			if (OrientationY == AxisOrientation.Postive)
 			{
 				OrientationY = AxisOrientation.Negative;
 				Invalidate();
@@ -310,14 +310,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		{
 			if (OrientationY == AxisOrientation.Negative)
 			{
-				OrientationY = AxisOrientation.Positive;
+				OrientationY = AxisOrientation.Postive;
 				Invalidate();
 			}
 		}
 
 		private void OnNegativeAxisZButtonClick(object sender, EventArgs e)
 		{
-			if (OrientationZ == AxisOrientation.Positive)
+			if (OrientationZ == AxisOrientation.Postive)
 			{
 				OrientationZ = AxisOrientation.Negative;
 				Invalidate();
@@ -328,7 +328,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		{
 			if (OrientationZ == AxisOrientation.Negative)
 			{
-				OrientationZ = AxisOrientation.Positive;
+				OrientationZ = AxisOrientation.Postive;
 				Invalidate();
 			}
 		}
@@ -338,7 +338,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 		/// </summary>
 		private void SwitchButtons(AxisOrientation orientation, string axisLabel, CaldeviaButton positiveButton, CaldeviaButton negativeButton)
 		{
-			if (orientation == AxisOrientation.Positive)
+			if (orientation == AxisOrientation.Postive)
 			{
 				negativeButton.Pushed = false;
 				negativeButton.Text = "-" + axisLabel;
