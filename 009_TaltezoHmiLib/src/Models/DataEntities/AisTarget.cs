@@ -4,12 +4,9 @@ using Taltezo.Services.Ais.Targets;
 using Cart = Taltezo.Services.GeoLib.Cart;
 using Taltezo.Services.GeoLib;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.Utility;
 using Taltezo.HmiLib.Models.NavEngine;
 using Taltezo.UI.Drawing;
 using Taltezo.Services.Ais;
-using Taltezo.Services.Ais.Enum;
-using Taltezo.Utils;
 
 
 namespace Taltezo.HmiLib.Models.DataEntities
@@ -55,7 +52,7 @@ namespace Taltezo.HmiLib.Models.DataEntities
 
             bool doDimensionUpdate = false;
 
-            if (!ID.Equals(new Taltezo.Services.Conversion.Mmsi(v.MMSI)))
+            if (!ID.Equals(new Mmsi(v.MMSI)))
             {
                 return false;
             }
@@ -111,7 +108,7 @@ namespace Taltezo.HmiLib.Models.DataEntities
             // later antenna changes are not picked up.
             if ((myPoint == null) && (v.ReferencePoint.AntennaPosition != null))
             {
-                myPoint = new MonitoringPoint(MonitoringPointID.Aux1, "Antenna", v.ReferencePoint.AntennaPosition);
+                myPoint = new MonitoringPoint(MonitoringPointID.Antenna, "Antenna", v.ReferencePoint.AntennaPosition);
                 ClearMonitoringPoints();
                 result |= AddMonitoringPoint(myPoint);
                 SelectedReferencePoint = myPoint;

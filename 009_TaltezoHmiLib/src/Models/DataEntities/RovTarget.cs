@@ -4,7 +4,6 @@ using System;
 using Taltezo.Services.Conversion;
 using Taltezo.HmiLib.Models.NavEngine;
 using Cart = Taltezo.Services.GeoLib.Cart;
-using Taltezo.Services.Utility;
 using System.Linq;
 using Taltezo.UI.Drawing;
 

@@ -6,7 +6,6 @@ using Taltezo.Services.GeoLib;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Taltezo.Services.Utility;
 using Taltezo.Services.i18n;
 using Taltezo.HmiLib.Models.NavEngine;
 using Taltezo.UI.Drawing;
@@ -212,12 +211,12 @@ namespace Taltezo.HmiLib.Models.DataEntities
         {
             // A report for another responder (different hId) returns false and leaves every field
             // unchanged.
-            if (!ID.Equals(new Services.Conversion.SeatracId(ssi.Result.hId)))
+            if (!ID.Equals(new SeatrackTargetId(ssi.Result.hId)))
             {
                 return false;
             }
 
-            Services.Conversion.SeatracId sId = ID as Services.Conversion.SeatracId;
+            SeatrackTargetId sId = ID as SeatrackTargetId;
 
             // The logical id is refreshed from each report. Name follows it, or falls back to "#"
             // plus the numeric id when the logical id is empty.
@@ -232,8 +231,8 @@ namespace Taltezo.HmiLib.Models.DataEntities
                 this.Name = String.Format("#{0}", sId.Id);
 
             // update the monitoring point so the bearing calcultions will be OK...
-            Services.Conversion.MonitoringPoint defaultPoint =
-                new MonitoringPoint(MonitoringPointID.PrimaryPoint, Name, new Cart(0, 0, 0));
+            MonitoringPoint defaultPoint =
+                new MonitoringPoint(MonitoringPointID.Origin, Name, new Cart(0, 0, 0));
             // Monitoring points are rebuilt on every report. A single primary point at the origin
             // serves as both the monitoring point and the reference point.
             ClearMonitoringPoints();

@@ -1,7 +1,6 @@
 using Taltezo.Services.GeoLib;
 using Cart = Taltezo.Services.GeoLib.Cart;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.Utility;
 using Taltezo.HmiLib.Models.NavEngine;
 using Taltezo.UI.Drawing;
 using Taltezo.Services.Ais.Targets;
