@@ -18,7 +18,9 @@ namespace Taltezo.HmiLib.Models.DataEntities
     /// </summary>
     public abstract class Target : ITarget
     {
-        private const double EARTH_RADIUS = 6378137.0;
+        // WGS84 semi-major axis (m) and first eccentricity squared.
+        private const double SEMI_MAJOR_AXIS = 6378137.0;
+        private const double ECCENTRICITY2 = 0.00669437999014;
 
         private readonly List<MonitoringPoint> _monitoringPoints = new List<MonitoringPoint>();
         private readonly List<Equipment> _equipment = new List<Equipment>();
@@ -244,8 +246,12 @@ namespace Taltezo.HmiLib.Models.DataEntities
             double heading = double.IsNaN(_heading) ? 0 : _heading;
             double north = forward * Math.Cos(heading) - starboard * Math.Sin(heading);
             double east = forward * Math.Sin(heading) + starboard * Math.Cos(heading);
-            return new Geog(_position.Latitude + north / EARTH_RADIUS,
-                            _position.Longitude + east / (EARTH_RADIUS * Math.Cos(_position.Latitude)),
+            // Radii of curvature in the meridian and the prime vertical at the position.
+            double w = 1 - ECCENTRICITY2 * Math.Pow(Math.Sin(_position.Latitude), 2);
+            double meridian = SEMI_MAJOR_AXIS * (1 - ECCENTRICITY2) / Math.Pow(w, 1.5);
+            double primeVertical = SEMI_MAJOR_AXIS / Math.Sqrt(w);
+            return new Geog(_position.Latitude + north / meridian,
+                            _position.Longitude + east / (primeVertical * Math.Cos(_position.Latitude)),
                             _position.Altitude - down);
         }
 
