@@ -2,10 +2,9 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-using Taltezo.Services.Common;
+using Taltezo.HmiLib.Models.DataEntities;
 using Taltezo.Services.Conversion;
 using Taltezo.UI.Drawing;
-using Taltezo.UI.Graphic;
 
 namespace Taltezo.MiroRo.Drawing
 {
