@@ -110,6 +110,38 @@ namespace Taltezo.Services.DataStructures.DapNavEngine
         public byte[] SerialNumber = new byte[0], FWVersion = new byte[0], HWVersion = new byte[0], HwType = new byte[0];
     }
 
+    /// <summary>A sensor the engine reads (GNSS receiver, gyro, IMU): id (negative: unused slot),
+    /// name and firmware as zero-terminated strings.</summary>
+    public class SxSensorInfo
+    {
+        public short hId = -1;
+        public bool bEnabled;
+        public byte[] szName = new byte[0];
+        public byte[] szFirmware = new byte[0];
+    }
+
+    /// <summary>A correction or relative link of the engine: id (negative: unused slot), name, state.</summary>
+    public class SxLinkInfo
+    {
+        public short hId = -1;
+        public bool bEnabled;
+        public byte[] szName = new byte[0];
+        public SxeCorrLinkState State;
+    }
+
+    /// <summary>The engine and what it is connected to: product, versions, run mode, sensors, links.</summary>
+    public class SxNavEngineSystemInfo
+    {
+        public byte[] ProductName = new byte[0], EngineVersion = new byte[0], EngineOS = new byte[0], HPLib = new byte[0];
+        /// <summary>0 normal, 1 debug, 2 simulated, 3 replay, 4 KSX services.</summary>
+        public byte btRunMode;
+        public SxSensorInfo[] Receiver = new SxSensorInfo[0];
+        public SxSensorInfo[] Gyro = new SxSensorInfo[0];
+        public SxSensorInfo IMUInfo = new SxSensorInfo();
+        public SxLinkInfo[] LinkInfo = new SxLinkInfo[0];
+        public SxLinkInfo[] RelativeLinkInfo = new SxLinkInfo[0];
+    }
+
     /// <summary>Source of the system time; numbered as SystemTimeStatus.</summary>
     public enum SxTimeMode
     {
