@@ -1,3 +1,5 @@
+using System;
+
 // The NAV Engine's DataPool records as the HMI reads them (system solution, attitude, sensor and
 // link states, processing unit); the engine publishes them, the HMI's models convert them.
 namespace Taltezo.Services.DataStructures.DapNavEngine
@@ -140,6 +142,78 @@ namespace Taltezo.Services.DataStructures.DapNavEngine
         public SxSensorInfo IMUInfo = new SxSensorInfo();
         public SxLinkInfo[] LinkInfo = new SxLinkInfo[0];
         public SxLinkInfo[] RelativeLinkInfo = new SxLinkInfo[0];
+    }
+
+    /// <summary>Satellite state flags as the HMI keeps them (the engine's bits are converted).</summary>
+    public static class CommonDefinitions
+    {
+        [Flags]
+        public enum FixStatus : uint
+        {
+            FIX_NOTOK = 0,
+            FIX_WL1 = 0x1,
+            FIX_WL2 = 0x2,
+            FIX_WL1_PHASE = 0x4,
+            FIX_WL2_PHASE = 0x8,
+            FIX_WL_HP = 0x10,
+            FIX_WL_XP = 0x20,
+            FIX_WL_QUAT = 0x40,
+            FIX_WL_IONOFREE = 0x80,
+            FIX_IONO = 0x100
+        }
+
+        [Flags]
+        public enum RejectFlags : uint
+        {
+            REJECT_NONE = 0,
+            REJECT_USER_DISABLE = 0x1,
+            REJECT_SYSTEM_DISABLE = 0x2,
+            REJECT_CALCTYPES = 0x4,
+            REJECT_SAT_HEALTH = 0x8,
+            REJECT_ELEV_MASK = 0x10,
+            REJECT_CALC_FAILED = 0x20,
+            REJECT_EPH_AGE = 0x40,
+            REJECT_NO_CORRECTIONS = 0x80,
+            REJECT_MISSING_L2 = 0x100,
+            REJECT_PHASE = 0x200,
+            REJECT_NEW_PHASE = 0x400,
+            REJECT_BAARDA_TEST = 0x800,
+            REJECT_VELOCITY_BAARDA = 0x1000,
+            REJECT_FRESH_TRACKING = 0x2000,
+            REJECT_INVALID_TRACKING = 0x4000,
+            REJECT_RANGE_ACCURACY = 0x8000,
+            REJECT_LOCAL_ZONE = 0x10000,
+            REJECT_SN = 0x20000,
+            REJECT_INV_PSR = 0x40000,
+            REJECT_INV_DOPP = 0x80000
+        }
+
+        [Flags]
+        public enum SatelliteSignal : uint
+        {
+            NOT_TRACKED = 0,
+            SIGNAL_L1 = 0x1,
+            SIGNAL_L2 = 0x2,
+            SIGNAL_L3 = 0x4
+        }
+    }
+
+    /// <summary>A satellite as the receivers see it: S/N per receiver and frequency, signal type
+    /// per receiver, direction (radians) and the engine's fix and reject bits.</summary>
+    public class SxSystemSatInfo
+    {
+        public byte btPrn;
+        public byte[,] abtSn = new byte[2, 2];
+        public ushort[] ahSignalType = new ushort[2];
+        public float fAzimuth, fElevation;
+        public uint uiFixStatus, uiRejectFlags;
+    }
+
+    /// <summary>The satellites of one constellation and how many are tracked and used.</summary>
+    public class SxSystemGnssSystem
+    {
+        public SxSystemSatInfo[] Satellite = new SxSystemSatInfo[0];
+        public short hUsedSatellites, hTrackedSatellites;
     }
 
     /// <summary>Source of the system time; numbered as SystemTimeStatus.</summary>

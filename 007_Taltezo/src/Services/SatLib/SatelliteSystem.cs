@@ -13,6 +13,7 @@ namespace Taltezo.Services.SatLib
 	SBAS	= 3,
 	GPS		= 4,
 	Glonass	= 5,
-	Aiding	= 6
+	Aiding	= 6,
+	Beidou	= 7
 	};
 }

@@ -57,10 +57,10 @@ namespace Taltezo.HmiLib.Models.NavEngine
 			// Every frequency key is seeded with 0 so that the S/N properties, Update and
 			// UpdateInfo can index the dictionaries directly without missing keys.
 			key = new SatelliteKey( type, prn );
-			snRx1[ SatelliteFrequency.GpsL1 ] = 0;
-			snRx1[ SatelliteFrequency.GpsL2 ] = 0;
-			snRx2[ SatelliteFrequency.GpsL1 ] = 0;
-			snRx2[ SatelliteFrequency.GpsL2 ] = 0;
+			snRx1[ SatelliteFrequency.L1 ] = 0;
+			snRx1[ SatelliteFrequency.L2 ] = 0;
+			snRx2[ SatelliteFrequency.L1 ] = 0;
+			snRx2[ SatelliteFrequency.L2 ] = 0;
 		}
 
 		public string SignalToString()
@@ -437,11 +437,11 @@ namespace Taltezo.HmiLib.Models.NavEngine
 
 		public CommonDefinitions.RejectFlags RejectFlags => reject_flags;
 
-		public byte Rx1L1SignalNoiseRatio => snRx1[ SatelliteFrequency.GpsL1 ];
-		public byte Rx1L2SignalNoiseRatio => snRx1[ SatelliteFrequency.GpsL2 ];
+		public byte Rx1L1SignalNoiseRatio => snRx1[ SatelliteFrequency.L1 ];
+		public byte Rx1L2SignalNoiseRatio => snRx1[ SatelliteFrequency.L2 ];
 
-		public byte Rx2L1SignalNoiseRatio => snRx2[ SatelliteFrequency.GpsL1 ];
-		public byte Rx2L2SignalNoiseRatio => snRx2[ SatelliteFrequency.GpsL2 ];
+		public byte Rx2L1SignalNoiseRatio => snRx2[ SatelliteFrequency.L1 ];
+		public byte Rx2L2SignalNoiseRatio => snRx2[ SatelliteFrequency.L2 ];
 
 		public string Info => info;
 		public SatelliteStatus Status => status;
@@ -517,21 +517,21 @@ namespace Taltezo.HmiLib.Models.NavEngine
 				return SatelliteStatus.NotTracked;
 			if( fix == CommonDefinitions.FixStatus.FIX_NOTOK && reject == CommonDefinitions.RejectFlags.REJECT_NONE )
 			{
-				return SatelliteStatus.Active;
+				return SatelliteStatus.OK;
 			}
 			if( ( reject & CommonDefinitions.RejectFlags.REJECT_ELEV_MASK ) != 0 )
 			{
-				return SatelliteStatus.NotUsedLowElevation;
+				return SatelliteStatus.NotUsed;
 			}
 			if( ( reject & CommonDefinitions.RejectFlags.REJECT_USER_DISABLE ) != 0 )
 			{
-				return SatelliteStatus.NotUsedLowElevation;
+				return SatelliteStatus.NotUsed;
 			}
 			if( reject != CommonDefinitions.RejectFlags.REJECT_NONE )
 			{
 				return SatelliteStatus.NotUsed;
 			}
-			return SatelliteStatus.Active;
+			return SatelliteStatus.OK;
 		}
 
 		/// <summary>
@@ -581,22 +581,22 @@ namespace Taltezo.HmiLib.Models.NavEngine
 			// the missing receiver unchanged.
 			if( sn.Length >= 2 )
 			{
-				if( ( snRx1[ SatelliteFrequency.GpsL1 ] - sn[ 0 ] ) != 0 ||
-					( snRx1[ SatelliteFrequency.GpsL2 ] - sn[ 1 ] ) != 0 )
+				if( ( snRx1[ SatelliteFrequency.L1 ] - sn[ 0 ] ) != 0 ||
+					( snRx1[ SatelliteFrequency.L2 ] - sn[ 1 ] ) != 0 )
 				{
-					snRx1[ SatelliteFrequency.GpsL1 ] = sn[0];
-					snRx1[ SatelliteFrequency.GpsL2 ] = sn[1];
+					snRx1[ SatelliteFrequency.L1 ] = sn[0];
+					snRx1[ SatelliteFrequency.L2 ] = sn[1];
 					changed = true;
 				}
 			}
 
 			if( sn.Length >= 4 )
 			{
-				if( ( snRx2[ SatelliteFrequency.GpsL1 ] - sn[ 2 ] ) != 0 ||
-					( snRx2[ SatelliteFrequency.GpsL2 ] - sn[ 3 ] ) != 0 )
+				if( ( snRx2[ SatelliteFrequency.L1 ] - sn[ 2 ] ) != 0 ||
+					( snRx2[ SatelliteFrequency.L2 ] - sn[ 3 ] ) != 0 )
 				{
-					snRx2[ SatelliteFrequency.GpsL1 ] = sn[ 2 ];
-					snRx2[ SatelliteFrequency.GpsL2 ] = sn[ 3 ];
+					snRx2[ SatelliteFrequency.L1 ] = sn[ 2 ];
+					snRx2[ SatelliteFrequency.L2 ] = sn[ 3 ];
 					changed = true;
 				}
 			}
@@ -645,14 +645,14 @@ namespace Taltezo.HmiLib.Models.NavEngine
 			{
 				// Both receivers are listed only when the second receiver reports a non-zero S/N
 				// on some frequency.
-				if( ( snRx2[ SatelliteFrequency.GpsL1 ] != 0 ) || ( snRx2[ SatelliteFrequency.GpsL2 ] != 0 ) )
+				if( ( snRx2[ SatelliteFrequency.L1 ] != 0 ) || ( snRx2[ SatelliteFrequency.L2 ] != 0 ) )
 				{
-					sb.AppendFormat( "S/N ratio 1: L1:{0} L2:{1}\r", snRx1[ SatelliteFrequency.GpsL1 ], snRx1[ SatelliteFrequency.GpsL2 ] );
-					sb.AppendFormat( "S/N ratio 2: L1:{0} L2:{1}\r", snRx2[ SatelliteFrequency.GpsL1 ], snRx2[ SatelliteFrequency.GpsL2 ] );
+					sb.AppendFormat( "S/N ratio 1: L1:{0} L2:{1}\r", snRx1[ SatelliteFrequency.L1 ], snRx1[ SatelliteFrequency.L2 ] );
+					sb.AppendFormat( "S/N ratio 2: L1:{0} L2:{1}\r", snRx2[ SatelliteFrequency.L1 ], snRx2[ SatelliteFrequency.L2 ] );
 				}
 				else
 				{
-					sb.AppendFormat( "S/N ratio: L1:{0} L2:{1}\r", snRx1[ SatelliteFrequency.GpsL1 ], snRx1[ SatelliteFrequency.GpsL2 ] );
+					sb.AppendFormat( "S/N ratio: L1:{0} L2:{1}\r", snRx1[ SatelliteFrequency.L1 ], snRx1[ SatelliteFrequency.L2 ] );
 				}
 				// When any reject flag is set, the rejection text replaces the correction-type
 				// text.

@@ -183,7 +183,7 @@ namespace Taltezo.HmiLib.Models.NavEngine
                     }
 
                     // indicate ionospheric corrections
-                    if ((sat.FixStatus & SatelliteFixStatus.IonosphereCorrections) != 0)
+                    if ((sat.FixStatus & CommonDefinitions.FixStatus.FIX_IONO) != 0)
                     {
                         // Checked even for unchanged satellites. The flag is never cleared here,
                         // only by Reset or ResetIonosphereCorrections.
