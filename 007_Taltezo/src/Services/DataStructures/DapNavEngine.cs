@@ -230,6 +230,34 @@ namespace Taltezo.Services.DataStructures.DapNavEngine
 namespace Taltezo.Services.DataStructures.DapSwLib
 {
     using Taltezo.Services.DataStructures.DapNavEngine;
+    using Taltezo.Services.GeoLib;
+
+    /// <summary>An RTCM reference station: ids, GNSS system (1 GPS, 2 GLONASS) and frequency bits
+    /// (1 L1, 2 L2), health, time of its last differential correction (GPS s), position,
+    /// distance (m, -1 unknown), satellites corrected, status flags and name.</summary>
+    public class SxRtcmStationInfo
+    {
+        public short hStationId;
+        public byte cGnssSystem, cFreq, cLinkId, cDicSats, cStatus;
+        public short hHealth;
+        public double dDicTime;
+        public Geog StationPos = new Geog();
+        public double dDistance = -1.0;
+        public byte[] szName = new byte[0];
+    }
+
+    /// <summary>An RTK reference station: id, health, distance (m), satellites, correction type,
+    /// age (s) and the link's name.</summary>
+    public class SxRtkStationInfo
+    {
+        public short hId;
+        public short hHealth;
+        public float fDistance;
+        public byte btSatellites;
+        public ushort uhType;
+        public float fAge;
+        public byte[] szLinkname = new byte[0];
+    }
 
     /// <summary>The system time: source, status, GPS time (s) and GPS-UTC difference (s).</summary>
     public class SxSystemTime
