@@ -144,7 +144,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 }
             }
 
-            else if (e.Item.EquipmentType == EquipmentType.GnssAntennaOffset)
+            else if (e.Item.EquipmentType == EquipmentType.GnssSecondaryAntenna)
             {
                 GnssSecondaryAntennaViewObject offset = e.Item as GnssSecondaryAntennaViewObject;
                 GnssSecondaryAntennaModelObject modelOffset = _model.GnssAntenna.SecondaryAntennaByIdentifier(offset.Id);
@@ -227,7 +227,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             errorMessage = string.Empty;
             validEquipment = equipment;
 
-            if (equipment.EquipmentType == EquipmentType.GnssAntennaOffset)
+            if (equipment.EquipmentType == EquipmentType.GnssSecondaryAntenna)
             {
                 IGnssAntennaViewOffsetSupport viewOffset = equipment as IGnssAntennaViewOffsetSupport;
                 // modelOffset is dereferenced only on the failure paths, so an unknown Id matters
@@ -898,7 +898,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
                     _view.AddGnssSensor(offset.Id,
                                         offset.Name,
-                                        EquipmentType.GnssAntennaOffset,
+                                        EquipmentType.GnssSecondaryAntenna,
                                         offsetLocation,
                                         gnss.Size,
                                         0f,
@@ -1177,7 +1177,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             switch (type)
             {
                 case EquipmentType.GnssAntenna:
-                case EquipmentType.GnssAntennaOffset:
+                case EquipmentType.GnssSecondaryAntenna:
                     return true;
                 default:
                     return base.FilterEquipmentItem(type);
