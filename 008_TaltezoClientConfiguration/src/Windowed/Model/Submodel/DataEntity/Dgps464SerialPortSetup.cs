@@ -27,8 +27,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 
             return new Dgps464SerialPortSetup(key)
             {
-                BaudRate = EBaudRate.BaudRate9600,
-                Parity = EParity.Even,
+                BaudRate = EBaudRate.BAUD_9600,
+                Parity = EParity.EVEN,
                 DataBits = 8,
                 StopBits = 1
             };

@@ -26,7 +26,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             UdpPortKey key = new UdpPortKey("any", "32110", "32110");
 
             Dgps464UdpPortSetup udpSettings = new Dgps464UdpPortSetup(key);
-            udpSettings.UdpType = EUdpType.UDP_TYPE_UNICAST;
+            udpSettings.UdpType = EUdpType.UNICAST;
             udpSettings.RemoteIp = remoteAddress;
 
             return udpSettings;

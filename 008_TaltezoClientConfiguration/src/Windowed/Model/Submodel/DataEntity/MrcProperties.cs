@@ -77,7 +77,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 						case InterfaceDirection.BothDirections:
 							return NetworkDirection.InOut;
 
-						case InterfaceDirection.OutputOnly:
+						case InterfaceDirection.Out:
 							return NetworkDirection.Out;
 					}
 				}
@@ -210,7 +210,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                             // being saved the end result will be a config identifier as MRU4P and an invalid 
                             // protocol setting of MRU5+ for the protocol field. So the special configuration 
                             // for protocol field being TO seemed reasonable.
-                            if (stps.Direction == InterfaceDirection.OutputOnly && parsedProtocol == Mru5pProtocols.Mru4pSlave)
+                            if (stps.Direction == InterfaceDirection.Out && parsedProtocol == Mru5pProtocols.Mru4pSlave)
                             {
                                 Protocol = Mru5pProtocols.None;
                             }

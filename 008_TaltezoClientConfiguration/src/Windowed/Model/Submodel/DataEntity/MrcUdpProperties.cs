@@ -102,7 +102,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
               udpPortSetup.RemoteIp = Regex.Replace(ip, PATTERN, ".255");
               parameter.Value = udpPortSetup.ToConfigString();
             }
-            else if (udpPortSetup.UdpType == UdpPortSetup.EUdpType.Unicast)
+            else if (udpPortSetup.UdpType == UdpPortSetup.EUdpType.UNICAST)
             {
               Match match = Regex.Match(udpPortSetup.RemoteIp, PATTERN);
               if (match.Success)

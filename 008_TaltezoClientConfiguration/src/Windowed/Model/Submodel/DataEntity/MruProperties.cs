@@ -49,9 +49,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 		{
 			message = string.Empty;
 
-			if (SensorType.Value == IMUType.MRU_UNKNOWN)
+			if (SensorType.Value == IMUType.Unknown)
 			{
-				if (_initial_value != IMUType.MRU_UNKNOWN)
+				if (_initial_value != IMUType.Unknown)
 					SensorType.Value = _initial_value;
 				else
 				{
@@ -114,8 +114,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 							if (SensorType.IsDirty || set_interval)
 							{
 								serialport_setup.BaudRate = SensorType.Value == IMUType.IXSEAMCOMPASS
-									? Taltezo.HmiLib.Network.SerialPortSetup.EBaudRate.Baud_9600
-									: Taltezo.HmiLib.Network.SerialPortSetup.EBaudRate.Baud_19200;
+									? Taltezo.HmiLib.Network.SerialPortSetup.EBaudRate.BAUD_9600
+									: Taltezo.HmiLib.Network.SerialPortSetup.EBaudRate.BAUD_19200;
 
 								param.Value = PreparePortSetupForSave(this);
 							}

@@ -188,9 +188,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             // configurations load that transducer as Unknown.
             switch (xdr)
             {
-                case Taltezo.Services.Nmea.XdrName.Humidity: return "HUM";
-                case Taltezo.Services.Nmea.XdrName.Pressure: return "PRESS";
-                case Taltezo.Services.Nmea.XdrName.Temperature: return "TEMP";
+                case Taltezo.Services.Nmea.XdrName.Hum: return "HUM";
+                case Taltezo.Services.Nmea.XdrName.Press: return "PRESS";
+                case Taltezo.Services.Nmea.XdrName.Temp: return "TEMP";
                 default: return String.Empty;
             }
         }
@@ -215,9 +215,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
         {
             switch (xdr)
             {
-                case Taltezo.Services.Nmea.XdrName.Humidity: return "Humidity XDR filter";
-                case Taltezo.Services.Nmea.XdrName.Pressure: return "Pressure XDR filter";
-                case Taltezo.Services.Nmea.XdrName.Temperature: return "Temperature XDR filter";
+                case Taltezo.Services.Nmea.XdrName.Hum: return "Humidity XDR filter";
+                case Taltezo.Services.Nmea.XdrName.Press: return "Pressure XDR filter";
+                case Taltezo.Services.Nmea.XdrName.Temp: return "Temperature XDR filter";
                 default: return "n/a";
             }
         }

@@ -310,7 +310,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                     ret = true;
                 }
                 else if (serialPortSetup.ElectricalInterface ==
-                         SerialPortSetup.EElectricalInterface.Undefined)
+                         SerialPortSetup.EElectricalInterface.Unknown)
                 {
                     string electricType =
                         NavEngineInterfaceMapper.Instance.GetElectricType(serialPortSetup.SerialPortKey.PortName);

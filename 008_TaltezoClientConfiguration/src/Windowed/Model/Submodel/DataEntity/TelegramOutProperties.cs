@@ -367,7 +367,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
     /// </summary>
     public static IOutputParser CreateParser(TaltezoProduct product)
     {
-      if (TaltezoProductUtils.IsVMM(product))
+      if (TaltezoProductUtils.IsVMS(product))
         return new VmsCoreOutputParser();
       else
         if (TaltezoProductUtils.IsHMS(product))
@@ -438,7 +438,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 
         // Previously available for Sgskd, DP, old Pln only
         case TelegramOutFormat.HMS_MRU:
-          return TaltezoProductUtils.IsVMM(Product) || TaltezoProductUtils.IsHMS(Product);
+          return TaltezoProductUtils.IsVMS(Product) || TaltezoProductUtils.IsHMS(Product);
 
         // Previously Available for Sgskd
         case TelegramOutFormat.Metar:
@@ -664,7 +664,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
         case NmeaType.THS:
           return TaltezoProductUtils.Is5D(Product) || TaltezoProductUtils.IsSeapath(Product) || TaltezoProductUtils.SupportsHeadingLink(Product);
         case NmeaType.HDM:
-          return TaltezoProductUtils.IsVMM(Product) || TaltezoProductUtils.IsHMS(Product);
+          return TaltezoProductUtils.IsVMS(Product) || TaltezoProductUtils.IsHMS(Product);
         case NmeaType.MWV:
           return TaltezoProductUtils.IsHMS(Product);
         case NmeaType.XDR:
@@ -1565,7 +1565,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
         format = TelegramOutFormat.FBEAM_MDL_CS; result.Add(TelegramOutFormatToString(format), ConvertTelegramOutFormat(format).ToString());
 
       }
-      else if (TaltezoProductUtils.IsVMM(Product))
+      else if (TaltezoProductUtils.IsVMS(Product))
       {
         // VMM products are offered HMS_MRU only, with no Disabled entry.
         format = TelegramOutFormat.HMS_MRU; result.Add(TelegramOutFormatToString(format), ConvertTelegramOutFormat(format).ToString(ENFormat.FrameworkCulture));

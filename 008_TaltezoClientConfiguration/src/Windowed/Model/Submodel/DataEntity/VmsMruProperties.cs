@@ -161,14 +161,14 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 			// SeapathProperties is tested first because it derives from VmsMruProperties and would
 			// otherwise match the second branch.
 			if (properties is SeapathProperties) {
-				ret.Add(MRU5DataFormat.Bin22, MruFormatToShortString(MRU5DataFormat.Bin22));
+				ret.Add(MRU5DataFormat.SPBIN22, MruFormatToShortString(MRU5DataFormat.SPBIN22));
 			}
 			else if (properties is VmsMruProperties) {
-				ret.Add(MRU5DataFormat.MruBinaryFormat, MruFormatToShortString(MRU5DataFormat.MruBinaryFormat));
+				ret.Add(MRU5DataFormat.MRUBIN, MruFormatToShortString(MRU5DataFormat.MRUBIN));
 				if (TaltezoProductUtils.IsHMS(SharedProperties.Product)) {
-					ret.Add(MRU5DataFormat.Bin22, MruFormatToShortString(MRU5DataFormat.Bin22));
-					ret.Add(MRU5DataFormat.Bin3, MruFormatToShortString(MRU5DataFormat.Bin3));
-					ret.Add(MRU5DataFormat.EM3000Binary, MruFormatToShortString(MRU5DataFormat.EM3000Binary));
+					ret.Add(MRU5DataFormat.SPBIN22, MruFormatToShortString(MRU5DataFormat.SPBIN22));
+					ret.Add(MRU5DataFormat.SPBIN3, MruFormatToShortString(MRU5DataFormat.SPBIN3));
+					ret.Add(MRU5DataFormat.EM3000, MruFormatToShortString(MRU5DataFormat.EM3000));
 				}
 			}
 
@@ -179,20 +179,20 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 		{
 			Dictionary<MRUDataSet, string> ret = new Dictionary<MRUDataSet, string>();
 			switch (mruFormat) {
-				case MRU5DataFormat.EM3000Binary:
-					ret.Add(MRUDataSet.EM3000DataSet, "EM3000");
+				case MRU5DataFormat.EM3000:
+					ret.Add(MRUDataSet.EM3000, "EM3000");
 					break;
-				case MRU5DataFormat.MruBinaryFormat:
+				case MRU5DataFormat.MRUBIN:
 					// HMS products offer the EM3000 and HMS data sets as well as VMM; for other
 					// products the list is VMM only.
 					if (TaltezoProductUtils.IsHMS(SharedProperties.Product)) {
-						ret.Add(MRUDataSet.EM3000DataSet, "EM3000");
-						ret.Add(MRUDataSet.HMSDataSet, "HMS");
+						ret.Add(MRUDataSet.EM3000, "EM3000");
+						ret.Add(MRUDataSet.HMS, "HMS");
 					}
-					ret.Add(MRUDataSet.VMMDataSet, "VMM");
+					ret.Add(MRUDataSet.VMM, "VMM");
 					break;
-				case MRU5DataFormat.Bin22:
-					ret.Add(MRUDataSet.VMMDataSet, "VMM");
+				case MRU5DataFormat.SPBIN22:
+					ret.Add(MRUDataSet.VMM, "VMM");
 					break;
 				default:
 					ret.Add(MRUDataSet.NotApplicable, "N/A");
@@ -220,13 +220,13 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 		public static string MruFormatToString(MRU5DataFormat format)
 		{
 			switch (format) {
-				case MRU5DataFormat.EM3000Binary:
+				case MRU5DataFormat.EM3000:
 					return "Simrad EM3000 binary format";
-				case MRU5DataFormat.MruBinaryFormat:
+				case MRU5DataFormat.MRUBIN:
 					return "MRU binary data format";
-				case MRU5DataFormat.Bin22:
+				case MRU5DataFormat.SPBIN22:
 					return "Seapath Binary format 22";
-				case MRU5DataFormat.Bin3:
+				case MRU5DataFormat.SPBIN3:
 					return "Seapath Binary format 3";
 				default:
 					return string.Empty;
@@ -236,13 +236,13 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 		public static string MruFormatToShortString(MRU5DataFormat format)
 		{
 			switch (format) {
-				case MRU5DataFormat.EM3000Binary:
+				case MRU5DataFormat.EM3000:
 					return "EM3000";
-				case MRU5DataFormat.MruBinaryFormat:
+				case MRU5DataFormat.MRUBIN:
 					return "MRUBIN";
-				case MRU5DataFormat.Bin22:
+				case MRU5DataFormat.SPBIN22:
 					return "SPBIN22";
-				case MRU5DataFormat.Bin3:
+				case MRU5DataFormat.SPBIN3:
 					return "SPBIN3";
 				default:
 					return string.Empty;

@@ -278,7 +278,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         private readonly IDictionary<SerialPortSetup.EElectricalInterface, string> _electric =
                new Dictionary<SerialPortSetup.EElectricalInterface, string>
                {
-                   {SerialPortSetup.EElectricalInterface.UNDEFINED, SerialPortSetup.ElectricalInterfaceToString(SerialPortSetup.EElectricalInterface.UNDEFINED)},
+                   {SerialPortSetup.EElectricalInterface.Unknown, SerialPortSetup.ElectricalInterfaceToString(SerialPortSetup.EElectricalInterface.Unknown)},
                    {SerialPortSetup.EElectricalInterface.RS232, SerialPortSetup.ElectricalInterfaceToString(SerialPortSetup.EElectricalInterface.RS232)},
                    {SerialPortSetup.EElectricalInterface.RS422, SerialPortSetup.ElectricalInterfaceToString(SerialPortSetup.EElectricalInterface.RS422)},
                    {SerialPortSetup.EElectricalInterface.RS485, SerialPortSetup.ElectricalInterfaceToString(SerialPortSetup.EElectricalInterface.RS485)}
@@ -1484,7 +1484,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     SeapathAnalogPortSetup analogPortSetup = properties.PortSetup.Value as SeapathAnalogPortSetup;
                     // Function setups keep their gain and offset. Every other type is rebuilt as a
                     // min/max setup.
-                    if (analogPortSetup.Type == AnalogPortType.FUNCTION)
+                    if (analogPortSetup.Type == AnalogPortType.Function)
                     {
                         setup = SeapathAnalogPortSetup.CreateFunctionSetup(
                             analogPortSetup.Channel, analogPortSetup.Gain, analogPortSetup.Offset, analogPortSetup.ValueType);
@@ -1538,7 +1538,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     }
 
                     // An UNDEFINED type falls back to UNICAST.
-                    if (port.UdpType != UdpPortSetup.EUdpType.UNDEFINED)
+                    if (port.UdpType != UdpPortSetup.EUdpType._UNDEFINED)
                     {
                         type = port.UdpType;
                     }
@@ -1627,12 +1627,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                         portName = port.SerialPortKey.PortName;
                     }
 
-                    if (port.BaudRate != SerialPortSetup.EBaudRate.UNKNOWN)
+                    if (port.BaudRate != SerialPortSetup.EBaudRate._UNDEFINED)
                     {
                         baudRate = port.BaudRate;
                     }
 
-                    if (port.Parity != SerialPortSetup.EParity.UNDEFINED)
+                    if (port.Parity != SerialPortSetup.EParity._UNDEFINED)
                     {
                         parity = port.Parity;
                     }
@@ -1647,7 +1647,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                         stopBits = port.StopBits;
                     }
 
-                    if (port.ElectricalInterface != SerialPortSetup.EElectricalInterface.UNDEFINED)
+                    if (port.ElectricalInterface != SerialPortSetup.EElectricalInterface.Unknown)
                     {
                         electric = port.ElectricalInterface;
                     }
@@ -1673,7 +1673,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                         // for user types.
                         if (string.Equals(electricType, "unknown", StringComparison.OrdinalIgnoreCase))
                         {
-                            electric = SerialPortSetup.EElectricalInterface.UNDEFINED;
+                            electric = SerialPortSetup.EElectricalInterface.Unknown;
                         }
                         else if (string.Equals(electricType, "user", StringComparison.OrdinalIgnoreCase))
                         {
@@ -2227,7 +2227,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                                 return false;
                             }
 
-                            UdpPortSetup.EUdpType type = UdpPortSetup.EUdpType.UNDEFINED;
+                            UdpPortSetup.EUdpType type = UdpPortSetup.EUdpType._UNDEFINED;
                             AnalyzeIpAddress(port.RemoteIp, properties.Direction, out type);
                             if (!UdpPortSetup.IsProtocolMatch(type, port.UdpType))
                             {
@@ -2379,7 +2379,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 }
 
                 // Checking that IP address corresponds to the selected IO type.
-                UdpPortSetup.EUdpType type = UdpPortSetup.EUdpType.UNDEFINED;
+                UdpPortSetup.EUdpType type = UdpPortSetup.EUdpType._UNDEFINED;
                 // The address decides the expected type. For example, a multicast address on an In
                 // or InOut interface expects MULTICAST_RX, and on an Out interface MULTICAST_TX.
                 // An address that does not parse gives UNDEFINED.
@@ -2608,7 +2608,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 {
                     // Gain and offset bounds are inclusive: -1000.0 and 1000.0 pass, 1000.01
                     // fails. NaN is tested separately because it fails no range comparison.
-                    case AnalogPortType.FUNCTION:
+                    case AnalogPortType.Function:
                         if (double.IsNaN(analogPort.Gain))
                         {
                             message = "Gain is not a valid number";
@@ -2693,7 +2693,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 case UdpPortSetup.EUdpType.UNICAST_BCRX:
                 case UdpPortSetup.EUdpType.UNICAST_MCRX:
                     return NetworkDirection.InOut;
-                case UdpPortSetup.EUdpType.UNDEFINED:
+                case UdpPortSetup.EUdpType._UNDEFINED:
                 case UdpPortSetup.EUdpType.IGNORE:
                 default:
                     return NetworkDirection.Undefined;
@@ -2765,7 +2765,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             var port = candidate1 as UdpPortSetup;
             var candidateObject = candidate2 as UdpPortSetup;
-            commonType = UdpPortSetup.EUdpType.UNDEFINED;
+            commonType = UdpPortSetup.EUdpType._UNDEFINED;
             if (port != null && candidateObject != null)
             {
                 // If both types are the same, lets keep it.
@@ -2781,7 +2781,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
         private static void AnalyzeIpAddress(string address, NetworkDirection direction, out UdpPortSetup.EUdpType type)
         {
-            type = UdpPortSetup.EUdpType.UNDEFINED;
+            type = UdpPortSetup.EUdpType._UNDEFINED;
             // InOut counts as receiving, so it maps to the RX types.
             bool isRx = ((direction == NetworkDirection.In) || (direction == NetworkDirection.InOut));
             IPAddress addr;

@@ -423,7 +423,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                   {
                      return true;
                   }
-                  if (_analogProperties.AnalogType.Value == AnalogPortType.FUNCTION)
+                  if (_analogProperties.AnalogType.Value == AnalogPortType.Function)
                   {
                      if (_analogProperties.Gain.IsDirty || _analogProperties.Offset.IsDirty)
                      {
@@ -2288,7 +2288,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          _analogProperties.SupportedTypes = properties.SupportedTypes;
          _analogProperties.SupportedValueTypes = properties.SupportedValueTypes;
          _analogProperties.ValueType.InitialValue = properties.ValueType;
-         if (properties.Type == AnalogPortType.FUNCTION)
+         if (properties.Type == AnalogPortType.Function)
          {
             _analogProperties.Gain.InitialValue = properties.Gain;
             _analogProperties.Offset.InitialValue = properties.Offset;
@@ -2476,7 +2476,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                }
                else
                {
-                  if (_analogProperties.AnalogType.Value == AnalogPortType.FUNCTION)
+                  if (_analogProperties.AnalogType.Value == AnalogPortType.Function)
                   {
                      returnValue = SeapathAnalogPortSetup.CreateFunctionSetup(_analogProperties.Channel.Value, _analogProperties.Gain.Value, _analogProperties.Offset.Value, _analogProperties.ValueType.Value);
                   }
