@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
-using Taltezo.HmiLib.PermissionService;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.i18n;
 

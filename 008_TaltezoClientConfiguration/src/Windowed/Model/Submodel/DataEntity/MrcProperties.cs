@@ -71,10 +71,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 				{
 					switch(portSetup.Direction)
 					{
-						case InterfaceDirection.InputOnly:
+						case InterfaceDirection.In:
 							return NetworkDirection.In;
 
-						case InterfaceDirection.BothDirections:
+						case InterfaceDirection.InOut:
 							return NetworkDirection.InOut;
 
 						case InterfaceDirection.Out:

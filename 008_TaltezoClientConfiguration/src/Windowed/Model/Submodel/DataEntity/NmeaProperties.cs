@@ -110,7 +110,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                         NmeaFilter = LoadCollection<NmeaType>(param.Value.ToString(), NmeaTypeConversion.ParseNmeaTypeShort);
                         break;
                     case "XdrTransducers":
-                        // Tokens that match no transducer short name load as XdrName.Unknown
+                        // Tokens that match no transducer short name load as XdrName.None
                         // instead of failing.
                         XdrFilter = LoadCollection<Taltezo.Services.Nmea.XdrName>(param.Value.ToString(), ParseXdrType);
                         break;
@@ -175,7 +175,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                 if (String.Equals(candidate, XdrTypeToShortString(xdr), StringComparison.OrdinalIgnoreCase))
                     return xdr;
             }
-            return Taltezo.Services.Nmea.XdrName.Unknown;
+            return Taltezo.Services.Nmea.XdrName.None;
         }
         /// <summary>
         /// Returns the short identifier of the transducer.

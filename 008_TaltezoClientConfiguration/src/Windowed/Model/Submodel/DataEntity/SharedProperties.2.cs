@@ -87,6 +87,25 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             _enabled = new DirtyValue<bool>();
             HasErrors = false;
         }
+
+        /// <summary>
+        /// Enabled is copied from !IsDisabled, so a source with an invalid port setup gives a
+        /// disabled copy even if its own flag is on.
+        /// </summary>
+        protected SharedProperties(SharedProperties original)
+        {
+            _portSetup = new DirtyValue<PortSetup>(original.PortSetup.Value);
+            _portSetup.InitialValueChanged += OnPortSetupChanged;
+            _portSetup.ValueChanged += OnPortSetupChanged;
+            _description = new DirtyValue<string>(original.Description.Value);
+            _cableID = new DirtyValue<string>(original.CableID.Value);
+            _enabled = new DirtyValue<bool>(!original.IsDisabled);
+            _interfaceName = original.InterfaceName;
+            _displayName = original.DisplayName;
+            _ioType = original.IOType;
+            _direction = original._direction;
+            HasErrors = original.HasErrors;
+        }
         #endregion
 
         #region Variables

@@ -195,7 +195,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 					ret.Add(MRUDataSet.VMM, "VMM");
 					break;
 				default:
-					ret.Add(MRUDataSet.NotApplicable, "N/A");
+					ret.Add(MRUDataSet.NONE, "N/A");
 					break;
 			}
 
@@ -214,7 +214,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 					return format;
 				}
 			}
-			return MRU5DataFormat.NotInUse;
+			return MRU5DataFormat.NONE;
 		}
 
 		public static string MruFormatToString(MRU5DataFormat format)
