@@ -246,6 +246,49 @@ namespace Taltezo.Services.DataStructures.DapSwLib
         public byte[] szName = new byte[0];
     }
 
+    /// <summary>A Seatrack responder's report: its solution, status, receiver figures and
+    /// configuration.</summary>
+    public class SxSeatrackInfo
+    {
+        public SxSeatrackResult Result = new SxSeatrackResult();
+        public SxSeatrackStatus Status = new SxSeatrackStatus();
+        public SxSeatrackMiscInfo MiscInfo = new SxSeatrackMiscInfo();
+        public SxSeatrackConfig Config = new SxSeatrackConfig();
+    }
+
+    /// <summary>The responder's position solution: serial id and logical id, absolute position,
+    /// time (GPS s), quality, satellites (PRN and use), range, bearing (rad) and height relative
+    /// to the own vessel.</summary>
+    public class SxSeatrackResult
+    {
+        public uint hId;
+        public byte[] szId = new byte[0];
+        public SxGeoPosition gAbsPos = new SxGeoPosition();
+        public double dTime, dHdop, dBearing, dRelHgt, dRangeRed, dVarXY;
+        public float fAccRel;
+        public byte cFixType, btPosAltAid;
+        public short hNsatused, hNsatTracked;
+        public short[] ahPrn = new short[0];
+        public bool[] abInuse = new bool[0];
+    }
+
+    public class SxSeatrackStatus
+    {
+        public float fVoltage;
+        public byte[] szGpsRecSwVer = new byte[0], szCpuSwVer = new byte[0];
+    }
+
+    public class SxSeatrackMiscInfo
+    {
+        public double dUpdateRate;
+        public byte[] abtFiltSnGPS = new byte[1];
+    }
+
+    public class SxSeatrackConfig
+    {
+        public byte uchSlot;
+    }
+
     /// <summary>An RTK reference station: id, health, distance (m), satellites, correction type,
     /// age (s) and the link's name.</summary>
     public class SxRtkStationInfo
