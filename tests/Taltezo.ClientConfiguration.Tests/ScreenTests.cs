@@ -4,6 +4,7 @@ using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementati
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
+using Taltezo.ClientConfiguration.Windowed.View;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Utils;
@@ -94,6 +95,19 @@ namespace Taltezo.ClientConfiguration.Tests
             view.MagneticDirection = MagneticVariationDirection.West;
             Assert.True(controller.PrepareForSave(gyro, null, SaveReason.ForApply));
             Assert.Equal("3.25 W", gyro.GetString("MagneticVariation"));
+        }
+
+        [Fact]
+        public void AScreenTheProductDoesNotSupportShowsTheNotAvailableViewAndSavesNothing()
+        {
+            ConfigurationStorageContainer container = Container("Iala", "Mode", "3", "Frequency", "300.0", "Bitrate", "100");
+            IalaController controller = new IalaController(new IalaModel(), new IalaView());
+            controller.Product = TaltezoProduct.Seapath330;
+
+            NotAvailableView shown = Assert.IsType<NotAvailableView>(controller.PrepareForView(container, null, null));
+            Assert.Contains("IALA corrections are not supported", shown.Message);
+            Assert.True(controller.PrepareForSave(container, null, SaveReason.ForApply));
+            Assert.Equal("300.0", container.GetString("Frequency"));
         }
     }
 }
