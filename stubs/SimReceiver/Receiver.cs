@@ -23,7 +23,7 @@ namespace SimReceiver
         public const string Engine = "VS33";
         public const string FirmwareVersion = "6.3Ac16";
         public const string ControllerName = "VS331";
-        public static readonly string[] Messages = { "GPGGA", "GPRMC", "GPHDT", "GPROT", "PSAT,HPR", "GPGSV", "GPGSA", "GPGST" };
+        public static readonly string[] Messages = { "GPGGA", "GPRMC", "GPHDT", "GPROT", "PSAT,HPR", "GPGSV", "GPGSA", "GPGST", "D1" };
 
         /// <summary>When true the receiver stays silent on every link (a receiver that does not answer).</summary>
         public volatile bool Silent;
@@ -240,6 +240,14 @@ namespace SimReceiver
                 var used = Satellites.Take(SatellitesUsed).Select(s => s.Prn.ToString("00")).ToList();
                 while (used.Count < 12) used.Add("");
                 lines.Add(Checksum("GPGSA,A,3," + string.Join(",", used) + "," + Pdop.ToString("0.0", Inv) + "," + Hdop.ToString("0.0", Inv) + "," + Vdop.ToString("0.0", Inv)));
+            }
+            if (Rate("D1") > 0)
+            {
+                // correction-service status: SBAS PRNs and bit error rates, beacon frequency, bit rate,
+                // signal strength, SNR, message throughput, word error rate, station and health,
+                // L-band frequency, bit rate and bit error rate
+                int ber = 10 + (int)(Seconds % 20);
+                lines.Add(Checksum("RD1," + time + ",135,138," + ber + "," + (ber + 5) + ",313.0,100,42,18,95,2,447,0,1557.8450,1200," + (ber / 2)));
             }
             if (Rate("GPGST") > 0)
                 lines.Add(Checksum("GPGST," + time + ",0.5,0.4,0.3,45.0,0.30,0.25,0.60"));

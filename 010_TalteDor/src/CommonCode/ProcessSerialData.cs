@@ -87,6 +87,8 @@ namespace CommonCode
                 ParseReply(f);
                 return;
             }
+            if (f[0] == "$RD1" && f.Length > 16)
+                ParseRD1(f);
             if (f[0].Length < 6 || f[0][0] != '$') return;
             string talker = f[0].Substring(1, 2);
             string type = f[0].Substring(3);
@@ -193,6 +195,33 @@ namespace CommonCode
                 db.iSatsTracked = Math.Min(sats.Count, prn.Length);
                 db.iStasAboveMask = above;
             }
+        }
+
+        /// <summary>
+        /// Reads the receiver's correction-service status: SBAS PRNs and bit error rates, beacon
+        /// frequency, bit rate, signal strength, SNR, throughput, word error rate, station and
+        /// health, and the L-band frequency, bit rate and bit error rate.
+        /// </summary>
+        private void ParseRD1(string[] f)
+        {
+            db.iSBAS_PRN1 = (int)Num(f[2]);
+            db.iSBAS_PRN2 = (int)Num(f[3]);
+            db.iSBAS_PRN1_BER = (int)Num(f[4]);
+            db.iSBAS_PRN2_BER = (int)Num(f[5]);
+            db.lSBASBER1.Add(db.iSBAS_PRN1_BER);
+            db.lSBASBER2.Add(db.iSBAS_PRN2_BER);
+            if (db.lSBASBER1.Count > 100) { db.lSBASBER1.RemoveAt(0); db.lSBASBER2.RemoveAt(0); }
+            db.BeaconFrequency = f[6];
+            db.BeaconBaudrate = f[7];
+            db.BeaconSS = (int)Num(f[8]);
+            db.BeaconSNR = (int)Num(f[9]);
+            db.BeaconMTP = (int)Num(f[10]);
+            db.BeaconWER = (int)Num(f[11]);
+            db.BeaconID = f[12];
+            db.BeaconHealth = f[13];
+            db.Omnistar_FreqUsed = Num(f[14]);
+            db.Omnistar_baud = (int)Num(f[15]);
+            db.Omnistar_BER = (int)Num(f[16]);
         }
 
         /// <summary>Reads the "$>" reply to a setting query or change.</summary>

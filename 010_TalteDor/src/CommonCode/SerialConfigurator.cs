@@ -22,7 +22,7 @@ namespace CommonCode
         public event CANportQueryConfigEventArgs CANportQueryRequest;
 
         /// <summary>The NMEA messages the screens read, as named in $JASC.</summary>
-        public static readonly string[] RequiredMessages = { "GPGGA", "GPRMC", "GPHDT", "GPROT", "PSAT,HPR", "GPGSV", "GPGSA", "GPGST" };
+        public static readonly string[] RequiredMessages = { "GPGGA", "GPRMC", "GPHDT", "GPROT", "PSAT,HPR", "GPGSV", "GPGSA", "GPGST", "D1" };
 
         /// <summary>The commands that read each setting back; every one is answered with a "$>" line.</summary>
         public static readonly string[] SettingQueries = { "$JI", "$JT", "$JAPP", "$JSYSVER", "$JK", "$JDIFF", "$JAGE", "$JMASK", "$JNP",

@@ -23,7 +23,7 @@ namespace TalteDor
             this.flowLayout.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.labelPMVersion = new System.Windows.Forms.Label();
             this.labelPMVersion.Name = "labelPMVersion";
-            this.labelPMVersion.Text = "PMVersion";
+            this.labelPMVersion.Text = "PM Version";
             this.labelPMVersion.AutoSize = true;
             this.Controls.Add(this.flowLayout);
             this.flowLayout.Controls.Add(this.labelPMVersion);

@@ -26,7 +26,7 @@ namespace TalteDor
             this.flowLayout.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.labelDataRx = new System.Windows.Forms.Label();
             this.labelDataRx.Name = "labelDataRx";
-            this.labelDataRx.Text = "DataRx";
+            this.labelDataRx.Text = "Data Rx";
             this.labelDataRx.AutoSize = true;
             this.labelReset = new System.Windows.Forms.Label();
             this.labelReset.Name = "labelReset";
@@ -38,7 +38,7 @@ namespace TalteDor
             this.buttonIgnore.AutoSize = true;
             this.buttonReConnect = new System.Windows.Forms.Button();
             this.buttonReConnect.Name = "buttonReConnect";
-            this.buttonReConnect.Text = "ReConnect";
+            this.buttonReConnect.Text = "Re Connect";
             this.buttonReConnect.AutoSize = true;
             this.Controls.Add(this.flowLayout);
             this.flowLayout.Controls.Add(this.labelDataRx);

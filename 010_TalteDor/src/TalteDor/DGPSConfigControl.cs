@@ -37,7 +37,7 @@ namespace TalteDor
             this.panelBeacon.Name = "panelBeacon";
             this.buttonAutomaticTune = new System.Windows.Forms.Button();
             this.buttonAutomaticTune.Name = "buttonAutomaticTune";
-            this.buttonAutomaticTune.Text = "AutomaticTune";
+            this.buttonAutomaticTune.Text = "Automatic Tune";
             this.buttonAutomaticTune.AutoSize = true;
             this.comboBoxRegion = new System.Windows.Forms.ComboBox();
             this.comboBoxRegion.Name = "comboBoxRegion";
@@ -47,11 +47,11 @@ namespace TalteDor
             this.comboBoxStation.Name = "comboBoxStation";
             this.buttonTuneName = new System.Windows.Forms.Button();
             this.buttonTuneName.Name = "buttonTuneName";
-            this.buttonTuneName.Text = "TuneName";
+            this.buttonTuneName.Text = "Tune Name";
             this.buttonTuneName.AutoSize = true;
             this.buttonTuneDatabase = new System.Windows.Forms.Button();
             this.buttonTuneDatabase.Name = "buttonTuneDatabase";
-            this.buttonTuneDatabase.Text = "TuneDatabase";
+            this.buttonTuneDatabase.Text = "Tune Database";
             this.buttonTuneDatabase.AutoSize = true;
             this.comboBoxManualFreq = new System.Windows.Forms.ComboBox();
             this.comboBoxManualFreq.Name = "comboBoxManualFreq";
@@ -63,7 +63,7 @@ namespace TalteDor
             this.comboBoxManualMSK.Items.AddRange(new object[] { "50", "100", "200", "Auto" });
             this.buttonManualTune = new System.Windows.Forms.Button();
             this.buttonManualTune.Name = "buttonManualTune";
-            this.buttonManualTune.Text = "ManualTune";
+            this.buttonManualTune.Text = "Manual Tune";
             this.buttonManualTune.AutoSize = true;
             this.panelStatus = new System.Windows.Forms.Panel();
             this.panelStatus.Name = "panelStatus";

@@ -25,15 +25,15 @@ namespace TalteDor
             this.flowLayout.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.buttonBeaconInfo = new System.Windows.Forms.Button();
             this.buttonBeaconInfo.Name = "buttonBeaconInfo";
-            this.buttonBeaconInfo.Text = "BeaconInfo";
+            this.buttonBeaconInfo.Text = "Beacon Info";
             this.buttonBeaconInfo.AutoSize = true;
             this.buttonSBASInfo = new System.Windows.Forms.Button();
             this.buttonSBASInfo.Name = "buttonSBASInfo";
-            this.buttonSBASInfo.Text = "SBASInfo";
+            this.buttonSBASInfo.Text = "SBAS Info";
             this.buttonSBASInfo.AutoSize = true;
             this.buttonLBandInfo = new System.Windows.Forms.Button();
             this.buttonLBandInfo.Name = "buttonLBandInfo";
-            this.buttonLBandInfo.Text = "LBandInfo";
+            this.buttonLBandInfo.Text = "L Band Info";
             this.buttonLBandInfo.AutoSize = true;
             this.Controls.Add(this.flowLayout);
             this.flowLayout.Controls.Add(this.buttonBeaconInfo);

@@ -40,7 +40,7 @@ namespace TalteDor
             this.pictureBoxHeadingLED.Size = new System.Drawing.Size(16, 16);
             this.labelHeadingStatus = new System.Windows.Forms.Label();
             this.labelHeadingStatus.Name = "labelHeadingStatus";
-            this.labelHeadingStatus.Text = "HeadingStatus";
+            this.labelHeadingStatus.Text = "Heading Status";
             this.labelHeadingStatus.AutoSize = true;
             this.propertiesControlView1 = new CustomControls.PropertiesControlView();
             this.propertiesControlView1.Name = "propertiesControlView1";

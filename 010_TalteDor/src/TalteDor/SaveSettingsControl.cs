@@ -34,11 +34,11 @@ namespace TalteDor
             this.panelStatus.Name = "panelStatus";
             this.buttonSaveDisconnect = new System.Windows.Forms.Button();
             this.buttonSaveDisconnect.Name = "buttonSaveDisconnect";
-            this.buttonSaveDisconnect.Text = "SaveDisconnect";
+            this.buttonSaveDisconnect.Text = "Save Disconnect";
             this.buttonSaveDisconnect.AutoSize = true;
             this.buttonSaveProfile = new System.Windows.Forms.Button();
             this.buttonSaveProfile.Name = "buttonSaveProfile";
-            this.buttonSaveProfile.Text = "SaveProfile";
+            this.buttonSaveProfile.Text = "Save Profile";
             this.buttonSaveProfile.AutoSize = true;
             this.buttonDisconnect = new System.Windows.Forms.Button();
             this.buttonDisconnect.Name = "buttonDisconnect";
