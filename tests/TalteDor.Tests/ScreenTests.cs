@@ -61,6 +61,8 @@ namespace TalteDor.Tests
                 Assert.Equal(db.DataVectorConfig.Heading, view.textBoxHeading_Text);
                 double shown = double.Parse(view.textBoxHeading_Text.TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture);
                 Assert.InRange(Math.Abs(shown - sim.Server.Receiver.Heading) % 360, 0, 15);
+                Assert.InRange(db.DataVectorConfig.dPitch, sim.Server.Receiver.Pitch - 1, sim.Server.Receiver.Pitch + 1);
+                Assert.Equal(db.DataVectorConfig.Pitch, view.textBoxPitch_Text);
             }
         }
 

@@ -89,6 +89,12 @@ namespace CommonCode
             }
             if (f[0] == "$RD1" && f.Length > 16)
                 ParseRD1(f);
+            if (f[0] == "$PSAT" && f.Length > 5 && f[1] == "HPR")
+            {
+                db.DataVectorConfig.fHeading = (float)Num(f[3]);
+                db.DataVectorConfig.dPitch = Num(f[4]);
+                db.DataVectorConfig.dRoll = Num(f[5]);
+            }
             if (f[0].Length < 6 || f[0][0] != '$') return;
             string talker = f[0].Substring(1, 2);
             string type = f[0].Substring(3);
@@ -146,12 +152,6 @@ namespace CommonCode
                 case "GSV":
                     ParseGSV(talker == "GL" ? gsvGlo : gsvGps, talker == "GL", f);
                     break;
-            }
-            if (f[0] == "$PSAT" && f.Length > 5 && f[1] == "HPR")
-            {
-                db.DataVectorConfig.fHeading = (float)Num(f[3]);
-                db.DataVectorConfig.dPitch = Num(f[4]);
-                db.DataVectorConfig.dRoll = Num(f[5]);
             }
         }
 
