@@ -16,6 +16,22 @@ namespace Taltezo.UI.Drawing
         Seatrack,
         Custom,
         Rov,
-        Transponder
+        Transponder,
+        // Own-ship symbols of the compass display
+        TriangleShape,
+        TriangleShapeFilled,
+        ArrowShape,
+        GhostShape,
+        // Shapes the vessel and monitoring point screens of 008 choose from
+        File,
+        Gps,
+        Gyroscope,
+        MonitorPoint,
+        MooringTug,
+        Mru,
+        Other,
+        Scalable,
+        Surface,
+        Text
     }
 }

@@ -8,7 +8,6 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 
 	using Taltezo.ClientConfiguration.Properties;
 	using Taltezo.ClientConfiguration.Common.View;
-    using Taltezo.Extensions;
 	using Taltezo.UI.Controls;
 	using Taltezo.UI.Drawing;
 	using Taltezo.UI.Forms;
@@ -18,7 +17,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 	using Taltezo.HmiLib.VesselShape.Common;
 	using Taltezo.HmiLib.VesselShape.View;
 	using Taltezo.HmiLib.VesselShape.View.Vessel;
-	using Taltezo.HmiLib.VesselShape.View.ConfigurationDelegates;
+	using static Taltezo.HmiLib.VesselShape.View.ConfigurationDelegates;
 	using Taltezo.HmiLib.VesselShape.View.Vessel.Screen;
 
 	/// <summary>

@@ -114,6 +114,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             return View as CaldeviaUserControl;
         }
 
+        public bool PrepareForSave(IStorageContainer storageContainer, System.Collections.Generic.IDictionary<string, IStorageContainer> externals, Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation.SaveReason reason) { return PrepareForSave(storageContainer, externals); }
+
         public bool PrepareForSave(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals)
         {
 			// Nothing is written for products without SBAS, and true is returned so the save
@@ -129,7 +131,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 GetTrackedSatellites(trackingMode, out firstTrackedPrn, out secondTrackedPrn);
 
                 // The PRNs come from the view's tracking mode, not from the model's loaded value.
-                return Model.Save(storageContainer, firstTrackedPrn, secondTrackedPrn, View.TestModeEnabled);
+                return Model.Save(storageContainer, trackingMode, firstTrackedPrn, secondTrackedPrn, View.TestModeEnabled);
             }    
             return true;
         }

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 
 using Taltezo.ClientConfiguration.Windowed.View.SubView.Interface;
-using Taltezo.ClientConfiguration.Windowed.Model.SubModel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Interface;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.Services.Utils;
 using Taltezo.UI.Controls;

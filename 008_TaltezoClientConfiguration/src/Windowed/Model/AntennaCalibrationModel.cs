@@ -1,6 +1,5 @@
 using System;
-using Taltezo.ClientConfiguration.Windowed.Common;
-using Taltezo.HmiLib.ICD.Commands.TaltezoICD;
+using static Taltezo.HmiLib.ICD.Commands.TaltezoICD;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.Statistics;
 using System.Collections.Generic;

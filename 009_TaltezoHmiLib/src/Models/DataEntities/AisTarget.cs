@@ -3,12 +3,10 @@ using Taltezo.Services;
 using Taltezo.Services.Ais.Targets;
 using Cart = Taltezo.Services.GeoLib.Cart;
 using Taltezo.Services.GeoLib;
-using Taltezo.Services.DataStructures.DapLib;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.Utility;
 using Taltezo.HmiLib.Models.NavEngine;
 using Taltezo.UI.Drawing;
-using Taltezo.Services.DataStructures.SignalRCP;
 using Taltezo.Services.Ais;
 using Taltezo.Services.Ais.Enum;
 using Taltezo.Utils;
@@ -73,9 +71,9 @@ namespace Taltezo.HmiLib.Models.DataEntities
 
             // Shape, Length and Beam changes set doDimensionUpdate. The event is raised once,
             // after every property has been updated.
-            if (Shape != SymbolShape.Vessel)
+            if (Shape != SymbolShape.Ship)
             {
-                Shape = SymbolShape.Vessel;
+                Shape = SymbolShape.Ship;
                 result = true;
                 doDimensionUpdate = true;
             }

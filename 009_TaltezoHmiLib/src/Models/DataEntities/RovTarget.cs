@@ -2,7 +2,6 @@ using Taltezo.Services.GeoLib;
 using Taltezo.HmiLib.Utils;
 using System;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.DataStructures.DapLib;
 using Taltezo.HmiLib.Models.NavEngine;
 using Cart = Taltezo.Services.GeoLib.Cart;
 using Taltezo.Services.Utility;
@@ -89,7 +88,7 @@ namespace Taltezo.HmiLib.Models.DataEntities
 
                 case RovVesselType.Transponder:
                 default:
-                    this.Shape = SymbolShape.Transducer;
+                    this.Shape = SymbolShape.Transponder;
                     break;
             }
             

@@ -1,5 +1,4 @@
 using Taltezo.HmiLib.VesselShape.Common;
-using Taltezo.HmiLib.VesselShape.View.Ownship;
 using Taltezo.UI.Drawing;
 
 namespace Taltezo.HmiLib.VesselShape.Drawing
@@ -27,7 +26,7 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
         /// </summary>
         public override SymbolShape VesselShape
         {
-            get { return SymbolShape.OwnRig; }
+            get { return SymbolShape.Rig; }
         }
 
         public override IVesselShapeImplementation CreateImplementation()

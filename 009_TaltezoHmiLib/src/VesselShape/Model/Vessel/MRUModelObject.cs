@@ -4,7 +4,6 @@ using Taltezo.HmiLib.VesselShape.Common.Utility;
 using Taltezo.Services.GeoLib;
 using Taltezo.Services;
 using Taltezo.Services.Conversion;
-using Taltezo.Services.CoordSystem;
 using Taltezo.Services.i18n;
 
 namespace Taltezo.HmiLib.VesselShape.Model.Vessel
@@ -23,7 +22,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
         private readonly bool _excludeMountingAngles;
 
         public MRUModelObject(string contextName)
-            : this(contextName, AngleUnit.Degree)
+            : this(contextName, AngleUnit.Degrees)
         {
         }
 
@@ -193,7 +192,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
 
         private static string ProcessAngle(string candidate, AngleUnit unit)
         {
-            if (unit == AngleUnit.Degree)
+            if (unit == AngleUnit.Degrees)
             {
                 return candidate + " [deg]";
             }

@@ -4,7 +4,6 @@ using System.Linq;
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
-using Taltezo.ComponentLibrary;
 using Taltezo.HmiLib.VesselShape.Model;
 using System.ComponentModel;
 using Taltezo.Services.i18n;
@@ -321,7 +320,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
             try
             {
-                double value = paramValue.StringToDouble();
+                double value = ENFormat.StringToDouble(paramValue);
 
                 // NaN needs its own check because every comparison with NaN is false, so it would
                 // pass the range test below.

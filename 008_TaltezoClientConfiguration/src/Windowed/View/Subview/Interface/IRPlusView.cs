@@ -9,13 +9,12 @@ using Taltezo.Services.GeoLib;
 
 using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.VesselConfiguration.View;
-using Taltezo.ClientConfiguration.Windowed.Model.Constants;
 using Taltezo.ClientConfiguration.Common.View;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using System.Windows.Forms;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Interface {
-	public interface IRPlusView : IBaseVesselView, IVesselEditor, IViewEvents, Common.View.IViewDelegates, IDisposable {
+	public interface IRPlusView : IBaseVesselView, IVesselEditor, IViewEvents, ClientConfiguration.Common.View.IViewDelegates, IDisposable {
 		/// <summary>
 		/// Raised when the user switches the vessel outline type, with the new type in the args.
 		/// </summary>
