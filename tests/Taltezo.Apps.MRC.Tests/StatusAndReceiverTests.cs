@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -8,6 +10,7 @@ using System.Threading;
 using Taltezo.Apps.MRC.MRCLibrary.Parsing;
 using Taltezo.Apps.MRC.MRCLibrary.Receivers;
 using Taltezo.Apps.MRC.MRCLibrary.Utility;
+using Taltezo.HmiLib.Network;
 using Xunit;
 
 namespace Taltezo.Apps.MRC.Tests
@@ -84,6 +87,39 @@ namespace Taltezo.Apps.MRC.Tests
             }
             Assert.False(receiver.IsRunning);
             Assert.Equal(new[] { "$PSXN,23,1.00,2.00,3.00,0.10*00", "second" }, received);
+        }
+
+        [Fact]
+        public void SerialBytesArriveAsEventsAndAMissingPortFails()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mrc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + dir + "/a pty,raw,echo=0,link=" + dir + "/b") { UseShellExecute = false });
+            try
+            {
+                for (int i = 0; i < 100 && !File.Exists(dir + "/b"); i++) Thread.Sleep(50);
+                Assert.False(new SerialReceiver(dir + "/none", 19200, SerialPortSetup.EParity.NONE).Start());
+                var receiver = new SerialReceiver(dir + "/a", 19200, SerialPortSetup.EParity.NONE);
+                var received = new StringBuilder();
+                receiver.DataReceivedEvent += (s, e) => { lock (received) received.Append(Encoding.ASCII.GetString(e.Data)); };
+                Assert.True(receiver.Start());
+                Assert.True(receiver.IsRunning);
+                using (var other = new FileStream(dir + "/b", FileMode.Open, FileAccess.Write))
+                {
+                    byte[] data = Encoding.ASCII.GetBytes("$PSXN,23,1.00,2.00,3.00,0.10*00\r\n");
+                    other.Write(data, 0, data.Length);
+                }
+                for (int i = 0; i < 40 && received.Length < 33; i++) Thread.Sleep(50);
+                receiver.Stop();
+                Assert.False(receiver.IsRunning);
+                Assert.Equal("$PSXN,23,1.00,2.00,3.00,0.10*00\r\n", received.ToString());
+            }
+            finally
+            {
+                socat.Kill();
+                socat.WaitForExit();
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
