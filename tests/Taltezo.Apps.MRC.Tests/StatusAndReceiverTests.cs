@@ -57,7 +57,8 @@ namespace Taltezo.Apps.MRC.Tests
         }
     }
 
-    public class UdpReceiverTests
+    [Collection("MRC")]
+    public class ReceiverTests
     {
         [Fact]
         public void DatagramsArriveAsEvents()
@@ -85,6 +86,7 @@ namespace Taltezo.Apps.MRC.Tests
             {
                 receiver.Stop();
             }
+            for (int i = 0; i < 20 && receiver.IsRunning; i++) Thread.Sleep(50);
             Assert.False(receiver.IsRunning);
             Assert.Equal(new[] { "$PSXN,23,1.00,2.00,3.00,0.10*00", "second" }, received);
         }

@@ -57,13 +57,14 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Receivers
         public void Stop()
         {
             _exitThread = true;
-            if (_thread != null && !_thread.Join(1000))
-            {
-                _thread.Abort();
-            }
+            // Closing the port ends a read that is waiting.
             if (_port != null)
             {
                 _port.Close();
+            }
+            if (_thread != null && !_thread.Join(1000))
+            {
+                _thread.Abort();
             }
         }
 
@@ -94,7 +95,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Receivers
                 {
                     continue;
                 }
-                catch (Exception e) when (e is IOException || e is InvalidOperationException)
+                catch (Exception e) when (e is IOException || e is InvalidOperationException || e is ObjectDisposedException)
                 {
                     return;
                 }
