@@ -110,6 +110,26 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
         }
 
         [Fact]
+        public void PreviewListsTheChangeAndLeavesItToApply()
+        {
+            var view = new AcceptingView();
+            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
+            var controller = new ConfigurationController(view, model);
+            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
+            Assert.True(model.Load() && controller.PrepareViews());
+            ConfigurationNode navData = Find(model.Nodes, "Processing.NavData.General");
+            navData.StorageContainer.SetDouble("MagneticVar", 3.25);
+            controller.ShowPage(navData);
+
+            controller.Preview();
+            Assert.Equal("MagneticVar", view.Shown.Single().Parameter);
+            Assert.DoesNotContain("3.25", File.ReadAllText(Path.Combine(_folder, "configuration.xml")));
+            Assert.True(controller.Apply());
+            Assert.Equal("MagneticVar", view.Shown.Single().Parameter);
+            model.Disconnect();
+        }
+
+        [Fact]
         public void NoNavEngineAnsweringMeansNoConnection()
         {
             var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
