@@ -152,7 +152,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
         {
             var externals = new Dictionary<string, IStorageContainer>();
             foreach (ConfigurationNode external in node.Externals.Where(e => e != null && e.StorageContainer != null))
-                externals[external.DisplayName] = external.StorageContainer;
+                externals[external.Identifier] = external.StorageContainer;
             return externals;
         }
 
