@@ -6,6 +6,7 @@ using Taltezo.ClientConfiguration.Common;
 using Taltezo.ClientConfiguration.Common.View;
 using Taltezo.ClientConfiguration.Properties;
 using Taltezo.HmiLib.VesselShape.Common;
+using Taltezo.HmiLib.VesselShape.Configuration;
 using Taltezo.HmiLib.VesselShape.Drawing;
 using Taltezo.HmiLib.VesselShape.View;
 using Taltezo.HmiLib.VesselShape.View.MonitoringPoint;
@@ -18,7 +19,7 @@ using VesselTop = Taltezo.HmiLib.VesselShape.Drawing.VesselTopProjection;
 
 namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
 {
-    public partial class MonitoringPointEditorView : BaseConfigurationView, IMonitoringPointEditorView
+    public partial class MonitoringPointEditorView : BaseConfigurationView, IMonitoringPointEditorView, IItemList<IMonitoringPointScreenObject>, IEnvironmentState<IMonitoringPointScreenObject>
     {
         public override string Title
         {
@@ -556,27 +557,27 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             // actions change nothing.
             switch (e.Action)
             {
-                case SelectionBoxActions.ResizeNorthWest:
+                case SelectionBoxActions.SizeTopLeft:
                     Cursor = Cursors.SizeNWSE;
                     CurrentAction = ConfigurationEditorItemAction.SizeTopLeft;
                     break;
-                case SelectionBoxActions.ResizeNorthEast:
+                case SelectionBoxActions.SizeTopRight:
                     Cursor = Cursors.SizeNESW;
                     CurrentAction = ConfigurationEditorItemAction.SizeTopRight;
                     break;
-                case SelectionBoxActions.ResizeSouthEast:
+                case SelectionBoxActions.SizeLowerRight:
                     Cursor = Cursors.SizeNESW;
                     CurrentAction = ConfigurationEditorItemAction.SizeLowerRight;
                     break;
-                case SelectionBoxActions.ResizeSouthWest:
+                case SelectionBoxActions.SizeLowerLeft:
                     Cursor = Cursors.SizeNWSE;
                     CurrentAction = ConfigurationEditorItemAction.SizeLowerLeft;
                     break;
-                case SelectionBoxActions.Rotate:
+                case SelectionBoxActions.RotateCenter:
                     Cursor = Cursors.Cross;
                     CurrentAction = ConfigurationEditorItemAction.RotateCenter;
                     break;
-                case SelectionBoxActions.MoveItem:
+                case SelectionBoxActions.Move:
                     Cursor = Cursors.SizeAll;
                     CurrentAction = ConfigurationEditorItemAction.Move;
                     break;
