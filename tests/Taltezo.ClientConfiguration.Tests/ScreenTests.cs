@@ -109,5 +109,21 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.True(controller.PrepareForSave(container, null, SaveReason.ForApply));
             Assert.Equal("300.0", container.GetString("Frequency"));
         }
+
+        [Fact]
+        public void RtkSearchModePickedInTheViewIsStoredAsItsNumberForSeapath()
+        {
+            ConfigurationStorageContainer rtk = Container("Rtk", "SearchMode", "1", "UseGloOption", "0");
+            RtkView view = new RtkView();
+            RtkController controller = new RtkController(new RtkModel(), view);
+            controller.Product = TaltezoProduct.Seapath330;
+
+            Assert.Same(view, controller.PrepareForView(rtk, null, null));
+            Assert.Equal(RtkSearchMode.NORMAL, view.SearchMode.Value);
+
+            ((ComboBox)view.Controls.Find("cmbSearchMode", true)[0]).SelectedItem = RtkSearchMode.FAST;
+            Assert.True(controller.PrepareForSave(rtk, null, SaveReason.ForApply));
+            Assert.Equal(2, rtk.GetInteger("SearchMode"));
+        }
     }
 }

@@ -35,6 +35,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             lblSearchMode.Location = new Point(4, 22);
             lblSearchMode.Size = new Size(96, 15);
             cmbSearchMode = new CaldeviaComboBox();
+            cmbSearchMode.Name = "cmbSearchMode";
             cmbSearchMode.DropDownStyle = ComboBoxStyle.DropDownList;
             cmbSearchMode.Items.AddRange(new object[] { RtkSearchMode.SAFE, RtkSearchMode.NORMAL, RtkSearchMode.FAST });
             cmbSearchMode.Location = new Point(104, 19);
