@@ -430,7 +430,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                         return true;
                      }
                   }
-                  else if (_analogProperties.AnalogType.Value == AnalogPortType.MIN_MAX)
+                  else if (_analogProperties.AnalogType.Value == AnalogPortType.MinMax)
                   {
                      if (_analogProperties.Min.IsDirty || _analogProperties.Max.IsDirty ||
                          _analogProperties.ValueType.IsDirty)
