@@ -132,11 +132,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          ISharedProperties si = SelectedInterface;
          var tos = new DataSourceRequestEventArgs(si, DataSourceType.TelegramOption);
          OnDataSourceRequest(tos);
-         if (tos.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptions))
+         if (tos.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptionsNavEngine))
          {
             var telOutPro = si as TelegramOutProperties;
             _telegramOutControl.OptionsDataSource = tos.DataSource;
-            _telegramOutControl.UpdateOptions(CleanOptions(telOutPro.Options.Value, tos.DataSource));
+            _telegramOutControl.UpdateOptions(CleanOptions(telOutPro.OptionsNavEngine.Value, tos.DataSource));
             _telegramOutControl.OptionsEnabled = true;
          }
          else
@@ -151,12 +151,12 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       /// first. Example: options 0b0111 with keys 0b0001 and 0b0100 gives 0b0101; an empty data
       /// source gives None.
       /// </summary>
-      private static TelegramOutProperties.TelegramOutOptions CleanOptions(TelegramOutProperties.TelegramOutOptions options, IDictionary<object, string> cleanList)
+      private static TelegramOutProperties.TelegramOutOptionsNavEngine CleanOptions(TelegramOutProperties.TelegramOutOptionsNavEngine options, IDictionary<object, string> cleanList)
       {
-         var flags = TelegramOutProperties.TelegramOutOptions.None;
+         var flags = TelegramOutProperties.TelegramOutOptionsNavEngine.None;
          foreach (var option in cleanList.Keys)
          {
-            flags |= (TelegramOutProperties.TelegramOutOptions)option;
+            flags |= (TelegramOutProperties.TelegramOutOptionsNavEngine)option;
          }
          return options & flags;
       }
@@ -178,7 +178,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                {
                   var td = ea.Interface as TelegramOutProperties;
 
-                  _telegramOutControl.ReleaseAdvancedSettings(td.AllowUserEdit, td.Output.Value, td.NmeaMessage.Value, td.Options.Value);
+                  _telegramOutControl.ReleaseAdvancedSettings(td.AllowUserEdit, td.Output.Value, td.NmeaMessage.Value, td.OptionsNavEngine.Value);
                }
                ConfigurationChanged(this, EventArgs.Empty);
             }
@@ -806,7 +806,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          if (_telegramOutControl.Options.IsDirty && !_telegramOutControl.OptionsHasInvalidValue)
          {
-            to.Options.Value = _telegramOutControl.Options.Value;
+            to.OptionsNavEngine.Value = _telegramOutControl.Options.Value;
             _telegramOutControl.Options.ResetDirtyFlag();
          }
          if (_telegramOutControl.Datum.IsDirty)
@@ -831,7 +831,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          if (_telegramOutControl.IsEventDriven.IsDirty)
          {
-            to.Type.Value = _telegramOutControl.IsEventDriven.Value ? TelegramOutProperties.TelegramType.EVENT_DRIVEN : TelegramOutProperties.TelegramType.CONTINUOUS;
+            to.Type.Value = _telegramOutControl.IsEventDriven.Value ? TelegramOutProperties.TelegramType.EVENT_DRIVEN : TelegramOutProperties.TelegramType.TIMER_DRIVEN;
          }
          if (_telegramOutControl.NMEATimeDecimals.IsDirty)
          {
@@ -2075,10 +2075,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          var toData = new DataSourceRequestEventArgs(telegramOut, DataSourceType.TelegramOption);
          OnDataSourceRequest(toData);
-         if (toData.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptions))
+         if (toData.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptionsNavEngine))
          {
             _telegramOutControl.OptionsDataSource = toData.DataSource;
-            _telegramOutControl.Options.InitialValue = telegramOut.Options.Value;
+            _telegramOutControl.Options.InitialValue = telegramOut.OptionsNavEngine.Value;
             _telegramOutControl.OptionsEnabled = true;
          }
          else
@@ -2586,7 +2586,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                // Under MRC only the port and IP address come from the controls; protocol,
                // interval, token and variables are carried over from the old setup. An output
                // takes the local port, any other direction the remote port.
-               returnValue = MrcUdpPortSetup.Create(key.PortName, setup.Direction == InterfaceDirection.Output ? localPort : remotePort, setup.Protocol, ipAddress, setup.Interval, setup.Token, setup.Variables);
+               returnValue = MrcUdpPortSetup.Create(key.PortName, setup.Direction == InterfaceDirection.Out ? localPort : remotePort, setup.Protocol, ipAddress, setup.Interval, setup.Token, setup.Variables);
             }
             catch (System.ArgumentException)
             {
