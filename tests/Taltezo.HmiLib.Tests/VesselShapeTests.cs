@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.IO;
+using System.Text;
 using System.Linq;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Drawing;
@@ -34,6 +36,24 @@ namespace Taltezo.HmiLib.Tests
                 Assert.NotEmpty(painted);
                 Assert.InRange(painted.Max() - painted.Min(), 204, 220);
             }
+        }
+
+        [Fact]
+        public void TextOutlineGivesTheVesselItsSizeAndShape()
+        {
+            // A 50 x 10 x 5 m barge: a box seen from above, a raked bow seen from the side.
+            string outline = "VSHAPE 1\n50 10 5\nTOP 4\n-25 -5\n25 -5\n25 5\n-25 5\n" +
+                             "SIDE 4\n-25 0\n20 0\n25 -5\n-25 -5\nEND\n";
+            MemorySource source = new MemorySource(new MemoryStream(Encoding.ASCII.GetBytes(outline)), false);
+            IVesselShapeImplementation barge = new TextBasedVesselShapeSpecification(source).CreateImplementation();
+
+            Assert.True(barge.DefinesVesselWorldSize);
+            Assert.Equal(new SizeF3D(50, 10, 5), barge.VesselWorldSize);
+            barge.VesselScreenBounds = new BoxF(0, 0, 0, 100, 20, 10);
+            PointF[] top = barge.Region(ViewMode.Top);
+            Assert.Equal(4, top.Length);
+            Assert.Equal(100f, top.Max(p => p.X) - top.Min(p => p.X), 2);
+            Assert.Equal(20f, top.Max(p => p.Y) - top.Min(p => p.Y), 2);
         }
     }
 }
