@@ -1,3 +1,4 @@
+using Taltezo.HmiLib.ICD.Commands;
 using Taltezo.HmiLib.Network;
 using Taltezo.HmiLib.Utils;
 using Taltezo.Services.Conversion;
@@ -38,6 +39,27 @@ namespace Taltezo.HmiLib.Tests
             PortSetup unknown = PortSetupString.Parse("can0 250000");
             Assert.IsType<UndefinedPortSetup>(unknown);
             Assert.Equal("can0 250000", unknown.ToConfigString());
+        }
+
+        [Fact]
+        public void InterfaceNamesAreTakenFromTheEngineOnline()
+        {
+            // The engine lists one serial port and one LAN interface.
+            using (LoopbackIcdServer engine = new LoopbackIcdServer(command =>
+                command[2] == "ASYNCLIST" ? LoopbackIcdServer.Reply(command[1], "ASYNCLIST", "1", "1", "0", "ttyS3", "GNSSA1", "rs-422")
+                : LoopbackIcdServer.Reply(command[1], "ETHERLIST", "1", "1", "eth1", "LAN3", "127.0.0.1", "255.0.0.0")))
+            {
+                ICDConnectState state = TaltezoICD.BeginTransaction("127.0.0.1", engine.Port);
+                NavEngineInterfaceMapper.InitializeOnline(state);
+                TaltezoICD.EndTransaction(state);
+            }
+
+            Assert.Equal("GNSSA1", NavEngineInterfaceMapper.Instance.GetLogicalName("ttyS3"));
+            Assert.Equal("rs-422", NavEngineInterfaceMapper.Instance.GetElectricType("GNSSA1"));
+            Assert.Equal("127.0.0.1", NavEngineInterfaceMapper.Instance.GetIpAddress("LAN3"));
+            PortSetup setup = PortSetupString.Parse("ttyS3 38400 n 8 1");
+            Assert.Equal("GNSSA1 38400 n 8 1", setup.ToDisplayString());
+            Assert.Equal("ttyS3 38400 n 8 1", setup.ToConfigString());
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using Taltezo.Services.i18n;
 using Taltezo.Services.Conversion;
+using Taltezo.Services.Nmea;
 
 namespace Taltezo.HmiLib.ICD.Commands
 {
@@ -399,7 +400,7 @@ namespace Taltezo.HmiLib.ICD.Commands
         }
         /// <summary>
         /// Fields 3 to 7 hold year, month, day, hour and minute; field 8 holds seconds with a
-        /// fraction. A field that does not convert makes the DateTime constructor or the conversion
+        /// fraction. A field that does not convert makes the DateTime constructor or GetValue
         /// throw.
         /// </summary>
         private static DateTime RetrieveDateTime(string response)
@@ -407,12 +408,12 @@ namespace Taltezo.HmiLib.ICD.Commands
             Taltezo.Services.Nmea.NmeaSentence RR = new Taltezo.Services.Nmea.NmeaSentence(response);
             if (RR.FieldCount == 9)
             {
-                double seconds = Convert.ToDouble(RR[8], Taltezo.Services.i18n.ENFormat.FrameworkCulture);
+                double seconds = RR.GetValue<double>( 8);
                 int sec = (int)seconds;
                 // For example, 12.9996 s gives sec = 12 and fraction = 1000. The DateTime
                 // constructor rejects 1000 ms, because it allows only 0 to 999.
                 int fraction = (int)(Math.Round(((seconds - sec) * 1000.0))); // Convert from seconds to milliseconds and round to nearest millisecond as resolution
-                return new DateTime(Convert.ToInt32(RR[3]), Convert.ToInt32(RR[4]), Convert.ToInt32(RR[5]), Convert.ToInt32(RR[6]), Convert.ToInt32(RR[7]), sec, fraction, DateTimeKind.Utc);
+                return new DateTime(RR.GetValue<int>(3), RR.GetValue<int>(4), RR.GetValue<int>(5), RR.GetValue<int>(6), RR.GetValue<int>(7), sec, fraction, DateTimeKind.Utc);
             }
             else
                 return DateTime.MinValue;
