@@ -2263,7 +2263,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          if (!control.CheckNetworkTypeMatch(properties.UdpType))
          {
             ISharedProperties selectedInterface = SelectedInterface;
-            var acea = new RequestPortSetupTranslationEventArgs(selectedInterface);
+            var acea = new RequestPortSetupTranslationEventArgs(selectedInterface, false);
             OnRequestPortSetupTranslation(acea);
 
             control.TypeMismatchError = "Unsupported configuration: " + acea.TranslatedPortString;
@@ -2436,7 +2436,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          {
             if (item != null && selectedClass != null && ReferenceEquals(item.Tag, selectedClass))
             {
-               var eData = new RequestPortSetupTranslationEventArgs(selectedClass);
+               var eData = new RequestPortSetupTranslationEventArgs(selectedClass, false);
                OnRequestPortSetupTranslation(eData);
                item.SubItems[1].Text = SharedProperties.InterfaceTypeToString(selectedClass.IOType);
                item.SubItems[2].Text = SharedProperties.NetworkDirectionToString(selectedClass.Direction);
@@ -2833,7 +2833,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          // takes precedence over enabled.
          if (row.SubItems.Count >= 6)
          {
-            var eData = new RequestPortSetupTranslationEventArgs(baseList);
+            var eData = new RequestPortSetupTranslationEventArgs(baseList, false);
             OnRequestPortSetupTranslation(eData);
             row.SubItems[0].Text = baseList.DisplayName;
             row.SubItems[1].Text = SharedProperties.InterfaceTypeToString(baseList.IOType);
