@@ -92,5 +92,38 @@ namespace Taltezo.ClientConfiguration.Tests
                 Directory.Delete(logDir, true);
             }
         }
+        [Fact]
+        public void CalibrationStaysOnItsStepOnInvalidSettingsAndGathersNothingWhenTheEngineFailsBaseline()
+        {
+            using (var engine = new LoopbackIcdServer(command => LoopbackIcdServer.Reply(command[1], "FAIL", command[2])))
+            using (var form = new Form())
+            {
+                var model = new AntennaCalibrationModel { LogDir = Path.GetTempPath() };
+                var view = new AntennaCalibrationView(false);
+                var controller = new AntennaCalibrationController(view, model);
+                int accuraciesSent = 0;
+                form.Show();
+                controller.Run(form, IPAddress.Loopback, (ushort)engine.Port, "navigator", "pw", 2.0, 0.0,
+                               r => { }, () => { }, (length, height) => ++accuraciesSent > 0, () => true);
+                Wizard wizard = view.Controls.OfType<Wizard>().Single();
+                view.MessageInterval = 1;
+
+                // No calibration period: the wizard stays on the settings and sends nothing.
+                view.CalibrationPeriod = 0;
+                wizard.Move(StepDirection.Next);
+                Assert.Equal(0u, view.CurrentPage);
+                Assert.Equal(0, accuraciesSent);
+
+                // BASELINE answered with FAIL: sampling runs but gathers nothing, so Next stays off.
+                view.CalibrationPeriod = 60;
+                wizard.Move(StepDirection.Next);
+                Assert.Equal(1u, view.CurrentPage);
+                PumpUntil(() => engine.Received.Count >= 3);
+                Assert.True(engine.Received.Count >= 3);
+                Assert.Empty(model.GetSamples());
+                Assert.False(view.NextButtonEnabled);
+                wizard.Move(StepDirection.Prev);
+            }
+        }
     }
 }
