@@ -86,6 +86,11 @@ namespace TalteDor.Tests
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
                 Assert.StartsWith("51°", Cell(grid, "Latitude", 1).Text);
                 Assert.Equal("133", Cell(grid, "ReferenceID", 1).Text);
+
+                Cell(grid, "Latitude", 2).Text = "DDD";
+                Assert.Equal(2, PM3.PocketMaxRegistryHandler.Instance.DMSTypeIndex);
+                Assert.StartsWith("51.0", Cell(grid, "Latitude", 1).Text);
+                Cell(grid, "Latitude", 2).Text = "DMS";
             }
         }
 

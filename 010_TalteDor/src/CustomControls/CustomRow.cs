@@ -45,11 +45,17 @@ namespace CustomControls
                 if (source == null) return fixedText;
                 PropertyInfo p = source.GetType().GetProperty(propertyName);
                 object value = p != null ? p.GetValue(source, null) : source.GetType().GetField(propertyName).GetValue(source);
-                return value == null ? "" : value.ToString();
+                string text = value == null ? "" : value.ToString();
+                int index;
+                if (Editable == EditMode.ComboBoxEdit && int.TryParse(text, out index) && index >= 0 && index < ComboBoxItems.Length)
+                    return ComboBoxItems[index];
+                return text;
             }
             set
             {
                 if (source == null) return;
+                if (Editable == EditMode.ComboBoxEdit && Array.IndexOf(ComboBoxItems, value) >= 0)
+                    value = Array.IndexOf(ComboBoxItems, value).ToString();
                 PropertyInfo p = source.GetType().GetProperty(propertyName);
                 if (p != null && p.CanWrite)
                     p.SetValue(source, Convert.ChangeType(value, p.PropertyType), null);

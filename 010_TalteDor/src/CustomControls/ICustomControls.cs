@@ -16,7 +16,8 @@ namespace CustomControls
         // The callers' other names for a combo box: list-only or free text is set per item.
         DropDown = ComboBox,
         SelectableTextBox = ComboBox,
-        ComboBoxEdit = ComboBox
+        // A combo box over a value that holds the index of the chosen item.
+        ComboBoxEdit = 5
     }
 
     /// <summary>

@@ -118,7 +118,7 @@ namespace CustomControls
           {
             view_TextBox1LostFocus(this, new EventArgs());
           }
-          else if (view.Rows[EditRowIndex].Items[EditColumnIndex].Editable == EditMode.ComboBox)
+          else if (view.Rows[EditRowIndex].Items[EditColumnIndex].Editable == EditMode.ComboBox || view.Rows[EditRowIndex].Items[EditColumnIndex].Editable == EditMode.ComboBoxEdit)
           {
             view_ComboBox1LostFocus(this, new EventArgs());
           }
@@ -150,7 +150,7 @@ namespace CustomControls
               EditRowIndex = rowIndex;
               found = true;
             }
-            else if (view.Rows[rowIndex].Items[i].Editable == CustomControls.EditMode.ComboBox)
+            else if (view.Rows[rowIndex].Items[i].Editable == CustomControls.EditMode.ComboBox || view.Rows[rowIndex].Items[i].Editable == CustomControls.EditMode.ComboBoxEdit)
             {
               view.button1_Visible = false;
               view.label1_Text = view.Rows[rowIndex].Items[0].Text;
