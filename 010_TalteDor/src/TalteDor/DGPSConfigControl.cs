@@ -77,12 +77,17 @@ namespace TalteDor
             this.Controls.Add(this.flowLayout);
             this.flowLayout.Controls.Add(this.panelBeacon);
             this.flowLayout.Controls.Add(this.buttonAutomaticTune);
+            this.flowLayout.Controls.Add(new Label { Text = "Region", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxRegion);
+            this.flowLayout.Controls.Add(new Label { Text = "Country", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxCountry);
+            this.flowLayout.Controls.Add(new Label { Text = "Station", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxStation);
             this.flowLayout.Controls.Add(this.buttonTuneName);
             this.flowLayout.Controls.Add(this.buttonTuneDatabase);
+            this.flowLayout.Controls.Add(new Label { Text = "Manual Freq", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxManualFreq);
+            this.flowLayout.Controls.Add(new Label { Text = "Manual MSK", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxManualMSK);
             this.flowLayout.Controls.Add(this.buttonManualTune);
             this.flowLayout.Controls.Add(this.panelStatus);
