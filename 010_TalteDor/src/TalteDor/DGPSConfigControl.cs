@@ -35,6 +35,7 @@ namespace TalteDor
             this.flowLayout.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.panelBeacon = new System.Windows.Forms.Panel();
             this.panelBeacon.Name = "panelBeacon";
+            this.panelBeacon.Size = new System.Drawing.Size(4, 4);
             this.buttonAutomaticTune = new System.Windows.Forms.Button();
             this.buttonAutomaticTune.Name = "buttonAutomaticTune";
             this.buttonAutomaticTune.Text = "Automatic Tune";
@@ -67,6 +68,7 @@ namespace TalteDor
             this.buttonManualTune.AutoSize = true;
             this.panelStatus = new System.Windows.Forms.Panel();
             this.panelStatus.Name = "panelStatus";
+            this.panelStatus.Size = new System.Drawing.Size(4, 4);
             this.labelStatus = new System.Windows.Forms.Label();
             this.labelStatus.Name = "labelStatus";
             this.labelStatus.Text = "Status";

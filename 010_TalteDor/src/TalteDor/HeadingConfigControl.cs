@@ -63,12 +63,14 @@ namespace TalteDor
             this.textBoxHBIAS.Width = 140;
             this.panelSaveStatus = new System.Windows.Forms.Panel();
             this.panelSaveStatus.Name = "panelSaveStatus";
+            this.panelSaveStatus.Size = new System.Drawing.Size(4, 4);
             this.labelSaveStatus = new System.Windows.Forms.Label();
             this.labelSaveStatus.Name = "labelSaveStatus";
             this.labelSaveStatus.Text = "Save Status";
             this.labelSaveStatus.AutoSize = true;
             this.panelStatus = new System.Windows.Forms.Panel();
             this.panelStatus.Name = "panelStatus";
+            this.panelStatus.Size = new System.Drawing.Size(4, 4);
             this.labelStatus = new System.Windows.Forms.Label();
             this.labelStatus.Name = "labelStatus";
             this.labelStatus.Text = "Status";

@@ -25,6 +25,7 @@ namespace TalteDor
             this.flowLayout.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.panelStatus = new System.Windows.Forms.Panel();
             this.panelStatus.Name = "panelStatus";
+            this.panelStatus.Size = new System.Drawing.Size(4, 4);
             this.labelStatus = new System.Windows.Forms.Label();
             this.labelStatus.Name = "labelStatus";
             this.labelStatus.Text = "Status";

@@ -48,6 +48,7 @@ namespace TalteDor
             this.labelStatus.AutoSize = true;
             this.panelStatus = new System.Windows.Forms.Panel();
             this.panelStatus.Name = "panelStatus";
+            this.panelStatus.Size = new System.Drawing.Size(4, 4);
             this.Controls.Add(this.flowLayout);
             this.flowLayout.Controls.Add(this.buttonLoadConfig);
             this.flowLayout.Controls.Add(this.buttonResetConfig);

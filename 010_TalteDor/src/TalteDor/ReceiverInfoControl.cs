@@ -85,6 +85,7 @@ namespace TalteDor
             this.textBoxPortB.Width = 140;
             this.panelNMEA2000 = new System.Windows.Forms.Panel();
             this.panelNMEA2000.Name = "panelNMEA2000";
+            this.panelNMEA2000.Size = new System.Drawing.Size(4, 4);
             this.textBoxN2KManufacturerID = new System.Windows.Forms.TextBox();
             this.textBoxN2KManufacturerID.Name = "textBoxN2KManufacturerID";
             this.textBoxN2KManufacturerID.Width = 140;

@@ -32,6 +32,7 @@ namespace TalteDor
             this.labelStatus.AutoSize = true;
             this.panelStatus = new System.Windows.Forms.Panel();
             this.panelStatus.Name = "panelStatus";
+            this.panelStatus.Size = new System.Drawing.Size(4, 4);
             this.buttonSaveDisconnect = new System.Windows.Forms.Button();
             this.buttonSaveDisconnect.Name = "buttonSaveDisconnect";
             this.buttonSaveDisconnect.Text = "Save Disconnect";
