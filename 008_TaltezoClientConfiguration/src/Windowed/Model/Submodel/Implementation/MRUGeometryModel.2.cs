@@ -31,6 +31,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
         #endregion Member Variables
 
+        /// <summary>
+        /// Initializes a new instance of the MRUGeometryModel.
+        /// </summary>
+        /// <param name="p">A TaltezoProduct</param>
+        public MRUGeometryModel( TaltezoProduct p ) : base( p ) { }
+
         #region IMRUGeometryModel Members
 
         /// <summary>Gets the MRU list.</summary>
@@ -396,9 +402,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             switch (type)
             {
-                case IMUType.MRU5Plus:
+                case IMUType.MRU_5P:
                     return "MRU 5+";
-                case IMUType.MRU5:
+                case IMUType.MRU_5:
                     return "MRU 5";
                 default:
                     return "Unknown";
@@ -433,7 +439,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 }
             }
             
-            return IMUType.Undefined;
+            return IMUType.Unknown;
         }
 
         #endregion Utils
