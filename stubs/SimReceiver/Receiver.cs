@@ -123,7 +123,7 @@ namespace SimReceiver
             switch (f[0])
             {
                 case "$JI":
-                    replies.Add("$>JI," + SerialNumber + ",1,7,20240115,01/01/3000,01/01/3000," + FirmwareVersion + ",58");
+                    replies.Add("$>JI," + SerialNumber + ",1,7,20240115,01/01/2020,01/01/2020," + FirmwareVersion + ",58");
                     break;
                 case "$JT":
                     replies.Add("$>JT," + Engine);
@@ -135,7 +135,7 @@ namespace SimReceiver
                     replies.Add("$>JSYSVER,3");
                     break;
                 case "$JK":
-                    replies.Add("$>JK,1B");
+                    replies.Add("$>JK,0");  // no subscription
                     break;
                 case "$JVERSION":
                     replies.Add("$>JVERSION," + ControllerName + ",1.2.3.4");

@@ -232,7 +232,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
                     new_state &= ~EventState.Active;
                     new_state |= EventState.Acknowledged;
                     break;
-                // Codes 4 and 5 mark the alarm stateless. Condition is always cleared for them,
+                // Codes 4 and 5 mark the alarm stateless. Active is always cleared for them,
                 // and IsActive then depends on acknowledgement.
                 case 4: // Stateless: Not applicable
                     Stateless = true;

@@ -239,7 +239,7 @@ namespace Taltezo.HmiLib.Views.Controls
 					}
 				}
 
-				// Live sources get a smaller font, half the band height, because the text there
+				// Normal (live) sources get a smaller font, half the band height, because the text there
 				// may be an address and pool ID; other sources use 0.8 of the height.
 				Font statusFont = Taltezo.UI.Drawing.CaldeviaFonts.GetScaledFont(Taltezo.UI.Drawing.CaldeviaFonts.TinyFont, statusArea.Height * (_category == SystemDataSourceCategory.Normal ? 0.50f : 0.8f));
 				TextRenderer.DrawText(e.Graphics, str, statusFont, statusArea, clr, TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);				

@@ -216,7 +216,7 @@ namespace Taltezo.HmiLib.Views.SatelliteView
         {
             get
             {
-                // In HighCon2, not-tracked satellites take the Masked colour passed through
+                // At night, not-tracked satellites take the Masked colour passed through
                 // CaldeviaColours.GetColour instead of their own table entry.
                 if (CaldeviaColours.ColourMode == ColourMode.Night)
                 {
@@ -239,7 +239,7 @@ namespace Taltezo.HmiLib.Views.SatelliteView
         {
             get
             {
-                // In HighCon2, not-used satellites share the Masked-based colour with not-tracked
+                // At night, not-used satellites share the Masked-based colour with not-tracked
                 // ones.
                 if (CaldeviaColours.ColourMode == ColourMode.Night)
                 {
