@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
@@ -124,6 +125,26 @@ namespace Taltezo.ClientConfiguration.Tests
             ((ComboBox)view.Controls.Find("cmbSearchMode", true)[0]).SelectedItem = RtkSearchMode.FAST;
             Assert.True(controller.PrepareForSave(rtk, null, SaveReason.ForApply));
             Assert.Equal(2, rtk.GetInteger("SearchMode"));
+        }
+
+        [Fact]
+        public void DataPoolUdpAddressEditedInTheViewIsSavedAndAnAddressThatDoesNotParseIsRefused()
+        {
+            ConfigurationStorageContainer dataPool = Container("DataPool", "Name", "Pool", "EtherDevice", "eth0", "UdpAddress", "239.0.0.1", "UdpPort", "5000");
+            DataPoolView view = new DataPoolView();
+            DataPoolController controller = new DataPoolController(view, new DataPoolModel());
+
+            Assert.Same(view, controller.PrepareForView(dataPool, null, null));
+            Assert.Equal("239.0.0.1", view.UdpAddress);
+            Assert.StartsWith("LAN2", view.NetworkInterface);
+
+            view.UdpAddress = "239.0.0.2";
+            Assert.True(controller.PrepareForSave(dataPool, null, SaveReason.ForApply));
+            Assert.Equal("239.0.0.2", dataPool.GetString("UdpAddress"));
+
+            view.UdpAddress = "239.0.0.x";
+            Assert.False(controller.PrepareForSave(dataPool, null, SaveReason.ForApply));
+            Assert.Equal("239.0.0.2", dataPool.GetString("UdpAddress"));
         }
     }
 }

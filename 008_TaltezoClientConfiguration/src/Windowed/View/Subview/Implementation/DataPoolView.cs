@@ -49,7 +49,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             tbName.Clear();
             tbUdpAddress.Clear();
             tbUdpPort.Clear();
-            cmbNetworkInterface.Items.Clear();
+            // The interface list is filled before the view is cleared and loaded, so it stays.
+            cmbNetworkInterface.SelectedIndex = -1;
         }
 
         public void PopulateNetworkInterfaceList(string[] values)
