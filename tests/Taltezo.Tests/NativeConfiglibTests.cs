@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using Config;
+using static Taltezo.Services.Configuration.Configlib.Config;
 using Taltezo.Services.Configuration.Configlib;
 using Xunit;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using Config;
+using static Taltezo.Services.Configuration.Configlib.Config;
 
 namespace Taltezo.Services.Configuration.Configlib
 {
