@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.ServiceProcess;
+using Microsoft.Win32;
 
 namespace Taltezo.Services.Utils
 {
@@ -19,6 +20,45 @@ namespace Taltezo.Services.Utils
 			{
 				return ServiceController.GetServices().FirstOrDefault(s =>
 					s.ServiceName.Equals(name, StringComparison.OrdinalIgnoreCase) || s.DisplayName.Equals(name, StringComparison.OrdinalIgnoreCase));
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+
+		public static bool ServiceInstalled(string name)
+		{
+			return FindService(name) != null;
+		}
+
+		/// <summary>How the service starts; NotInstalled where it is not found.</summary>
+		public static Win32SvcStartupType StartupType(string name)
+		{
+			ServiceController sc = FindService(name);
+			if (sc == null)
+				return Win32SvcStartupType.NotInstalled;
+			try
+			{
+				int mode = (int)sc.StartType;
+				return Enum.IsDefined(typeof(Win32SvcStartupType), mode) ? (Win32SvcStartupType)mode : Win32SvcStartupType.Undefined;
+			}
+			catch (Exception)
+			{
+				return Win32SvcStartupType.Undefined;
+			}
+		}
+
+		/// <summary>The command line the service manager starts the service with, or null.</summary>
+		public static string ImagePath(string name)
+		{
+			ServiceController sc = FindService(name);
+			if (sc == null)
+				return null;
+			try
+			{
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + sc.ServiceName))
+					return key != null ? key.GetValue("ImagePath") as string : null;
 			}
 			catch (Exception)
 			{
