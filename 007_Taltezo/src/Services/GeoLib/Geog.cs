@@ -39,6 +39,21 @@ namespace Taltezo.Services.GeoLib
                 && (!altitudeRequired || !double.IsNaN(g.Altitude));
         }
 
+        /// <summary>
+        /// The position a lever arm (north, east, down in metres, in the vessel's frame) away from
+        /// this one, turned through the heading (radians); null when an input is invalid.
+        /// </summary>
+        public Geog Transform(Cart arm, double heading)
+        {
+            return Geocalc.Transform(this, new EulerAngles(0, 0, heading), arm);
+        }
+
+        /// <summary>The UTM zone with its suffix (for example "32N") that holds this position.</summary>
+        public string UTMZone()
+        {
+            return UTM.ZoneAndSuffix(this);
+        }
+
         public UTM ToUTM(UTMOptions options, EllipsoidType ell)
         {
             return new UTM(this, options, ell);

@@ -293,7 +293,7 @@ namespace Taltezo.HmiLib.Models.DataEntities
         private static Cart FindReferencePoint(OwnVesselTarget ownVessel)
         {
             // Looked up by the static ReferencePointId, and the first match wins.
-            MonitoringPoint reference = ownVessel.MonitoringPoints.FirstOrDefault(candidate => candidate.ID == RovTarget.ReferencePointId);
+            MonitoringPoint reference = ownVessel.MonitoringPoints.FirstOrDefault(candidate => (int)candidate.ID == RovTarget.ReferencePointId);
 
             if (reference != null)
             {
