@@ -21,7 +21,7 @@ namespace Taltezo.HmiLib.OptionPages
 			InitializeComponent();
 			// Must follow InitializeComponent, which fills the editor with designer defaults. This
 			// line replaces them with the current Conversion.Position.UTMOptions.
-			this.utmOptionsEditor1.Options = Conversion.Position.UTMOptions;
+			this.utmOptionsEditor1.Options = Taltezo.Services.Conversion.Position.UTMOptions;
 			this.utmOptionsEditor1.ShowZoneOptions = true;
 		}
 
@@ -68,9 +68,9 @@ namespace Taltezo.HmiLib.OptionPages
             utmOptions1.FalseNorthing = true;
             utmOptions1.LockedCM = double.NaN;
             utmOptions1.ManualZone = 0;
-            utmOptions1.ZoneMode = UtmZoneMode.Automatic;
+            utmOptions1.ZoneMode = UtmZoneMode.Auto;
             utmOptions1.ZoneOffset = 0d;
-            utmOptions1.ZoneSuffix = UTMZoneSuffix.Band;
+            utmOptions1.ZoneSuffix = UTMZoneSuffix.Belt;
             this.utmOptionsEditor1.Options = utmOptions1;
             this.utmOptionsEditor1.ReadOnly = false;
             this.utmOptionsEditor1.ShowZoneOptions = true;
