@@ -11,6 +11,7 @@ namespace Taltezo.Tests
     /// The configuration tree behind ConfigContext, ConfigParam and ConfigMetaInfo. The tree calls
     /// are those the managed Config front end makes (it is not in the build yet).
     /// </summary>
+    [Collection("Configlib")]
     public class NativeConfiglibTests
     {
         [DllImport("swlibDLL.dll")] static extern IntPtr ConfiglibDLLConfig_Open(string file);

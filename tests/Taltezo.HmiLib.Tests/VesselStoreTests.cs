@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using Taltezo.HmiLib.VesselShape.Common;
+using Taltezo.HmiLib.VesselShape.Common.Utility;
+using Taltezo.HmiLib.VesselShape.Controller;
+using Taltezo.HmiLib.VesselShape.Model;
+using Taltezo.HmiLib.VesselShape.Model.Vessel;
+using Taltezo.HmiLib.VesselShape.View;
+using Taltezo.Services.Configuration.Configlib;
+using Taltezo.Services.Utils;
+using Xunit;
+
+namespace Taltezo.HmiLib.Tests
+{
+    /// <summary>
+    /// The NavEngine's configuration store (the swlibDLL stand-in's, in the file SWLIB_CONFIG_FILE
+    /// names) read and written through ConfigWrapper, ContextStorageContainer and the VesselShape
+    /// model, as 008's screens and the vessel view use them.
+    /// </summary>
+    [Collection("Configlib")]
+    public class VesselStoreTests : IDisposable
+    {
+        private readonly string _file = Path.Combine(Path.GetTempPath(), "vessel-store-" + Guid.NewGuid() + ".xml");
+        private readonly PicdConnectionInfo _engine = new PicdConnectionInfo(IPAddress.Loopback, 31001);
+
+        public VesselStoreTests()
+        {
+            Environment.SetEnvironmentVariable("SWLIB_CONFIG_FILE", _file);
+        }
+
+        public void Dispose()
+        {
+            ConfigWrapper.Instance.Close();
+            File.Delete(_file);
+            Environment.SetEnvironmentVariable("SWLIB_CONFIG_FILE", null);
+        }
+
+        private static void Reopen(Config config)
+        {
+            Assert.True(config.Save());
+            config.Close();
+            Assert.True(config.Init(new PicdConnectionInfo(IPAddress.Loopback, 31001)));
+        }
+
+        [Fact]
+        public void ParametersAddedSavedAndReadBackThroughTheStorageContainer()
+        {
+            Config config = ConfigWrapper.Instance;
+            Assert.True(config.Init(_engine));
+            ConfigContext network = config.AddContext("Network", config.RootContext);
+            config.AddParam("Port", "31001", network);
+            config.AddContext("Old", network);
+            IStorageContainer container = ContextStorageContainer.Create(network);
+            Assert.True(container.SetDouble("Timeout", 2.5));
+            Assert.NotNull(container.GetChildContainer("Interface1", true));
+            Assert.True(container.DeleteChildContainer("Old"));
+            Reopen(config);
+
+            IStorageContainer reread = ContextStorageContainer.Create(config.GetContextByName("Network", config.RootContext));
+            Assert.Equal("Network", reread.Identifier);
+            Assert.Equal(31001, reread.GetInteger("Port"));
+            Assert.Equal(2.5, reread.GetDouble("Timeout"));
+            Assert.Equal(new[] { "Port", "Timeout" }, reread.Parameters.Select(p => p.Identifier).OrderBy(n => n).ToArray());
+            Assert.Equal(new[] { "Interface1" }, reread.ChildContainers.Select(c => c.Identifier).ToArray());
+            bool found;
+            Assert.Equal("none", reread.GetString("Address", "none", out found));
+            Assert.False(found);
+
+            reread.GetParameter("Port").Value = "4000";
+            Assert.Throws<ArgumentException>(() => reread.GetParameter("Port").Value = 4000);
+            Assert.Equal("4000", config.GetParamByName("Port", config.GetContextByName("Network", null)).Value);
+        }
+
+        [Fact]
+        public void VesselAndEquipmentLoadFromTheEngineStoreAndTheVesselSavesBack()
+        {
+            Config config = ConfigWrapper.Instance;
+            Assert.True(config.Init(_engine));
+            ConfigContext vessel = config.AddContext("Vessel", null);
+            config.AddParam("LOA", "80", vessel);
+            config.AddParam("Beam", "16", vessel);
+            config.AddParam("Height", "12", vessel);
+            config.AddParam("ShapeFormat", "Basic", vessel);
+            config.AddParam("Shape", "Ship", vessel);
+            ConfigContext equipment = config.AddContext("Equipment", vessel);
+            ConfigContext cg = config.AddContext("Equipment1", equipment);
+            config.AddParam("Type", "CG", cg);
+            config.AddParam("NavRef", "1.5 -2.0 3.0", cg);
+            Assert.True(config.Save());
+            config.Close();
+
+            CustomVesselModel model = new CustomVesselModel();
+            CustomVesselController controller = new CustomVesselController(new CustomVesselView(), model);
+            Assert.True(controller.LoadFromServer(TaltezoProduct.DPS232, "127.0.0.1", 31001));
+            Assert.Equal(80f, model.LOA);
+            Assert.Equal(16f, model.Beam);
+            IEquipmentModelObject loaded = model.EquipmentList.Single();
+            Assert.Equal(EquipmentType.CG, loaded.EquipmentType);
+            Assert.Equal(new PointF3D(1.5f, -2f, 3f), loaded.Location);
+
+            Assert.True(config.Init(_engine));
+            model.LOA = 95.25f;
+            Assert.True(model.Vessel.Save(ContextStorageContainer.Create(config.GetContextByName("Vessel", null)), false));
+            Reopen(config);
+            Assert.Equal("95.2500", config.GetParamByName("LOA", config.GetContextByName("Vessel", null)).Value);
+            Assert.Equal("16", config.GetParamByName("Beam", config.GetContextByName("Vessel", null)).Value);
+        }
+    }
+}
