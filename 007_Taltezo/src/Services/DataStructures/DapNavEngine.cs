@@ -310,4 +310,16 @@ namespace Taltezo.Services.DataStructures.DapSwLib
         public double dGPSTime;
         public short hDiffGpsUtc;
     }
+
+    /// <summary>The GPS almanac as the engine publishes it.</summary>
+    public class SxGpsAlmdata
+    {
+        public Taltezo.Services.Calculations.SatellitePrediction.GpsAlmanac[] Alm = new Taltezo.Services.Calculations.SatellitePrediction.GpsAlmanac[0];
+    }
+
+    /// <summary>The GLONASS almanac as the engine publishes it.</summary>
+    public class SxGloAlmdata
+    {
+        public Taltezo.Services.Calculations.SatellitePrediction.GloAlmanac[] Alm = new Taltezo.Services.Calculations.SatellitePrediction.GloAlmanac[0];
+    }
 }
