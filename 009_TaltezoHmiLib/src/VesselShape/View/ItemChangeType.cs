@@ -3,6 +3,7 @@ namespace Taltezo.HmiLib.VesselShape.View {
 		Position,
 		Size,
 		Orientation,
+		Switch,
 		/// <summary>
 		/// NotApplicable is last, so a default value reads as Position.
 		/// </summary>

@@ -23,7 +23,7 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
 
         public override ItemChangeType ChangeType
         {
-            get { return ItemChangeType.Direction; }
+            get { return ItemChangeType.Orientation; }
         }
 
         /// <summary>
