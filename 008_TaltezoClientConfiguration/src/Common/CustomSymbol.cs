@@ -202,7 +202,7 @@ namespace Taltezo.ClientConfiguration.Common
         {
             if (Shape != null)
             {
-                Shape.Paint(ViewMode.TypicalB, g);
+                Shape.Paint(ViewMode.Top, g);
             }
         }
 

@@ -21,7 +21,9 @@ namespace Taltezo.HmiLib.Network
     {
         Unknown,
         Current,
-        Voltage
+        Voltage,
+        Temperature = 4,
+        mBar = 8
     }
     /// <summary>
     /// Port settings; Direction is read-only and set by the implementation.

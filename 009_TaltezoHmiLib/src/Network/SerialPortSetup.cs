@@ -66,7 +66,10 @@ namespace Taltezo.HmiLib.Network
             BAUD_57600,
             BAUD_115200,
             BAUD_128000,
-            baud_256000
+            baud_256000,
+            BAUD_28000,
+            BAUD_48000,
+            BAUD_96000
         }
 
         public enum EParity
@@ -87,6 +90,7 @@ namespace Taltezo.HmiLib.Network
             RS232 = 1,
             RS422 = 2,
             Fixed = 3,
+            RS485 = 4,
         }
 
         #endregion // enums
@@ -303,6 +307,9 @@ namespace Taltezo.HmiLib.Network
                 case "115200": return EBaudRate.BAUD_115200;
                 case "128000": return EBaudRate.BAUD_128000;
                 case "256000": return EBaudRate.baud_256000;
+                case "28000": return EBaudRate.BAUD_28000;
+                case "48000": return EBaudRate.BAUD_48000;
+                case "96000": return EBaudRate.BAUD_96000;
                 default: return EBaudRate._UNDEFINED;
             }
         }
@@ -365,6 +372,9 @@ namespace Taltezo.HmiLib.Network
                 case "rs422":
                 case "rs-422":
                     return EElectricalInterface.RS422;
+                case "rs485":
+                case "rs-485":
+                    return EElectricalInterface.RS485;
                 default:
                     return EElectricalInterface.Unknown;
             }
@@ -381,6 +391,8 @@ namespace Taltezo.HmiLib.Network
                     return "rs-232";
                 case EElectricalInterface.RS422:
                     return "rs-422";
+                case EElectricalInterface.RS485:
+                    return "rs-485";
                 case EElectricalInterface.Unknown:
                 default:
                     break;

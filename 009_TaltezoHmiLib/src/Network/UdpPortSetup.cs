@@ -51,7 +51,19 @@ namespace Taltezo.HmiLib.Network
 			/// <summary>
       /// Multicast udp connection that specializes in only recieving
 			/// </summary>
-			MULTICAST_RX = 5
+			MULTICAST_RX = 5,
+			/// <summary>
+			/// Unicast transmit with broadcast receive
+			/// </summary>
+			UNICAST_BCRX = 6,
+			/// <summary>
+			/// Unicast transmit with multicast receive
+			/// </summary>
+			UNICAST_MCRX = 7,
+			/// <summary>
+			/// A port that is not used
+			/// </summary>
+			IGNORE = 8
 		};
 #endregion
 
@@ -338,6 +350,51 @@ namespace Taltezo.HmiLib.Network
 		public override string ToString()
 		{
 		  return ToConfigString();
+		}
+
+		public static bool IsUnicast(EUdpType udpType)
+		{
+			return udpType == EUdpType.UNICAST || udpType == EUdpType.UNICAST_BCRX || udpType == EUdpType.UNICAST_MCRX;
+		}
+
+		public static bool IsBroadCast(EUdpType udpType)
+		{
+			return udpType == EUdpType.BROADCAST_TX || udpType == EUdpType.BROADCAST_RX;
+		}
+
+		public static bool IsMulticast(EUdpType udpType)
+		{
+			return udpType == EUdpType.MULTICAST_TX || udpType == EUdpType.MULTICAST_RX;
+		}
+
+		/// <summary>
+		/// True for the port text "any" (any port).
+		/// </summary>
+		public static bool IsPortAny(string port)
+		{
+			return port != null && string.Equals(port.Trim(), "any", StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
+		/// Whether a configured type fits the type that the remote address calls for: the same type,
+		/// a unicast variant for a unicast address, or a unicast port that receives the broadcast or
+		/// multicast the address names.
+		/// </summary>
+		public static bool IsProtocolMatch(EUdpType addressType, EUdpType configuredType)
+		{
+			if (addressType == configuredType)
+				return true;
+			switch (addressType)
+			{
+				case EUdpType.UNICAST:
+					return IsUnicast(configuredType);
+				case EUdpType.BROADCAST_RX:
+					return configuredType == EUdpType.UNICAST_BCRX;
+				case EUdpType.MULTICAST_RX:
+					return configuredType == EUdpType.UNICAST_MCRX;
+				default:
+					return false;
+			}
 		}
 
 		private static bool ShouldConvertToAny(string address)

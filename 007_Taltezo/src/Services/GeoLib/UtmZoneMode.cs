@@ -23,5 +23,13 @@ namespace Taltezo.Services.GeoLib
     /// The last value, apart from the three zoning modes.
     /// </summary>
     CONSISTENCY_CHECK = 3,
+    /// <summary>
+    /// The zone follows from the central meridian nearest to the position.
+    /// </summary>
+    CM = 4,
+    /// <summary>
+    /// Universal Polar Stereographic, for the polar regions outside the UTM zones.
+    /// </summary>
+    UPS = 5,
   }
 }

@@ -15,6 +15,8 @@ namespace Taltezo.Services.Statistics
 		StandardDeviation = 4,
 		RMS				= 5,
 		AveragePeriod	= 6,
-		RealTime		= 7
+		RealTime		= 7,
+		Period			= 8,
+		Peak			= 9
 	}
 }

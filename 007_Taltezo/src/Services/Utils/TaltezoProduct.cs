@@ -65,6 +65,11 @@ namespace Taltezo.Services.Utils
         SIMOPS          =   29,
         MRC             =   30,
         Radius          =   31,
+        FusionMRU       =   32,
+        SR_R_Plus       =   33,
+        SEAPATH_HMR     =   34,
+        PipelineInspectionTool = 35,
+        DPControlPerformanceMonitor = 36,
     }
 
 }

@@ -842,7 +842,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 else if (TaltezoProductUtils.IsMrc(Product))
                 {
                     IEquipmentViewObject equipmentViewObject = EquipmentViewObjectFactory.Instance.CreateEquipment(
-                        EquipmentType.Antenna, item.Id, "CG", navLocation, item.Size, item.Direction);
+                        EquipmentType.GnssAntenna, item.Id, "CG", navLocation, item.Size, item.Direction);
                     layerEquipment.AddItem(EquipmentScreenObjectFactory.CreateEquipment(equipmentViewObject, false));
                 }
                 else
@@ -864,7 +864,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 PointF3D location = PointToUserReferencePointSystem(item.Location);
 
                 IMonitoringPointViewObject monitoringPointViewObject = MonitoringPointViewObjectFactory.Instance.CreateMonitoringPoint(
-                    MonitoringPointType.WaveHeight, item.Id, item.Name, location, item.Size, (ISensorViewObject)null);
+                    MonitoringPointType.MonitoringPoint, item.Id, item.Name, location, item.Size, (ISensorViewObject)null);
                 layer.AddItem(MonitoringPointScreenObjectFactory.CreateMonitoringPoint(monitoringPointViewObject, false));
             }
         }

@@ -1130,7 +1130,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
             ReferencePoint current = ReferencePoint;
             if (!current.Equals(DataModel.ReferencePoint))
             {
-                return new PointF3D(candidate.X, candidate.Y, current.Orientation.Z == AxisOrientation.Aft ? -candidate.Z : candidate.Z);
+                return new PointF3D(candidate.X, candidate.Y, current.Orientation.Z == AxisOrientation.Negative ? -candidate.Z : candidate.Z);
             }
             else
             {

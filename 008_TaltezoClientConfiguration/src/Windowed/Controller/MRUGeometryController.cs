@@ -591,7 +591,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 }
                 else
                 {
-                    _view.SensorType = IMUType.None;
+                    _view.SensorType = IMUType.Unknown;
                     _view.SensorTypeShown = false;
                 }
                 Reload();

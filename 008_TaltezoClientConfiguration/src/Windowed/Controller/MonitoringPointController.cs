@@ -243,7 +243,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 // IMU, GPS antenna and CPF items are drawn on the sensor layer, so their
                 // visibility follows the sensors toggle. All other types go on the equipment
                 // layer.
-                if (equipment.EquipmentType == EquipmentType.IMU 
+                if (equipment.EquipmentType == EquipmentType.Mru 
                  || equipment.EquipmentType == EquipmentType.GnssAntenna
                  || equipment.EquipmentType == EquipmentType.CPF)
                 {
@@ -869,9 +869,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 // negated when they are Normal. PointToVesselReferencePointSystem must apply the
                 // same rules so that the two conversions stay inverse to each other.
                 return new PointF3D(
-                    referencePoint.Orientation.X == AxisOrientation.Reversed ? -tmp.X : tmp.X,
-                    referencePoint.Orientation.Y == AxisOrientation.Normal ? -tmp.Y : tmp.Y,
-                    referencePoint.Orientation.Z == AxisOrientation.Normal ? -tmp.Z : tmp.Z
+                    referencePoint.Orientation.X == AxisOrientation.Negative ? -tmp.X : tmp.X,
+                    referencePoint.Orientation.Y == AxisOrientation.Postive ? -tmp.Y : tmp.Y,
+                    referencePoint.Orientation.Z == AxisOrientation.Postive ? -tmp.Z : tmp.Z
                     );
             }
             else
@@ -894,9 +894,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 // This is the inverse of PointToUserReferencePointSystem. The axes are flipped
                 // first and the arm is added last, which is the reverse of the order used there.
                 PointF3D tmpSpun = new PointF3D(
-                    referencePoint.Orientation.X == AxisOrientation.Reversed ? -candidate.X : candidate.X,
-                    referencePoint.Orientation.Y == AxisOrientation.Normal ? -candidate.Y : candidate.Y,
-                    referencePoint.Orientation.Z == AxisOrientation.Normal ? -candidate.Z : candidate.Z
+                    referencePoint.Orientation.X == AxisOrientation.Negative ? -candidate.X : candidate.X,
+                    referencePoint.Orientation.Y == AxisOrientation.Postive ? -candidate.Y : candidate.Y,
+                    referencePoint.Orientation.Z == AxisOrientation.Postive ? -candidate.Z : candidate.Z
                     );
 
                 return new PointF3D(tmpSpun.X + arm.X, tmpSpun.Y + arm.Y, tmpSpun.Z + arm.Z);

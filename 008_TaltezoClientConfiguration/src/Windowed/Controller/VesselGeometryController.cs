@@ -71,7 +71,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 View.Product = value;
                 switch (base.Product)
                 {
-                    case TaltezoProduct.None:
+                    case TaltezoProduct.Unknown:
                         // Only the None case fills the shape list, limited to these four symbols.
                         Dictionary<SymbolShape, String> shapesDict = new Dictionary<SymbolShape, string>();
                         shapesDict.Add(SymbolShape.MonitorPoint, Shapes.SymbolShapeToString(SymbolShape.MonitorPoint));

@@ -350,7 +350,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model {
 
 		public virtual bool LoadFirstMru(IStorageContainer storageContainer, IReferencePointTranslator translator) {
 			// FirstMru is replaced before loading and keeps the new object even if Load fails.
-			this.FirstMru = new MRUModelObject(storageContainer.Identifier, AngleUnit.H_Deg, true);
+			this.FirstMru = new MRUModelObject(storageContainer.Identifier, AngleUnit.Degrees, true);
 			return ((IConfigurationModelObject)this.FirstMru).Load(storageContainer, translator);
 		}
 

@@ -731,7 +731,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
 
         protected virtual void OnAddHelideckClick(object sender, EventArgs e)
         {
-            vesselShapeView.ActivateAddEquipment(EquipmentType.HelideckHelicopter);
+            vesselShapeView.ActivateAddEquipment(EquipmentType.Helideck);
         }
 
         protected virtual void OnAddDgnssAntennaClick(object sender, EventArgs e)

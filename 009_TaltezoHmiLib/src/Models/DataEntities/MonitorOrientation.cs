@@ -14,6 +14,13 @@ namespace Taltezo.HmiLib.Models.DataEntities
         /// <summary>
         /// Reversed mounting, such that the rendering has to be reversed
         /// </summary>
-        Reverse
+        Reverse,
+        /// <summary>
+        /// Where an item (for example a DARPS antenna) faces or stands on the vessel.
+        /// </summary>
+        Forward,
+        Aft,
+        Port,
+        Starboard
     }
 }

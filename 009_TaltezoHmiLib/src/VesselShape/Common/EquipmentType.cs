@@ -23,5 +23,8 @@ namespace Taltezo.HmiLib.VesselShape.Common
         ,Torch
         ,HiPAP
         ,Interrogator
+        ,Satcom
+        ,Sveipesone
+        ,CPF
     }
 }

@@ -17,5 +17,15 @@ namespace Taltezo.HmiLib.VesselShape.Common
         ,MRU_5
         ,MRU_E
         ,Seapath20 = 20
+        ,MRU5Fore
+        ,MRU5Aft
+        ,Surface
+        ,MRUV
+        ,MRUATS
+        ,MRU1
+        ,IXSEAMCOMPASS
+        ,Fiber
+        ,FiberFOG
+        ,Mechanical
       }
 }

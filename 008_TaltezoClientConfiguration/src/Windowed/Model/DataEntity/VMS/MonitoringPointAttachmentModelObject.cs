@@ -228,7 +228,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
         /// </summary>
         private static bool FilterMonitoringObservationPoint(IMonitoringObservationPointModelObject mop, bool supportsStatistics)
         {
-            return supportsStatistics || mop.ValueType == StatisticType.Value;
+            return supportsStatistics || mop.ValueType == StatisticType.RealTime;
         }
     }
 }

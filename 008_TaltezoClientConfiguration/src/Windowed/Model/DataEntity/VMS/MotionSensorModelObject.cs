@@ -26,8 +26,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
         public MotionSensorModelObject(string contextName) : base(contextName)
         {
             Size = new SizeF3D(0.1f, 0.1f, 0.15f);
-            SensorType = IMUType.NOT_SPECIFIED;
-            _equipmentType = EquipmentType.Motion;
+            SensorType = IMUType.Unknown;
+            _equipmentType = EquipmentType.Mru;
             IsDisabled = false;
         }
 

@@ -97,7 +97,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             if (!containerValid)
               continue;
 
-            if (udpPortSetup.UdpType == UdpPortSetup.EUdpType.Multicast || udpPortSetup.UdpType == UdpPortSetup.EUdpType.Broadcast)
+            if (UdpPortSetup.IsMulticast(udpPortSetup.UdpType) || UdpPortSetup.IsBroadCast(udpPortSetup.UdpType))
             {
               udpPortSetup.RemoteIp = Regex.Replace(ip, PATTERN, ".255");
               parameter.Value = udpPortSetup.ToConfigString();

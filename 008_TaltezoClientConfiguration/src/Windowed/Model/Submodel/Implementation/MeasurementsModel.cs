@@ -349,7 +349,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         LocationIndex = uint.MaxValue;
         SensorType = SensorClass.SENSOR_CLASS__TRUSTED;
         Variable = null;
-        StatisticType = StatisticType.STATISTIC__CURRENT;
+        StatisticType = StatisticType.RealTime;
         WarningLimit = new MinMaxValue<double>();
         AlarmLimit = new MinMaxValue<double>();
       }

@@ -732,7 +732,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     {
                         string target = ftpAddress.Substring(0, ftpAddress.IndexOf(":"));
 
-                        FtpBackgroundWorkerResult result = FtpBackgroundWorkerResult.UnknownUploadError;
+                        FtpBackgroundWorkerResult result = FtpBackgroundWorkerResult.UnknownError;
 
                         using (FtpUploadWorker fileTransfer = new FtpUploadWorker(target, path, stream, ftpUser, ftpPassword, "Storing vessel image on server", true, isBinary))
                         {

@@ -370,7 +370,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             {
                // Applies the same rule as InitializeDgnssDetailProperties: no GGA interval for
                // multicast or broadcast.
-               _dgnssControl.ShowGgaInterval = udpPort.UdpType != UdpPortSetup.EUdpType.MULTICAST && udpPort.UdpType != UdpPortSetup.EUdpType.BROADCAST;
+               _dgnssControl.ShowGgaInterval = !UdpPortSetup.IsMulticast(udpPort.UdpType) && !UdpPortSetup.IsBroadCast(udpPort.UdpType);
             }
          }
       }
@@ -1880,7 +1880,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          if (udpPortSetup != null)
          {
             // The GGA interval is hidden for multicast and broadcast UDP.
-            _dgnssControl.ShowGgaInterval = udpPortSetup.UdpType != UdpPortSetup.EUdpType.MULTICAST && udpPortSetup.UdpType != UdpPortSetup.EUdpType.BROADCAST;
+            _dgnssControl.ShowGgaInterval = !UdpPortSetup.IsMulticast(udpPortSetup.UdpType) && !UdpPortSetup.IsBroadCast(udpPortSetup.UdpType);
          }
 
          _dgnssControl.ShowAntenna = !TaltezoProductUtils.IsSeapath(Product);
@@ -2190,7 +2190,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             control.DataBits.InitialValue = properties.DataBits.ToString(ENFormat.FrameworkCulture);
             control.StopBits.InitialValue = properties.StopBits.ToString(ENFormat.FrameworkCulture);
             control.EnablePort = false;
-            control.Electric.InitialValue = SerialPortSetup.EElectricalInterface.None;
+            control.Electric.InitialValue = SerialPortSetup.EElectricalInterface.Unknown;
             control.VisibleElectric = false;
             return;
          }
@@ -2549,7 +2549,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                CheckElectricSetting(port, inputElectricIntf, out changeable);
                if (!changeable)
                {
-                  inputElectricIntf = SerialPortSetup.EElectricalInterface.None;
+                  inputElectricIntf = SerialPortSetup.EElectricalInterface.Unknown;
                }
                returnValue = SerialPortSetup.Create(port, baudRate, parity, dataBits, stopBits, inputElectricIntf);
             }
