@@ -213,6 +213,16 @@ namespace Taltezo.Services.Utils {
 				return nowhitespace ? "MRC" : "MRC";
 			case TaltezoProduct.Radius:
 				return nowhitespace ? "Radius" : "Radius";
+			case TaltezoProduct.FusionMRU:
+				return nowhitespace ? "FusionMRU" : "Fusion MRU";
+			case TaltezoProduct.SR_R_Plus:
+				return nowhitespace ? "SR-R+" : "SR R+";
+			case TaltezoProduct.SEAPATH_HMR:
+				return nowhitespace ? "SeapathHMR" : "Seapath HMR";
+			case TaltezoProduct.PipelineInspectionTool:
+				return nowhitespace ? "PipelineInspectionTool" : "Pipeline Inspection Tool";
+			case TaltezoProduct.DPControlPerformanceMonitor:
+				return nowhitespace ? "DPControlPerformanceMonitor" : "DP Control Performance Monitor";
 			case TaltezoProduct.Unknown:
 				return "Taltezo";
 			}
@@ -866,6 +876,11 @@ namespace Taltezo.Services.Utils {
 		public static TaltezoProduct Parse(string s) {
 			if (!String.IsNullOrEmpty(s)) {
 				s = s.Trim();
+				foreach (TaltezoProduct named in new[] { TaltezoProduct.FusionMRU, TaltezoProduct.SR_R_Plus, TaltezoProduct.SEAPATH_HMR, TaltezoProduct.PipelineInspectionTool, TaltezoProduct.DPControlPerformanceMonitor }) {
+					if (String.Equals(s, ToString(named, true, false), StringComparison.OrdinalIgnoreCase)) {
+						return named;
+					}
+				}
 				if (s.StartsWith("dps", StringComparison.OrdinalIgnoreCase)) {
 					return ParseDPSProduct(s);
 				} else if (s.StartsWith("vmm", StringComparison.OrdinalIgnoreCase)) {

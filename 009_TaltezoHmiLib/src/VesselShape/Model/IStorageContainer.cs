@@ -16,7 +16,7 @@ namespace Taltezo.HmiLib.VesselShape.Model {
 		/// The default and out flag let a caller tell a missing or unreadable value apart from a
 		/// stored value that happens to equal the default.
 		/// </summary>
-		string GetString(string identifier, string defaultValue, out bool bResult);
+		string GetString(string identifier, string defaultValue, out bool success);
 		bool SetString(string identifier, string value);
 
 		double GetDouble(string identifier);
@@ -28,7 +28,7 @@ namespace Taltezo.HmiLib.VesselShape.Model {
 		bool SetFloat(string identifier, float value);
 
 		int GetInteger(string identifier);
-		int GetInteger(string identifier, int defaultValue, out bool bResult);
+		int GetInteger(string identifier, int defaultValue, out bool success);
 		bool SetInteger(string identifier, int value);
 
 		bool GetBoolean(string identifier);

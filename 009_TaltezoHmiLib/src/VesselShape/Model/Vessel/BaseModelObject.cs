@@ -87,6 +87,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             }
         }
 
+        public virtual string Description { get; set; }
+
         public virtual int Id
         {
             get

@@ -77,6 +77,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             get { return (int)NavigationReferenceModelObject.NavigationReferenceId; }
         }
 
+        public string Description { get; set; }
+
         public string Name
         {
             get { return "CG"; }
@@ -150,6 +152,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             // int.MaxValue keeps this id apart from configured objects.
             get { return int.MaxValue; }
         }
+
+        public string Description { get; set; }
 
         public string Name
         {

@@ -13,7 +13,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
     /// </summary>
     public class GnssAntennaModelObject : IEquipmentModelObject
     {
-        private const string GNSS_LOCATION_FORMAT = "{0:0.0000} {1:0.0000} {2:0.0000}";
+        protected const string GNSS_LOCATION_FORMAT = "{0:0.0000} {1:0.0000} {2:0.0000}";
 
         private string _contextName = null;
         private PointF3D _location;
@@ -47,6 +47,19 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
         public ICollection<GnssSecondaryAntennaModelObject> SecondaryAntennas
         {
             get { return this._secondaryAntennas.Values; }
+        }
+
+        /// <summary>
+        /// Whether the product can take a secondary antenna for this one.
+        /// </summary>
+        public bool SupportsSecondaryAntenna { get; set; }
+
+        /// <summary>
+        /// Adds or replaces a secondary antenna (by Id).
+        /// </summary>
+        protected void AddSecondaryAntenna(GnssSecondaryAntennaModelObject secondaryAntenna)
+        {
+            this._secondaryAntennas[secondaryAntenna.Id] = secondaryAntenna;
         }
 
         public float Direction
@@ -92,7 +105,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             get { return false; }
         }
 
-        public bool Load(IStorageContainer container, IReferencePointTranslator translator)
+        public virtual bool Load(IStorageContainer container, IReferencePointTranslator translator)
         {
             if (container != null && string.Equals(container.Identifier, this._contextName, StringComparison.OrdinalIgnoreCase))
             {
@@ -149,6 +162,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             set { this._location = value; }
         }
 
+        public string Description { get; set; }
+
         public string Name
         {
             // An empty stored name falls back to the context name, so Name is never empty when the
@@ -157,7 +172,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             set { this._name = value; }
         }
         
-        public bool Save(IStorageContainer container, IReferencePointTranslator translator)
+        public virtual bool Save(IStorageContainer container, IReferencePointTranslator translator)
         {
             if (container != null && string.Equals(container.Identifier, this._contextName, StringComparison.OrdinalIgnoreCase))
             {

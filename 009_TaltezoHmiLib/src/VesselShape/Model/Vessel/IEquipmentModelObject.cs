@@ -12,5 +12,6 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel {
 		float Direction { get; set; }
 		EquipmentType EquipmentType { get; }
 		bool IsDisabled { get; }
+		string Description { get; }
 	}
 }

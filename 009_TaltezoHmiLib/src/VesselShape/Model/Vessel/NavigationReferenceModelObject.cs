@@ -80,6 +80,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             get { return NavigationReferenceId; }
         }
 
+        public string Description { get; set; }
+
         public string Name
         {
             get { return "NRP"; }
