@@ -20,5 +20,9 @@ namespace Taltezo.HmiLib.VesselShape.Common {
 		/// </summary>
 		/// <returns>The created implementation.</returns>
 		IVesselShapeImplementation CreateImplementation();
+		/// <summary>
+		/// True when the shape is drawn from a custom vessel model (a text or image drawing).
+		/// </summary>
+		bool UsesCustomVesselModel { get; }
 	}
 }

@@ -10,18 +10,33 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 	public class BasicCustomShapeSpecification : BasicVesselShapeSpecification
 	{
 		private string _drawingFormat;
+		private readonly SymbolShape _vesselShape = SymbolShape.Custom;
 
 		public BasicCustomShapeSpecification(string drawingFormat)
 		{
 			_drawingFormat = drawingFormat;
 		}
 
+		/// <summary>
+		/// A custom drawing shown for a vessel of the given symbol type.
+		/// </summary>
+		public BasicCustomShapeSpecification(string drawingFormat, SymbolShape vesselShape)
+			: this(drawingFormat)
+		{
+			_vesselShape = vesselShape;
+		}
+
 		public override SymbolShape VesselShape
 		{
 			get
 			{
-				return SymbolShape.Custom;
+				return _vesselShape;
 			}
+		}
+
+		public override bool UsesCustomVesselModel
+		{
+			get { return true; }
 		}
 
 		/// <summary>

@@ -19,6 +19,16 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 		private SizeF3D _vesselWorldSize;
 		private IVesselShapeImplementation _original;
 		private readonly List<IVesselShapeImplementation> _clones;
+		private readonly SymbolShape _vesselShape = SymbolShape.Ship;
+
+		/// <summary>
+		/// A basic shape of the given symbol type.
+		/// </summary>
+		public BasicVesselShapeSpecification(SymbolShape vesselShape)
+			: this()
+		{
+			_vesselShape = vesselShape;
+		}
 
 		public BasicVesselShapeSpecification()
 		{
@@ -29,7 +39,12 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 
 		public virtual SymbolShape VesselShape
 		{
-			get { return SymbolShape.Ship; }
+			get { return _vesselShape; }
+		}
+
+		public virtual bool UsesCustomVesselModel
+		{
+			get { return false; }
 		}
 
 		public SizeF3D VesselWorldSize

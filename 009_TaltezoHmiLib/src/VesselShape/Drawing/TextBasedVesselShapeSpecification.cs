@@ -23,7 +23,11 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 		/// The content is read into a MemorySource while the stream is open, and the stream is
 		/// closed straight after.
 		/// </summary>
-		public TextBasedVesselShapeSpecification(string filePath) : base("TEXT")
+		public TextBasedVesselShapeSpecification(string filePath) : this(SymbolShape.Custom, filePath)
+		{
+		}
+
+		public TextBasedVesselShapeSpecification(SymbolShape vesselShape, string filePath) : base("TEXT", vesselShape)
 		{
 			_filePath = filePath;
 
@@ -36,7 +40,11 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 			}
 		}
 
-		public TextBasedVesselShapeSpecification(IExternalSource source) : base("TEXT")
+		public TextBasedVesselShapeSpecification(IExternalSource source) : this(SymbolShape.Custom, source)
+		{
+		}
+
+		public TextBasedVesselShapeSpecification(SymbolShape vesselShape, IExternalSource source) : base("TEXT", vesselShape)
 		{
 			_externalSource = source;
 		}

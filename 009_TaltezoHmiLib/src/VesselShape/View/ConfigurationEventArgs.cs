@@ -63,10 +63,20 @@ namespace Taltezo.HmiLib.VesselShape.View
             Height = height;
         }
 
+        /// <summary>
+        /// Also carries the checksum of the shape's drawing.
+        /// </summary>
+        public VesselShapeChangedEventArgs(IVesselShapeSpecification vesselShapeSpecification, float loa, float beam, float height, ushort checkSum)
+            : this(vesselShapeSpecification, loa, beam, height)
+        {
+            CheckSum = checkSum;
+        }
+
         public IVesselShapeSpecification VesselShapeSpecification { get; private set; }
         public float LOA { get; private set; }
         public float Beam { get; private set; }
         public float Height { get; private set; }
+        public ushort CheckSum { get; private set; }
     }
 
     /// <summary>

@@ -50,6 +50,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             set { }
 		}
 
+		public ushort VesselModelChecksum { get; set; }
+
 		public IVesselShapeSpecification VesselSpecification
 		{
 			// Every read returns a new specification instance, so two reads are never the same

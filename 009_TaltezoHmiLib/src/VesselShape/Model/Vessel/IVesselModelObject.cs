@@ -19,6 +19,10 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel {
 		float ProximityLimit { get; set; }
 		IVesselShapeSpecification VesselSpecification { get; set; }
 		/// <summary>
+		/// Checksum of the custom vessel model drawing last sent to the unit.
+		/// </summary>
+		ushort VesselModelChecksum { get; set; }
+		/// <summary>
 		/// Call the matching Validate method before assigning a size; on failure the reason comes
 		/// back in errorMessage.
 		/// </summary>

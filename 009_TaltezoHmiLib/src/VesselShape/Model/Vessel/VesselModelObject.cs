@@ -103,6 +103,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
         public float ProximityLimit
         { get; set; }
 
+        public ushort VesselModelChecksum { get; set; }
+
         /// <summary>
         /// For the movable ship, this attribute access stored vessel specification. 
         /// Setting this value is intended for a brief change in visual appereance for the movable ship, but will not be stored.
