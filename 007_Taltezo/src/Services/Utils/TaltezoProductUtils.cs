@@ -428,6 +428,27 @@ namespace Taltezo.Services.Utils {
             return false;
 	    }
 
+		/// <summary>
+		/// A DARPS unit that takes its frequency from another; there is no DARPS product in this list.
+		/// </summary>
+		public static bool IsDARPSSlave(TaltezoProduct p) {
+			return false;
+		}
+
+		/// <summary>
+		/// DPS receivers can take a second receiver as heading link (enabled in its own context).
+		/// </summary>
+		public static bool SupportsHeadingLink(TaltezoProduct p) {
+			return IsDPS(p);
+		}
+
+		/// <summary>
+		/// No product here runs more than one correction library of the same kind at once.
+		/// </summary>
+		public static bool SupportsMultipleDrametixLibraries(TaltezoProduct p) {
+			return false;
+		}
+
 		public static bool SupportsGlonass(TaltezoProduct p) {
 			switch(p) {
 			case TaltezoProduct.DPS112:

@@ -34,11 +34,19 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel
             }
         }
 
+        public int DPId { get; set; }
+
+        public string Serial { get; set; }
+
+        public System.Net.IPAddress IPAddress { get; set; }
+
+        public TransponderViewObject[] Transponders { get; set; } = new TransponderViewObject[0];
+
         public override object Clone()
         {
             // Copies location, size, direction, id and name, so the clone keeps the same Id as the
             // original.
-            return new InterrogatorViewObject( Location, Size, Direction, Id, Name );
+            return new InterrogatorViewObject( Location, Size, Direction, Id, Name ) { DPId = DPId, Serial = Serial, IPAddress = IPAddress, Transponders = Transponders };
         }
     }
 }

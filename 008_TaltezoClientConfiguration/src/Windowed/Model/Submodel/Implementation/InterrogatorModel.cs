@@ -79,7 +79,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
 			if (container != null)
 			{
-				bool isVMM = TaltezoProductUtils.IsVMM(product);
+				bool isVMM = TaltezoProductUtils.IsVMS(product);
 
 				foreach (IStorageContainer ssbCtx in container.ChildContainers)
 				{
