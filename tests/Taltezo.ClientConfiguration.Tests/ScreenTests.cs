@@ -146,5 +146,20 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.False(controller.PrepareForSave(dataPool, null, SaveReason.ForApply));
             Assert.Equal("239.0.0.2", dataPool.GetString("UdpAddress"));
         }
+
+        [Fact]
+        public void HelideckLightStatePickedInTheViewIsStoredByName()
+        {
+            ConfigurationStorageContainer lights = Container("HelideckLights", "OpState", "Red");
+            HelideckLightView view = new HelideckLightView();
+            HelideckLightController controller = new HelideckLightController(new HelideckLightModel(), view);
+
+            Assert.Same(view, controller.PrepareForView(lights, null, new Dictionary<string, ConfigurationPanelSpecification>()));
+            Assert.Equal(HelideckLightOperationState.Red, view.OperationState);
+
+            view.OperationState = HelideckLightOperationState.Auto;
+            Assert.True(controller.PrepareForSave(lights, null, SaveReason.ForApply));
+            Assert.Equal("Auto", lights.GetString("OpState"));
+        }
     }
 }
