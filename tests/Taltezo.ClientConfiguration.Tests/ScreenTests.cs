@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View;
@@ -160,6 +161,26 @@ namespace Taltezo.ClientConfiguration.Tests
             view.OperationState = HelideckLightOperationState.Auto;
             Assert.True(controller.PrepareForSave(lights, null, SaveReason.ForApply));
             Assert.Equal("Auto", lights.GetString("OpState"));
+        }
+
+        [Fact]
+        public void TargetProcessingKeepsAFixedHeightAidingSetInAdvancedConfigurationAndSavesTheOtherFields()
+        {
+            ConfigurationStorageContainer targets = Container("Targets", "RelPosTimeout", "8", "RelListTimeout", "1800");
+            ConfigurationStorageContainer processing = Container("Processing", "HeightAidingMode", "1", "AidedHeight", "12.0", "ElevationMask", "10.0");
+            targets.AddChildContainer(processing);
+            TargetProcessingView view = new TargetProcessingView();
+            TargetProcessingController controller = new TargetProcessingController(new TargetProcessingModel(), view);
+
+            Assert.Same(view, controller.PrepareForView(processing, null, null));
+            Assert.Equal(HeightAidingType.Fixed, view.HeightAidingMode);
+
+            view.ElevationMask = 15.0;
+            view.ValidTimeOut = 20.0;
+            Assert.True(controller.PrepareForSave(processing, null, SaveReason.ForApply));
+            Assert.Equal(1, processing.GetInteger("HeightAidingMode"));
+            Assert.Equal(15.0, processing.GetDouble("ElevationMask"));
+            Assert.Equal(20.0, targets.GetDouble("RelPosTimeout"));
         }
     }
 }
