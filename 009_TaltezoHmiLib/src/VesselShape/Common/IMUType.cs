@@ -17,7 +17,8 @@ namespace Taltezo.HmiLib.VesselShape.Common
         ,MRU_5
         ,MRU_E
         ,Seapath20 = 20
-        ,MRU5Fore
+        // Types without a device code sit below 11; codes above 20 are the MGC family.
+        ,MRU5Fore = 1
         ,MRU5Aft
         ,Surface
         ,MRUV
@@ -27,5 +28,9 @@ namespace Taltezo.HmiLib.VesselShape.Common
         ,Fiber
         ,FiberFOG
         ,Mechanical
+        ,MGC1 = 21
+        ,MGC2B
+        ,MGC3
+        ,MGC4
       }
 }

@@ -98,9 +98,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             set { Check(_xdrBox, value); }
         }
 
-        public ICollection<MRU5Protocol> MiscFilter
+        public ICollection<MRU5DataFormat> MiscFilter
         {
-            get { return Checked<MRU5Protocol>(_miscBox); }
+            get { return Checked<MRU5DataFormat>(_miscBox); }
             set { Check(_miscBox, value); }
         }
 

@@ -62,7 +62,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
         /// <summary>
         /// Gets or sets a <see cref="System.Collections.Generic.ICollection&lt;T&gt;"/> of MRU protocols used for input filters. (Mk1/Mk3)
         /// </summary>
-        public ICollection<MRU5Protocol> MiscFilter { get; set; }
+        public ICollection<MRU5DataFormat> MiscFilter { get; set; }
 
         /// <summary>
         /// Gets or sets the Talker ID used by HDT and GLL messages.
