@@ -295,7 +295,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 {
                     IEquipmentModelObject navEquipmentObject = DataModel.NavReferencePoint;
                     PointF3D temp = PointToUserReferencePointSystem(navEquipmentObject.Location);
-                    View.AddEquipmentObject(navEquipmentObject.Id, navEquipmentObject.Name, navEquipmentObject.EquipmentType, temp, navEquipmentObject.Size, navEquipmentObject.Direction, navEquipmentObject.ContextName, navEquipmentObject.Description);
+                    View.AddEquipmentObject(navEquipmentObject.Id, navEquipmentObject.Name, navEquipmentObject.EquipmentType, temp, navEquipmentObject.Size, navEquipmentObject.Direction);
                     View.NavReferencePoint = temp;
                 }
                 else if (TaltezoProductUtils.IsMrc(Product))
@@ -304,7 +304,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                     PointF3D temp = PointToUserReferencePointSystem(cg.Location);
                     // MRC shows its reference point as "CG" with the MRU symbol, whatever name and
                     // type the model holds.
-                    View.AddEquipmentObject(cg.Id, "CG", EquipmentType.Mru, temp, cg.Size, cg.Direction, cg.ContextName, cg.Description);
+                    View.AddEquipmentObject(cg.Id, "CG", EquipmentType.Mru, temp, cg.Size, cg.Direction);
                     View.NavReferencePoint = temp;
                 }
                 else

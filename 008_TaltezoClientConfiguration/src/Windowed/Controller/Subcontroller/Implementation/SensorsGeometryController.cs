@@ -135,7 +135,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 // Converted from the stored vessel system into the system the view displays.
                 PointF3D loc = PointToUserReferencePointSystem(obj.Location);
 
-                View.AddEquipmentObject(obj.Id, obj.Name, obj.EquipmentType, loc, obj.Size, obj.Direction, obj.ContextName, obj.Description);
+                View.AddEquipmentObject(obj.Id, obj.Name, obj.EquipmentType, loc, obj.Size, obj.Direction);
             }
         }
 

@@ -177,8 +177,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 
                 View.AddEquipmentObject(e.Id, e.Name, e.EquipmentType,
                     rp,
-                    e.Size, e.Direction
-                    , e.ContextName, e.Description);
+                    e.Size, e.Direction);
             }
         }
     }

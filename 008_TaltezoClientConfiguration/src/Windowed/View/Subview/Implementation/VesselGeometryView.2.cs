@@ -433,7 +433,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 bool isValid = false;
                 if (VesselShapeTypeChanged != null)
                 {
-                    VesselShapeTypeChangedEventArgs args = new VesselShapeTypeChangedEventArgs(SymbolShape.File, isValid);
+                    VesselShapeTypeChangedEventArgs args = new VesselShapeTypeChangedEventArgs(SymbolShape.File, false, isValid);
                     VesselShapeTypeChanged(this, args);
                     isValid = args.Result;
 
@@ -476,7 +476,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
             if (!EventsSuspended && VesselShapeTypeChanged != null)
             {
-                VesselShapeTypeChanged(this, new VesselShapeTypeChangedEventArgs(newShape));
+                VesselShapeTypeChanged(this, new VesselShapeTypeChangedEventArgs(newShape, false));
             }
 
             // The previous shape is updated even when events are suspended, so a later failed file
@@ -759,7 +759,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         /// <param name="filePath">The file path.</param>
         private void CreateImageBasedSpecification(string filePath)
         {
-            ImageBasedVesselShapeSpecification spec = new ImageBasedVesselShapeSpecification(filePath);
+            ImageBasedVesselShapeSpecification spec = new ImageBasedVesselShapeSpecification(new FileSource(filePath, true));
             spec.VesselWorldSize = this.VesselSize;
             VesselShapeView.VesselShape = spec.CreateImplementation();
 
