@@ -27,6 +27,9 @@ namespace Taltezo.Services.Sensors
 		SwayPos					= 0x0010,
 		HeavePos				= 0x0011,
 		InclAng					= 0x0012,
-		InclDir					= 0x0013
+		InclDir					= 0x0013,
+		Yaw						= 0x0014,
+		AirTemperature			= 0x0015,
+		AirHumidity				= 0x0016
 	}
 }

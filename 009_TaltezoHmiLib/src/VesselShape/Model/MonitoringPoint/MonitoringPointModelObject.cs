@@ -72,7 +72,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.MonitoringPoint
             get { return _attachment; }
         }
 
-        public bool IsValid
+        public virtual bool IsValid
         {
             get
             {

@@ -17,48 +17,48 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
             switch ((VmsCoreID)vmsCoreID)
             {
                 case VmsCoreID.ACC_ANG_P:
-                    return SensorVariableID.ACC_ANG_P;
+                    return SensorVariableID.AngAccPitch;
                 case VmsCoreID.ACC_ANG_R:
-                    return SensorVariableID.ACC_ANG_R;
+                    return SensorVariableID.AngAccRoll;
                 case VmsCoreID.ACC_ANG_Y:
-                    return SensorVariableID.ACC_ANG_Y;
+                    return SensorVariableID.AngAccYaw;
                 case VmsCoreID.ACC_MON_D:
-                    return SensorVariableID.ACC_MON_D;
+                    return SensorVariableID.HeaveAcc;
                 case VmsCoreID.ACC_MON_F:
-                    return SensorVariableID.ACC_MON_F;
+                    return SensorVariableID.SurgeAcc;
                 case VmsCoreID.ACC_MON_S:
-                    return SensorVariableID.ACC_MON_S;
+                    return SensorVariableID.SwayAcc;
                 // NONE and UNKNOWN map to each other in both directions, so "no measurement"
                 // survives a round trip.
                 case VmsCoreID.NONE:
-                    return SensorVariableID.UNKNOWN;
+                    return SensorVariableID.Off;
                 case VmsCoreID.PITCH:
-                    return SensorVariableID.PITCH;
+                    return SensorVariableID.Pitch;
                 case VmsCoreID.POS_MON_D:
-                    return SensorVariableID.POS_MON_D;
+                    return SensorVariableID.HeavePos;
                 case VmsCoreID.POS_MON_F:
-                    return SensorVariableID.POS_MON_F;
+                    return SensorVariableID.SurgePos;
                 case VmsCoreID.POS_MON_S:
-                    return SensorVariableID.POS_MON_S;
+                    return SensorVariableID.SwayPos;
                 case VmsCoreID.ROLL:
-                    return SensorVariableID.ROLL;
+                    return SensorVariableID.Roll;
                 case VmsCoreID.VEL_ANG_P:
-                    return SensorVariableID.VEL_ANG_P;
+                    return SensorVariableID.AngVelPitch;
                 case VmsCoreID.VEL_ANG_R:
-                    return SensorVariableID.VEL_ANG_R;
+                    return SensorVariableID.AngVelRoll;
                 case VmsCoreID.VEL_ANG_Y:
-                    return SensorVariableID.VEL_ANG_Y;
+                    return SensorVariableID.AngVelYaw;
                 case VmsCoreID.VEL_MON_D:
-                    return SensorVariableID.VEL_MON_D;
+                    return SensorVariableID.HeaveVel;
                 case VmsCoreID.VEL_MON_F:
-                    return SensorVariableID.VEL_MON_F;
+                    return SensorVariableID.SurgeVel;
                 case VmsCoreID.VEL_MON_S:
-                    return SensorVariableID.VEL_MON_S;
+                    return SensorVariableID.SwayVel;
                 case VmsCoreID.YAW:
-                    return SensorVariableID.YAW;
+                    return SensorVariableID.Yaw;
 
                 default:
-                    return SensorVariableID.UNKNOWN;
+                    return SensorVariableID.Off;
             }
         }
 
@@ -75,43 +75,43 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
         {
             switch (variableID)
             {
-                case SensorVariableID.ACC_ANG_P:
+                case SensorVariableID.AngAccPitch:
                     return VmsCoreID.ACC_ANG_P;
-                case SensorVariableID.ACC_ANG_R:
+                case SensorVariableID.AngAccRoll:
                     return VmsCoreID.ACC_ANG_R;
-                case SensorVariableID.ACC_ANG_Y:
+                case SensorVariableID.AngAccYaw:
                     return VmsCoreID.ACC_ANG_Y;
-                case SensorVariableID.ACC_MON_D:
+                case SensorVariableID.HeaveAcc:
                     return VmsCoreID.ACC_MON_D;
-                case SensorVariableID.ACC_MON_F:
+                case SensorVariableID.SurgeAcc:
                     return VmsCoreID.ACC_MON_F;
-                case SensorVariableID.ACC_MON_S:
+                case SensorVariableID.SwayAcc:
                     return VmsCoreID.ACC_MON_S;
-                case SensorVariableID.UNKNOWN:
+                case SensorVariableID.Off:
                     return VmsCoreID.NONE;
-                case SensorVariableID.PITCH:
+                case SensorVariableID.Pitch:
                     return VmsCoreID.PITCH;
-                case SensorVariableID.POS_MON_D:
+                case SensorVariableID.HeavePos:
                     return VmsCoreID.POS_MON_D;
-                case SensorVariableID.POS_MON_F:
+                case SensorVariableID.SurgePos:
                     return VmsCoreID.POS_MON_F;
-                case SensorVariableID.POS_MON_S:
+                case SensorVariableID.SwayPos:
                     return VmsCoreID.POS_MON_S;
-                case SensorVariableID.ROLL:
+                case SensorVariableID.Roll:
                     return VmsCoreID.ROLL;
-                case SensorVariableID.VEL_ANG_P:
+                case SensorVariableID.AngVelPitch:
                     return VmsCoreID.VEL_ANG_P;
-                case SensorVariableID.VEL_ANG_R:
+                case SensorVariableID.AngVelRoll:
                     return VmsCoreID.VEL_ANG_R;
-                case SensorVariableID.VEL_ANG_Y:
+                case SensorVariableID.AngVelYaw:
                     return VmsCoreID.VEL_ANG_Y;
-                case SensorVariableID.VEL_MON_D:
+                case SensorVariableID.HeaveVel:
                     return VmsCoreID.VEL_MON_D;
-                case SensorVariableID.VEL_MON_F:
+                case SensorVariableID.SurgeVel:
                     return VmsCoreID.VEL_MON_F;
-                case SensorVariableID.VEL_MON_S:
+                case SensorVariableID.SwayVel:
                     return VmsCoreID.VEL_MON_S;
-                case SensorVariableID.YAW:
+                case SensorVariableID.Yaw:
                     return VmsCoreID.YAW;
 
                 default:

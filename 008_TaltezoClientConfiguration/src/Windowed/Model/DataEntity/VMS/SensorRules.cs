@@ -13,11 +13,11 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
             switch (sensorType)
             {
                 case SensorClass.Motion:
-                    var variables = SensorVariableMapper.GetVariables(SensorType.Motion);
+                    var variables = SensorVariableMapper.GetVariables(SensorType.Mru);
                     // Motion sensors offer every motion variable except air temperature and air
                     // humidity.
-                    return variables.Where(sensorVariable => sensorVariable.Id != (ushort)SensorVariableID.AIR_TEMPERATURE 
-                                                        && sensorVariable.Id != (ushort)SensorVariableID.AIR_HUMIDITY).ToList();
+                    return variables.Where(sensorVariable => sensorVariable.Id != (ushort)SensorVariableID.AirTemperature 
+                                                        && sensorVariable.Id != (ushort)SensorVariableID.AirHumidity).ToList();
                 case SensorClass.Nmea:
                     // NMEA and proprietary sensors throw instead of returning an empty set.
                     throw new NotSupportedException("NMEA is not supported in this version");
