@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Taltezo.ClientConfiguration.Windowed.Controller;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
@@ -181,6 +182,33 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(1, processing.GetInteger("HeightAidingMode"));
             Assert.Equal(15.0, processing.GetDouble("ElevationMask"));
             Assert.Equal(20.0, targets.GetDouble("RelPosTimeout"));
+        }
+
+        [Fact]
+        public void SbasTrackingSwitchedToAutomaticInTheViewIsSavedAsMinusOnePrns()
+        {
+            string workingDirectory = System.Environment.CurrentDirectory;
+            // The SBAS model reads SbasConfiguration.xml (shipped beside the library) from the working directory.
+            System.Environment.CurrentDirectory = System.IO.Path.GetDirectoryName(typeof(SbasModel).Assembly.Location);
+            try
+            {
+                ConfigurationStorageContainer sbas = Container("SBAS", "Track", "120 126", "EnableTestmode", "0");
+                SbasView view = new SbasView();
+                SbasController controller = new SbasController(new SbasModel(), view);
+                controller.Product = TaltezoProduct.DPS112;
+
+                Assert.Same(view, controller.PrepareForView(sbas, null, new Dictionary<string, ConfigurationPanelSpecification>()));
+                Assert.Equal(SbasMode.Manual, view.TrackingMode);
+                Assert.Contains(120, view.TrackedSatellites);
+
+                view.TrackingMode = SbasMode.Automatic;
+                Assert.True(controller.PrepareForSave(sbas, null, SaveReason.ForApply));
+                Assert.Equal("-1 -1", sbas.GetString("Track"));
+            }
+            finally
+            {
+                System.Environment.CurrentDirectory = workingDirectory;
+            }
         }
     }
 }
