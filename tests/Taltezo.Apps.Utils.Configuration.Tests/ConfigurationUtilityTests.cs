@@ -93,7 +93,7 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
             Assert.True(model.Load());
             Assert.True(controller.PrepareViews());
-            Assert.Equal(TaltezoProduct.Seapath330, model.Product);
+            Assert.Equal(TaltezoProduct.DPS232, model.Product);
 
             ConfigurationNode iala = Find(model.Nodes, "Sensors.DGNSS.IALA");
             Assert.Equal(300.0, iala.StorageContainer.GetDouble("Frequency"));

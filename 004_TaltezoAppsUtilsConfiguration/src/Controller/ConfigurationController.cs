@@ -40,7 +40,6 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             foreach (ISubController screen in _screens.Values)
             {
                 screen.QueryInterface = this;
-                screen.OperatingSystem = EngineNetworkInterfaceMapper.EOS.Standard;
                 screen.NavEngineIsRemote = true;
                 screen.DataChanged += OnScreenDataChanged;
                 screen.RequestLock += (sender, e) => _view.Enabled = !e.LockApplication;
@@ -62,7 +61,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
 
         public bool IsConfigurationDirty
         {
-            get { return _dirty || _shown.Values.Any(node => node.StorageContainer != null && node.StorageContainer.HasChanged); }
+            get { return _dirty; }
         }
 
         /// <summary>
@@ -119,7 +118,11 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             _view.ConfigurationTime = _model.ConfigurationTime;
             _view.Product = _model.Product;
             foreach (ISubController screen in _screens.Values)
+            {
                 screen.Product = _model.Product;
+                screen.OperatingSystem = _model.OperatingSystem;
+                screen.ValidNetworkInterfaceMapper = _model.InterfacesMapped;
+            }
             SetDirty(false);
             return true;
         }
@@ -130,16 +133,18 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
         /// </summary>
         public void ShowPage(ConfigurationNode node)
         {
+            if (_current != null)
+            {
+                _current.PrepareForSave(_shown[_current].StorageContainer, Externals(_shown[_current]), SaveReason.ControllerChanged);
+                _current.HideView();
+                _current = null;
+                _view.ShowPage(null);
+            }
             ISubController screen;
             if (node == null || node.StorageContainer == null || !_screens.TryGetValue(node.Identifier, out screen))
             {
                 _view.StatusBarMessage = node == null ? string.Empty : node.DisplayName + ": no screen";
                 return;
-            }
-            if (_current != null)
-            {
-                _current.PrepareForSave(_shown[_current].StorageContainer, Externals(_shown[_current]), SaveReason.ControllerChanged);
-                _current.HideView();
             }
             _view.ShowPage(screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name)));
             _shown[screen] = node;

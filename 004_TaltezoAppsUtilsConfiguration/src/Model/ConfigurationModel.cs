@@ -10,6 +10,7 @@ using Taltezo.HmiLib.Utils;
 using Taltezo.HmiLib.VesselShape.Common.Utility;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Configuration.Configlib;
+using Taltezo.Services.Conversion;
 using Taltezo.Services.Utils;
 
 namespace Taltezo.Apps.Utils.Configuration.Model
@@ -49,6 +50,13 @@ namespace Taltezo.Apps.Utils.Configuration.Model
 
         public bool Connected { get; private set; }
 
+        public EngineNetworkInterfaceMapper.EOS OperatingSystem { get; private set; }
+
+        /// <summary>
+        /// True when the NavEngine's interface names were taken on connecting.
+        /// </summary>
+        public bool InterfacesMapped { get; private set; }
+
         public DateTime ConfigurationTime { get; private set; }
 
         public IList<ConfigurationNode> Nodes { get; private set; }
@@ -62,10 +70,13 @@ namespace Taltezo.Apps.Utils.Configuration.Model
             IPAddress ip;
             if (Connected || !IPAddress.TryParse(address, out ip))
                 return false;
-            string reported = null;
+            string reported = null, os = null;
             ICDConnectState state = TaltezoICD.BeginTransaction(address, port);
             bool answers = TaltezoICD.SendPing(state, ICD_TIMEOUT)
-                && TaltezoICD.SendInfo(TaltezoICD.ICDInfoType.PRODUCT, state, ICD_TIMEOUT, out reported);
+                && TaltezoICD.SendInfo(TaltezoICD.ICDInfoType.PRODUCT, state, ICD_TIMEOUT, out reported)
+                && TaltezoICD.SendInfo(TaltezoICD.ICDInfoType.OS, state, ICD_TIMEOUT, out os);
+            if (answers)
+                InterfacesMapped = MapInterfaces(state);
             TaltezoICD.EndTransaction(state);
             if (!answers)
                 return false;
@@ -76,9 +87,27 @@ namespace Taltezo.Apps.Utils.Configuration.Model
             Port = port;
             TaltezoProduct engineProduct = TaltezoProductUtils.Parse(reported);
             Product = engineProduct != TaltezoProduct.Unknown ? engineProduct : product;
+            EngineNetworkInterfaceMapper.EOS engineOs;
+            OperatingSystem = Enum.TryParse(os, true, out engineOs) ? engineOs : EngineNetworkInterfaceMapper.EOS.Standard;
             NavEngineConnection.CommandIF = port;
             Connected = true;
             return true;
+        }
+
+        /// <summary>
+        /// Takes the NavEngine's interface names (serial and Ethernet lists) for the screens.
+        /// </summary>
+        private static bool MapInterfaces(ICDConnectState state)
+        {
+            try
+            {
+                NavEngineInterfaceMapper.InitializeOnline(state);
+                return true;
+            }
+            catch (NavEngineNetworkInterfaceMapperException)
+            {
+                return false;
+            }
         }
 
         public void Disconnect()
@@ -122,14 +151,20 @@ namespace Taltezo.Apps.Utils.Configuration.Model
         {
             ConfigurationManagement.SaveMapping(_mapping, _configuration.RootContext, Nodes, _namespaces, _configuration);
             var changes = new List<StorageChangeDescriptor>();
-            var seen = new HashSet<IStorageContainer>();
+            var seen = new HashSet<object>();
             foreach (ConfigurationNode node in Nodes)
                 CollectChanges(node, node.DisplayName, changes, seen);
             return changes;
         }
 
-        private static void CollectChanges(ConfigurationNode node, string path, IList<StorageChangeDescriptor> changes, ISet<IStorageContainer> seen)
+        /// <summary>
+        /// Walks the pages, their children and their external nodes (which may refer back to
+        /// their own page) once each, and each storage container once.
+        /// </summary>
+        private static void CollectChanges(ConfigurationNode node, string path, IList<StorageChangeDescriptor> changes, ISet<object> seen)
         {
+            if (!seen.Add(node))
+                return;
             if (node.StorageContainer != null && seen.Add(node.StorageContainer))
             {
                 foreach (IStorageParameter parameter in node.StorageContainer.Parameters)
