@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
@@ -209,6 +210,26 @@ namespace Taltezo.ClientConfiguration.Tests
             {
                 System.Environment.CurrentDirectory = workingDirectory;
             }
+        }
+
+        [Fact]
+        public void StatisticsSwitchedOffAreSavedAsAZeroFileLength()
+        {
+            ConfigurationStorageContainer statistics = Container("Statistics", "MaxTime", "60", "History", "10", "Period", "5");
+            Dictionary<string, IStorageContainer> externals = new Dictionary<string, IStorageContainer>();
+            externals.Add("InputInterfaces", Container("InputInterfaces"));
+            StatisticsView view = new StatisticsView();
+            StatisticsController controller = new StatisticsController(view, new StatisticsModel());
+
+            Assert.Same(view, controller.PrepareForView(statistics, externals, null));
+            Assert.True(view.StatisticsEnabled.Value);
+            Assert.Equal(60, view.MaxFileLength.Value);
+
+            view.StatisticsEnabled.Value = false;
+            view.MaxHistoryLength.Value = 20;
+            Assert.True(controller.PrepareForSave(statistics, externals, SaveReason.ForApply));
+            Assert.Equal(0, statistics.GetInteger("MaxTime"));
+            Assert.Equal(20, statistics.GetInteger("History"));
         }
     }
 }
