@@ -158,12 +158,12 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
                 // InOut.
                 switch (value)
                 {
-                    case UdpPortSetup.EUdpType.BROADCAST_OUTPUT:
-                    case UdpPortSetup.EUdpType.MULTICAST_OUTPUT:
+                    case UdpPortSetup.EUdpType.BROADCAST_TX:
+                    case UdpPortSetup.EUdpType.MULTICAST_TX:
                         LocalPort.Value = "any";
                         break;
-                    case UdpPortSetup.EUdpType.BROADCAST_INPUT:
-                    case UdpPortSetup.EUdpType.MULTICAST_INPUT:
+                    case UdpPortSetup.EUdpType.BROADCAST_RX:
+                    case UdpPortSetup.EUdpType.MULTICAST_RX:
                         RemotePort.Value = "any";
                         break;
                     case UdpPortSetup.EUdpType.UNICAST:
@@ -237,10 +237,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             switch (Type)
             {
                 case NetworkType.Multicast:
-                    direction = (NetworkDirection == NetworkDirection.In) ? UdpPortSetup.EUdpType.MULTICAST_INPUT : UdpPortSetup.EUdpType.MULTICAST_OUTPUT;
+                    direction = (NetworkDirection == NetworkDirection.In) ? UdpPortSetup.EUdpType.MULTICAST_RX : UdpPortSetup.EUdpType.MULTICAST_TX;
                     break;
                 case NetworkType.Broadcast:
-                    direction = (NetworkDirection == NetworkDirection.In) ? UdpPortSetup.EUdpType.BROADCAST_INPUT : UdpPortSetup.EUdpType.BROADCAST_OUTPUT;
+                    direction = (NetworkDirection == NetworkDirection.In) ? UdpPortSetup.EUdpType.BROADCAST_RX : UdpPortSetup.EUdpType.BROADCAST_TX;
                     break;
                 case NetworkType.Unicast:
                     direction = UdpPortSetup.EUdpType.UNICAST;
@@ -281,8 +281,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
                     if (!IPAddressUtil.IsBroadcastAddress(address))
                     {
                         var type = NetworkDirection == NetworkDirection.Out
-                                       ? UdpPortSetup.EUdpType.BROADCAST_OUTPUT
-                                       : UdpPortSetup.EUdpType.BROADCAST_INPUT;
+                                       ? UdpPortSetup.EUdpType.BROADCAST_TX
+                                       : UdpPortSetup.EUdpType.BROADCAST_RX;
                         var eventArgs = new RequestDefaultIpAddressEventArgs(type);
                         OnRequestDefaultIpAddress(eventArgs);
                         txtIpAddress.Text = eventArgs.DefaultIpAddress;
@@ -293,8 +293,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
                     if (!IPAddressUtil.IsMulticastAddress(address))
                     {
                         var type = NetworkDirection == NetworkDirection.Out
-                                       ? UdpPortSetup.EUdpType.MULTICAST_OUTPUT
-                                       : UdpPortSetup.EUdpType.MULTICAST_INPUT;
+                                       ? UdpPortSetup.EUdpType.MULTICAST_TX
+                                       : UdpPortSetup.EUdpType.MULTICAST_RX;
                         var eventArgs = new RequestDefaultIpAddressEventArgs(type);
                         OnRequestDefaultIpAddress(eventArgs);
                         txtIpAddress.Text = eventArgs.DefaultIpAddress;

@@ -1,5 +1,6 @@
 using System;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
+using Taltezo.HmiLib.Network;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.EventArgument
 {
@@ -17,5 +18,12 @@ namespace Taltezo.ClientConfiguration.Windowed.View.EventArgument
         public NetworkType OldValue { get; private set; }
 
         public NetworkType NewValue { get; private set; }
+
+        public EthernetTransferTypeChangedEventArgs(UdpPortSetup.EUdpType type)
+        {
+            Type = type;
+        }
+
+        public UdpPortSetup.EUdpType Type { get; private set; }
     }
 }

@@ -6,6 +6,7 @@ using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Interface;
+using Taltezo.HmiLib.Network;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.MRU;
 using Taltezo.Services.Utils;
@@ -48,7 +49,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             _view.InterfaceValidationRequest += OnInterfaceValidationRequest;
             _view.InterfaceChanged += OnInterfaceChanged;
             _view.DgnssFormatChanged += OnInterfaceChanged;
-            _view.RequestDefaultIpAddress += (s, e) => e.DefaultIpAddress = _model.CreateValidDefaultEthernetAddress(e.ProtocolType);
+            _view.RequestDefaultIpAddress += (s, e) => e.DefaultIpAddress = _model.CreateValidDefaultEthernetAddress(
+                UdpPortSetup.IsBroadCast(e.ProtocolType) ? NetworkType.Broadcast : UdpPortSetup.IsMulticast(e.ProtocolType) ? NetworkType.Multicast : NetworkType.Unicast);
         }
 
         public ICommunicationView View { get { return _view; } }
