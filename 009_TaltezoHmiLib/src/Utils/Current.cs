@@ -4,7 +4,7 @@ using Taltezo.Services.i18n;
 namespace Taltezo.Services.Conversion
 {
     /// <summary>
-    /// Formats values that have the dimension of electric current (analog output ports).
+    /// Parses and formats values that have the dimension of electric current (analog ports).
     /// </summary>
     public static class Current
     {
@@ -20,6 +20,22 @@ namespace Taltezo.Services.Conversion
                 return Strings.FormatNaN(format);
             }
             return ENFormat.DoubleToString(useMilliAmpere ? current * 1000.0 : current, format);
+        }
+
+        /// <returns>The current in A, or double.NaN for empty text</returns>
+        public static double ParseCurrent(string candidate, bool valueInMilliAmpere)
+        {
+            if (String.IsNullOrEmpty(candidate))
+            {
+                return Double.NaN;
+            }
+            double value = ENFormat.StringToDouble(candidate);
+            return valueInMilliAmpere ? value / 1000.0 : value;
+        }
+
+        public static String Unit(double current, bool useMilliAmpere)
+        {
+            return useMilliAmpere ? "mA" : "A";
         }
     }
 }

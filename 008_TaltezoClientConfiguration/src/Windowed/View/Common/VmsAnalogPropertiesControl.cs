@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Taltezo.HmiLib.Network;
 using Taltezo.Services;
+using Conversion = Taltezo.Services.Conversion;
 
 #endregion
 
