@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View;
@@ -124,6 +126,61 @@ namespace Taltezo.ClientConfiguration.Tests
             ((ComboBox)view.Controls.Find("cmbSearchMode", true)[0]).SelectedItem = RtkSearchMode.FAST;
             Assert.True(controller.PrepareForSave(rtk, null, SaveReason.ForApply));
             Assert.Equal(2, rtk.GetInteger("SearchMode"));
+        }
+
+        [Fact]
+        public void DataPoolUdpAddressEditedInTheViewIsSavedAndAnAddressThatDoesNotParseIsRefused()
+        {
+            ConfigurationStorageContainer dataPool = Container("DataPool", "Name", "Pool", "EtherDevice", "eth0", "UdpAddress", "239.0.0.1", "UdpPort", "5000");
+            DataPoolView view = new DataPoolView();
+            DataPoolController controller = new DataPoolController(view, new DataPoolModel());
+
+            Assert.Same(view, controller.PrepareForView(dataPool, null, null));
+            Assert.Equal("239.0.0.1", view.UdpAddress);
+            Assert.StartsWith("LAN2", view.NetworkInterface);
+
+            view.UdpAddress = "239.0.0.2";
+            Assert.True(controller.PrepareForSave(dataPool, null, SaveReason.ForApply));
+            Assert.Equal("239.0.0.2", dataPool.GetString("UdpAddress"));
+
+            view.UdpAddress = "239.0.0.x";
+            Assert.False(controller.PrepareForSave(dataPool, null, SaveReason.ForApply));
+            Assert.Equal("239.0.0.2", dataPool.GetString("UdpAddress"));
+        }
+
+        [Fact]
+        public void HelideckLightStatePickedInTheViewIsStoredByName()
+        {
+            ConfigurationStorageContainer lights = Container("HelideckLights", "OpState", "Red");
+            HelideckLightView view = new HelideckLightView();
+            HelideckLightController controller = new HelideckLightController(new HelideckLightModel(), view);
+
+            Assert.Same(view, controller.PrepareForView(lights, null, new Dictionary<string, ConfigurationPanelSpecification>()));
+            Assert.Equal(HelideckLightOperationState.Red, view.OperationState);
+
+            view.OperationState = HelideckLightOperationState.Auto;
+            Assert.True(controller.PrepareForSave(lights, null, SaveReason.ForApply));
+            Assert.Equal("Auto", lights.GetString("OpState"));
+        }
+
+        [Fact]
+        public void TargetProcessingKeepsAFixedHeightAidingSetInAdvancedConfigurationAndSavesTheOtherFields()
+        {
+            ConfigurationStorageContainer targets = Container("Targets", "RelPosTimeout", "8", "RelListTimeout", "1800");
+            ConfigurationStorageContainer processing = Container("Processing", "HeightAidingMode", "1", "AidedHeight", "12.0", "ElevationMask", "10.0");
+            targets.AddChildContainer(processing);
+            TargetProcessingView view = new TargetProcessingView();
+            TargetProcessingController controller = new TargetProcessingController(new TargetProcessingModel(), view);
+
+            Assert.Same(view, controller.PrepareForView(processing, null, null));
+            Assert.Equal(HeightAidingType.Fixed, view.HeightAidingMode);
+
+            view.ElevationMask = 15.0;
+            view.ValidTimeOut = 20.0;
+            Assert.True(controller.PrepareForSave(processing, null, SaveReason.ForApply));
+            Assert.Equal(1, processing.GetInteger("HeightAidingMode"));
+            Assert.Equal(15.0, processing.GetDouble("ElevationMask"));
+            Assert.Equal(20.0, targets.GetDouble("RelPosTimeout"));
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using Config;
+using static Taltezo.Services.Configuration.Configlib.Config;
 using Taltezo.Services.Configuration.Configlib;
 using Xunit;
 
@@ -11,6 +11,7 @@ namespace Taltezo.Tests
     /// The configuration tree behind ConfigContext, ConfigParam and ConfigMetaInfo. The tree calls
     /// are those the managed Config front end makes (it is not in the build yet).
     /// </summary>
+    [Collection("Configlib")]
     public class NativeConfiglibTests
     {
         [DllImport("swlibDLL.dll")] static extern IntPtr ConfiglibDLLConfig_Open(string file);
