@@ -231,5 +231,26 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(0, statistics.GetInteger("MaxTime"));
             Assert.Equal(20, statistics.GetInteger("History"));
         }
+
+        [Fact]
+        public void DarpsIdentifierAndAnchorPointsEditedInTheViewAreSavedToTheirContainers()
+        {
+            ConfigurationStorageContainer darps = Container("Darps", "OwnDarpsID", "5", "MonitoringPoint", "1", "Number", "1", "Location", "0");
+            ConfigurationStorageContainer anchors = Container("Anchors", "MonitoringPoint1", "2", "MonitoringPoint2", "3");
+            Dictionary<string, IStorageContainer> externals = new Dictionary<string, IStorageContainer>();
+            externals.Add("AnchorPoints", anchors);
+            DarpsView view = new DarpsView();
+            DarpsController controller = new DarpsController(new DarpsModel(), view);
+
+            Assert.Same(view, controller.PrepareForView(darps, externals, null));
+            Assert.Equal((ushort)5, view.Identifier.Value);
+            Assert.Equal(2, view.AnchorPoint1.Value);
+
+            view.Identifier.Value = 7;
+            view.AnchorPoint2.Value = 4;
+            Assert.True(controller.PrepareForSave(darps, externals, SaveReason.ForApply));
+            Assert.Equal(7, darps.GetInteger("OwnDarpsID"));
+            Assert.Equal(4, anchors.GetInteger("MonitoringPoint2"));
+        }
     }
 }
