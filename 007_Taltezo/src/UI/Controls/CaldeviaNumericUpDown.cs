@@ -84,13 +84,16 @@ namespace Taltezo.UI.Controls
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            readOnlyTextBox.Size = this.Size;
+            // Mono resizes the control inside the base constructor, before the overlay exists.
+            if (readOnlyTextBox != null)
+                readOnlyTextBox.Size = this.Size;
         }
 
         protected override void OnMove(EventArgs e)
         {
             base.OnMove(e);
-            readOnlyTextBox.Location = this.Location;
+            if (readOnlyTextBox != null)
+                readOnlyTextBox.Location = this.Location;
         }
 
         protected override void OnValueChanged(EventArgs e)
