@@ -1,4 +1,14 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Taltezo.ClientConfiguration.Windowed.Controller;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model;
+using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.View;
 using Taltezo.HmiLib.VesselShape.Common;
+using Taltezo.HmiLib.VesselShape.Model;
+using Taltezo.Services.Utils;
 using Xunit;
 
 namespace Taltezo.ClientConfiguration.Tests
@@ -36,6 +46,60 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(2f, sizeBack.Length, 3);
             Assert.Equal(1f, sizeBack.Width, 3);
             Assert.Equal(0.5f, sizeBack.Height, 3);
+        }
+    
+        private static ConfigurationStorageContainer Container(string name, params string[] nameValuePairs)
+        {
+            ConfigurationStorageContainer container = new ConfigurationStorageContainer(name);
+            for (int i = 0; i < nameValuePairs.Length; i += 2)
+            {
+                container.AddParameter(new ConfigurationParameter(nameValuePairs[i], nameValuePairs[i + 1]));
+            }
+            return container;
+        }
+
+        [Fact]
+        public void AMonitoringPointPositionEditedInTheGridIsSavedToItsContainer()
+        {
+            ConfigurationStorageContainer vessel = Container("Vessel", "LOA", "100", "Beam", "20", "Height", "10",
+                "ShapeFormat", "Basic", "Shape", "Ship", "NavRef", "0.0 0.0 0.0");
+            ConfigurationStorageContainer points = Container("MonitoringPoints");
+            ConfigurationStorageContainer point = Container("Mp1", "Location", "10.0 2.0 -3.0", "Name", "Bridge");
+            points.AddChildContainer(point);
+            Dictionary<string, IStorageContainer> externals = new Dictionary<string, IStorageContainer>
+            {
+                { "VesselGeometry", vessel }, { "SensorGeometry", Container("Sensors") }
+            };
+            MonitoringPointView view = new MonitoringPointView();
+            MonitoringPointController controller = new MonitoringPointController(view, new MonitoringPointModel());
+            controller.Product = TaltezoProduct.Seapath330;
+
+            Assert.Same(view, controller.PrepareForView(points, externals, new Dictionary<string, ConfigurationPanelSpecification>()));
+            controller.ShowView();
+            DataGridView grid = (DataGridView)view.Controls.Find("monitoringPointGrid", true)[0];
+            Assert.Equal(1, grid.Rows.Count);
+            Assert.Equal("Bridge", grid.Rows[0].Cells["mpNameColumn"].Value);
+            Assert.Equal(10f, (float)grid.Rows[0].Cells["mpPositionXColumn"].Value, 3);
+
+            // The user types a new X into the grid and leaves the cell.
+            DataGridViewCell x = grid.Rows[0].Cells["mpPositionXColumn"];
+            x.Value = 12.5f;
+            typeof(DataGridView).GetMethod("OnCellEndEdit", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(x.ColumnIndex, 0) });
+
+            Assert.True(controller.PrepareForSave(points, externals, SaveReason.ForApply));
+            Assert.Equal("12.5 2 -3", Normalised(point.GetString("Location")));
+            Assert.Equal("Bridge", point.GetString("Name"));
+        }
+
+        private static string Normalised(string location)
+        {
+            string[] parts = location.Split(' ');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                parts[i] = double.Parse(parts[i], System.Globalization.CultureInfo.InvariantCulture).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
+            return string.Join(" ", parts);
         }
     }
 }
