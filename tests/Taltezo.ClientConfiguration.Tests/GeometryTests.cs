@@ -5,9 +5,14 @@ using Taltezo.ClientConfiguration.Windowed.Controller;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Model;
+using Taltezo.Services.Conversion;
+using Taltezo.Services.GeoLib;
+using Taltezo.UI.Controls.Wizard;
 using Taltezo.Services.Utils;
 using Xunit;
 
@@ -90,6 +95,60 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.True(controller.PrepareForSave(points, externals, SaveReason.ForApply));
             Assert.Equal("12.5 2 -3", Normalised(point.GetString("Location")));
             Assert.Equal("Bridge", point.GetString("Name"));
+        }
+
+        [Fact]
+        public void TheMruMountingWizardGivesTheMainOrientationTurnedByTheOffsetsAndKeepsTheMainRotationInItsModel()
+        {
+            AutomountView view = new AutomountView(TaltezoProduct.Seapath330, 3, new EulerAngles(0.0, 0.0, Units.DegToRad(90.0)), IMUType.MRU_3);
+            // The model is internal to 008; the MRU geometry controller creates it for the MRU being mounted.
+            IAutomountModel model = (IAutomountModel)System.Activator.CreateInstance(
+                typeof(AutomountController).Assembly.GetType("Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation.AutomountModel"), 3);
+            AutomountController controller = new AutomountController(view, model);
+            AutomountController.AutomountResult? result = null;
+            Panel host = new Panel { Size = new System.Drawing.Size(600, 400) };
+            controller.Run(host, r => result = r, () => { });
+            Wizard wizard = (Wizard)view.Controls[0];
+            Assert.Equal(0u, view.CurrentPage);
+
+            wizard.Move(StepDirection.Next);                 // the main orientation page is left
+            Assert.Equal(1u, view.CurrentPage);
+            Assert.Equal(90.0, Units.RadToDeg(model.MainRotYaw), 3);
+            Assert.Equal(90.0, Units.RadToDeg(view.MountAngYaw), 3);
+
+            // The user enters a yaw offset of 2 degrees (validation recomputes the mounting angles).
+            TextBox yawOffset = FindOffsetBoxes(view)[2];
+            yawOffset.Text = "2.0";
+            view.ComputeMountingAngles();
+            wizard.Move(StepDirection.Next);                 // finish
+
+            Assert.True(result.HasValue);
+            Assert.Equal(3, result.Value.id);
+            Assert.Equal(92.0, Units.RadToDeg(result.Value.yaw), 3);
+            Assert.Equal(0.0, Units.RadToDeg(result.Value.roll), 3);
+            Assert.Equal(0.0, Units.RadToDeg(result.Value.pitch), 3);
+            Assert.Equal(92.0, Units.RadToDeg(model.MountAngYaw), 3);
+            Assert.Empty(host.Controls);
+        }
+
+        /// <summary>The roll, pitch and yaw offset boxes of the misalignment page, in that order.</summary>
+        private static List<TextBox> FindOffsetBoxes(Control parent)
+        {
+            List<TextBox> boxes = new List<TextBox>();
+            foreach (Control c in parent.Controls)
+            {
+                if (c is TableLayoutPanel)
+                {
+                    foreach (Control cell in c.Controls)
+                        if (cell is TextBox)
+                            boxes.Add((TextBox)cell);
+                }
+                else
+                {
+                    boxes.AddRange(FindOffsetBoxes(c));
+                }
+            }
+            return boxes;
         }
 
         private static string Normalised(string location)
