@@ -11,6 +11,7 @@ namespace Taltezo.HmiLib.Network
         Unknown,
         MinMax,
         Function,
+        NORMALIZED = 4,
     }
 
     /// <summary>
@@ -23,7 +24,8 @@ namespace Taltezo.HmiLib.Network
         Current,
         Voltage,
         Temperature = 4,
-        mBar = 8
+        mBar = 8,
+        RTMas = 16
     }
     /// <summary>
     /// Port settings; Direction is read-only and set by the implementation.

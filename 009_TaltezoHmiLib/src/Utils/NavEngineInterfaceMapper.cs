@@ -359,6 +359,13 @@ namespace Taltezo.HmiLib.Utils {
         }
 
         /// <summary>
+        /// True when the interface mapping table names at least one serial port.
+        /// </summary>
+        public bool HasSerialPorts {
+            get { return GetSerialLogicalNames(false).Length > 0; }
+        }
+
+        /// <summary>
         /// This method compiles all logical names of serial port interfaces from the interface mapping table.
         /// </summary>
         /// <param name="includeNone">Include a default 'NONE' interface in the output.</param>

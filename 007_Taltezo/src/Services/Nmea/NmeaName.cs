@@ -45,7 +45,10 @@ namespace Taltezo.Services.Nmea
 		None	= 0x0000,
 		Press	= 0x0001,
 		Temp	= 0x0002,
-		Hum		= 0x0004
+		Hum		= 0x0004,
+		ROLL	= 0x0008,
+		PITCH	= 0x0010,
+		INSMANLINE = 0x0020
 
 	}
 }

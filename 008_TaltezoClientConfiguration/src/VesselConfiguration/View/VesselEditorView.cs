@@ -1082,7 +1082,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
         private void VesselConfigurationEditorView_Resize (object sender, System.EventArgs e)
         {
             //  because: http://stackoverflow.com/questions/441704/c-sharp-windows-forms-what-are-common-pitfalls-when-designing-form-and-controls
-            SplitContainerFix.FixSplitContainers(this);
+            Taltezo.Extensions.SplitContainerFix.FixSplitContainers(this);
         }
         #endregion
     }

@@ -8,6 +8,18 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
     public static class EquipmentModelObjectFactory
     {
         /// <summary>
+        /// Takes the type as the configuration stores it (the member name, any letter case); null for
+        /// a name that is no equipment type.
+        /// </summary>
+        public static IEquipmentModelObject CreateEquipment(string type, string contextName)
+        {
+            EquipmentType equipmentType;
+            if (!System.Enum.TryParse(type, true, out equipmentType))
+                return null;
+            return CreateEquipment(equipmentType, contextName);
+        }
+
+        /// <summary>
         /// Returns null for a type that has no model object of its own (crane, secondary antenna).
         /// </summary>
         public static IEquipmentModelObject CreateEquipment(EquipmentType type, string contextName)

@@ -738,7 +738,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                         eq = EquipmentModelObjectFactory.CreateEquipment(devType, storageContainer.Identifier);
 
                         if (eq != null && 
-                            eq.EquipmentType == EquipmentType.DGNSS_ANTENNA &&
+                            eq.EquipmentType == EquipmentType.DgnssAntenna &&
                             eq.Load(storageContainer, null))
                         {
                             // Only DGNSS antennas that load are listed. A repeated Id makes Add
