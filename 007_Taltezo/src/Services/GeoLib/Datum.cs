@@ -240,6 +240,19 @@ namespace Taltezo.Services.GeoLib
 					return readable ? "Aratu Santos" : "ARATU_SANTOS";
 				case DatumType.SIRGAS2000:
 					return "SIRGAS2000";
+				case DatumType.PZ90:
+					return "PZ90";
+				case DatumType.AGD84:
+					return "AGD84";
+				case DatumType.ainABC:
+				case DatumType.ainCLL:
+				case DatumType.ainDGR:
+				case DatumType.ainJKL:
+				case DatumType.ainM02:
+				case DatumType.ainSGL:
+				case DatumType.ainUSA:
+					// The readable name is the datum's three-letter code, e.g. "ABC" for ainABC.
+					return readable ? datum.ToString().Substring(3) : datum.ToString();
 				case DatumType.Unknown:
 					return "Unknown";
 			}

@@ -18,6 +18,17 @@ namespace Taltezo.Services.GeoLib
     ARATU_ES,
     ARATU_SANTOS,
     SIRGAS2000,
-    CONSISTENCY_CHECK
+    CONSISTENCY_CHECK,
+    // Datums that the configuration can choose for output; they follow CONSISTENCY_CHECK so that
+    // its value still matches the native library.
+    PZ90,
+    AGD84,
+    ainABC,
+    ainCLL,
+    ainDGR,
+    ainJKL,
+    ainM02,
+    ainSGL,
+    ainUSA
   }
 }
