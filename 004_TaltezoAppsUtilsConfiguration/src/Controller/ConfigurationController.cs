@@ -146,10 +146,13 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
                 _view.StatusBarMessage = node == null ? string.Empty : node.DisplayName + ": no screen";
                 return;
             }
+            // Filling the screen with the stored values is no change.
+            bool dirty = _dirty;
             _view.ShowPage(screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name)));
             _shown[screen] = node;
             _current = screen;
             screen.ShowView();
+            SetDirty(dirty);
             _view.StatusBarMessage = node.DisplayName;
         }
 
