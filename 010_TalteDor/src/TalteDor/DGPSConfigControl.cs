@@ -35,6 +35,7 @@ namespace TalteDor
             this.flowLayout.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.panelBeacon = new System.Windows.Forms.Panel();
             this.panelBeacon.Name = "panelBeacon";
+            this.panelBeacon.Size = new System.Drawing.Size(4, 4);
             this.buttonAutomaticTune = new System.Windows.Forms.Button();
             this.buttonAutomaticTune.Name = "buttonAutomaticTune";
             this.buttonAutomaticTune.Text = "Automatic Tune";
@@ -67,6 +68,7 @@ namespace TalteDor
             this.buttonManualTune.AutoSize = true;
             this.panelStatus = new System.Windows.Forms.Panel();
             this.panelStatus.Name = "panelStatus";
+            this.panelStatus.Size = new System.Drawing.Size(4, 4);
             this.labelStatus = new System.Windows.Forms.Label();
             this.labelStatus.Name = "labelStatus";
             this.labelStatus.Text = "Status";
@@ -77,12 +79,17 @@ namespace TalteDor
             this.Controls.Add(this.flowLayout);
             this.flowLayout.Controls.Add(this.panelBeacon);
             this.flowLayout.Controls.Add(this.buttonAutomaticTune);
+            this.flowLayout.Controls.Add(new Label { Text = "Region", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxRegion);
+            this.flowLayout.Controls.Add(new Label { Text = "Country", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxCountry);
+            this.flowLayout.Controls.Add(new Label { Text = "Station", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxStation);
             this.flowLayout.Controls.Add(this.buttonTuneName);
             this.flowLayout.Controls.Add(this.buttonTuneDatabase);
+            this.flowLayout.Controls.Add(new Label { Text = "Manual Freq", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxManualFreq);
+            this.flowLayout.Controls.Add(new Label { Text = "Manual MSK", AutoSize = true });
             this.flowLayout.Controls.Add(this.comboBoxManualMSK);
             this.flowLayout.Controls.Add(this.buttonManualTune);
             this.flowLayout.Controls.Add(this.panelStatus);

@@ -97,12 +97,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             if (!containerValid)
               continue;
 
-            if (udpPortSetup.UdpType == UdpPortSetup.EUdpType.Multicast || udpPortSetup.UdpType == UdpPortSetup.EUdpType.Broadcast)
+            if (UdpPortSetup.IsMulticast(udpPortSetup.UdpType) || UdpPortSetup.IsBroadCast(udpPortSetup.UdpType))
             {
               udpPortSetup.RemoteIp = Regex.Replace(ip, PATTERN, ".255");
               parameter.Value = udpPortSetup.ToConfigString();
             }
-            else if (udpPortSetup.UdpType == UdpPortSetup.EUdpType.Unicast)
+            else if (udpPortSetup.UdpType == UdpPortSetup.EUdpType.UNICAST)
             {
               Match match = Regex.Match(udpPortSetup.RemoteIp, PATTERN);
               if (match.Success)

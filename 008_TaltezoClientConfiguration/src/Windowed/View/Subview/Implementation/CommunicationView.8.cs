@@ -132,11 +132,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          ISharedProperties si = SelectedInterface;
          var tos = new DataSourceRequestEventArgs(si, DataSourceType.TelegramOption);
          OnDataSourceRequest(tos);
-         if (tos.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptions))
+         if (tos.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptionsNavEngine))
          {
             var telOutPro = si as TelegramOutProperties;
             _telegramOutControl.OptionsDataSource = tos.DataSource;
-            _telegramOutControl.UpdateOptions(CleanOptions(telOutPro.Options.Value, tos.DataSource));
+            _telegramOutControl.UpdateOptions(CleanOptions(telOutPro.OptionsNavEngine.Value, tos.DataSource));
             _telegramOutControl.OptionsEnabled = true;
          }
          else
@@ -151,12 +151,12 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       /// first. Example: options 0b0111 with keys 0b0001 and 0b0100 gives 0b0101; an empty data
       /// source gives None.
       /// </summary>
-      private static TelegramOutProperties.TelegramOutOptions CleanOptions(TelegramOutProperties.TelegramOutOptions options, IDictionary<object, string> cleanList)
+      private static TelegramOutProperties.TelegramOutOptionsNavEngine CleanOptions(TelegramOutProperties.TelegramOutOptionsNavEngine options, IDictionary<object, string> cleanList)
       {
-         var flags = TelegramOutProperties.TelegramOutOptions.None;
+         var flags = TelegramOutProperties.TelegramOutOptionsNavEngine.None;
          foreach (var option in cleanList.Keys)
          {
-            flags |= (TelegramOutProperties.TelegramOutOptions)option;
+            flags |= (TelegramOutProperties.TelegramOutOptionsNavEngine)option;
          }
          return options & flags;
       }
@@ -178,7 +178,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                {
                   var td = ea.Interface as TelegramOutProperties;
 
-                  _telegramOutControl.ReleaseAdvancedSettings(td.AllowUserEdit, td.Output.Value, td.NmeaMessage.Value, td.Options.Value);
+                  _telegramOutControl.ReleaseAdvancedSettings(td.AllowUserEdit, td.Output.Value, td.NmeaMessage.Value, td.OptionsNavEngine.Value);
                }
                ConfigurationChanged(this, EventArgs.Empty);
             }
@@ -370,7 +370,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             {
                // Applies the same rule as InitializeDgnssDetailProperties: no GGA interval for
                // multicast or broadcast.
-               _dgnssControl.ShowGgaInterval = udpPort.UdpType != UdpPortSetup.EUdpType.MULTICAST && udpPort.UdpType != UdpPortSetup.EUdpType.BROADCAST;
+               _dgnssControl.ShowGgaInterval = !UdpPortSetup.IsMulticast(udpPort.UdpType) && !UdpPortSetup.IsBroadCast(udpPort.UdpType);
             }
          }
       }
@@ -423,14 +423,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                   {
                      return true;
                   }
-                  if (_analogProperties.AnalogType.Value == AnalogPortType.FUNCTION)
+                  if (_analogProperties.AnalogType.Value == AnalogPortType.Function)
                   {
                      if (_analogProperties.Gain.IsDirty || _analogProperties.Offset.IsDirty)
                      {
                         return true;
                      }
                   }
-                  else if (_analogProperties.AnalogType.Value == AnalogPortType.MIN_MAX)
+                  else if (_analogProperties.AnalogType.Value == AnalogPortType.MinMax)
                   {
                      if (_analogProperties.Min.IsDirty || _analogProperties.Max.IsDirty ||
                          _analogProperties.ValueType.IsDirty)
@@ -806,7 +806,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          if (_telegramOutControl.Options.IsDirty && !_telegramOutControl.OptionsHasInvalidValue)
          {
-            to.Options.Value = _telegramOutControl.Options.Value;
+            to.OptionsNavEngine.Value = _telegramOutControl.Options.Value;
             _telegramOutControl.Options.ResetDirtyFlag();
          }
          if (_telegramOutControl.Datum.IsDirty)
@@ -831,7 +831,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          if (_telegramOutControl.IsEventDriven.IsDirty)
          {
-            to.Type.Value = _telegramOutControl.IsEventDriven.Value ? TelegramOutProperties.TelegramType.EVENT_DRIVEN : TelegramOutProperties.TelegramType.CONTINUOUS;
+            to.Type.Value = _telegramOutControl.IsEventDriven.Value ? TelegramOutProperties.TelegramType.EVENT_DRIVEN : TelegramOutProperties.TelegramType.TIMER_DRIVEN;
          }
          if (_telegramOutControl.NMEATimeDecimals.IsDirty)
          {
@@ -1880,7 +1880,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          if (udpPortSetup != null)
          {
             // The GGA interval is hidden for multicast and broadcast UDP.
-            _dgnssControl.ShowGgaInterval = udpPortSetup.UdpType != UdpPortSetup.EUdpType.MULTICAST && udpPortSetup.UdpType != UdpPortSetup.EUdpType.BROADCAST;
+            _dgnssControl.ShowGgaInterval = !UdpPortSetup.IsMulticast(udpPortSetup.UdpType) && !UdpPortSetup.IsBroadCast(udpPortSetup.UdpType);
          }
 
          _dgnssControl.ShowAntenna = !TaltezoProductUtils.IsSeapath(Product);
@@ -2075,10 +2075,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          var toData = new DataSourceRequestEventArgs(telegramOut, DataSourceType.TelegramOption);
          OnDataSourceRequest(toData);
-         if (toData.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptions))
+         if (toData.DataSourceType == typeof(TelegramOutProperties.TelegramOutOptionsNavEngine))
          {
             _telegramOutControl.OptionsDataSource = toData.DataSource;
-            _telegramOutControl.Options.InitialValue = telegramOut.Options.Value;
+            _telegramOutControl.Options.InitialValue = telegramOut.OptionsNavEngine.Value;
             _telegramOutControl.OptionsEnabled = true;
          }
          else
@@ -2190,7 +2190,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             control.DataBits.InitialValue = properties.DataBits.ToString(ENFormat.FrameworkCulture);
             control.StopBits.InitialValue = properties.StopBits.ToString(ENFormat.FrameworkCulture);
             control.EnablePort = false;
-            control.Electric.InitialValue = SerialPortSetup.EElectricalInterface.None;
+            control.Electric.InitialValue = SerialPortSetup.EElectricalInterface.Unknown;
             control.VisibleElectric = false;
             return;
          }
@@ -2263,7 +2263,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          if (!control.CheckNetworkTypeMatch(properties.UdpType))
          {
             ISharedProperties selectedInterface = SelectedInterface;
-            var acea = new RequestPortSetupTranslationEventArgs(selectedInterface);
+            var acea = new RequestPortSetupTranslationEventArgs(selectedInterface, false);
             OnRequestPortSetupTranslation(acea);
 
             control.TypeMismatchError = "Unsupported configuration: " + acea.TranslatedPortString;
@@ -2288,7 +2288,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          _analogProperties.SupportedTypes = properties.SupportedTypes;
          _analogProperties.SupportedValueTypes = properties.SupportedValueTypes;
          _analogProperties.ValueType.InitialValue = properties.ValueType;
-         if (properties.Type == AnalogPortType.FUNCTION)
+         if (properties.Type == AnalogPortType.Function)
          {
             _analogProperties.Gain.InitialValue = properties.Gain;
             _analogProperties.Offset.InitialValue = properties.Offset;
@@ -2436,7 +2436,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          {
             if (item != null && selectedClass != null && ReferenceEquals(item.Tag, selectedClass))
             {
-               var eData = new RequestPortSetupTranslationEventArgs(selectedClass);
+               var eData = new RequestPortSetupTranslationEventArgs(selectedClass, false);
                OnRequestPortSetupTranslation(eData);
                item.SubItems[1].Text = SharedProperties.InterfaceTypeToString(selectedClass.IOType);
                item.SubItems[2].Text = SharedProperties.NetworkDirectionToString(selectedClass.Direction);
@@ -2476,7 +2476,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                }
                else
                {
-                  if (_analogProperties.AnalogType.Value == AnalogPortType.FUNCTION)
+                  if (_analogProperties.AnalogType.Value == AnalogPortType.Function)
                   {
                      returnValue = SeapathAnalogPortSetup.CreateFunctionSetup(_analogProperties.Channel.Value, _analogProperties.Gain.Value, _analogProperties.Offset.Value, _analogProperties.ValueType.Value);
                   }
@@ -2549,7 +2549,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                CheckElectricSetting(port, inputElectricIntf, out changeable);
                if (!changeable)
                {
-                  inputElectricIntf = SerialPortSetup.EElectricalInterface.None;
+                  inputElectricIntf = SerialPortSetup.EElectricalInterface.Unknown;
                }
                returnValue = SerialPortSetup.Create(port, baudRate, parity, dataBits, stopBits, inputElectricIntf);
             }
@@ -2586,7 +2586,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                // Under MRC only the port and IP address come from the controls; protocol,
                // interval, token and variables are carried over from the old setup. An output
                // takes the local port, any other direction the remote port.
-               returnValue = MrcUdpPortSetup.Create(key.PortName, setup.Direction == InterfaceDirection.Output ? localPort : remotePort, setup.Protocol, ipAddress, setup.Interval, setup.Token, setup.Variables);
+               returnValue = MrcUdpPortSetup.Create(key.PortName, setup.Direction == InterfaceDirection.Out ? localPort : remotePort, setup.Protocol, ipAddress, setup.Interval, setup.Token, setup.Variables);
             }
             catch (System.ArgumentException)
             {
@@ -2833,7 +2833,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          // takes precedence over enabled.
          if (row.SubItems.Count >= 6)
          {
-            var eData = new RequestPortSetupTranslationEventArgs(baseList);
+            var eData = new RequestPortSetupTranslationEventArgs(baseList, false);
             OnRequestPortSetupTranslation(eData);
             row.SubItems[0].Text = baseList.DisplayName;
             row.SubItems[1].Text = SharedProperties.InterfaceTypeToString(baseList.IOType);
