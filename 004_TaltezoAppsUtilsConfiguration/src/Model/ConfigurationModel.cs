@@ -30,7 +30,7 @@ namespace Taltezo.Apps.Utils.Configuration.Model
 
         private readonly XPathNavigator _mapping;
         private readonly XmlNamespaceManager _namespaces;
-        private readonly Taltezo.Services.Configuration.Configlib.Config _configuration = ConfigWrapper.Instance;
+        private readonly Config _configuration = ConfigWrapper.Instance;
         private PicdConnectionInfo _connection;
 
         public ConfigurationModel(string mappingFile)
