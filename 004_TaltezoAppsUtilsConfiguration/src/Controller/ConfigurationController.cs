@@ -15,6 +15,7 @@ using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Configuration;
 using Taltezo.Services.Conversion;
+using Taltezo.UI.Controls;
 
 namespace Taltezo.Apps.Utils.Configuration.Controller
 {
@@ -148,12 +149,15 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             }
             // Filling the screen with the stored values is no change.
             bool dirty = _dirty;
-            _view.ShowPage(screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name)));
+            _view.StatusBarMessage = node.DisplayName;
+            CaldeviaUserControl page = screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name));
+            if (page == null)
+                return;
+            _view.ShowPage(page);
             _shown[screen] = node;
             _current = screen;
             screen.ShowView();
             SetDirty(dirty);
-            _view.StatusBarMessage = node.DisplayName;
         }
 
         private static IDictionary<string, IStorageContainer> Externals(ConfigurationNode node)
