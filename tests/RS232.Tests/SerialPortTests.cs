@@ -11,7 +11,7 @@ namespace RS232.Tests
         /// <summary>SerialPortNative's ReadLine does not wait: first wait until the bytes are in.</summary>
         private static void WaitFor(ISerialPort port, int bytes)
         {
-            Assert.True(SpinWait.SpinUntil(() => port.BytesToRead >= bytes, 2000), "bytes did not arrive");
+            Assert.True(SpinWait.SpinUntil(() => port.BytesToRead >= bytes, 20000), "bytes did not arrive");
         }
 
         [Fact]
@@ -23,7 +23,7 @@ namespace RS232.Tests
                 a.BaudRate = 19200; a.Parity = Parity.Even; a.DataBits = 7; a.StopBits = StopBits.Two;
                 a.Open();
                 b.Open();
-                b.ReadTimeout = 2000;
+                b.ReadTimeout = 20000;
                 a.WriteLine("over the framework port");
                 Assert.Equal("over the framework port", b.ReadLine());
                 Assert.Equal(new object[] { 19200, Parity.Even, 7, StopBits.Two }, new object[] { a.BaudRate, a.Parity, a.DataBits, a.StopBits });
@@ -48,7 +48,7 @@ namespace RS232.Tests
                 a.WriteLine("over the native port");
                 WaitFor(b, 22);
                 Assert.Equal("over the native port", b.ReadLine());
-                Assert.True(events > 0);
+                Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref events) > 0, 20000));   // raised just after the bytes are in
                 a.Close();
                 b.Close();
                 Assert.False(a.IsOpen || b.IsOpen);

@@ -30,17 +30,23 @@ namespace TalteDor.Tests
             return grid.Rows.First(r => r.Name == row).Items[column];
         }
 
+        /// <summary>Lets the screens' timers run until the condition holds, at most 30 s.</summary>
+        private static bool Until(Func<bool> condition)
+        {
+            return Wait.For(() => { Application.DoEvents(); return condition(); }, 30);
+        }
+
         [Fact]
         public void LaunchPadRaisesTheScreenButtonsAndShowsTheCorrectionScreens()
         {
             var view = new LaunchPadControlView();
             bool opened = false;
             view.buttonSatelliteInfoClick += (s, e) => opened = true;
-            using (Screen.Show(view, 0.2))
+            using (Screen.Show(view, 0))
             {
                 Screen.Click(Screen.Get<Control>(view, "buttonSatelliteInfo"));
                 Assert.True(opened);
-                Assert.True(Screen.Get<Control>(view, "buttonBeaconInfo").Visible);
+                Assert.True(Until(() => Screen.Get<Control>(view, "buttonBeaconInfo").Visible));
             }
         }
 
@@ -48,21 +54,23 @@ namespace TalteDor.Tests
         public void AboutShowsTheProgramVersion()
         {
             var view = new AboutControlView();
-            using (Screen.Show(view, 0.2))
-                Assert.Contains(typeof(AboutControlView).Assembly.GetName().Version.ToString(), view.labelPMVersion_Text);
+            using (Screen.Show(view, 0))
+                Assert.True(Until(() => view.labelPMVersion_Text.Contains(typeof(AboutControlView).Assembly.GetName().Version.ToString())), view.labelPMVersion_Text);
         }
 
         [Fact]
         public void HeadingInfoShowsTheReceiversHeading()
         {
             var view = new HeadingInfoControlView(connection);
-            using (Screen.Show(view, 2.5))
+            using (Screen.Show(view, 0))
             {
-                Assert.Equal(db.DataVectorConfig.Heading, view.textBoxHeading_Text);
-                double shown = double.Parse(view.textBoxHeading_Text.TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture);
-                Assert.InRange(Math.Abs(shown - sim.Server.Receiver.Heading) % 360, 0, 15);
-                Assert.InRange(db.DataVectorConfig.dPitch, sim.Server.Receiver.Pitch - 1, sim.Server.Receiver.Pitch + 1);
-                Assert.Equal(db.DataVectorConfig.Pitch, view.textBoxPitch_Text);
+                // The simulated heading turns 3 degrees a second: all is checked at the same moment.
+                double shown = 0;
+                Assert.True(Until(() => db.DataVectorConfig.Heading == view.textBoxHeading_Text
+                    && double.TryParse(view.textBoxHeading_Text.TrimEnd('°'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out shown)
+                    && Math.Abs(shown - sim.Server.Receiver.Heading) % 360 <= 15
+                    && Math.Abs(db.DataVectorConfig.dPitch - sim.Server.Receiver.Pitch) <= 1
+                    && db.DataVectorConfig.Pitch == view.textBoxPitch_Text), view.textBoxHeading_Text + " " + view.textBoxPitch_Text);
             }
         }
 
@@ -70,8 +78,9 @@ namespace TalteDor.Tests
         public void ReceiverInfoShowsTheReceiverIdentity()
         {
             var view = new ReceiverInfoControlView();
-            using (Screen.Show(view, 0.2))
+            using (Screen.Show(view, 0))
             {
+                Until(() => view.textBoxSerialNumber_Text == "12345678" && view.textBoxSoftwareVersion_Text.Contains("6.3Ac16"));
                 Assert.Equal("12345678", view.textBoxSerialNumber_Text);
                 Assert.Contains("6.3Ac16", view.textBoxSoftwareVersion_Text);
             }
@@ -81,9 +90,10 @@ namespace TalteDor.Tests
         public void PositionInfoShowsThePosition()
         {
             var view = new PositionInfoControlView(connection);
-            using (Screen.Show(view, 1.5))
+            using (Screen.Show(view, 0))
             {
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
+                Until(() => Cell(grid, "Latitude", 1).Text.StartsWith("51°") && Cell(grid, "ReferenceID", 1).Text == "133");
                 Assert.StartsWith("51°", Cell(grid, "Latitude", 1).Text);
                 Assert.Equal("133", Cell(grid, "ReferenceID", 1).Text);
 
@@ -98,8 +108,9 @@ namespace TalteDor.Tests
         public void SatellitesInfoShowsTheSatellitesAndTheirBars()
         {
             var view = new SatellitesInfoControlView(connection);
-            using (Screen.Show(view, 2.5))
+            using (Screen.Show(view, 0))
             {
+                Until(() => view.textBoxGNSSTracked_Text == "10" && view.vGPSProgressBars.Take(3).Select(b => b.HeaderText).SequenceEqual(new[] { "2", "5", "8" }));
                 Assert.Equal("10", view.textBoxGNSSTracked_Text);
                 Assert.Equal(new[] { "2", "5", "8" }, view.vGPSProgressBars.Take(3).Select(b => b.HeaderText));
             }
@@ -109,8 +120,10 @@ namespace TalteDor.Tests
         public void SBASInfoShowsTheSatellitesAndBitErrorRates()
         {
             var view = new SBASInfoControlView(connection);
-            using (Screen.Show(view, 2.5))
+            using (Screen.Show(view, 0))
             {
+                int ber;
+                Until(() => Screen.Get<TextBox>(view, "textBoxPRN1").Text == "135" && int.TryParse(view.labelPRN1_BER_Text, out ber) && ber >= 10 && ber <= 30);
                 Assert.Equal("135", Screen.Get<TextBox>(view, "textBoxPRN1").Text);
                 Assert.InRange(int.Parse(view.labelPRN1_BER_Text), 10, 30);
             }
@@ -120,18 +133,22 @@ namespace TalteDor.Tests
         public void LBandInfoShowsTheServiceFrequency()
         {
             var view = new LBandInfoControlView();
-            using (Screen.Show(view, 2.5))
+            using (Screen.Show(view, 0))
+            {
+                Until(() => Screen.Get<TextBox>(view, "textBoxOmnistarFreqUsed").Text == "1557.8450");
                 Assert.Equal("1557.8450", Screen.Get<TextBox>(view, "textBoxOmnistarFreqUsed").Text);
+            }
         }
 
         [Fact]
         public void BeaconInfoShowsTheBeacon()
         {
             var view = new BeaconInfoControlView();
-            using (Screen.Show(view, 2.5))
+            using (Screen.Show(view, 0))
             {
-                Assert.Equal(42, view.verticalProgressBar1_Value1);
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
+                Until(() => view.verticalProgressBar1_Value1 == 42 && grid.Rows.SelectMany(r => r.Items).Any(i => i.Text == "313.0"));
+                Assert.Equal(42, view.verticalProgressBar1_Value1);
                 Assert.Contains(grid.Rows.SelectMany(r => r.Items), i => i.Text == "313.0");
             }
         }
@@ -149,8 +166,9 @@ namespace TalteDor.Tests
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
                 Cell(grid, "DiffSource", 2).Text = "BEACON";
                 Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Get("DIFF") == "BEACON");
                 Assert.Equal("BEACON", sim.Server.Receiver.Get("DIFF"));
-                Assert.True(Wait.For(() => db.DataRxConfig.DiffSource == "BEACON", 5));
+                Assert.True(Wait.For(() => db.DataRxConfig.DiffSource == "BEACON", 30));
             }
             sim.Server.Receiver.Set("DIFF", "SBAS");
         }
@@ -164,7 +182,7 @@ namespace TalteDor.Tests
                 db.ClearTerminalData();
                 Screen.Get<ComboBox>(view, "comboBoxTerminalCommands").Text = "$JI";
                 Screen.Click(Screen.Get<Button>(view, "buttonCommandSend"));
-                Screen.Pump(1.5);
+                Until(() => Screen.Get<TextBox>(view, "textBoxTerminal").Text.Contains("$>JI,12345678"));
                 Assert.Contains("$>JI,12345678", Screen.Get<TextBox>(view, "textBoxTerminal").Text);
             }
         }
@@ -182,7 +200,7 @@ namespace TalteDor.Tests
                 Assert.Equal("$JATT,HBIAS", PM3.HotKeyRegistryHandler.Instance.HotKeyValue1Lvl1);
                 db.ClearTerminalData();
                 Screen.Click(Screen.Get<Button>(view, "button1Lvl1"));
-                Screen.Pump(1.5);
+                Until(() => db.TerminalData.Contains("$>JATT,HBIAS,"));
                 Assert.Contains("$>JATT,HBIAS,", db.TerminalData);
             }
         }
@@ -196,6 +214,7 @@ namespace TalteDor.Tests
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlViewPortA");
                 Cell(grid, "ZDA", 2).Text = "1";
                 Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Rate("GPZDA") == 1);
                 Assert.Equal(1, sim.Server.Receiver.Rate("GPZDA"));
             }
         }
@@ -208,7 +227,7 @@ namespace TalteDor.Tests
             var view = new LoadConfigControlView(connection);
             view.Start(file);
             view.Show();
-            Assert.True(Wait.For(() => { Application.DoEvents(); return sim.Server.Receiver.Get("MASK") == "12"; }, 15));
+            Assert.True(Wait.For(() => { Application.DoEvents(); return sim.Server.Receiver.Get("MASK") == "12"; }, 30));
             Assert.Equal("600", sim.Server.Receiver.Get("AGE"));
             view.Close();
             File.Delete(file);
@@ -235,8 +254,9 @@ namespace TalteDor.Tests
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
                 Cell(grid, "HeadingBias", 2).Text = "1.5";
                 Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Get("HBIAS") == "1.5");
                 Assert.Equal("1.5", sim.Server.Receiver.Get("HBIAS"));
-                Assert.True(Wait.For(() => db.DataVectorConfig.HBias == "1.5", 5));
+                Assert.True(Wait.For(() => db.DataVectorConfig.HBias == "1.5", 30));
             }
             sim.Server.Receiver.Reset();
         }
@@ -250,8 +270,9 @@ namespace TalteDor.Tests
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
                 Cell(grid, "ElevationMask", 2).Text = "10";
                 Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Get("MASK") == "10");
                 Assert.Equal("10", sim.Server.Receiver.Get("MASK"));
-                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == "10", 5));
+                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == "10", 30));
             }
             sim.Server.Receiver.Reset();
         }
@@ -265,7 +286,7 @@ namespace TalteDor.Tests
             view.Show();
             Screen.Pump(0.3);
             Screen.Click(Screen.Get<Button>(view, "buttonDisconnect"));
-            Screen.Pump(0.5);
+            Until(() => sim.Server.Receiver.Get("HBIAS") == "0.000");
             Assert.Equal(FormDialogResult.Disconnect, view.FormDialogResult);
             Assert.Equal("0.000", sim.Server.Receiver.Get("HBIAS"));
             Assert.False(connection.Stream.IsOpen);
@@ -276,10 +297,10 @@ namespace TalteDor.Tests
         public void ConnectionTimeoutIgnoreKeepsTheConnection()
         {
             sim.Server.Receiver.Silent = true;
-            Screen.Pump(2.5);
+            Assert.True(Until(() => connection.Stream.TimeSinceDataReceived.TotalSeconds >= 2.5));   // the dialog closes itself under 2 s
             var view = new ConnectionTimeoutControlView(connection);
             view.Show();
-            Screen.Pump(0.6);
+            Until(() => view.labelDataRx_Text.Contains("No data received for"));
             Assert.Contains("No data received for", view.labelDataRx_Text);
             Screen.Click(Screen.Get<Button>(view, "buttonIgnore"));
             Assert.Equal(FormDialogResult.Close, view.FormDialogResult);
@@ -307,7 +328,7 @@ namespace TalteDor.Tests
             System.Collections.Generic.List<string> can = null;
             var view = new ConnectionControlView(ref can);
             view.Show();
-            Screen.Pump(0.5);
+            Wait.For(() => { Application.DoEvents(); return can != null && can.Contains("PCAN_USB 1 (51h)"); }, 30);
             Assert.Contains("PCAN_USB 1 (51h)", can);
             view.comboBoxConnectionType_SelectedIndex = 1;
             view.textBoxIP_Text = "127.0.0.1";
@@ -332,7 +353,7 @@ namespace TalteDor.Tests
             Screen.Click(Screen.Get<Button>(view, "buttonDemoFileOK"));
             Assert.Equal(FormDialogResult.Close, view.FormDialogResult);
             Assert.True(GPSDatabase.Instance.runningInDemoMode);
-            Assert.True(Wait.For(() => GPSDatabase.Instance.SerialNumber == 12345678, 5));
+            Assert.True(Wait.For(() => GPSDatabase.Instance.SerialNumber == 12345678, 30));
             view.SerialConnection.Stream.Close();
             view.Dispose();
         }

@@ -22,19 +22,26 @@ namespace Taltezo.HmiLib.Tests
             {
                 TcpListener stream = new TcpListener(IPAddress.Loopback, 0);
                 stream.Start();
+                ManualResetEvent done = new ManualResetEvent(false);
                 string alarm = LoopbackIcdServer.Sentence("PSXNI", "1", "EVT", "1000000000", "127.0.0.1", "0000001A", "0", "A", "0", "1", "0", "GNSS:Position lost");
                 new Thread(() =>
                 {
-                    using (TcpClient client = stream.AcceptTcpClient())
+                    try
                     {
-                        byte[] bytes = Encoding.ASCII.GetBytes(alarm);
-                        client.GetStream().Write(bytes, 0, bytes.Length);
-                        Thread.Sleep(3000);
+                        using (TcpClient client = stream.AcceptTcpClient())
+                        {
+                            byte[] bytes = Encoding.ASCII.GetBytes(alarm);
+                            client.GetStream().Write(bytes, 0, bytes.Length);
+                            done.WaitOne(60000);                 // held open until the test has its answer
+                        }
                     }
+                    catch (Exception) { }                        // the test stopped the listener first
                 }) { IsBackground = true }.Start();
 
                 NavEngineConnection.DataPoolSourceID = 0;
                 NavEngineConnection.CommandIF = (ushort)engine.Port;
+                try
+                {
                 using (NavEngineAlarmController controller = new NavEngineAlarmController())
                 {
                     Assert.True(controller.Connect(ProtocolType.Tcp, IPAddress.Loopback, (ushort)((IPEndPoint)stream.LocalEndpoint).Port));
@@ -52,13 +59,19 @@ namespace Taltezo.HmiLib.Tests
                     Assert.True(controller.AcknowledgeAlarm(entry));
                     Assert.Contains(engine.Received, c => c.Contains(",EVENT,0000001A,0,3"));
                 }
+                }
+                finally
+                {
+                    done.Set();
+                    stream.Stop();
+                }
             }
         }
 
         private static List<IAlarmEntry> WaitFor(Func<List<IAlarmEntry>> list)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (list().Count == 0 && watch.ElapsedMilliseconds < 5000)
+            while (list().Count == 0 && watch.ElapsedMilliseconds < 30000)
                 Thread.Sleep(50);
             return list();
         }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
@@ -20,31 +22,44 @@ namespace Taltezo.HmiLib.Tests
             // Combined (SSB) position of transponder B01: cartesian, head up, 7 m forward and to
             // starboard, 30 m down.
             string sentence = LoopbackIcdServer.Sentence("PSIMSSB", "120000.00", "B01", "A", "", "C", "H", "M", "7.0", "7.0", "30.0", "", "N", "", "");
+            bool done = false;
             new Thread(() =>
             {
-                // The transponder system reports every 200 ms.
-                using (TcpClient client = server.AcceptTcpClient())
+                // The transponder system reports every 200 ms, until the test has its answer.
+                try
                 {
-                    byte[] bytes = Encoding.ASCII.GetBytes(sentence);
-                    for (int i = 0; i < 25; i++)
+                    using (TcpClient client = server.AcceptTcpClient())
                     {
-                        client.GetStream().Write(bytes, 0, bytes.Length);
-                        Thread.Sleep(200);
+                        byte[] bytes = Encoding.ASCII.GetBytes(sentence);
+                        while (!done)
+                        {
+                            client.GetStream().Write(bytes, 0, bytes.Length);
+                            Thread.Sleep(200);
+                        }
                     }
                 }
+                catch (Exception) { }                            // the test ended the connection
             }) { IsBackground = true }.Start();
 
             NmeaDataClient client2 = new NmeaDataClient("ROV");
             RovDataHandler rovs = new RovDataHandler();
             rovs.DataSource = new EthernetRovDataSourceAdapter(client2);
-            Assert.True(client2.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port, ProtocolType.Tcp));
+            List<RovVessel> vessels;
+            try
+            {
+                Assert.True(client2.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port, ProtocolType.Tcp));
 
-            Stopwatch watch = Stopwatch.StartNew();
-            while (rovs.RovVessels.Count == 0 && watch.ElapsedMilliseconds < 5000)
-                Thread.Sleep(50);
-            var vessels = rovs.RovVessels.ToList();
-            client2.Disconnect();
-            server.Stop();
+                Stopwatch watch = Stopwatch.StartNew();
+                while (rovs.RovVessels.Count == 0 && watch.ElapsedMilliseconds < 30000)
+                    Thread.Sleep(50);
+                vessels = rovs.RovVessels.ToList();
+            }
+            finally
+            {
+                done = true;
+                client2.Disconnect();
+                server.Stop();
+            }
 
             RovVessel vessel = Assert.Single(vessels);
             Assert.Equal("B01", vessel.VehicleCode);

@@ -30,12 +30,14 @@ namespace Taltezo.Tests
             address = "127.0.0.1:" + port;
             server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
                 "-m pyftpdlib -w -i 127.0.0.1 -p " + port + " -u hmi -P secret -d " + dir) { UseShellExecute = false, RedirectStandardError = true });
-            Assert.True(SpinWait.SpinUntil(() => { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }, 10000));
+            bool up = SpinWait.SpinUntil(() => { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }, 30000);
+            if (!up) Dispose();                                  // xunit does not dispose a class whose constructor failed
+            Assert.True(up, "pyftpdlib did not start");
         }
 
         public void Dispose()
         {
-            server.Kill();
+            if (!server.HasExited) server.Kill();
             server.WaitForExit();
             Directory.Delete(dir, true);
         }

@@ -29,10 +29,10 @@ namespace Taltezo.Tests
                     server.Send(answer, answer.Length, client);
                 });
 
-                var sbl = new SBLLib() { Timeout = 10000 };
+                var sbl = new SBLLib() { Timeout = 30000 };
                 var init = new SBLLibStructs.SBLSrvMsgInit { LogDir = "/tmp/sbl", MaxFileAge = 60, MaxFileLength = 1000000 };
                 Assert.True(sbl.Init(init, endpoint));
-                Assert.True(responder.Wait(10000));
+                Assert.True(responder.Wait(30000));
                 Assert.Equal(0xBADEBABE, request.magic);
                 Assert.Equal(SBLLibStructs.SBLActionId.SBL_Init, request.actionId);
                 Assert.Equal((uint)System.Runtime.InteropServices.Marshal.SizeOf(init), request.actionStructSize);

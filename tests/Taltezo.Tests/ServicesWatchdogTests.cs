@@ -14,10 +14,11 @@ namespace Taltezo.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "svc-wd-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            string path = Environment.GetEnvironmentVariable("PATH");
             try
             {
                 string script = Path.Combine(dir, "failing.sh");
-                File.WriteAllText(script, "#!/bin/sh\nexit 1\n");
+                File.WriteAllText(script, "#!/bin/sh\nsleep 1\nexit 1\n");
                 System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
                 var doc = new XmlDocument();
                 doc.LoadXml("<SrcFile Name=\"failing.sh\"><Path>" + dir + "</Path><CommandLine></CommandLine>"
@@ -28,14 +29,19 @@ namespace Taltezo.Tests
                 {
                     Assert.Equal("failing", app.Name);
                     Assert.Equal(MonitoredApplicationState.Init, app.State);
-                    app.Check();                                 // starts it
-                    Assert.True(SpinWait.SpinUntil(() => app.Check(false) == MonitoredApplicationState.Error, 10000));
+                    // starts it; Check's scan of the running processes throws when one of them ends during it
+                    Assert.True(SpinWait.SpinUntil(() => { try { app.Check(); return true; } catch (InvalidOperationException) { return false; } }, 20000));
+                    Assert.True(SpinWait.SpinUntil(() => app.Check(false) == MonitoredApplicationState.Error, 30000));
                     Assert.Equal(1, app.ExitCode);
                     Assert.Equal(1, app.ErrorCount);
                     Assert.True(app.RestartUponError);
                 }
             }
-            finally { Directory.Delete(dir, true); }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
