@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Linq;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
+using Xunit;
+
+namespace Taltezo.ClientConfiguration.Tests
+{
+    /// <summary>
+    /// The sensor and processing screens on the configuration store, as the configuration utility shows
+    /// and applies them (ScreenStore), and the validation rules they check.
+    /// </summary>
+    [Collection("Configlib")]
+    public class ScreenSensorTests
+    {
+        [Fact]
+        public void MagneticVariationLoadsAsValueAndDirectionAndIsStoredSignedAgain()
+        {
+            using (ScreenStore store = new ScreenStore(
+                "<context name=\"Processing\"><context name=\"NavData\"><param name=\"MagneticVar\" value=\"-3.5\"/>" +
+                "<param name=\"MagneticVarInterface\" value=\"-1\"/><param name=\"MagneticVarSource\" value=\"0\"/></context></context>"))
+            {
+                MagneticVariationView view = new MagneticVariationView();
+                MagneticVariationController controller = new MagneticVariationController(new MagneticVariationModel(), view);
+                store.Show<MagneticVariationView>(controller);
+                Assert.Equal(3.5, view.MagneticVar);
+                Assert.Equal(-1, view.MagneticVarHeading.Key);
+
+                view.MagneticVarHeading = new KeyValuePair<int, string>(1, "East");
+                view.MagneticVarSource = new KeyValuePair<int, string>(2, "External");
+                ScreenStore.TypeInto(view, "txtMagneticVar", "4.25");
+                Assert.True(store.Save(controller));
+                Assert.Equal(4.25, double.Parse(store.Stored("Processing:NavData", "MagneticVar"), System.Globalization.CultureInfo.InvariantCulture));
+                Assert.Equal("2", store.Stored("Processing:NavData", "MagneticVarSource"));
+            }
+        }
+
+        [Fact]
+        public void AMagneticVariationBeyond180IsRefusedAndNotStored()
+        {
+            using (ScreenStore store = new ScreenStore(
+                "<context name=\"Processing\"><context name=\"NavData\"><param name=\"MagneticVar\" value=\"2.0\"/>" +
+                "<param name=\"MagneticVarInterface\" value=\"-1\"/><param name=\"MagneticVarSource\" value=\"0\"/></context></context>"))
+            {
+                MagneticVariationView view = new MagneticVariationView();
+                MagneticVariationController controller = new MagneticVariationController(new MagneticVariationModel(), view);
+                store.Show<MagneticVariationView>(controller);
+
+                ScreenStore.TypeInto(view, "txtMagneticVar", "181");
+                Assert.False(store.Save(controller));
+                Assert.Equal("2.0", store.Stored("Processing:NavData", "MagneticVar"));
+                Assert.Contains("180 east", ScreenStore.ErrorOf(view, "pnlError"));
+            }
+        }
+    }
+}
