@@ -23,7 +23,8 @@ namespace Taltezo.HmiLib.Network
         Current,
         Voltage,
         Temperature = 4,
-        mBar = 8
+        mBar = 8,
+        RadianUnsigned = 16
     }
     /// <summary>
     /// Port settings; Direction is read-only and set by the implementation.

@@ -21,7 +21,12 @@ public enum  Mru5pProtocols : int
     MRU5P_P_EM3000 = 6,   ///<summary> EM3000 old message ([MRU configuration]_[version number]_[date-time]_[serial no].pdf</summary>
     MRU5P_P_ATLAS = 7,   ///<summary> Atlas SeaBeam/HydroSweep message ([MRU configuration]_[version number]_[date-time]_[serial no].pdf</summary>
     MRU5P_P_BIN23 = 8,   ///<summary> Taltezo MRU binary VF32 message ([MRU configuration]_[version number]_[date-time]_[serial no].pdf</summary>
-    MRU5P_P_PFHEAVE = 9 ///<summary> Atlas Fansweep message ([MRU configuration]_[version number]_[date-time]_[serial no].pdf</summary>
+    MRU5P_P_PFHEAVE = 9, ///<summary> Atlas Fansweep message ([MRU configuration]_[version number]_[date-time]_[serial no].pdf</summary>
+    // Protocols the MRC tool's port lines name (NMEAN, BIN25, BIN26, RDID).
+    Nmea0182 = 10,
+    BinaryProprietary2x = 11,
+    BinaryProprietary3x = 12,
+    RdiAdcp = 13
 };
 #endregion
 }
