@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Taltezo.ClientConfiguration.Windowed.Controller;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
@@ -181,6 +183,74 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(1, processing.GetInteger("HeightAidingMode"));
             Assert.Equal(15.0, processing.GetDouble("ElevationMask"));
             Assert.Equal(20.0, targets.GetDouble("RelPosTimeout"));
+        }
+
+        [Fact]
+        public void SbasTrackingSwitchedToAutomaticInTheViewIsSavedAsMinusOnePrns()
+        {
+            string workingDirectory = System.Environment.CurrentDirectory;
+            // The SBAS model reads SbasConfiguration.xml (shipped beside the library) from the working directory.
+            System.Environment.CurrentDirectory = System.IO.Path.GetDirectoryName(typeof(SbasModel).Assembly.Location);
+            try
+            {
+                ConfigurationStorageContainer sbas = Container("SBAS", "Track", "120 126", "EnableTestmode", "0");
+                SbasView view = new SbasView();
+                SbasController controller = new SbasController(new SbasModel(), view);
+                controller.Product = TaltezoProduct.DPS112;
+
+                Assert.Same(view, controller.PrepareForView(sbas, null, new Dictionary<string, ConfigurationPanelSpecification>()));
+                Assert.Equal(SbasMode.Manual, view.TrackingMode);
+                Assert.Contains(120, view.TrackedSatellites);
+
+                view.TrackingMode = SbasMode.Automatic;
+                Assert.True(controller.PrepareForSave(sbas, null, SaveReason.ForApply));
+                Assert.Equal("-1 -1", sbas.GetString("Track"));
+            }
+            finally
+            {
+                System.Environment.CurrentDirectory = workingDirectory;
+            }
+        }
+
+        [Fact]
+        public void StatisticsSwitchedOffAreSavedAsAZeroFileLength()
+        {
+            ConfigurationStorageContainer statistics = Container("Statistics", "MaxTime", "60", "History", "10", "Period", "5");
+            Dictionary<string, IStorageContainer> externals = new Dictionary<string, IStorageContainer>();
+            externals.Add("InputInterfaces", Container("InputInterfaces"));
+            StatisticsView view = new StatisticsView();
+            StatisticsController controller = new StatisticsController(view, new StatisticsModel());
+
+            Assert.Same(view, controller.PrepareForView(statistics, externals, null));
+            Assert.True(view.StatisticsEnabled.Value);
+            Assert.Equal(60, view.MaxFileLength.Value);
+
+            view.StatisticsEnabled.Value = false;
+            view.MaxHistoryLength.Value = 20;
+            Assert.True(controller.PrepareForSave(statistics, externals, SaveReason.ForApply));
+            Assert.Equal(0, statistics.GetInteger("MaxTime"));
+            Assert.Equal(20, statistics.GetInteger("History"));
+        }
+
+        [Fact]
+        public void DarpsIdentifierAndAnchorPointsEditedInTheViewAreSavedToTheirContainers()
+        {
+            ConfigurationStorageContainer darps = Container("Darps", "OwnDarpsID", "5", "MonitoringPoint", "1", "Number", "1", "Location", "0");
+            ConfigurationStorageContainer anchors = Container("Anchors", "MonitoringPoint1", "2", "MonitoringPoint2", "3");
+            Dictionary<string, IStorageContainer> externals = new Dictionary<string, IStorageContainer>();
+            externals.Add("AnchorPoints", anchors);
+            DarpsView view = new DarpsView();
+            DarpsController controller = new DarpsController(new DarpsModel(), view);
+
+            Assert.Same(view, controller.PrepareForView(darps, externals, null));
+            Assert.Equal((ushort)5, view.Identifier.Value);
+            Assert.Equal(2, view.AnchorPoint1.Value);
+
+            view.Identifier.Value = 7;
+            view.AnchorPoint2.Value = 4;
+            Assert.True(controller.PrepareForSave(darps, externals, SaveReason.ForApply));
+            Assert.Equal(7, darps.GetInteger("OwnDarpsID"));
+            Assert.Equal(4, anchors.GetInteger("MonitoringPoint2"));
         }
     }
 }

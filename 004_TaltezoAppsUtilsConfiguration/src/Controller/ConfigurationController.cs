@@ -15,6 +15,7 @@ using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Configuration;
 using Taltezo.Services.Conversion;
+using Taltezo.UI.Controls;
 
 namespace Taltezo.Apps.Utils.Configuration.Controller
 {
@@ -146,11 +147,17 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
                 _view.StatusBarMessage = node == null ? string.Empty : node.DisplayName + ": no screen";
                 return;
             }
-            _view.ShowPage(screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name)));
+            // Filling the screen with the stored values is no change.
+            bool dirty = _dirty;
+            _view.StatusBarMessage = node.DisplayName;
+            CaldeviaUserControl page = screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name));
+            if (page == null)
+                return;
+            _view.ShowPage(page);
             _shown[screen] = node;
             _current = screen;
             screen.ShowView();
-            _view.StatusBarMessage = node.DisplayName;
+            SetDirty(dirty);
         }
 
         private static IDictionary<string, IStorageContainer> Externals(ConfigurationNode node)
