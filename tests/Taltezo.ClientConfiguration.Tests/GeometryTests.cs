@@ -6,6 +6,7 @@ using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementati
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.View;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.HmiLib.VesselShape.Common;
@@ -95,6 +96,37 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.True(controller.PrepareForSave(points, externals, SaveReason.ForApply));
             Assert.Equal("12.5 2 -3", Normalised(point.GetString("Location")));
             Assert.Equal("Bridge", point.GetString("Name"));
+        }
+
+        [Fact]
+        public void AVesselLengthTypedInTheViewIsSavedAndAZeroLengthIsPutBack()
+        {
+            ConfigurationStorageContainer vessel = Container("Vessel", "LOA", "100", "Beam", "20", "Height", "10",
+                "ShapeFormat", "Basic", "Shape", "Ship", "NavRef", "0.0 0.0 0.0");
+            Windowed.View.Subview.Implementation.VesselGeometryView view = new Windowed.View.Subview.Implementation.VesselGeometryView();
+            VesselGeometryController controller = new VesselGeometryController(view, new Windowed.View.Subview.Implementation.VesselGeometryModel(TaltezoProduct.Seapath330));
+            controller.Product = TaltezoProduct.Seapath330;
+
+            Assert.Same(view, controller.PrepareForView(vessel, new Dictionary<string, IStorageContainer>(), new Dictionary<string, ConfigurationPanelSpecification>()));
+            controller.ShowView();
+            Control length = view.Controls.Find("_vesselLength", true)[0];
+            Assert.Equal(100.0, double.Parse(length.Text, System.Globalization.CultureInfo.InvariantCulture), 3);
+
+            Leave(length, "120");
+            Assert.True(controller.PrepareForSave(vessel, new Dictionary<string, IStorageContainer>(), SaveReason.ForApply));
+            Assert.Equal(120f, vessel.GetFloat("LOA"), 3);
+            Assert.Equal(20f, vessel.GetFloat("Beam"), 3);
+
+            Leave(length, "0");
+            Assert.Equal(120.0, double.Parse(length.Text, System.Globalization.CultureInfo.InvariantCulture), 3);
+        }
+
+        /// <summary>The user types into the box and leaves it (its validation runs).</summary>
+        private static void Leave(Control box, string text)
+        {
+            box.Text = text;
+            typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(box, new object[] { new System.ComponentModel.CancelEventArgs() });
         }
 
         [Fact]
