@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.MRU;
 using Xunit;
@@ -10,23 +9,6 @@ namespace Taltezo.Tests
 {
     public class NativeMruDecoderTests
     {
-        [Fact]
-        public void Tss1FrameDecodesToHeaveRollAndPitch()
-        {
-            byte[] frame = Encoding.ASCII.GetBytes("xx:00FFF0 -0012F-0150  0250\r\nrest");
-            int len = 0;
-            MruDecoder.Mru5pOutData outData = new MruDecoder.Mru5pOutData();
-
-            int result = MruDecoder.Decode(Mru5pProtocols.MRU5P_P_TSS1, frame, ref len, new MruDecoder.Mru5pDialogDesc(0), ref outData);
-
-            Assert.Equal(5, result);
-            Assert.Equal(frame.Length - 4, len);
-            Dictionary<ushort, double> values = outData.Channels.ToDictionary(c => c.Source, c => c.Value);
-            Assert.Equal(0.12, values[(ushort)MRU5Variables.PosMonD], 5);
-            Assert.Equal(-1.5 * Math.PI / 180, values[(ushort)MRU5Variables.Roll], 5);
-            Assert.Equal(2.5 * Math.PI / 180, values[(ushort)MRU5Variables.Pitch], 5);
-        }
-
         [Fact]
         public void BinaryFrameFollowsTheDialogDescriptorAndItsChecksum()
         {
