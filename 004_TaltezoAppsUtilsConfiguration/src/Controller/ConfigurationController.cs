@@ -15,6 +15,7 @@ using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Configuration;
 using Taltezo.Services.Conversion;
+using Taltezo.UI.Controls;
 
 namespace Taltezo.Apps.Utils.Configuration.Controller
 {
@@ -40,7 +41,6 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             foreach (ISubController screen in _screens.Values)
             {
                 screen.QueryInterface = this;
-                screen.OperatingSystem = EngineNetworkInterfaceMapper.EOS.Standard;
                 screen.NavEngineIsRemote = true;
                 screen.DataChanged += OnScreenDataChanged;
                 screen.RequestLock += (sender, e) => _view.Enabled = !e.LockApplication;
@@ -62,7 +62,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
 
         public bool IsConfigurationDirty
         {
-            get { return _dirty || _shown.Values.Any(node => node.StorageContainer != null && node.StorageContainer.HasChanged); }
+            get { return _dirty; }
         }
 
         /// <summary>
@@ -119,7 +119,11 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             _view.ConfigurationTime = _model.ConfigurationTime;
             _view.Product = _model.Product;
             foreach (ISubController screen in _screens.Values)
+            {
                 screen.Product = _model.Product;
+                screen.OperatingSystem = _model.OperatingSystem;
+                screen.ValidNetworkInterfaceMapper = _model.InterfacesMapped;
+            }
             SetDirty(false);
             return true;
         }
@@ -130,22 +134,30 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
         /// </summary>
         public void ShowPage(ConfigurationNode node)
         {
+            if (_current != null)
+            {
+                _current.PrepareForSave(_shown[_current].StorageContainer, Externals(_shown[_current]), SaveReason.ControllerChanged);
+                _current.HideView();
+                _current = null;
+                _view.ShowPage(null);
+            }
             ISubController screen;
             if (node == null || node.StorageContainer == null || !_screens.TryGetValue(node.Identifier, out screen))
             {
                 _view.StatusBarMessage = node == null ? string.Empty : node.DisplayName + ": no screen";
                 return;
             }
-            if (_current != null)
-            {
-                _current.PrepareForSave(_shown[_current].StorageContainer, Externals(_shown[_current]), SaveReason.ControllerChanged);
-                _current.HideView();
-            }
-            _view.ShowPage(screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name)));
+            // Filling the screen with the stored values is no change.
+            bool dirty = _dirty;
+            _view.StatusBarMessage = node.DisplayName;
+            CaldeviaUserControl page = screen.PrepareForView(node.StorageContainer, Externals(node), node.Panels.ToDictionary(panel => panel.Name));
+            if (page == null)
+                return;
+            _view.ShowPage(page);
             _shown[screen] = node;
             _current = screen;
             screen.ShowView();
-            _view.StatusBarMessage = node.DisplayName;
+            SetDirty(dirty);
         }
 
         private static IDictionary<string, IStorageContainer> Externals(ConfigurationNode node)
