@@ -132,11 +132,13 @@ namespace Taltezo.ClientConfiguration.Tests
             view.Controls.Find(controlName, true)[0].Text = text;
         }
 
-        /// <summary>The error the view's error provider shows beside the named control.</summary>
+        /// <summary>The error the view's error provider shows beside the named control (by control name, else by field name).</summary>
         public static string ErrorOf(Control view, string controlName)
         {
             ErrorProvider provider = (ErrorProvider)view.GetType().GetField("errorProvider", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
-            return provider.GetError(view.Controls.Find(controlName, true)[0]);
+            Control[] found = view.Controls.Find(controlName, true);
+            Control control = found.Length > 0 ? found[0] : (Control)view.GetType().GetField(controlName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+            return provider.GetError(control);
         }
     }
 }
