@@ -17,8 +17,14 @@ namespace Taltezo.ClientConfiguration.Tests
     /// on the configuration store, as the configuration utility shows and applies them, and their checks.
     /// </summary>
     [Collection("Configlib")]
-    public class ScreenCommunicationTests
+    public class ScreenCommunicationTests : System.IDisposable
     {
+        /// <summary>The other screens' tests use the mapper's default (Standard) interface table.</summary>
+        public void Dispose()
+        {
+            NavEngineInterfaceMapper.InitializeOffline(EngineNetworkInterfaceMapper.EOS.Standard);
+        }
+
         private static string Communication(string context, string parameters)
         {
             return "<context name=\"CommunicationInterface\"><context name=\"" + context + "\">" + parameters + "</context></context>";
