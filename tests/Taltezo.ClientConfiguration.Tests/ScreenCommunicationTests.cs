@@ -85,6 +85,24 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
+        public void ADataPoolUdpPortOf1024OrBelowIsMarked()
+        {
+            using (ScreenStore store = new ScreenStore(Communication("DataPool",
+                "<param name=\"Name\" value=\"Pool\"/><param name=\"EtherDevice\" value=\"eth0\"/><param name=\"UdpAddress\" value=\"239.0.0.1\"/><param name=\"UdpPort\" value=\"5000\"/>")))
+            {
+                DataPoolView view = new DataPoolView();
+                DataPoolController controller = new DataPoolController(view, new DataPoolModel());
+                store.Show<DataPoolView>(controller);
+                Assert.Equal("5000", view.UdpPort);
+
+                view.UdpPort = "1024";
+                Assert.Equal("Port should have a value in the range <1024, 65535]", ScreenStore.ErrorOf(view, "tbUdpPort"));
+                view.UdpPort = "1025";
+                Assert.Equal("", ScreenStore.ErrorOf(view, "tbUdpPort"));
+            }
+        }
+
+        [Fact]
         public void AlertHandlingValueChangedInTheViewIsStored()
         {
             using (ScreenStore store = new ScreenStore(Communication("AlertHandling", "<param name=\"AlertMode\" value=\"1\"/>")))

@@ -72,6 +72,26 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
+        public void AHeaveDampingOutside03To13IsMarkedAndNotStored()
+        {
+            using (ScreenStore store = new ScreenStore("<context name=\"Sensors\"><context name=\"MRU\"><context name=\"Filter\">" +
+                "<param name=\"Option\" value=\"0\"/><param name=\"Damping\" value=\"0.7\"/><param name=\"Period\" value=\"10.0\"/>" +
+                "<param name=\"FilterMode\" value=\"0\"/></context></context></context>"))
+            {
+                HeaveConfigView view = new HeaveConfigView();
+                HeaveConfigController controller = new HeaveConfigController(view, new HeaveConfigModel());
+                controller.Product = TaltezoProduct.Seapath330;
+                store.Show<HeaveConfigView>(controller);
+                Assert.Equal(0.7, view.HeaveDamping.Value);
+
+                ScreenStore.TypeInto(view, "tbDamping", "1.5");
+                Assert.Equal("Damping has to be in the interval [0.3,1.3]", ScreenStore.ErrorOf(view, "tbDamping"));
+                Assert.True(store.Save(controller));
+                Assert.Equal("0.7", store.Stored("Sensors:MRU:Filter", "Damping"));
+            }
+        }
+
+        [Fact]
         public void MruAuxiliaryAngleAndAgeEditedInTheViewAreStoredAndAnAngleBeyond90IsMarked()
         {
             using (ScreenStore store = new ScreenStore(Mru))

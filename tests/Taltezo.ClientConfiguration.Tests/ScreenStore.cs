@@ -126,19 +126,24 @@ namespace Taltezo.ClientConfiguration.Tests
             return param == null ? null : param.Value;
         }
 
+        /// <summary>A control of the view, by its name, else by the view's field of that name.</summary>
+        private static Control Named(Control view, string controlName)
+        {
+            Control[] found = view.Controls.Find(controlName, true);
+            return found.Length > 0 ? found[0] : (Control)view.GetType().GetField(controlName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+        }
+
         /// <summary>The user's edit: the text of the named control in the view changes.</summary>
         public static void TypeInto(Control view, string controlName, string text)
         {
-            view.Controls.Find(controlName, true)[0].Text = text;
+            Named(view, controlName).Text = text;
         }
 
         /// <summary>The error the view's error provider shows beside the named control (by control name, else by field name).</summary>
         public static string ErrorOf(Control view, string controlName)
         {
             ErrorProvider provider = (ErrorProvider)view.GetType().GetField("errorProvider", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
-            Control[] found = view.Controls.Find(controlName, true);
-            Control control = found.Length > 0 ? found[0] : (Control)view.GetType().GetField(controlName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
-            return provider.GetError(control);
+            return provider.GetError(Named(view, controlName));
         }
     }
 }
