@@ -17,8 +17,14 @@ namespace Taltezo.ClientConfiguration.Tests
     /// on the configuration store, as the configuration utility shows and applies them, and their checks.
     /// </summary>
     [Collection("Configlib")]
-    public class ScreenCommunicationTests
+    public class ScreenCommunicationTests : System.IDisposable
     {
+        /// <summary>The other screens' tests use the mapper's default (Standard) interface table.</summary>
+        public void Dispose()
+        {
+            NavEngineInterfaceMapper.InitializeOffline(EngineNetworkInterfaceMapper.EOS.Standard);
+        }
+
         private static string Communication(string context, string parameters)
         {
             return "<context name=\"CommunicationInterface\"><context name=\"" + context + "\">" + parameters + "</context></context>";
@@ -75,6 +81,24 @@ namespace Taltezo.ClientConfiguration.Tests
                 view.TcpPort = "0";
                 Assert.True(store.Save(controller));
                 Assert.Equal("udp uc eth0 127.0.0.1 5000 6001", store.Stored("CommunicationInterface:StatusEvents", "PortSetup"));
+            }
+        }
+
+        [Fact]
+        public void ADataPoolUdpPortOf1024OrBelowIsMarked()
+        {
+            using (ScreenStore store = new ScreenStore(Communication("DataPool",
+                "<param name=\"Name\" value=\"Pool\"/><param name=\"EtherDevice\" value=\"eth0\"/><param name=\"UdpAddress\" value=\"239.0.0.1\"/><param name=\"UdpPort\" value=\"5000\"/>")))
+            {
+                DataPoolView view = new DataPoolView();
+                DataPoolController controller = new DataPoolController(view, new DataPoolModel());
+                store.Show<DataPoolView>(controller);
+                Assert.Equal("5000", view.UdpPort);
+
+                view.UdpPort = "1024";
+                Assert.Equal("Port should have a value in the range <1024, 65535]", ScreenStore.ErrorOf(view, "tbUdpPort"));
+                view.UdpPort = "1025";
+                Assert.Equal("", ScreenStore.ErrorOf(view, "tbUdpPort"));
             }
         }
 
