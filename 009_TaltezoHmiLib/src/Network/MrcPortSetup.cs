@@ -11,6 +11,7 @@ namespace Taltezo.HmiLib.Network
         Unknown,
         MinMax,
         Function,
+        NORMALIZED = 4,
     }
 
     /// <summary>
@@ -24,7 +25,8 @@ namespace Taltezo.HmiLib.Network
         Voltage,
         Temperature = 4,
         mBar = 8,
-        RadianUnsigned = 16
+        RadianUnsigned = 16,
+        RTMas = 32
     }
     /// <summary>
     /// Port settings; Direction is read-only and set by the implementation.
