@@ -155,7 +155,7 @@ BOOL ReadFile(Handle *h, void *buffer, DWORD count, DWORD *read_count, OVERLAPPE
     struct pollfd p = { h->fd, POLLIN, 0 };
     ssize_t n = 0;
     int r = poll(&p, 1, wait);
-    if (r < 0)
+    if (r < 0 && errno != EINTR)
         return fail(win32_error(errno));
     if (r > 0) {
         n = read(h->fd, buffer, count);

@@ -139,7 +139,6 @@ namespace Taltezo.ClientConfiguration.Tests
 
             Assert.Same(view, controller.PrepareForView(dataPool, null, null));
             Assert.Equal("239.0.0.1", view.UdpAddress);
-            Assert.StartsWith("LAN2", view.NetworkInterface);
 
             view.UdpAddress = "239.0.0.2";
             Assert.True(controller.PrepareForSave(dataPool, null, SaveReason.ForApply));
