@@ -14,6 +14,11 @@ namespace Taltezo.ClientConfiguration.Tests
     [Collection("Configlib")]
     public class ScreenSensorTests
     {
+        private const string GnssProcessing =
+            "<context name=\"Sensors\"><context name=\"GNSS\"><context name=\"Processing\"><param name=\"GpsElevationMask\" value=\"10.0\"/>" +
+            "<param name=\"HeightAiding\" value=\"0\"/><param name=\"AidedHeight\" value=\"0.0\"/><param name=\"IonoActivityMode\" value=\"0\"/>" +
+            "<param name=\"IntegrityAccLimit\" value=\"10.0\"/></context></context></context>";
+
         [Fact]
         public void MagneticVariationLoadsAsValueAndDirectionAndIsStoredSignedAgain()
         {
@@ -51,6 +56,39 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.False(store.Save(controller));
                 Assert.Equal("2.0", store.Stored("Processing:NavData", "MagneticVar"));
                 Assert.Contains("180 east", ScreenStore.ErrorOf(view, "pnlError"));
+            }
+        }
+
+        [Fact]
+        public void GnssProcessingElevationMaskChangedInTheViewIsStored()
+        {
+            using (ScreenStore store = new ScreenStore(
+                GnssProcessing))
+            {
+                GnssProcessingView view = new GnssProcessingView();
+                GnssProcessingController controller = new GnssProcessingController(new GnssProcessingModel(), view);
+                store.Show<GnssProcessingView>(controller);
+                Assert.Equal(10.0, view.ElevationMaskAngle.Value);
+
+                view.ElevationMaskAngle.Value = 15.0;
+                Assert.True(store.Save(controller));
+                Assert.Equal(15.0, double.Parse(store.Stored("Sensors:GNSS:Processing", "GpsElevationMask"), System.Globalization.CultureInfo.InvariantCulture));
+            }
+        }
+
+        [Fact]
+        public void AGnssIntegrityAccuracyLimitThatIsNoNumberIsShownAsAnError()
+        {
+            using (ScreenStore store = new ScreenStore(
+                GnssProcessing))
+            {
+                GnssProcessingView view = new GnssProcessingView();
+                GnssProcessingController controller = new GnssProcessingController(new GnssProcessingModel(), view);
+                store.Show<GnssProcessingView>(controller);
+
+                ScreenStore.TypeInto(view, "accLimValue", "ten");
+                Assert.Equal("Please specify a valid accuracy level", ScreenStore.ErrorOf(view, "accLimValue"));
+                Assert.Equal(10.0, view.IntegrityAccLimit.Value);
             }
         }
     }
