@@ -1,0 +1,43 @@
+using Taltezo.HmiLib.Utils;
+using Taltezo.Services.Network;
+using Taltezo.Services.Utils;
+using Xunit;
+
+// Several tests point NavEngineConnection (static) at an engine of their own.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Taltezo.HmiLib.Tests
+{
+    /// <summary>The command line a tool gets for a PU elsewhere on the network.</summary>
+    public class ToolCommandLineTests
+    {
+        [Fact]
+        public void ToolLineForARemotePuNamesItsAddressAndFtpAccess()
+        {
+            uint source = NavEngineConnection.DataPoolSourceID;
+            ushort commandPort = NavEngineConnection.CommandIF;
+            try
+            {
+                uint pu = IPAddressUtil.FromIP("10.200.0.7");
+                NavEngineConnection.DataPoolSourceID = pu;
+                NavEngineConnection.CommandIF = 31001;
+                string line = string.Join(" ",
+                    CommandLineUtils.ConstructConfigurationToolParameters(ToolsAppType.ExternalType, pu, TaltezoProduct.Unknown, null),
+                    CommandLineUtils.ConstructVesselParameters(ToolsAppType.ExternalType, "North Star"),
+                    CommandLineUtils.ConstructNavEngineAccess(ToolsAppType.ExternalType, pu),
+                    CommandLineUtils.ConstructNavEngineLogPath(ToolsAppType.ExternalType, pu),
+                    CommandLineUtils.ConstructPuttyArguments(ToolsAppType.ExternalType, pu, "linux"));
+                string product = TaltezoProductUtils.ToString(TaltezoProduct.Unknown, true);
+                Assert.Equal("-c 10.200.0.7:31001 -p " + product + " -os Linux -vessel \"North Star\" -necfg ftp://navigator:navigator@10.200.0.7"
+                    + " -logpath ftp://navigator:navigator@10.200.0.7 -ssh 10.200.0.7", line);
+                Assert.Equal("", CommandLineUtils.ConstructVesselParameters(ToolsAppType.ExternalType, "Not defined"));
+                Assert.Equal("-telnet 127.0.0.1", CommandLineUtils.ConstructPuttyArguments(ToolsAppType.ExternalType, 0, "Windows"));
+            }
+            finally
+            {
+                NavEngineConnection.DataPoolSourceID = source;
+                NavEngineConnection.CommandIF = commandPort;
+            }
+        }
+    }
+}
