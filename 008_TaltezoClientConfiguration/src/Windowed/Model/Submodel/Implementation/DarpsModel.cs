@@ -109,7 +109,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 foreach (IStorageContainer mpContainer in storageContainer.ChildContainers)
                 {
                     mpObject = new MonitoringPointModelObject(mpContainer.Identifier);
-                    if (mpObject.Load(mpContainer, null))
+                    if (mpObject.Load(mpContainer, null, new Dictionary<string, ISensorModelObject>(), false))
                     {
                         if (mpObject.IsValid)
                         {
