@@ -279,7 +279,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
         #region Delegate implementations
 
         #region View events
-        private void OnEquipmentDeleted(object sender, ItemIdEventArgs e)
+        protected virtual void OnEquipmentDeleted(object sender, ItemIdEventArgs e)
         {
             // The modified event is raised only when the model reports an actual deletion.
             if (_model.DeleteEquipment(e.Id))

@@ -6,6 +6,7 @@ using Taltezo.ClientConfiguration.Common;
 using Taltezo.UI.Drawing;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using static Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity.DgnssProperties;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using Taltezo.Services.i18n;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Common

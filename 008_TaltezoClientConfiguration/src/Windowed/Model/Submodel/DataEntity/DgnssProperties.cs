@@ -106,6 +106,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
         /// </summary>
         private EDGNSSType _initialType = EDGNSSType.NONE;
         private readonly DirtyValue<int> _ggaInterval;
+        private readonly DirtyValue<bool> _shortRange;
         private readonly DirtyValue<bool> _linkConfiguresIalaReceiver;
         private readonly DirtyValue<int> _antennaID;
         private readonly DirtyValue<EDGNSSSource> _source;
@@ -164,6 +165,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             _formats.ValueChanged += _formats_ValueChanged;
 
             _ggaInterval = new DirtyValue<int>();
+            _shortRange = new DirtyValue<bool>();
 
             _linkConfiguresIalaReceiver = new DirtyValue<bool>();
 
@@ -197,6 +199,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             _formats.ValueChanged += _formats_ValueChanged;
 
             _ggaInterval = new DirtyValue<int>(original.GgaInterval.Value);
+            _shortRange = new DirtyValue<bool>(original.ShortRange.Value);
 
             _linkConfiguresIalaReceiver = new DirtyValue<bool>(original.ConfiguresIALAReceiver.Value);
 
@@ -337,6 +340,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                 return _ggaInterval;
             }
         }
+
+        public DirtyValue<bool> ShortRange { get { return _shortRange; } }
 
         /// <summary>
         /// Property defining the source of RTCM broadcast.
@@ -1177,6 +1182,11 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             return source == EDGNSSSource.GENERIC;
         }
 
+        public static bool IsRtcm(EDGNSSType type)
+        {
+            return type == EDGNSSType.RTCM2 || type == EDGNSSType.RTCM3;
+        }
+
         public static bool SupportsGgaInterval(EDGNSSType type)
         {
             // True for any value containing RTCM2, RTCM3 or CMR. Example: RTCM2|ULTRA (33) counts.
@@ -1292,6 +1302,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                         Name.InitialValue = ValueToDisplay(param.Value.ToString());
 
                         break;
+                    case "ShortRange":
+                        ShortRange.InitialValue = ParseUtilities.ParseBooleanFromString(param.Value.ToString());
+                        break;
                     case "Supplier":
                         Supplier.InitialValue = param.Value.ToString();
 
@@ -1404,6 +1417,13 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                             Name.ResetDirtyFlag();
                         }
 
+                        break;
+                    case "shortrange":
+                        if (ShortRange.IsDirty)
+                        {
+                            param.Value = ParseUtilities.BooleanToString(ShortRange.Value);
+                            ShortRange.ResetDirtyFlag();
+                        }
                         break;
                     case "supplier":
                         if (Supplier.IsDirty)

@@ -1968,12 +1968,19 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     }
                     dataSourceType = typeof(DgnssProperties.EDGNSSSource);
                     break;
+                case ClientConfiguration.Windowed.View.EventArgument.DataSourceType.DgnssType:
+                    if (properties is DgnssProperties)
+                    {
+                        dict = DgnssProperties.GetDgnssFormatsBySource(((DgnssProperties)properties).Source.Value);
+                    }
+                    dataSourceType = typeof(DgnssProperties.EDGNSSType);
+                    break;
                 case ClientConfiguration.Windowed.View.EventArgument.DataSourceType.RadioLink:
                     if (properties is RadioLinkProperties)
                     {
-                        dict.Add(RadioLinkProperties.ERadioLinkType.TDMA_450, RadioLinkProperties.ERadioLinkTypeToFriendlyString(RadioLinkProperties.ERadioLinkType.TDMA_450));
-                        dict.Add(RadioLinkProperties.ERadioLinkType.TDMA_455, RadioLinkProperties.ERadioLinkTypeToFriendlyString(RadioLinkProperties.ERadioLinkType.TDMA_455));
-                        dict.Add(RadioLinkProperties.ERadioLinkType.TDMA_860, RadioLinkProperties.ERadioLinkTypeToFriendlyString(RadioLinkProperties.ERadioLinkType.TDMA_860));
+                        dict.Add(RadioLinkProperties.ERadioLinkType.None, RadioLinkProperties.ERadioLinkTypeToFriendlyString(RadioLinkProperties.ERadioLinkType.None));
+                        dict.Add(RadioLinkProperties.ERadioLinkType.VCU, RadioLinkProperties.ERadioLinkTypeToFriendlyString(RadioLinkProperties.ERadioLinkType.VCU));
+                        dict.Add(RadioLinkProperties.ERadioLinkType.Other, RadioLinkProperties.ERadioLinkTypeToFriendlyString(RadioLinkProperties.ERadioLinkType.Other));
                     }
                     dataSourceType = typeof(RadioLinkProperties.ERadioLinkType);
                     break;

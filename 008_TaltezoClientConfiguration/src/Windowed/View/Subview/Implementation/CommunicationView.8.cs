@@ -572,7 +572,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                   var dgnssClass = interfaceBase as DgnssProperties;
                   if (_dgnssControl.Type.IsDirty)
                   {
-                     dgnssClass.Type.Value = _dgnssControl.Type.Value;
+                     dgnssClass.Formats.Value = _dgnssControl.Type.Value;
                      _dgnssControl.Type.ResetDirtyFlag();
                   }
                   if (_dgnssControl.InterfaceName.IsDirty)
@@ -1854,7 +1854,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          _dgnssControl.HeightChanged -= OnControlHeightChanged;
 
          LocalizePropertiesControl(_dgnssControl);
-         var inputData = new DataSourceRequestEventArgs(dgnssProperties, DataSourceType.Dgnss);
+         var inputData = new DataSourceRequestEventArgs(dgnssProperties, DataSourceType.DgnssType);
          OnDataSourceRequest(inputData);
          if (inputData.DataSourceType != typeof(DgnssProperties.EDGNSSType))
          {
@@ -1873,7 +1873,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          _dgnssControl.ShortRange.InitialValue = dgnssProperties.ShortRange.Value;
 
          _dgnssControl.TypeDataSource = inputData.DataSource;
-         _dgnssControl.Type.InitialValue = dgnssProperties.Type.Value;
+         _dgnssControl.Type.InitialValue = dgnssProperties.Formats.Value;
          _dgnssControl.GgaInterval.InitialValue = dgnssProperties.GgaInterval.Value;
 
          var udpPortSetup = dgnssProperties.PortSetup.Value as UdpPortSetup;
