@@ -1,6 +1,5 @@
 using System.Linq;
 using Taltezo.HmiLib.Utils;
-using Taltezo.Services.Network;
 using Xunit;
 
 namespace Taltezo.HmiLib.Tests
@@ -11,15 +10,13 @@ namespace Taltezo.HmiLib.Tests
         [Fact]
         public void RestartStopsAndStartsTheEngineAndTellsTheClientBeforeTheStop()
         {
-            uint source = NavEngineConnection.DataPoolSourceID;
-            ushort appControl = NavEngineConnection.ApplicationControl;
             int stops = 0;
             NavEngineSvcControl.NavEngineStopDelegate onStop = delegate { stops++; };
             using (var engine = new LoopbackIcdServer(command => LoopbackIcdServer.Reply(command.Skip(1).ToArray())))
+            using (new EngineConnectionScope("127.0.0.1"))
             {
                 try
                 {
-                    NavEngineConnection.DataPoolSourceID = IPAddressUtil.FromIP("127.0.0.1");
                     NavEngineConnection.ApplicationControl = (ushort)engine.Port;
                     NavEngineSvcControl.NavEngineStopRequested += onStop;
 
@@ -31,8 +28,6 @@ namespace Taltezo.HmiLib.Tests
                 finally
                 {
                     NavEngineSvcControl.NavEngineStopRequested -= onStop;
-                    NavEngineConnection.DataPoolSourceID = source;
-                    NavEngineConnection.ApplicationControl = appControl;
                 }
             }
         }

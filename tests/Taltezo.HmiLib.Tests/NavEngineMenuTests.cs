@@ -1,9 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using Taltezo.HmiLib.Controllers;
-using Taltezo.HmiLib.Utils;
 using Taltezo.Services.AppFramework;
-using Taltezo.Services.Network;
 using Taltezo.UI.Controls;
 using Taltezo.UI.Controls.MenuPanel;
 using Xunit;
@@ -37,10 +35,8 @@ namespace Taltezo.HmiLib.Tests
         [Fact]
         public void RemotePuGetsEngineAndProcessingUnitEntriesThatFollowTheSystemMode()
         {
-            uint source = NavEngineConnection.DataPoolSourceID;
-            try
+            using (new EngineConnectionScope("10.200.0.7"))
             {
-                NavEngineConnection.DataPoolSourceID = IPAddressUtil.FromIP("10.200.0.7");
                 using (var panel = new MenuPanel())
                 {
                     WindowMenuBuilder builder = SystemMenu(panel);
@@ -68,16 +64,13 @@ namespace Taltezo.HmiLib.Tests
                     Assert.Equal(new[] { 1, 0 }, new[] { standardClicks, advancedClicks });
                 }
             }
-            finally { NavEngineConnection.DataPoolSourceID = source; }
         }
 
         [Fact]
         public void LocalEngineHidesTheHmiUnitEntriesAndAddsNoProcessingUnit()
         {
-            uint source = NavEngineConnection.DataPoolSourceID;
-            try
+            using (new EngineConnectionScope("0.0.0.0"))
             {
-                NavEngineConnection.DataPoolSourceID = 0;
                 using (var panel = new MenuPanel())
                 {
                     WindowMenuBuilder builder = SystemMenu(panel);
@@ -86,7 +79,6 @@ namespace Taltezo.HmiLib.Tests
                     Assert.Equal(new[] { "System" }, Texts(builder.GetSubMenu(MenuPanel.SYSTEM_MENU_ID, "Shutdown")));
                 }
             }
-            finally { NavEngineConnection.DataPoolSourceID = source; }
         }
     }
 }

@@ -4,9 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
-using Taltezo.HmiLib.Utils;
 using Taltezo.HmiLib.Utils.ScreenGrabber;
-using Taltezo.Services.Network;
 using Taltezo.Services.Utils;
 using Xunit;
 
@@ -27,11 +25,10 @@ namespace Taltezo.HmiLib.Tests
             probe.Stop();
             Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
                 "-m pyftpdlib -w -i 127.0.0.1 -p " + port + " -u hmi -P secret -d " + dir) { UseShellExecute = false, RedirectStandardError = true });
-            uint source = NavEngineConnection.DataPoolSourceID;
+            var engine = new EngineConnectionScope("10.200.0.7");      // a PU elsewhere: dumps go by FTP
             try
             {
                 Assert.True(SpinWait.SpinUntil(() => { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }, 30000));
-                NavEngineConnection.DataPoolSourceID = IPAddressUtil.FromIP("10.200.0.7");   // a PU elsewhere: dumps go by FTP
                 using (var grabber = new ScreenGrabberController { Address = "127.0.0.1:" + port, Username = "hmi", Password = "secret", Product = TaltezoProduct.Unknown })
                 {
                     Assert.False(grabber.UseLocalFileSystem);
@@ -45,7 +42,7 @@ namespace Taltezo.HmiLib.Tests
             }
             finally
             {
-                NavEngineConnection.DataPoolSourceID = source;
+                engine.Dispose();
                 if (!server.HasExited) server.Kill();
                 server.WaitForExit();
                 Directory.Delete(dir, true);

@@ -1,10 +1,6 @@
 using Taltezo.HmiLib.Utils;
-using Taltezo.Services.Network;
 using Taltezo.Services.Utils;
 using Xunit;
-
-// Several tests point NavEngineConnection (static) at an engine of their own.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Taltezo.HmiLib.Tests
 {
@@ -14,12 +10,9 @@ namespace Taltezo.HmiLib.Tests
         [Fact]
         public void ToolLineForARemotePuNamesItsAddressAndFtpAccess()
         {
-            uint source = NavEngineConnection.DataPoolSourceID;
-            ushort commandPort = NavEngineConnection.CommandIF;
-            try
+            using (new EngineConnectionScope("10.200.0.7"))
             {
-                uint pu = IPAddressUtil.FromIP("10.200.0.7");
-                NavEngineConnection.DataPoolSourceID = pu;
+                uint pu = NavEngineConnection.DataPoolSourceID;
                 NavEngineConnection.CommandIF = 31001;
                 string line = string.Join(" ",
                     CommandLineUtils.ConstructConfigurationToolParameters(ToolsAppType.ExternalType, pu, TaltezoProduct.Unknown, null),
@@ -32,11 +25,6 @@ namespace Taltezo.HmiLib.Tests
                     + " -logpath ftp://navigator:navigator@10.200.0.7 -ssh 10.200.0.7", line);
                 Assert.Equal("", CommandLineUtils.ConstructVesselParameters(ToolsAppType.ExternalType, "Not defined"));
                 Assert.Equal("-telnet 127.0.0.1", CommandLineUtils.ConstructPuttyArguments(ToolsAppType.ExternalType, 0, "Windows"));
-            }
-            finally
-            {
-                NavEngineConnection.DataPoolSourceID = source;
-                NavEngineConnection.CommandIF = commandPort;
             }
         }
     }
