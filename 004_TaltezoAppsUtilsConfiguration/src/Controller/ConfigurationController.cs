@@ -15,6 +15,7 @@ using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Configuration;
 using Taltezo.Services.Conversion;
+using Taltezo.Services.Utils;
 using Taltezo.UI.Controls;
 
 namespace Taltezo.Apps.Utils.Configuration.Controller
@@ -86,12 +87,14 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
                 foreach (ConstructorInfo constructor in type.GetConstructors())
                 {
                     ParameterInfo[] parameters = constructor.GetParameters();
-                    Type[] classes = parameters.Select(p => types.FirstOrDefault(t => p.ParameterType.IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)).ToArray();
+                    // A model built for a product (the geometry screens' models) gets it through the screen's Product later.
+                    Type[] classes = parameters.Select(p => types.FirstOrDefault(t => p.ParameterType.IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)
+                        ?? types.FirstOrDefault(t => p.ParameterType.IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(new[] { typeof(TaltezoProduct) }) != null)).ToArray();
                     if (parameters.Length == 0 || classes.Any(c => c == null))
                         continue;
                     try
                     {
-                        var screen = (ISubController)constructor.Invoke(classes.Select(Activator.CreateInstance).ToArray());
+                        var screen = (ISubController)constructor.Invoke(classes.Select(c => c.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(c) : Activator.CreateInstance(c, TaltezoProduct.Unknown)).ToArray());
                         if (!screens.ContainsKey(screen.Identifier))
                             screens.Add(screen.Identifier, screen);
                     }
