@@ -66,7 +66,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
             var m = Regex.Match(container.Identifier, PATTERN, RegexOptions.IgnoreCase);
             if (m.Success)
             {
-                if (base.Load(container, translator))
+                if (base.Load(container, translator, new System.Collections.Generic.Dictionary<string, ISensorModelObject>(), false))
                 {
                     var ok = false;
 
