@@ -21,6 +21,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
     {
         private readonly DirtyValue<int> _statisticsWindow = new DirtyValue<int>();
         private ISensorRules _sensorRules;
+        private readonly Dictionary<uint, string> _sensorNames = new Dictionary<uint, string>();
+        private readonly Dictionary<uint, string> _locationNames = new Dictionary<uint, string>();
+        private readonly Dictionary<ushort, string> _variableNames = new Dictionary<ushort, string>();
 
         private CaldeviaGroupBox grpMeasurements;
         private CaldeviaTextBox txtStatisticsWindow;
@@ -51,8 +54,6 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 DataGridViewComboBoxColumn column = new DataGridViewComboBoxColumn();
                 column.Name = header;
                 column.HeaderText = header;
-                column.ValueMember = "Key";
-                column.DisplayMember = "Value";
                 gridMeasurements.Columns.Add(column);
             }
             foreach (string header in new[] { "Warning min", "Warning max", "Alarm min", "Alarm max" })
@@ -94,10 +95,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             List<ISensorVariable> variables = _sensorRules.SupportedVariables(SensorClass.Motion).ToList();
             variables.AddRange(observations.Select(o => o.Variable).Where(v => v != null && !variables.Contains(v)));
-            Items("Sensor").DataSource = sensors.Select(s => new KeyValuePair<uint, string>(s.Index, s.Name)).ToList();
-            Items("Location").DataSource = locations.Select(l => new KeyValuePair<uint, string>(l.Index, l.Name)).ToList();
-            Items("Variable").DataSource = variables.Select(v => new KeyValuePair<ushort, string>(v.Id, v.Name)).ToList();
-            Items("Statistic").DataSource = Enum.GetValues(typeof(StatisticType)).Cast<StatisticType>().Select(t => new KeyValuePair<StatisticType, string>(t, t.ToString())).ToList();
+            Fill("Sensor", _sensorNames, sensors.ToDictionary(s => s.Index, s => s.Name));
+            Fill("Location", _locationNames, locations.ToDictionary(l => l.Index, l => l.Name));
+            Fill("Variable", _variableNames, variables.ToDictionary(v => v.Id, v => v.Name));
+            Items("Statistic").Items.AddRange(Enum.GetNames(typeof(StatisticType)));
             gridMeasurements.Rows.Clear();
             foreach (IObservationVariableModelObject observation in observations)
             {
@@ -111,10 +112,22 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             return (DataGridViewComboBoxColumn)gridMeasurements.Columns[column];
         }
 
+        /// <summary>The column offers the names; the cells hold names, mapped back to their keys on edit.</summary>
+        private void Fill<T>(string column, Dictionary<T, string> names, IDictionary<T, string> items)
+        {
+            names.Clear();
+            Items(column).Items.Clear();
+            foreach (KeyValuePair<T, string> item in items)
+            {
+                names.Add(item.Key, item.Value);
+                Items(column).Items.Add(item.Value);
+            }
+        }
+
         private void AddRow(IObservationVariableModelObject observation)
         {
-            int index = gridMeasurements.Rows.Add(observation.OvIndex, observation.SensorIndex, observation.LocationIndex,
-                observation.Variable == null ? (object)null : observation.Variable.Id, observation.StatisticType,
+            int index = gridMeasurements.Rows.Add(observation.OvIndex, _sensorNames[observation.SensorIndex], _locationNames[observation.LocationIndex],
+                observation.Variable == null ? null : _variableNames[observation.Variable.Id], observation.StatisticType.ToString(),
                 observation.WarningLimit.Minimum, observation.WarningLimit.Maximum, observation.AlarmLimit.Minimum, observation.AlarmLimit.Maximum);
             gridMeasurements.Rows[index].Tag = observation;
         }
@@ -128,11 +141,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             DataGridViewRow row = gridMeasurements.Rows[e.RowIndex];
             IObservationVariableModelObject observation = (IObservationVariableModelObject)row.Tag;
-            observation.SensorIndex = (uint)row.Cells[1].Value;
-            observation.LocationIndex = (uint)row.Cells[2].Value;
+            observation.SensorIndex = _sensorNames.First(n => n.Value == (string)row.Cells[1].Value).Key;
+            observation.LocationIndex = _locationNames.First(n => n.Value == (string)row.Cells[2].Value).Key;
             if (row.Cells[3].Value != null)
-                observation.Variable = SensorVariableMapper.GetVariable((ushort)row.Cells[3].Value);
-            observation.StatisticType = (StatisticType)row.Cells[4].Value;
+                observation.Variable = SensorVariableMapper.GetVariable(_variableNames.First(n => n.Value == (string)row.Cells[3].Value).Key);
+            observation.StatisticType = (StatisticType)Enum.Parse(typeof(StatisticType), (string)row.Cells[4].Value);
             observation.WarningLimit = new MinMaxValue<double>(Number(row, 5), Number(row, 6));
             observation.AlarmLimit = new MinMaxValue<double>(Number(row, 7), Number(row, 8));
             RaiseDataChangedEvent();
