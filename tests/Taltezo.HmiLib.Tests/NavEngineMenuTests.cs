@@ -35,7 +35,7 @@ namespace Taltezo.HmiLib.Tests
         [Fact]
         public void RemotePuGetsEngineAndProcessingUnitEntriesThatFollowTheSystemMode()
         {
-            using (new EngineConnectionScope("10.200.0.7"))
+            using (new EngineConnectionScope("127.0.0.2"))
             {
                 using (var panel = new MenuPanel())
                 {

@@ -25,7 +25,7 @@ namespace Taltezo.HmiLib.Tests
             probe.Stop();
             Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
                 "-m pyftpdlib -w -i 127.0.0.1 -p " + port + " -u hmi -P secret -d " + dir) { UseShellExecute = false, RedirectStandardError = true });
-            var engine = new EngineConnectionScope("10.200.0.7");      // a PU elsewhere: dumps go by FTP
+            var engine = new EngineConnectionScope("127.0.0.2");      // a PU elsewhere: dumps go by FTP
             try
             {
                 Assert.True(SpinWait.SpinUntil(() => { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }, 30000));

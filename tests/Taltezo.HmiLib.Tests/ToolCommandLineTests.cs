@@ -10,7 +10,7 @@ namespace Taltezo.HmiLib.Tests
         [Fact]
         public void ToolLineForARemotePuNamesItsAddressAndFtpAccess()
         {
-            using (new EngineConnectionScope("10.200.0.7"))
+            using (new EngineConnectionScope("127.0.0.2"))
             {
                 uint pu = NavEngineConnection.DataPoolSourceID;
                 NavEngineConnection.CommandIF = 31001;
@@ -21,8 +21,8 @@ namespace Taltezo.HmiLib.Tests
                     CommandLineUtils.ConstructNavEngineLogPath(ToolsAppType.ExternalType, pu),
                     CommandLineUtils.ConstructPuttyArguments(ToolsAppType.ExternalType, pu, "linux"));
                 string product = TaltezoProductUtils.ToString(TaltezoProduct.Unknown, true);
-                Assert.Equal("-c 10.200.0.7:31001 -p " + product + " -os Linux -vessel \"North Star\" -necfg ftp://navigator:navigator@10.200.0.7"
-                    + " -logpath ftp://navigator:navigator@10.200.0.7 -ssh 10.200.0.7", line);
+                Assert.Equal("-c 127.0.0.2:31001 -p " + product + " -os Linux -vessel \"North Star\" -necfg ftp://navigator:navigator@127.0.0.2"
+                    + " -logpath ftp://navigator:navigator@127.0.0.2 -ssh 127.0.0.2", line);
                 Assert.Equal("", CommandLineUtils.ConstructVesselParameters(ToolsAppType.ExternalType, "Not defined"));
                 Assert.Equal("-telnet 127.0.0.1", CommandLineUtils.ConstructPuttyArguments(ToolsAppType.ExternalType, 0, "Windows"));
             }
