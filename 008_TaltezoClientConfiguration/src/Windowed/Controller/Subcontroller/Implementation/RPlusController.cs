@@ -270,7 +270,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 {
                     Taltezo.HmiLib.VesselShape.Model.MonitoringPoint.IMonitoringPointModelObject mp = new Taltezo.HmiLib.VesselShape.Model.MonitoringPoint.MonitoringPointModelObject(container.Identifier);
                     
-                    if (mp.Load(container, null) && mp.IsValid)
+                    if (mp.Load(container, null, new Dictionary<string, Taltezo.HmiLib.VesselShape.Model.MonitoringPoint.ISensorModelObject>(), false) && mp.IsValid)
                     {
                         monitoringPoints.Add(index.ToString(ENFormat.FrameworkCulture), mp.Name);
                         index++;
