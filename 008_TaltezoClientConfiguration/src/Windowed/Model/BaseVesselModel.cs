@@ -172,7 +172,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model {
 				// loading continues. Points that load but are not valid are dropped.
 				if(!childContainer.MarkedForDeletion) {
 					IMonitoringPointModelObject monitoringPoint = Windowed.Model.Utility.MonitoringPointModelFactory.Instance.NewMonitoringPoint(product, childContainer.Identifier);
-					if(monitoringPoint.Load(childContainer, translator)) {
+					if(monitoringPoint.Load(childContainer, translator, new Dictionary<string, ISensorModelObject>(), false)) {
 						if(monitoringPoint.IsValid) {
 							AddNewMonitoringPoint(monitoringPoint);
 						}
