@@ -1,10 +1,6 @@
 using Taltezo.HmiLib.Utils;
-using Taltezo.Services.Network;
 using Taltezo.Services.Utils;
 using Xunit;
-
-// Several tests point NavEngineConnection (static) at an engine of their own.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Taltezo.HmiLib.Tests
 {
@@ -14,12 +10,9 @@ namespace Taltezo.HmiLib.Tests
         [Fact]
         public void ToolLineForARemotePuNamesItsAddressAndFtpAccess()
         {
-            uint source = NavEngineConnection.DataPoolSourceID;
-            ushort commandPort = NavEngineConnection.CommandIF;
-            try
+            using (new EngineConnectionScope("127.0.0.2"))
             {
-                uint pu = IPAddressUtil.FromIP("10.200.0.7");
-                NavEngineConnection.DataPoolSourceID = pu;
+                uint pu = NavEngineConnection.DataPoolSourceID;
                 NavEngineConnection.CommandIF = 31001;
                 string line = string.Join(" ",
                     CommandLineUtils.ConstructConfigurationToolParameters(ToolsAppType.ExternalType, pu, TaltezoProduct.Unknown, null),
@@ -28,15 +21,10 @@ namespace Taltezo.HmiLib.Tests
                     CommandLineUtils.ConstructNavEngineLogPath(ToolsAppType.ExternalType, pu),
                     CommandLineUtils.ConstructPuttyArguments(ToolsAppType.ExternalType, pu, "linux"));
                 string product = TaltezoProductUtils.ToString(TaltezoProduct.Unknown, true);
-                Assert.Equal("-c 10.200.0.7:31001 -p " + product + " -os Linux -vessel \"North Star\" -necfg ftp://navigator:navigator@10.200.0.7"
-                    + " -logpath ftp://navigator:navigator@10.200.0.7 -ssh 10.200.0.7", line);
+                Assert.Equal("-c 127.0.0.2:31001 -p " + product + " -os Linux -vessel \"North Star\" -necfg ftp://navigator:navigator@127.0.0.2"
+                    + " -logpath ftp://navigator:navigator@127.0.0.2 -ssh 127.0.0.2", line);
                 Assert.Equal("", CommandLineUtils.ConstructVesselParameters(ToolsAppType.ExternalType, "Not defined"));
                 Assert.Equal("-telnet 127.0.0.1", CommandLineUtils.ConstructPuttyArguments(ToolsAppType.ExternalType, 0, "Windows"));
-            }
-            finally
-            {
-                NavEngineConnection.DataPoolSourceID = source;
-                NavEngineConnection.CommandIF = commandPort;
             }
         }
     }
