@@ -26,7 +26,18 @@ public enum  Mru5pProtocols : int
     Nmea0182 = 10,
     BinaryProprietary2x = 11,
     BinaryProprietary3x = 12,
-    RdiAdcp = 13
+    RdiAdcp = 13,
+    // Names the configuration screens use: the first four are the protocols above under their screen names.
+    None = MRU5P_P_OFF,
+    Mru4pSlave = MRU5P_P_LISTEN,
+    Mru4p = MRU5P_P_MRUBIN,
+    Nmea = MRU5P_P_NMEAP,
+    BinaryMru5Input = 14,
+    BinaryMru5Output = 15,
+    TransducData = 16,
+    TransducDataLC2 = 17,
+    CatcUnit1Taltezo = 18,
+    Apogee = 19
 };
 #endregion
 }

@@ -371,7 +371,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                     builder.Append(" ");
                 }
                 string id = variable.Id.ToString();
-                if (mruVariable.DataType == Taltezo.Services.Conversion.DataType.Double)
+                if (mruVariable.DataType == Taltezo.Services.Conversion.DataType.FDOUBLE)
                 {
                     id = id + "L";      // Force double as Float -- this only affects OUTPUT
                 }
