@@ -1,0 +1,58 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
+using Taltezo.Services.MRU;
+using Xunit;
+
+namespace Taltezo.ClientConfiguration.Tests
+{
+    /// <summary>The I/O interfaces screen on the configuration store, and the MRU5+ variable lookup its MRC interfaces load through.</summary>
+    [Collection("Configlib")]
+    public class ScreenInterfacesTests
+    {
+        [Fact]
+        public void TelegramIntervalTypedForTheSelectedOutputIsStored()
+        {
+            string contexts = "<context name=\"CommunicationInterface\"><context name=\"TelegramOutput\"><param name=\"Token\" value=\"0\"/>"
+                + "<context name=\"TelegramOut1\"><param name=\"DisplayName\" value=\"Telegram 1\"/><param name=\"PortSetup\" value=\"ttyS0 9600 n 8 1 rs-232\"/>"
+                + "<param name=\"Enable\" value=\"1\"/><param name=\"Output\" value=\"1\"/><param name=\"Interval\" value=\"1.0\"/>"
+                + "<param name=\"NmeaMsg\" value=\"GGA\"/><param name=\"NmeaTalker\" value=\"GP\"/></context></context></context>";
+            using (ScreenStore store = new ScreenStore(contexts))
+            {
+                CommunicationView view = new CommunicationView();
+                CommunicationController controller = new CommunicationController(view, new CommunicationModel());
+                store.Show<CommunicationView>(controller);
+
+                ListView list = (ListView)view.Controls.Find("interfaceList", true).Single();
+                using (Form form = new Form())
+                {
+                    form.Controls.Add(view);
+                    form.Show();
+                    list.Items.Cast<ListViewItem>().Single(item => item.Text == "Telegram 1").Selected = true;
+                    Control telegramOut = (Control)view.GetType().GetField("_telegramOutControl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    ScreenStore.TypeInto(telegramOut, "_intervalBox", "2.5");
+                    form.Controls.Remove(view);
+                }
+                Assert.True(store.Save(controller));
+                Assert.Equal("2.5", store.Stored("CommunicationInterface:TelegramOutput:TelegramOut1", "Interval"));
+            }
+        }
+
+        [Fact]
+        public void AVersion1VariableIdIsReadInTheMru5NumberingAndOneWithoutCounterpartIsUnknown()
+        {
+            bool remapped;
+            Mru5pVariable roll = Mru5pLookup.GetVariable((ushort)MRU5Variables.Roll, true, out remapped);
+            Assert.Equal((ushort)Mru5pBaseVariables.MRU5P_BV_ROLL, roll.Id);
+            Assert.True(remapped);
+
+            Assert.Same(roll, Mru5pLookup.GetVariable((ushort)Mru5pBaseVariables.MRU5P_BV_ROLL, false, out remapped));
+            Assert.False(remapped);
+            Assert.Null(Mru5pLookup.GetVariable((ushort)MRU5Variables.MagR, true, out remapped));
+            Assert.Null(Mru5pLookup.GetVariable(Mru5pLookup.MaxId, false, out remapped));
+        }
+    }
+}
