@@ -372,7 +372,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
                     SerialPortKey key = (SerialPortKey)setup.PortKey;
 
                     cbSerialPortName.SelectedItem = key.PortName;
-                    cbBaudRate.SelectedItem = setup.BaudRate.ToString();
+                    cbBaudRate.SelectedItem = BaudRateText(setup.BaudRate);
                     cbParity.SelectedItem = ParityText(setup.Parity);
                     tbDataBits.Text = setup.DataBits.ToString();
                     tbStopBits.Text = setup.StopBits.ToString();
