@@ -10,7 +10,7 @@ namespace Taltezo.HmiLib.Tests
     /// <summary>The top-bar status panels drawn under Xvfb after the host sets their state.</summary>
     public class StatusPanelTests
     {
-        private static Bitmap Draw(Control panel)
+        internal static Bitmap Draw(Control panel)
         {
             var bmp = new Bitmap(panel.Width, panel.Height);
             panel.DrawToBitmap(bmp, new Rectangle(Point.Empty, panel.Size));
