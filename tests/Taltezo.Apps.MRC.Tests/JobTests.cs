@@ -10,6 +10,10 @@ using Abt.Controls.SciChart;
 using Taltezo.Apps.MRC.Controller;
 using Taltezo.Apps.MRC.MRCLibrary.Reactive;
 using Taltezo.Apps.MRC.View;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
+using Taltezo.HmiLib.Network;
+using Taltezo.Services.MRU;
 using Xunit;
 
 namespace Taltezo.Apps.MRC.Tests
@@ -113,16 +117,32 @@ namespace Taltezo.Apps.MRC.Tests
                 Assert.Equal("19200 8n1 NMEAP 100 3", config.GetValue("COM1"));
                 Assert.Equal("5601 LISTEN", config.GetValue("UDP1"));
 
-                Assert.StartsWith("COM2 set to: 38400 8n1 NMEAP", controller.EditLine("COM2", "38400 8n1 NMEAP 100 3"));
-                Assert.StartsWith("UDP3 set to: 5611 127.0.0.1", controller.EditLine("UDP3", "5611 127.0.0.1 NMEAP 100 3"));
-                Assert.StartsWith("ANA4 set to: 0  68   3.0000", controller.EditLine("ANA4", "0 68 3 0"));
-                Assert.StartsWith("Not a valid COM1 line", controller.EditLine("COM1", "9600 8n1 NMEAP"));
-                Assert.StartsWith("Not a valid ANA1 line", controller.EditLine("ANA1", "0 63 x"));
+                // The port lines through the I/O interfaces page (008's screen run with product MRC).
+                var model = ((CommunicationController)controller.Interfaces.Screen).Model;
+                var com2 = model.OutList.OfType<MrcSerialProperties>().Single(p => p.InterfaceName == "Serial #2");
+                var udp3 = model.OutList.OfType<MrcUdpProperties>().Single(p => p.InterfaceName == "Ethernet #3");
+                var ana4 = model.OutList.OfType<MrcAnalogProperties>().Single(p => p.InterfaceName == "Analog #4");
+                com2.Protocol = Mru5pProtocols.MRU5P_P_NMEAP;
+                com2.Interval = 100;
+                com2.Token = 3;
+                udp3.PortSetup.Value = MrcUdpPortSetup.Create("UDP3", "5610", "OFF", "127.0.0.1", -1, -1, "");
+                udp3.Protocol = Mru5pProtocols.MRU5P_P_NMEAP;
+                udp3.Interval = 100;
+                udp3.Token = 3;
+                string message;
+                Assert.False(model.ValidateInterface(udp3, out message));
+                Assert.Equal("The port is used by another interface", message);
+                Assert.StartsWith("Error detected for interface", controller.WriteConfiguration());
+                udp3.PortSetup.Value = MrcUdpPortSetup.Create("UDP3", "5620", "OFF", "127.0.0.1", -1, -1, "");
+                Assert.True(model.ValidateInterface(udp3, out message));
+                ((MrcAnalogPortSetup)ana4.PortSetup.Value).Gain = 3;
                 Assert.Equal("Configuration written to the MRU", controller.WriteConfiguration());
                 string written = File.ReadAllText(Path.Combine(sensor.Root, "mru.cfu"));
-                Assert.Contains("COM2 38400 8n1 NMEAP", written);
-                Assert.Contains("UDP3 5611 127.0.0.1", written);
+                Assert.Contains("COM2 9600 8n1 NMEAP 100 3 % serial port 2", written);
+                Assert.Contains("UDP3 5620 127.0.0.1 NMEAP 100 3 % data output 2", written);
+                Assert.Contains("ANA4 0 68 3.0000 0.0000 % analog output 4", written);
                 Assert.Contains("COM1 19200 8n1 NMEAP 100 3 % serial port 1", written);
+                Assert.Contains("UDP2 5610 127.0.0.255 NMEAP 200 3", written);
 
                 var status = controller.ReadStatusFile();
                 Assert.Equal("1234", status.GetStatusValue("Serial no."));

@@ -16,6 +16,9 @@ using Taltezo.Apps.MRC.MRCLibrary.Receivers;
 using Taltezo.Apps.MRC.MRCLibrary.Utility;
 using Taltezo.Apps.MRC.View;
 using Taltezo.Apps.MRC.View.ViewEventArgs;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.HmiLib.Network;
 using MrcAnalogPortSetup = Taltezo.Apps.MRC.MRCLibrary.Network.MrcAnalogPortSetup;
 using MrcParseUtility = Taltezo.Apps.MRC.MRCLibrary.Network.MrcParseUtility;
@@ -35,6 +38,7 @@ namespace Taltezo.Apps.MRC.Controller
         private readonly MainForm _view;
         private readonly MrcSettings _settings;
         private readonly IConfigServer _server = new MruConfigServer();
+        private readonly InterfacesPage _interfaces = new InterfacesPage(new CommunicationController(new CommunicationView(), new CommunicationModel()));
         private IMruConnection _connection;
         private IDataReceiver _receiver;
         private Mru5pProtocols _protocol;
@@ -54,7 +58,7 @@ namespace Taltezo.Apps.MRC.Controller
             view.InfoView.PingRequested += (s, e) => ShowInfo(_connection != null && _connection.Ping(2000) ? "Ping: answered" : "Ping: no answer");
             view.InfoView.ResetRequested += (s, e) => ShowInfo(_connection != null && _connection.ResetMru() ? "Reset: done" : "Reset: failed");
             view.ConfigurationView.ReadRequested += (s, e) => LoadConfiguration();
-            view.ConfigurationView.LineEdited += (s, e) => view.ConfigurationView.ShowMessage(EditLine(e.Key, e.Value));
+            _interfaces.Screen.RegisterErrorStatusWriter(view.ConfigurationView.ShowPageStatus);
             view.ConfigurationView.WriteRequested += (s, e) => view.ConfigurationView.ShowMessage(WriteConfiguration());
             view.StatusView.StatusRequested += (s, e) => ShowStatusFile();
             view.LiveDataView.StartRequested += (s, e) => view.ShowStatus(StartLiveData(e.Serial));
@@ -64,6 +68,9 @@ namespace Taltezo.Apps.MRC.Controller
         public IMruConnection Connection { get { return _connection; } }
 
         public DataPresentationChartViewModel Chart { get; private set; }
+
+        /// <summary>The I/O interfaces page on the Configuration tab.</summary>
+        public InterfacesPage Interfaces { get { return _interfaces; } }
 
         public bool Connect(DemoMode mode)
         {
@@ -103,6 +110,7 @@ namespace Taltezo.Apps.MRC.Controller
                 _connection = null;
             }
             MruStaticDataHolder.IsConnected = false;
+            _view.ConfigurationView.ShowPage(null);
             _view.ShowStatus("Not connected");
         }
 
@@ -136,46 +144,27 @@ namespace Taltezo.Apps.MRC.Controller
             string error;
             bool started = _server.Start(_connection, false, out error);
             ShowConfiguration(started ? new string[0] : new[] { error });
+            if (started)
+            {
+                string address = ReadAddressFile();
+                Match ip = Regex.Match(address, @"^\s*IPADDRESS\s+(\S+)", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+                Match mask = Regex.Match(address, @"^\s*NETMASK\s+(\S+)", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+                _view.ConfigurationView.ShowPage(_interfaces.Show(StaticConfigHolder.GetDefaultConfigFile(),
+                    ip.Success ? ip.Groups[1].Value : _connection.MruAddress, mask.Success ? mask.Groups[1].Value : "255.255.255.0"));
+            }
             return started;
         }
 
         /// <summary>
-        /// Sets one COMn, UDPn or ANAn line after its port setup has read it; gives the message.
+        /// Saves the interfaces page into the configuration and writes that to the MRU; gives the
+        /// message.
         /// </summary>
-        public string EditLine(string key, string value)
-        {
-            MruConfigFile config = StaticConfigHolder.GetDefaultConfigFile();
-            if (config == null || !config.ContainsKey(key)) return "No line " + key;
-            string line = key + " " + value;
-            string written = null;
-            if (key.StartsWith("COM", StringComparison.OrdinalIgnoreCase))
-            {
-                var setup = MrcSerialPortSetup.Parse(line);
-                if (setup != null && !setup.IsInvalid) written = setup.ToConfigString();
-            }
-            else if (key.StartsWith("UDP", StringComparison.OrdinalIgnoreCase))
-            {
-                var setup = MrcUdpPortSetup.Parse(line);
-                if (setup != null && !setup.IsInvalid) written = setup.ToConfigString();
-            }
-            else if (key.StartsWith("ANA", StringComparison.OrdinalIgnoreCase))
-            {
-                var setup = MrcAnalogPortSetup.Parse(line);
-                if (setup != null) written = setup.ToConfigString();
-            }
-            if (written == null || !config.SetValue(key, Regex.Replace(written.Trim(), @"^\S+\s+", string.Empty)))
-            {
-                ShowConfiguration(new string[0]);
-                return "Not a valid " + key + " line: " + value;
-            }
-            ShowConfiguration(new string[0]);
-            return key + " set to: " + config.GetValue(key);
-        }
-
         public string WriteConfiguration()
         {
-            string error;
-            return _server.Commit(out error) ? "Configuration written to the MRU" : error;
+            MruConfigFile config = StaticConfigHolder.GetDefaultConfigFile();
+            string error = _server.Started && config != null ? _interfaces.Save(config) : null;
+            ShowConfiguration(new string[0]);
+            return error ?? (_server.Commit(out error) ? "Configuration written to the MRU" : error);
         }
 
         /// <summary>Asks the sensor for its status file and reads it; null when there is none.</summary>
@@ -300,9 +289,9 @@ namespace Taltezo.Apps.MRC.Controller
             _view.ConfigurationView.ShowConfiguration(lines, messages);
         }
 
-        private void ShowStatusFile()
+        /// <summary>The MRU's address file; empty when it has none.</summary>
+        private string ReadAddressFile()
         {
-            StatusFileParser parser = ReadStatusFile();
             string error, address = string.Empty;
             IMruFileTransfer transfer = _connection != null && _connection.ContainsAddressInfo ? _connection.OpenFileTransfer(true, out error) : null;
             Stream file = transfer == null ? null : transfer.GetFile(transfer.AddressFileName, "Reading address", true, out error);
@@ -311,6 +300,13 @@ namespace Taltezo.Apps.MRC.Controller
                 address = new StreamReader(file, Encoding.GetEncoding(1252)).ReadToEnd();
                 transfer.Disconnect();
             }
+            return address;
+        }
+
+        private void ShowStatusFile()
+        {
+            StatusFileParser parser = ReadStatusFile();
+            string address = ReadAddressFile();
             if (parser == null)
             {
                 _view.StatusView.ShowStatus(new string[0][], new[] { "No status file" }, address);

@@ -16,8 +16,8 @@ namespace Taltezo.Apps.MRC.View
         public MainForm()
         {
             Text = "MRC - MRU configuration";
-            Width = 900;
-            Height = 640;
+            Width = 1240;
+            Height = 860;
             _source.Items.AddRange(new object[] { "MRU on the network", "Demo MRU 5+", "Demo MGC compass" });
             _source.SelectedIndex = 0;
             var connect = new Button { Text = "Connect", AutoSize = true };

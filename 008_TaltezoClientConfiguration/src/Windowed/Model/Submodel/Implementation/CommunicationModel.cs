@@ -25,6 +25,7 @@ using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.View.Common;
 using Taltezo.Services.i18n;
 using Taltezo.Services.GeoLib;
+using Taltezo.Services.MRU;
 
 namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 {
@@ -335,6 +336,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                                                             };
 
         private LinkMapper _mapper;
+
+        /// <summary>
+        /// The MRU's address (MRC only), from the Network external; the default broadcast and
+        /// unicast addresses lie on its network.
+        /// </summary>
+        private string _mruAddress;
         #endregion
 
         #region Properties
@@ -517,6 +524,16 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             this.InitializeSensors(storageContainer, externals);
 
             this.InitializeDgnssAntennas(externals);
+
+            // The MRC has one network interface: its address is the MRU's.
+            if (TaltezoProductUtils.IsMrc(this.Product) && externals.ContainsKey("Network"))
+            {
+                NetworkModel networkModel = new NetworkModel();
+                if (networkModel.Load(externals["Network"], Taltezo.Services.Conversion.EngineNetworkInterfaceMapper.EOS.MRC))
+                {
+                    _mruAddress = networkModel.InterfaceCollection.First().IpAddress;
+                }
+            }
         }
 
         private void UpdateLinkMapper(ISharedProperties properties)
@@ -619,8 +636,32 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 // Both the group and the identifier must start with "analog".
                 properties = new SeapathAnalogProperties();
             }
+            else if (TaltezoProductUtils.IsMrc(this.Product))
+            {
+                properties = BuildMrcPropertyEntity(group);
+            }
 
             return properties;
+        }
+
+        /// <summary>
+        /// An MRC port is a group of its own, named after the port: COMn, UDPn or ANAn.
+        /// </summary>
+        private static ISharedProperties BuildMrcPropertyEntity(string group)
+        {
+            if (group.StartsWith("com", StringComparison.OrdinalIgnoreCase))
+            {
+                return new MrcSerialProperties();
+            }
+            else if (group.StartsWith("udp", StringComparison.OrdinalIgnoreCase))
+            {
+                return new MrcUdpProperties();
+            }
+            else if (group.StartsWith("ana", StringComparison.OrdinalIgnoreCase))
+            {
+                return new MrcAnalogProperties();
+            }
+            return null;
         }
 
 
@@ -685,6 +726,24 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             if (externals.ContainsKey("MonitoringPoints"))
             {
                 IStorageContainer monitorPointsContainer = externals["MonitoringPoints"];
+
+                if (TaltezoProductUtils.IsMrc(this.Product))
+                {
+                    // For MRC, MRU and CG hold indexes 0 and 1, and valid loaded points are
+                    // numbered from 2 in storage order.
+                    this.MonitoringPointCollection.Add("0", "MRU");
+                    this.MonitoringPointCollection.Add("1", "CG");
+                    int index = 2;
+                    foreach (IStorageContainer container in monitorPointsContainer.ChildContainers)
+                    {
+                        IMonitoringPointModelObject mp = MonitoringPointModelFactory.Instance.NewMonitoringPoint(this.Product, container.Identifier);
+                        if (mp.Load(container, null) && mp.IsValid)
+                        {
+                            this.MonitoringPointCollection.Add((index++).ToString(ENFormat.FrameworkCulture), string.IsNullOrEmpty(mp.Name) ? container.Identifier : mp.Name);
+                        }
+                    }
+                    return;
+                }
 
                 if (!TaltezoProductUtils.IsVMS(this.Product) && !TaltezoProductUtils.IsHMS(this.Product)) 
                 {
@@ -1026,8 +1085,24 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                         IStorageContainer container = storageContainer.GetChildContainer("Analog");
                         this.SaveProperties(p, container, externals);
                     }
+                    // MRC ports are stored under their port: "Serial #n" in COMn, "Ethernet #n" in
+                    // UDPn, an analog output under its channel.
+                    else if (type == typeof(MrcSerialProperties) || type == typeof(MrcUdpProperties) || type == typeof(MrcAnalogProperties))
+                    {
+                        identifier = type == typeof(MrcSerialProperties) ? "COM" + p.InterfaceName.Substring(8)
+                            : type == typeof(MrcUdpProperties) ? "UDP" + p.InterfaceName.Substring(10)
+                            : ((MrcAnalogPortSetup)p.PortSetup.Value).Channel;
+                        p.Save(storageContainer.GetChildContainer(identifier), externals);
+                    }
 
                 }
+            }
+
+            // Saving an MRC configuration raises a stored version 1 to 2. Any other version is
+            // left as it is.
+            if (TaltezoProductUtils.IsMrc(this.Product) && externals.ContainsKey("Description") && externals["Description"].GetInteger("Version") == 1)
+            {
+                externals["Description"].SetInteger("Version", 2);
             }
 
             // Always reports success. A missing group or child container is skipped silently in
@@ -1091,7 +1166,15 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         public virtual ICollection<string> ConstructInterfaceList(InterfaceType type, ISharedProperties properties)
         {
             List<string> interfaceList = new List<string>();
-            if (type == InterfaceType.Serial)
+            if (TaltezoProductUtils.IsMrc(this.Product) && type != InterfaceType.Analog)
+            {
+                // MRC offers every serial port, and "Automatic" for its one network interface.
+                if (type == InterfaceType.Serial)
+                    interfaceList.AddRange(NavEngineInterfaceMapper.Instance.GetSerialLogicalNames(false));
+                else if (type == InterfaceType.Ethernet)
+                    interfaceList.Add("Automatic");
+            }
+            else if (type == InterfaceType.Serial)
             {
                 SerialPortSetup s = properties.PortSetup.Value as SerialPortSetup;
                 string currentPort = (s != null) ? s.SerialPortKey.PortName : string.Empty;
@@ -1288,6 +1371,28 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         }
 
 
+        /// <summary>
+        /// The protocols of an MRC port (serial or UDP) that its line can carry: the outputs for Out
+        /// and InOut, the reference input (listen) for In and InOut.
+        /// </summary>
+        public IDictionary<Mru5pProtocols, string> ConstructMruProtocolList(ISharedProperties properties)
+        {
+            IDictionary<Mru5pProtocols, string> protocols = new Dictionary<Mru5pProtocols, string>();
+            if (properties is MrcSerialProperties || properties is MrcUdpProperties)
+            {
+                foreach (Mru5pProtocols protocol in Enum.GetValues(typeof(Mru5pProtocols)))
+                {
+                    bool output = protocol != Mru5pProtocols.Mru4pSlave;
+                    if (protocol != Mru5pProtocols.None && MrcParseUtility.ParseMru5PlusProtocol(MrcParseUtility.Mru5PlusProtocolToString(protocol)) == protocol
+                        && properties.Direction != (output ? NetworkDirection.In : NetworkDirection.Out))
+                    {
+                        protocols[protocol] = MrcParseUtility.Mru5PlusProtocolToFriendlyString(protocol);
+                    }
+                }
+            }
+            return protocols;
+        }
+
         public virtual IDictionary<NetworkDirection, String> ConstructNetworkDirectionDictionary(ISharedProperties properties)
         {
             // DP interfaces get only In/Out, telegram outputs only Out, and everything else In and
@@ -1300,6 +1405,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             }
             else if (properties is TelegramOutProperties)
             {
+                dict.Add(NetworkDirection.Out, "Out");
+            }
+            else if (properties is MrcProperties)
+            {
+                dict.Add(NetworkDirection.In, "In");
+                dict.Add(NetworkDirection.InOut, "In/Out");
                 dict.Add(NetworkDirection.Out, "Out");
             }
             else
@@ -1316,6 +1427,17 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         public virtual IDictionary<SerialPortSetup.EBaudRate, string> ConstructBaudRates()
         {
             IDictionary<SerialPortSetup.EBaudRate, string> rates = new Dictionary<SerialPortSetup.EBaudRate, string>();
+
+            // MRC lists 1200 to 115200 baud.
+            if (TaltezoProductUtils.IsMrc(this.Product))
+            {
+                foreach (SerialPortSetup.EBaudRate rate in new[] { SerialPortSetup.EBaudRate.BAUD_1200, SerialPortSetup.EBaudRate.BAUD_2400, SerialPortSetup.EBaudRate.BAUD_4800, SerialPortSetup.EBaudRate.BAUD_9600,
+                    SerialPortSetup.EBaudRate.BAUD_19200, SerialPortSetup.EBaudRate.BAUD_38400, SerialPortSetup.EBaudRate.BAUD_57600, SerialPortSetup.EBaudRate.BAUD_115200 })
+                {
+                    rates.Add(rate, SerialPortSetup.BaudRateToString(rate));
+                }
+                return rates;
+            }
 
             rates.Add(SerialPortSetup.EBaudRate.BAUD_1200, SerialPortSetup.BaudRateToString(SerialPortSetup.EBaudRate.BAUD_1200));
             rates.Add(SerialPortSetup.EBaudRate.BAUD_2400, SerialPortSetup.BaudRateToString(SerialPortSetup.EBaudRate.BAUD_2400));
@@ -1353,6 +1475,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     break;
                 case "GnssProperties":
                 case "LightProperties":
+                case "MrcSerialProperties":
                     if (NavEngineInterfaceMapper.Instance.HasSerialPorts)
                     {
                         dictionary.Add(InterfaceType.Serial, SharedProperties.InterfaceTypeToString(InterfaceType.Serial));
@@ -1392,7 +1515,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     // Analog outputs get no "None" choice.
                     dictionary.Add(InterfaceType.Analog, SharedProperties.InterfaceTypeToString(InterfaceType.Analog));
                     break;
+                case "MrcAnalogProperties":
+                    dictionary.Add(InterfaceType.Analog, SharedProperties.InterfaceTypeToString(InterfaceType.Analog));
+                    dictionary.Add(InterfaceType.Undefined, "None");
+                    break;
                 case "NidaqProperties":
+                case "MrcUdpProperties":
                     dictionary.Add(InterfaceType.Ethernet, SharedProperties.InterfaceTypeToString(InterfaceType.Ethernet));
                     dictionary.Add(InterfaceType.Undefined, "None");
                     break;
@@ -1405,7 +1533,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             string address;
 
-            if (type == NetworkType.Broadcast)
+            if (TaltezoProductUtils.IsMrc(this.Product) && type != NetworkType.Multicast)
+            {
+                // MRC: the broadcast address of the MRU's network, or host 10 on it for unicast.
+                address = Regex.Replace(_mruAddress, @"\.\d{1,3}$", type == NetworkType.Broadcast ? ".255" : ".10");
+            }
+            else if (type == NetworkType.Broadcast)
             {
                 address = IPAddress.Broadcast.ToString();
             }
@@ -1459,7 +1592,21 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 portName = ports.First();
             }
 
-            if (TaltezoProductUtils.IsVMS(product) || TaltezoProductUtils.IsHMS(product))
+            if (TaltezoProductUtils.IsMrc(product))
+            {
+                // An existing MRC analog setup keeps its channel, source, option, gain and offset.
+                // Without one, the first channel with zeroed values is used.
+                MrcAnalogPortSetup mrcPortSetup = properties.PortSetup.Value as MrcAnalogPortSetup;
+                if (mrcPortSetup != null)
+                {
+                    setup = MrcAnalogPortSetup.Create(mrcPortSetup.Channel, mrcPortSetup.SourceID, mrcPortSetup.Option, mrcPortSetup.Gain, mrcPortSetup.Offset);
+                }
+                else if (!string.IsNullOrEmpty(portName))
+                {
+                    setup = MrcAnalogPortSetup.Create(portName, 0, 0, 0.0, 0.0);
+                }
+            }
+            else if (TaltezoProductUtils.IsVMS(product) || TaltezoProductUtils.IsHMS(product))
             {
                 // An existing setup of the matching analog kind is copied field by field. A setup
                 // of the other product family's kind is not reused, and a fresh default is built
@@ -2165,7 +2312,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             }
 
             // A failure in the shared checks skips every type-specific check below.
-            validated = ValidateSharedProperties(properties, out message);
+            validated = TaltezoProductUtils.IsMrc(Product) ? ValidateMrcInterface(properties, out message) : ValidateSharedProperties(properties, out message);
 
             // Make sure TelegramOut is not disabled if nmea is invalid.
             if (validated)
@@ -2732,6 +2879,84 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 }
             }
             return count;
+        }
+
+        /// <summary>
+        /// The checks of an MRC port: a UDP port in [1, 65535] that no other interface uses, gain
+        /// and offset in [-1000, 1000]; for outputs, interval, location (token) and at most 24
+        /// variables.
+        /// </summary>
+        private bool ValidateMrcInterface(ISharedProperties properties, out string message)
+        {
+            message = string.Empty;
+            bool isValid = true;
+            MrcUdpProperties udpProps = properties as MrcUdpProperties;
+            MrcAnalogProperties analogProps = properties as MrcAnalogProperties;
+            if (udpProps != null)
+            {
+                MrcUdpPortSetup portSetup = udpProps.PortSetup.Value as MrcUdpPortSetup;
+                int port = 0;
+                // An input listens on its local port and other directions send to their remote
+                // port, so the port checked follows the direction.
+                string portString = properties.Direction == NetworkDirection.In ? portSetup.UdpPortKey.LocalPort : portSetup.UdpPortKey.RemotePort;
+                if (!Int32.TryParse(portString, out port))
+                {
+                    message = "Port must be an integer";
+                    isValid = false;
+                }
+                else if (port < 1 || port > UInt16.MaxValue)
+                {
+                    message = "Port must be in the range [1, 65535]";
+                    isValid = false;
+                }
+                else if (GetPortCount(portSetup.UdpPortKey, properties.Direction) > 0)
+                {
+                    message = "The port is used by another interface";
+                    isValid = false;
+                }
+            }
+            else if (analogProps != null)
+            {
+                AnalogPortSetup analogSetup = analogProps.PortSetup.Value as AnalogPortSetup;
+                if (analogSetup.Type == AnalogPortType.Function && (analogSetup.Gain < -1000.0 || analogSetup.Gain > 1000.0))
+                {
+                    message = "Gain must be in the range [-1000, 1000]";
+                    isValid = false;
+                }
+                else if (analogSetup.Type == AnalogPortType.Function && (analogSetup.Offset < -1000.0 || analogSetup.Offset > 1000.0))
+                {
+                    message = "Offset must be in the range [-1000, 1000]";
+                    isValid = false;
+                }
+                return isValid;
+            }
+
+            // Interval, location and variable checks apply to outputs, NMEA and the reference
+            // input (listen) aside.
+            MrcProperties mruProperties = properties as MrcProperties;
+            if (isValid && mruProperties != null && mruProperties.Direction != NetworkDirection.In
+                && mruProperties.Protocol != Mru5pProtocols.Nmea && mruProperties.Protocol != Mru5pProtocols.Mru4pSlave)
+            {
+                // An interval of 0 is accepted: top level output messages like NMEA can have 0
+                // interval, assume it to be port specific.
+                if (mruProperties.Interval != 0 && (mruProperties.Interval < 5 || mruProperties.Interval > 900000))
+                {
+                    message = "Interval must be in the range [5, 90000]";
+                    isValid = false;
+                }
+                // The token is the location of the output, from 0 to 3.
+                if (mruProperties.Token < 0 || mruProperties.Token > 3)
+                {
+                    message = "A location must be specified";
+                    isValid = false;
+                }
+                if (mruProperties.Vars.Count > 24)
+                {
+                    message = "The maximum numbers of variables per channel is 24";
+                    isValid = false;
+                }
+            }
+            return isValid;
         }
 
         private static ushort? GetLocalEthernetPort(PortSetup portSetup)
