@@ -59,6 +59,7 @@ namespace Taltezo.Apps.MRC.Controller
                 { "MonitoringPoints", new ConfigurationStorageContainer("MonitoringPoints") }
             };
             CaldeviaUserControl page = Screen.PrepareForView(_ports, _externals, new Dictionary<string, ConfigurationPanelSpecification>());
+            Screen.ShowView();
             IsConfigurationDirty = false;
             return page;
         }
