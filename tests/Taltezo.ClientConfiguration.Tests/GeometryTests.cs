@@ -36,8 +36,8 @@ namespace Taltezo.ClientConfiguration.Tests
 
             PointF3D pixels = ConfigurationCalculation.VesselToScreen(screenReference, orientation, location, vessel, drawn);
             Assert.Equal(90f, pixels.X, 3);   // 50 + 10 m * 4
-            Assert.Equal(20f, pixels.Y, 3);   // 40 - 5 m * 4: the Y axis points the other way
-            Assert.Equal(12f, pixels.Z, 3);   // 20 - 2 m * 4
+            Assert.Equal(60f, pixels.Y, 3);   // 40 + 5 m * 4: Y Negative is drawn down the screen
+            Assert.Equal(28f, pixels.Z, 3);   // 20 + 2 m * 4: Z Positive points the other way
 
             PointF3D back = ConfigurationCalculation.ScreenToVessel(screenReference, orientation, pixels, vessel, drawn);
             Assert.Equal(location.X, back.X, 3);

@@ -87,8 +87,8 @@ namespace Taltezo.HmiLib.VesselShape.Common
             PointF3D screenPoint = PointF3D.Default;
 
             PointF3D transVesselPoint = new PointF3D((orientation.X == AxisOrientation.Negative) ? -vesselPoint.X : vesselPoint.X,
-                                                     (orientation.Y == AxisOrientation.Negative) ? -vesselPoint.Y : vesselPoint.Y,
-                                                     (orientation.Z == AxisOrientation.Negative) ? -vesselPoint.Z : vesselPoint.Z);
+                                                     (orientation.Y == AxisOrientation.Postive) ? -vesselPoint.Y : vesselPoint.Y,
+                                                     (orientation.Z == AxisOrientation.Postive) ? -vesselPoint.Z : vesselPoint.Z);
 
             screenPoint.X = (transVesselPoint.X / vesselSize.Length) * vesselScreenSize.Length + screenReferencePoint.X;
             screenPoint.Y = (transVesselPoint.Y / vesselSize.Width)  * vesselScreenSize.Width  + screenReferencePoint.Y;
@@ -110,8 +110,8 @@ namespace Taltezo.HmiLib.VesselShape.Common
             transScreenPoint.Z -= screenReferencePoint.Z;
 
             PointF3D transVesselPoint = new PointF3D((orientation.X == AxisOrientation.Negative) ? -transScreenPoint.X : transScreenPoint.X,
-                                                     (orientation.Y == AxisOrientation.Negative) ? -transScreenPoint.Y : transScreenPoint.Y,
-                                                     (orientation.Z == AxisOrientation.Negative) ? -transScreenPoint.Z : transScreenPoint.Z);
+                                                     (orientation.Y == AxisOrientation.Postive) ? -transScreenPoint.Y : transScreenPoint.Y,
+                                                     (orientation.Z == AxisOrientation.Postive) ? -transScreenPoint.Z : transScreenPoint.Z);
 
 
             PointF3D vesselPoint = PointF3D.Default;

@@ -4,8 +4,9 @@ using Taltezo.Services.Sensors;
 namespace Taltezo.HmiLib.VesselShape.Common
 {
     /// <summary>
-    /// Hands out item ids: each equipment type and each sensor type has its own range of
-    /// ID_RANGE ids, starting at its offset. Clear starts every range over.
+    /// Hands out item ids: each sensor type and each type of generated id has its own range of
+    /// ID_RANGE ids, starting at its offset. An equipment item's id is the number of its context
+    /// (Equipment3 is 3), as the equipment is saved and added by that name. Clear starts every range over.
     /// </summary>
     public class IdentificationFactory
     {
@@ -25,7 +26,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
 
         public int EquipmentOffset(EquipmentType type)
         {
-            return (int)type * ID_RANGE;
+            return 0;
         }
 
         public int SensorOffset(SensorType type)
@@ -43,7 +44,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
                 int next;
                 _next.TryGetValue(type, out next);
                 _next[type] = ++next;
-                return EquipmentOffset(type) + next;
+                return (int)type * ID_RANGE + next;
             }
         }
 

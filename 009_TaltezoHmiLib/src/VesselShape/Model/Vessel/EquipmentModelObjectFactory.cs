@@ -20,7 +20,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
         }
 
         /// <summary>
-        /// Returns null for a type that has no model object of its own (crane, secondary antenna).
+        /// Returns null for a type that has no model object of its own (secondary antenna).
         /// </summary>
         public static IEquipmentModelObject CreateEquipment(EquipmentType type, string contextName)
         {
@@ -28,6 +28,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             {
                 case EquipmentType.Aframe: return new AframeModelObject(contextName);
                 case EquipmentType.CG: return new CGModelObject(contextName);
+                case EquipmentType.Crane: return new CraneModelObject(contextName);
                 case EquipmentType.DgnssAntenna: return new DgnssAntennaModelObject(contextName);
                 case EquipmentType.GnssAntenna: return new GnssAntennaModelObject(contextName);
                 case EquipmentType.Helideck: return new HelideckModelObject(contextName);
