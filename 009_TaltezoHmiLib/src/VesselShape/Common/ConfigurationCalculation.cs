@@ -79,8 +79,9 @@ namespace Taltezo.HmiLib.VesselShape.Common
         }
 
         /// <summary>
-        /// Flips the axes marked Negative, then scales each axis by the screen-to-vessel size ratio
-        /// and offsets it by the screen reference point.
+        /// Flips the axes that point against the screen's (X Negative, Y or Z Positive; screen Y and Z
+        /// grow downwards), then scales each axis by the screen-to-vessel size ratio and offsets it
+        /// by the screen reference point.
         /// </summary>
         public static PointF3D VesselToScreen(PointF3D screenReferencePoint, RefPointOrientation orientation, PointF3D vesselPoint, SizeF3D vesselSize, SizeF3D vesselScreenSize )
         {
