@@ -10,8 +10,16 @@ namespace Taltezo.Services.Win32
 {
 	/// <summary>
 	/// The kernel32.dll calls the framework makes: named events and INI profile files. Where
-	/// kernel32 is absent (Mono on Linux) the same calls are served by the runtime's named
-	/// EventWaitHandle and by reading and writing the INI file here.
+	/// kernel32 is absent (Mono on Linux) the same calls are served by reading and writing the INI
+	/// file here, and by the stand-in for kernel32 named events below: the runtime's named
+	/// EventWaitHandle, which Mono keeps private to the process, stays the local face that the
+	/// caller sets, waits on and resets; a manual-reset one is joined to the same name in the other
+	/// processes of this machine by a POSIX named semaphore "/taltezo.NAME" that only counts raises
+	/// (posted, never waited on). One background thread per event posts it when this process sets
+	/// the event, and sets the event when another process moved the count. A set the thread made
+	/// itself, or one already counted, is not passed on again, so no signal echoes back. The thread
+	/// sees a set only while the event stays set: one that another waiter of this process (IpcEvent's
+	/// poll) resets first stays in this process.
 	/// </summary>
 	public static class Kernel32
 	{
@@ -29,6 +37,18 @@ namespace Taltezo.Services.Win32
 		[DllImport("kernel32.dll", EntryPoint = "WritePrivateProfileString", CharSet = CharSet.Auto)]
 		private static extern bool NativeWritePrivateProfileString(string section, string key, string value, string fileName);
 
+		[DllImport("libc")]
+		private static extern IntPtr sem_open(string name, int oflag, int mode, uint value);
+
+		[DllImport("libc")]
+		private static extern int sem_post(IntPtr sem);
+
+		[DllImport("libc")]
+		private static extern int sem_getvalue(IntPtr sem, out int value);
+
+		[DllImport("libc")]
+		private static extern int sem_close(IntPtr sem);
+
 		/// <summary>Events opened here stay referenced so their handles live on.</summary>
 		private static readonly List<EventWaitHandle> managedEvents = new List<EventWaitHandle>();
 
@@ -40,20 +60,73 @@ namespace Taltezo.Services.Win32
 		public static SafeWaitHandle CreateEvent(IntPtr attributes, bool manualReset, bool initialState, string name)
 		{
 			if (Windows) return NativeCreateEvent(attributes, manualReset, initialState, name);
-			EventWaitHandle evt = new EventWaitHandle(initialState, manualReset ? EventResetMode.ManualReset : EventResetMode.AutoReset, name);
+			bool created;
+			EventWaitHandle evt = new EventWaitHandle(initialState, manualReset ? EventResetMode.ManualReset : EventResetMode.AutoReset, name, out created);
+			IntPtr sem = created && manualReset && name != null ? sem_open(SemaphoreName(name), 0x40 /* O_CREAT */, 0x1B6 /* 0666 */, 0) : IntPtr.Zero;
+			if (sem != IntPtr.Zero) Share(evt, sem);
 			lock (managedEvents) managedEvents.Add(evt);
 			return evt.SafeWaitHandle;
 		}
 
-		/// <summary>An event of that name that nobody created gives an invalid handle.</summary>
+		/// <summary>
+		/// An event of that name that no process of this machine created gives an invalid handle.
+		/// </summary>
 		public static SafeWaitHandle OpenEvent(uint desiredAccess, bool inheritHandle, string name)
 		{
 			if (Windows) return NativeOpenEvent(desiredAccess, inheritHandle, name);
 			EventWaitHandle evt;
 			if (!EventWaitHandle.TryOpenExisting(name, out evt))
-				return new SafeWaitHandle(IntPtr.Zero, false);
+			{
+				IntPtr sem = sem_open(SemaphoreName(name), 0, 0, 0);
+				if (sem == IntPtr.Zero)
+					return new SafeWaitHandle(IntPtr.Zero, false);
+				evt = new EventWaitHandle(false, EventResetMode.ManualReset, name);
+				Share(evt, sem);
+			}
 			lock (managedEvents) managedEvents.Add(evt);
 			return evt.SafeWaitHandle;
+		}
+
+		private static string SemaphoreName(string name)
+		{
+			return "/taltezo." + name.Replace('/', '_');
+		}
+
+		/// <summary>Starts the thread that joins the local event to the count of raises.</summary>
+		private static void Share(EventWaitHandle evt, IntPtr sem)
+		{
+			Thread watcher = new Thread(() =>
+			{
+				int seen, now;
+				bool counted = false;   // the event is set and this process has dealt with that set
+				sem_getvalue(sem, out seen);
+				try
+				{
+					for (;;)
+					{
+						bool set = evt.WaitOne(10);
+						sem_getvalue(sem, out now);
+						bool moved = now != seen;
+						if (set && !counted)
+						{
+							sem_post(sem);   // set in this process: count it for the others
+							now++;           // a post of theirs in between shows next round
+						}
+						if (moved)
+							evt.Set();       // raised elsewhere; merges into a set still pending
+						counted = set || moved;
+						seen = now;
+						if (set)
+							Thread.Sleep(1); // until the caller resets it
+					}
+				}
+				catch (ObjectDisposedException)
+				{
+					sem_close(sem);
+				}
+			});
+			watcher.IsBackground = true;
+			watcher.Start();
 		}
 
 		/// <summary>
