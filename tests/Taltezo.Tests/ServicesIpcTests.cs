@@ -7,12 +7,16 @@ using Xunit;
 
 namespace Taltezo.Tests
 {
-    /// <summary>The other process of the Ipc test: raises the named event given.</summary>
+    /// <summary>
+    /// The other process of the Ipc test: raises the named event given once its own poll waits on it.
+    /// </summary>
     public static class IpcRaiser
     {
         public static int Main(string[] args)
         {
-            IpcEvent.GetEvent(args[0]).RaiseEvent();
+            IpcEvent evt = IpcEvent.GetEvent(args[0]);
+            Thread.Sleep(300);
+            evt.RaiseEvent();
             Thread.Sleep(500);
             return 0;
         }

@@ -15,11 +15,12 @@ namespace Taltezo.Services.Win32
 	/// EventWaitHandle, which Mono keeps private to the process, stays the local face that the
 	/// caller sets, waits on and resets; a manual-reset one is joined to the same name in the other
 	/// processes of this machine by a POSIX named semaphore "/taltezo.NAME" that only counts raises
-	/// (posted, never waited on). One background thread per event posts it when this process sets
-	/// the event, and sets the event when another process moved the count. A set the thread made
-	/// itself, or one already counted, is not passed on again, so no signal echoes back. The thread
-	/// sees a set only while the event stays set: one that another waiter of this process (IpcEvent's
-	/// poll) resets first stays in this process.
+	/// (posted, never waited on). One background thread per event sets the event when another
+	/// process moved the count, and posts the count for each raise of this process. Those raises are
+	/// learned from IpcEvent, the one user of these events: its poll is the one waiter that sees
+	/// every set, so a set is counted when the poll raises EventRaised for it (a thread waiting
+	/// beside the poll would miss the sets the poll resets first). A raise the thread passed in
+	/// itself is not counted again, so no signal echoes back.
 	/// </summary>
 	public static class Kernel32
 	{
@@ -63,7 +64,7 @@ namespace Taltezo.Services.Win32
 			bool created;
 			EventWaitHandle evt = new EventWaitHandle(initialState, manualReset ? EventResetMode.ManualReset : EventResetMode.AutoReset, name, out created);
 			IntPtr sem = created && manualReset && name != null ? sem_open(SemaphoreName(name), 0x40 /* O_CREAT */, 0x1B6 /* 0666 */, 0) : IntPtr.Zero;
-			if (sem != IntPtr.Zero) Share(evt, sem);
+			if (sem != IntPtr.Zero) Share(evt, sem, name);
 			lock (managedEvents) managedEvents.Add(evt);
 			return evt.SafeWaitHandle;
 		}
@@ -81,7 +82,7 @@ namespace Taltezo.Services.Win32
 				if (sem == IntPtr.Zero)
 					return new SafeWaitHandle(IntPtr.Zero, false);
 				evt = new EventWaitHandle(false, EventResetMode.ManualReset, name);
-				Share(evt, sem);
+				Share(evt, sem, name);
 			}
 			lock (managedEvents) managedEvents.Add(evt);
 			return evt.SafeWaitHandle;
@@ -93,37 +94,51 @@ namespace Taltezo.Services.Win32
 		}
 
 		/// <summary>Starts the thread that joins the local event to the count of raises.</summary>
-		private static void Share(EventWaitHandle evt, IntPtr sem)
+		private static void Share(EventWaitHandle evt, IntPtr sem, string name)
 		{
+			object gate = new object();
+			bool passedIn = false;   // the event was set for another process's raise, not yet raised here
+			int seen;
+			sem_getvalue(sem, out seen);
 			Thread watcher = new Thread(() =>
 			{
-				int seen, now;
-				bool counted = false;   // the event is set and this process has dealt with that set
-				sem_getvalue(sem, out seen);
+				// Waits for the IpcEvent under construction to be cached, then hears its raises.
+				Taltezo.Services.Ipc.IpcEvent.GetEvent(name).EventRaised += delegate
+				{
+					lock (gate)
+					{
+						if (passedIn)
+							passedIn = false;
+						else
+						{
+							sem_post(sem);   // raised in this process: count it for the others
+							seen++;          // a post of theirs in between shows as a move
+						}
+					}
+				};
 				try
 				{
-					for (;;)
+					while (!evt.SafeWaitHandle.IsClosed)
 					{
-						bool set = evt.WaitOne(10);
-						sem_getvalue(sem, out now);
-						bool moved = now != seen;
-						if (set && !counted)
+						Thread.Sleep(10);
+						lock (gate)
 						{
-							sem_post(sem);   // set in this process: count it for the others
-							now++;           // a post of theirs in between shows next round
+							int now;
+							sem_getvalue(sem, out now);
+							// One raise passed in at a time; raises meanwhile merge into it.
+							if (now != seen && !passedIn)
+							{
+								seen = now;
+								passedIn = true;
+								evt.Set();
+							}
 						}
-						if (moved)
-							evt.Set();       // raised elsewhere; merges into a set still pending
-						counted = set || moved;
-						seen = now;
-						if (set)
-							Thread.Sleep(1); // until the caller resets it
 					}
 				}
 				catch (ObjectDisposedException)
 				{
-					sem_close(sem);
 				}
+				sem_close(sem);
 			});
 			watcher.IsBackground = true;
 			watcher.Start();
