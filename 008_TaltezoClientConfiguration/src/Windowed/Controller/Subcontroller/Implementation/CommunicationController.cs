@@ -71,6 +71,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             set
             {
                 _product = value;
+                // The interface entities read the product (their format lists, port rules) from SharedProperties.
+                SharedProperties.Product = value;
                 _model.Product = value;
                 _view.Product = value;
             }

@@ -701,7 +701,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 {
                     IMonitoringPointModelObject mp = MonitoringPointModelFactory.Instance.NewMonitoringPoint(this.Product, container.Identifier);
 
-                    if (mp.Load(container, null))
+                    if (mp.Load(container, null, new Dictionary<string, ISensorModelObject>(), false))
                     {
                         // Ids are formatted with the framework culture, so keys do not depend on
                         // the machine's locale.
