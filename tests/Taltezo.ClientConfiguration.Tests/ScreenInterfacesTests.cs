@@ -19,7 +19,8 @@ namespace Taltezo.ClientConfiguration.Tests
             string contexts = "<context name=\"CommunicationInterface\"><context name=\"TelegramOutput\"><param name=\"Token\" value=\"0\"/>"
                 + "<context name=\"TelegramOut1\"><param name=\"DisplayName\" value=\"Telegram 1\"/><param name=\"PortSetup\" value=\"ttyS0 9600 n 8 1 rs-232\"/>"
                 + "<param name=\"Enable\" value=\"1\"/><param name=\"Output\" value=\"1\"/><param name=\"Interval\" value=\"1.0\"/>"
-                + "<param name=\"NmeaMsg\" value=\"GGA\"/><param name=\"NmeaTalker\" value=\"GP\"/></context></context></context>";
+                + "<param name=\"NmeaMsg\" value=\"GGA\"/><param name=\"NmeaTalker\" value=\"GP\"/></context></context></context>"
+                + "<context name=\"MonitoringPoints\"><context name=\"MP1\"><param name=\"Name\" value=\"Bridge\"/><param name=\"Location\" value=\"10.0 0.0 -15.0\"/></context></context>";
             using (ScreenStore store = new ScreenStore(contexts))
             {
                 CommunicationView view = new CommunicationView();
