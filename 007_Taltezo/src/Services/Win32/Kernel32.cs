@@ -10,8 +10,17 @@ namespace Taltezo.Services.Win32
 {
 	/// <summary>
 	/// The kernel32.dll calls the framework makes: named events and INI profile files. Where
-	/// kernel32 is absent (Mono on Linux) the same calls are served by the runtime's named
-	/// EventWaitHandle and by reading and writing the INI file here.
+	/// kernel32 is absent (Mono on Linux) the same calls are served by reading and writing the INI
+	/// file here, and by the stand-in for kernel32 named events below: the runtime's named
+	/// EventWaitHandle, which Mono keeps private to the process, stays the local face that the
+	/// caller sets, waits on and resets; a manual-reset one is joined to the same name in the other
+	/// processes of this machine by a POSIX named semaphore "/taltezo.NAME" that only counts raises
+	/// (posted, never waited on). One background thread per event sets the event when another
+	/// process moved the count, and posts the count for each raise of this process. Those raises are
+	/// learned from IpcEvent, the one user of these events: its poll is the one waiter that sees
+	/// every set, so a set is counted when the poll raises EventRaised for it (a thread waiting
+	/// beside the poll would miss the sets the poll resets first). A raise the thread passed in
+	/// itself is not counted again, so no signal echoes back.
 	/// </summary>
 	public static class Kernel32
 	{
@@ -29,6 +38,18 @@ namespace Taltezo.Services.Win32
 		[DllImport("kernel32.dll", EntryPoint = "WritePrivateProfileString", CharSet = CharSet.Auto)]
 		private static extern bool NativeWritePrivateProfileString(string section, string key, string value, string fileName);
 
+		[DllImport("libc")]
+		private static extern IntPtr sem_open(string name, int oflag, int mode, uint value);
+
+		[DllImport("libc")]
+		private static extern int sem_post(IntPtr sem);
+
+		[DllImport("libc")]
+		private static extern int sem_getvalue(IntPtr sem, out int value);
+
+		[DllImport("libc")]
+		private static extern int sem_close(IntPtr sem);
+
 		/// <summary>Events opened here stay referenced so their handles live on.</summary>
 		private static readonly List<EventWaitHandle> managedEvents = new List<EventWaitHandle>();
 
@@ -40,20 +61,87 @@ namespace Taltezo.Services.Win32
 		public static SafeWaitHandle CreateEvent(IntPtr attributes, bool manualReset, bool initialState, string name)
 		{
 			if (Windows) return NativeCreateEvent(attributes, manualReset, initialState, name);
-			EventWaitHandle evt = new EventWaitHandle(initialState, manualReset ? EventResetMode.ManualReset : EventResetMode.AutoReset, name);
+			bool created;
+			EventWaitHandle evt = new EventWaitHandle(initialState, manualReset ? EventResetMode.ManualReset : EventResetMode.AutoReset, name, out created);
+			IntPtr sem = created && manualReset && name != null ? sem_open(SemaphoreName(name), 0x40 /* O_CREAT */, 0x1B6 /* 0666 */, 0) : IntPtr.Zero;
+			if (sem != IntPtr.Zero) Share(evt, sem, name);
 			lock (managedEvents) managedEvents.Add(evt);
 			return evt.SafeWaitHandle;
 		}
 
-		/// <summary>An event of that name that nobody created gives an invalid handle.</summary>
+		/// <summary>
+		/// An event of that name that no process of this machine created gives an invalid handle.
+		/// </summary>
 		public static SafeWaitHandle OpenEvent(uint desiredAccess, bool inheritHandle, string name)
 		{
 			if (Windows) return NativeOpenEvent(desiredAccess, inheritHandle, name);
 			EventWaitHandle evt;
 			if (!EventWaitHandle.TryOpenExisting(name, out evt))
-				return new SafeWaitHandle(IntPtr.Zero, false);
+			{
+				IntPtr sem = sem_open(SemaphoreName(name), 0, 0, 0);
+				if (sem == IntPtr.Zero)
+					return new SafeWaitHandle(IntPtr.Zero, false);
+				evt = new EventWaitHandle(false, EventResetMode.ManualReset, name);
+				Share(evt, sem, name);
+			}
 			lock (managedEvents) managedEvents.Add(evt);
 			return evt.SafeWaitHandle;
+		}
+
+		private static string SemaphoreName(string name)
+		{
+			return "/taltezo." + name.Replace('/', '_');
+		}
+
+		/// <summary>Starts the thread that joins the local event to the count of raises.</summary>
+		private static void Share(EventWaitHandle evt, IntPtr sem, string name)
+		{
+			object gate = new object();
+			bool passedIn = false;   // the event was set for another process's raise, not yet raised here
+			int seen;
+			sem_getvalue(sem, out seen);
+			Thread watcher = new Thread(() =>
+			{
+				// Waits for the IpcEvent under construction to be cached, then hears its raises.
+				Taltezo.Services.Ipc.IpcEvent.GetEvent(name).EventRaised += delegate
+				{
+					lock (gate)
+					{
+						if (passedIn)
+							passedIn = false;
+						else
+						{
+							sem_post(sem);   // raised in this process: count it for the others
+							seen++;          // a post of theirs in between shows as a move
+						}
+					}
+				};
+				try
+				{
+					while (!evt.SafeWaitHandle.IsClosed)
+					{
+						Thread.Sleep(10);
+						lock (gate)
+						{
+							int now;
+							sem_getvalue(sem, out now);
+							// One raise passed in at a time; raises meanwhile merge into it.
+							if (now != seen && !passedIn)
+							{
+								seen = now;
+								passedIn = true;
+								evt.Set();
+							}
+						}
+					}
+				}
+				catch (ObjectDisposedException)
+				{
+				}
+				sem_close(sem);
+			});
+			watcher.IsBackground = true;
+			watcher.Start();
 		}
 
 		/// <summary>
