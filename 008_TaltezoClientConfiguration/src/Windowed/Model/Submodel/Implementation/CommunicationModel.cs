@@ -737,7 +737,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     foreach (IStorageContainer container in monitorPointsContainer.ChildContainers)
                     {
                         IMonitoringPointModelObject mp = MonitoringPointModelFactory.Instance.NewMonitoringPoint(this.Product, container.Identifier);
-                        if (mp.Load(container, null) && mp.IsValid)
+                        if (mp.Load(container, null, new Dictionary<string, ISensorModelObject>(), false) && mp.IsValid)
                         {
                             this.MonitoringPointCollection.Add((index++).ToString(ENFormat.FrameworkCulture), string.IsNullOrEmpty(mp.Name) ? container.Identifier : mp.Name);
                         }
