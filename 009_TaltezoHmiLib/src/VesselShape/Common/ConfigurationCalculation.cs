@@ -79,16 +79,17 @@ namespace Taltezo.HmiLib.VesselShape.Common
         }
 
         /// <summary>
-        /// Flips the axes marked Negative, then scales each axis by the screen-to-vessel size ratio
-        /// and offsets it by the screen reference point.
+        /// Flips the axes that point against the screen's (X Negative, Y or Z Positive; screen Y and Z
+        /// grow downwards), then scales each axis by the screen-to-vessel size ratio and offsets it
+        /// by the screen reference point.
         /// </summary>
         public static PointF3D VesselToScreen(PointF3D screenReferencePoint, RefPointOrientation orientation, PointF3D vesselPoint, SizeF3D vesselSize, SizeF3D vesselScreenSize )
         {
             PointF3D screenPoint = PointF3D.Default;
 
             PointF3D transVesselPoint = new PointF3D((orientation.X == AxisOrientation.Negative) ? -vesselPoint.X : vesselPoint.X,
-                                                     (orientation.Y == AxisOrientation.Negative) ? -vesselPoint.Y : vesselPoint.Y,
-                                                     (orientation.Z == AxisOrientation.Negative) ? -vesselPoint.Z : vesselPoint.Z);
+                                                     (orientation.Y == AxisOrientation.Postive) ? -vesselPoint.Y : vesselPoint.Y,
+                                                     (orientation.Z == AxisOrientation.Postive) ? -vesselPoint.Z : vesselPoint.Z);
 
             screenPoint.X = (transVesselPoint.X / vesselSize.Length) * vesselScreenSize.Length + screenReferencePoint.X;
             screenPoint.Y = (transVesselPoint.Y / vesselSize.Width)  * vesselScreenSize.Width  + screenReferencePoint.Y;
@@ -110,8 +111,8 @@ namespace Taltezo.HmiLib.VesselShape.Common
             transScreenPoint.Z -= screenReferencePoint.Z;
 
             PointF3D transVesselPoint = new PointF3D((orientation.X == AxisOrientation.Negative) ? -transScreenPoint.X : transScreenPoint.X,
-                                                     (orientation.Y == AxisOrientation.Negative) ? -transScreenPoint.Y : transScreenPoint.Y,
-                                                     (orientation.Z == AxisOrientation.Negative) ? -transScreenPoint.Z : transScreenPoint.Z);
+                                                     (orientation.Y == AxisOrientation.Postive) ? -transScreenPoint.Y : transScreenPoint.Y,
+                                                     (orientation.Z == AxisOrientation.Postive) ? -transScreenPoint.Z : transScreenPoint.Z);
 
 
             PointF3D vesselPoint = PointF3D.Default;
