@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Taltezo.HmiLib.Tests
 {
-    /// <summary>The bar meter drawn under Xvfb, the compass heading readout, and the satellite colours of the sky plot.</summary>
+    /// <summary>The bar meter and the compass drawn under Xvfb, the compass heading readout, and the satellite colours of the sky plot.</summary>
     public class GaugeTests
     {
         [Fact]
@@ -37,11 +37,22 @@ namespace Taltezo.HmiLib.Tests
         }
 
         [Fact]
-        public void CompassReadsOutTheNormalisedHeadingAndSmoothsBelowItsLastDecimal()
+        public void CompassTurnsItsOwnShipAndReadsOutTheNormalisedHeadingSmoothedBelowItsLastDecimal()
         {
-            // Not drawn: Shapes.GetShape has no outline for the compass's own-ship symbols yet.
-            using (var compass = new CompassVessel { ShowStaticHeadingLabel = true, HeadingFormat = "0.0", UseSmoothing = true })
+            using (var compass = new CompassVessel { ShowStaticHeadingLabel = true, HeadingFormat = "0.0", UseSmoothing = true, Size = new Size(200, 200) })
             {
+                // The own-ship triangle turns with the heading: its bow half lies above the dial centre at 0 and below it at 180.
+                compass.Heading = 0;
+                using (Bitmap north = StatusPanelTests.Draw(compass))
+                {
+                    compass.Heading = Math.PI;
+                    using (Bitmap south = StatusPanelTests.Draw(compass))
+                    {
+                        // (92, 66) is beside the bow tip at 0 (dial background, as at (30, 100)) and inside the stern at 180.
+                        Assert.Equal(north.GetPixel(30, 100), north.GetPixel(92, 66));
+                        Assert.NotEqual(south.GetPixel(30, 100), south.GetPixel(92, 66));
+                    }
+                }
                 CaldeviaValueDisplay readout = compass.Controls.OfType<CaldeviaValueDisplay>().Single(d => d.ValueName == "Hdg");
                 compass.Heading = -Math.PI / 2;
                 Assert.Equal(1.5 * Math.PI, compass.Heading, 9);

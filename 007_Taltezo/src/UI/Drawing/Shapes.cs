@@ -189,6 +189,30 @@ namespace Taltezo.UI.Drawing
 					size.Height = 40.0f;
 					break;
 
+				case SymbolShape.TriangleShape:
+				case SymbolShape.TriangleShapeFilled:
+				case SymbolShape.ArrowShape:
+					// The compass own-ship symbols: templates 20 units wide (-10 to 10) and 100
+					// long, bow at y = 0, scaled to the box asked for.
+					PointF[] template = ts == SymbolShape.ArrowShape ? arrow : triangle;
+					pts = new PointF[template.Length];
+					template.CopyTo(pts, 0);
+					dx = width / 20.0f;
+					dy = length / 100.0f;
+					size.Width = width;
+					size.Height = length;
+					break;
+
+				case SymbolShape.GhostShape:
+					// The ghost of the own ship is drawn with the ship outline.
+					pts = new PointF[ship.Length];
+					ship.CopyTo(pts, 0);
+					dx = width / 40.0f;
+					dy = length / 180.0f;
+					size.Width = width;
+					size.Height = length;
+					break;
+
 				default:
 					// An unknown value gives an empty array and leaves size unchanged, which is
 					// Empty when called from DrawShape.
@@ -394,6 +418,13 @@ namespace Taltezo.UI.Drawing
             new PointF(5, 0)};
 
 		// ship in coordinates
+		private static PointF[] triangle =
+			new PointF[] { new PointF(0f, 0f), new PointF(10f, 100f), new PointF(-10f, 100f) };
+
+		private static PointF[] arrow =
+			new PointF[] { new PointF(0f, 0f), new PointF(10f, 60f), new PointF(3f, 60f), new PointF(3f, 100f),
+						   new PointF(-3f, 100f), new PointF(-3f, 60f), new PointF(-10f, 60f) };
+
 		private static PointF[] ship =
 			new PointF[]{
 									new PointF(-2.5f, 0f),
