@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -6,12 +7,14 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Abt.Controls.SciChart;
 using Taltezo.Apps.MRC.Controller;
 using Taltezo.Apps.MRC.MRCLibrary.Reactive;
 using Taltezo.Apps.MRC.View;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.HmiLib.Network;
 using Taltezo.Services.MRU;
 using Xunit;
@@ -153,6 +156,48 @@ namespace Taltezo.Apps.MRC.Tests
                 Assert.True(controller.Connection.ResetMru());
                 controller.Disconnect();
                 Assert.Null(controller.Connection);
+            }
+        }
+
+        [Fact]
+        public void PortsEditedInTheInterfacesViewKeepTheirProtocolAndTakeTheTypedPort()
+        {
+            using (var sensor = new SensorStandIn())
+            using (var form = new MainForm())
+            using (var controller = new MainController(form, sensor.Settings))
+            {
+                string cfu = Path.Combine(sensor.Root, "mru.cfu");
+                File.WriteAllText(cfu, File.ReadAllText(cfu).Replace("COM1  19200 8n1 NMEAP", "COM1  19200 8n1 NMEAN"));
+                Assert.True(controller.Connect(DemoMode.None));
+                form.Show();
+                All(form).OfType<TabControl>().Single().SelectedIndex = 1;
+                Application.DoEvents();
+                var view = All(form).OfType<CommunicationView>().Single();
+                var list = (ListView)view.Controls.Find("interfaceList", true).Single();
+                list.Items.Cast<ListViewItem>().Single(item => item.Text == "Ethernet #2").Selected = true;
+                var offered = All(Field(view, "_imuParamControl")).OfType<ComboBox>().SelectMany(c => c.Items.OfType<KeyValuePair<Mru5pProtocols, string>>())
+                    .Select(p => p.Key).ToList();
+                Assert.Contains(Mru5pProtocols.Nmea0182, offered);
+                Assert.DoesNotContain(Mru5pProtocols.MRU5P_P_LISTEN, offered);
+                All(Field(view, "_ethernetProperties")).OfType<TextBox>().Single(c => c.Name == "txtPort").Text = "5630";
+                Assert.Equal("Configuration written to the MRU", controller.WriteConfiguration());
+                string written = File.ReadAllText(cfu);
+                Assert.Contains("UDP2 5630 127.0.0.255 NMEAP 200 3", written);
+                Assert.Contains("COM1 19200 8n1 NMEAN 100 3", written);
+            }
+        }
+
+        private static Control Field(Control view, string name)
+        {
+            return (Control)view.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child)) yield return grandChild;
             }
         }
 

@@ -32,6 +32,9 @@ namespace Taltezo.HmiLib.Network
                 case "NMEAP":
                     return Mru5pProtocols.MRU5P_P_NMEAP;
 
+                case "NMEAN":
+                    return Mru5pProtocols.Nmea0182;
+
                 case "SOUND":
                     return Mru5pProtocols.MRU5P_P_SOUND;
 
@@ -47,8 +50,17 @@ namespace Taltezo.HmiLib.Network
                 case "BIN23":
                     return Mru5pProtocols.MRU5P_P_BIN23;
 
+                case "BIN25":
+                    return Mru5pProtocols.BinaryProprietary2x;
+
+                case "BIN26":
+                    return Mru5pProtocols.BinaryProprietary3x;
+
                 case "PFREE":
                     return Mru5pProtocols.MRU5P_P_PFHEAVE;
+
+                case "RDID":
+                    return Mru5pProtocols.RdiAdcp;
 
                 default:
                     return Mru5pProtocols.MRU5P_P_OFF;
@@ -71,6 +83,8 @@ namespace Taltezo.HmiLib.Network
                     return "MRUBIN";
                 case Mru5pProtocols.MRU5P_P_NMEAP:
                     return "NMEAP";
+                case Mru5pProtocols.Nmea0182:
+                    return "NMEAN";
                 case Mru5pProtocols.MRU5P_P_SOUND:
                     return "SOUND";
                 case Mru5pProtocols.MRU5P_P_TSS1:
@@ -81,8 +95,14 @@ namespace Taltezo.HmiLib.Network
                     return "ATLAS";
                 case Mru5pProtocols.MRU5P_P_BIN23:
                     return "BIN23";
+                case Mru5pProtocols.BinaryProprietary2x:
+                    return "BIN25";
+                case Mru5pProtocols.BinaryProprietary3x:
+                    return "BIN26";
                 case Mru5pProtocols.MRU5P_P_PFHEAVE:
                     return "PFREE";
+                case Mru5pProtocols.RdiAdcp:
+                    return "RDID";
                 // Values outside the known set are written as "OFF", matching the parse fallback.
                 default:
                     return "OFF";
@@ -107,6 +127,14 @@ namespace Taltezo.HmiLib.Network
                     result = "Seapath Binary 23";
                     break;
 
+                case Mru5pProtocols.BinaryProprietary2x:
+                    result = "Seapath Binary 25";
+                    break;
+
+                case Mru5pProtocols.BinaryProprietary3x:
+                    result = "Seapath Binary 26";
+                    break;
+
                 case Mru5pProtocols.MRU5P_P_EM3000:
                     result = "Simrad EM 3000";
                     break;
@@ -123,6 +151,10 @@ namespace Taltezo.HmiLib.Network
                     result = "NMEA proprietary";
                     break;
 
+                case Mru5pProtocols.Nmea0182:
+                    result = "NMEA normal";
+                    break;
+
                 case Mru5pProtocols.MRU5P_P_OFF:
                     result = "Off";
                     break;
@@ -137,6 +169,10 @@ namespace Taltezo.HmiLib.Network
 
                 case Mru5pProtocols.MRU5P_P_TSS1:
                     result = "TSS1";
+                    break;
+
+                case Mru5pProtocols.RdiAdcp:
+                    result = "RDI ADCP";
                     break;
 
                 // An unknown value yields an empty string here, unlike the "OFF" fallback of the

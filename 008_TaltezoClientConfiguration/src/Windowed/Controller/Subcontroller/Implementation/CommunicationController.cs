@@ -188,10 +188,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 
         private void OnMruProtocolCollectionRequest(object sender, MruProtocolCollectionRequestEventArgs e)
         {
-            var protocols = new Dictionary<Mru5pProtocols, string>();
-            foreach (Mru5pProtocols protocol in Enum.GetValues(typeof(Mru5pProtocols)))
-                protocols[protocol] = protocol.ToString();
-            e.ProtocolList = protocols;
+            e.ProtocolList = _model.ConstructMruProtocolList(e.Properties);
         }
         #endregion
     }

@@ -4,6 +4,7 @@ using Taltezo.Services.Utils;
 using Taltezo.ClientConfiguration.Windowed.View.EventArgument;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity;
 using System.Collections.Generic;
+using Taltezo.Services.MRU;
 
 namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface
 {
@@ -51,6 +52,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface
 
         IDictionary<string, string> ConstructFormatList(PropertyType propertyType, ISharedProperties properties);
         ICollection<string> ConstructInterfaceList(InterfaceType type, ISharedProperties properties);
+        IDictionary<Mru5pProtocols, string> ConstructMruProtocolList(ISharedProperties properties);
         IDictionary<NetworkDirection, string> ConstructNetworkDirectionDictionary(ISharedProperties properties);
         IDictionary<SerialPortSetup.EBaudRate, string> ConstructBaudRates();
         IDictionary<InterfaceType, string> ConstructAvaliableIOTypes(ISharedProperties properties);

@@ -2585,8 +2585,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                var key = setup.PortKey as MrcUdpPortKey;
                // Under MRC only the port and IP address come from the controls; protocol,
                // interval, token and variables are carried over from the old setup. An output
-               // takes the local port, any other direction the remote port.
-               returnValue = MrcUdpPortSetup.Create(key.PortName, setup.Direction == InterfaceDirection.Out ? localPort : remotePort, setup.Protocol, ipAddress, setup.Interval, setup.Token, setup.Variables);
+               // takes the remote port, any other direction the local port.
+               returnValue = MrcUdpPortSetup.Create(key.PortName, setup.Direction == InterfaceDirection.Out ? remotePort : localPort, setup.Protocol, ipAddress, setup.Interval, setup.Token, setup.Variables);
             }
             catch (System.ArgumentException)
             {
