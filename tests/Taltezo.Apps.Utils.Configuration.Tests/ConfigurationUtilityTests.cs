@@ -130,6 +130,26 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
         }
 
         [Fact]
+        public void APageShownBeforeADisconnectShowsAgainAfterReconnecting()
+        {
+            var view = new AcceptingView();
+            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
+            var controller = new ConfigurationController(view, model);
+            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
+            Assert.True(model.Load() && controller.PrepareViews());
+            view.Show();
+            controller.ShowPage(Find(model.Nodes, "Sensors.DARPS"));
+            view.Connected = true;
+            ((System.Windows.Forms.ToolStripItem)typeof(MainForm).GetField("_connect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).PerformClick();
+            Assert.False(model.Connected);
+
+            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
+            Assert.True(model.Load() && controller.PrepareViews());
+            controller.ShowPage(Find(model.Nodes, "Sensors.DARPS"));
+            model.Disconnect();
+        }
+
+        [Fact]
         public void NoNavEngineAnsweringMeansNoConnection()
         {
             var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));

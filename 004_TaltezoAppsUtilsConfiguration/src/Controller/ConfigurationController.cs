@@ -282,7 +282,6 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             {
                 if (ConfirmClose())
                 {
-                    ShutDownScreens();
                     _model.Disconnect();
                     PrepareViews();
                     _view.Connected = false;
