@@ -18,10 +18,17 @@ namespace Taltezo.ClientConfiguration.Tests
     [Collection("Configlib")]
     public class ScreenDgnssTests
     {
-        private const string HpXpG2 =
+        private static readonly string HpXpG2 =
             "<context name=\"Sensors\"><context name=\"DGNSS\"><context name=\"HPXPG2\"><param name=\"Enable\" value=\"3\"/>" +
             "<param name=\"UseSystems\" value=\"1\"/><param name=\"UseSolutionStatus\" value=\"0\"/><param name=\"ClockOrbMode0\" value=\"0\"/>" +
-            "<param name=\"ClockOrbMode1\" value=\"0\"/><param name=\"PrimaryLink\" value=\"-1\"/></context></context></context>";
+            "<param name=\"ClockOrbMode1\" value=\"0\"/><param name=\"PrimaryLink\" value=\"0\"/></context></context></context>" +
+            "<context name=\"CommunicationInterface\"><context name=\"Input\">" + Link(1) + Link(2) + "</context></context>";
+
+        private static string Link(int number)
+        {
+            return "<context name=\"DgnssLink" + number + "\"><param name=\"Name\" value=\"XP " + number + "\"/><param name=\"PortSetup\" value=\"ttyr01 9600 n 8 1 rs-422\"/>" +
+                "<param name=\"Enable\" value=\"1\"/><param name=\"Source\" value=\"1\"/><param name=\"Type\" value=\"3\"/><param name=\"UseDataType\" value=\"2\"/></context>";
+        }
 
         private static CheckBox Check(Control view, string field)
         {
@@ -29,11 +36,13 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
-        public void HpXpG2GlonassAndG2ExtendedTickedInTheViewAreStored()
+        public void HpXpG2GlonassG2ExtendedAndPrimaryLinkChosenInTheViewAreStored()
         {
             using (ScreenStore store = new ScreenStore(HpXpG2))
+            using (Form form = new Form())
             {
                 HpXpG2View view = new HpXpG2View();
+                form.Controls.Add(view);
                 HpXpG2Controller controller = new HpXpG2Controller(view, new HpXpG2Model());
                 controller.Product = TaltezoProduct.Seapath330;
                 store.Show<HpXpG2View>(controller);
@@ -42,7 +51,11 @@ namespace Taltezo.ClientConfiguration.Tests
 
                 Check(view, "chkGlonass").Checked = true;
                 Check(view, "chkG2Extended").Checked = true;
+                ComboBox links = (ComboBox)typeof(HpXpG2View).GetField("cmbPrimaryLink", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                Assert.Equal("XP 1", links.Text);
+                links.SelectedIndex = 1;
                 Assert.True(store.Save(controller));
+                Assert.Equal("1", store.Stored("Sensors:DGNSS:HPXPG2", "PrimaryLink"));
                 Assert.Equal("3", store.Stored("Sensors:DGNSS:HPXPG2", "UseSystems"));
                 Assert.Equal("10", store.Stored("Sensors:DGNSS:HPXPG2", "ClockOrbMode0"));
                 Assert.Equal("3", store.Stored("Sensors:DGNSS:HPXPG2", "Enable"));
