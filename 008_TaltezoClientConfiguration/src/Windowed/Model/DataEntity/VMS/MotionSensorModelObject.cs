@@ -25,7 +25,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
 
         public MotionSensorModelObject(string contextName) : base(contextName)
         {
-            Size = new SizeF3D(0.1f, 0.1f, 0.15f);
+            base.Size = new SizeF3D(0.1f, 0.1f, 0.15f);
             SensorType = IMUType.Unknown;
             _equipmentType = EquipmentType.Mru;
             IsDisabled = false;
