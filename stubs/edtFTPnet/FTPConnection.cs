@@ -93,10 +93,14 @@ namespace EnterpriseDT.Net.Ftp
                 throw new IOException("Upload of " + remoteFile + " failed");
         }
 
-        /// <summary>Reads the remote file into the stream; progress goes 0 to 100.</summary>
+        /// <summary>
+        /// Reads the remote file into the stream; progress goes 0 to 100. Always as binary: FluentFTP
+        /// stops an ASCII download at the file's size in bytes, short of the CRs the server adds to
+        /// the line ends (the text then comes with the line ends it has on the server).
+        /// </summary>
         public void DownloadStream(Stream target, string remoteFile, Action<int> progress)
         {
-            client.Config.DownloadDataType = TransferType == FTPTransferType.ASCII ? FtpDataType.ASCII : FtpDataType.Binary;
+            client.Config.DownloadDataType = FtpDataType.Binary;
             if (!client.DownloadStream(target, remoteFile, 0,
                 p => { if (progress != null && p.Progress >= 0) progress((int)p.Progress); }))
                 throw new IOException("Download of " + remoteFile + " failed");
