@@ -29,7 +29,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
         private int _calibrationPeriod = 7200;
         private uint _messageInterval = 10;
 
-        private string _logDir = "";
+        // The current folder: "." rather than "", whose empty folder name CreateLogDir cannot create.
+        private string _logDir = ".";
 
         private double _referenceHeading;
         private List<BaselineResponse> _samples = new List<BaselineResponse>();

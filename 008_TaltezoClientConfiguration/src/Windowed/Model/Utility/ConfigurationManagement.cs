@@ -87,7 +87,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Utility
                     ConfigurationNode node = null;
                     if (context != null)
                     {
-                        node = nodeFactory.CreateNode(id, displayName, fullContextPath, context, parent, visible, notifier, CreateProductList(products), type);
+                        // A node on an absolute path hangs in the tree under its parent, but its context
+                        // (and storage container) is not under the parent's, so it is made without one.
+                        node = nodeFactory.CreateNode(id, displayName, fullContextPath, context, initialContext ? null : parent, visible, notifier, CreateProductList(products), type);
                         // loadChildren takes the children from the stored configuration and
                         // ignores any ct:nodes listed in the mapping.
                         if (loadChildren)

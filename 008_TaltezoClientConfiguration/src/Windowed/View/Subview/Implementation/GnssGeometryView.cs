@@ -21,7 +21,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
     public class GnssGeometryView : BaseVesselView, IGnssGeometryView
     {
         private readonly DirtyValue<string> _antennaType = new DirtyValue<string>(string.Empty);
-        private readonly CaldeviaListBox _antennaList = new CaldeviaListBox();
+        private readonly CaldeviaListBox _antennaList = new CaldeviaListBox { SelectionMode = SelectionMode.One };
         private readonly CaldeviaTextBox _antennaTypeBox = new CaldeviaTextBox();
         private readonly CaldeviaLabel _antennaTypeLabel = new CaldeviaLabel { Text = "Antenna type", AutoSize = true };
         private readonly CaldeviaGroupBox _secondaryGroup = new CaldeviaGroupBox { Text = "Secondary antenna" };
