@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -42,15 +43,17 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         /// <summary>The page shown in the form; its second antenna selected and Calibrate pressed.</summary>
-        private AntennaCalibrationView StartCalibration(ScreenStore store, Form form, int commandPort)
+        private AntennaCalibrationView StartCalibration(ScreenStore store, Form form, int commandPort, out GnssGeometryController controller)
         {
             var view = new GnssGeometryView();
-            var controller = new GnssGeometryController(view, new GnssGeometryModel(TaltezoProduct.Seapath330));
+            controller = new GnssGeometryController(view, new GnssGeometryModel(TaltezoProduct.Seapath330));
             controller.Product = TaltezoProduct.Seapath330;
             controller.QueryInterface = this;
             controller.PrismObjectRequestEvent += (s, e) => e.Data = e.Id == "IPConnection" ? "127.0.0.1:" + commandPort : "navengine";
-            form.Controls.Add(store.Show<GnssGeometryView>(controller));
+            store.Show<GnssGeometryView>(controller);
+            form.Controls.Add(store.Show<GnssGeometryView>(controller));          // shown again, as after Apply
             form.Show();
+            Assert.Equal(2, Field<ListBox>(view, "_antennaList").Items.Count);
             Field<ListBox>(view, "_antennaList").SelectedIndex = 1;
             Field<Button>(view, "_calibrate").PerformClick();
             return form.Controls.OfType<AntennaCalibrationView>().Single();
@@ -63,8 +66,10 @@ namespace Taltezo.ClientConfiguration.Tests
             using (var store = new ScreenStore(Store))
             using (var form = new Form())
             {
-                AntennaCalibrationView wizard = StartCalibration(store, form, engine.Port);
+                AntennaCalibrationView wizard = StartCalibration(store, form, engine.Port, out _);
                 Wizard steps = wizard.Controls.OfType<Wizard>().Single();
+                // The second antenna 2.5 m ahead of the first (at x 55), shown with its position.
+                Assert.Equal("57.500", Field<TextBox[]>(form.Controls.OfType<GnssGeometryView>().Single(), "_position")[0].Text);
                 wizard.BaselineLengthAccuracy = 0.5;
                 wizard.HeightDiffAccuracy = 0.25;
                 steps.Move(StepDirection.Next);
@@ -93,7 +98,8 @@ namespace Taltezo.ClientConfiguration.Tests
                 using (var store = new ScreenStore(Store))
                 using (var form = new Form())
                 {
-                    AntennaCalibrationView wizard = StartCalibration(store, form, engine.Port);
+                    GnssGeometryController controller;
+                    AntennaCalibrationView wizard = StartCalibration(store, form, engine.Port, out controller);
                     Wizard steps = wizard.Controls.OfType<Wizard>().Single();
                     wizard.CalibrationPeriod = 60;
                     wizard.MessageInterval = 1;
@@ -103,6 +109,10 @@ namespace Taltezo.ClientConfiguration.Tests
                         Application.DoEvents();
                     steps.Move(StepDirection.Next);
                     Descendants(wizard).OfType<Button>().First(b => b.Text == "Export log").PerformClick();
+                    steps.Move(StepDirection.Next);
+                    // The result is the page's: the gyro's 91.3 less the GNSS' 90.2 deg is stored on Apply.
+                    Assert.True(store.Save(controller));
+                    Assert.Equal(1.1, double.Parse(store.Stored("Sensors:GNSS:Geometry", "HeadingOffset"), CultureInfo.InvariantCulture), 3);
                 }
                 // Samples at engine times 0, 30 and 60 s, uploaded to the login's calibration folder.
                 Assert.Equal(3, File.ReadAllLines(Path.Combine(dir, "data/user/system/cfg/calibration/Calibration_0.cal")).Length);

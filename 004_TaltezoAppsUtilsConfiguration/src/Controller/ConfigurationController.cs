@@ -44,7 +44,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
                 screen.QueryInterface = this;
                 screen.NavEngineIsRemote = true;
                 screen.DataChanged += OnScreenDataChanged;
-                screen.RequestLock += (sender, e) => _view.Enabled = !e.LockApplication;
+                screen.RequestLock += (sender, e) => _view.Locked = e.LockApplication;
                 screen.RegisterErrorStatusWriter(text => _view.ErrorStatusBarMessage = text);
                 EventInfo prismRequest = screen.GetType().GetEvent("PrismObjectRequestEvent");
                 if (prismRequest != null)

@@ -193,6 +193,15 @@ namespace Taltezo.Apps.Utils.Configuration.View
         }
 
         /// <summary>
+        /// While a screen holds the lock (a wizard of the screen runs in the page), the page tree and
+        /// the commands are off; the page stays usable.
+        /// </summary>
+        public bool Locked
+        {
+            set { _pages.Enabled = !value; _connect.Owner.Enabled = !value; }
+        }
+
+        /// <summary>
         /// Fills the page tree with the visible nodes.
         /// </summary>
         public void ShowPages(IEnumerable<ConfigurationNode> nodes)

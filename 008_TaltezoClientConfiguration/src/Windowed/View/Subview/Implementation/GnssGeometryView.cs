@@ -122,7 +122,19 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             set { _headingLinkInfo.Visible = value; }
         }
 
+        /// <summary>The selected secondary antenna's offsets as the controller gives them: baseline length, heading offset (radians), height difference.</summary>
         public PointF3D SecondaryAntennaPosition
+        {
+            get { return new PointF3D(Parse(_baseline), (float)Units.DegToRad(Parse(_headingOffset)), Parse(_heightDifference)); }
+            set
+            {
+                SetText(_baseline, Format(value.X));
+                SetText(_headingOffset, Format((float)Units.RadToDeg(value.Y)));
+                SetText(_heightDifference, Format(value.Z));
+            }
+        }
+
+        private PointF3D Position
         {
             get { return new PointF3D(Parse(_position[0]), Parse(_position[1]), Parse(_position[2])); }
             set
@@ -172,6 +184,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             get { return _calibrate.Enabled; }
             set { _calibrate.Enabled = value; }
+        }
+
+        /// <summary>The antenna list is emptied with the drawing, before the antennas are loaded again.</summary>
+        public override void Clear()
+        {
+            base.Clear();
+            _antennaList.Items.Clear();
+            _primary = null;
         }
 
         public Control GetContainer()
@@ -249,10 +269,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             _updating = true;
             _beamMounted.Checked = secondary.BeamMounted;
             _updating = false;
-            SecondaryAntennaPosition = secondary.Location;
+            Position = secondary.Location;
         }
 
-        /// <summary>New offsets move the secondary antenna to the location the controller computes.</summary>
+        /// <summary>New offsets move the secondary antenna to the location the controller computes; like a new position or beam mounting they reach the controller (and its model) as an equipment change.</summary>
         private void OnOffsetEdited(object sender, EventArgs e)
         {
             var secondary = SelectedEquipment as GnssSecondaryAntennaViewObject;
@@ -272,7 +292,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 handler(this, args);
             if (!float.IsNaN(args.Location.X))
                 MoveSecondary(secondary, args.Location);
-            RaiseDataChangedEvent();
+            ProcessEquipmentChangedEvent(secondary);
         }
 
         /// <summary>A new position gives the secondary antenna the offsets the controller computes.</summary>
@@ -281,7 +301,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             var secondary = SelectedEquipment as GnssSecondaryAntennaViewObject;
             if (_updating || secondary == null)
                 return;
-            var args = new SecondaryGnssSensorOffsetCalculationRequestEventArgs(secondary.Id, SecondaryAntennaPosition);
+            var args = new SecondaryGnssSensorOffsetCalculationRequestEventArgs(secondary.Id, Position);
             var handler = SecondaryGnssSensorReverseCalculationRequest;
             if (handler != null)
                 handler(this, args);
@@ -293,15 +313,15 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             secondary.BaselineLength = args.BaseLineLength;
             secondary.HeadingOffset = args.AntennaOrientation;
             secondary.HeightDifference = args.HeightDifference;
-            MoveSecondary(secondary, SecondaryAntennaPosition);
+            MoveSecondary(secondary, Position);
             ShowOffsets(secondary);
-            RaiseDataChangedEvent();
+            ProcessEquipmentChangedEvent(secondary);
         }
 
         private void MoveSecondary(GnssSecondaryAntennaViewObject secondary, PointF3D location)
         {
             UpdateEquipmentObject(location, secondary.Size, secondary.EquipmentType, secondary.Id, secondary.Name, secondary.Direction, secondary.Angle);
-            SecondaryAntennaPosition = location;
+            Position = location;
         }
 
         private void OnBeamMountedChanged(object sender, EventArgs e)
@@ -310,7 +330,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             if (_updating || secondary == null)
                 return;
             secondary.BeamMounted = _beamMounted.Checked;
-            RaiseDataChangedEvent();
+            ProcessEquipmentChangedEvent(secondary);
         }
 
         private void OnCalibrateClick(object sender, EventArgs e)
