@@ -85,11 +85,11 @@ namespace Taltezo.ClientConfiguration.Tests
                 "<context name=\"Vessel\"><context name=\"Geometry\"><param name=\"LOA\" value=\"78.5\"/><param name=\"Beam\" value=\"17.2\"/>" +
                 "<param name=\"Height\" value=\"14.0\"/><param name=\"Shape\" value=\"Ship\"/><param name=\"ShapeFormat\" value=\"Basic\"/>" +
                 "<param name=\"NavRef\" value=\"0.0 0.0 0.0\"/></context></context>" +
-                "<context name=\"Sensors\"><context name=\"Interrogators\"><context name=\"Interrogator1\"><param name=\"Name\" value=\"Interrogator 1\"/>" +
+                "<context name=\"Interrogators\"><context name=\"Interrogator1\"><param name=\"Name\" value=\"Interrogator 1\"/>" +
                 "<param name=\"Location\" value=\"30.0 0.0 6.0\"/><param name=\"Size\" value=\"0.5 0.1 0.4\"/><param name=\"Orientation\" value=\"0\"/>" +
                 "<param name=\"DPID\" value=\"1\"/><param name=\"Serial\" value=\"1001\"/><param name=\"IPAddress\" value=\"127.0.0.1\"/>" +
                 "<context name=\"Transponder0\"><param name=\"Id\" value=\"12\"/><param name=\"RangeMin\" value=\"0\"/><param name=\"RangeMax\" value=\"500\"/></context>" +
-                "</context></context></context>"))
+                "</context></context>"))
             {
                 InterrogatorView view = new InterrogatorView();
                 InterrogatorController controller = new InterrogatorController(new InterrogatorModel(TaltezoProduct.DPS232), view);
@@ -103,10 +103,10 @@ namespace Taltezo.ClientConfiguration.Tests
                 dpId.Text = "4";
                 typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(serial, new object[] { EventArgs.Empty });
                 Assert.True(store.Save(controller));
-                Assert.Equal("2002", store.Stored("Sensors:Interrogators:Interrogator1", "Serial"));
-                Assert.Equal("4", store.Stored("Sensors:Interrogators:Interrogator1", "DPID"));
-                Assert.Equal("12", store.Stored("Sensors:Interrogators:Interrogator1:Transponder0", "Id"));
-                string[] location = store.Stored("Sensors:Interrogators:Interrogator1", "Location").Split(' ');
+                Assert.Equal("2002", store.Stored("Interrogators:Interrogator1", "Serial"));
+                Assert.Equal("4", store.Stored("Interrogators:Interrogator1", "DPID"));
+                Assert.Equal("12", store.Stored("Interrogators:Interrogator1:Transponder0", "Id"));
+                string[] location = store.Stored("Interrogators:Interrogator1", "Location").Split(' ');
                 Assert.Equal(30.0, double.Parse(location[0], CultureInfo.InvariantCulture), 3);
                 Assert.Equal(6.0, double.Parse(location[2], CultureInfo.InvariantCulture), 3);
             }

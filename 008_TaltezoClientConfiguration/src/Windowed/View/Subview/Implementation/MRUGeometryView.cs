@@ -506,8 +506,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             unitList.Items.Add(new UnitItem(name, id));
 
             SelectedEquipment = mruViewObject;
-            MountingAngle = SelectedEquipment.Angle;
             MruLocation = SelectedEquipment.Location;
+            MountingAngle = SelectedEquipment.Angle;
             mruLocationPanel.Enabled = (SelectedEquipment != null);
         }
 
