@@ -496,7 +496,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         public void AddMRUSensor(PointF3D location, SizeF3D size, int id, string name, float direction, EulerAngles angle)
         {
             // Dictionary.Add throws on a duplicate id before anything is drawn or listed. The new
-            // sensor then becomes the selected one, and its angle and location fill the boxes.
+            // sensor then becomes the selected one, and its location, then its angle, fill the boxes
+            // (a change of an angle box publishes the item with the location the boxes hold).
             var mruViewObject = new MRUViewObject(location, size, id, name, direction, angle);
             IEquipmentScreenObject screenObject = EquipmentScreenObjectFactory.CreateEquipment(mruViewObject, true);
             //add to list
