@@ -84,7 +84,7 @@ namespace Taltezo.ClientConfiguration.Tests
             using (ScreenStore store = new ScreenStore(
                 "<context name=\"Vessel\"><context name=\"Geometry\"><param name=\"LOA\" value=\"78.5\"/><param name=\"Beam\" value=\"17.2\"/>" +
                 "<param name=\"Height\" value=\"14.0\"/><param name=\"Shape\" value=\"Ship\"/><param name=\"ShapeFormat\" value=\"Basic\"/>" +
-                "<param name=\"NavRef\" value=\"0.0 0.0 0.0\"/></context></context>" +
+                "<param name=\"NavRef\" value=\"0.0 0.0 0.0\"/></context></context><context name=\"Sensors\"/>" +
                 "<context name=\"Interrogators\"><context name=\"Interrogator1\"><param name=\"Name\" value=\"Interrogator 1\"/>" +
                 "<param name=\"Location\" value=\"30.0 0.0 6.0\"/><param name=\"Size\" value=\"0.5 0.1 0.4\"/><param name=\"Orientation\" value=\"0\"/>" +
                 "<param name=\"DPID\" value=\"1\"/><param name=\"Serial\" value=\"1001\"/><param name=\"IPAddress\" value=\"127.0.0.1\"/>" +
