@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller;
@@ -139,7 +140,10 @@ namespace Taltezo.ClientConfiguration.Tests
             AutomountController controller = new AutomountController(view, model);
             AutomountController.AutomountResult? result = null;
             Panel host = new Panel { Size = new System.Drawing.Size(600, 400) };
+            Panel page = new Panel { Dock = DockStyle.Fill };
+            host.Controls.Add(page);                         // the MRU geometry page the wizard runs over
             controller.Run(host, r => result = r, () => { });
+            Assert.Same(view, host.Controls[0]);             // in front of the page
             Wizard wizard = (Wizard)view.Controls[0];
             Assert.Equal(0u, view.CurrentPage);
 
@@ -160,7 +164,7 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(0.0, Units.RadToDeg(result.Value.roll), 3);
             Assert.Equal(0.0, Units.RadToDeg(result.Value.pitch), 3);
             Assert.Equal(92.0, Units.RadToDeg(model.MountAngYaw), 3);
-            Assert.Empty(host.Controls);
+            Assert.Equal(new Control[] { page }, host.Controls.Cast<Control>());
         }
 
         /// <summary>The roll, pitch and yaw offset boxes of the misalignment page, in that order.</summary>

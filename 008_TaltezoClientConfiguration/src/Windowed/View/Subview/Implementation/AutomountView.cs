@@ -139,6 +139,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         public new void Show()
         {
             base.Show();
+            // In front of the page it runs over, which stays in the same container.
+            BringToFront();
             _wizard.Restart();
         }
 
