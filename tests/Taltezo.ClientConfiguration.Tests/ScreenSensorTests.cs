@@ -69,6 +69,11 @@ namespace Taltezo.ClientConfiguration.Tests
                 GnssProcessingController controller = new GnssProcessingController(new GnssProcessingModel(), view);
                 store.Show<GnssProcessingView>(controller);
                 Assert.Equal(10.0, view.ElevationMaskAngle.Value);
+                // The mask's text box, right-aligned, stands beside its spinner, not under it.
+                System.Windows.Forms.Control mask = view.Controls.Find("elevationMaskValue", true)[0];
+                System.Windows.Forms.Control text = mask.Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                Assert.Equal("10", text.Text);
+                Assert.True(text.Right <= mask.Controls.Cast<System.Windows.Forms.Control>().Single(part => part != text).Left);
 
                 view.ElevationMaskAngle.Value = 15.0;
                 Assert.True(store.Save(controller));

@@ -32,6 +32,10 @@ namespace Taltezo.UI.Controls
             // without flicker.
             SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw |
             ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            // Mono docks the text box before the spinner, so it runs under the spinner and hides
+            // right-aligned text; in front, it is docked after the spinner and beside it.
+            foreach (Control part in Controls)
+                if (part is TextBox) { part.BringToFront(); break; }
 
             // The overlay is not yet parented. OnParentChanged adds it to the parent's controls.
             readOnlyTextBox = new CaldeviaTextBox();
