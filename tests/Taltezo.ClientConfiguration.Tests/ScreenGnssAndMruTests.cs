@@ -92,7 +92,7 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
-        public void MruAuxiliaryAngleAndAgeEditedInTheViewAreStoredAndAnAngleBeyond90IsMarked()
+        public void MruAuxiliaryAngleAndAgeEditedInTheViewAreStoredAndAnAngleBeyond90IsMarkedAndNotStored()
         {
             using (ScreenStore store = new ScreenStore(Mru))
             {
@@ -108,8 +108,10 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.Equal("12.5000", store.Stored("Sensors:MRU", "Angle"));
                 Assert.Equal("40", store.Stored("Sensors:MRU", "Age"));
 
-                view.Angle = 95;
+                ScreenStore.TypeInto(view, "tbAngle", "95");
                 Assert.Equal("Must be in range [-90, 90]", ScreenStore.ErrorOf(view, "tbAngle"));
+                Assert.True(store.Save(controller));
+                Assert.Equal("12.5000", store.Stored("Sensors:MRU", "Angle"));
             }
         }
     }

@@ -21,6 +21,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private readonly FilterRows surge;
         private readonly FilterRows sway;
         private readonly ErrorProvider errorProvider = new ErrorProvider();
+        // The last age and angle the controller accepted (or the view was given): a refused entry is
+        // marked and not applied.
+        private int age;
+        private double angle;
 
         public event EventHandler<ValidationEventArgs<double>> ValidateAge;
         public event EventHandler<ValidationEventArgs<double>> ValidateAngle;
@@ -34,8 +38,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             grpGeneral.Text = "Auxiliary";
             grpGeneral.Location = new Point(0, 3);
             grpGeneral.Size = new Size(320, 80);
-            tbAge = ViewRows.AddText(grpGeneral, "Age", 22, 130, 60, (s, e) => Check(tbAge, ValidateAge));
-            tbAngle = ViewRows.AddText(grpGeneral, "Angle [deg]", 50, 130, 60, (s, e) => Check(tbAngle, ValidateAngle));
+            tbAge = ViewRows.AddText(grpGeneral, "Age", 22, 130, 60, (s, e) => { if (Check(tbAge, ValidateAge)) age = (int)ENFormat.StringToDouble(tbAge.Text); });
+            tbAngle = ViewRows.AddText(grpGeneral, "Angle [deg]", 50, 130, 60, (s, e) => { if (Check(tbAngle, ValidateAngle)) angle = ENFormat.StringToDouble(tbAngle.Text); });
             surge = new FilterRows(this, "Surge filter", 88, () => SurgeOptionChanged);
             sway = new FilterRows(this, "Sway filter", 196, () => SwayOptionChanged);
             Controls.Add(grpGeneral);
@@ -47,14 +51,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         public int Age
         {
-            get { return (int)ENFormat.StringToDouble(tbAge.Text); }
-            set { tbAge.Text = value.ToString(ENFormat.FrameworkCulture); }
+            get { return age; }
+            set { age = value; tbAge.Text = value.ToString(ENFormat.FrameworkCulture); }
         }
 
         public double Angle
         {
-            get { return ENFormat.StringToDouble(tbAngle.Text); }
-            set { tbAngle.Text = ENFormat.DoubleToString(value, "0.0"); }
+            get { return angle; }
+            set { angle = value; tbAngle.Text = ENFormat.DoubleToString(value, "0.0"); }
         }
 
         public double SwayPeriod { get { return sway.Period; } set { sway.Period = value; } }
@@ -77,7 +81,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             }
         }
 
-        private void Check(CaldeviaTextBox field, EventHandler<ValidationEventArgs<double>> validating)
+        private bool Check(CaldeviaTextBox field, EventHandler<ValidationEventArgs<double>> validating)
         {
             ValidationEventArgs<double> args = new ValidationEventArgs<double>(ENFormat.StringToDouble(field.Text));
             if (validating != null)
@@ -86,6 +90,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 errorProvider.SetError(field, args.ValidationResult ? String.Empty : args.Message);
             }
             RaiseDataChangedEvent();
+            return validating == null || args.ValidationResult;
         }
 
         /// <summary>The filter, period and damping rows of one motion (surge or sway).</summary>
