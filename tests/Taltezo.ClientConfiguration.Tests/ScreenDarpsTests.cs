@@ -13,7 +13,7 @@ namespace Taltezo.ClientConfiguration.Tests
     public class ScreenDarpsTests
     {
         [Fact]
-        public void DarpsListsTheStoredMonitoringPointsAndStoresItsIdentifierAndAnchorPoint()
+        public void DarpsListsTheStoredMonitoringPointsAndStoresItsIdentifierAnchorPointAndAntennaLocation()
         {
             using (ScreenStore store = new ScreenStore(
                 "<context name=\"Sensors\"><context name=\"DARPS\"><param name=\"OwnDarpsID\" value=\"101\"/>" +
@@ -29,14 +29,17 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.Equal(new[] { "Bridge", "Helideck" }, view.MonitoringPoints.Values);
                 Assert.Equal(1, view.AnchorPoint2.Value);
                 Assert.True(view.EnableBridgeWingDisplay.Value);
+                Assert.Equal(Taltezo.HmiLib.Models.DataEntities.MonitorOrientation.Forward, view.AntennaLocation.Value);
 
                 view.Identifier.Value = 102;
                 view.AnchorPoint2.Value = 2;
+                view.AntennaLocation.Value = Taltezo.HmiLib.Models.DataEntities.MonitorOrientation.Aft;
                 Assert.True(store.Save(controller));
                 string message;
                 Assert.False(controller.CheckForErrors(out message), message);
                 Assert.Equal("102", store.Stored("Sensors:DARPS", "OwnDarpsID"));
                 Assert.Equal("2", store.Stored("Sensors:DARPS:AnchorPoints", "MonitoringPoint2"));
+                Assert.Equal("1", store.Stored("Sensors:DARPS", "Location"));
             }
         }
     }

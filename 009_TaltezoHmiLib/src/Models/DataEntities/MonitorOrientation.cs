@@ -20,7 +20,9 @@ namespace Taltezo.HmiLib.Models.DataEntities
         /// </summary>
         Forward,
         Aft,
-        Port,
-        Starboard
+        // The DARPS model names the antenna's two locations Starboard (stored 0) and Port, its view
+        // Forward and Aft: one location under both names.
+        Port = Aft,
+        Starboard = Forward
     }
 }
