@@ -108,6 +108,7 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.Equal("12.5000", store.Stored("Sensors:MRU", "Angle"));
                 Assert.Equal("40", store.Stored("Sensors:MRU", "Age"));
 
+                ScreenStore.TypeInto(view, "tbAngle", "9");
                 ScreenStore.TypeInto(view, "tbAngle", "95");
                 Assert.Equal("Must be in range [-90, 90]", ScreenStore.ErrorOf(view, "tbAngle"));
                 Assert.True(store.Save(controller));

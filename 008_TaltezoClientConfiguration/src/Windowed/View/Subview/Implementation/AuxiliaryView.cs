@@ -21,10 +21,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private readonly FilterRows surge;
         private readonly FilterRows sway;
         private readonly ErrorProvider errorProvider = new ErrorProvider();
-        // The last age and angle the controller accepted (or the view was given): a refused entry is
-        // marked and not applied.
-        private int age;
-        private double angle;
+        // The age and angle to apply: as typed while the controller accepts it, else as the view was
+        // given them, so a refused entry is marked and not applied.
+        private int age, givenAge;
+        private double angle, givenAngle;
 
         public event EventHandler<ValidationEventArgs<double>> ValidateAge;
         public event EventHandler<ValidationEventArgs<double>> ValidateAngle;
@@ -38,8 +38,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             grpGeneral.Text = "Auxiliary";
             grpGeneral.Location = new Point(0, 3);
             grpGeneral.Size = new Size(320, 80);
-            tbAge = ViewRows.AddText(grpGeneral, "Age", 22, 130, 60, (s, e) => { if (Check(tbAge, ValidateAge)) age = (int)ENFormat.StringToDouble(tbAge.Text); });
-            tbAngle = ViewRows.AddText(grpGeneral, "Angle [deg]", 50, 130, 60, (s, e) => { if (Check(tbAngle, ValidateAngle)) angle = ENFormat.StringToDouble(tbAngle.Text); });
+            tbAge = ViewRows.AddText(grpGeneral, "Age", 22, 130, 60, (s, e) => age = Check(tbAge, ValidateAge) ? (int)ENFormat.StringToDouble(tbAge.Text) : givenAge);
+            tbAngle = ViewRows.AddText(grpGeneral, "Angle [deg]", 50, 130, 60, (s, e) => angle = Check(tbAngle, ValidateAngle) ? ENFormat.StringToDouble(tbAngle.Text) : givenAngle);
             surge = new FilterRows(this, "Surge filter", 88, () => SurgeOptionChanged);
             sway = new FilterRows(this, "Sway filter", 196, () => SwayOptionChanged);
             Controls.Add(grpGeneral);
@@ -52,13 +52,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         public int Age
         {
             get { return age; }
-            set { age = value; tbAge.Text = value.ToString(ENFormat.FrameworkCulture); }
+            set { age = givenAge = value; tbAge.Text = value.ToString(ENFormat.FrameworkCulture); }
         }
 
         public double Angle
         {
             get { return angle; }
-            set { angle = value; tbAngle.Text = ENFormat.DoubleToString(value, "0.0"); }
+            set { angle = givenAngle = value; tbAngle.Text = ENFormat.DoubleToString(value, "0.0"); }
         }
 
         public double SwayPeriod { get { return sway.Period; } set { sway.Period = value; } }
