@@ -160,7 +160,7 @@ namespace Taltezo.Apps.MRC.Tests
         }
 
         [Fact]
-        public void PortsEditedInTheInterfacesViewKeepTheirProtocolAndTakeTheTypedPort()
+        public void PortsEditedInTheInterfacesViewKeepTheirProtocolAndTakeTheTypedPortAndGain()
         {
             using (var sensor = new SensorStandIn())
             using (var form = new MainForm())
@@ -180,10 +180,13 @@ namespace Taltezo.Apps.MRC.Tests
                 Assert.Contains(Mru5pProtocols.Nmea0182, offered);
                 Assert.DoesNotContain(Mru5pProtocols.MRU5P_P_LISTEN, offered);
                 All(Field(view, "_ethernetProperties")).OfType<TextBox>().Single(c => c.Name == "txtPort").Text = "5630";
+                list.Items.Cast<ListViewItem>().Single(item => item.Text == "Analog #1").Selected = true;
+                ((TextBox)Field(Field(view, "_analogProperties"), "_gainBox")).Text = "3";
                 Assert.Equal("Configuration written to the MRU", controller.WriteConfiguration());
                 string written = File.ReadAllText(cfu);
                 Assert.Contains("UDP2 5630 127.0.0.255 NMEAP 200 3", written);
                 Assert.Contains("COM1 19200 8n1 NMEAN 100 3", written);
+                Assert.Contains("ANA1 0 63 3.0000 0.0000", written);
             }
         }
 

@@ -1395,8 +1395,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
         public virtual IDictionary<NetworkDirection, String> ConstructNetworkDirectionDictionary(ISharedProperties properties)
         {
-            // DP interfaces get only In/Out, telegram outputs only Out, and everything else In and
-            // In/Out.
+            // DP interfaces get only In/Out, telegram outputs only Out, MRC ports (analog ones too)
+            // all three, and everything else In and In/Out.
             IDictionary<NetworkDirection, String> dict = new Dictionary<NetworkDirection, String>(3);
 
             if (properties is DpProperties)
@@ -1407,7 +1407,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             {
                 dict.Add(NetworkDirection.Out, "Out");
             }
-            else if (properties is MrcProperties)
+            else if (properties is MrcProperties || properties is MrcAnalogProperties)
             {
                 dict.Add(NetworkDirection.In, "In");
                 dict.Add(NetworkDirection.InOut, "In/Out");
