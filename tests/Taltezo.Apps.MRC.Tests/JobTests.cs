@@ -190,6 +190,24 @@ namespace Taltezo.Apps.MRC.Tests
             }
         }
 
+        [Fact]
+        public void InterfacesPageKeepsItsWidthWhenConnectedAgain()
+        {
+            using (var form = new MainForm())
+            using (var controller = new MainController(form, new MrcSettings()))
+            {
+                form.Show();
+                All(form).OfType<TabControl>().Single().SelectedIndex = 1;
+                controller.Connect(DemoMode.Mru);
+                Application.DoEvents();
+                int width = All(form).OfType<CommunicationView>().Single().Width;
+                controller.Connect(DemoMode.Mru);
+                controller.Connect(DemoMode.Mru);
+                Application.DoEvents();
+                Assert.Equal(width, All(form).OfType<CommunicationView>().Single().Width);
+            }
+        }
+
         private static Control Field(Control view, string name)
         {
             return (Control)view.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);

@@ -35,11 +35,18 @@ namespace Taltezo.Apps.MRC.View
         public event EventHandler WriteRequested;
         public event EventHandler ReadRequested;
 
-        /// <summary>Shows the interfaces page, or none.</summary>
+        /// <summary>
+        /// Shows the interfaces page, or none; it fills the panel, as 004 shows a screen (the
+        /// screen anchors itself left and right, so it lost a scroll bar's width at each connect).
+        /// </summary>
         public void ShowPage(Control page)
         {
             _page.Controls.Clear();
-            if (page != null) _page.Controls.Add(page);
+            if (page != null)
+            {
+                page.Dock = DockStyle.Fill;
+                _page.Controls.Add(page);
+            }
         }
 
         public void ShowPageStatus(string text)
