@@ -12,6 +12,7 @@ using Taltezo.Apps.Utils.Configuration.Model;
 using Taltezo.Apps.Utils.Configuration.Model.Configuration;
 using Taltezo.Apps.Utils.Configuration.View;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.Services.Configuration;
 using Taltezo.Services.Utils;
 using Xunit;
@@ -126,6 +127,23 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             Assert.DoesNotContain("3.25", File.ReadAllText(Path.Combine(_folder, "configuration.xml")));
             Assert.True(controller.Apply());
             Assert.Equal("MagneticVar", view.Shown.Single().Parameter);
+            model.Disconnect();
+        }
+
+        [Fact]
+        public void AnElevationMaskThatIsNoNumberIsReportedOnApplyAndNotStored()
+        {
+            var view = new AcceptingView();
+            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
+            var controller = new ConfigurationController(view, model);
+            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
+            Assert.True(model.Load() && controller.PrepareViews());
+            controller.ShowPage(Find(model.Nodes, "Targets.SeatrackProcessing"));
+            var page = (TargetProcessingView)((System.Windows.Forms.Control)typeof(MainForm).GetField("_content", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).Controls[0];
+            ((System.Windows.Forms.Control)typeof(TargetProcessingView).GetField("tbElevationMask", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page)).Text = "abc";
+
+            Assert.False(controller.Apply());
+            Assert.DoesNotContain("NaN", File.ReadAllText(Path.Combine(_folder, "configuration.xml")));
             model.Disconnect();
         }
 

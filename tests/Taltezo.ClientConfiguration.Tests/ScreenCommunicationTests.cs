@@ -76,9 +76,12 @@ namespace Taltezo.ClientConfiguration.Tests
                 StatusIfEventsController controller = new StatusIfEventsController(view, new StatusIfEventsModel());
                 store.Show<StatusIfEventsView>(controller);
                 Assert.Equal("udp uc eth0 127.0.0.1 5000 5001", view.PortSetup.ToConfigString());
+                bool changed = false;
+                controller.DataChanged += (sender, e) => changed = true;
 
                 view.PortSetup = PortSetupString.Parse("udp uc eth0 127.0.0.1 5000 6001");
-                view.TcpPort = "0";
+                view.TcpPort = "31004";
+                Assert.True(changed);
                 Assert.True(store.Save(controller));
                 Assert.Equal("udp uc eth0 127.0.0.1 5000 6001", store.Stored("CommunicationInterface:StatusEvents", "PortSetup"));
             }
@@ -143,6 +146,19 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.True(store.Save(controller));
                 Assert.Equal("10.0.0.5", store.Stored("CommunicationInterface:Network:eth0", "IpAddress"));
                 Assert.Equal("NONE", store.Stored("CommunicationInterface:Network", "GatewayAddress"));
+            }
+        }
+
+        [Fact]
+        public void ANetworkPageNotSupportedOnTheOperatingSystemLeavesTheStoredGatewayAsItIs()
+        {
+            using (ScreenStore store = new ScreenStore(Communication("Network", Network)))
+            {
+                NetworkController controller = new NetworkController(new NetworkView(), new NetworkModel());
+                controller.OperatingSystem = EngineNetworkInterfaceMapper.EOS.Standard;
+                store.Show<NotAvailableView>(controller);
+                Assert.True(store.Save(controller));
+                Assert.Equal("eth0", store.Stored("CommunicationInterface:Network", "GatewayIf"));
             }
         }
 

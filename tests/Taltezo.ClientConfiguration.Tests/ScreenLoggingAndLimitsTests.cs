@@ -34,6 +34,19 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
+        public void StoredLoggingCanBeSwitchedOffWhileItsHistoryIsLocked()
+        {
+            using (ScreenStore store = new ScreenStore(
+                "<context name=\"Logging\"><param name=\"LoggingEnabled\" value=\"True\"/><param name=\"LogHistoryHours\" value=\"24\"/></context>"))
+            {
+                LoggingView view = new LoggingView();
+                store.Show<LoggingView>(new LoggingController(new LoggingModel(), view));
+                Assert.True(ScreenStore.Named(view, "chkLoggingEnabled").Enabled);
+                Assert.False(ScreenStore.Named(view, "numHistoryHours").Enabled);
+            }
+        }
+
+        [Fact]
         public void PressureValidationSwitchedOnInTheViewIsStoredAsOne()
         {
             using (ScreenStore store = new ScreenStore(

@@ -127,7 +127,7 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         /// <summary>A control of the view, by its name, else by the view's field of that name.</summary>
-        private static Control Named(Control view, string controlName)
+        public static Control Named(Control view, string controlName)
         {
             Control[] found = view.Controls.Find(controlName, true);
             return found.Length > 0 ? found[0] : (Control)view.GetType().GetField(controlName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);

@@ -173,11 +173,14 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
 
         /// <summary>
         /// Saves every screen shown into its storage container and those into the configuration.
-        /// Returns null when a screen reports errors.
+        /// Returns null when a screen reports errors (checked on what the screens saved, as their
+        /// models take the view's values in PrepareForSave).
         /// </summary>
         private ICollection<StorageChangeDescriptor> SaveScreens(SaveReason reason)
         {
             string message;
+            foreach (KeyValuePair<ISubController, ConfigurationNode> shown in _shown)
+                shown.Key.PrepareForSave(shown.Value.StorageContainer, Externals(shown.Value), reason);
             foreach (ISubController screen in _shown.Keys)
             {
                 if (screen.CheckForErrors(out message))
@@ -186,8 +189,6 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
                     return null;
                 }
             }
-            foreach (KeyValuePair<ISubController, ConfigurationNode> shown in _shown)
-                shown.Key.PrepareForSave(shown.Value.StorageContainer, Externals(shown.Value), reason);
             return _model.SaveToConfiguration();
         }
 

@@ -25,6 +25,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 		{
 			_view = view;
 			_model = model;
+			_view.DataChanged += (sender, e) => { if (DataChanged != null) DataChanged(this, e); };
 
 			List<String> ipInterfaces = new List<string>();
 			List<String> comInterfaces = new List<string>();

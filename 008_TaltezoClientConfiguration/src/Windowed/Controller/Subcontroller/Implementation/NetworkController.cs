@@ -116,6 +116,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
 
         public bool PrepareForSave(IStorageContainer storageContainer, IDictionary<string, IStorageContainer> externals, SaveReason reason)
         {
+            // Nothing is shown, so nothing is saved, for an operating system without network changes.
+            if (!this._model.SupportsNetworkChanges(this.OperatingSystem))
+                return true;
+
             // New model items are built from the view items so the model never holds the view's
             // objects. The list replaces the model's whole collection, so interfaces missing from
             // the view are dropped.

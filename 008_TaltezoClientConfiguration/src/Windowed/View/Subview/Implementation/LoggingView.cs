@@ -44,11 +44,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             set { chkLoggingEnabled.Checked = value; }
         }
 
-        /// <summary>Whether the logging option itself can be changed.</summary>
+        /// <summary>Whether the logging options (the history length) can be changed.</summary>
         public bool LoggingOptionEnabled
         {
-            get { return chkLoggingEnabled.Enabled; }
-            set { chkLoggingEnabled.Enabled = value; }
+            get { return numHistoryHours.Enabled; }
+            set { numHistoryHours.Enabled = value; }
         }
 
         public int LogHistoryHours
