@@ -13,15 +13,34 @@ namespace Taltezo.ClientConfiguration.Tests
     [Collection("Configlib")]
     public class ScreenInterfacesTests
     {
-        [Fact]
-        public void TelegramIntervalTypedForTheSelectedOutputIsStored()
-        {
-            string contexts = "<context name=\"CommunicationInterface\"><context name=\"TelegramOutput\"><param name=\"Token\" value=\"0\"/>"
+        private const string Telegram = "<context name=\"CommunicationInterface\"><context name=\"TelegramOutput\"><param name=\"Token\" value=\"0\"/>"
                 + "<context name=\"TelegramOut1\"><param name=\"DisplayName\" value=\"Telegram 1\"/><param name=\"PortSetup\" value=\"ttyS0 9600 n 8 1 rs-232\"/>"
                 + "<param name=\"Enable\" value=\"1\"/><param name=\"Output\" value=\"1\"/><param name=\"Interval\" value=\"1.0\"/>"
                 + "<param name=\"NmeaMsg\" value=\"GGA\"/><param name=\"NmeaTalker\" value=\"GP\"/></context></context></context>"
                 + "<context name=\"MonitoringPoints\"><context name=\"MP1\"><param name=\"Name\" value=\"Bridge\"/><param name=\"Location\" value=\"10.0 0.0 -15.0\"/></context></context>";
-            using (ScreenStore store = new ScreenStore(contexts))
+
+        [Fact]
+        public void AnOutputSwitchedOnInTheListIsAChangeAndIsStoredEnabled()
+        {
+            using (ScreenStore store = new ScreenStore(Telegram.Replace("\"Enable\" value=\"1\"", "\"Enable\" value=\"0\"")))
+            {
+                CommunicationView view = new CommunicationView();
+                CommunicationController controller = new CommunicationController(view, new CommunicationModel());
+                store.Show<CommunicationView>(controller);
+                bool changed = false;
+                controller.DataChanged += (sender, e) => changed = true;
+
+                ((ListView)view.Controls.Find("interfaceList", true).Single()).Items[0].Checked = true;
+                Assert.True(changed);
+                Assert.True(store.Save(controller));
+                Assert.Equal("1", store.Stored("CommunicationInterface:TelegramOutput:TelegramOut1", "Enable"));
+            }
+        }
+
+        [Fact]
+        public void TelegramIntervalTypedForTheSelectedOutputIsStored()
+        {
+            using (ScreenStore store = new ScreenStore(Telegram))
             {
                 CommunicationView view = new CommunicationView();
                 CommunicationController controller = new CommunicationController(view, new CommunicationModel());

@@ -42,7 +42,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             _view.DefaultPortSetupRequest += (s, e) => e.Setup = _model.CreateValidPortSetup(e.Type, e.Properties);
             _view.DataSourceRequest += OnDataSourceRequest;
             _view.MonitoringPointCollectionRequest += (s, e) => e.MonitoringPoints = _model.ConstructMonitoringPointCollection(e.Properties);
-            _view.InterfaceEnableChanged += (s, e) => _model.UpdateInterface(e.Interface, e.Enabled);
+            _view.InterfaceEnableChanged += (s, e) => { _model.UpdateInterface(e.Interface, e.Enabled); OnViewDataChanged(s, EventArgs.Empty); };
             _view.ReadOnlyTelegramOutFormatClick += OnReadOnlyInterfaceClick;
             _view.RequestPortSetupTranslation += (s, e) => e.TranslatedPortString = _model.TranslatePortString(e.Properties, e.Raw);
             _view.CascadingUpdate += (s, e) => _model.UpdateAllIntefacesOfType(e.Interface, e.PropertyName);
