@@ -16,7 +16,8 @@ namespace Taltezo.ClientConfiguration.Tests
 {
     /// <summary>
     /// The vessel pages of 004's page tree over the store: an equipment item dragged with the mouse in the
-    /// vessel editor is stored at its new place on Apply, and the stored monitoring points are drawn.
+    /// vessel editor is stored at its new place on Apply, a deleted one empties its slot (a DPS has a fixed number
+    /// of equipment contexts, the most the page lets the user have), and the stored monitoring points are drawn.
     /// </summary>
     [Collection("Configlib")]
     public class ScreenEquipmentDragTests
@@ -68,6 +69,22 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.InRange(stored[0], 45.0, 60.0);   // 80 px aft
                 Assert.InRange(stored[1], 1.0, 4.0);     // 16 px down the drawn Y axis: to starboard
                 Assert.Equal(-16.0, stored[2], 3);
+            }
+        }
+
+        [Fact]
+        public void ADeletedEquipmentItemLeavesItsSlotFreeForANewOne()
+        {
+            using (ScreenStore store = new ScreenStore(Vessel))
+            {
+                VesselEquipmentModel model = new VesselEquipmentModel(TaltezoProduct.DPS232);
+                VesselEquipmentController controller = new VesselEquipmentController(new VesselEquipmentView(), model);
+                controller.Product = TaltezoProduct.DPS232;
+                store.Show<VesselEquipmentView>(controller);
+
+                Assert.True(model.DeleteEquipment(2));   // as the editor's delete button reports it
+                Assert.True(store.Save(controller));
+                Assert.Equal("Invalid", store.Stored("Vessel:Equipment:Equipment2", "Type"));
             }
         }
 

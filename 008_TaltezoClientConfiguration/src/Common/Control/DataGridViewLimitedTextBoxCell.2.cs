@@ -106,6 +106,16 @@ namespace Taltezo.ClientConfiguration.Common.Control
         }
 
         /// <summary>
+        /// The column's value type, as a cell of .NET takes it (a cell of Mono keeps object), so the
+        /// editor's limits and the parsed value have the column's type.
+        /// </summary>
+        public override Type ValueType
+        {
+            get { return OwningColumn != null && OwningColumn.ValueType != null ? OwningColumn.ValueType : base.ValueType; }
+            set { base.ValueType = value; }
+        }
+
+        /// <summary>
         /// Gets or sets the type of the cell's underlying editing control.
         /// </summary>
         public override Type EditType

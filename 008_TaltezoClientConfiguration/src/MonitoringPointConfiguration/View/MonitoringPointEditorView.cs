@@ -334,8 +334,8 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
 
         private void OnAddMonitoringPointClick(object sender, EventArgs e)
         {
-            // The toolbar button always starts adding a Group point.
-            ActivateAddMonitoringPoint(MonitoringPointType.Group);
+            // The toolbar button always starts adding a monitoring point.
+            ActivateAddMonitoringPoint(MonitoringPointType.MonitoringPoint);
         }
 
         private void OnAddNewMonitoringPoint(object sender, ConfigurationItemEventArgs<IMonitoringPointScreenObject> e)

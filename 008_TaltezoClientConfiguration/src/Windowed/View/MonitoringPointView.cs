@@ -1219,8 +1219,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View
                 // Cancelling keeps the user in the cell until the text parses with the same
                 // culture the column uses for display. NumberStyles.Float allows a sign, a decimal
                 // point, an exponent and surrounding whitespace, but not a group separator. "12.5"
-                // parses, while a value containing a thousands separator does not.
-                e.Cancel = !float.TryParse(e.FormattedValue as string, NumberStyles.Float, ENFormat.FrameworkCulture, out n);
+                // parses, while a value containing a thousands separator does not. Mono's grid hands
+                // the value already parsed to the column's type, which is turned back into text.
+                e.Cancel = !float.TryParse(Convert.ToString(e.FormattedValue, ENFormat.FrameworkCulture), NumberStyles.Float, ENFormat.FrameworkCulture, out n);
                 return;
             }
 

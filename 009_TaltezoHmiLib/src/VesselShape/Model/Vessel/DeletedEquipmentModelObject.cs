@@ -4,7 +4,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
 {
     /// <summary>
     /// Stands in the equipment list for an item the user deleted, until the next save: it shows the
-    /// item's values and, when saved, marks the item's container (and its children) for deletion.
+    /// item's values and, when saved, empties the item's slot (Type Invalid, which loads no item), so the
+    /// slot stays free for a new item (a VMS deletes the container itself instead of saving this).
     /// </summary>
     public class DeletedEquipmentModelObject : IEquipmentModelObject
     {
@@ -37,17 +38,8 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             {
                 return false;
             }
-            MarkForDeletion(container);
+            container.SetString("Type", EquipmentType.Invalid.ToString());
             return true;
-        }
-
-        private static void MarkForDeletion(IStorageContainer container)
-        {
-            foreach (IStorageContainer child in container.ChildContainers)
-            {
-                MarkForDeletion(child);
-            }
-            container.MarkedForDeletion = true;
         }
     }
 }
