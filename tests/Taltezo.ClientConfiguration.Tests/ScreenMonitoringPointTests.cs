@@ -1,13 +1,18 @@
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model;
 using Taltezo.ClientConfiguration.Windowed.View;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.Services.Utils;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Taltezo.ClientConfiguration.Tests
@@ -15,7 +20,8 @@ namespace Taltezo.ClientConfiguration.Tests
     /// <summary>
     /// The monitoring points page of 004's page tree (MonitoringPoints.Geometry) over a store with the eight
     /// monitoring point slots of a DPS: a coordinate typed into the grid and a point added with the tool strip
-    /// (where the coordinates beside the cursor said) are stored on Apply.
+    /// (where the coordinates beside the cursor said) are stored on Apply; the R+ page of the NavEngine stand-in's
+    /// store shows the remote monitoring point stored there (by its key in the page's list).
     /// </summary>
     [Collection("Configlib")]
     public class ScreenMonitoringPointTests
@@ -84,6 +90,22 @@ namespace Taltezo.ClientConfiguration.Tests
                 float[] stored = store.Stored("MonitoringPoints:MP2", "Location").Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
                 Assert.Equal(shown.X, stored[0], 1);
                 Assert.Equal(shown.Y, stored[1], 1);
+            }
+        }
+
+        [Fact]
+        public void TheRPlusPageOfTheStandInShowsItsStoredRemoteMonitoringPoint()
+        {
+            DirectoryInfo folder = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "stubs", "NavEngine", "configuration.xml")))
+                folder = folder.Parent;
+            using (ScreenStore store = new ScreenStore(string.Concat(XDocument.Load(Path.Combine(folder.FullName, "stubs", "NavEngine", "configuration.xml")).Root.Elements())))
+            {
+                RPlusView view = new RPlusView();
+                RPlusController controller = new RPlusController(view, new RPlusModel());
+                controller.Product = TaltezoProduct.DPS232R;
+                store.Show<RPlusView>(controller);
+                Assert.Equal("Bridge", view.Controls.Find("combMP", true)[0].Text);
             }
         }
     }
