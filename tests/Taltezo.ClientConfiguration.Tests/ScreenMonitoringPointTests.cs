@@ -21,7 +21,8 @@ namespace Taltezo.ClientConfiguration.Tests
     /// The monitoring points page of 004's page tree (MonitoringPoints.Geometry) over a store with the eight
     /// monitoring point slots of a DPS: a coordinate typed into the grid and a point added with the tool strip
     /// (where the coordinates beside the cursor said) are stored on Apply; the R+ page of the NavEngine stand-in's
-    /// store shows the remote monitoring point stored there (by its key in the page's list).
+    /// store shows the remote monitoring point stored there (by its key in the page's list); on a VMS the
+    /// thresholds dialog takes the variable and statistic chosen in its grid's drop-down lists.
     /// </summary>
     [Collection("Configlib")]
     public class ScreenMonitoringPointTests
@@ -35,6 +36,15 @@ namespace Taltezo.ClientConfiguration.Tests
                 "<param name=\"Height\" value=\"14.0\"/><param name=\"Shape\" value=\"Ship\"/><param name=\"ShapeFormat\" value=\"Basic\"/>" +
                 "<param name=\"NavRef\" value=\"0.0 0.0 0.0\"/></context><context name=\"Equipment\"/></context>" +
                 "<context name=\"Sensors\"/><context name=\"MonitoringPoints\">" + points + "</context>";
+        }
+
+        /// <summary>The NavEngine stand-in's store (stubs/NavEngine/configuration.xml).</summary>
+        private static string StandIn()
+        {
+            DirectoryInfo folder = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "stubs", "NavEngine", "configuration.xml")))
+                folder = folder.Parent;
+            return string.Concat(XDocument.Load(Path.Combine(folder.FullName, "stubs", "NavEngine", "configuration.xml")).Root.Elements());
         }
 
         private static MonitoringPointController Show(ScreenStore store, Form form, out MonitoringPointView view)
@@ -96,16 +106,48 @@ namespace Taltezo.ClientConfiguration.Tests
         [Fact]
         public void TheRPlusPageOfTheStandInShowsItsStoredRemoteMonitoringPoint()
         {
-            DirectoryInfo folder = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(folder.FullName, "stubs", "NavEngine", "configuration.xml")))
-                folder = folder.Parent;
-            using (ScreenStore store = new ScreenStore(string.Concat(XDocument.Load(Path.Combine(folder.FullName, "stubs", "NavEngine", "configuration.xml")).Root.Elements())))
+            using (ScreenStore store = new ScreenStore(StandIn()))
             {
                 RPlusView view = new RPlusView();
                 RPlusController controller = new RPlusController(view, new RPlusModel());
                 controller.Product = TaltezoProduct.DPS232R;
                 store.Show<RPlusView>(controller);
                 Assert.Equal("Bridge", view.Controls.Find("combMP", true)[0].Text);
+            }
+        }
+
+        [Fact]
+        public void TheThresholdsDialogTakesTheVariableAndStatisticChosenInItsLists()
+        {
+            // the stand-in's MRU in use (a port set up) as the sensor of its Bridge monitoring point
+            string store = StandIn().Replace("<param name=\"Annotation\" value=\"MRU 1\" />", "<param name=\"Annotation\" value=\"MRU 1\" /><param name=\"PortSetup\" value=\"ttyr00\" />")
+                .Replace("<param name=\"Location\" value=\"10.0 0.0 -15.0\" />", "<param name=\"Location\" value=\"10.0 0.0 -15.0\" /><param name=\"Device\" value=\"MRU\" />");
+            using (ScreenStore screens = new ScreenStore(store))
+            using (Form form = new Form { ClientSize = new Size(1000, 700) })
+            {
+                MonitoringPointView view = new MonitoringPointView { Dock = DockStyle.Fill };
+                MonitoringPointController controller = new MonitoringPointController(view, new MonitoringPointModel());
+                controller.Product = TaltezoProduct.VMM200;
+                form.Controls.Add(view);
+                form.Show();
+                screens.Show<MonitoringPointView>(controller);
+                var points = (System.Collections.Generic.IDictionary<int, Taltezo.HmiLib.VesselShape.View.MonitoringPoint.IMonitoringPointViewObject>)
+                    typeof(MonitoringPointView).GetField("_monitoringPoints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                var bridge = points.Values.Single(p => p.Name == "Bridge");
+
+                using (var dialog = new Taltezo.ClientConfiguration.Windowed.View.VMS.MPThresholdDialog(bridge, 9, false))
+                {
+                    dialog.Show();
+                    DataGridView grid = dialog.Controls.OfType<DataGridView>().Single();
+                    // Mono's drop-down cells keep the text of the entry chosen
+                    dialog.Controls.OfType<DataGridView>().Single().Rows.Add("Roll", "Max", "2.5", "5");
+                    dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                var measurement = ((Taltezo.ClientConfiguration.Windowed.View.VMS.MonitoringPointAttachmentViewObject)bridge.Attachment).Measurements.Single();
+                Assert.Equal("Roll", measurement.Variable.Name);
+                Assert.Equal(Taltezo.Services.Statistics.StatisticType.Max, measurement.ValueType);
+                Assert.Equal(5.0, measurement.AlarmValue, 3);
             }
         }
     }

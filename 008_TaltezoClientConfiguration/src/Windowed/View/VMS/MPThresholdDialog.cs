@@ -43,10 +43,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.VMS
             Size = new Size(620, 380);
 
             _variableColumn.HeaderText = "Variable";
-            _variableColumn.DisplayMember = "Name";
-            _variableColumn.ValueMember = "Id";
-            _variableColumn.DataSource = _variables.Select(v => new { v.Name, v.Id }).ToList();
-            _variableColumn.ValueType = typeof(ushort);
+            // The cell holds the variable's name: Mono's grid cell keeps the item's text, not a value member.
+            _variableColumn.DataSource = _variables.Select(v => v.Name).ToList();
             _statisticColumn.HeaderText = "Value";
             _statisticColumn.ValueType = typeof(StatisticType);
             _statisticColumn.DataSource = Enum.GetValues(typeof(StatisticType)).Cast<StatisticType>().Where(s => s != StatisticType.Undefined).ToList();
@@ -86,7 +84,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.VMS
             {
                 foreach (IMonitoringObservationPointViewObject m in _attachment.Measurements.OrderBy(m => m.ID))
                 {
-                    int row = _grid.Rows.Add(m.Variable != null ? (object)m.Variable.Id : null, m.ValueType,
+                    int row = _grid.Rows.Add(m.Variable != null ? m.Variable.Name : null, m.ValueType,
                                              ENFormat.DoubleToString(m.WarningValue, "0.00"), ENFormat.DoubleToString(m.AlarmValue, "0.00"));
                     _grid.Rows[row].Tag = m.ID;
                 }
@@ -133,8 +131,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.VMS
                         _attachment.DeleteMeasurement(id);
                 foreach (DataGridViewRow row in rows)
                 {
-                    ISensorVariable variable = _variables.First(v => v.Id == Convert.ToUInt16(row.Cells[0].Value));
-                    var statistic = (StatisticType)row.Cells[1].Value;
+                    ISensorVariable variable = _variables.First(v => v.Name == Convert.ToString(row.Cells[0].Value));
+                    var statistic = (StatisticType)Enum.Parse(typeof(StatisticType), Convert.ToString(row.Cells[1].Value));   // Mono's cell holds the name
                     double warning = ENFormat.StringToDouble(Convert.ToString(row.Cells[2].Value));
                     double alarm = ENFormat.StringToDouble(Convert.ToString(row.Cells[3].Value));
                     int id = row.Tag is int ? (int)row.Tag : _attachment.NextAvailableObservationPointId;
