@@ -148,6 +148,13 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.Equal("Roll", measurement.Variable.Name);
                 Assert.Equal(Taltezo.Services.Statistics.StatisticType.Max, measurement.ValueType);
                 Assert.Equal(5.0, measurement.AlarmValue, 3);
+
+                // the view hands the accepted thresholds on; Apply stores them as a new context of the point
+                typeof(MonitoringPointView).GetMethod("OnMonitoringPointMeasurementsChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view,
+                    new object[] { new Taltezo.HmiLib.VesselShape.View.MonitoringPointAttachmentChangedEventArgs(bridge.Id, bridge.Attachment) });
+                Assert.True(screens.Save(controller));
+                Assert.Equal("Max", screens.Stored("MonitoringPoints:MP1:MOP." + measurement.ID, "ThresholdType"));
+                Assert.Equal(2.5, double.Parse(screens.Stored("MonitoringPoints:MP1:MOP." + measurement.ID, "Warning"), System.Globalization.CultureInfo.InvariantCulture), 3);
             }
         }
     }

@@ -234,6 +234,16 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Utility
         /// </summary>
         private static void SaveChildren(Config configuration, ConfigContext currentContext, ConfigurationNode parentNode, IList<IStorageContainer> savedNodes)
         {
+            // Containers a model added to the node's container (a VMS monitoring point's thresholds)
+            // get nodes too, so they are saved, and listed, as children added in the tool.
+            if (parentNode.StorageContainer != null)
+            {
+                foreach (IStorageContainer container in parentNode.StorageContainer.ChildContainers.Where(c => parentNode.Children.All(n => n.StorageContainer != c)).ToList())
+                {
+                    parentNode.AddChildNode(new ConfigurationNode(parentNode.Identifier + "." + container.Identifier, container.Identifier, parentNode,
+                        new ConfigurationNodeTag(container.Identifier, ConfigurationNodeTagType.Autonomous), false, parentNode.Notifier, false, parentNode.Products, container));
+                }
+            }
             foreach (var childNode in parentNode.Children)
             {
                 {
