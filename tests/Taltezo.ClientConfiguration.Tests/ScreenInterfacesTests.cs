@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.View.Common;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.Services.MRU;
 using Xunit;
@@ -58,6 +59,45 @@ namespace Taltezo.ClientConfiguration.Tests
                 }
                 Assert.True(store.Save(controller));
                 Assert.Equal("2.5", store.Stored("CommunicationInterface:TelegramOutput:TelegramOut1", "Interval"));
+            }
+        }
+
+        private const string Gyro = "<context name=\"CommunicationInterface\"><context name=\"Input\"><context name=\"Gyro1\">"
+                + "<param name=\"DisplayName\" value=\"Gyro 1\"/><param name=\"PortSetup\" value=\"async ttyS0 4800 e 7 2 rs-232\"/>"
+                + "<param name=\"Enable\" value=\"1\"/><param name=\"Type\" value=\"1\"/></context></context></context>";
+
+        /// <summary>The selected gyro input's serial settings, as the view shows them.</summary>
+        private static SerialProperties ShowGyroSerial(ScreenStore store, Form form)
+        {
+            CommunicationView view = new CommunicationView();
+            store.Show<CommunicationView>(new CommunicationController(view, new CommunicationModel()));
+            form.Controls.Add(view);
+            form.Show();
+            ((ListView)view.Controls.Find("interfaceList", true).Single()).Items[0].Selected = true;
+            return (SerialProperties)ScreenStore.Named(view, "_serialProperties");
+        }
+
+        [Fact]
+        public void AnInputsStoredParityIsShownInTheParityList()
+        {
+            using (ScreenStore store = new ScreenStore(Gyro))
+            using (Form form = new Form())
+            {
+                SerialProperties serial = ShowGyroSerial(store, form);
+                ComboBox parity = (ComboBox)ScreenStore.Named(serial, "_parityBox");
+                Assert.Equal("Even", parity.SelectedItem);
+            }
+        }
+
+        [Fact]
+        public void OpeningTheAdvancedSerialSettingsMakesRoomForThem()
+        {
+            using (ScreenStore store = new ScreenStore(Gyro))
+            using (Form form = new Form())
+            {
+                SerialProperties serial = ShowGyroSerial(store, form);
+                serial.grpAdvanced.Expanded = true;
+                Assert.True(serial.Height >= serial.grpAdvanced.Bottom, serial.Height + " < " + serial.grpAdvanced.Bottom);
             }
         }
 

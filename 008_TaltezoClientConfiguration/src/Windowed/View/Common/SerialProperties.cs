@@ -56,8 +56,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             advanced.Controls.Add(_electricLabel);
             advanced.Controls.Add(_electricBox);
             grpAdvanced.Controls.Add(advanced);
-            grpAdvanced.ControlExpanded += (s, e) => OnHeightChanged(EventArgs.Empty);
-            grpAdvanced.ControlCollapsed += (s, e) => OnHeightChanged(EventArgs.Empty);
+            grpAdvanced.ControlExpanded += (s, e) => { Height = group.Height + grpAdvanced.Height; OnHeightChanged(EventArgs.Empty); };
+            grpAdvanced.ControlCollapsed += (s, e) => { Height = group.Height + grpAdvanced.Height; OnHeightChanged(EventArgs.Empty); };
 
             Controls.Add(grpAdvanced);
             Controls.Add(group);

@@ -2186,7 +2186,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          {
             control.Port.InitialValue = properties.SerialPortKey.PortName.ToUpperInvariant();
             control.BaudRate.InitialValue = properties.BaudRate;
-            control.Parity.InitialValue = SerialPortSetup.ParityToString(properties.Parity);
+            control.Parity.InitialValue = SerialPortSetup.ParityToUpperFirstLetterString(properties.Parity);
             control.DataBits.InitialValue = properties.DataBits.ToString(ENFormat.FrameworkCulture);
             control.StopBits.InitialValue = properties.StopBits.ToString(ENFormat.FrameworkCulture);
             control.EnablePort = false;
@@ -2196,7 +2196,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          control.Port.InitialValue = properties.SerialPortKey.PortName.ToUpperInvariant();
          control.BaudRate.InitialValue = properties.BaudRate;
-         control.Parity.InitialValue = SerialPortSetup.ParityToString(properties.Parity);
+         control.Parity.InitialValue = SerialPortSetup.ParityToUpperFirstLetterString(properties.Parity);
          control.DataBits.InitialValue = properties.DataBits.ToString(ENFormat.FrameworkCulture);
          control.StopBits.InitialValue = properties.StopBits.ToString(ENFormat.FrameworkCulture);
 
