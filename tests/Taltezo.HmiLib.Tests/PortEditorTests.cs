@@ -32,8 +32,12 @@ namespace Taltezo.HmiLib.Tests
                 Assert.Equal("ttyhx5 19200 e 8 1 rs-422", editor.PortSetup.ToConfigString());
 
                 editor.PortSetup = PortSetupString.Parse("udp uc eth0 127.0.0.1 5000 5001");
+                int changes = 0;
+                editor.DataChanged += (s, e) => changes++;
                 Field(editor, "tbRemotePort").Text = "5002";
                 Assert.Equal("udp uc eth0 127.0.0.1 5000 5002", editor.PortSetup.ToConfigString());
+                Field(editor, "tbRemoteIp").Text = "127.0.0.9";
+                Assert.Equal(2, changes);                        // a UDP field edited is a change, as a serial one is
             }
         }
 

@@ -414,7 +414,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
 
         /// <summary>
         /// The original sender is forwarded, so a subscriber can tell which field changed. This
-        /// handler is wired to TextChanged of the type box and the serial fields.
+        /// handler is wired to TextChanged of the type box, the serial fields and the UDP fields.
         /// </summary>
         private void controls_TextChanged(object sender, EventArgs e)
         {
@@ -705,6 +705,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             this.tbRemotePort.Name = "tbRemotePort";
             this.tbRemotePort.Size = new System.Drawing.Size(57, 21);
             this.tbRemotePort.TabIndex = 1;
+            this.tbRemotePort.TextChanged += new System.EventHandler(this.controls_TextChanged);
             // 
             // tbLocalPort
             // 
@@ -715,6 +716,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             this.tbLocalPort.Name = "tbLocalPort";
             this.tbLocalPort.Size = new System.Drawing.Size(57, 21);
             this.tbLocalPort.TabIndex = 1;
+            this.tbLocalPort.TextChanged += new System.EventHandler(this.controls_TextChanged);
             // 
             // tbRemoteIp
             // 
@@ -725,6 +727,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             this.tbRemoteIp.Name = "tbRemoteIp";
             this.tbRemoteIp.Size = new System.Drawing.Size(121, 21);
             this.tbRemoteIp.TabIndex = 1;
+            this.tbRemoteIp.TextChanged += new System.EventHandler(this.controls_TextChanged);
             // 
             // stxLabel6
             // 
@@ -804,6 +807,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             this.cbNetworkIf.FormattingEnabled = true;
             this.cbNetworkIf.Location = new System.Drawing.Point(145, 32);
             this.cbNetworkIf.Name = "cbNetworkIf";
+            this.cbNetworkIf.TextChanged += new System.EventHandler(this.controls_TextChanged);
             this.cbNetworkIf.Size = new System.Drawing.Size(75, 23);
             this.cbNetworkIf.TabIndex = 1;
             // 
@@ -815,6 +819,7 @@ namespace Taltezo.HmiLib.Views.Controls.Config
             this.cbUdpType.FormattingEnabled = true;
             this.cbUdpType.Location = new System.Drawing.Point(145, 3);
             this.cbUdpType.Name = "cbUdpType";
+            this.cbUdpType.TextChanged += new System.EventHandler(this.controls_TextChanged);
             this.cbUdpType.Size = new System.Drawing.Size(121, 23);
             this.cbUdpType.TabIndex = 1;
             // 
