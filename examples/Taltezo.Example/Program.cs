@@ -27,7 +27,9 @@ namespace Taltezo.Example
 			using (ApplicationFilter host = new ApplicationFilter(new ExampleController()))
 			{
 				host.Start(type);
-				return host.Run();
+				int code = host.Run();
+				Console.WriteLine("Run returned {0} (0x{1:X})", (CaldeviaApplicationExitCodes)code, code);
+				return code;
 			}
 		}
 	}
