@@ -103,7 +103,7 @@ namespace Taltezo.Apps.MRC.Tests
             Assert.Equal("ANA2 1  64   2.5000  -0.2500", setup.ToConfigString());
 
             lock (MruStaticDataHolder.ParserMessages) MruStaticDataHolder.ParserMessages.Clear();
-            Assert.Null(MrcAnalogPortSetup.Parse("ANA3 0 102 x 0"));
+            Assert.Equal("ANA3 0 102   1.0000   0.0000", MrcAnalogPortSetup.Parse("ANA3 0 102 x 0").ToConfigString());
             Assert.Null(MrcAnalogPortSetup.Parse("VOLT 1"));
             Assert.Contains("Using default instead (0 102   1.0000   0.0000)", MruStaticDataHolder.ParserMessages[0]);
             Assert.Contains("Cannot use any defaults", MruStaticDataHolder.ParserMessages[1]);

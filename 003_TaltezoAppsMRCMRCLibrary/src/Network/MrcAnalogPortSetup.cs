@@ -98,7 +98,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
                 // unknown key.
                 string defaultLine = StaticConfigHolder.GetDefaultConfigFile().GetValue(analogID);
 
-                analogPortSetup = ParseWithRegex(candidate);
+                analogPortSetup = ParseWithRegex(analogID + " " + defaultLine);
                 result.ErrorMessages.Add(string.Format("Error in analog port string ({0}). Using default instead ({1})", candidate, defaultLine));
             }    
             else
