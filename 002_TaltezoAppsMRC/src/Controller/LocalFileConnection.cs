@@ -47,8 +47,9 @@ namespace Taltezo.Apps.MRC.Controller
         public abstract IMruFileTransfer OpenFileTransfer(bool silent, out string errorMessage);
 
         /// <summary>A folder has no clock to set.</summary>
-        public void SetClock(string time)
+        public bool SetClock(string time)
         {
+            return Ready;
         }
 
         public bool Ping(int timeout)

@@ -133,8 +133,7 @@ namespace Taltezo.Apps.MRC.Controller
         {
             if (_connection == null) return;
             long seconds = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
-            _connection.SetClock(seconds.ToString());
-            ShowInfo("Clock set");
+            ShowInfo(_connection.SetClock(seconds.ToString()) ? "Clock set" : "Clock not set");
         }
 
         /// <summary>Fetches the configuration file and shows it merged over the defaults.</summary>

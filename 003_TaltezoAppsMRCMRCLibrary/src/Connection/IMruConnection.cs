@@ -31,7 +31,7 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Connection
         /// </summary>
         string RequestInfo(MruInfoRequestType type);
 
-        void SetClock(string time);
+        bool SetClock(string time);
         bool Ping(int timeout);
 
         bool RequestSystemFile();

@@ -88,9 +88,9 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Connection
             return fields.Length > 5 && fields[4] == "1" ? fields[5] : string.Empty;
         }
 
-        public void SetClock(string time)
+        public bool SetClock(string time)
         {
-            Command("CLOCK", time, 2000);
+            return Succeeded(Command("CLOCK", time, 2000));
         }
 
         public bool Ping(int timeout)
