@@ -62,7 +62,7 @@ namespace Taltezo.Apps.MRC.Controller
             view.ConfigurationView.WriteRequested += (s, e) => view.ConfigurationView.ShowMessage(WriteConfiguration());
             view.StatusView.StatusRequested += (s, e) => ShowStatusFile();
             view.LiveDataView.StartRequested += (s, e) => view.ShowStatus(StartLiveData(e.Serial));
-            view.LiveDataView.StopRequested += (s, e) => StopLiveData();
+            view.LiveDataView.StopRequested += (s, e) => { StopLiveData(); view.ShowStatus("Stopped"); };
         }
 
         public IMruConnection Connection { get { return _connection; } }
@@ -111,6 +111,7 @@ namespace Taltezo.Apps.MRC.Controller
             }
             MruStaticDataHolder.IsConnected = false;
             _view.ConfigurationView.ShowPage(null);
+            _view.ConfigurationView.ShowConfiguration(new string[0][], new string[0]);
             _view.ShowStatus("Not connected");
         }
 
