@@ -160,7 +160,7 @@ namespace Taltezo.Apps.MRC.Tests
         }
 
         [Fact]
-        public void PortsEditedInTheInterfacesViewKeepTheirProtocolAndTakeTheTypedPortAndGain()
+        public void PortsEditedInTheInterfacesViewKeepTheirProtocolAndTakeTheTypedPortAndGainButNoGainThatIsNoNumber()
         {
             using (var sensor = new SensorStandIn())
             using (var form = new MainForm())
@@ -182,11 +182,14 @@ namespace Taltezo.Apps.MRC.Tests
                 All(Field(view, "_ethernetProperties")).OfType<TextBox>().Single(c => c.Name == "txtPort").Text = "5630";
                 list.Items.Cast<ListViewItem>().Single(item => item.Text == "Analog #1").Selected = true;
                 ((TextBox)Field(Field(view, "_analogProperties"), "_gainBox")).Text = "3";
+                list.Items.Cast<ListViewItem>().Single(item => item.Text == "Analog #2").Selected = true;
+                ((TextBox)Field(Field(view, "_analogProperties"), "_gainBox")).Text = "x1";
                 Assert.Equal("Configuration written to the MRU", controller.WriteConfiguration());
                 string written = File.ReadAllText(cfu);
                 Assert.Contains("UDP2 5630 127.0.0.255 NMEAP 200 3", written);
                 Assert.Contains("COM1 19200 8n1 NMEAN 100 3", written);
                 Assert.Contains("ANA1 0 63 3.0000 0.0000", written);
+                Assert.Contains("ANA2 0  64   1.0000   0.0000", written);
             }
         }
 

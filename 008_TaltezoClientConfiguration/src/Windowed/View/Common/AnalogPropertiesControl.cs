@@ -36,6 +36,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         private readonly CaldeviaTextBox _maxBox = new CaldeviaTextBox();
         private readonly TableLayoutPanel _table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
         private readonly Dictionary<Control, CaldeviaLabel> _labels = new Dictionary<Control, CaldeviaLabel>();
+        private readonly ErrorProvider _errors = new ErrorProvider();
 
         public event EventHandler MinMaxTypeChanged;
 
@@ -102,6 +103,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             {
                 SuspendEvents();
                 box.Text = format(value.Value);
+                _errors.SetError(box, string.Empty);
                 ResumeEvents();
             };
             value.InitialValueChanged += show;
@@ -109,7 +111,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             {
                 if (EventsSuspended)
                     return;
-                value.Value = parse(box.Text);
+                // Text that is no number is marked and never reaches the value, which keeps the last
+                // accepted one.
+                object parsed = parse(box.Text);
+                bool number = !(parsed is double && double.IsNaN((double)parsed));
+                _errors.SetError(box, number ? string.Empty : "Not a number");
+                if (number)
+                    value.Value = (T)parsed;
                 OnConfigurationChanged(EventArgs.Empty);
             };
         }
