@@ -145,7 +145,9 @@ namespace Taltezo.Apps.MRC.Tests
                 Assert.Contains("UDP3 5620 127.0.0.1 NMEAP 100 3 % data output 2", written);
                 Assert.Contains("ANA4 0 68 3.0000 0.0000 % analog output 4", written);
                 Assert.Contains("COM1 19200 8n1 NMEAP 100 3 % serial port 1", written);
-                Assert.Contains("UDP2 5610 127.0.0.255 NMEAP 200 3", written);
+                // Lines nobody edited keep their text.
+                Assert.Contains("UDP2 5610 NMEAP 200 3 % data output 1", written);
+                Assert.Contains("UDP1 5601 LISTEN", written);
 
                 var status = controller.ReadStatusFile();
                 Assert.Equal("1234", status.GetStatusValue("Serial no."));
@@ -186,7 +188,8 @@ namespace Taltezo.Apps.MRC.Tests
                 ((TextBox)Field(Field(view, "_analogProperties"), "_gainBox")).Text = "x1";
                 Assert.Equal("Configuration written to the MRU", controller.WriteConfiguration());
                 string written = File.ReadAllText(cfu);
-                Assert.Contains("UDP2 5630 127.0.0.255 NMEAP 200 3", written);
+                // The broadcast address of the address file's network (NETMASK 255.0.0.0).
+                Assert.Contains("UDP2 5630 127.255.255.255 NMEAP 200 3", written);
                 Assert.Contains("COM1 19200 8n1 NMEAN 100 3", written);
                 Assert.Contains("ANA1 0 63 3.0000 0.0000", written);
                 Assert.Contains("ANA2 0  64   1.0000   0.0000", written);

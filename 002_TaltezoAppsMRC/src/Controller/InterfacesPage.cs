@@ -7,6 +7,7 @@ using Taltezo.Apps.MRC.MRCLibrary.Utility;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Interface;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.Utils;
@@ -47,10 +48,8 @@ namespace Taltezo.Apps.MRC.Controller
         /// </summary>
         public CaldeviaUserControl Show(MruConfigFile config, string address, string mask)
         {
-            _ports = new ConfigurationStorageContainer("Interfaces");
-            foreach (string key in config.Keys.Where(k => PORT_KEY.IsMatch(k)))
-                _ports.AddChildContainer(Container(key, "PortSetup", key + " " + config.GetValue(key), "Description", config.GetComment(key)));
-            IStorageContainer network = Container("Network", "IpAddress", address, "GatewayAddress", "NONE", "GatewayIf", "UDP1");
+            _ports = Ports(config);
+            IStorageContainer network = Container("Network", "IpAddress", address, "IpMask", mask, "GatewayAddress", "NONE", "GatewayIf", "UDP1");
             network.AddChildContainer(Container("UDP1", "IpAddress", address, "IpMask", mask));
             _externals = new Dictionary<string, IStorageContainer>
             {
@@ -73,18 +72,32 @@ namespace Taltezo.Apps.MRC.Controller
             string message;
             if (_ports == null) return "No configuration";
             if (Screen.CheckForErrors(out message)) return message;
+            // The lines as the screen writes them unedited (it gives a UDP line its address): the
+            // configuration's lines loaded into a model of their own and saved.
+            IStorageContainer unedited = Ports(config);
+            var model = new CommunicationModel { Product = TaltezoProduct.MRC };
+            model.InitializeData(unedited, _externals);
+            model.Save(unedited, _externals);
             Screen.PrepareForSave(_ports, _externals, SaveReason.ForApply);
             foreach (IStorageContainer port in _ports.ChildContainers)
             {
                 // Only a line the screen changed is written anew; the others keep their layout.
                 string line = Regex.Replace(port.GetString("PortSetup").Trim(), @"\s+", " ");
-                if (line != Regex.Replace(port.Identifier + " " + config.GetValue(port.Identifier), @"\s+", " "))
+                if (line != Regex.Replace(unedited.GetChildContainer(port.Identifier).GetString("PortSetup").Trim(), @"\s+", " "))
                     config.SetValue(port.Identifier, line.Substring(line.IndexOf(' ') + 1));
                 if (port.GetString("Description") != (config.GetComment(port.Identifier) ?? string.Empty))
                     config.SetComment(port.Identifier, port.GetString("Description"));
             }
             IsConfigurationDirty = false;
             return null;
+        }
+
+        private static IStorageContainer Ports(MruConfigFile config)
+        {
+            var ports = new ConfigurationStorageContainer("Interfaces");
+            foreach (string key in config.Keys.Where(k => PORT_KEY.IsMatch(k)))
+                ports.AddChildContainer(Container(key, "PortSetup", key + " " + config.GetValue(key), "Description", config.GetComment(key)));
+            return ports;
         }
 
         private static ConfigurationStorageContainer Container(string identifier, params string[] parameters)

@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Sensors;
 using Taltezo.HmiLib.Network;
+using Taltezo.Services.Network;
 
 #endregion // Using Directives
 
@@ -99,7 +100,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 
             if (UdpPortSetup.IsMulticast(udpPortSetup.UdpType) || UdpPortSetup.IsBroadCast(udpPortSetup.UdpType))
             {
-              udpPortSetup.RemoteIp = Regex.Replace(ip, PATTERN, ".255");
+              udpPortSetup.RemoteIp = IPAddressUtil.ToIP(IPAddressUtil.FromIP(ip) | ~IPAddressUtil.FromIP(network.GetString("IpMask", "255.255.255.0", out containerValid)));
               parameter.Value = udpPortSetup.ToConfigString();
             }
             else if (udpPortSetup.UdpType == UdpPortSetup.EUdpType.UNICAST)

@@ -338,10 +338,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         private LinkMapper _mapper;
 
         /// <summary>
-        /// The MRU's address (MRC only), from the Network external; the default broadcast and
-        /// unicast addresses lie on its network.
+        /// The MRU's address and mask (MRC only), from the Network external; the default broadcast
+        /// and unicast addresses lie on its network.
         /// </summary>
-        private string _mruAddress;
+        private string _mruAddress, _mruMask;
         #endregion
 
         #region Properties
@@ -532,6 +532,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 if (networkModel.Load(externals["Network"], Taltezo.Services.Conversion.EngineNetworkInterfaceMapper.EOS.MRC))
                 {
                     _mruAddress = networkModel.InterfaceCollection.First().IpAddress;
+                    _mruMask = networkModel.InterfaceCollection.First().SubnetMask;
                 }
             }
         }
@@ -1535,8 +1536,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
             if (TaltezoProductUtils.IsMrc(this.Product) && type != NetworkType.Multicast)
             {
-                // MRC: the broadcast address of the MRU's network, or host 10 on it for unicast.
-                address = Regex.Replace(_mruAddress, @"\.\d{1,3}$", type == NetworkType.Broadcast ? ".255" : ".10");
+                // MRC: the broadcast address of the MRU's network (its address and mask), or host 10
+                // on it for unicast.
+                address = type == NetworkType.Broadcast ? IPAddressUtil.ToIP(IPAddressUtil.FromIP(_mruAddress) | ~IPAddressUtil.FromIP(_mruMask))
+                    : Regex.Replace(_mruAddress, @"\.\d{1,3}$", ".10");
             }
             else if (type == NetworkType.Broadcast)
             {
