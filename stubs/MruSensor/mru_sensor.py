@@ -55,7 +55,7 @@ class Sensor:
             m = re.match(r'^udp([2-9])\s+(\d+)(?:\s+(\d+\.\d+\.\d+\.\d+))?\s+(\w+)(?:\s+(\d+))?', line, re.I)
             if m and m.group(4).upper() == 'NMEAP':
                 host = m.group(3)
-                if not host or host == '255.255.255.255':
+                if not host or host.endswith('.255'):
                     host = self.args.data_host
                 outputs.append(('udp', (host, int(m.group(2))), int(m.group(5) or 100)))
             m = re.match(r'^com1\s+\d+\s+\S+\s+(\w+)(?:\s+(\d+))?', line, re.I)
