@@ -62,7 +62,7 @@ namespace Taltezo.Apps.MRC.Controller
             view.ConfigurationView.WriteRequested += (s, e) => view.ConfigurationView.ShowMessage(WriteConfiguration());
             view.StatusView.StatusRequested += (s, e) => ShowStatusFile();
             view.LiveDataView.StartRequested += (s, e) => view.ShowStatus(StartLiveData(e.Serial));
-            view.LiveDataView.StopRequested += (s, e) => StopLiveData();
+            view.LiveDataView.StopRequested += (s, e) => { StopLiveData(); view.ShowStatus("Stopped"); };
         }
 
         public IMruConnection Connection { get { return _connection; } }
@@ -111,6 +111,7 @@ namespace Taltezo.Apps.MRC.Controller
             }
             MruStaticDataHolder.IsConnected = false;
             _view.ConfigurationView.ShowPage(null);
+            _view.ConfigurationView.ShowConfiguration(new string[0][], new string[0]);
             _view.ShowStatus("Not connected");
         }
 
@@ -133,8 +134,7 @@ namespace Taltezo.Apps.MRC.Controller
         {
             if (_connection == null) return;
             long seconds = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
-            _connection.SetClock(seconds.ToString());
-            ShowInfo("Clock set");
+            ShowInfo(_connection.SetClock(seconds.ToString()) ? "Clock set" : "Clock not set");
         }
 
         /// <summary>Fetches the configuration file and shows it merged over the defaults.</summary>
