@@ -26,7 +26,7 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
     public class ConfigurationUtilityTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "navengine-" + Guid.NewGuid().ToString("N"));
-        private readonly Process _navEngine;
+        private Process _navEngine;
         private readonly ushort _port = FreePort();
 
         private class AcceptingView : MainForm
@@ -43,9 +43,19 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
 
         public ConfigurationUtilityTests()
         {
-            string stub = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/NavEngine"));
             Directory.CreateDirectory(_folder);
+            StartNavEngine("DPS232");
+            Environment.SetEnvironmentVariable("SWLIB_CONFIG_FILE", Path.Combine(_folder, "configuration.xml"));
+            ConfigDb.SetConfigDb(new NavEngineConfigDb("ConfigurationTests"));
+        }
+
+        /// <summary>Starts the stand-in as the product the licence names (INFO LIC), in place of one running.</summary>
+        private void StartNavEngine(string licence)
+        {
+            StopNavEngine();
+            string stub = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/NavEngine"));
             string ini = File.ReadAllText(Path.Combine(stub, "navengine.ini"))
+                .Replace("LIC = DPS232", "LIC = " + licence)
                 .Replace("command_port = 31001", "command_port = " + _port)
                 .Replace("ftp_port = 21", "ftp_port = " + FreePort())
                 .Replace("store = run/configuration.xml", "store = " + Path.Combine(_folder, "configuration.xml"))
@@ -53,14 +63,19 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             File.WriteAllText(Path.Combine(_folder, "navengine.ini"), ini);
             _navEngine = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(stub, "navengine.py") + "\" \"" + Path.Combine(_folder, "navengine.ini") + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             _navEngine.StandardOutput.ReadLine();
-            Environment.SetEnvironmentVariable("SWLIB_CONFIG_FILE", Path.Combine(_folder, "configuration.xml"));
-            ConfigDb.SetConfigDb(new NavEngineConfigDb("ConfigurationTests"));
+        }
+
+        private void StopNavEngine()
+        {
+            if (_navEngine == null)
+                return;
+            _navEngine.Kill();
+            _navEngine.WaitForExit();
         }
 
         public void Dispose()
         {
-            _navEngine.Kill();
-            _navEngine.WaitForExit();
+            StopNavEngine();
             Directory.Delete(_folder, true);
         }
 
@@ -164,6 +179,35 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
             Assert.True(model.Load() && controller.PrepareViews());
             controller.ShowPage(Find(model.Nodes, "Sensors.DARPS"));
+            model.Disconnect();
+        }
+
+        private static IEnumerable<ConfigurationNode> All(IEnumerable<ConfigurationNode> nodes)
+        {
+            return nodes.SelectMany(node => new[] { node }.Concat(All(node.Children)));
+        }
+
+        /// <summary>
+        /// The store's parameters are text: a page that writes a stored value back in another form
+        /// would list a change nobody made.
+        /// </summary>
+        [Theory]
+        [InlineData("DPS232")]
+        [InlineData("Seapath330")]
+        [InlineData("DPS232R+")]
+        public void EveryPageShownOverAFreshStoreAndNothingEditedListsNoChange(string licence)
+        {
+            StartNavEngine(licence);
+            var view = new AcceptingView();
+            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
+            var controller = new ConfigurationController(view, model);
+            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
+            Assert.True(model.Load() && controller.PrepareViews());
+            foreach (ConfigurationNode node in All(model.Nodes))
+                controller.ShowPage(node);
+
+            controller.Preview();
+            Assert.Empty(view.Shown.Select(c => c.Path + " " + c.Parameter + ": " + c.Change.OldValue + " -> " + c.Change.NewValue));
             model.Disconnect();
         }
 

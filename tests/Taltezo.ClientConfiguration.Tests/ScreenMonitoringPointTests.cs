@@ -121,7 +121,7 @@ namespace Taltezo.ClientConfiguration.Tests
         {
             // the stand-in's MRU in use (a port set up) as the sensor of its Bridge monitoring point
             string store = StandIn().Replace("<param name=\"Annotation\" value=\"MRU 1\" />", "<param name=\"Annotation\" value=\"MRU 1\" /><param name=\"PortSetup\" value=\"ttyr00\" />")
-                .Replace("<param name=\"Location\" value=\"10.0 0.0 -15.0\" />", "<param name=\"Location\" value=\"10.0 0.0 -15.0\" /><param name=\"Device\" value=\"MRU\" />");
+                .Replace("<param name=\"Location\" value=\"10.0000 0.0000 -15.0000\" />", "<param name=\"Location\" value=\"10.0000 0.0000 -15.0000\" /><param name=\"Device\" value=\"MRU\" />");
             using (ScreenStore screens = new ScreenStore(store))
             using (Form form = new Form { ClientSize = new Size(1000, 700) })
             {
