@@ -342,13 +342,36 @@ namespace TalteDor.Tests
             view.Dispose();
         }
 
-        [Fact]
-        public void DemoStartsTheBuiltInFile()
+        private static ConnectionControlView ShowDialog()
         {
             System.Collections.Generic.List<string> can = null;
             var view = new ConnectionControlView(ref can);
             view.Show();
             Screen.Pump(0.3);
+            return view;
+        }
+
+        [Fact]
+        public void TcpSearchWithoutAnAddressOrPortIsCancelled()
+        {
+            var view = ShowDialog();
+            view.comboBoxConnectionType_SelectedIndex = 1;
+            foreach (string[] target in new[] { new[] { "", "" }, new[] { "127.0.0.1", "port" } })
+            {
+                view.textBoxIP_Text = target[0];
+                view.textBoxPort_Text = target[1];
+                view.labelStatusLine1_Text = "";
+                Screen.Click(Screen.Get<Button>(view, "buttonSearch"));
+                Assert.True(Wait.For(() => { Application.DoEvents(); return view.labelStatusLine1_Text == "Search Cancelled."; }, 10), view.labelStatusLine1_Text);
+                Assert.NotEqual("", view.labelStatusLine2_Text);
+            }
+            view.Dispose();
+        }
+
+        [Fact]
+        public void DemoStartsTheBuiltInFile()
+        {
+            var view = ShowDialog();
             Screen.Click(Screen.Get<Button>(view, "buttonDemo"));
             Screen.Click(Screen.Get<Button>(view, "buttonDemoFileOK"));
             Assert.Equal(FormDialogResult.Close, view.FormDialogResult);

@@ -7,10 +7,10 @@ namespace CommonCode
     public class SocketStream : TextStream
     {
         private readonly string address;
-        private readonly int port;
+        private readonly string port;
         private TcpClient client;
 
-        public SocketStream(string address, int port)
+        public SocketStream(string address, string port)
         {
             this.address = address;
             this.port = port;
@@ -23,7 +23,7 @@ namespace CommonCode
         {
             try
             {
-                client = new TcpClient(address, port);
+                client = new TcpClient(address, int.Parse(port));
                 client.NoDelay = true;
                 return true;
             }
@@ -54,12 +54,12 @@ namespace CommonCode
     public class SocketFactory
     {
         private string address;
-        private int port;
+        private string port;
 
         public void SetConnection(string sAddress, string sPort)
         {
             address = sAddress;
-            port = int.Parse(sPort);
+            port = sPort;
             GPSDatabase.Instance.SerialPortName = sAddress + ":" + sPort;
         }
 
