@@ -114,6 +114,30 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void ChosenDemoFileWithoutGgaIsPlayedOnceASecond()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, "$>JI,87654321,1,7,15012024,01/01/3000,01/01/3000,6.3Ac16,58\r\n$GPHDT,123.4,T\r\n");
+            var factory = new FileStreamFactory();
+            factory.SetConnection(1, file);
+            SerialConnection c = factory.GetSerialConnection();
+            int handed = 0;
+            c.Stream.NewSerialDataReceived += (s, b, n) => handed++;
+            c.Stream.Open();
+            try
+            {
+                Assert.True(Wait.For(() => db.SerialNumber == 87654321, 2), "nothing played");
+                System.Threading.Thread.Sleep(2000);
+                Assert.InRange(handed, 2, 4);
+            }
+            finally
+            {
+                c.Stream.Close();
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void SilentReceiverOnCanEndsInTheSearchTimeout()
         {
             sim.Server.Receiver.Silent = true;

@@ -9,7 +9,8 @@ namespace CommonCode
     /// <summary>
     /// Plays a recorded receiver session back as if it came from a receiver: option 0 is the demo
     /// file built into the program, option 1 a file the user chose. Lines are handed on one second
-    /// at a time (a second starts at each GGA sentence) and the file starts over at its end. Nothing
+    /// at a time (a second starts at each GGA sentence; in a file without any, each pass through
+    /// the file is a second) and the file starts over at its end. Nothing
     /// answers commands, so Connected is never raised; the demo mode is entered by its caller.
     /// </summary>
     public class GPSFileStream : ISerialStream
@@ -88,6 +89,12 @@ namespace CommonCode
                         Thread.Sleep(1000);
                     }
                     second.Append(line + "\r\n");
+                }
+                if (!lines.Exists(l => l.Contains("GGA,")))
+                {
+                    Deliver(second.ToString());
+                    second.Length = 0;
+                    Thread.Sleep(1000);
                 }
             }
         }
