@@ -220,7 +220,7 @@ namespace SimReceiver
                 case 0x800A:
                     {
                         var b = new List<byte> { 1, 7 };
-                        b.AddRange(BitConverter.GetBytes((uint)20240115));
+                        b.AddRange(BitConverter.GetBytes((uint)15012024));
                         b.Add(58);
                         b.AddRange(Encoding.ASCII.GetBytes(Receiver.FirmwareVersion + "\0"));
                         return b.ToArray();

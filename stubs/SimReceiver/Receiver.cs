@@ -123,7 +123,7 @@ namespace SimReceiver
             switch (f[0])
             {
                 case "$JI":
-                    replies.Add("$>JI," + SerialNumber + ",1,7,20240115,01/01/2020,01/01/2020," + FirmwareVersion + ",58");
+                    replies.Add("$>JI," + SerialNumber + ",1,7,15012024,01/01/2020,01/01/2020," + FirmwareVersion + ",58");
                     break;
                 case "$JT":
                     replies.Add("$>JT," + Engine);
