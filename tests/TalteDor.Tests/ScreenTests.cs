@@ -113,6 +113,8 @@ namespace TalteDor.Tests
                 Until(() => view.textBoxGNSSTracked_Text == "10" && view.vGPSProgressBars.Take(3).Select(b => b.HeaderText).SequenceEqual(new[] { "2", "5", "8" }));
                 Assert.Equal("10", view.textBoxGNSSTracked_Text);
                 Assert.Equal(new[] { "2", "5", "8" }, view.vGPSProgressBars.Take(3).Select(b => b.HeaderText));
+                Label number = Screen.Get<Label>(view.vGPSProgressBars[0], "labelHeader");
+                Assert.InRange(number.PreferredHeight, 1, number.Height);
             }
         }
 
@@ -147,8 +149,11 @@ namespace TalteDor.Tests
             using (Screen.Show(view, 0))
             {
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
-                Until(() => view.verticalProgressBar1_Value1 == 42 && grid.Rows.SelectMany(r => r.Items).Any(i => i.Text == "313.0"));
-                Assert.Equal(42, view.verticalProgressBar1_Value1);
+                int painted = -1;
+                Screen.Get<Control>(Screen.Get<Control>(view, "verticalProgressBar1"), "panelBars").Paint += (s, e) => painted = view.verticalProgressBar1_Value1;
+                Until(() => painted == 42 && grid.Rows.SelectMany(r => r.Items).Any(i => i.Text == "313.0"));
+                Assert.Equal(42, painted);
+                Assert.Equal("42", Screen.Get<Label>(view, "labelSSValue").Text);
                 Assert.Contains(grid.Rows.SelectMany(r => r.Items), i => i.Text == "313.0");
             }
         }

@@ -87,7 +87,7 @@ namespace CustomControls
             | System.Windows.Forms.AnchorStyles.Right)));
             labelHeader.Location = new System.Drawing.Point(0, 0);
             labelHeader.Name = "labelHeader";
-            labelHeader.Size = new System.Drawing.Size(28, 13);
+            labelHeader.Size = new System.Drawing.Size(28, 17);
             labelHeader.TabIndex = 0;
             labelHeader.Text = "txt";
             labelHeader.TextAlign = System.Drawing.ContentAlignment.TopCenter;
@@ -359,6 +359,13 @@ namespace CustomControls
         {
             get { return labelHeader.Font; }
             set { labelHeader.Font = value; }
+        }
+
+        // The bars are drawn on panelBars, a child control: it is repainted with this control.
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            base.OnInvalidated(e);
+            panelBars.Invalidate();
         }
 
         // eventhandlers

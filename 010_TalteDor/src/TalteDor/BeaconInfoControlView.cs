@@ -32,9 +32,9 @@ namespace TalteDor
         public void propertiesControlView1_Bind() { propertiesControlView1.Bind(); }
         public void propertiesControlView1_UpdateRows() { propertiesControlView1.UpdateRows(); }
 
-        public int verticalProgressBar1_Value1 { get { return verticalProgressBar1.Value1; } set { verticalProgressBar1.Value1 = value; } }
-        public int verticalProgressBar2_Value1 { get { return verticalProgressBar2.Value1; } set { verticalProgressBar2.Value1 = value; } }
-        public int verticalProgressBar3_Value1 { get { return verticalProgressBar3.Value1; } set { verticalProgressBar3.Value1 = value; } }
-        public int verticalProgressBar4_Value1 { get { return verticalProgressBar4.Value1; } set { verticalProgressBar4.Value1 = value; } }
+        public int verticalProgressBar1_Value1 { get { return verticalProgressBar1.Value1; } set { verticalProgressBar1.Value1 = value; labelSSValue.Text = value.ToString(); } }
+        public int verticalProgressBar2_Value1 { get { return verticalProgressBar2.Value1; } set { verticalProgressBar2.Value1 = value; labelSNRValue.Text = value.ToString(); } }
+        public int verticalProgressBar3_Value1 { get { return verticalProgressBar3.Value1; } set { verticalProgressBar3.Value1 = value; labelMTPValue.Text = value.ToString(); } }
+        public int verticalProgressBar4_Value1 { get { return verticalProgressBar4.Value1; } set { verticalProgressBar4.Value1 = value; labelQValue.Text = value.ToString(); } }
     }
 }
