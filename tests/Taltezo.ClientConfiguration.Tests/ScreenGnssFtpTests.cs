@@ -126,6 +126,28 @@ namespace Taltezo.ClientConfiguration.Tests
             }
         }
 
+        [Fact]
+        public void LeavingAnUneditedOffsetOrPositionBoxChangesNothing()
+        {
+            using (var store = new ScreenStore(Store.Replace("\"HeadingOffset\" value=\"0\"", "\"HeadingOffset\" value=\"0.2\"")))
+            {
+                var view = new GnssGeometryView();
+                var controller = new GnssGeometryController(view, new GnssGeometryModel(TaltezoProduct.Seapath330));
+                controller.Product = TaltezoProduct.Seapath330;
+                bool changed = false;
+                controller.DataChanged += (s, e) => changed = true;
+                store.Show<GnssGeometryView>(controller);
+                Field<ListBox>(view, "_antennaList").SelectedIndex = 1;
+                foreach (TextBox box in Field<TextBox[]>(view, "_position").Concat(new[] { Field<TextBox>(view, "_baseline"), Field<TextBox>(view, "_headingOffset") }))
+                    typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { EventArgs.Empty });
+
+                Assert.False(changed);
+                Assert.True(store.Save(controller));
+                Assert.Equal("2.5", store.Stored("Sensors:GNSS:Geometry", "Baseline"));
+                Assert.Equal("0.2", store.Stored("Sensors:GNSS:Geometry", "HeadingOffset"));
+            }
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             foreach (Control child in control.Controls)

@@ -78,7 +78,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             _leverArmGroup.Controls.Add(leverArm);
             _leverArmGroup.Size = new Size(240, 110);
             foreach (var box in _leverArm)
-                box.Validated += (s, e) => { if (!_updating) RaiseDataChangedEvent(); };
+                box.Validated += (s, e) => { if (!_updating && Edited(s)) RaiseDataChangedEvent(); };
 
             panel.Controls.AddRange(new Control[] { _antennaList, _antennaTypeLabel, _antennaTypeBox, _secondaryGroup, _headingLinkInfo, _leverArmGroup });
             splitContainer.Panel2.Controls.Add(panel);
@@ -101,6 +101,15 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private static string Format(float value)
         {
             return ENFormat.DoubleToString(value, "0.000");
+        }
+
+        /// <summary>Whether the user changed the box's text since it was shown (focus leaving an unedited box changes nothing).</summary>
+        private static bool Edited(object box)
+        {
+            var text = (TextBox)box;
+            bool edited = text.Modified;
+            text.Modified = false;
+            return edited;
         }
 
         private static float Parse(TextBox box)
@@ -276,7 +285,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void OnOffsetEdited(object sender, EventArgs e)
         {
             var secondary = SelectedEquipment as GnssSecondaryAntennaViewObject;
-            if (_updating || secondary == null)
+            if (_updating || secondary == null || !Edited(sender))
                 return;
             secondary.BaselineLength = Parse(_baseline);
             secondary.HeadingOffset = (float)Units.DegToRad(Parse(_headingOffset));
@@ -299,7 +308,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         private void OnPositionEdited(object sender, EventArgs e)
         {
             var secondary = SelectedEquipment as GnssSecondaryAntennaViewObject;
-            if (_updating || secondary == null)
+            if (_updating || secondary == null || !Edited(sender))
                 return;
             var args = new SecondaryGnssSensorOffsetCalculationRequestEventArgs(secondary.Id, Position);
             var handler = SecondaryGnssSensorReverseCalculationRequest;
