@@ -387,7 +387,10 @@ SWLIB_API uint32_t VesselShapeDLL_GetShapeFromBuffer(const char *buf, uint32_t l
         else r = BAD_FORMAT;
     }
     if (r == OK && !line) r = BAD_FORMAT;
-    if (r == OK) dims(s);
+    if (r == OK) {
+        dims(s);
+        if (s->hgt == 0) s->hgt = h; /* no side view: the height the text states */
+    }
     else VesselShapeDLL_ClearShape(s);
     free(pts);
     free(t);

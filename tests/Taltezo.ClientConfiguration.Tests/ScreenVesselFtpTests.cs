@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
+using Taltezo.ClientConfiguration.Common.View;
 using Taltezo.ClientConfiguration.Windowed.Controller;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
@@ -113,6 +114,8 @@ namespace Taltezo.ClientConfiguration.Tests
                 store.Show<RPlusView>(controller);
                 ((CheckBox)view.Controls.Find("chkUseVesselModel", true)[0]).Checked = true;       // fetches 202.svm
                 Assert.IsType<TextBasedVesselShapeSpecification>(controller.DataModel.VesselShape);
+                // The drawing (a top view only) gives the remote vessel its size, so the vessel is drawn.
+                Assert.True(((BaseConfigurationView)ScreenStore.Named(view, "vesselShapeView")).VesselBounds.XYPlane.Width > 0);
 
                 ScreenStore.TypeInto(view, "txtRemoteID", "203");
                 Assert.True(store.Save(controller));
