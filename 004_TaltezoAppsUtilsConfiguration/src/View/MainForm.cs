@@ -281,8 +281,16 @@ namespace Taltezo.Apps.Utils.Configuration.View
                 layout.Controls.Add(ok);
                 dialog.Controls.Add(layout);
                 dialog.AcceptButton = ok;
-                ushort portNumber;
-                if (dialog.ShowDialog(this) != DialogResult.OK || !ushort.TryParse(port.Text, out portNumber))
+                ushort portNumber = 0;
+                dialog.FormClosing += (sender, e) =>
+                {
+                    if (dialog.DialogResult == DialogResult.OK && !ushort.TryParse(port.Text, out portNumber))
+                    {
+                        StatusBarMessage = "The port must be a number";
+                        e.Cancel = true;
+                    }
+                };
+                if (dialog.ShowDialog(this) != DialogResult.OK)
                     return false;
                 data.Address = address.Text.Trim();
                 data.Port = portNumber;
