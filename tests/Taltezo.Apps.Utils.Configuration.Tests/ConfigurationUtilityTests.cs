@@ -131,7 +131,7 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
         }
 
         [Fact]
-        public void AnElevationMaskThatIsNoNumberIsReportedOnApplyAndNotStored()
+        public void AnElevationMaskThatIsNoNumberIsReportedOnApplyAndNotStoredUntilAPreviewSucceeds()
         {
             var view = new AcceptingView();
             var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
@@ -140,10 +140,16 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             Assert.True(model.Load() && controller.PrepareViews());
             controller.ShowPage(Find(model.Nodes, "Targets.SeatrackProcessing"));
             var page = (TargetProcessingView)((System.Windows.Forms.Control)typeof(MainForm).GetField("_content", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).Controls[0];
-            ((System.Windows.Forms.Control)typeof(TargetProcessingView).GetField("tbElevationMask", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page)).Text = "abc";
+            var mask = (System.Windows.Forms.Control)typeof(TargetProcessingView).GetField("tbElevationMask", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page);
+            var error = (System.Windows.Forms.ToolStripItem)typeof(MainForm).GetField("_error", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+            mask.Text = "abc";
 
             Assert.False(controller.Apply());
             Assert.DoesNotContain("NaN", File.ReadAllText(Path.Combine(_folder, "configuration.xml")));
+            Assert.NotEmpty(error.Text);
+            mask.Text = "7.5";
+            controller.Preview();
+            Assert.Empty(error.Text);
             model.Disconnect();
         }
 

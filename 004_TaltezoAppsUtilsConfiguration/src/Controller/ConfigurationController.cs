@@ -200,6 +200,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             ICollection<StorageChangeDescriptor> changes = SaveScreens(SaveReason.ForPreview);
             if (changes == null)
                 return;
+            _view.ErrorStatusBarMessage = string.Empty;
             string comment;
             _view.DisplayChangesPreview(false, changes, out comment);
             _model.Discard();
