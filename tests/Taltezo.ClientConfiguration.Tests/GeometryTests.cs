@@ -152,6 +152,11 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(90.0, Units.RadToDeg(model.MainRotYaw), 3);
             Assert.Equal(90.0, Units.RadToDeg(view.MountAngYaw), 3);
 
+            // Leaving an offset box keeps every box in its cell (under Mono the error provider adds its icon to the table).
+            List<TextBox> offsets = FindOffsetBoxes(view);
+            Leave(offsets[0], "0");
+            Assert.All(offsets, box => Assert.Equal(new TableLayoutPanelCellPosition(1, offsets.IndexOf(box)), ((TableLayoutPanel)box.Parent).GetPositionFromControl(box)));
+
             // The user enters a yaw offset of 2 degrees (validation recomputes the mounting angles).
             TextBox yawOffset = FindOffsetBoxes(view)[2];
             yawOffset.Text = "2.0";

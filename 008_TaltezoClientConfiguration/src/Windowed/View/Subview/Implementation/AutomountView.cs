@@ -66,9 +66,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             AddRow(offsets, "Yaw offset [deg]", _offsetYaw, MruGeometryPropertyType.AngleYaw);
             var help = new CaldeviaButton { Text = "Help", Width = 80 };
             help.Click += (s, e) => { var h = ShowMisalignButtonPressed; if (h != null) h(this, EventArgs.Empty); };
-            offsets.Controls.Add(help);
+            offsets.Controls.Add(help, 0, 3);
             _mountAngles.AutoSize = true;
-            offsets.Controls.Add(_mountAngles);
+            offsets.Controls.Add(_mountAngles, 1, 3);
             _helpPicture.SizeMode = PictureBoxSizeMode.Zoom;
             _helpPicture.Dock = DockStyle.Fill;
             _helpPanel.Controls.Add(_helpPicture);
@@ -89,8 +89,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 
         private void AddRow(TableLayoutPanel table, string label, CaldeviaTextBox box, MruGeometryPropertyType type)
         {
-            table.Controls.Add(new CaldeviaLabel { Text = label, AutoSize = true });
-            table.Controls.Add(box);
+            // Each cell is fixed: under Mono the error provider adds its icon to the box's parent, the table.
+            int row = table.Controls.Count / 2;
+            table.Controls.Add(new CaldeviaLabel { Text = label, AutoSize = true }, 0, row);
+            table.Controls.Add(box, 1, row);
             box.Validating += (s, e) =>
             {
                 var args = new MruGeometryValidationEventArgs(_sensorId, type, Units.DegToRad(ENFormat.StringToDouble(box.Text)));
