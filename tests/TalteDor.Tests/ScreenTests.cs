@@ -75,6 +75,22 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void HeadingInfoShowsTheRateOfTurnInTheChosenUnit()
+        {
+            var view = new HeadingInfoControlView(connection);
+            using (Screen.Show(view, 0))
+            {
+                // the simulated receiver turns 180 degrees a minute
+                view.comboBoxROTUnits_SelectedIndex = 0;
+                Until(() => view.textBoxROT_Text == "3.0°/s");
+                Assert.Equal("3.0°/s", view.textBoxROT_Text);
+                view.comboBoxROTUnits_SelectedIndex = 1;
+                Until(() => view.textBoxROT_Text == "180.0°/min");
+                Assert.Equal("180.0°/min", view.textBoxROT_Text);
+            }
+        }
+
+        [Fact]
         public void ReceiverInfoShowsTheReceiverIdentity()
         {
             var view = new ReceiverInfoControlView();

@@ -141,7 +141,8 @@ namespace CommonCode
 
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         public string Heading { get { return fHeading.ToString("0.0", Inv) + "°"; } }
-        public string ROT { get { return fROT.ToString("0.0", Inv) + "°/min"; } }
+        /// <summary>The rate of turn (fROT is per minute) in the unit chosen on the heading screen, °/s or °/min.</summary>
+        public string ROT { get { return PM3.PocketMaxRegistryHandler.Instance.ROTTypeIndex == 0 ? (fROT / 60).ToString("0.0", Inv) + "°/s" : fROT.ToString("0.0", Inv) + "°/min"; } }
         public string Pitch { get { return dPitch.ToString("0.0", Inv) + "°"; } }
         public string Roll { get { return dRoll.ToString("0.0", Inv) + "°"; } }
         public string Yaw { get { return fHeading.ToString("0.0", Inv) + "°"; } }
