@@ -284,11 +284,11 @@ namespace TalteDor.Tests
             using (Screen.Show(view, 0.5))
             {
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
-                Cell(grid, "ElevationMask", 2).Text = "10";
+                Cell(grid, "ElevationMask", 2).Text = "0";      // from 5; 0 is a mask like any other
                 Screen.Call(view, "OnSaveSettings");
-                Until(() => sim.Server.Receiver.Get("MASK") == "10");
-                Assert.Equal("10", sim.Server.Receiver.Get("MASK"));
-                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == "10", 30));
+                Until(() => sim.Server.Receiver.Get("MASK") == "0");
+                Assert.Equal("0", sim.Server.Receiver.Get("MASK"));
+                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == "0", 30));
             }
             sim.Server.Receiver.Reset();
         }

@@ -182,7 +182,7 @@ namespace CommonCode
             rxCmd("$JDIFF", c => c.DiffSource);
             rxCmd("$JAGE", c => c.MaxDiffAge);
             rxCmd("$JLIMIT", c => c.Limit);
-            rxCmd("$JMASK", c => c.MaskAngle == "0" ? "" : c.MaskAngle);
+            rxCmd("$JMASK", c => c.MaskAngle);
             rxCmd("$JNP", c => c.Decimals);
             rxCmd("$JSMOOTH", c => c.SmoothingTime);
             rxCmd("$JAIR", c => c.AirMode);
