@@ -175,6 +175,10 @@ namespace SimReceiver
                     }
                     replies.Add("$>");
                     break;
+                case "$JSHOW":
+                    // one line a message, as $JASC set it: "$>JSHOW,ASC,message,rate,port" (the text link is port A)
+                    lock (sync) foreach (var r in rates) replies.Add("$>JSHOW,ASC," + r.Key + "," + r.Value + ",PORTA");
+                    break;
                 case "$JOFF":
                     lock (sync) foreach (string m in rates.Keys.ToList()) rates[m] = 0;
                     replies.Add("$>");

@@ -236,6 +236,35 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void MessagesConfigStartsFromTheReceiversRatesAndSaveKeepsThem()
+        {
+            sim.Server.Receiver.HandleCommand("$JASC,GPVTG,1,PORTA");    // the receiver already sends VTG
+            connection.Configurator.ReQueryReceiverSettings();
+            db.StoreOriginalReceiverConfig();
+            var view = new MessagesConfigControlView(connection);
+            using (Screen.Show(view, 0.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlViewPortA");
+                Until(() => Cell(grid, "VTG", 2).Text == "1 Hz");
+                Assert.Equal("1 Hz", Cell(grid, "VTG", 1).Text);
+                Assert.Equal("1 Hz", Cell(grid, "VTG", 2).Text);
+
+                // the VTG row is selected and left (its rate list opens and closes), GLL is set to 5 s
+                int vtg = grid.Rows.FindIndex(r => r.Name == "VTG");
+                grid.listView1_Items[vtg].Selected = true;
+                grid.listView1_Items[vtg].Selected = false;
+                Cell(grid, "GLL", 2).Text = "5 sec";
+                Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Rate("GPGLL") > 0);
+                Assert.Equal(1, sim.Server.Receiver.Rate("GPVTG"));
+                Assert.Equal(1, sim.Server.Receiver.Rate("GPGLL"));     // 0.2 Hz, which the simulated receiver rounds up
+                Until(() => Cell(grid, "GGA", 2).Text == "1 Hz");
+                Assert.Equal("1 Hz", Cell(grid, "GGA", 2).Text);        // read back as sent once the save is done
+            }
+            sim.Server.Receiver.Reset();
+        }
+
+        [Fact]
         public void LoadConfigWritesTheFileToTheReceiver()
         {
             string file = Path.GetTempFileName();

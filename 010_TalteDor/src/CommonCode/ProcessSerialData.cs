@@ -266,6 +266,13 @@ namespace CommonCode
                     db.bSBAS_AutoMode = v1 == "AUTO";
                     break;
                 case "JBAUD": db.DataConfigPortA.iBaudRate = (int)Num(v1); break;
+                case "JSHOW":
+                    // "$>JSHOW,ASC,message,rate,port": a message's output rate on a port, as $JASC sets it
+                    string port = f[f.Length - 1];
+                    PortConfig p = port == "PORTA" ? db.DataConfigPortA : port == "PORTB" ? db.DataConfigPortB : port == "PORTC" ? db.DataConfigPortC : null;
+                    if (v1 == "ASC" && f.Length >= 5 && p != null)
+                        SerialConfigurator.SetRate(p, string.Join(",", f, 2, f.Length - 4), Num(f[f.Length - 2]));
+                    break;
                 case "JRAIM":
                     if (f.Length < 4) return;
                     db.DataVectorConfig.RAIMHPR = f[1];

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -17,6 +18,7 @@ namespace CommonCode
         private readonly bool bIsCAN;
         private readonly GPSDatabase db = GPSDatabase.Instance;
         private const int CommandDelay = 100;
+        private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
         public event NewSerialDataToWriteEventArgs NewSerialDataToWrite;
         public event CANportQueryConfigEventArgs CANportQueryRequest;
@@ -24,9 +26,9 @@ namespace CommonCode
         /// <summary>The NMEA messages the screens read, as named in $JASC.</summary>
         public static readonly string[] RequiredMessages = { "GPGGA", "GPRMC", "GPHDT", "GPROT", "PSAT,HPR", "GPGSV", "GPGSA", "GPGST", "D1" };
 
-        /// <summary>The commands that read each setting back; every one is answered with a "$>" line.</summary>
+        /// <summary>The commands that read each setting back; every one is answered with "$>" lines ($JSHOW: the message rates).</summary>
         public static readonly string[] SettingQueries = { "$JI", "$JT", "$JAPP", "$JSYSVER", "$JK", "$JDIFF", "$JAGE", "$JMASK", "$JNP",
-            "$JSMOOTH", "$JSBASPRN", "$JBAUD", "$JRAIM", "$JWCONFIG,12", "$JATT,HBIAS", "$JATT,PBIAS", "$JATT,GYROAID", "$JATT,TILTAID",
+            "$JSMOOTH", "$JSBASPRN", "$JBAUD", "$JSHOW", "$JRAIM", "$JWCONFIG,12", "$JATT,HBIAS", "$JATT,PBIAS", "$JATT,GYROAID", "$JATT,TILTAID",
             "$JATT,MSEP", "$JATT,CSEP", "$JATT,HTAU", "$JATT,HRTAU", "$JATT,COGTAU", "$JATT,SPDTAU", "$JATT,NEGTILT", "$JATT,FLIPBRD",
             "$JATT,LEVEL", "$JATT,HIGHMP" };
 
@@ -64,10 +66,11 @@ namespace CommonCode
                 Write("$JASC," + m + ",0," + db.DataRxConfig.Thisport);
         }
 
+        /// <summary>The required messages go back on first, so the rates read back are the ones the receiver sends.</summary>
         public void ReQueryReceiverSettings()
         {
-            QueryS320Settings(false, false);
             SetupRequiredMessages(true);
+            QueryS320Settings(false, false);
         }
 
         public void SwapRxApplications()
@@ -245,18 +248,28 @@ namespace CommonCode
                 var prop = typeof(PortConfig).GetProperty("s" + m[0] + "Rate");
                 string now = (string)prop.GetValue(p, null);
                 if (before != null && now == (string)prop.GetValue(before, null)) continue;
-                if (before == null && now == "0") continue;
+                if (before == null && RateNumber(now) == "0") continue;
                 list.Add("$JASC," + m[1] + "," + RateNumber(now) + "," + port);
             }
             return list;
         }
 
-        /// <summary>"Off", "1Hz", "0.2 (5 s)" and the like as the number $JASC takes.</summary>
+        /// <summary>"Off", "1 Hz", "5 sec" and the like as the number (Hz) $JASC takes.</summary>
         private static string RateNumber(string rate)
         {
             if (rate == null || rate.ToUpper().StartsWith("OFF")) return "0";
             Match m = Regex.Match(rate, @"\d+(\.\d+)?");
-            return m.Success ? m.Value : "0";
+            if (!m.Success) return "0";
+            return rate.Contains("sec") ? (1.0 / double.Parse(m.Value, Inv)).ToString(Inv) : m.Value;
+        }
+
+        /// <summary>Sets a message's rate (Hz; the message as $JASC names it) in a port's settings, as the messages screen lists it.</summary>
+        public static void SetRate(PortConfig p, string message, double hz)
+        {
+            string[] m = messageNames.FirstOrDefault(n => n[1] == message);
+            string text = hz <= 0 ? "Off" : hz < 1 ? (1 / hz).ToString("0", Inv) + " sec" : hz.ToString(Inv) + " Hz";
+            if (m != null)
+                typeof(PortConfig).GetProperty("s" + m[0] + "Rate").SetValue(p, text, null);
         }
         #endregion
     }
