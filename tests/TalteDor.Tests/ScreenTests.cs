@@ -75,6 +75,22 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void HeadingInfoShowsTheRateOfTurnInTheChosenUnit()
+        {
+            var view = new HeadingInfoControlView(connection);
+            using (Screen.Show(view, 0))
+            {
+                // the simulated receiver turns 180 degrees a minute
+                view.comboBoxROTUnits_SelectedIndex = 0;
+                Until(() => view.textBoxROT_Text == "3.0°/s");
+                Assert.Equal("3.0°/s", view.textBoxROT_Text);
+                view.comboBoxROTUnits_SelectedIndex = 1;
+                Until(() => view.textBoxROT_Text == "180.0°/min");
+                Assert.Equal("180.0°/min", view.textBoxROT_Text);
+            }
+        }
+
+        [Fact]
         public void ReceiverInfoShowsTheReceiverIdentity()
         {
             var view = new ReceiverInfoControlView();
@@ -225,6 +241,35 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void MessagesConfigStartsFromTheReceiversRatesAndSaveKeepsThem()
+        {
+            sim.Server.Receiver.HandleCommand("$JASC,GPVTG,1,PORTA");    // the receiver already sends VTG
+            connection.Configurator.ReQueryReceiverSettings();
+            db.StoreOriginalReceiverConfig();
+            var view = new MessagesConfigControlView(connection);
+            using (Screen.Show(view, 0.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlViewPortA");
+                Until(() => Cell(grid, "VTG", 2).Text == "1 Hz");
+                Assert.Equal("1 Hz", Cell(grid, "VTG", 1).Text);
+                Assert.Equal("1 Hz", Cell(grid, "VTG", 2).Text);
+
+                // the VTG row is selected and left (its rate list opens and closes), GLL is set to 5 s
+                int vtg = grid.Rows.FindIndex(r => r.Name == "VTG");
+                grid.listView1_Items[vtg].Selected = true;
+                grid.listView1_Items[vtg].Selected = false;
+                Cell(grid, "GLL", 2).Text = "5 sec";
+                Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Rate("GPGLL") > 0);
+                Assert.Equal(1, sim.Server.Receiver.Rate("GPVTG"));
+                Assert.Equal(1, sim.Server.Receiver.Rate("GPGLL"));     // 0.2 Hz, which the simulated receiver rounds up
+                Until(() => Cell(grid, "GGA", 2).Text == "1 Hz");
+                Assert.Equal("1 Hz", Cell(grid, "GGA", 2).Text);        // read back as sent once the save is done
+            }
+            sim.Server.Receiver.Reset();
+        }
+
+        [Fact]
         public void LoadConfigWritesTheFileToTheReceiver()
         {
             string file = Path.GetTempFileName();
@@ -273,11 +318,11 @@ namespace TalteDor.Tests
             using (Screen.Show(view, 0.5))
             {
                 var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
-                Cell(grid, "ElevationMask", 2).Text = "10";
+                Cell(grid, "ElevationMask", 2).Text = "0";      // from 5; 0 is a mask like any other
                 Screen.Call(view, "OnSaveSettings");
-                Until(() => sim.Server.Receiver.Get("MASK") == "10");
-                Assert.Equal("10", sim.Server.Receiver.Get("MASK"));
-                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == "10", 30));
+                Until(() => sim.Server.Receiver.Get("MASK") == "0");
+                Assert.Equal("0", sim.Server.Receiver.Get("MASK"));
+                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == "0", 30));
             }
             sim.Server.Receiver.Reset();
         }
