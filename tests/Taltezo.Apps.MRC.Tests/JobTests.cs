@@ -186,6 +186,12 @@ namespace Taltezo.Apps.MRC.Tests
                 ((TextBox)Field(Field(view, "_analogProperties"), "_gainBox")).Text = "3";
                 list.Items.Cast<ListViewItem>().Single(item => item.Text == "Analog #2").Selected = true;
                 ((TextBox)Field(Field(view, "_analogProperties"), "_gainBox")).Text = "x1";
+                // A gain that is no number keeps every caption and box in its cell (under Mono the error provider adds its icon to the table).
+                var table = (TableLayoutPanel)Field(Field(view, "_analogProperties"), "_table");
+                var boxes = new[] { "_channelBox", "_typeBox", "_intervalBox", "_gainBox", "_offsetBox", "_minBox", "_maxBox", "_valueTypeBox" }.Select(name => Field(Field(view, "_analogProperties"), name)).ToList();
+                var captions = table.Controls.OfType<Label>().ToList();
+                Assert.All(boxes, box => Assert.Equal(new TableLayoutPanelCellPosition(1, boxes.IndexOf(box)), table.GetPositionFromControl(box)));
+                Assert.All(captions, caption => Assert.Equal(new TableLayoutPanelCellPosition(0, captions.IndexOf(caption)), table.GetPositionFromControl(caption)));
                 Assert.Equal("Configuration written to the MRU", controller.WriteConfiguration());
                 string written = File.ReadAllText(cfu);
                 // The broadcast address of the address file's network (NETMASK 255.0.0.0).

@@ -77,8 +77,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         {
             var caption = new CaldeviaLabel { Text = label, AutoSize = true };
             _labels[box] = caption;
-            _table.Controls.Add(caption);
-            _table.Controls.Add(box);
+            // Each cell is fixed: under Mono the error provider adds its icon to the box's parent, the table.
+            _table.Controls.Add(caption, 0, _labels.Count - 1);
+            _table.Controls.Add(box, 1, _labels.Count - 1);
         }
 
         private void ShowRow(Control box, bool visible)
