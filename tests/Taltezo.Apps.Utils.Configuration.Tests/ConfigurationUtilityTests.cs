@@ -11,6 +11,8 @@ using Taltezo.Apps.Utils.Configuration.Controller;
 using Taltezo.Apps.Utils.Configuration.Model;
 using Taltezo.Apps.Utils.Configuration.Model.Configuration;
 using Taltezo.Apps.Utils.Configuration.View;
+using Taltezo.ClientConfiguration.Windowed.Controller;
+using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Interface;
 using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.Services.Configuration;
@@ -186,6 +188,40 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             Assert.True(model.Load() && controller.PrepareViews());
             controller.ShowPage(Find(model.Nodes, "Sensors.DARPS"));
             model.Disconnect();
+        }
+
+        /// <summary>
+        /// A drawing source a screen keeps with the utility (the R+ page's remote vessel drawing) is
+        /// gone after Reload from PU and after a Disconnect, so the page fetches the NavEngine's drawing again.
+        /// </summary>
+        [Fact]
+        public void AKeptVesselDrawingIsDroppedOnReloadAndOnDisconnect()
+        {
+            var view = new AcceptingView();
+            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
+            var controller = new ConfigurationController(view, model);
+            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
+            Assert.True(model.Load() && controller.PrepareViews());
+            var screens = (IDictionary<string, ISubController>)typeof(ConfigurationController).GetField("_screens", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller);
+            System.Reflection.MethodInfo request = typeof(BaseVesselController).GetMethod("OnPrismObjectRequestEvent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Action keep = () => request.Invoke(screens["RPlus"], new object[] { new PrismObjectEventArgs("remoteVessel.svm", "202.svm") { AccessMode = PrismObjectEventArgs.Access.Write } });
+            Func<object> kept = () =>
+            {
+                var read = new PrismObjectEventArgs("remoteVessel.svm", null);
+                request.Invoke(screens["RPlus"], new object[] { read });
+                return read.Data;
+            };
+
+            keep();
+            Assert.Equal("202.svm", kept());
+            controller.Reload();
+            Assert.Null(kept());
+
+            keep();
+            view.Connected = true;
+            ((System.Windows.Forms.ToolStripItem)typeof(MainForm).GetField("_connect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).PerformClick();
+            Assert.False(model.Connected);
+            Assert.Null(kept());
         }
 
         private static IEnumerable<ConfigurationNode> All(IEnumerable<ConfigurationNode> nodes)

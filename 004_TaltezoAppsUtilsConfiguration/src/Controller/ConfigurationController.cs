@@ -116,6 +116,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
         {
             _shown.Clear();
             _current = null;
+            _prismObjects.Clear();
             _view.ShowPages(_model.Nodes);
             _view.ShowPage(null);
             _view.ConfigurationSource = _model.Address + ":" + _model.Port;
@@ -326,7 +327,7 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
         /// <summary>
         /// Answers the screens' requests for NavEngine objects: its address and login, and the
         /// directories of its files; other objects (the vessel drawings' sources) are kept for the
-        /// screens as they write them.
+        /// screens as they write them, until PrepareViews drops them (Connect, Disconnect, Apply, Reload).
         /// </summary>
         private void OnPrismObjectRequest(object sender, PrismObjectEventArgs e)
         {

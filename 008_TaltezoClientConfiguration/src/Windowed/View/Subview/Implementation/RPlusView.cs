@@ -107,6 +107,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             }
         }
 
+        // OnLoad runs once; a reload of the page (Revert, Reload from PU) brings the shape here.
+        public override void UpdateVesselSpecification( float loa, float beam, float depth, ref IVesselShapeSpecification vesselShape )
+        {
+            base.UpdateVesselSpecification( loa, beam, depth, ref vesselShape );
+            UpdateShapeUsage();
+            btnImageBrowse.Enabled = chkUseVesselModel.Checked;
+        }
+
         #endregion Base class overrides
 
         #region Event handlers
