@@ -328,6 +328,25 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void PositioningConfigWritesAMaskPutBackToItsFirstValue()
+        {
+            var view = new PositioningConfigControlView(connection);
+            using (Screen.Show(view, 0.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
+                Cell(grid, "ElevationMask", 2).Text = "12";     // from 5
+                Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Get("MASK") == "12");
+                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == "12", 30));
+                Cell(grid, "ElevationMask", 2).Text = "5";      // back to the mask read at connect
+                Screen.Call(view, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Get("MASK") == "5");
+                Assert.Equal("5", sim.Server.Receiver.Get("MASK"));
+            }
+            sim.Server.Receiver.Reset();
+        }
+
+        [Fact]
         public void SaveSettingsDisconnectRestoresTheOriginalSettings()
         {
             sim.Server.Receiver.Set("HBIAS", "3.0");

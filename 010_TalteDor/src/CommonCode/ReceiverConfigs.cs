@@ -233,35 +233,35 @@ namespace CommonCode
         public void Initialize(bool bIncludeBaud)
         {
             if (bIncludeBaud) iBaudRate = 0;
-            sGGARate = "0";
-            sGLLRate = "0";
-            sGNSRate = "0";
-            sGRSRate = "0";
-            sGSARate = "0";
-            sGSTRate = "0";
-            sGSVRate = "0";
-            sRD1Rate = "0";
-            sRMCRate = "0";
-            sRRERate = "0";
-            sVTGRate = "0";
-            sZDARate = "0";
-            sHPRRate = "0";
-            sROTRate = "0";
-            sHDTRate = "0";
-            sHEVRate = "0";
-            sHDGRate = "0";
-            sGNGNSRate = "0";
-            sGNGSARate = "0";
-            sGLGSVRate = "0";
-            sRTCM3Rate = "0";
-            sDFXRate = "0";
-            sROXRate = "0";
-            sCMRRate = "0";
-            sPASHRRate = "0";
-            sPTSS1Rate = "0";
-            sALMRate = "0";
-            sDTMRate = "0";
-            sHDMRate = "0";
+            sGGARate = "Off";
+            sGLLRate = "Off";
+            sGNSRate = "Off";
+            sGRSRate = "Off";
+            sGSARate = "Off";
+            sGSTRate = "Off";
+            sGSVRate = "Off";
+            sRD1Rate = "Off";
+            sRMCRate = "Off";
+            sRRERate = "Off";
+            sVTGRate = "Off";
+            sZDARate = "Off";
+            sHPRRate = "Off";
+            sROTRate = "Off";
+            sHDTRate = "Off";
+            sHEVRate = "Off";
+            sHDGRate = "Off";
+            sGNGNSRate = "Off";
+            sGNGSARate = "Off";
+            sGLGSVRate = "Off";
+            sRTCM3Rate = "Off";
+            sDFXRate = "Off";
+            sROXRate = "Off";
+            sCMRRate = "Off";
+            sPASHRRate = "Off";
+            sPTSS1Rate = "Off";
+            sALMRate = "Off";
+            sDTMRate = "Off";
+            sHDMRate = "Off";
         }
 
         public PortConfig Copy() { return (PortConfig)MemberwiseClone(); }

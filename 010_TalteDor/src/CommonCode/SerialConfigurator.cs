@@ -9,7 +9,7 @@ namespace CommonCode
 {
     /// <summary>
     /// Turns the settings in GPSDatabase into receiver commands and back: it switches on the
-    /// messages the screens need, writes the settings the user changed (Data against Original),
+    /// messages the screens need, writes the settings the user changed (Data against what the receiver holds),
     /// restores the original ones, saves them in the receiver and queries them again. Over CAN the
     /// query is handed to the CAN port, which reads the settings itself.
     /// </summary>
@@ -19,6 +19,8 @@ namespace CommonCode
         private readonly GPSDatabase db = GPSDatabase.Instance;
         private const int CommandDelay = 100;
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        /// <summary>The settings the receiver holds after the last write or query; null: as found on connect (Original).</summary>
+        private GPSDatabaseSettings held;
 
         public event NewSerialDataToWriteEventArgs NewSerialDataToWrite;
         public event CANportQueryConfigEventArgs CANportQueryRequest;
@@ -87,7 +89,7 @@ namespace CommonCode
 
         public void WriteOutReceiverConfig()
         {
-            WriteCommands(ConfigCommands(db, true));
+            WriteCommands(held == null ? ConfigCommands(db, true) : ConfigCommands(db, held));
         }
 
         public void WriteOutChangedS320Settings()
@@ -113,12 +115,23 @@ namespace CommonCode
             {
                 if (CANportQueryRequest != null)
                     CANportQueryRequest(this);
+                Hold();
                 return;
             }
             if (WriteOutAllCommands)
                 WriteCommands(ConfigCommands(db, false));
             foreach (string q in SettingQueries)
                 Write(q);
+            Hold();     // each query is followed by the command delay, in which its answer comes
+        }
+
+        /// <summary>Keeps the settings as the receiver now holds them: as last written or read back.</summary>
+        private void Hold()
+        {
+            held = new GPSDatabaseSettings(db)
+            {
+                Rx = db.DataRxConfig.Copy(), Vector = db.DataVectorConfig.Copy(), A = db.DataConfigPortA.Copy(), B = db.DataConfigPortB.Copy(), C = db.DataConfigPortC.Copy()
+            };
         }
 
         public void WriteOutLoggingMessages(bool bDelay)
@@ -145,6 +158,7 @@ namespace CommonCode
                 db.SaveStatusString = "Writing setting " + (i + 1) + " of " + commands.Count + ": " + commands[i];
                 Write(commands[i]);
             }
+            Hold();
             db.SaveStatusString = commands.Count == 0 ? "No settings changed." : "Settings written.";
         }
 
