@@ -108,8 +108,14 @@ namespace Taltezo.HmiLib.Media {
             string driveLetter=rootPath.Substring(0,2);//the identity of the drive,such as C:/E:;the path seperator '/' or the backslash seperator '\' depends on the windows verisons;
             // Goes from logical disk to partition to physical disk. Each step needs exactly one
             // match, so a volume with no partition, or one spread over several partitions, yields
-            // "".
-            ManagementObjectCollection MoCollection1=new ManagementObjectSearcher(string.Format("select DeviceID from Win32_LogicalDisk where DeviceID='{0}'",EscapeWql(driveLetter))).Get();
+            // "". Where WMI is not there to ask (Mono throws NotImplementedException), the lookup
+            // fails and yields "" as well.
+            ManagementObjectCollection MoCollection1;
+            try {
+                MoCollection1=new ManagementObjectSearcher(string.Format("select DeviceID from Win32_LogicalDisk where DeviceID='{0}'",EscapeWql(driveLetter))).Get();
+            } catch(NotImplementedException) {
+                return "";
+            }
             if(MoCollection1.Count!=1) {
                 return "";
             }
