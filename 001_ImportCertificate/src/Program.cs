@@ -197,7 +197,7 @@ namespace ImportCertificate
         /// <summary>
         /// Adds the certificate file, opened with the given password, to the local machine's
         /// trusted root store. Returns true when the add completes, false after a reported
-        /// cryptographic or security error.
+        /// cryptographic, security or access error.
         /// </summary>
         private static bool InstallCertificate(string cerFileName, string password)
         {
@@ -227,6 +227,11 @@ namespace ImportCertificate
                 return false;
             }
             catch (SecurityException ex)
+            {
+                Console.WriteLine("Error while importing certificate: {0}", ex.Message);
+                return false;
+            }
+            catch (UnauthorizedAccessException ex)
             {
                 Console.WriteLine("Error while importing certificate: {0}", ex.Message);
                 return false;

@@ -13,7 +13,14 @@ namespace ImportCertificate.Tests
 
         private static int Run(params string[] args)
         {
-            var psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args))
+            return RunAs(null, args);
+        }
+
+        /// <summary>Runs the tool as another user (runuser, which needs root) or, with null, as this one.</summary>
+        private static int RunAs(string user, params string[] args)
+        {
+            var command = "\"" + Exe + "\" " + string.Join(" ", args);
+            var psi = new ProcessStartInfo(user == null ? "mono" : "runuser", user == null ? command : "-u " + user + " -- mono " + command)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -64,6 +71,23 @@ namespace ImportCertificate.Tests
                 store.Open(OpenFlags.ReadWrite);
                 store.Remove(certificate);
                 store.Close();
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ImportWithoutWriteAccessGivesMinusTwo()
+        {
+            // nobody cannot write the machine store (/usr/share/.mono/certs); Mono refuses with
+            // UnauthorizedAccessException.
+            X509Certificate2 certificate;
+            var file = MakeCertificateFile(out certificate);
+            try
+            {
+                Assert.Equal(-2, RunAs("nobody", "-i", "-spc", file));
+            }
+            finally
+            {
                 File.Delete(file);
             }
         }
