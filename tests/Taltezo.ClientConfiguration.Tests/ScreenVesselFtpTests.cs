@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Common.View;
@@ -27,6 +28,7 @@ namespace Taltezo.ClientConfiguration.Tests
     public class ScreenVesselFtpTests : IDisposable
     {
         private const string Outline = "VSHAPE 1\n60 12 8\nTOP 4\n-30 -6\n30 -6\n30 6\n-30 6\nEND\n";
+        private const string Bow = "VSHAPE 1\n60 12 8\nTOP 5\n-30 -6\n20 -6\n30 0\n20 6\n-30 6\nEND\n";
         private readonly string _root = Path.Combine(Path.GetTempPath(), "vessel-ftp-" + Guid.NewGuid().ToString("N"));
         private readonly Process _server;
         private readonly Dictionary<string, object> _kept = new Dictionary<string, object>();
@@ -122,6 +124,70 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.Equal(Outline, File.ReadAllText(Path.Combine(targets, "203.svm")));
                 Assert.Equal("203", store.Stored("RPlus", "IDSelected"));
                 Assert.Equal("1", store.Stored("RPlus", "UseVesselModel"));
+            }
+        }
+
+        private string Targets()
+        {
+            string targets = Path.Combine(_root, "opt", "taltezo", "nav", "targets");
+            Directory.CreateDirectory(targets);
+            File.WriteAllText(Path.Combine(targets, "202.svm"), Outline);
+            File.WriteAllText(Path.Combine(targets, "203.svm"), Bow);
+            return targets;
+        }
+
+        private RPlusController RPlusPage(ScreenStore store, out RPlusView view)
+        {
+            view = new RPlusView();
+            RPlusController controller = new RPlusController(view, new RPlusModel());
+            controller.Product = TaltezoProduct.DPS232R;
+            controller.NavEngineIsRemote = true;
+            controller.PrismObjectRequestEvent += Host;
+            store.Show<RPlusView>(controller);
+            return controller;
+        }
+
+        private const string DrawingUsed = "<context name=\"RPlus\"><param name=\"IDOwn\" value=\"201\"/><param name=\"IDSelected\" value=\"{0}\"/>" +
+            "<param name=\"MonitoringPoint\" value=\"GPS\"/><param name=\"UseVesselModel\" value=\"1\"/></context><context name=\"MonitoringPoints\"/>";
+
+        [Fact]
+        public void ADrawingChosenWithBrowseIsAChangeKeptThroughLeavingThePageAndStoredOnApply()
+        {
+            string targets = Targets();
+            string chosen = Path.Combine(_root, "chosen.svm");
+            File.WriteAllText(chosen, Bow);
+            using (ScreenStore store = new ScreenStore(string.Format(DrawingUsed, "202")))
+            {
+                RPlusView view;
+                RPlusController controller = RPlusPage(store, out view);     // fetches 202.svm
+                int changes = 0;
+                controller.DataChanged += (s, e) => changes++;
+                // The file Browse...'s dialog returns.
+                typeof(RPlusView).GetMethod("CreateTextBasedSpecifcation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { chosen });
+                Assert.True(changes > 0);
+
+                controller.PrepareForSave(store.Node(controller).StorageContainer, null, SaveReason.ControllerChanged);     // another page, then back
+                store.Show<RPlusView>(controller);
+                Assert.True(store.Save(controller));
+                Assert.Equal(Bow, File.ReadAllText(Path.Combine(targets, "202.svm")));
+            }
+        }
+
+        [Fact]
+        public void AfterRevertTheNavEnginesOwnDrawingIsNotSentUnderAnotherRemoteId()
+        {
+            string targets = Targets();
+            using (ScreenStore store = new ScreenStore(string.Format(DrawingUsed, "203")))
+            {
+                RPlusView view;
+                RPlusController controller = RPlusPage(store, out view);     // fetches 203.svm
+                ((CheckBox)view.Controls.Find("chkUseVesselModel", true)[0]).Checked = false;
+                _kept.Clear();                                               // Revert: the drawings kept are dropped, the page shown again
+                store.Show<RPlusView>(controller);
+
+                ScreenStore.TypeInto(view, "txtRemoteID", "202");
+                Assert.True(store.Save(controller));
+                Assert.Equal(Outline, File.ReadAllText(Path.Combine(targets, "202.svm")));
             }
         }
     }

@@ -149,6 +149,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             OnDataChanged(e);            
         }
 
+        protected override void OnConfigurationModified(EventArgs e)
+        {
+            base.OnConfigurationModified(e);
+            OnDataChanged(e);
+        }
+
         /// <summary>
         /// Does nothing unless the shape type or the custom-model flag actually differs from the
         /// model. Otherwise no event is raised and Result is not touched.

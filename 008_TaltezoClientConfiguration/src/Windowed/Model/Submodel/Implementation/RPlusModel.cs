@@ -281,7 +281,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             if (saveVesselShape)
             {
                 // Uploads only when requested and only when the shape changed since the last
-                // successful upload.
+                // successful upload or fetch from the NavEngine.
                 success = success && SaveVesselShape();
             }
 
@@ -455,6 +455,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                             // used as the host, so "host:21" gives "host".
                             string target = ftpAddress.Substring(0, ftpAddress.IndexOf(":"));
                             source = new FTPSource(target, ftpUser, ftpPassword, path, isBinary, true);
+                            // The NavEngine's own drawing is not marked for upload.
+                            _hasVesselShapeChanged = false;
 
                             eventArgs.Data = source;
                             eventArgs.AccessMode = PrismObjectEventArgs.Access.Write;
