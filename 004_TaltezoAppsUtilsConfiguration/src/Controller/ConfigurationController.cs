@@ -221,6 +221,8 @@ namespace Taltezo.Apps.Utils.Configuration.Controller
             {
                 _model.Discard();
                 _view.StatusBarMessage = changes.Count == 0 ? "No changes" : "Changes not applied";
+                if (changes.Count == 0)
+                    SetDirty(false);
                 return false;
             }
             string message = null, caption = null;
