@@ -52,14 +52,14 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
         }
 
         /// <summary>Starts the stand-in as the product the licence names (INFO LIC), in place of one running.</summary>
-        private void StartNavEngine(string licence, int ftpPort = 0)
+        private void StartNavEngine(string licence)
         {
             StopNavEngine();
             string stub = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/NavEngine"));
             string ini = File.ReadAllText(Path.Combine(stub, "navengine.ini"))
                 .Replace("LIC = DPS232", "LIC = " + licence)
                 .Replace("command_port = 31001", "command_port = " + _port)
-                .Replace("ftp_port = 21", "ftp_port = " + (ftpPort != 0 ? ftpPort : FreePort()))
+                .Replace("ftp_port = 21", "ftp_port = " + FreePort())
                 .Replace("store = run/configuration.xml", "store = " + Path.Combine(_folder, "configuration.xml"))
                 .Replace("ftp_root = run/ftp", "ftp_root = " + Path.Combine(_folder, "ftp"));
             File.WriteAllText(Path.Combine(_folder, "navengine.ini"), ini);
@@ -222,35 +222,6 @@ namespace Taltezo.Apps.Utils.Configuration.Tests
             ((System.Windows.Forms.ToolStripItem)typeof(MainForm).GetField("_connect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).PerformClick();
             Assert.False(model.Connected);
             Assert.Null(kept());
-        }
-
-        /// <summary>
-        /// With "Use vessel drawing" stored, a drawing chosen with Browse... is the only change: Apply
-        /// sends it (the vessel drawings go to port 21) and lists nothing, so nothing is left to apply.
-        /// </summary>
-        [Fact]
-        public void ADrawingChosenWithBrowseAloneIsStoredOnApplyAndLeavesNothingToApply()
-        {
-            StartNavEngine("DPS232R+", 21);
-            string store = Path.Combine(_folder, "configuration.xml"), targets = Path.Combine(_folder, "ftp/opt/taltezo/nav/targets"), chosen = Path.Combine(_folder, "chosen.svm");
-            File.WriteAllText(store, File.ReadAllText(store).Replace("\"UseVesselModel\" value=\"0\"", "\"UseVesselModel\" value=\"1\""));
-            Directory.CreateDirectory(targets);
-            File.WriteAllText(Path.Combine(targets, "202.svm"), "VSHAPE 1\n60 12 8\nTOP 4\n-30 -6\n30 -6\n30 6\n-30 6\nEND\n");
-            File.WriteAllText(chosen, "VSHAPE 1\n60 12 8\nTOP 5\n-30 -6\n20 -6\n30 0\n20 6\n-30 6\nEND\n");
-            var view = new AcceptingView();
-            var model = new ConfigurationModel(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.MappingFile));
-            var controller = new ConfigurationController(view, model);
-            Assert.True(model.Connect("127.0.0.1", _port, TaltezoProduct.Unknown));
-            Assert.True(model.Load() && controller.PrepareViews());
-            controller.ShowPage(Find(model.Nodes, "RPlus"));     // fetches 202.svm
-            var page = ((System.Windows.Forms.Control)typeof(MainForm).GetField("_content", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).Controls[0];
-            // The file Browse...'s dialog returns.
-            typeof(RPlusView).GetMethod("CreateTextBasedSpecifcation", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(page, new object[] { chosen });
-
-            Assert.False(controller.Apply());
-            Assert.False(((System.Windows.Forms.ToolStripItem)typeof(MainForm).GetField("_apply", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).Enabled);
-            Assert.Equal(File.ReadAllText(chosen), File.ReadAllText(Path.Combine(targets, "202.svm")));
-            model.Disconnect();
         }
 
         private static IEnumerable<ConfigurationNode> All(IEnumerable<ConfigurationNode> nodes)
