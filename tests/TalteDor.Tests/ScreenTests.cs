@@ -346,19 +346,89 @@ namespace TalteDor.Tests
             sim.Server.Receiver.Reset();
         }
 
+        /// <summary>Sets the mask on the positioning screen and saves it, as Yes on leaving the screen does.</summary>
+        private void SaveMask(string mask)
+        {
+            var view = new PositioningConfigControlView(connection);
+            using (Screen.Show(view, 0.5))
+            {
+                Cell(Screen.Get<PropertiesControlView>(view, "propertiesControlView1"), "ElevationMask", 2).Text = mask;
+                Screen.Call(view, "OnSaveSettings");
+                Assert.True(Wait.For(() => db.DataRxConfig.MaskAngle == mask, 30));
+            }
+        }
+
+        [Fact]
+        public void PositioningConfigAsksWhenTheMaskDiffersFromTheSavedOne()
+        {
+            SaveMask("12");     // from 5
+            var view = new PositioningConfigControlView(connection);
+            using (Screen.Show(view, 0.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
+                Assert.False(grid.ChangesToSave);                 // shows what the receiver holds
+                Cell(grid, "ElevationMask", 2).Text = "5";      // back to the mask read at connect
+                Assert.True(grid.ChangesToSave);
+            }
+            sim.Server.Receiver.Reset();
+        }
+
+        [Fact]
+        public void PositioningConfigDiscardShowsTheSavedMaskAndALaterSaveKeepsIt()
+        {
+            SaveMask("12");
+            var view = new PositioningConfigControlView(connection);
+            using (Screen.Show(view, 0.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlView1");
+                Cell(grid, "ElevationMask", 2).Text = "20";
+                grid.DiscardChanges();                          // No on leaving
+                Assert.Equal("12", Cell(grid, "ElevationMask", 2).Text);
+            }
+            var heading = new HeadingConfigControlView(connection);
+            using (Screen.Show(heading, 0.5))
+            {
+                Cell(Screen.Get<PropertiesControlView>(heading, "propertiesControlView1"), "HeadingBias", 2).Text = "2.5";
+                Screen.Call(heading, "OnSaveSettings");
+                Until(() => sim.Server.Receiver.Get("HBIAS") == "2.5");
+            }
+            Assert.Equal("12", sim.Server.Receiver.Get("MASK"));
+            sim.Server.Receiver.Reset();
+        }
+
         [Fact]
         public void SaveSettingsDisconnectRestoresTheOriginalSettings()
         {
-            sim.Server.Receiver.Set("HBIAS", "3.0");
-            db.DataVectorConfig.HBias = "3.0";
+            SaveMask("12");
+            db.DataRxConfig.MaskAngle = "5";        // back to the mask read at connect, not saved
             var view = new SaveSettingsControlView(connection);
             view.Show();
             Screen.Pump(0.3);
             Screen.Click(Screen.Get<Button>(view, "buttonDisconnect"));
-            Until(() => sim.Server.Receiver.Get("HBIAS") == "0.000");
+            Until(() => sim.Server.Receiver.Get("MASK") == "5" && sim.Server.Receiver.Rate("GPGGA") == 1);
             Assert.Equal(FormDialogResult.Disconnect, view.FormDialogResult);
-            Assert.Equal("0.000", sim.Server.Receiver.Get("HBIAS"));
+            Assert.Equal("5", sim.Server.Receiver.Get("MASK"));
+            Assert.Equal(1, sim.Server.Receiver.Rate("GPGGA"));     // sent at 1 Hz at connect
             Assert.False(connection.Stream.IsOpen);
+            view.Dispose();
+        }
+
+        [Fact]
+        public void SaveSettingsSaveDisconnectKeepsTheMessagesOnAtConnect()
+        {
+            sim.Server.Receiver.HandleCommand("$JASC,GPGST,0,PORTA");   // off at connect
+            connection.Configurator.QueryS320Settings(false, false);    // as the program connects: read, kept, its messages on
+            db.StoreOriginalReceiverConfig();
+            connection.Configurator.SetupRequiredMessages(false);
+            SaveMask("12");
+            var view = new SaveSettingsControlView(connection);
+            view.Show();
+            Screen.Pump(0.3);
+            Screen.Click(Screen.Get<Button>(view, "buttonSaveDisconnect"));
+            Until(() => sim.Server.Receiver.Rate("GPGGA") == 1);
+            Assert.Equal(1, sim.Server.Receiver.Rate("GPGGA"));     // on at connect, left alone
+            Assert.Equal(0, sim.Server.Receiver.Rate("GPGST"));     // one of the program's own, off at connect
+            Assert.Equal("12", sim.Server.Receiver.Get("MASK"));
             view.Dispose();
         }
 

@@ -72,6 +72,27 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void SaveOverCanWritesNoMeasuredAntennaSeparation()
+        {
+            SerialConnection c = OpenCAN();
+            try
+            {
+                db.StoreOriginalReceiverConfig();                 // as found on connect
+                Assert.True(Wait.For(() => db.DataVectorConfig.CSEP == "0.5", 10));     // measured since
+                db.DataRxConfig.MaskAngle = "12";
+                c.Configurator.TurnOffRequiredMessages();     // the positioning screen's save
+                c.Configurator.WriteOutReceiverConfig();
+                c.Configurator.ReQueryReceiverSettings();
+                Assert.Equal("12", sim.Server.Receiver.Get("MASK"));
+                Assert.Equal("0.500", sim.Server.Receiver.Get("CSEP"));
+            }
+            finally
+            {
+                c.Stream.Close();
+            }
+        }
+
+        [Fact]
         public void TcpConnectionDeliversTheSameData()
         {
             var factory = new SocketFactory();

@@ -10,8 +10,8 @@ namespace CommonCode
     /// <summary>
     /// The one model of the connected receiver, shared by every screen and every connection: its
     /// identity, live position/heading/satellite data, correction-service status, the terminal text
-    /// and the receiver settings, held twice (Data* as edited and read back, Original* as found on
-    /// connect).
+    /// and the receiver settings, held three times (Data* as edited and read back, Original* as the
+    /// receiver holds them, Found* as found on connect).
     /// </summary>
     public class GPSDatabase
     {
@@ -280,6 +280,7 @@ namespace CommonCode
         public VectorConfig DataVectorConfig, OriginalVectorConfig;
         public PortConfig DataConfigPortA, DataConfigPortB, DataConfigPortC;
         public PortConfig OriginalConfigPortA, OriginalConfigPortB, OriginalConfigPortC;
+        public RxConfig FoundRxConfig; public VectorConfig FoundVectorConfig; public PortConfig FoundConfigPortA, FoundConfigPortB, FoundConfigPortC;
 
         /// <summary>The differential types the receiver includes, as ",SBAS,RTCM3" after "$>JDIFF,INCLUDE".</summary>
         public string GetDiffIncludeString()
@@ -311,9 +312,11 @@ namespace CommonCode
             return s.ToString();
         }
 
-        /// <summary>Keeps the settings as found, so they can be compared with edits and restored on leaving.</summary>
+        /// <summary>Keeps the settings as found on connect: Found, which Disconnect restores, and Original, which the configurator then keeps as the receiver holds them.</summary>
         public void StoreOriginalReceiverConfig()
         {
+            FoundRxConfig = DataRxConfig.Copy(); FoundVectorConfig = DataVectorConfig.Copy();
+            FoundConfigPortA = DataConfigPortA.Copy(); FoundConfigPortB = DataConfigPortB.Copy(); FoundConfigPortC = DataConfigPortC.Copy();
             OriginalRxConfig = DataRxConfig.Copy();
             OriginalVectorConfig = DataVectorConfig.Copy();
             OriginalConfigPortA = DataConfigPortA.Copy();

@@ -10,7 +10,7 @@ namespace CommonCode
     /// <summary>
     /// Turns the settings in GPSDatabase into receiver commands and back: it switches on the
     /// messages the screens need, writes the settings the user changed (Data against what the receiver holds),
-    /// restores the original ones, saves them in the receiver and queries them again. Over CAN the
+    /// restores the ones found on connect, saves them in the receiver and queries them again. Over CAN the
     /// query is handed to the CAN port, which reads the settings itself.
     /// </summary>
     public class SerialConfigurator : ISerialConfigurator
@@ -19,8 +19,6 @@ namespace CommonCode
         private readonly GPSDatabase db = GPSDatabase.Instance;
         private const int CommandDelay = 100;
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-        /// <summary>The settings the receiver holds after the last write or query; null: as found on connect (Original).</summary>
-        private GPSDatabaseSettings held;
 
         public event NewSerialDataToWriteEventArgs NewSerialDataToWrite;
         public event CANportQueryConfigEventArgs CANportQueryRequest;
@@ -65,14 +63,17 @@ namespace CommonCode
         {
             if (bIsCAN) return;
             foreach (string m in RequiredMessages)
+            {
                 Write("$JASC," + m + ",0," + db.DataRxConfig.Thisport);
+                SetRate(db.OriginalConfigPortA, m, 0);      // the receiver now holds it off (port A: the port the program talks on)
+            }
         }
 
-        /// <summary>The required messages go back on first, so the rates read back are the ones the receiver sends.</summary>
+        /// <summary>The required messages go back on after, so the rates read back are the receiver's own, not the program's.</summary>
         public void ReQueryReceiverSettings()
         {
-            SetupRequiredMessages(true);
             QueryS320Settings(false, false);
+            SetupRequiredMessages(true);
         }
 
         public void SwapRxApplications()
@@ -89,7 +90,7 @@ namespace CommonCode
 
         public void WriteOutReceiverConfig()
         {
-            WriteCommands(held == null ? ConfigCommands(db, true) : ConfigCommands(db, held));
+            WriteCommands(ConfigCommands(db, true));
         }
 
         public void WriteOutChangedS320Settings()
@@ -97,16 +98,15 @@ namespace CommonCode
             WriteOutReceiverConfig();
         }
 
-        /// <summary>Writes the settings found on connect back over the ones changed since.</summary>
+        /// <summary>Writes the settings found on connect back over the ones the receiver holds since.</summary>
         public void RestoreReceiverConfig()
         {
-            var current = new GPSDatabaseSettings(db);
-            db.DataRxConfig = db.OriginalRxConfig.Copy();
-            db.DataVectorConfig = db.OriginalVectorConfig.Copy();
-            db.DataConfigPortA = db.OriginalConfigPortA.Copy();
-            db.DataConfigPortB = db.OriginalConfigPortB.Copy();
-            db.DataConfigPortC = db.OriginalConfigPortC.Copy();
-            WriteCommands(ConfigCommands(db, current));
+            db.DataRxConfig = db.FoundRxConfig.Copy();
+            db.DataVectorConfig = db.FoundVectorConfig.Copy();
+            db.DataConfigPortA = db.FoundConfigPortA.Copy();
+            db.DataConfigPortB = db.FoundConfigPortB.Copy();
+            db.DataConfigPortC = db.FoundConfigPortC.Copy();
+            WriteCommands(ConfigCommands(db, true));
         }
 
         public void QueryS320Settings(bool WriteOutAllCommands, bool ResetVariables)
@@ -125,13 +125,11 @@ namespace CommonCode
             Hold();     // each query is followed by the command delay, in which its answer comes
         }
 
-        /// <summary>Keeps the settings as the receiver now holds them: as last written or read back.</summary>
+        /// <summary>Keeps the settings as the receiver now holds them (as last written or read back) as the Original the screens show.</summary>
         private void Hold()
         {
-            held = new GPSDatabaseSettings(db)
-            {
-                Rx = db.DataRxConfig.Copy(), Vector = db.DataVectorConfig.Copy(), A = db.DataConfigPortA.Copy(), B = db.DataConfigPortB.Copy(), C = db.DataConfigPortC.Copy()
-            };
+            db.OriginalRxConfig = db.DataRxConfig.Copy(); db.OriginalVectorConfig = db.DataVectorConfig.Copy();
+            db.OriginalConfigPortA = db.DataConfigPortA.Copy(); db.OriginalConfigPortB = db.DataConfigPortB.Copy(); db.OriginalConfigPortC = db.DataConfigPortC.Copy();
         }
 
         public void WriteOutLoggingMessages(bool bDelay)
@@ -175,7 +173,7 @@ namespace CommonCode
 
         /// <summary>
         /// The commands that set the receiver to the Data settings: with onlyChanged, just the ones
-        /// that differ from the Original settings; otherwise all of them (a .par file).
+        /// that differ from the Original settings (what the receiver holds); otherwise all of them (a .par file).
         /// </summary>
         public static List<string> ConfigCommands(GPSDatabase db, bool onlyChanged)
         {
@@ -220,7 +218,6 @@ namespace CommonCode
             att("GYROAID", c => c.GyroAid);
             att("TILTAID", c => c.TiltAid);
             att("MSEP", c => c.MSEP);
-            att("CSEP", c => c.CSEP);
             att("HTAU", c => c.HTAU);
             att("HRTAU", c => c.HRTAU);
             att("PTAU", c => c.PTAU);
