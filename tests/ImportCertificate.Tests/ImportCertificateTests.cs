@@ -13,13 +13,13 @@ namespace ImportCertificate.Tests
 
         private static int Run(params string[] args)
         {
-            return RunAs(null, args);
+            return RunAs(null, Exe, args);
         }
 
-        /// <summary>Runs the tool as another user (runuser, which needs root) or, with null, as this one.</summary>
-        private static int RunAs(string user, params string[] args)
+        /// <summary>Runs the tool at exe as another user (runuser, which needs root) or, with null, as this one.</summary>
+        private static int RunAs(string user, string exe, params string[] args)
         {
-            var command = "\"" + Exe + "\" " + string.Join(" ", args);
+            var command = "\"" + exe + "\" " + string.Join(" ", args);
             var psi = new ProcessStartInfo(user == null ? "mono" : "runuser", user == null ? command : "-u " + user + " -- mono " + command)
             {
                 UseShellExecute = false,
@@ -79,15 +79,19 @@ namespace ImportCertificate.Tests
         public void ImportWithoutWriteAccessGivesMinusTwo()
         {
             // nobody cannot write the machine store (/usr/share/.mono/certs); Mono refuses with
-            // UnauthorizedAccessException.
+            // UnauthorizedAccessException. nobody may not reach the build folder, so it runs a copy
+            // in the temp folder.
             X509Certificate2 certificate;
             var file = MakeCertificateFile(out certificate);
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
             try
             {
-                Assert.Equal(-2, RunAs("nobody", "-i", "-spc", file));
+                File.Copy(Exe, Path.Combine(folder, "ImportCertificate.exe"));
+                Assert.Equal(-2, RunAs("nobody", Path.Combine(folder, "ImportCertificate.exe"), "-i", "-spc", file));
             }
             finally
             {
+                Directory.Delete(folder, true);
                 File.Delete(file);
             }
         }
