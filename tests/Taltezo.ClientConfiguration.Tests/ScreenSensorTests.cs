@@ -60,6 +60,20 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
+        public void AGyroVariationThatIsNoNumberIsReportedAsAnError()
+        {
+            using (ScreenStore store = new ScreenStore("<context name=\"Sensors\"><context name=\"Gyro\"><param name=\"MagneticVariation\" value=\"1.00 W\"/></context></context>"))
+            {
+                GyroController controller = new GyroController(new GyroModel(), new GyroView());
+                ScreenStore.TypeInto(store.Show<GyroView>(controller), "tbVariation", "2o5");
+                store.Save(controller);
+                string message;
+                Assert.True(controller.CheckForErrors(out message));
+                Assert.Equal("Magnetic variation is invalid", message);
+            }
+        }
+
+        [Fact]
         public void GnssProcessingElevationMaskChangedInTheViewIsStored()
         {
             using (ScreenStore store = new ScreenStore(

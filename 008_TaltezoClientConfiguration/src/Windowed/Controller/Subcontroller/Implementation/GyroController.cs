@@ -71,6 +71,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             _view.Dispose();
         }
 
+        public override bool CheckForErrors(out string message)
+        {
+            message = Double.IsNaN(_model.VariationValue) ? "Magnetic variation is invalid" : string.Empty;
+            return message.Length > 0;
+        }
+
         private void OnViewDataChanged(object sender, EventArgs e)
         {
             if (DataChanged != null)
