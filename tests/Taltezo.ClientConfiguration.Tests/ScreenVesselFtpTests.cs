@@ -99,11 +99,9 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
-        public void TheRemoteVesselsDrawingIsFetchedByItsIdAndStoredUnderTheRemoteIdApplied()
+        public void TheRemoteVesselsDrawingIsFetchedByItsIdAndNotSentBackUnderTheRemoteIdApplied()
         {
-            string targets = Path.Combine(_root, "opt", "taltezo", "nav", "targets");
-            Directory.CreateDirectory(targets);
-            File.WriteAllText(Path.Combine(targets, "202.svm"), Outline);
+            string targets = Targets();
             using (ScreenStore store = new ScreenStore(
                 "<context name=\"RPlus\"><param name=\"IDOwn\" value=\"201\"/><param name=\"IDSelected\" value=\"202\"/>" +
                 "<param name=\"MonitoringPoint\" value=\"GPS\"/><param name=\"UseVesselModel\" value=\"0\"/></context><context name=\"MonitoringPoints\"/>"))
@@ -121,7 +119,7 @@ namespace Taltezo.ClientConfiguration.Tests
 
                 ScreenStore.TypeInto(view, "txtRemoteID", "203");
                 Assert.True(store.Save(controller));
-                Assert.Equal(Outline, File.ReadAllText(Path.Combine(targets, "203.svm")));
+                Assert.Equal(Bow, File.ReadAllText(Path.Combine(targets, "203.svm")));
                 Assert.Equal("203", store.Stored("RPlus", "IDSelected"));
                 Assert.Equal("1", store.Stored("RPlus", "UseVesselModel"));
             }

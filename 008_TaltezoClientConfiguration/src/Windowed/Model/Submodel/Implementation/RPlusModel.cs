@@ -696,7 +696,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         }
 
         /// <summary>
-        /// Returns true without any transfer when nothing changed or the shape is not customised.
+        /// Returns true without any transfer when nothing changed, the shape is not customised or
+        /// it was fetched from the NavEngine (an FTPSource).
         /// Returns false when no FTP address is available. Needs a PrismObjectRequestEvent
         /// subscriber, because the event is raised without a null check.
         /// </summary>
@@ -704,7 +705,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             if (_hasVesselShapeChanged)
             {
-                if (Vessel.IsVesselShapeCustomized)
+                if (Vessel.IsVesselShapeCustomized && !((Vessel.VesselSpecification as HmiLib.VesselShape.Drawing.TextBasedVesselShapeSpecification).ExternalSource is FTPSource))
                 {
                     Stream stream = (Vessel.VesselSpecification as HmiLib.VesselShape.Drawing.TextBasedVesselShapeSpecification).ExternalSource.Stream;
                     // Rewinds the stream so the whole outline is uploaded even if it was read
