@@ -241,6 +241,22 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void MessagesConfigKeepsASavedRateOfTheProgramsMessages()
+        {
+            var view = new MessagesConfigControlView(connection);
+            using (Screen.Show(view, 0.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(view, "propertiesControlViewPortA");
+                Cell(grid, "GGA", 2).Text = "5 Hz";     // one of the program's messages, from 1 Hz
+                Screen.Call(view, "OnSaveSettings");
+                Screen.Pump(1);
+                Assert.Equal(5, sim.Server.Receiver.Rate("GPGGA"));
+            }
+            Assert.Equal("5 Hz", db.OriginalConfigPortA.sGGARate);     // the Original the screen shows next
+            sim.Server.Receiver.Reset();
+        }
+
+        [Fact]
         public void MessagesConfigStartsFromTheReceiversRatesAndSaveKeepsThem()
         {
             sim.Server.Receiver.HandleCommand("$JASC,GPVTG,1,PORTA");    // the receiver already sends VTG
@@ -410,6 +426,33 @@ namespace TalteDor.Tests
             Assert.Equal("5", sim.Server.Receiver.Get("MASK"));
             Assert.Equal(1, sim.Server.Receiver.Rate("GPGGA"));     // sent at 1 Hz at connect
             Assert.False(connection.Stream.IsOpen);
+            view.Dispose();
+        }
+
+        [Fact]
+        public void TerminalChangeIsShownAsHeldAndDisconnectRestoresIt()
+        {
+            var terminal = new TerminalConfigControlView(connection);
+            using (Screen.Show(terminal, 0.5))
+            {
+                Screen.Get<ComboBox>(terminal, "comboBoxTerminalCommands").Text = "$JMASK,25";     // from 5
+                Screen.Click(Screen.Get<Button>(terminal, "buttonCommandSend"));
+                Until(() => db.DataRxConfig.MaskAngle == "25");
+                terminal.CloseControl();                        // Back
+            }
+            var positioning = new PositioningConfigControlView(connection);
+            using (Screen.Show(positioning, 0.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(positioning, "propertiesControlView1");
+                Assert.Equal("25", Cell(grid, "ElevationMask", 1).Text);
+                Assert.False(grid.ChangesToSave);
+            }
+            var view = new SaveSettingsControlView(connection);
+            view.Show();
+            Screen.Pump(0.3);
+            Screen.Click(Screen.Get<Button>(view, "buttonDisconnect"));
+            Until(() => sim.Server.Receiver.Get("MASK") == "5");
+            Assert.Equal("5", sim.Server.Receiver.Get("MASK"));
             view.Dispose();
         }
 

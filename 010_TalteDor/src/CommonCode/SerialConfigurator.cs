@@ -56,7 +56,11 @@ namespace CommonCode
         {
             if (bIsCAN) return;      // over CAN the receiver broadcasts its data itself
             foreach (string m in RequiredMessages)
-                Write("$JASC," + m + ",1," + db.DataRxConfig.Thisport);
+            {
+                // at the rate the receiver holds where that is 1 Hz or faster (the user's), else at 1 Hz
+                string held = RateNumber((string)typeof(PortConfig).GetProperty("s" + messageNames.First(n => n[1] == m)[0] + "Rate").GetValue(db.OriginalConfigPortA, null));
+                Write("$JASC," + m + "," + (double.Parse(held, Inv) >= 1 ? held : "1") + "," + db.DataRxConfig.Thisport);
+            }
         }
 
         public void TurnOffRequiredMessages()

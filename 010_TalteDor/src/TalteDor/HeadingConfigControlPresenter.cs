@@ -255,13 +255,14 @@ namespace TalteDor
           if (MessageBox.Show("Do you want to adjust the HBAIS?\r\nAverage Heading: " + HeadingAverage.ToString("0.000") + "\r\nAverage COG: " + cogAverage.ToString("0.000") + "\r\nNew HBIAS: " + newHBIAS.ToString("0.000"), 
             "Set HBIAS to COG", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
           {
-                //---write out the value
-            view.SerialConnection.Stream.WriteLine("$JATT,HBIAS," + newHBIAS.ToString("0.000"));
-                // This pause leaves the receiver time to apply HBIAS before the query that reads
-                // it back.
-                System.Threading.Thread.Sleep(250);
+                //---write out the value, as the screen's save does, so Original shows what the receiver holds
+            db.DataVectorConfig.HBias = newHBIAS.ToString("0.000");
+            view.SerialConnection.Configurator.TurnOffRequiredMessages();
+            view.SerialConnection.Configurator.WriteOutReceiverConfig();
                 //---and query the receiver to refresh
-                view.SerialConnection.Stream.WriteLine("$JATT,HBIAS");
+                view.SerialConnection.Configurator.ReQueryReceiverSettings();
+                this.AddRowsToPropertyControl();        // bound again to the settings now held (a new Original)
+                this.view.propertiesControlView1_Bind();
             }
           // These controls are hidden whichever answer is given, but not when the calculation
           // throws.

@@ -1832,7 +1832,7 @@ namespace TalteDor
             this.labelStatus_Text = "Re-enabling " + SR.SharedResources.ApplicationNameVector + " required messages";
             // This runs synchronously on the UI thread. The status text set above has already been
             // painted by the Update calls in the label setters.
-            SerialConnection.Configurator.SetupRequiredMessages(false);
+            SerialConnection.Configurator.ReQueryReceiverSettings();     // the commands sent may have changed settings: they are read back first
             panelStatus_SendToBack();
 
             // Disposing raises Disposed, which TerminalConfigControlView_Disposed forwards as
