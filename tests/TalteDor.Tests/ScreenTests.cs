@@ -312,6 +312,31 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void HeadingConfigStartStopOffersTheHBiasFromHeadingAndCog()
+        {
+            sim.Server.Receiver.Set("HBIAS", "7");
+            connection.Configurator.ReQueryReceiverSettings();
+            var view = new HeadingConfigControlView(connection);
+            string offered = null;
+            using (var answer = new Timer { Interval = 200 })
+            using (Screen.Show(view, 0.5))
+            {
+                // the box asking to set the new HBIAS is answered Yes
+                answer.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { offered = box.Text; box.DialogResult = DialogResult.Yes; } };
+                answer.Start();
+                Screen.Click(Screen.Get<Button>(view, "buttonStartStop"));
+                Screen.Pump(3);
+                Screen.Click(Screen.Get<Button>(view, "buttonStartStop"));
+                Assert.Equal("Set HBIAS to COG", offered);
+                // the simulated receiver's COG is its heading: the new HBIAS is the one it had
+                Assert.True(Until(() => sim.Server.Receiver.Get("HBIAS") != "7"));
+                Assert.InRange(double.Parse(sim.Server.Receiver.Get("HBIAS"), System.Globalization.CultureInfo.InvariantCulture), 6.5, 7.5);
+                Assert.Equal("2.0", sim.Server.Receiver.Get("HTAU"));
+            }
+            sim.Server.Receiver.Reset();
+        }
+
+        [Fact]
         public void PositioningConfigWritesTheMaskAngle()
         {
             var view = new PositioningConfigControlView(connection);

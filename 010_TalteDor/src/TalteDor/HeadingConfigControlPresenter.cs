@@ -327,10 +327,10 @@ namespace TalteDor
         //---record the COG & Heading data if the user has started it---
         if (IsButtonStarted)
         {
-          // COG is taken from fCOG here while the display uses COG. A value that cannot be parsed
-          // throws out of the tick handler.
+          // COG and heading are taken from fCOG and fHeading here while the display uses COG and
+          // Heading.
           double dCOG = System.Convert.ToDouble(db.fCOG);
-          double dHeading = Convert.ToDouble(db.DataVectorConfig.Heading);
+          double dHeading = Convert.ToDouble(db.DataVectorConfig.fHeading);
           // Each 500 ms tick adds one sample to each list, so the two lists always grow together.
           listCOGS.Add(dCOG);
           listHeadings.Add(dHeading);
