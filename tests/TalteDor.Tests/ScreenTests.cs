@@ -533,6 +533,23 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void DemoShowsTheDemoReceiversSettingsAsFound()
+        {
+            var view = ShowDialog();
+            Screen.Click(Screen.Get<Button>(view, "buttonDemo"));
+            Screen.Click(Screen.Get<Button>(view, "buttonDemoFileOK"));
+            var screen = new PositioningConfigControlView(view.SerialConnection);
+            using (Screen.Show(screen, 1.5))
+            {
+                var grid = Screen.Get<PropertiesControlView>(screen, "propertiesControlView1");
+                Assert.Equal("5", grid.Rows.First(r => r.Name == "ElevationMask").Items[1].Text);     // the demo data's $>JMASK,5
+                Assert.False(grid.ChangesToSave);       // leaving the screen asks nothing
+            }
+            view.SerialConnection.Stream.Close();
+            view.Dispose();
+        }
+
+        [Fact]
         public void DemoStartsTheBuiltInFile()
         {
             var view = ShowDialog();

@@ -71,15 +71,19 @@ namespace CommonCode
             open = true;
             if (SearchStarted != null) SearchStarted(this, EventArgs.Empty);
             if (PropertyChanged != null) PropertyChanged(this, "Status1", "Playing " + (option == 1 ? fileName : "the built-in demo data"));
-            new Thread(() => Play(lines)) { IsBackground = true }.Start();
+            // The lines before the first GGA (the receiver's "$>" answers: its settings) are read before
+            // Open returns, so the caller keeps them as the settings found; playing goes on from that GGA.
+            int first = Math.Max(0, lines.FindIndex(l => l.Contains("GGA,")));
+            if (first > 0) Deliver(string.Join("\r\n", lines.GetRange(0, first)) + "\r\n");
+            new Thread(() => Play(lines, first)) { IsBackground = true }.Start();
         }
 
-        private void Play(List<string> lines)
+        private void Play(List<string> lines, int from)
         {
             var second = new StringBuilder();
             while (open && lines.Count > 0)
             {
-                foreach (string line in lines)
+                foreach (string line in lines.GetRange(from, lines.Count - from))
                 {
                     if (!open) return;
                     if (line.Contains("GGA,") && second.Length > 0)
@@ -90,6 +94,7 @@ namespace CommonCode
                     }
                     second.Append(line + "\r\n");
                 }
+                from = 0;
                 if (!lines.Exists(l => l.Contains("GGA,")))
                 {
                     Deliver(second.ToString());
