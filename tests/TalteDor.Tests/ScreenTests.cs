@@ -575,21 +575,36 @@ namespace TalteDor.Tests
             view.Dispose();
         }
 
-        [Fact]
-        public void DemoShowsTheDemoReceiversSettingsAsFound()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]     // a recording of a session: the demo data with the receiver's $>JSHOW answers as well
+        public void DemoShowsTheDemoReceiversSettingsAsFound(bool recording)
         {
             var view = ShowDialog();
             Screen.Click(Screen.Get<Button>(view, "buttonDemo"));
+            string file = Path.GetTempFileName();
+            if (recording)
+            {
+                string demo = new StreamReader(typeof(GPSFileStream).Assembly.GetManifestResourceStream(GPSFileStream.BuiltInDemoResource)).ReadToEnd();
+                File.WriteAllText(file, demo.Replace("$>JBAUD,19200,PORTA", "$>JBAUD,19200,PORTA\n$>JSHOW,ASC,GPGGA,1,PORTA\n$>JSHOW,ASC,GPHDT,1,PORTA\n$>JSHOW,ASC,GPGGA,1,PORTB"));
+                // Browse... as its file dialog hands the chosen file on
+                var browse = Screen.Get<EventHandler>(view, "comboBoxDemoFileOptionsSelectedIndexChanged");
+                view.comboBoxDemoFileOptionsSelectedIndexChanged -= browse;
+                view.comboBoxDemoFileOptions_SelectedIndex = 1;
+                browse.Target.GetType().GetField("ExternalDemoFileName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(browse.Target, file);
+            }
             Screen.Click(Screen.Get<Button>(view, "buttonDemoFileOK"));
             var screen = new PositioningConfigControlView(view.SerialConnection);
             using (Screen.Show(screen, 1.5))
             {
                 var grid = Screen.Get<PropertiesControlView>(screen, "propertiesControlView1");
                 Assert.Equal("5", grid.Rows.First(r => r.Name == "ElevationMask").Items[1].Text);     // the demo data's $>JMASK,5
+                Assert.Equal("5", grid.Rows.First(r => r.Name == "RAIMHPR").Items[1].Text);   // $>JRAIM,5,10.000,1.000, after the $>JSHOW answers
                 Assert.False(grid.ChangesToSave);       // leaving the screen asks nothing
             }
             view.SerialConnection.Stream.Close();
             view.Dispose();
+            File.Delete(file);
         }
 
         [Fact]

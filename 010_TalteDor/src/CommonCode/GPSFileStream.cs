@@ -9,8 +9,8 @@ namespace CommonCode
     /// <summary>
     /// Plays a recorded receiver session back as if it came from a receiver: option 0 is the demo
     /// file built into the program, option 1 a file the user chose. Lines are handed on one second
-    /// at a time (a second starts at each GGA sentence; in a file without any, each pass through
-    /// the file is a second) and the file starts over at its end. Nothing
+    /// at a time (a second starts at each GGA sentence that is not a "$>" answer; in a file without
+    /// any, each pass through the file is a second) and the file starts over at its end. Nothing
     /// answers commands, so Connected is never raised; the demo mode is entered by its caller.
     /// </summary>
     public class GPSFileStream : ISerialStream
@@ -71,9 +71,10 @@ namespace CommonCode
             open = true;
             if (SearchStarted != null) SearchStarted(this, EventArgs.Empty);
             if (PropertyChanged != null) PropertyChanged(this, "Status1", "Playing " + (option == 1 ? fileName : "the built-in demo data"));
-            // The lines before the first GGA (the receiver's "$>" answers: its settings) are read before
-            // Open returns, so the caller keeps them as the settings found; playing goes on from that GGA.
-            int first = Math.Max(0, lines.FindIndex(l => l.Contains("GGA,")));
+            // The lines before the first GGA sentence (the receiver's "$>" answers, $>JSHOW's included: its
+            // settings) are read before Open returns, so the caller keeps them as the settings found;
+            // playing goes on from that GGA.
+            int first = Math.Max(0, lines.FindIndex(StartsSecond));
             if (first > 0) Deliver(string.Join("\r\n", lines.GetRange(0, first)) + "\r\n");
             new Thread(() => Play(lines, first)) { IsBackground = true }.Start();
         }
@@ -86,7 +87,7 @@ namespace CommonCode
                 foreach (string line in lines.GetRange(from, lines.Count - from))
                 {
                     if (!open) return;
-                    if (line.Contains("GGA,") && second.Length > 0)
+                    if (StartsSecond(line) && second.Length > 0)
                     {
                         Deliver(second.ToString());
                         second.Length = 0;
@@ -95,13 +96,19 @@ namespace CommonCode
                     second.Append(line + "\r\n");
                 }
                 from = 0;
-                if (!lines.Exists(l => l.Contains("GGA,")))
+                if (!lines.Exists(StartsSecond))
                 {
                     Deliver(second.ToString());
                     second.Length = 0;
                     Thread.Sleep(1000);
                 }
             }
+        }
+
+        /// <summary>A GGA sentence, not the receiver's answer about one (such as $>JSHOW,ASC,GPGGA,5,PORTA).</summary>
+        private static bool StartsSecond(string line)
+        {
+            return line.Contains("GGA,") && !line.StartsWith("$>");
         }
 
         private void Deliver(string text)
