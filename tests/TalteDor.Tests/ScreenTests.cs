@@ -93,12 +93,16 @@ namespace TalteDor.Tests
         [Fact]
         public void ReceiverInfoShowsTheReceiverIdentity()
         {
+            db.DataRxConfig.Thisport = "";      // as a new connection starts (a demo run before sets PORTA)
+            connection.Configurator.ReQueryReceiverSettings();
             var view = new ReceiverInfoControlView();
             using (Screen.Show(view, 0))
             {
-                Until(() => view.textBoxSerialNumber_Text == "12345678" && view.textBoxSoftwareVersion_Text.Contains("6.3Ac16"));
+                Until(() => view.textBoxSerialNumber_Text == "12345678" && view.textBoxSoftwareVersion_Text.Contains("6.3Ac16") && view.textBoxPortA_Text != "N/A");
                 Assert.Equal("12345678", view.textBoxSerialNumber_Text);
                 Assert.Contains("6.3Ac16", view.textBoxSoftwareVersion_Text);
+                Assert.Equal("Serial @ 19200", view.textBoxPortA_Text);     // the port of the simulator's $>JBAUD,19200,PORTA
+                Assert.Equal("N/A", view.textBoxPortB_Text);
             }
         }
 
@@ -576,17 +580,19 @@ namespace TalteDor.Tests
         }
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]     // a recording of a session: the demo data with the receiver's $>JSHOW answers as well
-        public void DemoShowsTheDemoReceiversSettingsAsFound(bool recording)
+        [InlineData(null)]
+        [InlineData("$>JSHOW")]     // a recording of a session: the demo data with the receiver's $>JSHOW answers as well
+        [InlineData("no GGA")]      // the demo data's "$>" answers, then only its $GPRMC sentences
+        public void DemoShowsTheDemoReceiversSettingsAsFound(string recording)
         {
             var view = ShowDialog();
             Screen.Click(Screen.Get<Button>(view, "buttonDemo"));
             string file = Path.GetTempFileName();
-            if (recording)
+            if (recording != null)
             {
                 string demo = new StreamReader(typeof(GPSFileStream).Assembly.GetManifestResourceStream(GPSFileStream.BuiltInDemoResource)).ReadToEnd();
-                File.WriteAllText(file, demo.Replace("$>JBAUD,19200,PORTA", "$>JBAUD,19200,PORTA\n$>JSHOW,ASC,GPGGA,1,PORTA\n$>JSHOW,ASC,GPHDT,1,PORTA\n$>JSHOW,ASC,GPGGA,1,PORTB"));
+                File.WriteAllText(file, recording == "no GGA" ? string.Join("\n", demo.Split('\n').Where(l => l.StartsWith("$>") || l.StartsWith("$GPRMC")))
+                    : demo.Replace("$>JBAUD,19200,PORTA", "$>JBAUD,19200,PORTA\n$>JSHOW,ASC,GPGGA,1,PORTA\n$>JSHOW,ASC,GPHDT,1,PORTA\n$>JSHOW,ASC,GPGGA,1,PORTB"));
                 // Browse... as its file dialog hands the chosen file on
                 var browse = Screen.Get<EventHandler>(view, "comboBoxDemoFileOptionsSelectedIndexChanged");
                 view.comboBoxDemoFileOptionsSelectedIndexChanged -= browse;

@@ -63,7 +63,6 @@ namespace TalteDor.Tests
                 tcp.Stream.Connected += (s, e) => connected = true;
                 tcp.Stream.Open();
                 Assert.True(Wait.For(() => connected, 15));
-                GPSDatabase.Instance.DataRxConfig.Thisport = "PORTA";
                 tcp.Configurator.SetupRequiredMessages(false);
             }
             else

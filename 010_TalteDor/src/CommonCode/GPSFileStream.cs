@@ -72,9 +72,10 @@ namespace CommonCode
             if (SearchStarted != null) SearchStarted(this, EventArgs.Empty);
             if (PropertyChanged != null) PropertyChanged(this, "Status1", "Playing " + (option == 1 ? fileName : "the built-in demo data"));
             // The lines before the first GGA sentence (the receiver's "$>" answers, $>JSHOW's included: its
-            // settings) are read before Open returns, so the caller keeps them as the settings found;
-            // playing goes on from that GGA.
-            int first = Math.Max(0, lines.FindIndex(StartsSecond));
+            // settings), or in a file without any the leading "$>" answers, are read before Open returns,
+            // so the caller keeps them as the settings found; playing goes on from the line after them.
+            int first = lines.FindIndex(StartsSecond);
+            if (first < 0) first = Math.Max(0, lines.FindIndex(l => !l.StartsWith("$>")));
             if (first > 0) Deliver(string.Join("\r\n", lines.GetRange(0, first)) + "\r\n");
             new Thread(() => Play(lines, first)) { IsBackground = true }.Start();
         }

@@ -265,7 +265,11 @@ namespace CommonCode
                     db.DataRxConfig.SBASPRNS = string.Join(",", f, 1, f.Length - 1);
                     db.bSBAS_AutoMode = v1 == "AUTO";
                     break;
-                case "JBAUD": db.DataConfigPortA.iBaudRate = (int)Num(v1); break;
+                case "JBAUD":
+                    // "$>JBAUD,baud,port": the port the program talks on, as Receiver Info and $JASC name it
+                    db.DataConfigPortA.iBaudRate = (int)Num(v1);
+                    if (f.Length > 2) db.DataRxConfig.Thisport = f[2];
+                    break;
                 case "JSHOW":
                     // "$>JSHOW,ASC,message,rate,port": a message's output rate on a port, as $JASC sets it
                     string port = f[f.Length - 1];
