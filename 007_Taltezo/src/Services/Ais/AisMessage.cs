@@ -430,9 +430,9 @@ namespace Taltezo.Services.Ais
                 iSecond = (int)itemp;
             else bDTValid = false;
 
-            // Any invalid field yields default(DateTime). Day is only checked against 1..31, so an
-            // impossible date such as 31 February would make this constructor throw.
-            if (bDTValid)
+            // Any invalid field yields default(DateTime). Day is also checked against the length
+            // of its month, so an impossible date such as 31 February yields default(DateTime) too.
+            if (bDTValid && iDay <= DateTime.DaysInMonth(iYear, iMonth))
                 tr = new DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond, 0);
 
             return tr;
@@ -775,10 +775,14 @@ namespace Taltezo.Services.Ais
                             targets[i].CallSign = DecodeString(ref bab, data, 7);
                             break;
                         
-                        // The identifier bits for this type are not consumed, so the cursor here
-                        // differs from the other cases.
+                        // The 42 identifier bits for this type are read and discarded, so the
+                        // cursor here matches the other cases.
                         default:
                             targets[i].TargetIdentifier = TargetIdentifierType.Other;
+                            bab = breakbyte(data, ref temp, 0, 12, bab.ucCurrentPos, bab.ucCurrentByte);
+
+                            temp = 0;
+                            bab = breakbyte(data, ref temp, 0, 30, bab.ucCurrentPos, bab.ucCurrentByte);
                             break;
                     }
 
