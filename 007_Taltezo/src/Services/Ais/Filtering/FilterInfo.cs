@@ -249,6 +249,7 @@ namespace Taltezo.Services.Ais.Filtering
 			
 			// Each save of the file triggers a full reload on a watcher thread.
 			configwatcher.Changed+=new FileSystemEventHandler(configwatcher_Changed);
+			configwatcher.EnableRaisingEvents = true;
 
 			LoadConfig();
 
@@ -332,7 +333,15 @@ namespace Taltezo.Services.Ais.Filtering
 		/// <param name="e"></param>
 		private static void configwatcher_Changed(object sender, FileSystemEventArgs e)
 		{
-			LoadConfig();
+			// Runs on a watcher thread, often while the file is still being written; a failed
+			// load must not end the process, and the next event loads the saved file.
+			try
+			{
+				LoadConfig();
+			}
+			catch(Exception)
+			{
+			}
 		}
 		#endregion
 
