@@ -43,8 +43,11 @@ namespace Taltezo.Services.Ais.Filtering.Filters {
             byte[] match = pattern.GetAddressBytes();
             byte[] addr = address.GetAddressBytes();
 
-            // Mixing an IPv4 pattern with an IPv6 source gives arrays of different length; a
-            // shorter source throws when it is indexed.
+            // Mixing an IPv4 pattern with an IPv6 source gives arrays of different length; such
+            // a pair never matches.
+            if (match.Length != addr.Length)
+                return false;
+
             for (int i = 0; i < match.Length; i++) {
                 if (match[i] == 255)
                     continue;
