@@ -56,9 +56,9 @@ namespace Taltezo.Services.Ais
             Channel = NmeaData[4];
             Uid = NmeaData[5];
             // Both times are read in HHMM form as UTC.
-            RequestTime = ConvertStringToUtcTime(NmeaData[6], "HHMM", "RequestTime", exceptionReport);
+            RequestTime = ConvertStringToUtcTime(NmeaData[6], "HHmm", "RequestTime", exceptionReport);
             RequestSlotNumber = ConvertToType<double>(NmeaData[7], "RequestSlotNumber", exceptionReport);
-            AssignedTime = ConvertStringToUtcTime(NmeaData[8], "HHMM", "AssignedTime", exceptionReport);
+            AssignedTime = ConvertStringToUtcTime(NmeaData[8], "HHmm", "AssignedTime", exceptionReport);
             AssignedSlotNumber = ConvertToType<double>(NmeaData[9], "AssingedSlotNumber", exceptionReport);
             NumTimeSlots = ConvertToType<int>(NmeaData[10], "NumTimeSlots", exceptionReport);
             TransmissionPriority = ConvertToType<Priority>(NmeaData[11], "TransmissionPriority", exceptionReport);
