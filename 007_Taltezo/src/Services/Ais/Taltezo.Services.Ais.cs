@@ -162,11 +162,14 @@ namespace Taltezo.Services.MRU {
                 return false;
             }
             _durationSec = durationSec;
+            if (_thread != null) {
+                _thread.Stop();
+            }
             _thread = new MruAutomount.MruAutomountThread(mruIpAddress, mruCmdPort, intervalSec);
             if (!_thread.Start()) {
                 return false;
             }
-            return false;
+            return MruAutoMount_StartRP(_roll, _pitch, _rollMA, _pitchMA, _yawMA, intervalSec);
         }
         public int GetProgress() {
             int state;
@@ -564,8 +567,8 @@ namespace Taltezo.Services.Ais.Filtering.Filters {
                 }
                 int matches = 0;
                 foreach (Taltezo.Services.Nmea.NmeaSentence sentence in sentences) {
-                    // matches counts matching queue entries, not matching sentences. A sentence
-                    // that matches several queued entries adds more than one.
+                    // matches counts matching sentences. A sentence that matches several queued
+                    // entries adds only one.
                     foreach (object entry in _sentence_queue) {
                         DuplicateVDLMessageFilter.SentenceTimestamp queued = entry as DuplicateVDLMessageFilter.SentenceTimestamp;
                         if (queued != null && queued.Sentence != null && sentence != null) {
@@ -575,17 +578,20 @@ namespace Taltezo.Services.Ais.Filtering.Filters {
                                 // still counts as the same.
                                 if (queued.Sentence.SentenceFormatter == sentence.SentenceFormatter && queued.Sentence[5] == sentence[5]) {
                                     matches++;
-                                    continue;
+                                    break;
                                 }
                             }
                             // ABM is compared on field 7 and BBM on field 6. Any other sentence
                             // type must match as a whole string.
                             if (queued.Sentence.SentenceFormatter == "ABM" && queued.Sentence.SentenceFormatter == sentence.SentenceFormatter && queued.Sentence[7] == sentence[7]) {
                                 matches++;
+                                break;
                             } else if (queued.Sentence.SentenceFormatter == "BBM" && queued.Sentence.SentenceFormatter == sentence.SentenceFormatter && queued.Sentence[6] == sentence[6]) {
                                 matches++;
+                                break;
                             } else if (queued.Sentence.ToString() == sentence.ToString()) {
                                 matches++;
+                                break;
                             }
                         }
                     }
