@@ -406,6 +406,7 @@ namespace Taltezo.Services.Ais.Targets
         {
           AISTextMessage msg = new AISTextMessage(s);
           if (msg != null)
+          lock (_alarmLock)
           {
             match_found = false;
             #region --- Add message ---
@@ -430,6 +431,7 @@ namespace Taltezo.Services.Ais.Targets
        
         // Only one entry is dropped per call, the oldest, so the queue settles at MAX_ALARMS + 1
         // at most before trimming.
+        lock (_alarmLock)
         if (this.alarms.Count > MAX_ALARMS)
           this.alarms.Dequeue();          // keep max MAX_ALARM alarms
 
@@ -498,9 +500,9 @@ namespace Taltezo.Services.Ais.Targets
                 if (alarm != null)
                 {
                   #region Active / Inactive Alarm
-                  if ((alarm.Active) && (!activeAlarms.ContainsKey (alarm.AlarmID)))
+                  if (alarm.Active)
                   {
-                    activeAlarms.Add (alarm.AlarmID, alarm);
+                    activeAlarms[alarm.AlarmID] = alarm;
                   }
                   else
                   { // remove inactive alarms - check the current alarm against all previous
@@ -542,9 +544,9 @@ namespace Taltezo.Services.Ais.Targets
               if (alarm != null)
               {
                 #region Acknowledged / Unacknowledged Alarms;
-                if ((!alarm.Acknowledged) && (!unacknowldegedAlarms.ContainsKey (alarm.AlarmID)))
+                if (!alarm.Acknowledged)
                 {
-                  unacknowldegedAlarms.Add (alarm.AlarmID, alarm);
+                  unacknowldegedAlarms[alarm.AlarmID] = alarm;
                 }
                 else
                 { // remove acknowledged alarms - check the current alarm against all previous
