@@ -597,8 +597,8 @@ namespace Taltezo.Services.Ais.Targets
                 else if (sog <= 14.0) return (AgeOfLastMessage > 30);
                 else if (sog <= 23.0) return (AgeOfLastMessage > 5);
 
-                // Above 23 kn a Class B target is always reported as timed out.
-                return true;
+                // Above 23 kn the same 5 s threshold applies.
+                return (AgeOfLastMessage > 5);
             }
         }
 
