@@ -59,14 +59,13 @@ namespace Taltezo.Services.Ais
         }
 
         /// <summary>
-        /// Modes 0 and 3 are treated here as transmitting on channel B. This does not follow the
-        /// mode table given below, where mode 2 is Tx B and mode 3 is receive only.
+        /// Per the Tx/Rx mode table, modes 0 and 2 transmit on channel B. Modes 1 and 3 do not.
         /// </summary>
         public bool TxB
         {
             get
             {
-                return txrx_mode == 0 || txrx_mode == 3;
+                return txrx_mode == 0 || txrx_mode == 2;
             }
         }
 
@@ -216,20 +215,22 @@ namespace Taltezo.Services.Ais
         protected int GetLongitude( ref VdlMessage.bitsandbytes bab )
         {
             int lon = 0;
-            // The 18-bit field is stored in the int with no sign extension shown here, so it is
-            // never negative.
+            // The 18-bit field is two's complement, so it is sign-extended after the read.
             bab = VdlMessage.breakbyte( vdlmsg, ref lon, 0, 18,
                                         bab.ucCurrentPos, bab.ucCurrentByte );
+            if ( ( lon & 0x20000 ) != 0 )
+                lon -= 0x40000;
             return lon;
         }
 
         protected int GetLatitude( ref VdlMessage.bitsandbytes bab )
         {
             int lat = 0;
-            // The 17-bit field is stored in the int with no sign extension shown here, so it is
-            // never negative.
+            // The 17-bit field is two's complement, so it is sign-extended after the read.
             bab = VdlMessage.breakbyte( vdlmsg, ref lat, 0, 17,
                                         bab.ucCurrentPos, bab.ucCurrentByte );
+            if ( ( lat & 0x10000 ) != 0 )
+                lat -= 0x20000;
             return lat;
         }
 
@@ -388,12 +389,12 @@ namespace Taltezo.Services.Ais
             // been encoded.
             sentence[6] = "2";
             // This is the inverse of ToRadians, giving tenths of a minute: 5° becomes 3000.
-            // Casting a negative double to uint has no defined result here, so the calculation
-            // assumes coordinates are not negative.
-            uint intlon_neast = (uint)( Units.RadToDeg( topright.Longitude ) * 60 * 10 );
-            uint intlat_neast = (uint)( Units.RadToDeg( topright.Latitude ) * 60 * 10 );
-            uint intlon_swest = (uint)( Units.RadToDeg( bottomleft.Longitude ) * 60 * 10 );
-            uint intlat_swest = (uint)( Units.RadToDeg( bottomleft.Latitude ) * 60 * 10 );
+            // The value is cast through int and masked to the field width, giving the
+            // two's-complement bits for negative coordinates.
+            uint intlon_neast = (uint)( (int)( Units.RadToDeg( topright.Longitude ) * 60 * 10 ) & 0x3FFFF );
+            uint intlat_neast = (uint)( (int)( Units.RadToDeg( topright.Latitude ) * 60 * 10 ) & 0x1FFFF );
+            uint intlon_swest = (uint)( (int)( Units.RadToDeg( bottomleft.Longitude ) * 60 * 10 ) & 0x3FFFF );
+            uint intlat_swest = (uint)( (int)( Units.RadToDeg( bottomleft.Latitude ) * 60 * 10 ) & 0x1FFFF );
             BitBuffer bb = new BitBuffer( );
 
             // The field order and widths must mirror ProcessMessage and the message table, so that
@@ -427,9 +428,9 @@ namespace Taltezo.Services.Ais
             pos += 4;
             bb.SetBits( pos, 4, (uint)quiet_time ); // quiet time
             pos += 4;
-            // pos is not advanced past this final 6-bit spare, so the payload is encoded to bit
-            // 154 only.
+            // pos is advanced past this final 6-bit spare, so the full 160-bit payload is encoded.
             bb.SetBits( pos, 6, 0 ); // spare - group 3
+            pos += 6;
 
             int num_bits = 0;
             // Writes the 6-bit ASCII payload and reports, through num_bits, the fill-bit count
