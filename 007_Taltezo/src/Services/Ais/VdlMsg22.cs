@@ -94,8 +94,8 @@ namespace Taltezo.Services.Ais {
       // When addressed, the coordinate bits carry the destination MMSIs instead, and both areas
       // get the out-of-range marker.
       if (addressed == true) {
-        address1 = (uint)((e_lon << 18) % int.MaxValue | n_lat);
-        address2 = (uint)((e_lon2 << 18) % int.MaxValue | n_lat2);
+        address1 = (uint)((e_lon << 12) | (n_lat >> 5));
+        address2 = (uint)((e_lon2 << 12) | (n_lat2 >> 5));
         topright = new Geog(Conversion.Units.DegToRad(91), Conversion.Units.DegToRad(181), 0.0);
         bottomleft = new Geog(Conversion.Units.DegToRad(91), Conversion.Units.DegToRad(181), 0.0);
       }
@@ -114,7 +114,7 @@ namespace Taltezo.Services.Ais {
     }
 
     double ToRadians(int val) {
-      return ((double)val / 600.0);
+      return (Conversion.Units.DegToRad((double)val / 600.0));
     }
     /** 
 	   * Gets channel number
