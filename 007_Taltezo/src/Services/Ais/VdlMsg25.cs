@@ -93,7 +93,11 @@ namespace Taltezo.Services.Ais
 				return false; // not enough data to determine addressing properly
 			
 			if (addressed)
+			{
 				destination = GetDestinationMMSI(ref index);
+				int spare = 0;
+				index = VdlMessage.breakbyte(vdlmsg, ref spare, 0, 2, index.ucCurrentPos, index.ucCurrentByte);
+			}
 
 			if (uses_appid)
 				appid = GetApplicationID(ref index);
@@ -253,7 +257,11 @@ namespace Taltezo.Services.Ais
 				return false; // not enough data to determine addressing properly
 
 			if (addressed)
+			{
 				destination = GetDestinationMMSI(ref index);
+				int spare = 0;
+				index = VdlMessage.breakbyte(vdlmsg, ref spare, 0, 2, index.ucCurrentPos, index.ucCurrentByte);
+			}
 
 			if (uses_appid)
 				appid = GetApplicationID(ref index);
