@@ -188,7 +188,7 @@ namespace Taltezo.Services.Ais
 
 		protected Taltezo.Services.GeoLib.Geog GetVDLPosition_27(ref VdlMessage.bitsandbytes bab)
 		{
-			return GetVDLPosition(ref bab , vdlmsg);
+			return GetVDLPosition_27(ref bab , vdlmsg);
 		}
 
 		protected Taltezo.Services.GeoLib.Geog GetVDLPosition_27(ref VdlMessage.bitsandbytes bab, byte[] data)
@@ -204,9 +204,9 @@ namespace Taltezo.Services.Ais
 			// sign-extended by setting all high bits.
 			bab = VdlMessage.breakbyte(data, ref value , 0 , 18, bab.ucCurrentPos, bab.ucCurrentByte); 
 
-			if (value >=134217727)
+			if (value >=131072)
 			{
-				uint lat = (uint)(value | (uint.MaxValue - ((uint)0x0FFFFFFF)));
+				uint lat = (uint)(value | (uint.MaxValue - ((uint)0x0003FFFF)));
 				value = BitConverter.ToInt32(BitConverter.GetBytes(lat),0);
 			}
 
@@ -222,9 +222,9 @@ namespace Taltezo.Services.Ais
 			value = 0;
 			bab = VdlMessage.breakbyte(data, ref value , 0 , 17, bab.ucCurrentPos, bab.ucCurrentByte); 
 
-			if (value >67108863)
+			if (value >65535)
 			{
-				uint lat = (uint)(value | (uint.MaxValue - ((uint)0x07FFFFFF)));
+				uint lat = (uint)(value | (uint.MaxValue - ((uint)0x0001FFFF)));
 				value = BitConverter.ToInt32(BitConverter.GetBytes(lat),0);
 			}
 
