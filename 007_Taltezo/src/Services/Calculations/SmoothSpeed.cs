@@ -211,10 +211,10 @@ namespace Taltezo.Services.Calculations
         /// <summary>
         /// Updates the rolling data by adding a new speed, and recalculating SOG and COG.
         /// </summary>
-        public void Update(Taltezo.Services.GeoLib.Cart speed, double heading) { Update(speed, heading, double.NaN); }
+        public void Update(Taltezo.Services.GeoLib.Cart speed, double heading) { Update(speed, heading, Taltezo.Services.Conversion.GPSTime.GPSNow); }
 
         /// <summary>
-        /// tt is required; the two-argument overload always passes NaN and so always throws.
+        /// tt is required; the two-argument overload passes the current GPS time.
         /// </summary>
         public void Update(Taltezo.Services.GeoLib.Cart speed, double gyrohdg, double tt)
         {
