@@ -1473,9 +1473,16 @@ namespace Taltezo.Services.Configuration
         {
             _cfgAppFrmwk.Flush();
 
-            // For an instance without an application configuration, AppConfig throws here, after
-            // the framework file has already been flushed.
-            IConfiguration appCfg = AppConfig;
+            // For an instance without an application configuration, AppConfig throws here, and
+            // only the framework file is flushed.
+            IConfiguration appCfg = null;
+            try
+            {
+                appCfg = AppConfig;
+            }
+            catch (NullReferenceException)
+            {
+            }
             if (appCfg != null)
             {
                 appCfg.Flush();
