@@ -119,9 +119,8 @@ namespace Taltezo.Services.Configuration.Configlib
 
         public override int GetHashCode()
         {
-            // ToInt32 throws OverflowException on a 64-bit process when the handle does not fit in
-            // 32 bits.
-            return _unmanagedHandle.ToInt32();
+            // The hash follows the native handle, matching Equals.
+            return _unmanagedHandle.GetHashCode();
         }
     }
 }
