@@ -357,8 +357,8 @@ namespace Taltezo.Services.Configuration.Configlib
 
         public override int GetHashCode()
         {
-            // ToInt32 throws OverflowException when a 64-bit handle is beyond the 32-bit range.
-            return _unmanagedHandle.ToInt32();
+            // IntPtr.GetHashCode works for handles of any size.
+            return _unmanagedHandle.GetHashCode();
         }
     }
     #region Supporting classes
@@ -421,8 +421,8 @@ namespace Taltezo.Services.Configuration.Configlib
 
         public override int GetHashCode()
         {
-            // ToInt32 throws OverflowException for handles outside the 32-bit range.
-            return _unmanagedHandle.ToInt32();
+            // IntPtr.GetHashCode works for handles of any size.
+            return _unmanagedHandle.GetHashCode();
         }
     }
 
@@ -498,8 +498,8 @@ namespace Taltezo.Services.Configuration.Configlib
 
         public override int GetHashCode()
         {
-            // ToInt32 throws OverflowException for handles outside the 32-bit range.
-            return _unmanagedHandle.ToInt32();
+            // IntPtr.GetHashCode works for handles of any size.
+            return _unmanagedHandle.GetHashCode();
         }
     }
     #endregion
