@@ -166,8 +166,8 @@ namespace Taltezo.Services.Configuration.Configlib
 
         public override int GetHashCode()
         {
-            // ToInt32 throws OverflowException on 64-bit handles above the 32-bit range.
-            return _unmanagedHandle.ToInt32();
+            // Hashes the full handle value, so 64-bit handles above the 32-bit range work too.
+            return _unmanagedHandle.GetHashCode();
         }
     }
 }
