@@ -66,6 +66,7 @@ namespace Taltezo.Services.Configuration
             }
 
             this.ApplicationName = applicationName;
+            this.ConfigurationType = configurationType;
 
             // ReturnDefaultOnException is static, so every new instance resets it to false for all
             // instances.
