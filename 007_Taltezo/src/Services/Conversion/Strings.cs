@@ -101,9 +101,9 @@ namespace Taltezo.Services.Conversion {
                 }
             }
 
-            // All three parts must be ahead of the reference, so e.g. ref 10:30:00 with "11:20:05"
-            // stays on the same day.
-            if (h >= retVal.Hour && m >= retVal.Minute && s > retVal.Second)
+            // A time equal to or later than the reference time of day is taken as yesterday, so e.g.
+            // ref 10:30:00 with "11:20:05" moves back one day.
+            if (h * 3600L + m * 60L + s >= retVal.Hour * 3600L + retVal.Minute * 60L + retVal.Second)
                 retVal = retVal.AddDays(-1.0);
 
             // Each unit is zeroed then re-added, so milliseconds and date kind are kept.
@@ -163,8 +163,8 @@ namespace Taltezo.Services.Conversion {
                 }
             }
 
-            if (h >= retVal.Hour && m >= retVal.Minute && s > retVal.Second)
-                retVal.AddDays(-1.0);
+            if (h * 3600L + m * 60L + s > retVal.Hour * 3600L + retVal.Minute * 60L + retVal.Second)
+                retVal = retVal.AddDays(-1.0);
 
             retVal = retVal.AddHours(-retVal.Hour);
             retVal = retVal.AddHours(h);
