@@ -443,7 +443,7 @@ namespace Taltezo.Services.Conversion
      	{
         	if (Double.IsNaN(pressure_pascal)) 
                 return Double.NaN;
-			return pressure_pascal*1e-3;
+			return pressure_pascal*1e-2;
      	}
 
      	/// <summary>
