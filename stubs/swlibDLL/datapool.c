@@ -8,7 +8,7 @@
  * one event queue per pool, under a process-shared mutex. PutData stores a block and queues an
  * event for every matching subscription; ProcessEvents delivers the caller's events to the
  * registered callback. All pools are local, so their source (IP) id is 0. Records written by
- * GetSources (32 bytes) and GetPools (76 bytes) follow the offsets DataPool.cs reads.
+ * GetSources (40 bytes) and GetPools (76 bytes) follow the offsets DataPool.cs reads.
  */
 #include <errno.h>
 #include <fcntl.h>
@@ -256,12 +256,12 @@ SWLIB_API BOOL32 GetSources(uint32_t *length, uint8_t *info)
     lock();
     for (i = 0; i < MAXBLOCKS && n < *length; i++) {
         Block *b = &shm->blocks[i];
-        uint8_t *r = info + 32 * n;
+        uint8_t *r = info + 40 * n;
         uint32_t zero = 0;
         double age;
         if (!b->used) continue;
         age = t - b->changed;
-        memset(r, 0, 32);
+        memset(r, 0, 40);
         memcpy(r, &b->sender, 2);
         memcpy(r + 4, &zero, 4);
         memcpy(r + 8, &b->structure, 4);

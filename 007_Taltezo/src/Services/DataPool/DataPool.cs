@@ -335,11 +335,11 @@ namespace Taltezo.Services.DataPool
 		private DataPool()
 		{
 			string currentDir = System.Environment.CurrentDirectory;
-			DLLFILE_PATH = System.IO.Path.Combine(currentDir, DLLFILE);
+			DLLFILE_PATH = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, DLLFILE);
 			// Every native call is guarded by this flag so a missing library yields false, zero or
 			// empty results instead of a load failure. HasSubscribers, IsSubscribingTo,
 			// PoolVersion, EnableNetwork, SkipCleanup and HasNetwork are not guarded.
-			validDatapoolDll = System.IO.File.Exists(DLLFILE_PATH);
+			validDatapoolDll = System.IO.File.Exists(DLLFILE_PATH) || System.IO.File.Exists(System.IO.Path.Combine(currentDir, DLLFILE));
 			_dataCb = new DataCallbackDelegate(this.DataCallback);
 			// Registration calls into the native library without the guard, so constructing the
 			// singleton still needs the library to be loadable.
@@ -499,7 +499,8 @@ namespace Taltezo.Services.DataPool
 				return false;
 
 			// The error file goes next to the executing assembly, while the library itself is
-			// looked up in the current working directory; these can differ.
+			// looked up in the application base directory and the current working directory;
+			// these can differ.
 			string currentDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
 			// The value 3 is passed as the multicast time-to-live.
@@ -583,7 +584,7 @@ namespace Taltezo.Services.DataPool
 			if (GetSources(ref counter, buffer)) 
 			{
 				// Each source record is 40 bytes: 16-bit sender padded to 4, source 4, structure
-				// 4, 16-bit instance padded to 4, age 8, and 8 trailing bytes that are skipped.
+				// 4, 16-bit instance padded to 4, age 8, and 16 trailing bytes that are skipped.
 				SourceInfo[] oSrcInfoArr = new SourceInfo[counter];
 				int idx = 0;
 				for (int i = 0; i < oSrcInfoArr.Length; i++) 
@@ -600,7 +601,7 @@ namespace Taltezo.Services.DataPool
 					idx += 8;
 					// Read only to keep idx moving in step with the 40-byte record stride.
 					System.Int64 unused = BitConverter.ToInt64(buffer, idx);
-					idx += 8;
+					idx += 16;
 				}
 				return oSrcInfoArr;
 			}
