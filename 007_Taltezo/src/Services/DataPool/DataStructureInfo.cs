@@ -103,9 +103,8 @@ namespace Taltezo.Services.DataPool
 
 
         /// <summary>
-        /// Equality uses only structure and instance, while GetHashCode also mixes in timeout and
-        /// time tag, so equal objects can hash differently; keys must not rely on the hash while
-        /// those fields change.
+        /// Equality and GetHashCode use only structure and instance; keys must not rely on the
+        /// hash while those fields change.
         /// </summary>
         public override bool Equals(object obj) 
         {
@@ -121,8 +120,7 @@ namespace Taltezo.Services.DataPool
 
         public override int GetHashCode() 
         {
-            return structureid.GetHashCode() ^ instance.GetHashCode() ^
-                data_timeout.GetHashCode() ^ timetag.GetHashCode() ^ timeout.GetHashCode();
+            return structureid.GetHashCode() ^ instance.GetHashCode();
         }
     }
 }
