@@ -65,13 +65,14 @@ namespace Taltezo.Services.GeoLib.Calculations {
             double[] lat1lon1HgtA = { local1.Latitude, local1.Longitude, local1.Altitude };
             double[] lat2lon2HgtA = { local2.Latitude, local2.Longitude, local2.Altitude };
 
-            if(Geocalc.AzElDist(lat1lon1HgtA, lat2lon2HgtA, p, ref azim, ref elev, ref dist) == GeocalcResult.Success) {
+            GeocalcResult res = Geocalc.AzElDist(lat1lon1HgtA, lat2lon2HgtA, p, ref azim, ref elev, ref dist);
+            if(res == GeocalcResult.Success) {
                 // dist is now be the great circle distance, correct it with the elevation
                 elev = -1*dist*Math.Sin(elev);
             }
 
-            // Success is returned even when Geocalc fails; the outputs may then still be NaN.
-            return GeocalcResult.Success;
+            // The Geocalc result is returned; on failure the outputs may still be NaN.
+            return res;
         }
 
         public GeocalcResult MovePoint(Geog from, double azim, double elevation, double distance, out Geog to) {
