@@ -36,8 +36,8 @@ namespace Taltezo.Services.GeoLib {
         /// Gets an instance of the default ellipsoid.
         /// </summary>
         public static Ellipsoid DefaultEllipsoid {
-            // Resolved through the DEFAULT key, which is cached once; a later SetDefaultEllipsoid
-            // may not change the returned instance.
+            // Resolved through the DEFAULT key, which is cached until SetDefaultEllipsoid
+            // changes the default.
             get { return EllipsoidFactory.GetEllipsoid(EllipsoidType.DEFAULT); }
         }
 
@@ -46,7 +46,10 @@ namespace Taltezo.Services.GeoLib {
         /// </summary>
         /// <param name="t">The ellipsoid to be used as default.</param>
         public static bool SetDefaultEllipsoid(EllipsoidType t) {
-            return Geocalc.SetDefaultEllipsoid(t) == GeocalcResult.Success;
+            bool ok = Geocalc.SetDefaultEllipsoid(t) == GeocalcResult.Success;
+            if (ok && ellipsoids != null)
+                ellipsoids.Remove(EllipsoidType.DEFAULT);
+            return ok;
         }
 
     }
