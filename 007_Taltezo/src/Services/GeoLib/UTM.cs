@@ -25,7 +25,13 @@ namespace Taltezo.Services.GeoLib
 		/// All NaN, so IsValid is false until northing, easting and central meridian are all set.
 		/// </summary>
 		public UTM() : this(double.NaN, double.NaN, double.NaN, false, Taltezo.Services.Conversion.Position.UTMOptions){}
-		public UTM(UTM utm) : this(utm.Northing, utm.Easting, utm.CentralMeridian, utm.IsSouth, Taltezo.Services.Conversion.Position.UTMOptions){}
+		public UTM(UTM utm)
+		{
+			_northing = utm._northing;
+			_easting = utm._easting;
+			_cm = utm._cm;
+			IsSouth = utm.IsSouth;
+		}
 		public UTM(double north, double east, string zone) 
 			: this(north, east, zone, Taltezo.Services.Conversion.Position.UTMOptions)
 		{
