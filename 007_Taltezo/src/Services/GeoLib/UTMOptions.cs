@@ -47,8 +47,8 @@ namespace Taltezo.Services.GeoLib
             this.manual_zone = o.manual_zone;
             this.zone_offset = o.zone_offset;
             this.zone_mode = o.zone_mode;
-            // The lock is never copied; a copy always starts unlocked.
-            this.locked_cm = Double.NaN;
+            // The lock is copied along with the other settings.
+            this.locked_cm = o.locked_cm;
             this.ZoneSuffix = o.ZoneSuffix;
         }
         public bool FalseNorthing
