@@ -293,7 +293,7 @@ namespace Taltezo.Services.MRU
                         case DataType.FBYTE:
                             return (double)ByteValue;
                         case DataType.FI8:
-                            return (double)CharValue;
+                            return (double)(sbyte)_value[0];
                         case DataType.FI16:
                             return (double)Int16Value;
                         case DataType.FWORD:
