@@ -3,8 +3,8 @@ using System;
 namespace Taltezo.Services.Network
 {
 	/// <summary>
-	/// Has the Flags attribute. None and Read share the value 0, so Read cannot be tested as a
-	/// separate bit.
+	/// Has the Flags attribute. Read, Write and Execute each occupy a separate bit, so each can
+	/// be tested on its own.
 	/// </summary>
 	[Flags]
 	public enum FtpFileAccess
@@ -16,7 +16,7 @@ namespace Taltezo.Services.Network
 		/// <summary>
 		/// The specified file can be read.
 		/// </summary>
-		Read = 0,
+		Read = 4,
 		/// <summary>
 		/// The specified file can be written to.
 		/// </summary>
