@@ -89,7 +89,7 @@ namespace Taltezo.Services.Network {
 		public static bool IsMCGlobal(IPAddress address) {
 			if(address != null) {
 				Byte[] values = address.GetAddressBytes();
-				return values[0] >= 224 && values[0] < 239 && values[2] > 0;
+				return values[0] >= 224 && values[0] < 239 && !(values[0] == 224 && values[1] == 0 && values[2] == 0);
 			}
 			return false;
 		}
