@@ -64,9 +64,9 @@ namespace Taltezo.Services.Nmea {
       public ModeIndicator Mode {
          // The mode field exists only when the count is 8; otherwise Autonomous is assumed.
          get { if(_nmea.FieldCount == 8) return (ModeIndicator)Convert.ToChar(_nmea[7]); return ModeIndicator.Autonomous; }
-         // The status is derived from Mode as read back after the write, so a stored Estimated
-         // mode marks it valid.
-         set { if(_nmea.FieldCount == 8) { _nmea[7] = Convert.ToChar(value).ToString(); _nmea[6] = Convert.ToChar((Mode == ModeIndicator.Estimated ? Status.Valid : Status.Invalid)).ToString(); } else _nmea[6] = "A"; }
+         // The status is derived from the written mode, so only Autonomous and Differential
+         // mark it valid.
+         set { if(_nmea.FieldCount == 8) _nmea[7] = Convert.ToChar(value).ToString(); _nmea[6] = Convert.ToChar(((value == ModeIndicator.Autonomous || value == ModeIndicator.Differential) ? Status.Valid : Status.Invalid)).ToString(); }
       }
 
 	   public string Sentence { get { return _nmea.Sentence; } }
