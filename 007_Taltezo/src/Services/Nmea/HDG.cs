@@ -52,13 +52,13 @@ namespace Taltezo.Services.Nmea
         {
             get
             {
-                // Deviation is applied with the sign of the shown code (East subtracted), then
-                // variation (East added); e.g. 100 with 2 E deviation and 5 W variation gives 93.
+                // Deviation is applied first (East added), then variation (East added);
+                // e.g. 100 with 2 E deviation and 5 W variation gives 97.
                 double deg = MagneticSensorHeading;
                 switch(MagneticDeviationLongitude)
                 {
-                    case Longitude.East: deg -= MagneticDeviation; break;
-                    case Longitude.West: deg += MagneticDeviation; break;
+                    case Longitude.East: deg += MagneticDeviation; break;
+                    case Longitude.West: deg -= MagneticDeviation; break;
                 }
                 // With an unknown direction the corresponding correction is skipped; a NaN heading
                 // stays NaN.
@@ -82,8 +82,8 @@ namespace Taltezo.Services.Nmea
                 double deg = MagneticSensorHeading;
                 switch (MagneticDeviationLongitude)
                 {
-                    case Longitude.East: deg -= MagneticDeviation; break;
-                    case Longitude.West: deg += MagneticDeviation; break;
+                    case Longitude.East: deg += MagneticDeviation; break;
+                    case Longitude.West: deg -= MagneticDeviation; break;
                 }
                 return deg;
             }
