@@ -27,7 +27,7 @@ namespace Taltezo.Services.Nmea
         public event EventHandler StatusChanged;
         /// <summary>
         /// The data timeout counts consecutive empty TCP polls against MAX_TIME * 1000, which is
-        /// 15000 polls of 100 microseconds each.
+        /// 15000 polls of 1 millisecond each.
         /// </summary>
         const int MAX_TIME = 15; // Seconds
         public event EventHandler IpFilterChanged;
@@ -522,7 +522,7 @@ namespace Taltezo.Services.Nmea
                         // then we read 0, but poll fails together with SelectMode.SelectRead
                         // until it timeouts (several minutes)
                         // *****************************************
-                        if (server.Poll(100, SelectMode.SelectRead))
+                        if (server.Poll(1000, SelectMode.SelectRead))
                         {
                             delay_count = 0;
 
