@@ -33,7 +33,7 @@ namespace Taltezo.Services.Nmea
 		/// A fixed mask; it is not derived from the members above it. Update it by hand whenever a
 		/// new bit is added.
 		/// </summary>
-		ALL			= 0x0007FFEF
+		ALL			= 0x0007FFFF
 	}
 
 	/// <summary>
