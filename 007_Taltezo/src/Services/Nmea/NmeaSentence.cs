@@ -82,7 +82,7 @@ namespace Taltezo.Services.Nmea {
         /// </summary>
         public static NmeaSentence Parse(string s) {
             if (IsValidFormat(s))
-                return new NmeaSentence(s);
+                return new NmeaSentence(s, treatment);
             else
                 return null;
         }
@@ -405,6 +405,11 @@ namespace Taltezo.Services.Nmea {
                     throw new ArgumentException("The argument contains an invalid character - \",\"", "NMEA sentence separator");
 
                 l = FieldLength(n);
+                // Field zero's length counts the start character, which stays in place.
+                if (n == 0) {
+                    s = 1;
+                    --l;
+                }
                 if (l > 0)
                     this.sentence = this.sentence.Remove(s, l);
                 this.sentence = this.sentence.Insert(s, val);
@@ -503,7 +508,7 @@ namespace Taltezo.Services.Nmea {
 
             switch (tr) {
                 case NMEATreatment.RequireOK:
-                    if (IsValidFormat(txt)) {
+                    if (IsValidFormat(txt, NMEATreatment.None)) {
                         // Keeps only the first sentence plus its CR LF; anything after it is
                         // ignored.
                         i = txt.IndexOf(NmeaSentence.TERMINATOR, 0) + NmeaSentence.TERMINATOR.Length;
@@ -687,6 +692,8 @@ namespace Taltezo.Services.Nmea {
         protected void TerminateSentence(bool addChecksum) {
             string rv;
 
+            if (!this.sentence.EndsWith(TERMINATOR))
+                this.sentence += TERMINATOR;
             // rv has length 3 only when a two-digit checksum was computed.
             if (addChecksum || HasChecksum(this.sentence))
                 rv = "*" + NmeaSentence.CalcCheckSum(this.sentence);
