@@ -11,6 +11,7 @@ namespace Taltezo.Services.SBL
         private uint _timeout = 1000;
         private uint _seqNo;
         private UdpClient _udp = new UdpClient();
+        private readonly object _sync = new object();
         private IPEndPoint _serverAddr;
         private SBLLibStructs.SBLSrvReturnCode _errorCode;
 
@@ -155,8 +156,11 @@ namespace Taltezo.Services.SBL
 			{				
 				Message resp;
 				SendReceive(cmd, out resp, _timeout);
-				// If the server answers with another reply type, this cast throws
-				// InvalidCastException, which is not caught here.
+				// Any other reply type is refused before the cast.
+				if (resp.header.actionId != SBLLibStructs.SBLActionId.SBL_OpenReadResp)
+				{
+					throw new SBLException(SBLLibStructs.SBLSrvReturnCode.SBL_SRV_CALL_ERROR);
+				}
 				respAction = (SBLLibStructs.SBLSrvMsgOpenReadResp)resp.action;
 				respAction = ((SBLLibStructs.SBLSrvMsgOpenReadResp)resp.action);
 			}
@@ -210,7 +214,7 @@ namespace Taltezo.Services.SBL
 				// Checked here because SendReceive accepts any known reply type.
 				if (resp.header.actionId != SBLLibStructs.SBLActionId.SBL_ReadResp)
 				{
-					throw new System.IO.IOException();
+					throw new SBLException(SBLLibStructs.SBLSrvReturnCode.SBL_SRV_CALL_ERROR);
 				}
 				
 				respAction = ((SBLLibStructs.SBLSrvMsgReadResp)resp.action);
@@ -239,7 +243,7 @@ namespace Taltezo.Services.SBL
 			
 				if (resp.header.actionId != SBLLibStructs.SBLActionId.SBL_StatusResp)
 				{
-					throw new System.IO.IOException();
+					throw new SBLException(SBLLibStructs.SBLSrvReturnCode.SBL_SRV_CALL_ERROR);
 				}
 				
 				respAction = ((SBLLibStructs.SBLSrvMsgStatusResp)resp.action);				
@@ -266,7 +270,7 @@ namespace Taltezo.Services.SBL
 			
 				if (resp.header.actionId != SBLLibStructs.SBLActionId.SBL_SetGpsTimeResp)
 				{
-					throw new System.IO.IOException();
+					throw new SBLException(SBLLibStructs.SBLSrvReturnCode.SBL_SRV_CALL_ERROR);
 				}				
 			}
 			catch (SBLException ex)
@@ -300,6 +304,8 @@ namespace Taltezo.Services.SBL
 
 		private void SendReceive(Message cmd, out Message resp, uint timeoutMS)
 		{			
+			lock(_sync)
+			{
 			h = RawSerialize(cmd.header);
 			a = RawSerialize(cmd.action);
 
@@ -331,7 +337,7 @@ namespace Taltezo.Services.SBL
 
 			// One UdpClient serves every call; the lock keeps one send paired with its own reply
 			// when calls come from several threads.
-			lock(_udp)
+			lock(_sync)
 			{
 				try
 				{
@@ -348,6 +354,8 @@ namespace Taltezo.Services.SBL
 
 					if (!success)
 					{
+						_udp.Close();
+						_udp = new UdpClient();
 						throw new System.IO.IOException();
 					}
 
@@ -522,6 +530,7 @@ namespace Taltezo.Services.SBL
 			{
 				_errorCode = SBLLibStructs.SBLSrvReturnCode.SBL_SRV_READ_TIMEOUT;
 				throw new SBLException(_errorCode);
+			}
 			}
 		}		
 			
