@@ -12,8 +12,8 @@ namespace Taltezo.Services.Security
 	public static class MD5Utils
 	{
 		/// <summary>
-		/// One shared MD5 instance serves every call, so concurrent hashing from several threads
-		/// shares its state.
+		/// One shared MD5 instance serves every call; each hash is computed while holding a lock
+		/// on it.
 		/// </summary>
 		static readonly MD5 _md5;
 
@@ -130,7 +130,9 @@ namespace Taltezo.Services.Security
 			if (File.Exists(fi.FullName))
 			{
 				FileStream fs = fi.OpenRead();
-				byte[] hash = _md5.ComputeHash(fs);
+				byte[] hash;
+				lock (_md5)
+					hash = _md5.ComputeHash(fs);
 				fs.Close();
 				md5 = MD5HashToString(hash);
 			}
@@ -152,7 +154,9 @@ namespace Taltezo.Services.Security
 			// A null buffer throws here, while an empty one yields null.
 			if (buf.Length > 0)
 			{
-				byte[] hash = _md5.ComputeHash(buf);
+				byte[] hash;
+				lock (_md5)
+					hash = _md5.ComputeHash(buf);
 				md5 = MD5HashToString(hash);
 			}
 			return md5;
