@@ -96,7 +96,7 @@ namespace Taltezo.Services.Statistics
 				{
 					// Population variance as mean of squares minus square of mean: samples 2 and 4
 					// give 20/2 - 3² = 1.
-					return vartmp/count - Average*Average;
+					return Math.Max(0, vartmp/count - Average*Average);
 				}
 				else
 				{
