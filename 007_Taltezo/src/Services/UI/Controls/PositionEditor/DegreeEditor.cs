@@ -94,11 +94,12 @@ namespace Taltezo.UI.Controls.PositionEditor
 			get { return latitude;  }
 			set
 			{ 
+				double value_before = this.Degrees;
 				latitude = value;
-				// Assigning Degrees to itself reformats the fields. The getter runs after the flag
-				// has changed, so the cap and the hemisphere letter it checks belong to the new
+				// Writing the value back reformats the fields. The getter runs before the flag
+				// has changed, so the cap and the hemisphere letter it checks belong to the old
 				// mode.
-				this.Degrees = this.Degrees;
+				this.Degrees = value_before;
 			}
 		}
 
