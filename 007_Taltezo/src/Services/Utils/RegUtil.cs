@@ -453,19 +453,27 @@ namespace Taltezo.Services.Utils {
     /// </summary>
     public bool Start() {
 
+      Process proc = _proc;
       if (_proc == null) {
         _proc = new Process() {
           StartInfo = _psi, EnableRaisingEvents = true, SynchronizingObject = _synchObject
         };
         _proc.Exited += AppExited;
-        if (_proc.Start()) {
-          if (IsMainApp && !_proc.WaitForExit(10)) {
-            User32.BringWindowToTop(_proc.MainWindowHandle);
+        proc = _proc;
+        if (proc.Start()) {
+          if (IsMainApp && !proc.WaitForExit(10)) {
+            User32.BringWindowToTop(proc.MainWindowHandle);
           }
           State = MonitoredApplicationState.Running;
         }
       }
-      return !_proc.HasExited;
+      try {
+        return !proc.HasExited;
+      }
+      catch (InvalidOperationException) {
+        // The exit handler has already released the process, so it has ended.
+        return false;
+      }
     }
 
     public MonitoredApplicationState Check() {
@@ -536,13 +544,16 @@ namespace Taltezo.Services.Utils {
 
     public bool Stop(int timeout) {
 
+      Process proc = _proc;
+      if (proc == null)
+        return true;
       // Detached first, so the kill is not recorded as an exit state.
-      _proc.Exited -= AppExited;
-      _proc.Kill();
-      if (_proc.WaitForExit(timeout))
+      proc.Exited -= AppExited;
+      proc.Kill();
+      if (proc.WaitForExit(timeout))
         return true;
       else
-        return (_proc.HasExited);
+        return (proc.HasExited);
     }
 
     public ProcessStartInfo StartInfo { get { return _psi; } }
