@@ -69,7 +69,7 @@ namespace Taltezo.Services.Utils {
 		/// </summary>
 		public static CaldeviaVersion GetProductVersionFromFile(string vfn) {
 			if (!String.IsNullOrEmpty(vfn)) {
-				if (Path.GetExtension(vfn).IndexOf("dllexe") >= 0) {
+				if (Path.GetExtension(vfn).Equals(".dll", StringComparison.OrdinalIgnoreCase) || Path.GetExtension(vfn).Equals(".exe", StringComparison.OrdinalIgnoreCase)) {
 					return GetProductVersionFromExecutable(vfn);
 				} else {
 					CaldeviaVersion ret = new CaldeviaVersion();
