@@ -122,6 +122,7 @@ namespace Taltezo.Services.Utils
                 lock (_locker)
                 {
                     _data[key] = value;
+                    _expiration[key] = DateTime.UtcNow;
                 }
             }
         }
@@ -188,7 +189,7 @@ namespace Taltezo.Services.Utils
             Dictionary<TKey, TValue> d;
             lock (_locker)
             {
-                d = _data;
+                d = new Dictionary<TKey, TValue>(_data);
             }
 
             return d;
