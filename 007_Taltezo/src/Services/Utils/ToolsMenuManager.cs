@@ -391,11 +391,12 @@ namespace Taltezo.Services.Utils
                     if (exe.AppType == ToolsAppType.ExternalType || exe.AppType == ToolsAppType.ThirdPartyType)
                     {
                         // External and third-party tools are disabled when the file is not found.
-                        // The path is the startup directory plus a backslash plus the executable,
-                        // e.g. "C:\Tools" and "run.exe" give "C:\Tools\run.exe". With an empty
+                        // The path is the startup directory combined with the executable,
+                        // e.g. "C:\Tools" and "run.exe" give "C:\Tools\run.exe". An executable
+                        // given as a full path is checked as is. With an empty
                         // directory the executable name alone is checked, relative to the current
                         // directory. Internal tools are not checked.
-                        if (!File.Exists(exe.StartupDirectory + (exe.StartupDirectory.Length > 0 ? "\\" : "") + exe.Executable))
+                        if (!File.Exists(Path.Combine(exe.StartupDirectory, exe.Executable)))
                         {
                             item.Enabled = false;
                         }
