@@ -67,9 +67,16 @@ namespace Taltezo.Services.Win32
 			// A missing PagedPoolSize value reads as 0, which is below the minimum, so the 64 MB
 			// default is written through the setter.
 			uint th = GetFBWFThresholdFromPagedPoolSize();
-			if (th<FBWF_MIN_CACHE_THRESHOLD)
+			if (_available && th<FBWF_MIN_CACHE_THRESHOLD)
 			{
-				Threshold = FBWF_DEFAULT_CACHE_THRESHOLD;
+				try
+				{
+					Threshold = FBWF_DEFAULT_CACHE_THRESHOLD;
+				}
+				catch (Exception e)
+				{
+					Trace.WriteLine(e.Message);
+				}
 			}
 			// Without the DLLs, both states are forced to disabled.
 			if (!_available)
@@ -159,7 +166,8 @@ namespace Taltezo.Services.Win32
 						// 64.
 						int pagedpoolsize = (int)o;
 						// ::Programs\Public\FBWF\Release\fbwfdll.h
-						threshold = (uint)((pagedpoolsize/megabyte)-50);
+						if (pagedpoolsize/megabyte > 50)
+							threshold = (uint)((pagedpoolsize/megabyte)-50);
 					}
 				}
 			}
