@@ -385,8 +385,8 @@ namespace Taltezo.Services.i18n
 		{
 			UnitSystem retVal = UnitSystem.Unknown;
 			
-			// Matching ignores case, but the cable and fathom variants are not recognised and
-			// yield Unknown; a null candidate throws.
+			// Matching ignores case; unrecognised names yield Unknown and a null candidate
+			// throws.
 			if (candidate.ToLower().Equals("metric"))
 			{
 				retVal = UnitSystem.Metric;
@@ -415,6 +415,14 @@ namespace Taltezo.Services.i18n
 			{
 				retVal = UnitSystem.Nautical_ft;
 			}
+			else if (candidate.ToLower().Equals("nautical_cables"))
+			{
+				retVal = UnitSystem.Nautical_c;
+			}
+			else if (candidate.ToLower().Equals("nautical_fathoms"))
+			{
+				retVal = UnitSystem.Nautical_f;
+			}
 			return retVal;
 		}
 		
@@ -425,8 +433,8 @@ namespace Taltezo.Services.i18n
 		/// <returns>String representation of the unit system.</returns>
 		public static string UnitSystemToString(UnitSystem unitSystem)
 		{
-			// These names differ from what ParseUnitSystem accepts for Nautical_c and Nautical_f,
-			// so those two do not round trip.
+			// These names match what ParseUnitSystem accepts, so each listed system round
+			// trips.
 			string retVal = String.Empty;
 			
 			switch (unitSystem)
