@@ -265,6 +265,8 @@ namespace Taltezo.UI.Controls.AisFilters
 		public override void SetConfig(FilterSet filterset)
 		{
 			base.SetConfig (filterset);
+			ReadConfig(ref cog_max, txtCOGMax, null, "0.0");
+			ReadConfig(ref cog_min, txtCOGMin, null, "0.0");
 			foreach(FilterInfo info in filterset.Filters)
 			{
 				if (info.ID.Equals("cog"))
