@@ -258,8 +258,8 @@ namespace Taltezo.UI.Controls.AisFilters
 		/// <summary>
 		/// Parses the minimum box into minval. A minimum above a set maximum is flagged and left
 		/// unset: with max 100, typing 150 shows an error and sets minval to -1, so the maximum
-		/// check then sees no minimum. Only the edited box is rechecked, and an error on the other
-		/// box stays until that box changes.
+		/// check then sees no minimum. Editing a maximum also rechecks its minimum, while an error
+		/// on a maximum box stays until that box changes.
 		/// </summary>
 		private void ValidateMin(TextBox min, TextBox max, ref double minval, double maxval)
 		{
@@ -397,6 +397,7 @@ namespace Taltezo.UI.Controls.AisFilters
 		private void txtWidthMax_TextChanged(object sender, System.EventArgs e)
 		{
 			ValidateMax(txtWidthMin, txtWidthMax, min_width, ref max_width);
+			ValidateMin(txtWidthMin, txtWidthMax, ref min_width, max_width);
 		}
 
 		private void txtLengthMin_TextChanged(object sender, System.EventArgs e)
@@ -407,6 +408,7 @@ namespace Taltezo.UI.Controls.AisFilters
 		private void txtLengthMax_TextChanged(object sender, System.EventArgs e)
 		{
 			ValidateMax(txtLengthMin, txtLengthMax, min_length, ref max_length);
+			ValidateMin(txtLengthMin, txtLengthMax, ref min_length, max_length);
 		}
 
 		private void txtDraughtMin_TextChanged(object sender, System.EventArgs e)
@@ -417,6 +419,7 @@ namespace Taltezo.UI.Controls.AisFilters
 		private void txtDraughtMax_TextChanged(object sender, System.EventArgs e)
 		{
 			ValidateMax(txtDraughtMin, txtDraughtMax, min_draught, ref max_draught);
+			ValidateMin(txtDraughtMin, txtDraughtMax, ref min_draught, max_draught);
 		}
 
 	}
