@@ -147,7 +147,7 @@ namespace Taltezo.UI.Controls.AisFilters
 							h = new Hashtable();
 							
 						foreach (string key in newP.Keys)
-							h.Add(key, newP[key]);
+							h[key] = newP[key];
 
 						item.Configuration = h;
 						item.Filter.SetConfiguration(h);
@@ -166,7 +166,7 @@ namespace Taltezo.UI.Controls.AisFilters
 					Controls.Remove(f);
 
 				// Cleared first so AddNewFilter positions the new rows from the top. An empty
-				// array leaves no rows at all.
+				// array leaves one blank row.
 				filters.Clear();
 
 				foreach (FilterInfo fi in value)
@@ -175,6 +175,9 @@ namespace Taltezo.UI.Controls.AisFilters
 					fbi.FilterID = fi.ID;
 					fbi.SetUserParameters(fi.Configuration as Hashtable);
 				}
+
+				if (filters.Count == 0)
+					AddNewFilter();
 			}
 		}
 	}
