@@ -241,8 +241,9 @@ namespace Taltezo.UI.Controls.AisFilters
 			
 				// Each control writes its own settings into a fresh set. Hashtable enumeration
 				// order is unspecified.
-				foreach (FilterControl f in filtercontrols.Values)
-					f.GetConfig(fc);
+				if (filtercontrols != null)
+					foreach (FilterControl f in filtercontrols.Values)
+						f.GetConfig(fc);
 				
 				return fc;
 			}
@@ -258,7 +259,11 @@ namespace Taltezo.UI.Controls.AisFilters
 				
 				// remove all controls
 				foreach (FilterControl c in filtercontrols.Values)
+				{
 					pnlWorkspace.Controls.Remove(c);
+					if (menumappings != null && menumappings[c.GetType()] is MenuItem)
+						((MenuItem)menumappings[c.GetType()]).Enabled = true;
+				}
 				
 				filtercontrols.Clear ();
 
@@ -521,7 +526,7 @@ namespace Taltezo.UI.Controls.AisFilters
 		{
 			get 
 			{
-				return tbEditor.Visible;
+				return !tbEditor.Visible;
 			}
 			set
 			{
