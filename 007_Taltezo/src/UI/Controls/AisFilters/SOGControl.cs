@@ -231,6 +231,7 @@ namespace Taltezo.UI.Controls.AisFilters
         private void txtSOGMax_TextChanged(object sender, EventArgs e)
         {
             ValidateMax(txtSOGMin, txtSOGMax, sog_min, ref sog_max);
+            ValidateMin(txtSOGMin, txtSOGMax, ref sog_min, sog_max);
         }
 
         public override void GetConfig(Taltezo.Services.Ais.Filtering.FilterSet filterset)
@@ -280,6 +281,7 @@ namespace Taltezo.UI.Controls.AisFilters
                 {
                     // Setting each box's Text raises TextChanged, so each bound is re-validated
                     // against the other's current value and can be reset to -1.
+                    sog_min = -1;
                     ReadConfig(ref sog_max, txtSOGMax, info.Filter.Configuration["maxsog"] as string, "0.0");
                     ReadConfig(ref sog_min, txtSOGMin, info.Filter.Configuration["minsog"] as string, "0.0");
                     break;
