@@ -414,6 +414,7 @@ namespace Taltezo.UI.Controls.AisFilters
 				{
 					// Each max is read before its min, so the min is validated against the newly
 					// loaded max.
+					sog_min = cog_min = hdg_min = -1;
 					ReadConfig(ref sog_max, txtSOGMax, fi.Filter.Configuration["maxsog"] as string, "0.0");
 					ReadConfig(ref sog_min, txtSOGMin, fi.Filter.Configuration["minsog"] as string, "0.0");
 					
