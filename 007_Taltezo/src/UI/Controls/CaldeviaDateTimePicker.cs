@@ -86,6 +86,7 @@ namespace Taltezo.UI.Controls
             InitializeTimeSelector();
             // Set only after both label arrays exist, because CalculateLayout indexes them.
             _viewInitialized = true;
+            CalculateLayout();
             DisplayMonth(_selectedDateTime);
             UpdateTimeLabelsEnableState(_selectedDateTime);
             SetSelectedDateTimeIndicators(_selectedDateTime);
@@ -471,8 +472,8 @@ namespace Taltezo.UI.Controls
                 // Seconds are dropped so the stored value matches what the labels can show and
                 // what clicks produce.
                 SetSelectedDateTime(TruncateDateTime(value, DateTimeUnit.Minute));
-                _displayedMonth = _selectedDateTime;
                 CheckSelectedDateTime();
+                _displayedMonth = _selectedDateTime;
                 DisplayMonth(_selectedDateTime);
                 UpdateTimeLabelsEnableState(_selectedDateTime);
                 SetSelectedDateTimeIndicators(_selectedDateTime);
@@ -490,6 +491,7 @@ namespace Taltezo.UI.Controls
                 // refreshed.
                 _minDateTime = TruncateDateTime(value, DateTimeUnit.Minute);
                 CheckSelectedDateTime();
+                _displayedMonth = _selectedDateTime;
                 DisplayMonth(_selectedDateTime);
                 UpdateTimeLabelsEnableState(_selectedDateTime);
                 SetSelectedDateTimeIndicators(_selectedDateTime);
@@ -505,6 +507,7 @@ namespace Taltezo.UI.Controls
                 // Same steps as MinDateTime.
                 _maxDateTime = TruncateDateTime(value, DateTimeUnit.Minute);
                 CheckSelectedDateTime();
+                _displayedMonth = _selectedDateTime;
                 DisplayMonth(_selectedDateTime);
                 UpdateTimeLabelsEnableState(_selectedDateTime);
                 SetSelectedDateTimeIndicators(_selectedDateTime);
@@ -597,6 +600,7 @@ namespace Taltezo.UI.Controls
 
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             CalculateLayout();
         }
 
@@ -814,10 +818,10 @@ namespace Taltezo.UI.Controls
             }
             if (day.Equals(maxDt))
             {
-                _minutes[0].Enabled = _maxDateTime.Minute > 0 ? true : false;
-                _minutes[1].Enabled = _maxDateTime.Minute > 15 ? true : false;
-                _minutes[2].Enabled = _maxDateTime.Minute > 30 ? true : false;
-                _minutes[3].Enabled = _maxDateTime.Minute > 45 ? true : false;
+                _minutes[0].Enabled = _maxDateTime.Minute >= 0 ? true : false;
+                _minutes[1].Enabled = _maxDateTime.Minute >= 15 ? true : false;
+                _minutes[2].Enabled = _maxDateTime.Minute >= 30 ? true : false;
+                _minutes[3].Enabled = _maxDateTime.Minute >= 45 ? true : false;
             }
         }
 
