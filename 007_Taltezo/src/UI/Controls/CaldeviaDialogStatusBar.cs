@@ -30,6 +30,9 @@ namespace Taltezo.UI.Controls
 		const int WH_MOUSE = 7;
 		const int WM_LBUTTONUP = 0x0202;
 
+		[DllImport("kernel32.dll")]
+		private static extern int GetCurrentThreadId();
+
 		/// <summary>
 		/// Initializes a new instance of the CaldeviaDialogStatusBar 
 		/// </summary>
@@ -115,10 +118,10 @@ namespace Taltezo.UI.Controls
 			if (hHook == 0)
 			{
 				this.MouseHookProcedure = new User32.HookProc(this.MouseHookProc);
-				IntPtr hMod = Marshal.GetHINSTANCE(Assembly.GetExecutingAssembly().GetModules()[0]);
-				// This is a WH_MOUSE hook on all threads. Every mouse move during the drag comes
+				IntPtr hMod = IntPtr.Zero;
+				// This is a WH_MOUSE hook on the UI thread. Every mouse move during the drag comes
 				// here until the left button is released.
-				hHook = User32.SetWindowsHookEx(WH_MOUSE, this.MouseHookProcedure, hMod, 0);
+				hHook = User32.SetWindowsHookEx(WH_MOUSE, this.MouseHookProcedure, hMod, GetCurrentThreadId());
 				if (hHook == 0)
 				{
 					CaldeviaMessageBox.Show("SetWindowsHookEx Failed", "Dialog status bar", MessageButtons.OK, MessageIcons.Warning);
