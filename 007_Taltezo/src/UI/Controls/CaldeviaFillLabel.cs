@@ -202,6 +202,8 @@ namespace Taltezo.UI.Controls
 				// fits Width or the size reaches 0. Height 26 at ratio 1.3 starts at 18 px. Each
 				// attempt disposes the previous font.
 				fontsize = ((float)Height)/ratio *0.9F;				
+				// A zero or negative height leaves the previous font in place.
+				if (fontsize <= 0) return;
 				var size = SizeF.Empty;
 				do
 	            {
