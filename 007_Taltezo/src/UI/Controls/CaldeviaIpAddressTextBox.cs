@@ -175,7 +175,7 @@ namespace Taltezo.UI.Controls
 			base.OnLeave (e);
 			// The value is written back through Text so that gaps in each octet close up: "1 2.3"
 			// is re-laid as "12 .3".
-			base.Text = this.Text;
+			this.Text = this.Text;
 		}
 
 		protected override void OnTextChanged(System.EventArgs e)
