@@ -234,7 +234,10 @@ public CaldeviaFontTypes FontType
 			// never null here.
 			base.Dispose(disposing);
 			if (disposing)
-				backgroundBrush.Dispose();		
+			{
+				CaldeviaColours.SystemColoursChanged -= new EventHandler(OnSystemColoursChanged);
+				backgroundBrush.Dispose();
+			}
 		}
 	}
 }
