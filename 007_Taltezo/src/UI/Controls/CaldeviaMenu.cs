@@ -305,11 +305,11 @@ namespace Taltezo.UI.Controls
 			// Translate client coordinate to screen ccordinate
 			int location = startCoordinate;
 			// The start offset is converted to screen coordinates so it can be compared with the
-			// working area height.
+			// bottom of the working area.
 			location = PointToScreen(new Point(0, location)).Y;
 
 			// Get the working area of the current client.
-			int horisontalWorkArea = Screen.GetWorkingArea(this).Height;
+			int horisontalWorkArea = Screen.GetWorkingArea(this).Bottom;
 			int count = 0;
 
 			// Traverse each item and calculate maximum menuitems that will be displayed when menu is shown.
@@ -1045,14 +1045,28 @@ namespace Taltezo.UI.Controls
 				case Keys.Left:
 					if (SelectedMenuItem != null)
 					{
-						if (SelectedMenuItem.HasChildItems == true)
+						if (SelectedMenuItem.HasChildItems == true && SelectedMenuItem.Enabled == true)
 						{
 							showSubMenu = true;
 						}
 					}
 					break;
 				case Keys.Return:
-					RaiseClickEvent(SelectedMenuItem);
+					if (SelectedMenuItem != null && SelectedMenuItem.Enabled == true)
+					{
+						if (SelectedMenuItem.Scroller != ScrollStyle.NoScroll)
+						{
+							ScrollMenu(SelectedMenuItem.Scroller);
+						}
+						else if (SelectedMenuItem.HasChildItems)
+						{
+							showSubMenu = true;
+						}
+						else
+						{
+							RaiseClickEvent(SelectedMenuItem);
+						}
+					}
 					break;
 			}
 
