@@ -339,7 +339,7 @@ namespace Taltezo.UI.Controls
             get { return _timeGraph.YMin; }
             set {
                 _timeGraph.YMin = value;
-                _sliderValueMin.Text = value.ToString();
+                _sliderValueMin.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 // The new limit can change the slider label's width, so the layout and possibly
                 // the left margin are recomputed.
                 UpdateSize();
@@ -353,7 +353,7 @@ namespace Taltezo.UI.Controls
             get { return _timeGraph.YMax; }
             set {
                 _timeGraph.YMax = value;
-                _sliderValueMax.Text = value.ToString();
+                _sliderValueMax.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 // The new limit can change the slider label's width, so the layout and possibly
                 // the left margin are recomputed.
                 UpdateSize();
@@ -694,8 +694,14 @@ namespace Taltezo.UI.Controls
                         // to follow the buffer. TimeWindowChanged is still raised, and it reports
                         // ProgramGenerated because the user is not dragging here.
                         _suppressGraphUpdate = true;
-                        _valueScrollBar.SetValueMinAndMax(newValueMin, newValueMax);
-                        _suppressGraphUpdate = false;
+                        try
+                        {
+                            _valueScrollBar.SetValueMinAndMax(newValueMin, newValueMax);
+                        }
+                        finally
+                        {
+                            _suppressGraphUpdate = false;
+                        }
                     }
                     catch (Exception)
                     {
