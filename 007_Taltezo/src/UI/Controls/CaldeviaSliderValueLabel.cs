@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using System.Globalization;
 
 using Taltezo.Services.i18n;
 
@@ -62,7 +63,7 @@ namespace Taltezo.UI.Controls
 			{
 				double val = 0;
 
-				if (double.TryParse(value, out val))
+				if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
 					base.Text = ENFormat.DoubleToString(val, CheckValueFormat());
 				else
 				{
@@ -179,7 +180,10 @@ namespace Taltezo.UI.Controls
 			}
 
 			if (e.KeyCode == Keys.Escape)
+			{
+				caldeviaTextBox.Text = Text;
 				caldeviaTextBox.Visible = false;	
+			}
 		}
 
 		private void caldeviaTextBox_KeyPress(object sender, KeyPressEventArgs e)
@@ -277,7 +281,7 @@ namespace Taltezo.UI.Controls
 				_value = (_currentValue + incVal*_sliderIncrement);
 
 				BringToFront();
-				Text = _value.ToString(CheckValueFormat());
+				Text = ENFormat.DoubleToString(_value, CheckValueFormat());
 				// This is raised on every move while dragging, even when the value is unchanged.
 				InvokeTextChangedHandler();
 			}
