@@ -471,7 +471,7 @@ namespace Taltezo.UI.Controls
         // Thumbs narrower than 5 px are widened to 5 px so they stay visible.
         if (Math.Abs(pointMax - pointMin) < 5)
         {
-          if ((_valueMin - _minimum) < (_valueMax - _maximum))
+          if ((_valueMin - _minimum) < (_maximum - _valueMax))
           {
             pointMax = pointMin + 5;
           }
@@ -555,7 +555,7 @@ namespace Taltezo.UI.Controls
 
         if (Math.Abs(pointMax - pointMin) < 5)
         {
-          if ((_valueMin - _minimum) < (_valueMax - _maximum))
+          if ((_valueMin - _minimum) < (_maximum - _valueMax))
           {
             pointMax = pointMin + 5;
           }
@@ -708,6 +708,11 @@ namespace Taltezo.UI.Controls
       if (_valueMax == _maximum && incValue > 0)
       {
         return;
+      }
+      // A positive shift stops with the end at Maximum.
+      if (_valueMax + incValue > _maximum)
+      {
+        incValue = _maximum - _valueMax;
       }
       SetValueMin(valueMinOld + incValue);
       SetValueMax(valueMaxOld + incValue);
