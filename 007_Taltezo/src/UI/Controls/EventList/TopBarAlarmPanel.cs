@@ -255,6 +255,7 @@ namespace Taltezo.UI.Controls.EventList
                 dirty = true;
             }
             // The total may exceed ten. The difference feeds the "not displayed" indicator.
+            dirty |= unacked_alarms != list.Count;
             unacked_alarms = list.Count;
             topbar_alarms = Math.Min(ExpandedSize, unacked_alarms);
             if (dirty)
