@@ -97,11 +97,11 @@ namespace Taltezo.UI.Controls.MenuPanel
                 maxTopButtons = (menuManager.MenuCount / 2) + 1;
             }
 
-            int topButtonWidth = parentSize.Width / maxTopButtons;
-            // When MenuCount is 1 or 0 the bottom row count is zero and this division throws.
+            int topButtonWidth = parentSize.Width / Math.Max(maxTopButtons, 1);
+            // When MenuCount is 1 or 0 the bottom row count is zero, so a single slot is used instead.
             // Widths use integer division, so leftover pixels stay empty at the right edge: inner
             // width 98 over 3 buttons gives 32 each, leaving 2.
-            int bottomButtonWidth = parentSize.Width / (menuManager.MenuCount - maxTopButtons);
+            int bottomButtonWidth = parentSize.Width / Math.Max(menuManager.MenuCount - maxTopButtons, 1);
             int currentHeight = PADDING;
             // Only visible buttons advance the count, so hidden buttons take no slot; the row
             // split still comes from MenuCount, not from the number of visible buttons.
