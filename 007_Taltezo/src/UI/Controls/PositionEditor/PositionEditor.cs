@@ -979,9 +979,9 @@ namespace Taltezo.UI.Controls.PositionEditor
                     }
                     break;
                 case PositionFormat.UTM:
-                    // UTMZone parses the zone text. Values above 60 are rejected here, and the
-                    // branch below rejects negative zones by returning null.
-                    if (txtNorthDeg.IsValid && txtEastDeg.IsValid && UTMZone <= 60)
+                    // UTMZone parses the zone text. Zero (unreadable text), negative zones and
+                    // values above 60 are rejected here.
+                    if (txtNorthDeg.IsValid && txtEastDeg.IsValid && UTMZone > 0 && UTMZone <= 60)
                     {
                         double north = txtNorthDeg.Value;
                         double east = txtEastDeg.Value;
