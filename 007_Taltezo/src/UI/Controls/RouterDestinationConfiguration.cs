@@ -272,7 +272,7 @@ namespace Taltezo.UI.Controls
 				// This function will delete a output from the registry
 
 				outputs = OpenConfigKey( RegKeyName );
-				output  = outputs.OpenSubKey( name );
+				output  = outputs.OpenSubKey( name, true );
 				
 				// Settings are removed one level deep. The first error ends the delete silently,
 				// so a missing output deletes nothing.
