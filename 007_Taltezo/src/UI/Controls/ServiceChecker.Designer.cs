@@ -49,6 +49,8 @@ namespace Taltezo.UI.Controls
 			{
 				if (components != null) 
 					components.Dispose();
+				if (timer != null)
+					timer.Dispose();
 				if (sc != null) 
 					sc.Close();
 			}
