@@ -39,6 +39,7 @@ namespace Taltezo.UI.Controls
             // gives a 200x30 label.
             sysname.Size = new Size( ClientRectangle.Width, ClientRectangle.Height / 2 );
             sysname.TextAlign = ContentAlignment.MiddleCenter;
+            base.OnResize(eventargs);
         }
 
 #region Properties
