@@ -169,6 +169,7 @@ namespace Taltezo.UI.Controls
 				time.Size = new Size(ClientRectangle.Width - 6, ClientRectangle.Height - 24);				
 				time.TextAlign = ContentAlignment.MiddleCenter;
 			}
+			base.OnResize(eventargs);
 		}
 		protected override void Dispose(bool disposing)
 		{
