@@ -25,8 +25,8 @@ namespace Taltezo.UI.Drawing
             Boolean drawCOG = true;
             if (Single.IsNaN(this.Heading))
             {
-                // With no heading, the course (or 0) is stored into Heading. Later paints then see
-                // a known heading and draw the heading line.
+                // With no heading, the course (or 0) stands in for Heading while this paint runs.
+                // Heading is set back to unknown once the symbol is drawn.
                 this.Heading = Single.IsNaN(this.SpeedVectorAngle) ? 0 : this.SpeedVectorAngle;
                 drawCOG = false;
             }
@@ -57,6 +57,11 @@ namespace Taltezo.UI.Drawing
             if (drawLostIndicator && this.TargetLost)
             {
                 PaintLostTarget(g, pt);
+            }
+
+            if (!drawCOG)
+            {
+                this.Heading = Single.NaN;
             }
 
             m.Dispose();
