@@ -120,9 +120,9 @@ namespace Taltezo.UI.Drawing
                 if (value == null){
                     throw new ArgumentException("Brush for symbol cannot be null");
                 }
-                // The initial value is the shared Brushes.White, so the first replacement disposes
-                // a system brush.
-                if (value != b_symbol) {
+                // The initial value is the shared Brushes.White, which is a system brush and is
+                // not disposed.
+                if (value != b_symbol && b_symbol != Brushes.White) {
                     b_symbol.Dispose();
                 }
                 b_symbol = value; 
