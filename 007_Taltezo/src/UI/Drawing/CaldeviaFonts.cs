@@ -131,6 +131,11 @@ namespace Taltezo.UI.Drawing
         private static PrivateFontCollection m_pfc = new PrivateFontCollection();
 
         /// <summary>
+        /// Unmanaged copy of the font data, kept alive while the collection uses it
+        /// </summary>
+        private static IntPtr m_fontPtr = IntPtr.Zero;
+
+        /// <summary>
         /// Gets the embedded font with a regular style
         /// </summary>
         /// <param name="size"></param>
@@ -162,10 +167,10 @@ namespace Taltezo.UI.Drawing
                 m_pfc = new PrivateFontCollection();
 
                 m_pfc.AddMemoryFont(fontPtr, fontArray.Length);
-                System.Runtime.InteropServices.Marshal.FreeCoTaskMem(fontPtr);
+                m_fontPtr = fontPtr;
 
 
-                // The pointer passed here is the freed buffer, not a handle returned by
+                // The pointer passed here is the font data buffer, not a handle returned by
                 // AddFontMemResourceEx.
                 RemoveFontMemResourceEx(fontPtr);
                 
