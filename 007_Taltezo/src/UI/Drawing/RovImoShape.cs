@@ -12,8 +12,8 @@ namespace Taltezo.UI.Drawing
 
         public override void Paint(Graphics g, PointF pt, bool updateSymbolArea, bool drawLostIndicator)
         {
-            // The radius stays 8 after this, so a later paint with a known heading draws the
-            // larger outline.
+            // The radius is 8 only while the heading is unknown; a paint with a known heading
+            // sets it back to 5.
             if (Double.IsNaN(this.Heading))
             {
                 //no heading then draw like transponder
@@ -21,6 +21,7 @@ namespace Taltezo.UI.Drawing
                 base.Paint(g, pt, updateSymbolArea, drawLostIndicator);
                 return;
             }
+            this.Radius = 5f;
 
             // The outline is a pentagon with its nose up before rotation. At radius 5, the nose is
             // 10 px above the centre, the shoulders 6.25 px above, the tail 10 px below, and the
