@@ -182,9 +182,11 @@ namespace Taltezo.UI.Views
 
         private bool ValidateMulticastIp(string host)
         {
-            // Accepts anything IPAddressUtil.IsValid accepts except the broadcast address,
-            // compared by its string form.
-            return IPAddressUtil.IsValid(host) && !host.Equals(IPAddress.Broadcast.ToString());
+            // Accepts anything IPAddressUtil.IsValid accepts that parses to a multicast address,
+            // except the broadcast address, compared by its string form.
+            IPAddress address;
+            return IPAddressUtil.IsValid(host) && !host.Equals(IPAddress.Broadcast.ToString())
+                && IPAddress.TryParse(host, out address) && IPAddressUtil.IsMulticastAddress(address);
         }
     }
 }
