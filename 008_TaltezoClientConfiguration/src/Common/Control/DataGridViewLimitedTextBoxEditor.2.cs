@@ -170,6 +170,11 @@ namespace Taltezo.ClientConfiguration.Common.Control
                         // A exception is handled by the validation logic.
                         // We dont set a new value, and just return the current one.
                     }
+                    catch (OverflowException)
+                    {
+                        // A exception is handled by the validation logic.
+                        // We dont set a new value, and just return the current one.
+                    }
                 }
                 return _currentValue;
             }
@@ -432,6 +437,11 @@ namespace Taltezo.ClientConfiguration.Common.Control
                 catch (InvalidCastException)
                 {
                     EditingControlDataGridView.CurrentCell.ErrorText = "Input is not a number";
+                    validated = false;
+                }
+                catch (OverflowException)
+                {
+                    EditingControlDataGridView.CurrentCell.ErrorText = "Input is out of range";
                     validated = false;
                 }
             }
