@@ -152,6 +152,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
                     }
                     catch (FormatException ) { } // If exception, keep old value.
                     catch (InvalidCastException ) { } // If exception, keep old value.
+                    catch (OverflowException ) { } // If exception, keep old value.
                 }
                 return _currentValue;
             }
@@ -178,7 +179,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
                             Text = value.ToString();
                         }
                         // OnValidating restores this value when the input fails validation.
-                        // Setting null clears the text but keeps the previous initial value.
+                        // Setting null clears the text and the initial value.
                         _initialValue = value;
                     }
                     else
@@ -189,6 +190,8 @@ namespace Taltezo.ClientConfiguration.Common.Control
                 else
                 {
                     Text = String.Empty;
+                    _initialValue = null;
+                    _currentValue = null;
                 }
                 _valueChanged = false;
                 ResumeEvents();
@@ -411,6 +414,11 @@ namespace Taltezo.ClientConfiguration.Common.Control
                     retValue = false;
                 }
                 catch (InvalidCastException)
+                {
+                    EditingControlDataGridView.CurrentCell.ErrorText = "Input is not a number";
+                    retValue = false;
+                }
+                catch (OverflowException)
                 {
                     EditingControlDataGridView.CurrentCell.ErrorText = "Input is not a number";
                     retValue = false;
