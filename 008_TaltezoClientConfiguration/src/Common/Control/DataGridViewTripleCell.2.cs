@@ -407,6 +407,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
 
             if (disposing)
             {
+                CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
                 foreach (Brush brush in _brushCache.Values)
                 {
                     brush.Dispose();
