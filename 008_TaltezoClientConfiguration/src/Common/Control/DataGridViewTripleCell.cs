@@ -355,6 +355,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
             base.Dispose(disposing);
             if (disposing)
             {
+                CaldeviaColours.SystemColoursChanged -= new EventHandler(OnSystemColoursChanged);
                 foreach (Brush item in _brushCache.Values)
                     item.Dispose();
             }
