@@ -141,7 +141,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
 			get { return base.CellTemplate; }
 			set 
 			{
-				if (value != null && !value.GetType().IsAssignableFrom(typeof(DataGridViewTripleCell)))
+				if (value != null && !typeof(DataGridViewTripleCell).IsAssignableFrom(value.GetType()))
 				{
 					throw new InvalidCastException("Value provided for CellTemplate must be of type DataGridViewDirectedValueElements.DataGridViewDirectedValueCell or derive from it.");
 				}
