@@ -154,6 +154,11 @@ namespace Taltezo.ClientConfiguration.Common
             {
                 // Corners in order top-left, top-right, bottom-right, bottom-left.
                 var region = new PointF[4];
+                if (Shape == null)
+                {
+                    return region;
+                }
+
                 var r = Shape.VesselScreenBounds.XYPlane;
                 region[0] = new PointF(r.Left, r.Top);
                 region[1] = new PointF(r.Right, r.Top);
