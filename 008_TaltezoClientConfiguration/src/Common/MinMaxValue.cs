@@ -16,10 +16,10 @@ namespace Taltezo.ClientConfiguration.Common
         /// </summary>
         public MinMaxValue()
         {
-            // The values go through the property setters. For int both end up at 0, since 0
-            // compared with 0 passes.
-            Minimum = default(T);
-            Maximum = default(T);
+            // The fields are set directly, so both end up at default(T); for int that is 0,
+            // for a reference type null.
+            _minimum = default(T);
+            _maximum = default(T);
         }
 
         /// <summary>
