@@ -47,16 +47,8 @@ namespace Taltezo.ClientConfiguration.Common
             PairValue<T> candidate = obj as PairValue<T>;
             if (candidate != null)
             {
-                // If exactly one of this pair's values is null, the pairs are never equal.
-                if (_value1 != null && _value2 != null)
-                {
-                    return _value1.Equals(candidate._value1) && _value2.Equals(candidate._value2);
-                }
-                else if (_value1 == null && _value2 == null)
-                {
-                    return true;
-                }
-                return false;
+                // Values are compared one by one; a null value equals only a null value.
+                return object.Equals(_value1, candidate._value1) && object.Equals(_value2, candidate._value2);
             }
             else
             {
