@@ -12,9 +12,9 @@ namespace Taltezo.ClientConfiguration.Common
         {
             get
             {
-                // Any imperial short-distance unit is labelled as feet, while the conversion
-                // methods below convert only when the unit is exactly foot.
-                if (!Distance.IsImperial(ENFormat.FrameworkCulture.Units.ShortDistance))
+                // Only the foot unit is labelled as feet, matching the conversion
+                // methods below, which convert only when the unit is exactly foot.
+                if (ENFormat.FrameworkCulture.Units.ShortDistance != DistanceUnit.Feet)
                     return Distance.Unit(DistanceUnit.Meters);
                 else
                     return Distance.Unit(DistanceUnit.Feet);
