@@ -150,7 +150,10 @@ namespace Taltezo.ClientConfiguration.Common.View
                     this._vesselShape.VesselShapeOpacityChanged -= x;
                     // The outgoing shape is disposed here, so a caller must not reuse it after
                     // assigning a new one.
-                    _vesselShape.Dispose();
+                    if (!ReferenceEquals(this._vesselShape, value))
+                    {
+                        _vesselShape.Dispose();
+                    }
                 }
 
                 this._vesselShape = value;
