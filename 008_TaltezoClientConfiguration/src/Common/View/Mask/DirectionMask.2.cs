@@ -13,11 +13,11 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
         /// Matches input still being typed: 1-3 digits, then an optional "." and at most two
         /// fraction digits. Group 2 holds the separator together with the fraction.
         /// </summary>
-        private string _progressPattern = @"^(\d{1,3})(" + CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + "?\\d{0,2})$";
+        private string _progressPattern = @"^(\d{1,3})(" + Regex.Escape(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator) + "?\\d{0,2})$";
         /// <summary>
         /// The final form needs exactly two decimals, e.g. "123.45".
         /// </summary>
-        private string _pattern = @"^\d{1,3}" + CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + @"\d{2}$";
+        private string _pattern = @"^\d{1,3}" + Regex.Escape(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator) + @"\d{2}$";
 
         public DirectionMask(TextBox target) : base(target)
         {
@@ -40,7 +40,7 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
                 // Pads the fraction and selects the padding so the next keystrokes overwrite it.
                 // "12" becomes "12.00" with ".00" selected; "12." becomes "12.00" with "00"
                 // selected; "12.5" becomes "12.50".
-                if (fraction.Length == 0)
+                if (match.Success && fraction.Length == 0)
                 {
                     Target.Text = Target.Text.Insert(fractionStart, CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + "00");
                     Target.Select(fractionStart, 3);
@@ -50,7 +50,7 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
                     Target.Text = Target.Text.Insert(fractionStart + 1, "00");
                     Target.Select(fractionStart + 1, 2);
                 }
-                else
+                else if (fraction.Length == 2)
                 {
                     Target.Text = Target.Text.Insert(fractionStart + 2, "0");
                     Target.Select(fractionStart + 2, 1);
