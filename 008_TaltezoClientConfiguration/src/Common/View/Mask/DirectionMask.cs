@@ -56,7 +56,7 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
                     Target.Text = Target.Text.Insert(index + 1, "00");
                     Target.Select(index + 1, 2);
                 }
-                else
+                else if (decimals.Length == 2)
                 {
                     // Example: "12.3" becomes "12.30", with the added "0" selected.
                     Target.Text = Target.Text.Insert(index + 2, "0");
@@ -79,7 +79,7 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
         #region Private implementation
 
         private string _progressPattern = "^(\\d{1,3})(" + CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + "?\\d{0,2})$";
-        private string _pattern = "^\\d{1,3}" + CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + "\\d{2}$";
+        private string _pattern = "^\\d{1,3}" + Regex.Escape(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator) + "\\d{2}$";
 
         #endregion
     }
