@@ -26,7 +26,8 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.Model.Utility
                 return value;
             }
 
-            if (edSvc == null)
+            edSvc = null;
+            if (provider != null)
             {
                 edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
             }
