@@ -364,6 +364,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
             monitoringPoint.ConvertMetersToPixels = ConvertItemMetersToPixelsForwarder;
             monitoringPoint.ConvertPixelsToMeters = ConvertItemPixelsToMetersForwarder;
             monitoringPoint.DesignMode = true;
+            monitoringPoint.Magnification = _magnification;
 
             AddMonitoringPointToMonitoringPointList(monitoringPoint);
 
