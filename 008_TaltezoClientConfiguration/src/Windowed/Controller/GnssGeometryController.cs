@@ -122,7 +122,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                             secondaryAntennaLocation = SecondaryAntennaToUserReferencePointSystem(secondaryAntennaLocation);
                             modelItem.BaselineLength = secondaryAntennaLocation.X;
                             modelItem.HeadingOffset = secondaryAntennaLocation.Y;
-                            modelItem.HeightDifference = secondaryAntennaLocation.Z;
+                            modelItem.HeightDifference = heightDifference;
                             // The cast assumes the item of type GnssAntenna is a
                             // GnssAntennaViewObject that holds a view item for every cached Id.
                             viewItem = receiver.SecondaryAntennaByIdentifier(secondaryAntennaOffset.Key);
@@ -157,7 +157,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                     {
                         modelOffset.BaselineLength = offset.BaselineLength;
                         modelOffset.HeadingOffset = offset.HeadingOffset;
-                        modelOffset.HeightDifference = offset.HeightDifference;
+                        modelOffset.HeightDifference = SecondaryAntennaToVesselReferencePointSystem(new PointF3D(offset.BaselineLength, offset.HeadingOffset, offset.HeightDifference)).Z;
                         modelOffset.BeamMounted = offset.BeamMounted;
                         e.VerifiedItem = e.Item;
                         OnConfigurationModified(EventArgs.Empty);
@@ -471,10 +471,6 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                     }
 
                     _antennaCalibrationController.ViewHiddenEvent += OnCalibrationViewHidden;
-                    RequestLockEventArgs requestLockEvent = new RequestLockEventArgs(true);
-                    // The lock is released only by CalibrationCancelCallback or
-                    // CalibrationResultCallback, so the wizard must end through one of them.
-                    OnRequestLock(requestLockEvent);
 
                     string ipString;
                     string username;
@@ -498,6 +494,11 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
                     IPAddress ipAddress = null;
                     IPAddress.TryParse(ipString, out ipAddress);
+
+                    RequestLockEventArgs requestLockEvent = new RequestLockEventArgs(true);
+                    // The lock is released only by CalibrationCancelCallback or
+                    // CalibrationResultCallback, so the wizard must end through one of them.
+                    OnRequestLock(requestLockEvent);
 
                     _antennaCalibrationController.Run(_view.GetContainer(),
                                                       ipAddress,
