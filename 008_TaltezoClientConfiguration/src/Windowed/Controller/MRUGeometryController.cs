@@ -406,17 +406,17 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 &&
                 Math.Abs(newMounting.Roll - basisMounting.Roll) > 20 * Math.PI / 180)
             {
-                result = MruGeometryValidationType.Ok;
+                result = MruGeometryValidationType.Warning;
                 errorMessage = "Angle shouldn't exceed +-20 degrees compared to base mounting";
             }
             else if (candidate == MruGeometryPropertyType.AngleYaw
                 &&
              Math.Abs(newMounting.Yaw - basisMounting.Yaw) > 20 * Math.PI / 180)
             {
-                result = MruGeometryValidationType.Ok;
+                result = MruGeometryValidationType.Warning;
                 errorMessage = "Angle shouldn't exceed +-20 degrees compared to base mounting";
             }
-            else
+            else if (result != MruGeometryValidationType.Warning)
             {
                 result = MruGeometryValidationType.Ok;
             }
