@@ -394,7 +394,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 if (TaltezoProductUtils.IsMrc(Product))
                 {
                     IStorageContainer mruGeometryContainer = externals["MruGeometry"];
-                    DataModel.LoadFirstMru(mruGeometryContainer, translator);
+                    DataModel.LoadFirstMru(mruGeometryContainer, DataModel.CreateDefaultTranslator(TaltezoProduct.Seapath));
                     nrpTranslator = DataModel.CreateNrpTranslator(TaltezoProduct.Seapath);
                 }
                 else
