@@ -132,7 +132,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             InterrogatorViewObject ivo = e.Item as InterrogatorViewObject;
             if (ivo != null)
             {
-                if (_model.AddNewInterrogator(ivo.Id, ivo.DPId, ivo.Serial, ivo.Name, ivo.IPAddress, ivo.Direction, ivo.Location))
+                if (_model.AddNewInterrogator(ivo.Id, ivo.DPId, ivo.Serial, ivo.Name, ivo.IPAddress, ivo.Direction, vreference))
                     OnConfigurationModified(EventArgs.Empty);
             }
         }
