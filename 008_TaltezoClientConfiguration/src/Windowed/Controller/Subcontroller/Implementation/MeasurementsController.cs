@@ -105,7 +105,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             else
                 result = false;
 
-            if (externals.ContainsKey("Locations"))
+            if (result && externals.ContainsKey("Locations"))
             {
                 if (!_model.LoadLocations(externals["Locations"]))
                     result = false;
