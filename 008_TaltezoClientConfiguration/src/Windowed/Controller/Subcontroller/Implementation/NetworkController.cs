@@ -184,7 +184,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 this._view.Gateway = new NetworkInterfaceViewItem()
                 {
                     Interface = this._model.Gateway.Interface,
-                    IpAddress = this._model.Gateway.IpAddress
+                    IpAddress = this._model.Gateway.IpAddress,
+                    SubnetMask = this._model.Gateway.SubnetMask
                 };
 
                 // Runs only after the interface list and gateway are assigned, so the view
