@@ -171,10 +171,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 				defaultTranslator = DataModel.CreateNrpTranslator(TaltezoProduct.CADES_2000_RS410_RCS422);
 			}
 
-			// When an NRP exists, its save result replaces the vessel's result, so a failed vessel
-			// save is not reported if the NRP save succeeds.
+			// When an NRP exists, its save result is combined with the vessel's result, so either
+			// failure is reported.
 			if (DataModel.NavReferencePoint != null)
-				result = DataModel.NavReferencePoint.Save(storageContainer, defaultTranslator);
+				result = DataModel.NavReferencePoint.Save(storageContainer, defaultTranslator) && result;
 
 			return result;
 		}
