@@ -143,6 +143,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                         // Without MruGeometry no MRC geometry can be shown, so the method reports
                         // the error and returns null instead of a view.
                         ErrorStatusMessage = "Monitoring points: Missing external node containing MRU configuration.";
+                        ResumeEvents();
                         return null;
                     }
                 }
@@ -202,7 +203,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
             if (DataModel.NavReferencePoint != null)
             {
-                returnValue = DataModel.NavReferencePoint.Save(storageContainer, rpTranslator);
+                returnValue = DataModel.NavReferencePoint.Save(storageContainer, rpTranslator) && returnValue;
             }
 
             return returnValue;
