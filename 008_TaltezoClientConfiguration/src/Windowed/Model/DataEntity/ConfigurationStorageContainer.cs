@@ -251,7 +251,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity
         public bool SetBoolean(string identifier, bool value)
         {
             bool current = this.GetBoolean(identifier);
-            return current == value || this.SetString(identifier, value.ToString(ENFormat.FrameworkCulture));
+            return (current == value && (!this.m_IsNew || this.ContainsParameter(identifier))) || this.SetString(identifier, value.ToString(ENFormat.FrameworkCulture));
         }
 
         public IStorageParameter GetParameter(string identifier)
