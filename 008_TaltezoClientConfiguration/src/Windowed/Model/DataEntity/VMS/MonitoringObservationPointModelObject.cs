@@ -146,8 +146,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
         if (outputPoint != null)
         {
           // The variable is stored by its numeric ID, which ParseSensorVariable reads back as a
-          // ushort. Variable must be set before Save.
-          outputPoint.SetString("ObsVariable", _variable.Id.ToString());
+          // ushort. A null variable is stored as an empty string, which Load reads back as null.
+          outputPoint.SetString("ObsVariable", _variable != null ? _variable.Id.ToString() : string.Empty);
           outputPoint.SetString("ThresholdType", _valueType.ToString());
           outputPoint.SetDouble("Warning", _warningValue);
           outputPoint.SetDouble("Alarm", _alarmValue);
