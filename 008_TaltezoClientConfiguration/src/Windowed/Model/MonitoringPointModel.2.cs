@@ -262,7 +262,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
                             {
                                 try
                                 {
-                                    string address = uri.Substring (0, uri.IndexOf (":"));
+                                    string address = uri.IndexOf (":") < 0 ? uri : uri.Substring (0, uri.IndexOf (":"));
 
                                     // The remote file layout differs by product: every product
                                     // except Mrc is treated as a Seafuser file system.
