@@ -131,7 +131,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model
 				Boolean ok = false;
 				testModeEnabled = container.GetInteger( "EnableTestmode", 0, out ok ) != 0;
 
-				String[] sbasStr = container.GetString( "Track" ).Split( " ".ToCharArray());
+				String[] sbasStr = ( container.GetString( "Track" ) ?? String.Empty ).Split( " ".ToCharArray());
 
 				trackedSatellites.Clear();
 				if( sbasStr.Length > 0) {
