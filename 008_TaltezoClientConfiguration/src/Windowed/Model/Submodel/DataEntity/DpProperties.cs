@@ -65,8 +65,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             _timeout = new DirtyValue<int>(original.Timeout.Value);
             _priority = new DirtyValue<int>(original.Priority.Value);
             _checksum = new DirtyValue<bool>(original.CheckSumRequired.Value);
-            _interval = new DirtyValue<double>(original.Interval.Value);
+            _interval = new DirtyValue<double>(original.ExtInterval.Value);
             _ignoreDpTarget = new DirtyValue<bool>(original.IgnoreDpTarget.Value);
+            _format = original.Format;
             _priorityAvailable = false;
         }
 
