@@ -175,6 +175,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
               break;
           }
         }
+        return true;
       }
 
       return false;
