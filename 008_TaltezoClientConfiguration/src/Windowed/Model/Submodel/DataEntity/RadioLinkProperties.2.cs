@@ -248,8 +248,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
         }
 
         /// <summary>
-        /// Type is never written here. Other parameters are written only when dirty and different
-        /// from the stored value. Name is the exception: it is written whenever dirty, through
+        /// Type is written when it differs from the stored value. Other parameters are written only
+        /// when dirty and different from the stored value. Name is the exception: it is written whenever dirty, through
         /// ValueToConfig.
         /// </summary>
         public override bool Save(IStorageContainer container, IDictionary<string, IStorageContainer> externals)
@@ -260,6 +260,12 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             {
                 switch (storageParameter.Identifier)
                 {
+                    case "Type":
+                        if (ParseRadioLinkType(storageParameter.Value.ToString()) != Type)
+                        {
+                            storageParameter.Value = ERadioLinkTypeToString(Type);
+                        }
+                        break;
                     case "MonitoringPoint":
                         if (MonitoringPoint.IsDirty && !ValueIsEqual<string>(storageParameter, MonitoringPoint.Value))
                         {
