@@ -162,8 +162,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 						param.Value = ERadioLinkTypeToString(Type.Value);
 						break;
 					case "Frequency":
-						// Math.Round rounds midpoints to even, so 450012.5 is saved as 450012.
-						int frequency = (int) Math.Round(Frequency.Value);
+						// Midpoints round away from zero, so 450012.5 is saved as 450013.
+						int frequency = (int) Math.Round(Frequency.Value, MidpointRounding.AwayFromZero);
 						if (!Frequency.IsDirty || ValueIsEqual<double>(param, frequency)) continue;
 						param.Value = frequency.ToString(ENFormat.FrameworkCulture);
 						break;
