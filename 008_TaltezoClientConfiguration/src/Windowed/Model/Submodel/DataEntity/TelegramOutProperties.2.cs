@@ -389,6 +389,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 					// These formats are accepted only when the connected product is a Seadiff.
 					return Taltezo.Services.Utils.TaltezoProductUtils.IsSeadiff(Product);
 
+				case TelegramOutFormat.FANBEAM:
+					// This format is accepted only when the connected product is a Radius.
+					return Taltezo.Services.Utils.TaltezoProductUtils.IsRadius(Product);
+
 				case TelegramOutFormat.SimradEM1000_950:
 				case TelegramOutFormat.Submetrix:
 				case TelegramOutFormat.SeapathBinary_WrongHDG:
@@ -397,7 +401,6 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 				case TelegramOutFormat.SYLEDIS:
 				case TelegramOutFormat.CRYPT_FUG:
 				case TelegramOutFormat.ARABB:
-				case TelegramOutFormat.FANBEAM:
 				case TelegramOutFormat.SeapathProdTest:
 				case TelegramOutFormat.CTP_Telegram:
 				case TelegramOutFormat.SeapathProdTest_reduced:
@@ -1367,7 +1370,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                 fmt = TelegramOutFormat.NMEA;
                 fmtDict.Add(TelegramOutFormatToString(fmt), ConvertTelegramOutFormat(fmt).ToString());
 
-                // FANBEAM is offered here, but IsValidFormat rejects it for every product.
+                // FANBEAM is offered here, and IsValidFormat accepts it for Radius products.
                 fmt = TelegramOutFormat.FANBEAM;
                 fmtDict.Add(TelegramOutFormatToString(fmt), ConvertTelegramOutFormat(fmt).ToString());
                 
