@@ -308,7 +308,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
     public const string UnsupportedFormat = "Output";
 
     /// <summary>
-    /// The parser fixes how Output is read and written for this product. It is not copied by the
+    /// The parser fixes how Output is read and written for this product. It is copied by the
     /// copy constructor.
     /// </summary>
     public TelegramOutProperties(IOutputParser parser)
@@ -359,6 +359,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
       _utmFalseEasting = new DirtyValue<bool>(original.UtmOptFalseEasting.Value);
       _utmFalseNorthing = new DirtyValue<bool>(original.UtmOptFalseNorthing.Value);
       _mode = new DirtyValue<ModeType>(original.Mode.Value);
+      OutputParser = original.OutputParser;
     }
 
     /// <summary>
@@ -437,6 +438,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
           return TaltezoProductUtils.IsRadius(Product);
 
         // Previously available for Sgskd, DP, old Pln only
+        case TelegramOutFormat.VMM_MRU:
         case TelegramOutFormat.HMS_MRU:
           return TaltezoProductUtils.IsVMS(Product) || TaltezoProductUtils.IsHMS(Product);
 
@@ -574,7 +576,11 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
       if (!string.IsNullOrEmpty(telegramOutFormatString))
         foreach (TelegramOutFormat candidate in Enum.GetValues(typeof(TelegramOutFormat)))
           if (telegramOutFormatString.Equals(TelegramOutFormatToString(candidate), StringComparison.InvariantCultureIgnoreCase))
+          {
             format = candidate;
+            if (!TaltezoProductUtils.IsRadius(Product))
+              break;
+          }
       return format;
     }
 
