@@ -100,6 +100,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
 				error = "MRU configuration: Could not read configuration";
 				res = false;
 			}
+			catch (ArgumentException) {
+				error = "MRU configuration: Could not read configuration";
+				res = false;
+			}
 			// Always forced to inbound, whatever the stored configuration says.
 			Direction = NetworkDirection.In;
 
