@@ -1308,14 +1308,14 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 {
                     case UdpPortSetup.EUdpType.Broadcast_SEND:
                     case UdpPortSetup.EUdpType.Broadcast_RECEIVE:
-                        ipAddress = Regex.Replace(_mruAddress, @"\.\d{1,3}$", ".255");
+                        ipAddress = _mruAddress != null ? Regex.Replace(_mruAddress, @"\.\d{1,3}$", ".255") : System.Net.IPAddress.Broadcast.ToString();
                         break;
                     case UdpPortSetup.EUdpType.Multicast_SEND:
                     case UdpPortSetup.EUdpType.Multicast_RECEIVE:
                         ipAddress = NavEngineConnection.DefaultSensorAddress;
                         break;
                     default: // UdpPortSetup.EUdpType.UniCast:
-                        ipAddress = Regex.Replace(_mruAddress, @"\.\d{1,3}$", ".10");
+                        ipAddress = _mruAddress != null ? Regex.Replace(_mruAddress, @"\.\d{1,3}$", ".10") : NavEngineConnection.DefaultPuInterfaceAddress;
                         break;
                 }
             }
@@ -2743,7 +2743,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             {
                 return 4;
             }
-            else if (type == typeof(float))
+            else if (type == typeof(float) || type == typeof(double))
             {
                 // A float counts as 8 bytes, the same as a double, so both variable kinds give the
                 // same message length.
