@@ -18,7 +18,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
 		TaltezoProduct _product;
 
-		public InterrogatorModel(TaltezoProduct p) : base(p) { }
+		public InterrogatorModel(TaltezoProduct p) : base(p) { _product = p; }
 
 
 
