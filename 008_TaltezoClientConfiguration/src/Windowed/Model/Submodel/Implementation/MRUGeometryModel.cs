@@ -139,9 +139,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation {
         /// </summary>
         public Boolean SaveMRUGeometry( IStorageContainer container, IReferencePointTranslator translator, TaltezoProduct product ) {
             if( container != null ) {
-                // Only VMM walks the child containers here. Every other product that supports an
+                // Only VMM and HMS walk the child containers here. Every other product that supports an
                 // MRU writes one sensor to the parent container.
-                if( TaltezoProductUtils.IsVMM( product )) {
+                if( TaltezoProductUtils.IsVMM( product ) || TaltezoProductUtils.IsHMS( product )) {
                     foreach( IStorageContainer sC in container.ChildContainers ) {
                         // MRUs
                         if( sC.Identifier.StartsWith( "mru", StringComparison.OrdinalIgnoreCase )) {
