@@ -183,13 +183,13 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             if (MagneticVar.IsDirty || MagneticVarHeading.IsDirty)
             {
                 // Recombine the two parts: East (1) with 3.5 gives 3.5, and West (-1) gives -3.5.
-                MagneticVar.Value = MagneticVarHeading.Value * Math.Abs(MagneticVar.Value);
+                double signedMagneticVar = MagneticVarHeading.Value * Math.Abs(MagneticVar.Value);
 
-				OperationResponse magVarValidation = ValidateMagneticVar(MagneticVar.Value);
+				OperationResponse magVarValidation = ValidateMagneticVar(signedMagneticVar);
 
                 if (magVarValidation.IsSuccess)
                 {
-                    bool success = container.SetDouble("MagneticVar", MagneticVar.Value);
+                    bool success = container.SetDouble("MagneticVar", signedMagneticVar);
                     if (success)
                     {
                         MagneticVar.ResetDirtyFlag();
