@@ -429,7 +429,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 {
                     // Locate connection by identifier
                     string ftpAddress = string.Empty;
-                    string path = Path.Combine(REMOTE_TARGET_DIRECTORY, RemoteIdentifier + ".svm");
+                    string path = REMOTE_TARGET_DIRECTORY + "/" + RemoteIdentifier + ".svm";
                     string ftpUser = string.Empty;
                     string ftpPassword = string.Empty;
 
@@ -458,7 +458,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                             // The NavEngine's own drawing is not marked for upload.
                             _hasVesselShapeChanged = false;
 
-                            eventArgs.Data = source;
+                            eventArgs = new PrismObjectEventArgs("remoteVessel.svm", source);
                             eventArgs.AccessMode = PrismObjectEventArgs.Access.Write;
                             _PrismObjectRequestEvent(this, eventArgs);
                             success = true;
@@ -711,7 +711,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     // Rewinds the stream so the whole outline is uploaded even if it was read
                     // before.
                     stream.Position = 0;
-                    string path = Path.Combine(REMOTE_TARGET_DIRECTORY, RemoteIdentifier + ".svm");
+                    string path = REMOTE_TARGET_DIRECTORY + "/" + RemoteIdentifier + ".svm";
 
                     bool isBinary = BaseVesselModel.IsVesselSpecificationBinary(Vessel.VesselSpecification);
 
