@@ -346,7 +346,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Utility
                                 object newValue = parameter.Value;
                                 if (!oldValue.Equals(newValue))
                                 {
-                                    configuration.SetParamByName(parameter.Identifier, parameter.Value.ToString(), context);
+                                    configuration.SetParamByName(parameter.Identifier, Convert.ToString(parameter.Value, ENFormat.FrameworkCulture), context);
                                     parameter.Change = new StorageChange(oldValue, newValue, StorageChangeType.Change);
                                 }
                                 else
@@ -358,13 +358,13 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Utility
                             }
                             catch (InvalidCastException)
                             {
-                                configuration.SetParamByName(parameter.Identifier, parameter.Value.ToString(), context);
+                                configuration.SetParamByName(parameter.Identifier, Convert.ToString(parameter.Value, ENFormat.FrameworkCulture), context);
                                 parameter.Change = new StorageChange(contextValue.Value, parameter.Value.ToString(), StorageChangeType.Change);
                             }
                         }
                         else if (addIfNotExists)
                         {
-                            configuration.AddParam(parameter.Identifier, parameter.Value.ToString(), context, null);
+                            configuration.AddParam(parameter.Identifier, Convert.ToString(parameter.Value, ENFormat.FrameworkCulture), context, null);
                             parameter.Change = new StorageChange(null, parameter.Value, StorageChangeType.Add);
                         }
                     }
