@@ -602,7 +602,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
             _interrogator = new ToolStripButton
                                 {
                                     AutoSize = false,
-                                    DisplayStyle = ToolStripItemDisplayStyle.Image,
+                                    DisplayStyle = ToolStripItemDisplayStyle.Text,
                                     Text = "I",
                                     TextAlign = ContentAlignment.MiddleCenter,
                                     ImageScaling = ToolStripItemImageScaling.None,
