@@ -24,6 +24,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View
             {
                 components.Dispose();
             }
+            if (disposing)
+                CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
             base.Dispose(disposing);
         }
 
