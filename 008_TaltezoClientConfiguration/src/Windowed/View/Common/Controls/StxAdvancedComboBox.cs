@@ -215,8 +215,11 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
                     advancedToolTip.SetToolTip(advancedLabel, 3000, 1000);
                     advancedToolTip.UpdateScale();
                 }
-                else
+                else if (advancedToolTip.Parent != null)
+                {
                     advancedToolTip.Parent.Controls.Remove(advancedToolTip);
+                    parent.Controls.Add(advancedToolTip);
+                }
             }
         }
     }
