@@ -272,8 +272,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         private void OnGgaIntervalCheckedChanged(object sender, EventArgs e)
         {
             txtGgaInterval.Enabled = chkGgaInterval.Checked;
+            OnGgaIntervalChanged(sender, e);
 
-            // This reports a change even though no tracked value changes here.
+            // This reports a change even when no tracked value changes.
             OnConfigurationChanged(e);
         }
         private void OnGgaIntervalInitialValueChanged(object sender, EventArgs e)
@@ -386,11 +387,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         private void OnGgaIntervalChanged(object sender, EventArgs e)
         {
             int option = 0;
-            // Text is ignored while the box is unchecked, so the "0" shown for a disabled interval
-            // is never stored from here.
+            // Text is ignored while the box is unchecked, and a disabled interval is stored as zero.
             if (chkGgaInterval.Checked && int.TryParse(txtGgaInterval.Text, NumberStyles.Integer, ENFormat.FrameworkCulture, out option))
             {
                 _ggaInterval.Value = option;
+            }
+            else if (!chkGgaInterval.Checked)
+            {
+                _ggaInterval.Value = 0;
             }
         }
 
