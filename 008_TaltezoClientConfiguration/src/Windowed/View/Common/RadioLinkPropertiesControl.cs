@@ -537,7 +537,17 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
 		{
 			if (!EventsSuspended)
 			{
-                _frequency.Value = Convert.ToInt32(Taltezo.Services.Conversion.Frequency.ParseFrequency(txtFrequency.Text));
+                // Unparsable or out-of-range text leaves the previous value in place.
+                try
+                {
+                    _frequency.Value = Convert.ToInt32(Taltezo.Services.Conversion.Frequency.ParseFrequency(txtFrequency.Text));
+                }
+                catch (FormatException)
+                {
+                }
+                catch (OverflowException)
+                {
+                }
 			}
 		}
 
