@@ -122,9 +122,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
             {
             foreach (var keyValuePair in _mpDataSource)
                 {
-                if (string.Equals(keyValuePair.Value, MeasurementPoint.Value, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(keyValuePair.Key, MeasurementPoint.Value, StringComparison.OrdinalIgnoreCase))
                     {
-                    combMP.SelectedIndex = combMP.FindStringExact(keyValuePair.Key);
+                    combMP.SelectedIndex = combMP.FindStringExact(keyValuePair.Value);
                     }
                 }
             }
