@@ -1232,7 +1232,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View
         private void OnCellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             // In a fixed configuration, double-clicks are ignored and thresholds cannot be edited.
-            if (!Fixed)
+            if (!Fixed && e.RowIndex >= 0)
             {
                 DataGridViewRow currentRow = monitoringPointDataGrid.Rows[e.RowIndex];
                 int selectedId = (int)currentRow.Tag;
