@@ -1137,12 +1137,13 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       /// </summary>
       private void inputOutputList_ItemChecked(object sender, ItemCheckedEventArgs e)
       {
+         int index = _interfaceList.IndexOf(e.Item.Tag as SharedProperties);
          if (!e.Item.Checked)
          {
-            if (!_checkedItems.Contains(e.Item.Index))
+            if (!_checkedItems.Contains(index))
             {
                string message;
-               bool selectedHasChanged = DisableItem(_interfaceList[e.Item.Index], out message);
+               bool selectedHasChanged = DisableItem(_interfaceList[index], out message);
                if (!selectedHasChanged)
                {
                   e.Item.Checked = true;
@@ -1152,10 +1153,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          }
          else if (e.Item.Checked)
          {
-            if (!_uncheckedItems.Contains(e.Item.Index))
+            if (!_uncheckedItems.Contains(index))
             {
                string message;
-               bool selectedHasChanged = EnableItem(_interfaceList[e.Item.Index], out message);
+               bool selectedHasChanged = EnableItem(_interfaceList[index], out message);
                if (!selectedHasChanged)
                {
                   e.Item.Checked = false;
@@ -1171,41 +1172,42 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       /// </summary>
       private void inputOutputList_ItemCheck(object sender, ItemCheckEventArgs e)
       {
+         int index = _interfaceList.IndexOf(inputOutputList.interfaceList.Items[e.Index].Tag as SharedProperties);
          if (e.NewValue == CheckState.Unchecked)
          {
-            if (_interfaceList[e.Index].ReadOnlyPortSetup)
+            if (_interfaceList[index].ReadOnlyPortSetup)
             {
                e.NewValue = e.CurrentValue;
             }
             else
             {
-               if (!_uncheckedItems.Contains(e.Index))
+               if (!_uncheckedItems.Contains(index))
                {
-                  _checkedItems.Remove(e.Index);
-                  _uncheckedItems.Add(e.Index);
+                  _checkedItems.Remove(index);
+                  _uncheckedItems.Add(index);
                }
             }
          }
          else if (e.NewValue == CheckState.Checked)
          {
-            if (!_checkedItems.Contains(e.Index))
+            if (!_checkedItems.Contains(index))
             {
-               if (_interfaceList[e.Index].ReadOnlyPortSetup)
+               if (_interfaceList[index].ReadOnlyPortSetup)
                {
                   e.NewValue = e.CurrentValue;
                }
                else
                {
-                  if (IsInvalid(e.Index))
+                  if (IsInvalid(index))
                   {
                      e.NewValue = CheckState.Unchecked;
                   }
                   else
                   {
-                     if (!_checkedItems.Contains(e.Index))
+                     if (!_checkedItems.Contains(index))
                      {
-                        _uncheckedItems.Remove(e.Index);
-                        _checkedItems.Add(e.Index);
+                        _uncheckedItems.Remove(index);
+                        _checkedItems.Add(index);
                      }
                   }
                }
