@@ -1386,7 +1386,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             this.unitList.Location = new Point(74, 22);
             this.unitList.Name = "unitList";
             this.unitList.ScrollAlwaysVisible = true;
-            this.unitList.SelectionMode = SelectionMode.MultiExtended;
+            this.unitList.SelectionMode = SelectionMode.One;
             this.unitList.Size = new Size(120, 49);
             this.unitList.TabIndex = 1;
             this.unitList.SelectedIndexChanged += new EventHandler(this.unitList_SelectedIndexChanged);
