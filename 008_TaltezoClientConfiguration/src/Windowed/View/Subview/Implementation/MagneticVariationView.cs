@@ -5,6 +5,7 @@ using Taltezo.UI.Controls;
 using Taltezo.Services.i18n;
 using Taltezo.UI.Drawing;
 using System;
+using System.Globalization;
 
 namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
 {
@@ -32,7 +33,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             get
             {
                 // Text that does not parse, including empty text, yields NaN.
-                if (double.TryParse(txtMagneticVar.Text, out var value))
+                if (double.TryParse(txtMagneticVar.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value))
                 {
                     return value;
                 }
