@@ -677,6 +677,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                 nrpPanel.Text = "Center of gravity";
                 lblOriginToRefPoint.Text = "Origin to CG";
             }
+
+            base.OnLoad(e);
         }
 
         /// <summary>
