@@ -106,6 +106,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
     public void PopulateShapeList(IDictionary<SymbolShape, string> shapes)
     {
       // With an empty dictionary the list stays empty and _previousShape is left unchanged.
+      shapeSelector.DataSource = null;
       shapeSelector.Items.Clear();
       if (shapes.Count > 0)
       {
