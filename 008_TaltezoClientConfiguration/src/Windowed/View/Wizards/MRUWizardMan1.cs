@@ -289,6 +289,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Wizards
                 ++_configNo;
                 CheckIndex();
                 tmpConfig = _configFlags[_configNo];
+                MainRotationRoll = tmpConfig.Roll;
+                MainRotationPitch = tmpConfig.Pitch;
+                MainRotationYaw = tmpConfig.Yaw;
             }
             // These selections are what the handlers pair a newly checked button with.
             _selArrDir = tmpConfig.ArrowDirection;
