@@ -68,7 +68,7 @@ namespace Taltezo.HmiLib.Controllers
 
                     // Only Target instances have reference and monitoring point selection events,
                     // while every ITarget gets the heading and position handlers.
-                    foreach (Target t in targets)
+                    foreach (Target t in targets.OfType<Target>())
                     {
                         t.SelectedMonitoringPointChanged +=rpchanged_handler;
                         t.SelectedReferencePointChanged +=rpchanged_handler;
@@ -276,7 +276,7 @@ namespace Taltezo.HmiLib.Controllers
         void target_MonitoringPointsChanged(object sender, MonitoringPointEventArgs args)
         {
             // Monitoring point changes refresh the view only for the selected target.
-            if (args.Target == targets.SelectedTarget)
+            if (targets != null && args.Target == targets.SelectedTarget)
             {
                 UpdatePositionDistance();
             }
@@ -286,7 +286,7 @@ namespace Taltezo.HmiLib.Controllers
         {
             ITarget target = sender as ITarget;
 
-            if (target != null)
+            if (target != null && targets != null)
             {
                 // Movements of targets that are neither selected nor own vessel do not refresh the
                 // view.
