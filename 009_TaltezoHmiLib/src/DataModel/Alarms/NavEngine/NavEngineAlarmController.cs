@@ -390,7 +390,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                     {
                         // A key can be listed by both the age pass and the count pass. The
                         // Contains check stops it from being counted twice.
-                        if (toRemove.Count < history.Count)
+                        if (toRemove.Distinct().Count() < history.Count)
                         {
                             foreach (AlarmHistoryKey key in toRemove)
                             {
@@ -1578,6 +1578,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
             private bool _disposed;
             private WorkerAction _currentWork;
             private EventToNavEngineCallBack _currentCallBack;
+            private WorkerArguments _currentArgs;
 
             public Worker()
             {
@@ -1612,6 +1613,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
             {
                 _currentWork = work;
                 _currentCallBack = callback;
+                _currentArgs = args;
                 // BackgroundWorker.RunWorkerAsync throws if the worker is already busy, so callers
                 // check IsBusy first. The action and callback are kept in fields because only one
                 // job can be in flight.
@@ -1642,7 +1644,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                 // UI thread, this handler runs on that thread.
                 if (_currentCallBack != null)
                 {
-                    WorkerResult result = e.Result as WorkerResult;
+                    WorkerResult result = e.Error == null ? e.Result as WorkerResult : new WorkerResult(_currentArgs.Alarm, false);
                     _currentCallBack(result.Alarm, result.Result);
                 }
 
