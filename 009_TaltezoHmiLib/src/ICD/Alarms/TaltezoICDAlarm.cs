@@ -150,9 +150,9 @@ namespace Taltezo.HmiLib.ICD.Alarms
         {
             EventSeverity new_severity = EventSeverity.Unknown;
 
-            // An empty string passes both tests, and indexing it below would throw
-            // IndexOutOfRangeException. Only a single letter from EAWI gets through.
-            if (sev_str.Length > 1 || !VALID_SEVERITY_CODES.Contains(sev_str))
+            // An empty string fails the length test, so indexing it below is safe.
+            // Only a single letter from EAWI gets through.
+            if (sev_str.Length != 1 || !VALID_SEVERITY_CODES.Contains(sev_str))
             {
                 return false;
             }
