@@ -140,7 +140,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
 
 		public override int GetHashCode()
 		{
-			return this._id.GetHashCode() ^ this.TimeTag.GetHashCode();
+			return this._id.GetHashCode();
 		}
 
 		public override string ToString()
