@@ -130,8 +130,8 @@ namespace Taltezo.HmiLib.ICD.Commands
                 int receiveBytes = 0;
                 Taltezo.Services.Nmea.NmeaBufferScanner scanner = new Taltezo.Services.Nmea.NmeaBufferScanner();
                 Taltezo.Services.Nmea.NmeaSentence header = null;
-                // Set when a poll times out, so the loop keeps waiting instead of ending. Because
-                // of this, a peer that never answers keeps the loop polling with no overall limit.
+                // Cleared after each successful poll. A poll that times out ends the loop, so a
+                // peer that never answers cannot keep it waiting.
                 bool tryAgain = false;
 
                 // Replies may not follow strict NMEA, so the scanner is told to accept them rather
@@ -150,16 +150,16 @@ namespace Taltezo.HmiLib.ICD.Commands
                         if (header == null)
                         {
                             // Socket.Poll takes microseconds, while ReceiveTimeout takes
-                            // milliseconds. So 5000 here is 5 ms per poll, compared with 5 s for
+                            // milliseconds, so the timeout is scaled to give the same wait as
                             // Receive.
-                            if (state.WorkSocket.Poll(timeout, System.Net.Sockets.SelectMode.SelectRead))
+                            if (state.WorkSocket.Poll(timeout * 1000, System.Net.Sockets.SelectMode.SelectRead))
                             {
                                 tryAgain = false;
                                 receiveBytes = state.WorkSocket.Receive(receiveBuffer, receiveBuffer.Length, SocketFlags.None);
                                 scanner.AppendBuffer(receiveBuffer, receiveBytes);
                             }
                             else
-                                tryAgain = true;
+                                STOP = true;
                         }
                         header = scanner.GetNextSentence();
                         while (header != null)
@@ -237,14 +237,18 @@ namespace Taltezo.HmiLib.ICD.Commands
             comm[3] = ENFormat.DoubleToString((from - GPSTime.UTCRefTime).TotalSeconds,"0");
             comm[4] = ENFormat.DoubleToString((to - GPSTime.UTCRefTime).TotalSeconds, "0");
             // EVTHIST replies are only required to have 3 fields. The list read uses 1000, which
-            // means a 1 ms poll and a 1 s receive.
+            // means a 1 s poll and a 1 s receive.
             List<Services.Nmea.NmeaSentence> ret = RequestWithMultipleReplies(comm, "EVTHIST", 3, 1000, state);
             if (ret != null && ret.Count > 0)
             {
-                // uint.Parse throws if field 5 of the first or last reply is missing or not a
-                // number. The parsed values are not used afterwards.
-                uint ifromYear = uint.Parse(ret[0][5]);
-                uint itoYear = uint.Parse(ret[ret.Count - 1][5]);
+                // A missing or non-numeric field 5 of the first or last reply leaves the value at
+                // 0. The parsed values are not used afterwards.
+                uint ifromYear = 0;
+                uint itoYear = 0;
+                if (ret[0].FieldCount > 5)
+                    uint.TryParse(ret[0][5], out ifromYear);
+                if (ret[ret.Count - 1].FieldCount > 5)
+                    uint.TryParse(ret[ret.Count - 1][5], out itoYear);
             }
 
             return ret;
@@ -410,10 +414,10 @@ namespace Taltezo.HmiLib.ICD.Commands
             {
                 double seconds = RR.GetValue<double>( 8);
                 int sec = (int)seconds;
-                // For example, 12.9996 s gives sec = 12 and fraction = 1000. The DateTime
-                // constructor rejects 1000 ms, because it allows only 0 to 999.
+                // For example, 12.9996 s gives sec = 12 and fraction = 1000. The fraction is added
+                // afterwards, so 1000 ms carries into the next second.
                 int fraction = (int)(Math.Round(((seconds - sec) * 1000.0))); // Convert from seconds to milliseconds and round to nearest millisecond as resolution
-                return new DateTime(RR.GetValue<int>(3), RR.GetValue<int>(4), RR.GetValue<int>(5), RR.GetValue<int>(6), RR.GetValue<int>(7), sec, fraction, DateTimeKind.Utc);
+                return new DateTime(RR.GetValue<int>(3), RR.GetValue<int>(4), RR.GetValue<int>(5), RR.GetValue<int>(6), RR.GetValue<int>(7), sec, 0, DateTimeKind.Utc).AddMilliseconds(fraction);
             }
             else
                 return DateTime.MinValue;
@@ -608,8 +612,8 @@ namespace Taltezo.HmiLib.ICD.Commands
                                            out string response)
         {
             // Returns true only when the socket is initialised and connected, the send works, and
-            // the reply matches the command. Response holds the raw reply even when the result is
-            // false.
+            // the reply matches the command and is not a FAIL reply. Response holds the raw reply
+            // even when the result is false.
             response = string.Empty;
 
             if (state.Initialized && state.Connected)
@@ -621,7 +625,13 @@ namespace Taltezo.HmiLib.ICD.Commands
                     {
                         response = Receive(state.WorkSocket, timeout);
                         if (!string.IsNullOrEmpty(response))
-                            return ProcessResponse(cmd, response);
+                        {
+                            Taltezo.Services.Nmea.NmeaSentence resp;
+                            if (ProcessResponse(cmd, response, out resp)
+                                && string.Compare(resp[2], BAD_RESPONSE, true) != 0)
+                                return true;
+                            last_fail = response;
+                        }
                     }
                 }
                 catch (SocketException ) { ; }
