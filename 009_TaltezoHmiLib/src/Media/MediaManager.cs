@@ -52,6 +52,7 @@ namespace Taltezo.HmiLib.Media
         {
             if (this._thread == null)
             {
+                this._stopCalled = false;
                 this._thread = new Thread(this.ThreadMain);
             }
 
@@ -72,8 +73,8 @@ namespace Taltezo.HmiLib.Media
             if (this._thread != null)
             {
                 // Waits up to 3 seconds, which covers the 1-second sleep plus one poll.
-                // _stopCalled is never reset, so the listener cannot be restarted on the same
-                // instance.
+                // _stopCalled is reset when a new thread is created, so the listener can be
+                // restarted on the same instance.
                 if (!this._thread.Join(3000))
                 {
                     this._thread.Abort(); //we have to abort it if not not close on it's own
