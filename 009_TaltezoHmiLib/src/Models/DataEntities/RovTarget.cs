@@ -179,11 +179,18 @@ namespace Taltezo.HmiLib.Models.DataEntities
                         // so we just simply trust that his reported position is correct and is relative to the heading.
                         else
                         {
-                            // North and East are used directly as UTM northing and easting in the
-                            // own vessel's zone, with no arm or heading applied.
-                            position = new Geog(new UTM(vessel.Position.North, vessel.Position.East, ownVessel.Position.UTMZone()));
-                            position.Altitude = vessel.Position.Down;
-                            _updated = true;
+                            // The reported offset is placed about the own vessel's position using
+                            // its heading, with no arm applied.
+                            position = ownVessel.Position.Transform(vessel.Position, ownVessel.Heading);
+                            if (position != null)
+                            {
+                                position.Altitude = vessel.Position.Down;
+                                _updated = true;
+                            }
+                            else
+                            {
+                                _updated = false;
+                            }
                         }
                     }
                     else
