@@ -122,8 +122,8 @@ namespace Taltezo.HmiLib.Network {
 			b.AppendFormat(ENFormat.FrameworkCulture, "{0} {1,6} {2}{3}{4} {5,-8}", SerialPortKey.PortName, BaudRateToString(BaudRate), DataBits, ParityToString(Parity), StopBits, Protocol); // pad separately the port name, baud rate and protocol because of the use of culture (package rendering issues)
 
 			// The nesting follows the pattern. A negative interval drops token and variables, and
-			// a negative token drops variables.
-			if (Interval >= 0) {
+			// a negative token drops interval and variables.
+			if (Interval >= 0 && Token >= 0) {
 				b.AppendFormat(ENFormat.FrameworkCulture, " {0,4}", Interval);
 
 				if (Token >= 0) {
