@@ -172,9 +172,9 @@ namespace Taltezo.HmiLib.Network
 
             configString.AppendFormat(ENFormat.FrameworkCulture, " {0,-8}", this.Protocol);
 
-            // Nested checks follow the pattern: token is written only after an interval, and
-            // variables only after a token. A token without an interval is dropped.
-            if (this.Interval >= 0)
+            // Nested checks follow the pattern: interval and token are written only as a pair,
+            // and variables only after a token. Either one without the other is dropped.
+            if (this.Interval >= 0 && this.Token >= 0)
             {
                 configString.AppendFormat(ENFormat.FrameworkCulture, " {0,4}", this.Interval);
 
