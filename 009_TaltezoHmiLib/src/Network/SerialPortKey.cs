@@ -62,7 +62,7 @@ namespace Taltezo.HmiLib.Network
         /// </summary>
         public override int GetHashCode()
         {
-            return this._portName.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(this._portName);
         }
 
         public void SetPortToNone()
