@@ -74,7 +74,7 @@ namespace Taltezo.HmiLib.Network
         /// <returns>A hashcode</returns>
         public override int GetHashCode()
         {
-            return this._networkInterface.GetHashCode() ^ this._remotePort.GetHashCode() ^ this._localPort.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(this._networkInterface) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(this._remotePort) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(this._localPort);
         }
     }
 }
