@@ -21,8 +21,8 @@ namespace Taltezo.HmiLib.Tests
             {
                 form.Controls.Add(page);
                 page.Host = "239.10.0.1";
-                page.Protocol = ProtocolType.Udp;                   // a multicast group: multicast, with its default group
-                Assert.Equal("242.42.42.1", page.Host);
+                page.Protocol = ProtocolType.Udp;                   // a multicast group: multicast, keeping the group
+                Assert.Equal("239.10.0.1", page.Host);
                 page.Protocol = ProtocolType.Tcp;
                 Assert.Equal(ProtocolType.Tcp, page.Protocol);
                 Assert.Equal("127.0.0.1", page.Host);

@@ -11,6 +11,7 @@ namespace Taltezo.HmiLib.OptionPages
         public AisTargetConfig()
         {
             InitializeComponent();
+            txtMMSI.KeyPress += txtMMSI_KeyPress;
         }
 
         public override string PageTitle
@@ -46,11 +47,13 @@ namespace Taltezo.HmiLib.OptionPages
                 IPAddress addr;
                 // Which UDP radio is checked depends on the current Host, so set Host before
                 // Protocol. Checking a radio then runs its handler, which overwrites Host with
-                // that type's default address.
+                // that type's default address, so a multicast Host is put back afterwards.
+                string host = Host;
                 bool isMulticast = IPAddress.TryParse(Host, out addr) && IPAddressUtil.IsMulticastAddress(addr);
                 if (isMulticast)
                 {
                     rbMulticast.Checked = true;
+                    Host = host;
                 }
                 else
                 {
@@ -88,11 +91,14 @@ namespace Taltezo.HmiLib.OptionPages
             {
                 try
                 {
-                    // Empty or non-numeric text gives 0. Only FormatException is caught, so a
-                    // value above 4294967295 throws.
+                    // Empty or non-numeric text gives 0, as does a value above 4294967295.
                     return UInt32.Parse(txtMMSI.Text);
                 }
                 catch (FormatException)
+                {
+                    return 0;
+                }
+                catch (OverflowException)
                 {
                     return 0;
                 }
@@ -106,6 +112,12 @@ namespace Taltezo.HmiLib.OptionPages
         {
             // 8 is backspace
             if ((e.KeyValue < 48 || e.KeyValue > 57) && e.KeyValue != 8) e.Handled = true;
+        }
+
+        private void txtMMSI_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        {
+            // Control characters such as backspace stay allowed
+            if ((e.KeyChar < '0' || e.KeyChar > '9') && !char.IsControl(e.KeyChar)) e.Handled = true;
         }
 
         private void rbTcp_CheckedChanged(object sender, System.EventArgs e)
