@@ -116,7 +116,7 @@ namespace Taltezo.HmiLib.PdfReport.Element
             if (Image != null)
             {
                 System.Drawing.RectangleF imageBounds = ElementBounds(bounds);
-                float imageX = CalculateX(imageBounds.X, ImageSize.Width, imageBounds.Width);
+                float imageX = CalculateX(imageBounds.X, Math.Min(ImageSize.Width, imageBounds.Width), imageBounds.Width);
                 // The drawn size is clamped to the available bounds, and KeepWidthAndHeight
                 // preserves the aspect ratio inside that box.
                 canvas.DrawImage(
