@@ -37,11 +37,9 @@ namespace Taltezo.HmiLib.PdfReport.Element
                     foreach (TableElementRow elementRow in _rows)
                         height += elementRow.Height;
 
-                    // Header height here uses the fixed COLUMN_HEIGHT, while Render offsets rows
-                    // by ColumnHeight, so changing ColumnHeight away from 20 makes the reported
-                    // height disagree with the drawn one.
+                    // Header height here uses ColumnHeight, the same offset Render applies to rows.
                     if (ShowColumnHeaders)
-                        return TableElementColumn.COLUMN_HEIGHT + height;
+                        return ColumnHeight + height;
                     else
                         return height;
                 }
