@@ -117,7 +117,7 @@ namespace Taltezo.HmiLib.PdfReport {
                         paragraph.Render(_page.Canvas, margin);
                         availableSpace = OffsetRectangle(availableSpace, paragraph.Height);
                     } else if (paragraph.Type == ParagraphType.Footer) {
-                            RectangleF margin = new RectangleF(availableSpace.X, availableSpace.Y,availableSpace.Width, this.PageSize.Height - paragraph.Height);
+                            RectangleF margin = new RectangleF(availableSpace.X, this.PageSize.Height - paragraph.Height, availableSpace.Width, paragraph.Height);
                             paragraph.Render(_page.Canvas, margin);
                     } else {
                         paragraph.Render(_page.Canvas, availableSpace);
