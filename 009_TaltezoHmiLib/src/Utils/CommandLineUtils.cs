@@ -148,7 +148,7 @@ namespace Taltezo.HmiLib.Utils
             // path. Otherwise the engine's FTP root is used.
             if (NavEngineConnection.DataPoolSourceID == 0)
             {
-                logPath = string.Format(ENFormat.FrameworkCulture, "\"{0}\"", DecoratePath(NavEngineSvcControl.NavEngineUserPath));
+                logPath = DecoratePath(NavEngineSvcControl.NavEngineUserPath);
             }
             else
             {
