@@ -137,17 +137,22 @@ namespace Taltezo.HmiLib.Utils
 							                               commandLineArguments.TopMost, commandLineArguments.Position);
 							if (process != null)
 							{
-								process.EnableRaisingEvents = true;
 								process.Exited += this.OnApplicationExited;
 
 								if (restartEngine && process != null)
 								{
-									process.Exited += this.OnNavEngineDependentApplicationExited;
 									// Counts running programs that asked for the engine to be
 									// stopped. The engine is restarted only when this count drops
 									// back to zero.
 									_processCounter++;
+									process.Exited += this.OnNavEngineDependentApplicationExited;
 								}
+								process.EnableRaisingEvents = true;
+							}
+							else if (restartEngine)
+							{
+								_processCounter++;
+								OnNavEngineDependentApplicationExited(null, EventArgs.Empty);
 							}
 						}
 					}
@@ -299,8 +304,9 @@ namespace Taltezo.HmiLib.Utils
 					process = null;
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				System.Diagnostics.Trace.WriteLine(@"Exception: " + ex.Message, "ExternalApplicationExecuter");
 				if (process != null)
 				{
 					process.Dispose();
