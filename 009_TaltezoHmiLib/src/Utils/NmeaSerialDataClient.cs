@@ -17,7 +17,7 @@ namespace Taltezo.HmiLib.Utils
 
         /// <summary>
         /// Seconds before a data timeout is declared; the read loop compares its counter of empty
-        /// reads against MAX_TIME*1000 = 15000.
+        /// 100 ms reads against MAX_TIME*10 = 150.
         /// </summary>
         private const int MAX_TIME = 15;
 
@@ -307,6 +307,7 @@ namespace Taltezo.HmiLib.Utils
                         {
 							// Only the first inlen bytes are valid; a new buffer is made for every
 							// read.
+							no_data_timeout = 0;
 							this.AddDataToStore(inbuffer, Convert.ToInt32(inlen));
                         }
                         else
@@ -315,9 +316,9 @@ namespace Taltezo.HmiLib.Utils
                             no_data_timeout += 1;
 
                             // Check if a time out has occured (not necessary an error)
-                            if (no_data_timeout >= (MAX_TIME*1000))
+                            if (no_data_timeout >= (MAX_TIME*10))
                             {
-                                // The counter only restarts here, when a timeout is declared.
+                                // The counter restarts here, when a timeout is declared, and when data arrives.
                                 no_data_timeout = 0;
                                 Trace.WriteLine("Data timeout", this.thread_name);
                                 if (this.disconnectWhenNoData)
