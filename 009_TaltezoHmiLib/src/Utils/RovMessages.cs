@@ -380,7 +380,7 @@ namespace Taltezo.HmiLib.Utils
 
                 // Try to convert from Lat/Lon to UTM.
                 GeocalcResult result =
-                    Geocalc.GeogToUtm(p1, p2, Double.NaN, ref easting, ref northing);
+                    Geocalc.GeogToUtm(p1, p2, Double.NaN, ref northing, ref easting);
                 // Any result other than Ok leaves Cart.Empty, and positionIsRelative stays false.
                 if(result == GeocalcResult.Success)
                 {
