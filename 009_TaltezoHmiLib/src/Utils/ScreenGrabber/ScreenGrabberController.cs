@@ -608,7 +608,8 @@ namespace Taltezo.HmiLib.Utils.ScreenGrabber
             string fileName = NewFileName;
             try
             {
-                // Only errors from creating the directory are turned into false.
+                // Errors from creating the directory, like those from saving below, are turned
+                // into false.
                 if (!Directory.Exists(fileDirectory))
                 {
                     Directory.CreateDirectory(fileDirectory);
@@ -623,7 +624,22 @@ namespace Taltezo.HmiLib.Utils.ScreenGrabber
                 return false;
             }
 
-            image.Save(Path.Combine(fileDirectory, fileName), ImageFormat.Png);
+            try
+            {
+                image.Save(Path.Combine(fileDirectory, fileName), ImageFormat.Png);
+            }
+            catch (System.Runtime.InteropServices.ExternalException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
 
             return true;
         }
@@ -828,6 +844,10 @@ namespace Taltezo.HmiLib.Utils.ScreenGrabber
         /// </summary>
         private void SureHideView()
         {
+            if (SynchronizingObject == null)
+            {
+                return;
+            }
             if (SynchronizingObject.InvokeRequired)
             {
                 SynchronizingObject.Invoke(new MethodInvoker(SureHideView), null);
