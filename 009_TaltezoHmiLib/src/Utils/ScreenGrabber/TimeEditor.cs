@@ -86,7 +86,7 @@ namespace Taltezo.HmiLib.Utils.ScreenGrabber
             txtMinutes.Name = "txtMinutes";
             txtMinutes.Size = new Size(21, 21);
             txtMinutes.TabIndex = 0;
-            txtMinutes.Text = "60";
+            txtMinutes.Text = "00";
             txtMinutes.TextChanged += new EventHandler(OnMinutesChanged);
             txtMinutes.KeyPress += new KeyPressEventHandler(OnKeyPress);
             // 
@@ -113,7 +113,7 @@ namespace Taltezo.HmiLib.Utils.ScreenGrabber
             txtSeconds.Name = "txtSeconds";
             txtSeconds.Size = new Size(21, 21);
             txtSeconds.TabIndex = 2;
-            txtSeconds.Text = "60";
+            txtSeconds.Text = "00";
             txtSeconds.TextChanged += new EventHandler(OnSecondsChanged);
             txtSeconds.KeyPress += new KeyPressEventHandler(OnKeyPress);
             // 
