@@ -54,7 +54,7 @@ namespace Taltezo.HmiLib.Utils.UsbSourceSelector
             }
             else
             {
-                stxBtnSwitchMedia.Visible = enabled;
+                stxBtnSwitchMedia.Enabled = enabled;
             }
         }
 
