@@ -440,7 +440,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
             // The flag stops a second Dispose call from freeing the same native shape twice.
             if (!_disposed)
             {
-                if (disposing && _unmanagedHandle != IntPtr.Zero)
+                if (_unmanagedHandle != IntPtr.Zero)
                 {
                     VesselShapeDLL_FreeShape(_unmanagedHandle);
                 }
