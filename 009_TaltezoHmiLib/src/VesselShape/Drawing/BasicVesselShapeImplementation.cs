@@ -847,7 +847,7 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 			g.DrawPolygon(ForegroundPen, vesselRegion);
 
 			// The antenna is defined at point[0] as being positioned at the outer edge of the vessel.
-			_anchorPoint.Z = vesselRegion[0].Y - vesselBounds.Height;
+			_anchorPoint.Z = vesselRegion[0].Y - vesselBounds.Bottom;
 		}
 
 		protected virtual void DrawLostIndicator(Graphics g)
