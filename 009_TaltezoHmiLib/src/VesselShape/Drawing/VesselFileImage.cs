@@ -191,7 +191,7 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
             // A missing file raises VesselFileNotFoundException before any stream is opened.
             if (File.Exists(fileName))
             {
-                using (FileStream deserializeStream = new FileStream(fileName, FileMode.Open))
+                using (FileStream deserializeStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
                     try
                     {
