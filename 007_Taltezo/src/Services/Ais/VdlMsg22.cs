@@ -102,8 +102,10 @@ namespace Taltezo.Services.Ais {
       else {
         this.address1 = 0;
         this.address2 = 0;
-        topright = new Geog(ToRadians(n_lat), ToRadians(e_lon), 0.0);
-        bottomleft = new Geog(ToRadians(n_lat2), ToRadians(e_lon2), 0.0);
+        // The corners are two's complement (18-bit longitude, 17-bit latitude); the shifts
+        // sign-extend them, so western and southern corners come out negative.
+        topright = new Geog(ToRadians(n_lat << 15 >> 15), ToRadians(e_lon << 14 >> 14), 0.0);
+        bottomleft = new Geog(ToRadians(n_lat2 << 15 >> 15), ToRadians(e_lon2 << 14 >> 14), 0.0);
       }
       this.bandwidth12khz_a = GetBit(ref bits);
       this.bandwidth12khz_b = GetBit(ref bits);
