@@ -35,6 +35,18 @@ namespace Taltezo.Tests
         }
 
         [Fact]
+        public void LongRangeReportDecodesItsPositionAndSpeed()
+        {
+            // Message 27: MMSI 257123450, 33.5 S 70.25 W, 12 kn, COG 90.
+            VdlMsg27 msg = new VdlMsg27(Sentence("!AIVDM,1,1,,A,K3m=TN`=KFeRv65`,0*66"));
+            Assert.Equal(257123450u, msg.MMSI);
+            Assert.Equal(-33.5, Units.RadToDeg(msg.Position.Latitude), 5);
+            Assert.Equal(-70.25, Units.RadToDeg(msg.Position.Longitude), 5);
+            Assert.Equal(Units.Knots2mps(12), msg.SOG, 5);
+            Assert.Equal(90.0, Units.RadToDeg(msg.COG), 5);
+        }
+
+        [Fact]
         public void EncodedPayloadDecodesToTheSameFields()
         {
             Geog topright = new Geog();
@@ -54,6 +66,30 @@ namespace Taltezo.Tests
             Assert.Equal(70, msg.TypeOfShip);
             Assert.Equal(5, msg.ReportingRate);
             Assert.Equal(3, msg.QuietTime);
+        }
+
+        [Fact]
+        public void AreaWestAndSouthOfZeroEncodesAllBitsAndDecodes()
+        {
+            Geog topright = new Geog();
+            topright.Latitude = Units.DegToRad(-33.0);
+            topright.Longitude = Units.DegToRad(-70.0);
+            Geog bottomleft = new Geog();
+            bottomleft.Latitude = Units.DegToRad(-34.5);
+            bottomleft.Longitude = Units.DegToRad(-71.25);
+
+            // Tx/Rx mode 2: transmit on B only.
+            NmeaSentence s = VdlMsg23.MakeVDLMsg23(2573000, topright, bottomleft, AisStationType.Sar, 70, 2, 5, 3);
+            Assert.Equal(27, s[5].Length);                      // 160 bits in 6-bit characters
+            Assert.Equal("2", s[6]);
+            VdlMsg23 msg = new VdlMsg23(Sentence(s.ToString()));
+
+            Assert.Equal(-33.0, Units.RadToDeg(msg.TopRightPosition.Latitude), 4);
+            Assert.Equal(-70.0, Units.RadToDeg(msg.TopRightPosition.Longitude), 4);
+            Assert.Equal(-34.5, Units.RadToDeg(msg.BottomLeftPosition.Latitude), 4);
+            Assert.Equal(-71.25, Units.RadToDeg(msg.BottomLeftPosition.Longitude), 4);
+            Assert.True(msg.TxB);
+            Assert.False(msg.TxA);
         }
 
         [Fact]
