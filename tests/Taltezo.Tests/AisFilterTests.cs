@@ -72,5 +72,28 @@ namespace Taltezo.Tests
             Assert.True(filters.IsValidMessage(null, fast, source));
             Assert.False(filters.IsValidMessage(null, slow, source));
         }
+
+        [Fact]
+        public void DuplicateFilterPassesAGroupWithANewSentence()
+        {
+            // Static data of three vessels; their second parts carry the same padding payload.
+            string[] first = {
+                AisDataClientTests.StaticData[0],
+                "!AIVDM,2,1,4,A,53mWtGP00000iQU`001<huN08t5@00000000000N1@52240Ht50000000000,0*13",
+                "!AIVDM,2,1,5,A,53mWuGP00000iQU`001<huN08t5@00000000000N1@52240Ht50000000000,0*13" };
+            string[] second = {
+                AisDataClientTests.StaticData[1],
+                "!AIVDM,2,2,4,A,00000000000,2*20",
+                "!AIVDM,2,2,5,A,00000000000,2*21" };
+            DuplicateVDLMessageFilter filter = new DuplicateVDLMessageFilter();
+            IPAddress source = IPAddress.Loopback;
+
+            for (int i = 0; i < 3; i++)
+                Assert.True(filter.TransmitSentences(new NmeaSentence[] {
+                    new NmeaSentence(first[i] + "\r\n"), new NmeaSentence(second[i] + "\r\n") }, null, source));
+            // The same group again is a repeat.
+            Assert.False(filter.TransmitSentences(new NmeaSentence[] {
+                new NmeaSentence(first[2] + "\r\n"), new NmeaSentence(second[2] + "\r\n") }, null, source));
+        }
     }
 }
