@@ -88,7 +88,7 @@ namespace Taltezo.Services.Nmea {
       }
 
       static public GLL Parse(string s) {
-         if(IsValid(s)) { GLL n = new GLL(new NmeaSentence(s)); return n; }
+         if(IsValid(s)) { GLL n = new GLL(new NmeaSentence(s, NmeaSentence.Treatment)); return n; }
          return null;
       }
        #endregion
