@@ -228,7 +228,7 @@ namespace Taltezo.Services.Nmea
         {
             if (IsValid(s))
             {
-                HDG hdgInstance = new HDG(new NmeaSentence(s));
+                HDG hdgInstance = new HDG(new NmeaSentence(s, NmeaSentence.Treatment));
                 return hdgInstance;
             }
             return null;
