@@ -63,7 +63,7 @@ namespace Taltezo.Services.Nmea {
 
         static public HDT Parse(string s) {
             if(IsValid(s)) {
-                HDT n = new HDT(new NmeaSentence(s));
+                HDT n = new HDT(new NmeaSentence(s, NmeaSentence.Treatment));
                 return n;
             }
             return null;
