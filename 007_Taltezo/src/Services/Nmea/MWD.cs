@@ -168,7 +168,7 @@ namespace Taltezo.Services.Nmea
         {
             if (IsValid(s))
             {
-                MWD mwdInstance = new MWD(new NmeaSentence(s));
+                MWD mwdInstance = new MWD(new NmeaSentence(s, NmeaSentence.Treatment));
                 return mwdInstance;
             }
             // Returns null instead of throwing for anything that is not a valid MWD sentence.
