@@ -309,7 +309,7 @@ namespace Taltezo.Services.Nmea
 			if(IsValid(s))
 			{
 				// Returns null rather than throwing for invalid input.
-				VTG c = new VTG(new NmeaSentence(s));
+				VTG c = new VTG(new NmeaSentence(s, NmeaSentence.Treatment));
 				return c;
 			}
 			else
