@@ -45,6 +45,25 @@ namespace Taltezo.Tests
         }
 
         [Fact]
+        public void HdgDeviationEastIsAddedToTheSensorHeading()
+        {
+            HDG hdg = HDG.Parse(new HDG("HC")
+            {
+                MagneticSensorHeading = 100, MagneticDeviation = 2, MagneticDeviationLongitude = HDG.Longitude.East,
+                MagneticVariation = 5, MagneticVariationLongitude = HDG.Longitude.West
+            }.Sentence);
+            Assert.Equal(102, hdg.HeadingMagnetic, 6);
+            Assert.Equal(97, hdg.HeadingTrue, 6);
+        }
+
+        [Fact]
+        public void FixAutomaticallyReplacesTheChecksumOfALineWithoutTerminator()
+        {
+            var fixedUp = new NmeaSentence("$GPHDT,123.4,T*00", NmeaSentence.NMEATreatment.FixAutomatically);
+            Assert.Equal(Hdt(123.4), fixedUp.Sentence);
+        }
+
+        [Fact]
         public void IpFilterDropsDatagramsFromOtherSources()
         {
             int port;
