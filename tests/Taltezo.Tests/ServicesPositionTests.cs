@@ -26,5 +26,20 @@ namespace Taltezo.Tests
             }
             finally { Position.SetCurrentFormat(saved); }
         }
+
+        [Fact]
+        public void SouthernUtmCopiedWithoutFalseNorthing()
+        {
+            UTMOptions saved = new UTMOptions(Position.UTMOptions);
+            try
+            {
+                Position.SetUTMOptions(new UTMOptions { FalseNorthing = false });
+                UTM south = new UTM(new Geog(Units.DegToRad(-33.8568), Units.DegToRad(151.2153), 0));
+                UTM moved = UTM.Offset(south, 100, 0);
+                Assert.Equal(south.Northing + 100, moved.Northing, 3);
+                Assert.Equal(south.Easting, moved.Easting, 3);
+            }
+            finally { Position.SetUTMOptions(saved); }
+        }
     }
 }
