@@ -31,5 +31,19 @@ namespace Taltezo.Tests
             frame[2] ^= 0x40;
             Assert.Equal(-1, MruDecoder.Decode(Mru5pProtocols.MRU5P_P_MRUBIN, frame.ToArray(), ref len, desc, ref outData));
         }
+
+        [Fact]
+        public void SignedByteChannelKeepsItsSign()
+        {
+            MruDecoder.Mru5pDialogDesc desc = new MruDecoder.Mru5pDialogDesc(0x71);
+            desc.AddChannel((ushort)MRU5Variables.Roll, DataType.FI8);
+            List<byte> frame = new List<byte> { 0x71, unchecked((byte)-5) };
+            frame.AddRange(BitConverter.GetBytes((ushort)frame.Sum(b => b)));
+            int len = 0;
+            MruDecoder.Mru5pOutData outData = new MruDecoder.Mru5pOutData();
+
+            Assert.Equal(1, MruDecoder.Decode(Mru5pProtocols.MRU5P_P_MRUBIN, frame.ToArray(), ref len, desc, ref outData));
+            Assert.Equal(-5, outData.Channels[0].Value);
+        }
     }
 }
