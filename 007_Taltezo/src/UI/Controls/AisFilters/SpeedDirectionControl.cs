@@ -327,6 +327,7 @@ namespace Taltezo.UI.Controls.AisFilters
 		private void txtSOGMax_TextChanged(object sender, System.EventArgs e)
 		{
 			ValidateMax(txtSOGMin, txtSOGMax, sog_min, ref sog_max);
+			ValidateMin(txtSOGMin, txtSOGMax, ref sog_min, sog_max);
 		}
 
 		private void txtCOGMin_TextChanged(object sender, System.EventArgs e)
@@ -337,6 +338,7 @@ namespace Taltezo.UI.Controls.AisFilters
 		private void txtCOGMax_TextChanged(object sender, System.EventArgs e)
 		{
 			ValidateMax(txtCOGMin, txtCOGMax, cog_min, ref cog_max);
+			ValidateMin(txtCOGMin, txtCOGMax, ref cog_min, cog_max);
 		}
 
 		private void txtHDGMin_TextChanged(object sender, System.EventArgs e)
@@ -348,6 +350,7 @@ namespace Taltezo.UI.Controls.AisFilters
 		private void txtHDGMax_TextChanged(object sender, System.EventArgs e)
 		{
 			ValidateMax(txtHDGMin, txtHDGMax, hdg_min, ref hdg_max);		
+			ValidateMin(txtHDGMin, txtHDGMax, ref hdg_min, hdg_max);
 		}
 
 		#endregion
