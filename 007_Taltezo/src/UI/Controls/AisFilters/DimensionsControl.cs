@@ -348,6 +348,7 @@ namespace Taltezo.UI.Controls.AisFilters
 				{
 					// Each maximum is read before its minimum, so the minimum's TextChanged check
 					// runs against the loaded maximum. Only the first "dimensions" entry is used.
+					min_width = min_length = min_draught = -1;
 					ReadConfig(ref max_width, txtWidthMax, fi.Filter.Configuration["maxwidth"] as string, "0");
 					ReadConfig(ref min_width, txtWidthMin, fi.Filter.Configuration["minwidth"] as string, "0");
 					ReadConfig(ref max_length, txtLengthMax, fi.Filter.Configuration["maxlength"] as string, "0");
