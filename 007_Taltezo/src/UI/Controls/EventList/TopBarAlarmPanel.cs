@@ -127,6 +127,7 @@ namespace Taltezo.UI.Controls.EventList
 
             if (this.last_size != ClientRectangle.Size)
                 this.RefreshPanel();
+            base.OnResize(eventargs);
         }
 
         /// <summary>
