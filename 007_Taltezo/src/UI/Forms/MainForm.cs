@@ -374,6 +374,7 @@ namespace Taltezo.UI.Forms
             warningPanel.Location = _topbarAlarmPanel.Location;
 
             ResizeViews();
+            base.OnResize(e);
         }
         private void ResizeMainPanel()
         {
