@@ -30,6 +30,13 @@ namespace Taltezo.UI.Controls
 			Panel2.BackColor = CaldeviaColours.WindowBackground;
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				CaldeviaColours.SystemColoursChanged -= new EventHandler(OnSystemColoursChanged);
+			base.Dispose(disposing);
+		}
+
 		[Browsable(false)]
 		public override Color BackColor
 		{
