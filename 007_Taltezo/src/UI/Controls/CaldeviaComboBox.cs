@@ -15,7 +15,19 @@ namespace Taltezo.UI.Controls
 			this.FlatStyle = FlatStyle.Flat;
 			this.Font = CaldeviaFonts.GetFont(CaldeviaFontTypes.Small);
 			ApplyColours();
-			CaldeviaColours.SystemColoursChanged += (s, e) => ApplyColours();
+			CaldeviaColours.SystemColoursChanged += OnSystemColoursChanged;
+		}
+
+		private void OnSystemColoursChanged(object sender, System.EventArgs e)
+		{
+			ApplyColours();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
+			base.Dispose(disposing);
 		}
 
 		private void ApplyColours()
