@@ -15,7 +15,7 @@ namespace Taltezo.UI.Controls
 		{
 			this.Font = CaldeviaFonts.GetFont(CaldeviaFontTypes.Small);
 			ApplyColours();
-			CaldeviaColours.SystemColoursChanged += (s, e) => ApplyColours();
+			CaldeviaColours.SystemColoursChanged += OnSystemColoursChanged;
 			this.VerticalScrollBar.VisibleChanged += (s, e) =>
 			{
 				EventHandler handler = VerticalScrollBarVisibleChanged;
@@ -32,6 +32,18 @@ namespace Taltezo.UI.Controls
 		public bool VerticalScrollBarVisible
 		{
 			get { return this.VerticalScrollBar.Visible; }
+		}
+
+		private void OnSystemColoursChanged(object sender, EventArgs e)
+		{
+			ApplyColours();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
+			base.Dispose(disposing);
 		}
 
 		private void ApplyColours()
