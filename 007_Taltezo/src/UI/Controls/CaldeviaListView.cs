@@ -15,11 +15,20 @@ namespace Taltezo.UI.Controls
 			this.Font = CaldeviaFonts.GetFont(CaldeviaFontTypes.Small);
 			this.BackColor = CaldeviaColours.ControlBackground;
 			this.ForeColor = CaldeviaColours.ControlText;
-			CaldeviaColours.SystemColoursChanged += (s, e) =>
-			{
-				this.BackColor = CaldeviaColours.ControlBackground;
-				this.ForeColor = CaldeviaColours.ControlText;
-			};
+			CaldeviaColours.SystemColoursChanged += OnSystemColoursChanged;
+		}
+
+		private void OnSystemColoursChanged(object sender, System.EventArgs e)
+		{
+			this.BackColor = CaldeviaColours.ControlBackground;
+			this.ForeColor = CaldeviaColours.ControlText;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
+			base.Dispose(disposing);
 		}
 	}
 }
