@@ -199,7 +199,7 @@ namespace Taltezo.ClientConfiguration.Common.Control
                         }
 
                         // Remembered as the value to restore when validation fails; a null value
-                        // clears the text but keeps the previous one.
+                        // clears the text and the initial value.
                         _initialValue = value;
                     }
                     else
@@ -210,6 +210,8 @@ namespace Taltezo.ClientConfiguration.Common.Control
                 else
                 {
                     Text = String.Empty;
+                    _initialValue = null;
+                    _currentValue = null;
                 }
                 // Setting a value from code resets the change state.
                 _valueChanged = false;
