@@ -124,16 +124,8 @@ namespace Taltezo.ClientConfiguration.Common
 
             if (second != null)
             {
-                // Both bounds must be null, or both non-null, for two objects to compare equal.
-                if (Minimum != null && Maximum != null)
-                {
-                    return Minimum.Equals(second.Minimum) && Maximum.Equals(second.Maximum);
-                }
-                else if(Minimum == null && Maximum == null)
-                {
-                    return true;
-                }
-                return false;
+                // Bounds are compared one by one; a null bound equals only a null bound.
+                return object.Equals(Minimum, second.Minimum) && object.Equals(Maximum, second.Maximum);
             }
 
             return false;
