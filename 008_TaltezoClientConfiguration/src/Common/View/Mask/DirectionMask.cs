@@ -43,7 +43,7 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
                 string decimals = match.Groups[2].Value;
                 int index = match.Groups[2].Index;
 
-                if (decimals.Length == 0)
+                if (match.Success && decimals.Length == 0)
                 {
                     // Example: "12" becomes "12.00", and ".00" is selected so the next keystroke
                     // types over the padding.
@@ -78,7 +78,7 @@ namespace Taltezo.ClientConfiguration.Common.View.Mask
 
         #region Private implementation
 
-        private string _progressPattern = "^(\\d{1,3})(" + CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + "?\\d{0,2})$";
+        private string _progressPattern = "^(\\d{1,3})(" + Regex.Escape(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator) + "?\\d{0,2})$";
         private string _pattern = "^\\d{1,3}" + Regex.Escape(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator) + "\\d{2}$";
 
         #endregion
