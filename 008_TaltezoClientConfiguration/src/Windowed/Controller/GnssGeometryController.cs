@@ -436,7 +436,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
         {
             e.Location = PointToUserReferencePointSystem(_model.GnssAntenna.LocationOfSecondaryAntenna(e.AntennaOrientation,
                                                                                                         e.BaseLineLength,
-                                                                                                        e.HeightDifference));
+                                                                                                        SecondaryAntennaToVesselReferencePointSystem(new PointF3D(e.BaseLineLength, e.AntennaOrientation, e.HeightDifference)).Z));
         }
         #endregion
 
