@@ -101,7 +101,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
                             gnssSensor.BaselineLength = offsets.X;
                             gnssSensor.HeadingOffset = offsets.Y;
-                            gnssSensor.HeightDifference = offsets.Z;
+                            gnssSensor.HeightDifference = heightDifference;
 
                             var gnssViewSensor = gnssView.SecondaryAntennaByIdentifier(secondary.Key);
                             gnssViewSensor.BaselineLength = offsets.X;
@@ -126,7 +126,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                     {
                         sensor.BaselineLength = gnssAntenna.BaselineLength;
                         sensor.HeadingOffset = gnssAntenna.HeadingOffset;
-                        sensor.HeightDifference = gnssAntenna.HeightDifference;
+                        sensor.HeightDifference = SecondaryAntennaToVesselReferencePointSystem(new PointF3D(gnssAntenna.BaselineLength, gnssAntenna.HeadingOffset, gnssAntenna.HeightDifference)).Z;
                         sensor.BeamMounted = gnssAntenna.BeamMounted;
                         e.VerifiedItem = e.Item;
                         OnConfigurationModified(EventArgs.Empty);
@@ -352,7 +352,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
         void OnSecondaryGnssSensorLocationCalculationRequest(object sender, SecondaryGnssSensorLocationCalculationRequestEventArgs e)
         {
-            e.Location = PointToUserReferencePointSystem(_model.GnssAntenna.LocationOfSecondaryAntenna(e.AntennaOrientation, e.BaseLineLength, e.HeightDifference));
+            e.Location = PointToUserReferencePointSystem(_model.GnssAntenna.LocationOfSecondaryAntenna(e.AntennaOrientation, e.BaseLineLength, SecondaryAntennaToVesselReferencePointSystem(new PointF3D(e.BaseLineLength, e.AntennaOrientation, e.HeightDifference)).Z));
         }
 
         /// <summary>
@@ -379,11 +379,6 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
                 _antennaCalibrationController.ViewHiddenEvent += OnCalibrationViewHidden;
 
-                // The lock taken here is released only by CalibrationCancelCallback or
-                // CalibrationResultCallback.
-                RequestLockEventArgs antennaLock = new RequestLockEventArgs(true);
-                OnRequestLock(antennaLock);
-
                 // The server address, user name and password are each fetched through a separate
                 // prism object request keyed by name.
                 PrismObjectEventArgs prismObjectEventArgs = new PrismObjectEventArgs("IPConnection", String.Empty);
@@ -404,6 +399,11 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
                 IPAddress ipNumber = null;
                 IPAddress.TryParse(ipAddress, out ipNumber);
+
+                // The lock taken here is released only by CalibrationCancelCallback or
+                // CalibrationResultCallback.
+                RequestLockEventArgs antennaLock = new RequestLockEventArgs(true);
+                OnRequestLock(antennaLock);
                 _antennaCalibrationController.Run(_view.GetContainer(), sensor.Id, ipNumber, port, user, password, sensor.BaselineLength,
                                                   sensor.HeadingOffset, CalibrationResultCallback,
                                                   CalibrationCancelCallback, CalibrationPreSendData,
