@@ -157,7 +157,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
             }
 
             if (ivo != null)
-                _model.SaveInterrogator(ivo.Id, ivo.DPId, ivo.Serial, ivo.Name, ivo.IPAddress, ivo.Direction, ivo.Location, CreateTransponderModelObjectArray(ivo));
+                _model.SaveInterrogator(ivo.Id, ivo.DPId, ivo.Serial, ivo.Name, ivo.IPAddress, ivo.Direction, PointToVesselReferencePointSystem(ivo.Location), CreateTransponderModelObjectArray(ivo));
 
             OnConfigurationModified(EventArgs.Empty);
         }
