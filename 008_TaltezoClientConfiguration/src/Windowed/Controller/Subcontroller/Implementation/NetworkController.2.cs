@@ -143,7 +143,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                     }
 
                     this._view.InterfaceCollection = availableInterfacesCollection;
-                    this._view.Gateway = new NetworkInterfaceViewItem() { Interface = this._model.Gateway.Interface, IpAddress = this._model.Gateway.IpAddress };
+                    this._view.Gateway = new NetworkInterfaceViewItem() { Interface = this._model.Gateway.Interface, IpAddress = this._model.Gateway.IpAddress, SubnetMask = this._model.Gateway.SubnetMask };
                     // Runs only after the interface collection and gateway have been assigned.
                     this._view.InitializeView(panels);
                 }
