@@ -127,6 +127,28 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
+        public void ACalibrationThatCannotStartForAPortBeyond65535LeavesTheConfigurationUnlocked()
+        {
+            using (var store = new ScreenStore(Store))
+            using (var form = new Form())
+            {
+                var view = new GnssGeometryView();
+                var controller = new GnssGeometryController(view, new GnssGeometryModel(TaltezoProduct.Seapath330));
+                controller.Product = TaltezoProduct.Seapath330;
+                controller.QueryInterface = this;
+                controller.PrismObjectRequestEvent += (s, e) => e.Data = e.Id == "IPConnection" ? "127.0.0.1:70000" : "navengine";
+                bool locked = false;
+                controller.RequestLock += (s, e) => locked = e.LockApplication;
+                form.Controls.Add(store.Show<GnssGeometryView>(controller));
+                form.Show();
+                Field<ListBox>(view, "_antennaList").SelectedIndex = 1;
+
+                Record.Exception(() => Field<Button>(view, "_calibrate").PerformClick());
+                Assert.False(locked);
+            }
+        }
+
+        [Fact]
         public void LeavingAnUneditedOffsetOrPositionBoxChangesNothing()
         {
             using (var store = new ScreenStore(Store.Replace("\"HeadingOffset\" value=\"0\"", "\"HeadingOffset\" value=\"0.2\"")))
