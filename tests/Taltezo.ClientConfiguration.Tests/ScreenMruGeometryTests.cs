@@ -91,6 +91,19 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
+        public void AMountingAngleMoreThan20DegreesFromItsBaseMountingIsMarked()
+        {
+            using (ScreenStore store = StandIn())
+            {
+                MRUGeometryController controller;
+                MRUGeometryView view = Show(store, out controller);
+
+                ScreenStore.TypeInto(view, "mountAngYaw", "30");
+                Assert.Equal("Angle shouldn't exceed +-20 degrees compared to base mounting", ScreenStore.ErrorOf(view, "mountAngYaw"));
+            }
+        }
+
+        [Fact]
         public void AMountingAngleBeyond180DegreesIsMarked()
         {
             using (ScreenStore store = StandIn())
