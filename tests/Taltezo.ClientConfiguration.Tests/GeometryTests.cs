@@ -122,6 +122,26 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(120.0, double.Parse(length.Text, System.Globalization.CultureInfo.InvariantCulture), 3);
         }
 
+        [Fact]
+        public void AnMrcVesselPageFirstPreparedWithoutItsMruStillReportsEditsOnceShown()
+        {
+            ConfigurationStorageContainer vessel = Container("Vessel", "LOA", "100", "Beam", "20", "Height", "10",
+                "ShapeFormat", "Basic", "Shape", "Ship", "NavRef", "0.0 0.0 0.0");
+            Windowed.View.Subview.Implementation.VesselGeometryView view = new Windowed.View.Subview.Implementation.VesselGeometryView();
+            VesselGeometryController controller = new VesselGeometryController(view, new Windowed.View.Subview.Implementation.VesselGeometryModel(TaltezoProduct.MRC));
+            controller.Product = TaltezoProduct.MRC;
+            bool changed = false;
+            controller.DataChanged += (s, e) => changed = true;
+
+            Assert.Null(controller.PrepareForView(vessel, new Dictionary<string, IStorageContainer>(), new Dictionary<string, ConfigurationPanelSpecification>()));
+            Dictionary<string, IStorageContainer> externals = new Dictionary<string, IStorageContainer> { { "MruGeometry", Container("Geometry", "Location", "0.0 0.0 0.0", "MountingAngles", "0.0 0.0 0.0") } };
+            Assert.Same(view, controller.PrepareForView(vessel, externals, new Dictionary<string, ConfigurationPanelSpecification>()));
+            controller.ShowView();
+
+            Leave(view.Controls.Find("_vesselLength", true)[0], "120");
+            Assert.True(changed);
+        }
+
         /// <summary>The user types into the box and leaves it (its validation runs).</summary>
         private static void Leave(Control box, string text)
         {
