@@ -422,10 +422,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model {
 						password = eventArgs2.Data as string;
 						if(!string.IsNullOrEmpty(ipConnection)) {
 							try {
-								// The FTP host is the text before the first colon, so the
-								// IPConnection value must contain a colon. Without one, IndexOf
-								// returns -1 and Substring throws.
-								string ftpAddress = ipConnection.Substring(0, ipConnection.IndexOf(":"));
+								// The FTP host is the text before the first colon; a value
+								// without a colon is the host itself.
+								string ftpAddress = ipConnection.IndexOf(":") < 0 ? ipConnection : ipConnection.Substring(0, ipConnection.IndexOf(":"));
 								bool isVessel = !TaltezoProductUtils.IsMrc(product);
 								source = new FTPSource(ftpAddress, username, password, miscDirectory, isBinary, isVessel);
 								eventArgs.Data = source;
