@@ -451,9 +451,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                         //Source file is local, contained within the SR/R+ config file. Must fetch it from IP for editing
                         try
                         {
-                            // The address must contain ':'. Only the part before the first ':' is
-                            // used as the host, so "host:21" gives "host".
-                            string target = ftpAddress.Substring(0, ftpAddress.IndexOf(":"));
+                            // Only the part before the first ':' is used as the host, so
+                            // "host:21" gives "host"; an address without ':' is the host itself.
+                            string target = ftpAddress.IndexOf(":") < 0 ? ftpAddress : ftpAddress.Substring(0, ftpAddress.IndexOf(":"));
                             source = new FTPSource(target, ftpUser, ftpPassword, path, isBinary, true);
                             // The NavEngine's own drawing is not marked for upload.
                             _hasVesselShapeChanged = false;
@@ -733,7 +733,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
                     if (!string.IsNullOrEmpty(ftpAddress))
                     {
-                        string target = ftpAddress.Substring(0, ftpAddress.IndexOf(":"));
+                        string target = ftpAddress.IndexOf(":") < 0 ? ftpAddress : ftpAddress.Substring(0, ftpAddress.IndexOf(":"));
 
                         FtpBackgroundWorkerResult result = FtpBackgroundWorkerResult.UnknownError;
 
