@@ -1539,7 +1539,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                 // MRC: the broadcast address of the MRU's network (its address and mask), or host 10
                 // on it for unicast.
                 address = type == NetworkType.Broadcast ? IPAddressUtil.ToIP(IPAddressUtil.FromIP(_mruAddress) | ~IPAddressUtil.FromIP(_mruMask))
-                    : Regex.Replace(_mruAddress, @"\.\d{1,3}$", ".10");
+                    : _mruAddress != null ? Regex.Replace(_mruAddress, @"\.\d{1,3}$", ".10") : NavEngineConnection.DefaultPuInterfaceAddress;
             }
             else if (type == NetworkType.Broadcast)
             {
