@@ -6,6 +6,7 @@ using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.HmiLib.Utils;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Conversion;
+using Taltezo.Services.Utils;
 using Xunit;
 
 namespace Taltezo.ClientConfiguration.Tests
@@ -45,6 +46,48 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.False(model.ValidateInterface(gyros[0], out message));
             Assert.Equal("The port settings are used by Gyro 2", message);
             Assert.True(model.ValidateInterface(gyros[2], out message), message);
+        }
+
+        /// <summary>The output loaded alone, then made user editable as a click on a read-only interface does.</summary>
+        private static ISharedProperties MadeUserEditable(ConfigurationStorageContainer telegram)
+        {
+            NavEngineInterfaceMapper.InitializeOffline(EngineNetworkInterfaceMapper.EOS.Standard);
+            ConfigurationStorageContainer root = new ConfigurationStorageContainer("CommunicationInterface");
+            ConfigurationStorageContainer output = new ConfigurationStorageContainer("TelegramOutput");
+            root.AddChildContainer(output);
+            output.AddChildContainer(telegram);
+
+            CommunicationModel model = new CommunicationModel();
+            model.Product = TaltezoProduct.DPS232;
+            model.InitializeData(root, new Dictionary<string, IStorageContainer>());
+            ISharedProperties properties = model.OutList.Single();
+            model.MakeInterfaceUserEditable(ref properties);
+            return properties;
+        }
+
+        [Fact]
+        public void AnOutputMadeUserEditableIsStoredWithTheNmeaFormatItIsGiven()
+        {
+            ConfigurationStorageContainer telegram = Interface("TelegramOut1", "Telegram 1", "ttyS0 9600 n 8 1 rs-232");
+            telegram.AddParameter(new ConfigurationParameter("Output", "40"));
+
+            ISharedProperties output = MadeUserEditable(telegram);
+            Assert.True(output.Save(telegram, new Dictionary<string, IStorageContainer>()));
+            Assert.Equal("1", telegram.GetString("Output"));
+        }
+
+        [Fact]
+        public void ADpInputMadeUserEditableKeepsItsTelegramAndInputInterval()
+        {
+            ConfigurationStorageContainer dp = Interface("TelegramDP1", "DP 1", "DP");
+            dp.AddParameter(new ConfigurationParameter("InPortSetup", "ttyS1 4800 n 8 1 rs-232"));
+            dp.AddParameter(new ConfigurationParameter("InType", "5"));
+            dp.AddParameter(new ConfigurationParameter("InInterval", "0.5"));
+
+            DpProperties input = Assert.IsType<DpProperties>(MadeUserEditable(dp));
+            Assert.Equal(0.5, input.ExtInterval.Value);
+            input.Save(dp, new Dictionary<string, IStorageContainer>());
+            Assert.Equal("5", dp.GetString("InType"));
         }
     }
 }
