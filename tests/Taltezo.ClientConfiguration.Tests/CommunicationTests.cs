@@ -89,5 +89,14 @@ namespace Taltezo.ClientConfiguration.Tests
             input.Save(dp, new Dictionary<string, IStorageContainer>());
             Assert.Equal("5", dp.GetString("InType"));
         }
+
+        [Fact]
+        public void AnMrcLoadedWithoutItsNetworkOffersTheDefaultUnicastAddress()
+        {
+            CommunicationModel model = new CommunicationModel();
+            model.Product = TaltezoProduct.MRC;
+            model.InitializeData(new ConfigurationStorageContainer("CommunicationInterface"), new Dictionary<string, IStorageContainer>());
+            Assert.Equal(NavEngineConnection.DefaultPuInterfaceAddress, model.CreateValidDefaultEthernetAddress(NetworkType.Unicast));
+        }
     }
 }
