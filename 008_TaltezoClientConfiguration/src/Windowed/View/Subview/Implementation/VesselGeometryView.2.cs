@@ -79,6 +79,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         /// <param name="shapes">The vessel shapes.</param>
         public void PopulateShapeList(IDictionary<SymbolShape, string> shapes)
         {
+            shapeSelector.DataSource = null;
             shapeSelector.Items.Clear();
             // With an empty dictionary the selector stays empty, and VesselShape then reads as
             // Scalable.
