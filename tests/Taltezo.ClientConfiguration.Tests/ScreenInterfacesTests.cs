@@ -39,6 +39,29 @@ namespace Taltezo.ClientConfiguration.Tests
         }
 
         [Fact]
+        public void SwitchingOnARowAfterAnExcludedInterfaceEnablesThatRowsInterface()
+        {
+            string twoOutputs = Telegram.Replace("\"Enable\" value=\"1\"", "\"Enable\" value=\"0\"").Replace("</context></context></context>",
+                "</context><context name=\"TelegramOut2\"><param name=\"DisplayName\" value=\"Telegram 2\"/><param name=\"PortSetup\" value=\"ttyS1 9600 n 8 1 rs-232\"/>"
+                + "<param name=\"Enable\" value=\"0\"/><param name=\"Output\" value=\"1\"/><param name=\"Interval\" value=\"1.0\"/>"
+                + "<param name=\"NmeaMsg\" value=\"GGA\"/><param name=\"NmeaTalker\" value=\"GP\"/></context></context></context>");
+            using (ScreenStore store = new ScreenStore(twoOutputs))
+            {
+                CommunicationView view = new CommunicationView();
+                CommunicationController controller = new CommunicationController(view, new CommunicationModel());
+                store.Show<CommunicationView>(controller);
+                view.InterfaceList.Single(item => item.DisplayName == "Telegram 1").Exclude = true;
+                view.InitializeList(false);
+
+                ListView list = (ListView)view.Controls.Find("interfaceList", true).Single();
+                list.Items.Cast<ListViewItem>().Single(item => item.Text == "Telegram 2").Checked = true;
+                Assert.True(store.Save(controller));
+                Assert.Equal("1", store.Stored("CommunicationInterface:TelegramOutput:TelegramOut2", "Enable"));
+                Assert.Equal("0", store.Stored("CommunicationInterface:TelegramOutput:TelegramOut1", "Enable"));
+            }
+        }
+
+        [Fact]
         public void TelegramIntervalTypedForTheSelectedOutputIsStored()
         {
             using (ScreenStore store = new ScreenStore(Telegram))
@@ -98,6 +121,53 @@ namespace Taltezo.ClientConfiguration.Tests
                 SerialProperties serial = ShowGyroSerial(store, form);
                 serial.grpAdvanced.Expanded = true;
                 Assert.True(serial.Height >= serial.grpAdvanced.Bottom, serial.Height + " < " + serial.grpAdvanced.Bottom);
+            }
+        }
+
+        private const string Dgnss = "<context name=\"CommunicationInterface\"><context name=\"Input\"><context name=\"Dgnss1\">"
+                + "<param name=\"DisplayName\" value=\"DGNSS 1\"/><param name=\"PortSetup\" value=\"async ttyS1 9600 n 8 1 rs-232\"/>"
+                + "<param name=\"Enable\" value=\"1\"/><param name=\"Type\" value=\"1\"/><param name=\"GGAOutputInterval\" value=\"5\"/></context></context></context>";
+
+        [Fact]
+        public void UncheckingTheGgaIntervalOfADgnssInputStoresZero()
+        {
+            using (ScreenStore store = new ScreenStore(Dgnss))
+            using (Form form = new Form())
+            {
+                CommunicationView view = new CommunicationView();
+                CommunicationController controller = new CommunicationController(view, new CommunicationModel());
+                store.Show<CommunicationView>(controller);
+                form.Controls.Add(view);
+                form.Show();
+                ((ListView)view.Controls.Find("interfaceList", true).Single()).Items[0].Selected = true;
+                Control dgnss = ScreenStore.Named(view, "_dgnssControl");
+                ((CheckBox)ScreenStore.Named(dgnss, "chkGgaInterval")).Checked = false;
+                form.Controls.Remove(view);
+                Assert.True(store.Save(controller));
+                Assert.Equal("0", store.Stored("CommunicationInterface:Input:Dgnss1", "GGAOutputInterval"));
+            }
+        }
+
+        private const string Radio = "<context name=\"CommunicationInterface\"><context name=\"Input\"><context name=\"Radio1\">"
+                + "<param name=\"DisplayName\" value=\"Radio 1\"/><param name=\"PortSetup\" value=\"async ttyS1 9600 n 8 1 rs-232\"/>"
+                + "<param name=\"Enable\" value=\"1\"/><param name=\"Type\" value=\"1\"/><param name=\"Frequency\" value=\"457500000\"/></context></context></context>";
+
+        [Fact]
+        public void ClearingTheRadioLinkFrequencyInTheViewKeepsTheStoredFrequency()
+        {
+            using (ScreenStore store = new ScreenStore(Radio))
+            using (Form form = new Form())
+            {
+                CommunicationView view = new CommunicationView();
+                CommunicationController controller = new CommunicationController(view, new CommunicationModel());
+                store.Show<CommunicationView>(controller);
+                form.Controls.Add(view);
+                form.Show();
+                ((ListView)view.Controls.Find("interfaceList", true).Single()).Items[0].Selected = true;
+                ScreenStore.TypeInto(ScreenStore.Named(view, "_radioLinkControl"), "txtFrequency", "");
+                form.Controls.Remove(view);
+                Assert.True(store.Save(controller));
+                Assert.Equal("457500000", store.Stored("CommunicationInterface:Input:Radio1", "Frequency"));
             }
         }
 
