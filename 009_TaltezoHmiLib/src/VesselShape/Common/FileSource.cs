@@ -23,7 +23,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
         if (!File.Exists(filePath)) 
             throw new FileNotFoundException("Please check spelling and path for " + filePath, filePath);
         _binary = binary;
-        using (FileStream fileStream = new FileStream(filePath, FileMode.Open))
+        using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
         {
           _byteBuffer = new byte[fileStream.Length];
           // The (Int32) cast limits files to below 2 GB.
