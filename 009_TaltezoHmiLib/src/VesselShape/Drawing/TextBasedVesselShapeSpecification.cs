@@ -33,7 +33,7 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 
 			if (File.Exists(filePath))
 			{
-				using (Stream stream = new FileStream(filePath, FileMode.Open))
+				using (Stream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
 				{
 					_externalSource = new MemorySource(stream, false);
 				}
