@@ -1,3 +1,4 @@
+using System;
 using Taltezo.HmiLib.ICD.Commands;
 using Xunit;
 
@@ -33,6 +34,32 @@ namespace Taltezo.HmiLib.Tests
                 Assert.False(TaltezoICD.SendStart(state, 2000));
                 Assert.Contains("PING", TaltezoICD.FailResponse);
                 TaltezoICD.EndTransaction(state);
+            }
+        }
+
+        [Fact]
+        public void FailReplyToACommandIsNotTakenAsSuccess()
+        {
+            // This engine refuses every command: FAIL, naming the command.
+            using (LoopbackIcdServer server = new LoopbackIcdServer(command => LoopbackIcdServer.Reply(command[1], "FAIL", command[2])))
+            {
+                ICDConnectState state = TaltezoICD.BeginTransaction("127.0.0.1", server.Port);
+                Assert.False(TaltezoICD.SendStart(state, 2000));
+                Assert.Contains("FAIL,APPCONTROL", TaltezoICD.FailResponse);
+                TaltezoICD.EndTransaction(state);
+            }
+        }
+
+        [Fact]
+        public void EngineTimeJustBelowAWholeSecondRoundsUpToIt()
+        {
+            using (LoopbackIcdServer server = new LoopbackIcdServer(command => LoopbackIcdServer.Reply(command[1], "TIME", "2024", "5", "6", "7", "8", "12.9996")))
+            {
+                ICDConnectState state = TaltezoICD.BeginTransaction("127.0.0.1", server.Port);
+                DateTime time = TaltezoICD.SendCurrentEngineTime(state, 2000);
+                TaltezoICD.EndTransaction(state);
+
+                Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 13, DateTimeKind.Utc), time);
             }
         }
     }
