@@ -29,6 +29,18 @@ namespace Taltezo.HmiLib.Tests
         }
 
         [Fact]
+        public void MrcSerialLineWithAnIntervalButNoTokenKeepsItsSettings()
+        {
+            MrcSerialPortSetup setup = MrcSerialPortSetup.Create("com1", SerialPortSetup.EBaudRate.BAUD_19200, SerialPortSetup.EParity.EVEN, 8, 1, "NMEA", 100, -1, "");
+
+            MrcSerialPortSetup read = MrcSerialPortSetup.Parse(setup.ToConfigString());
+
+            Assert.Equal(SerialPortSetup.EBaudRate.BAUD_19200, read.BaudRate);
+            Assert.Equal(SerialPortSetup.EParity.EVEN, read.Parity);
+            Assert.Equal("NMEA", read.Protocol);
+        }
+
+        [Fact]
         public void PortsTheEngineDoesNotKnowAreKept()
         {
             // A serial port with no logical name is marked invalid; text no parser takes stays as it is.
