@@ -37,6 +37,8 @@ namespace Taltezo.Tests
                 Assert.Equal("Native test pool", me.PoolName);
                 Assert.True(me.HasData);
                 Assert.Equal(2, pool.GetSources().Single(s => s.SenderID == pool.PoolID).InstanceID);
+                Assert.True(pool.SetBuffer(4712, 3, new byte[] { 1 }));
+                Assert.Contains(pool.GetSources(), s => s.SenderID == pool.PoolID && s.StructureID == 4712 && s.InstanceID == 3);
 
                 Assert.True(pool.Unsubscribe(0, DataPool.LocalSource, 4711, 0));
                 Assert.True(pool.SetBuffer(4711, 2, new byte[] { 1 }));
