@@ -17,16 +17,18 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 		private const float SMALL_LABEL_RATIO = 0.05f;
 		private const float BIG_LABEL_RATIO = 0.08f;
 		/// <summary>
-		/// Sorts points by Z from high to low. NaN Z sorts last, and the result is never 0, even
-		/// for equal points.
+		/// Sorts points by Z from high to low. NaN Z sorts last, and equal Z values (or two NaN
+		/// Z values) compare as 0.
 		/// </summary>
 		private class VesselTopComparer : System.Collections.Generic.IComparer<PointF3D>
 		{
 			public int Compare(PointF3D x, PointF3D y)
 			{
-				if ((double.IsNaN(y.Z)) || (x.Z > y.Z))
+				if ((double.IsNaN(x.Z)) || (double.IsNaN(y.Z)))
+					return double.IsNaN(x.Z).CompareTo(double.IsNaN(y.Z));
+				if (x.Z > y.Z)
 					return -1;
-				if ((double.IsNaN(x.Z)) || (x.Z <= y.Z))
+				if (x.Z < y.Z)
 					return 1;
 				else
 					return 0;
