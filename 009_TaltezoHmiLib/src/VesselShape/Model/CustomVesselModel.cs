@@ -371,7 +371,8 @@ namespace Taltezo.HmiLib.VesselShape.Model
                 {
                     // The own-vessel shape is loaded without the cache and with CRC 0, so no
                     // checksum check is made.
-                    success = LoadCustomVesselShape(this.Vessel, false, 0, ipAddress, OwnVesselPath) == CustomVesselLoadResult.Success;
+                    string ownPath = this.Vessel.IsVesselShapeLocatedRemote ? ConvertToFtpPath(OwnVesselPath) : OwnVesselPath;
+                    success = LoadCustomVesselShape(this.Vessel, false, 0, ipAddress, ownPath) == CustomVesselLoadResult.Success;
                 }
                 else
                 {
