@@ -152,7 +152,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.MonitoringPoint
             if (base.Save(container, translator))
             {
                 
-                container.SetString("Type", SensorType.ToString());
+                container.SetString("Type", MruType.ToString());
                 container.SetInteger("SimulationDataInterval", _simulationDataInterval);
                 container.SetString("SimulateData", FormatYesNo(_simluateData));
                 container.SetString("SerialComm", _serialComm);
