@@ -75,23 +75,22 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
             if (Direction == Math.PI / 2) // Straight right
                 return new PointF3D(0, Size.Length, Size.Height);
 
-            // For angles between PI/2 and 1.5*PI the cosine is already negative, so negating it
-            // gives a positive X. X therefore never goes negative here even though these cases are
-            // labelled aft.
+            // For angles between PI/2 and 1.5*PI the cosine is already negative, so X comes out
+            // negative (aft) without any negation.
             if (Direction < Math.PI) // Right aft
-                return new PointF3D(-Convert.ToSingle(Math.Cos(Direction) * Size.Length), Convert.ToSingle(Math.Sin(Direction) * Size.Length), Size.Height);
+                return new PointF3D(Convert.ToSingle(Math.Cos(Direction) * Size.Length), Convert.ToSingle(Math.Sin(Direction) * Size.Length), Size.Height);
 
             if (Direction == Math.PI) // Straight aft
                 return new PointF3D(-Size.Length, 0, Size.Height);
 
             if (Direction < Math.PI * 1.5f) // Left aft
-                return new PointF3D(-Convert.ToSingle(Math.Cos(Direction) * Size.Length), -Convert.ToSingle(Math.Sin(Direction) * Size.Length), Size.Height);
+                return new PointF3D(Convert.ToSingle(Math.Cos(Direction) * Size.Length), Convert.ToSingle(Math.Sin(Direction) * Size.Length), Size.Height);
 
             if (Direction == Math.PI * 1.5)
                 return new PointF3D(0, -Size.Length, Size.Height);
 
             // Left forward
-            return new PointF3D(Convert.ToSingle(Math.Cos(Direction) * Size.Length), -Convert.ToSingle(Math.Sin(Direction) * Size.Length), Size.Height);
+            return new PointF3D(Convert.ToSingle(Math.Cos(Direction) * Size.Length), Convert.ToSingle(Math.Sin(Direction) * Size.Length), Size.Height);
         }
     }
 }
