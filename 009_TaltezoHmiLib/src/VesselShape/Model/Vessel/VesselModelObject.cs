@@ -219,15 +219,14 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
                 // Defaults of 100, 25 and 22 m are used when a key is missing, and the load then
                 // reports false.
                 _loa = container.GetFloat("LOA", 100.0f, out isSuccessfull1);
-                // Dictionary.Add throws on a duplicate key, so a second successful Load on the
-                // same object fails here.
-                _validators.Add("LOA", LoadValidator(container, "LOA"));
+                // Validators from an earlier Load on the same object are replaced.
+                _validators["LOA"] = LoadValidator(container, "LOA");
 
                 _beam = container.GetFloat("Beam", 25.0f, out isSuccessfull2);
-                _validators.Add("Beam", LoadValidator(container, "Beam"));
+                _validators["Beam"] = LoadValidator(container, "Beam");
 
                 _depth = container.GetFloat("Height", 22.0f, out isSuccessfull3);
-                _validators.Add("Height", LoadValidator(container, "Height"));
+                _validators["Height"] = LoadValidator(container, "Height");
 
 				// A missing or unparsable offset falls back to PointF3D.Default, and its success
 				// flag does not affect the result.
