@@ -413,18 +413,17 @@ namespace Taltezo.HmiLib.VesselShape.View
 
             GraphicsContainer graphicsContainer = g.BeginContainer();
 
-            SortedList<PointF3D, IEquipmentScreenObject> sortedItems =
-                new SortedList<PointF3D, IEquipmentScreenObject>(VesselProjection.ViewDepthComparer);
+            List<IEquipmentScreenObject> sortedItems =
+                new List<IEquipmentScreenObject>(EquipmentCollection);
 
-            foreach(IEquipmentScreenObject item in EquipmentCollection)
-            {
-                // Locations that the depth comparer ranks as equal make Add throw, so no two items
-                // may share a depth key. Items are drawn in the comparer's order, so later ones
-                // overlap earlier ones.
-                sortedItems.Add(item.Location, item);
-            }
+            // Items whose locations the depth comparer ranks as equal may be drawn in either
+            // order. Items are drawn in the comparer's order, so later ones overlap earlier ones.
+            sortedItems.Sort(delegate(IEquipmentScreenObject a, IEquipmentScreenObject b)
+                {
+                    return VesselProjection.ViewDepthComparer.Compare(a.Location, b.Location);
+                });
 
-            foreach(IEquipmentScreenObject item in sortedItems.Values)
+            foreach(IEquipmentScreenObject item in sortedItems)
             {
                 VesselProjection.DrawConfigurationScreenItem(item, g);
             }
