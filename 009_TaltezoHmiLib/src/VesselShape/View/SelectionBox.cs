@@ -196,29 +196,30 @@ namespace Taltezo.HmiLib.VesselShape.View
 
             if (SupportsSizing == true)
             {
-                // Each handle is HANDLE_SIZE square, set half a handle outward from its corner.
-                // Example: with size 5, the top-left handle spans Left-2.5 to Left+2.5.
-                RectangleF topLeftHandle = new RectangleF(bounds.Left, bounds.Top, HANDLE_SIZE, HANDLE_SIZE);
+                // Each handle is HANDLE_SIZE square, centred on a corner of the outline that Draw
+                // grows by the margin. Example: size 5, margin 3: top-left spans Left-5.5 to Left-0.5.
+                RectangleF handles = RectangleF.Inflate(bounds, _margin, _margin);
+                RectangleF topLeftHandle = new RectangleF(handles.Left, handles.Top, HANDLE_SIZE, HANDLE_SIZE);
                 topLeftHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (topLeftHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeTopLeft;
                 }
 
-                RectangleF topRightHandle = new RectangleF(bounds.Right, bounds.Top, HANDLE_SIZE, HANDLE_SIZE);
-                topRightHandle.Offset(HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
+                RectangleF topRightHandle = new RectangleF(handles.Right, handles.Top, HANDLE_SIZE, HANDLE_SIZE);
+                topRightHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (topRightHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeTopRight;
                 }
-                RectangleF lowerLeftHandle = new RectangleF(bounds.Left, bounds.Bottom, HANDLE_SIZE, HANDLE_SIZE);
-                lowerLeftHandle.Offset(-HANDLE_SIZE / 2, HANDLE_SIZE / 2);
+                RectangleF lowerLeftHandle = new RectangleF(handles.Left, handles.Bottom, HANDLE_SIZE, HANDLE_SIZE);
+                lowerLeftHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (lowerLeftHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeLowerLeft;
                 }
-                RectangleF lowerRightHandle = new RectangleF(bounds.Right, bounds.Bottom, HANDLE_SIZE, HANDLE_SIZE);
-                lowerRightHandle.Offset(HANDLE_SIZE / 2, HANDLE_SIZE / 2);
+                RectangleF lowerRightHandle = new RectangleF(handles.Right, handles.Bottom, HANDLE_SIZE, HANDLE_SIZE);
+                lowerRightHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (lowerRightHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeLowerRight;
@@ -252,29 +253,30 @@ namespace Taltezo.HmiLib.VesselShape.View
 
             if (SupportsSizing == true)
             {
-                RectangleF topLeftHandle = new RectangleF(bounds.Left, bounds.Top, HANDLE_SIZE, HANDLE_SIZE);
+                RectangleF handles = RectangleF.Inflate(bounds, _margin, _margin);
+                RectangleF topLeftHandle = new RectangleF(handles.Left, handles.Top, HANDLE_SIZE, HANDLE_SIZE);
                 topLeftHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (topLeftHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeTopLeft;
                 }
 
-                RectangleF topRightHandle = new RectangleF(bounds.Right, bounds.Top, HANDLE_SIZE, HANDLE_SIZE);
-                topRightHandle.Offset(HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
+                RectangleF topRightHandle = new RectangleF(handles.Right, handles.Top, HANDLE_SIZE, HANDLE_SIZE);
+                topRightHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (topRightHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeTopRight;
                 }
 
-                RectangleF lowerLeftHandle = new RectangleF(bounds.Left, bounds.Bottom, HANDLE_SIZE, HANDLE_SIZE);
-                lowerLeftHandle.Offset(-HANDLE_SIZE / 2, HANDLE_SIZE / 2);
+                RectangleF lowerLeftHandle = new RectangleF(handles.Left, handles.Bottom, HANDLE_SIZE, HANDLE_SIZE);
+                lowerLeftHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (lowerLeftHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeLowerLeft;
                 }
 
-                RectangleF lowerRightHandle = new RectangleF(bounds.Right, bounds.Bottom, HANDLE_SIZE, HANDLE_SIZE);
-                lowerRightHandle.Offset(HANDLE_SIZE / 2, HANDLE_SIZE / 2);
+                RectangleF lowerRightHandle = new RectangleF(handles.Right, handles.Bottom, HANDLE_SIZE, HANDLE_SIZE);
+                lowerRightHandle.Offset(-HANDLE_SIZE / 2, -HANDLE_SIZE / 2);
                 if (lowerRightHandle.Contains(mousePoint))
                 {
                     return SelectionBoxActions.SizeLowerRight;
