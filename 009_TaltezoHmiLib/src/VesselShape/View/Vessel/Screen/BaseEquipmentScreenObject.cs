@@ -594,7 +594,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
     {
       // There is a 2 px margin. Example: length 30 and width 12 give 32, or 160 in design mode,
       // and negative sizes fall back to 5.
-      int maxLength = (int)Math.Round((double)Math.Max(size.Length, size.Width)) + 2;
+      int maxLength = (int)Math.Round((double)Math.Max(Math.Max(size.Length, size.Width), size.Height)) + 2;
       if (designMode)
       {
         maxLength *= 5;
@@ -683,11 +683,11 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
       SizeF3D sb = SizeOnBitmap; // Compute size once
       if (_topBitmap != null && _sideBitmap != null)
       {
-        if (sb.Length > _topBitmap.Width && sb.Width > _topBitmap.Height)
+        if (sb.Length > _topBitmap.Width || sb.Width > _topBitmap.Height)
         {
           return false; // Does not fit on bitmap anymore.
         }
-        if (sb.Length > _sideBitmap.Width && sb.Height > _sideBitmap.Height)
+        if (sb.Length > _sideBitmap.Width || sb.Height > _sideBitmap.Height)
         {
           return false; // Does not fit on bitmap anymore.
         }
