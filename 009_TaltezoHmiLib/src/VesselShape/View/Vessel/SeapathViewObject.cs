@@ -87,7 +87,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel
         /// </summary>
         public override object Clone()
         {
-            return new MRUViewObject(Location, Size, Id, Name, Direction);
+            return new SeapathViewObject(Location, Size, Id, Name, Direction, Angle);
         }
         #endregion
     }
