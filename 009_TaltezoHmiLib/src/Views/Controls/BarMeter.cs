@@ -45,6 +45,13 @@ namespace Taltezo.HmiLib.Views.Controls
 			BackColor = CaldeviaColours.GetColour(CaldeviaColourTypes.ControlColor);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
+			base.Dispose(disposing);
+		}
+
 		[DefaultValue(CaldeviaColourTypes.BarColor)]
 		[Category("Appearance")]
 		public CaldeviaColourTypes BarColour
@@ -326,7 +333,7 @@ namespace Taltezo.HmiLib.Views.Controls
 		{
 			RectangleF barRect = bounds;
 			// The empty rectangle returned for a NaN value has zero width, so nothing is drawn.
-			if (barRect.Width > 0.0f)
+			if (barRect.Width > 0.0f && barRect.Height > 0.0f)
 			{
 				float orgWidth = Math.Min(barRect.Width, barRect.Height);
 				// The edge is 3% of the bar's shorter side and is inset twice. The outer ring and
