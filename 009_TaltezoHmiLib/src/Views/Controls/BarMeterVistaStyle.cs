@@ -16,10 +16,10 @@ namespace Taltezo.HmiLib.Views.Controls
     {
         private CaldeviaColourTypes _diagramColour;
         private CaldeviaColourTypes _backgroundColour;
-        private int _segmentCount;
-        private bool _showSegments;
-        private double _barWidthRelation;
-        private double _diagramWidthRelation;
+        private int _segmentCount = 10;
+        private bool _showSegments = true;
+        private double _barWidthRelation = 0.6;
+        private double _diagramWidthRelation = 0.5;
         private double _barValue = 0;
         private double _barMinValue = 0;
         private double _barMaxValue = 100;
@@ -34,6 +34,7 @@ namespace Taltezo.HmiLib.Views.Controls
             SetStyle(ControlStyles.ResizeRedraw, true);
             SetStyle(ControlStyles.Selectable, true);
             SetStyle(ControlStyles.UserPaint, true);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 
             CaldeviaColours.SystemColoursChanged += new EventHandler(OnSystemColoursChanged);
         }
@@ -44,6 +45,15 @@ namespace Taltezo.HmiLib.Views.Controls
         private void OnSystemColoursChanged(object sender, EventArgs e)
         {
             BackColor = CaldeviaColours.GetColour(CaldeviaColourTypes.transparent);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                CaldeviaColours.SystemColoursChanged -= new EventHandler(OnSystemColoursChanged);
+            }
+            base.Dispose(disposing);
         }
 
         [Category("Layout")]
@@ -278,7 +288,7 @@ namespace Taltezo.HmiLib.Views.Controls
             // Width is the value's share of the range times the band width. For example, BarValue
             // 25 with limits 0..100 on a 200 px band gives 50 px. Height and offsets set above are
             // kept.
-            rect.Width = (float)(BarValue * 1.0 / (BarMaxValue - MinValue) * bounds.Width);
+            rect.Width = (float)((BarValue - MinValue) * 1.0 / (BarMaxValue - MinValue) * bounds.Width);
 
             using (SolidBrush brush = new SolidBrush(CaldeviaColours.GetColour(BarColour)))
             {
@@ -301,7 +311,7 @@ namespace Taltezo.HmiLib.Views.Controls
             RectangleF rectRight = new RectangleF(bounds.X + (bounds.Width - 3f), bounds.Y + 2f, 15, bounds.Height - 3f);
             // The right shadow is 15 px wide and starts 14 px before the filled width, so it ends
             // 1 px past the bar's right edge.
-            rectRight.X = (float)(BarValue * 1.0 / (BarMaxValue - MinValue) * bounds.Width) - 14.0f;
+            rectRight.X = (float)((BarValue - MinValue) * 1.0 / (BarMaxValue - MinValue) * bounds.Width) - 14.0f;
 
             LinearGradientBrush shadowBrushRight = new LinearGradientBrush(rectRight, Color.Black, Color.Black, LinearGradientMode.Horizontal);
             ColorBlend blendRight = new ColorBlend(3);
