@@ -277,6 +277,8 @@ namespace Taltezo.HmiLib.Views.Controls
 				{
 					_useMagneticNorth = value;
 					_magneticDeviationDisplay.Visible = value;
+					_headingDisplay.Value = Angle.FormatHeading( CurrentHeading, HeadingFormat );
+					_headingDisplay.ValueUnit = Angle.Unit( CurrentHeading );
 					UpdateBitmapCache();
 				}
 			}
