@@ -661,6 +661,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             // Calculate graph side length
             int side = Math.Min(ClientSize.Width, ClientSize.Height);
 
