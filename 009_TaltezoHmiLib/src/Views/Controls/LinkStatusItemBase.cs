@@ -247,8 +247,7 @@ namespace Taltezo.HmiLib.Views.Controls
 
             this.BackColor = CaldeviaColours.WindowBackground;
 
-            // This subscribes to a static event and is never unsubscribed in Dispose, so the event
-            // keeps a reference to this control after it is disposed.
+            // This subscribes to a static event; Dispose unsubscribes it again.
             CaldeviaColours.SystemColoursChanged += this.OnSystemColoursChanged;
 
             this.toolTip = new CaldeviaToolTip();
@@ -370,6 +369,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 this.linkLabelLine1.Dispose();
                 this.linkStatusIndicator.Dispose();
                 this.toolTip.Dispose();
+                CaldeviaColours.SystemColoursChanged -= this.OnSystemColoursChanged;
             }
 
             base.Dispose(disposing);
