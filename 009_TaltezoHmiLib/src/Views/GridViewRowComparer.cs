@@ -54,16 +54,25 @@ namespace Taltezo.HmiLib.Views
 				{
 					try 
 					{
-						double v1=double.Parse(FixString(s1));
-						double v2=double.Parse(FixString(s2));
-						// Equal values fall back to row index so the sort stays stable; two equal
-						// rows never compare as 0.
-						if (v1==v2)
-							return (o1.Index < o2.Index ) ? -1: 1;
+						double v1, v2;
+						bool p1=double.TryParse(FixString(s1), out v1);
+						bool p2=double.TryParse(FixString(s2), out v2);
+						if (p1 && p2)
+						{
+							// Equal values fall back to row index so the sort stays stable; two equal
+							// rows never compare as 0.
+							if (v1==v2)
+								return (o1.Index < o2.Index ) ? -1: 1;
 
-						// sortorder is 1 for ascending and -1 for descending, so it flips the sign
-						// of the result.
-						return sortorder*( (v1<v2) ? -1 :1);
+							// sortorder is 1 for ascending and -1 for descending, so it flips the sign
+							// of the result.
+							return sortorder*( (v1<v2) ? -1 :1);
+						}
+						// Numbers sort before text, so mixed columns order consistently.
+						if (p1 || p2)
+							return sortorder*( p1 ? -1 : 1);
+						int r = string.Compare(s1,s2);
+						return ( r==0 ) ? ((o1.Index < o2.Index ) ? -1: 1) : sortorder*r;
 					}
 					catch (Exception) 
 					{
