@@ -282,6 +282,7 @@ namespace Taltezo.HmiLib.Views
         protected override void OnResize(EventArgs e)
         {
             ResizeLabels();
+            base.OnResize(e);
         }
 
         private void ResizeLabels()
@@ -363,7 +364,7 @@ namespace Taltezo.HmiLib.Views
             //set ETE pos            
             labelEte.Left = (int)Math.Round(r.Width * 0.7);
             valueEte.Left = labelEte.Right;
-            valueEte.Width = Right - labelEte.Right;
+            valueEte.Width = Width - labelEte.Right;
             
             //Redo UTM pos
             int halfWidth = r.Width / 2;
