@@ -156,7 +156,7 @@ namespace Taltezo.HmiLib.Views.StatusView
         {
             if (index >= 0 && index < _items.Count)
             {
-                _items.RemoveAt(index);
+                RemoveStatusBarItem(_items[index]);
             }
             else
             {
@@ -506,6 +506,7 @@ namespace Taltezo.HmiLib.Views.StatusView
         {
             if (disposing)
             {
+                CaldeviaColours.SystemColoursChanged -= CaldeviaColours_SystemColoursChanged;
                 _maximumAgeLabel.Dispose();
                 _minimumAgeLabel.Dispose();
                 Controls.Clear();
