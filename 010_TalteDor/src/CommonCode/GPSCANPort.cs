@@ -26,6 +26,11 @@ namespace CommonCode
         /// </summary>
         private volatile bool bGotResponse = false;
 
+        /// <summary>
+        /// Serialises the send-and-wait calls so only one thread waits on bGotResponse at a time.
+        /// </summary>
+        private readonly object responseLock = new object();
+
         private string sPortName = "";
         private string sPortDescriptor = "";
         private string sBaudRate = "";
@@ -222,6 +227,8 @@ namespace CommonCode
         /// <returns>true if it worked</returns>
         private bool bSendQueryAndWaitForResponse(PribeTro.RxCANPort.ReceiverCANPort.eProprietaryCANMessageIDs eID, int iLoops = 5)
         {
+            lock (responseLock)
+            {
             /* start by assuming we did NOT get a response message */
             bGotResponse = false;
 
@@ -239,6 +246,7 @@ namespace CommonCode
             } while (bGotResponse == false);
 
             return true;
+            }
         }
 
         /// <summary>
@@ -364,6 +372,8 @@ namespace CommonCode
         /// <returns>Returns true if the receiver reponded with a matching ACK</returns>
         private bool WriteRawString(string str)
         {
+            lock (responseLock)
+            {
             /* start by assuming we did NOT get a response message */
             bGotResponse = false;
 
@@ -381,6 +391,7 @@ namespace CommonCode
             } while (bGotResponse == false);
 
             return true;
+            }
         }
 
 
@@ -2618,7 +2629,9 @@ namespace CommonCode
                                 db.fSpeed = (float)((double)BitConverter.ToUInt16(canMsg.DATA, 4) / 100);
                             }
 
-                            ClearMultiFrameAndReleaseMutex();
+                            /* keep any partly built multiframe message */
+                            if (lbMultiFrameMessage.Count == 0)
+                                ClearMultiFrameAndReleaseMutex();
                     }
 
 
