@@ -175,9 +175,10 @@ namespace CustomControls
                   view.comboBox1_Items.Add(view.Rows[rowIndex].Items[i].ComboBoxItems[j]);
                 }
               }
-              // This throws when the item has no combo entries, because index 0 does not exist.
+              // The first entry is shown only when the item has combo entries.
               // The next line then replaces the text with the item's current value.
-              view.comboBox1_Text = view.comboBox1_Items[0].ToString();
+              if (view.comboBox1_Items.Count > 0)
+                view.comboBox1_Text = view.comboBox1_Items[0].ToString();
 
               view.comboBox1_Text = view.Rows[rowIndex].Items[i].Text;
               EditColumnIndex = i;
