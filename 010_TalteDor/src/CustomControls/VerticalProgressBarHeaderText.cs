@@ -375,9 +375,9 @@ namespace CustomControls
         private void panelBars_Paint(object sender, PaintEventArgs e)
         {
             Graphics graphics = e.Graphics;
-            Bitmap bitmap = new Bitmap(this.ClientRectangle.Width, this.ClientRectangle.Height);
+            Bitmap bitmap = new Bitmap(panelBars.ClientRectangle.Width, panelBars.ClientRectangle.Height);
             Graphics offScreenGraphics = Graphics.FromImage(bitmap);
-            offScreenGraphics.FillRectangle(backgroundBrush, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height);
+            offScreenGraphics.FillRectangle(backgroundBrush, 0, 0, panelBars.ClientRectangle.Width, panelBars.ClientRectangle.Height);
 
             // fill areas
             double bar_scale = 1;
@@ -396,9 +396,9 @@ namespace CustomControls
 
             SolidBrush bs = new SolidBrush(_myProgressBarColor1);
             float height_scale = (float)(_myValue1 - _myMinimum) / (float)(_myMaximum1 - _myMinimum);
-            Rectangle source = this.ClientRectangle;
+            Rectangle source = panelBars.ClientRectangle;
             source.Height = (int)(source.Height * height_scale);
-            source.Y = this.ClientRectangle.Height - source.Height;
+            source.Y = panelBars.ClientRectangle.Height - source.Height;
             source.Width = (int)(source.Width * bar_scale);
             offScreenGraphics.FillRectangle(bs, source);
 
@@ -410,11 +410,11 @@ namespace CustomControls
             {
                 bs = new SolidBrush(_myProgressBarColor2);
                 height_scale = (float)(_myValue2 - _myMinimum) / (float)(_myMaximum2 - _myMinimum);
-                source = this.ClientRectangle;
+                source = panelBars.ClientRectangle;
                 source.Height = (int)(source.Height * height_scale);
-                source.Y = this.ClientRectangle.Height - source.Height;
+                source.Y = panelBars.ClientRectangle.Height - source.Height;
                 source.Width = (int)(source.Width * bar_scale);
-                source.X = source.X + ((int)(this.Width * bar_scale));
+                source.X = source.X + ((int)(panelBars.Width * bar_scale));
 
                 offScreenGraphics.FillRectangle(bs, source);
 
@@ -425,11 +425,11 @@ namespace CustomControls
             {
                 bs = new SolidBrush(_myProgressBarColor3);
                 height_scale = (float)(_myValue3 - _myMinimum) / (float)(_myMaximum3 - _myMinimum);
-                source = this.ClientRectangle;
+                source = panelBars.ClientRectangle;
                 source.Height = (int)(source.Height * height_scale);
-                source.Y = this.ClientRectangle.Height - source.Height;
+                source.Y = panelBars.ClientRectangle.Height - source.Height;
                 source.Width = (int)(source.Width * bar_scale);
-                source.X = source.X + ((int)(2 * (int)(this.Width * bar_scale)));
+                source.X = source.X + ((int)(2 * (int)(panelBars.Width * bar_scale)));
 
                 offScreenGraphics.FillRectangle(bs, source);
 
@@ -441,11 +441,11 @@ namespace CustomControls
             Pen border = new Pen(Color.DarkGray, 1);
             Pen innerborder = new Pen(Color.White, 1);
 
-            offScreenGraphics.DrawLine(border, this.ClientRectangle.Left, this.ClientRectangle.Top, this.ClientRectangle.Width - (int)border.Width, this.ClientRectangle.Top);
-            offScreenGraphics.DrawLine(border, this.ClientRectangle.Left, this.ClientRectangle.Top, this.ClientRectangle.Left, this.ClientRectangle.Height - (int)border.Width);
+            offScreenGraphics.DrawLine(border, panelBars.ClientRectangle.Left, panelBars.ClientRectangle.Top, panelBars.ClientRectangle.Width - (int)border.Width, panelBars.ClientRectangle.Top);
+            offScreenGraphics.DrawLine(border, panelBars.ClientRectangle.Left, panelBars.ClientRectangle.Top, panelBars.ClientRectangle.Left, panelBars.ClientRectangle.Height - (int)border.Width);
 
-            offScreenGraphics.DrawLine(innerborder, this.ClientRectangle.Left, this.ClientRectangle.Height - (int)innerborder.Width, this.ClientRectangle.Width - (int)innerborder.Width, this.ClientRectangle.Height - (int)innerborder.Width);
-            offScreenGraphics.DrawLine(innerborder, this.ClientRectangle.Width - (int)innerborder.Width, this.ClientRectangle.Top, this.ClientRectangle.Width - (int)innerborder.Width, this.ClientRectangle.Height - (int)innerborder.Width);
+            offScreenGraphics.DrawLine(innerborder, panelBars.ClientRectangle.Left, panelBars.ClientRectangle.Height - (int)innerborder.Width, panelBars.ClientRectangle.Width - (int)innerborder.Width, panelBars.ClientRectangle.Height - (int)innerborder.Width);
+            offScreenGraphics.DrawLine(innerborder, panelBars.ClientRectangle.Width - (int)innerborder.Width, panelBars.ClientRectangle.Top, panelBars.ClientRectangle.Width - (int)innerborder.Width, panelBars.ClientRectangle.Height - (int)innerborder.Width);
 
             border.Dispose();
             innerborder.Dispose();
