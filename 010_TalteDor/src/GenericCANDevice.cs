@@ -597,8 +597,8 @@ public class GenericCANDevice
 
     /// <summary>
     /// Tries at most 5 channels and stops at the first one that fails to open. The handle returned
-    /// by canOpenChannel replaces the loop counter, so the next index tried is that handle plus
-    /// one. It is also the number written into the entry, which InitializeKvaser later uses as
+    /// by canOpenChannel is kept apart from the loop counter, so each index is tried in turn.
+    /// The handle is the number written into the entry, which InitializeKvaser later uses as
     /// m_canHandle.
     /// </summary>
     void populateKvaserDevices(List<string> aStringList)
@@ -607,9 +607,9 @@ public class GenericCANDevice
         Canlib.canInitializeLibrary();
 
         // Test up to 5 channels. Continue until there is an error, the loop will break.
-        for (int chOpen = 0; chOpen < 5; chOpen++)
+        for (int ch = 0; ch < 5; ch++)
         {
-            chOpen = Canlib.canOpenChannel(chOpen, Canlib.canOPEN_NO_INIT_ACCESS | Canlib.canOPEN_ACCEPT_VIRTUAL);
+            int chOpen = Canlib.canOpenChannel(ch, Canlib.canOPEN_NO_INIT_ACCESS | Canlib.canOPEN_ACCEPT_VIRTUAL);
 
             if (chOpen < 0)
             {
@@ -639,7 +639,7 @@ public class GenericCANDevice
 
                 // chOpen is overwritten by the reopen result, so the number to reopen is saved
                 // first.
-                int tempCh = chOpen;
+                int tempCh = ch;
 
 
                 Canlib.canClose(chOpen);
