@@ -19,10 +19,13 @@ namespace PM3
     {
       get
       {
-        // Every read of Current replaces both static fields, so the most recent caller's thread
+        // The first read of Current creates both static fields, so that caller's thread
         // becomes the target for every instance.
-        SynchronizationContext.context = new SynchronizationContext();
-        SynchronizationContext.contextControl = new Control();
+        if (SynchronizationContext.context == null)
+        {
+          SynchronizationContext.context = new SynchronizationContext();
+          SynchronizationContext.contextControl = new Control();
+        }
         // Reading Handle forces the window handle to be created on the calling thread, which
         // Invoke needs.
         if (SynchronizationContext.contextControl.Handle != null)
