@@ -168,7 +168,7 @@ namespace PribeTro.RxCANPort
                         return false;
                     }
 
-                    if (MessageBox.Show(Resources.WasCANopen_ReturnQuestion, GetType().Assembly.GetName().Name, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                    if (lsNMEA2000DeviceList.Count > 0 && MessageBox.Show(Resources.WasCANopen_ReturnQuestion, GetType().Assembly.GetName().Name, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                     {
                         byte[] bTemp = new byte[1];
                         // canmode 2 puts a unit that was switched from CANopen back into CANopen
