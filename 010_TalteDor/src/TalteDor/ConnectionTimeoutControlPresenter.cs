@@ -71,7 +71,10 @@ namespace TalteDor
                     view.FormDialogResult = FormDialogResult.Disconnect;
                     view.DialogResult = DialogResult.Cancel;
                 }
-                timer1.Enabled = true;
+                else
+                {
+                    timer1.Enabled = true;
+                }
             }
         }
 
