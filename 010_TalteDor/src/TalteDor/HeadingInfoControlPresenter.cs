@@ -276,6 +276,13 @@ namespace TalteDor
                 graph.DrawLine(orangePen, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, x, y);
 
                 g.DrawImage(bmp, 0, 0);
+
+                graph.Dispose();
+                bmp.Dispose();
+                dashBoard.Dispose();
+                stringBrush.Dispose();
+                verticalLine.Dispose();
+                stringFont.Dispose();
         }
 
         private void view_panelVectorDashboardROTPaint(object sender, PaintEventArgs e)
@@ -400,6 +407,12 @@ namespace TalteDor
             graph.DrawLine(blackPen2, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, x, y);
 
             g.DrawImage(bmp, 0, 0);
+
+            graph.Dispose();
+            bmp.Dispose();
+            stringBrush.Dispose();
+            stringFormat.Dispose();
+            stringFont.Dispose();
         }
 
 
@@ -565,6 +578,12 @@ namespace TalteDor
             }
 
             g.DrawImage(bmp, 0, 0);
+
+            graph.Dispose();
+            bmp.Dispose();
+            stringBrush.Dispose();
+            stringFormat.Dispose();
+            stringFont.Dispose();
         }
         #endregion
     }
