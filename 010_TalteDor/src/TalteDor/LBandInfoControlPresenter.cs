@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Globalization;
 using System.Windows.Forms;
 using SR;
 
@@ -38,9 +39,10 @@ namespace TalteDor
 
         void view_ControlDisposed(object sender, EventArgs e)
         {
-            // The timer itself keeps running after disposal; this flag only stops the tick from
+            // The timer is stopped and released on disposal; this flag also stops any pending tick from
             // writing to the disposed view.
             this.TimerEnabled = false;
+            timer1.Dispose();
         }
 
         private void timer1_Tick(object sender, EventArgs e)
@@ -49,31 +51,31 @@ namespace TalteDor
             {
                 // The frequency is compared as text at four decimals, so 1557.84504 still matches
                 // "1557.8450".
-                if (db.Omnistar_FreqUsed.ToString("0.0000") == "1557.8450")
+                if (db.Omnistar_FreqUsed.ToString("0.0000", CultureInfo.InvariantCulture) == "1557.8450")
                 {
                     this.view.textBoxSpotBeam_Text = "Eastern U.S. - MSV-E";
                 }
-                else if (db.Omnistar_FreqUsed.ToString("0.0000") == "1557.8350")
+                else if (db.Omnistar_FreqUsed.ToString("0.0000", CultureInfo.InvariantCulture) == "1557.8350")
                 {
                     this.view.textBoxSpotBeam_Text = "Central U.S. - MSV-C";
                 }
-                else if (db.Omnistar_FreqUsed.ToString("0.0000") == "1557.8550")
+                else if (db.Omnistar_FreqUsed.ToString("0.0000", CultureInfo.InvariantCulture) == "1557.8550")
                 {
                     this.view.textBoxSpotBeam_Text = "Western U.S. - MSV-W";
                 }
-                else if (db.Omnistar_FreqUsed.ToString("0.0000") == "1539.9325" && db.DataRxConfig.fApproximateLongitude < 0.0f)
+                else if (db.Omnistar_FreqUsed.ToString("0.0000", CultureInfo.InvariantCulture) == "1539.9325" && db.DataRxConfig.fApproximateLongitude < 0.0f)
                 {
                     this.view.textBoxSpotBeam_Text = "Americas,Caribbean - ASAT";
                 }
-                else if (db.Omnistar_FreqUsed.ToString("0.0000") == "1539.9225" && db.DataRxConfig.fApproximateLongitude > 0.0f)
+                else if (db.Omnistar_FreqUsed.ToString("0.0000", CultureInfo.InvariantCulture) == "1539.9225" && db.DataRxConfig.fApproximateLongitude > 0.0f)
                 {
                     this.view.textBoxSpotBeam_Text = "Asia,Pacific Islands - PASAT";
                 }
-                else if (db.Omnistar_FreqUsed.ToString("0.0000") == "1537.4400")
+                else if (db.Omnistar_FreqUsed.ToString("0.0000", CultureInfo.InvariantCulture) == "1537.4400")
                 {
                     this.view.textBoxSpotBeam_Text = "Europe,Africa,Middle East - EUSAT";
                 }
-                else if (db.Omnistar_FreqUsed.ToString("0.0000") == "1535.1850")
+                else if (db.Omnistar_FreqUsed.ToString("0.0000", CultureInfo.InvariantCulture) == "1535.1850")
                 {
                     this.view.textBoxSpotBeam_Text = "Australia,Far East - AUSAT";
                 }
