@@ -173,6 +173,7 @@ namespace TalteDor
 
             // Closing stays disabled until the whole file has been processed, so the dialog cannot
             // be left part way.
+            view.SerialConnection.Stream.IgnoreTimeout = saveIgnoreTimeoutState;
             view.buttonClose_Enabled = true;
             view.buttonDisconnectClose_Enabled = true;
             view.this_ControlBox = true;
