@@ -365,6 +365,8 @@ namespace TalteDor
             catch (Exception)
             {
             }
+            offscreenGraphics.Dispose();
+            offscreenBitmap.Dispose();
         }
 
         private void timer1_Tick(object sender, EventArgs e)
