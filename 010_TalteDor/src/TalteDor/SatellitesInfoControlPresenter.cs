@@ -156,11 +156,10 @@ namespace TalteDor
             for (int i = 0; i < 16; i++)
             {
                 //GPS
-                if (db.PRN[i] < 64 && db.PRN[i] > 0)
+                if (db.PRN[i] < 64 && db.PRN[i] > 0 && progBarCounter < 12)
                 {
-                    // With more than 12 GPS PRNs the index runs into the SBAS slots, and with more
-                    // than 4 SBAS PRNs it runs past the array; the tick's catch swallows the
-                    // exception.
+                    // GPS PRNs beyond the 12 GPS slots, and SBAS PRNs beyond the 4 SBAS slots,
+                    // are not shown.
                     view.vGPSProgressBars[progBarCounter].Visible = true;
                     view.vGPSProgressBars[progBarCounter].HeaderText = db.PRN[i].ToString();
                     view.vGPSProgressBars[progBarCounter].Bars = db.iGPSBars;
@@ -169,7 +168,7 @@ namespace TalteDor
                     view.vGPSProgressBars[progBarCounter].Value3 = Convert.ToInt32(db.fGPSL5SNRs[i]);
                     progBarCounter++;
                 }
-                else if(db.PRN[i] >= 64)
+                else if(db.PRN[i] >= 64 && sbasPRNCounter < 16)
                 {
                     view.vGPSProgressBars[sbasPRNCounter].Visible = true;
                     view.vGPSProgressBars[sbasPRNCounter].HeaderText = db.PRN[i].ToString();
@@ -183,13 +182,13 @@ namespace TalteDor
             }
 
             //Hide remaining progress bars
-            for (int i = continuingEmptyProgressBars; i < 12; i++)
+            for (int i = Math.Min(progBarCounter, continuingEmptyProgressBars); i < 12; i++)
             {
-                // Bars are made visible above but are only hidden in this range, so a bar that
-                // loses its satellite keeps its last header and values.
+                // Bars not filled on this tick are hidden, so a bar that loses its satellite
+                // does not keep showing its last header and values.
                 view.vGPSProgressBars[i].Visible = false;
             }
-            for (int i = 12 + emptyProgressBars; i < 16; i++)
+            for (int i = Math.Min(sbasPRNCounter, 12 + emptyProgressBars); i < 16; i++)
             {
                 view.vGPSProgressBars[i].Visible = false;
             }
