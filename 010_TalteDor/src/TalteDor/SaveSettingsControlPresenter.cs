@@ -173,9 +173,10 @@ namespace TalteDor
       }
       else
       {
-        // On a cancelled file dialog the buttons stay disabled and the handler stays hooked, and
+        // On a cancelled file dialog the buttons stay disabled, the handler is unhooked, and
         // the dialog closes as Cancel.
         view.DialogResult = DialogResult.Cancel;
+        db.SaveStatusStringChanged -= new EventHandler(db_SaveStatusStringChanged);
       }
     }
 
