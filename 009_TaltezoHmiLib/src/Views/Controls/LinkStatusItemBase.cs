@@ -276,9 +276,8 @@ namespace Taltezo.HmiLib.Views.Controls
         /// <param name="e">EventArgs instance.</param>
         protected override void OnResize(EventArgs e)
         {
-            // The base OnResize is not called, so Resize event subscribers are not notified for
-            // this control.
             this.ResizeControl();
+            base.OnResize(e);
         }
 
         #endregion Various methods
