@@ -37,6 +37,14 @@ namespace Taltezo.HmiLib.Tests
         }
 
         [Fact]
+        public void AnUprightMeterAtZeroIsDrawnWithoutABar()
+        {
+            using (var meter = new BarMeter { Size = new Size(40, 200) })
+            using (Bitmap empty = StatusPanelTests.Draw(meter))
+                Assert.NotEqual(CaldeviaColours.GetColour(meter.BarColour).ToArgb(), empty.GetPixel(20, 100).ToArgb());
+        }
+
+        [Fact]
         public void CompassTurnsItsOwnShipAndReadsOutTheNormalisedHeadingSmoothedBelowItsLastDecimal()
         {
             using (var compass = new CompassVessel { ShowStaticHeadingLabel = true, HeadingFormat = "0.0", UseSmoothing = true, Size = new Size(200, 200) })
