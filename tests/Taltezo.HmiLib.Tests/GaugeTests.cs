@@ -76,6 +76,21 @@ namespace Taltezo.HmiLib.Tests
         }
 
         [Fact]
+        public void CompassReadoutFollowsTheNorthReferenceWhenItIsSwitched()
+        {
+            using (var compass = new CompassVessel { HeadingFormat = "0.0", Size = new Size(200, 200) })
+            {
+                CaldeviaValueDisplay readout = compass.Controls.OfType<CaldeviaValueDisplay>().Single(d => d.ValueName == "Hdg");
+                compass.Heading = Units.DegToRad(90.0);
+                compass.MagneticHeading = Units.DegToRad(95.0);
+                compass.UseMagneticNorth = true;
+                Assert.Equal("95.0", readout.Value);
+                compass.UseMagneticNorth = false;
+                Assert.Equal("90.0", readout.Value);
+            }
+        }
+
+        [Fact]
         public void SatelliteColourFollowsTheSystemAndTheNightMode()
         {
             try
