@@ -2,6 +2,7 @@ using System.Linq;
 using Taltezo.HmiLib.Controllers;
 using Taltezo.HmiLib.Models;
 using Taltezo.HmiLib.Models.DataEntities;
+using Taltezo.HmiLib.Views.Controls;
 using Taltezo.HmiLib.Views.StatusView;
 using Xunit;
 
@@ -36,6 +37,20 @@ namespace Taltezo.HmiLib.Tests
                 links.Remove(1);
                 links.EndUpdateLinkItems();
                 controller.Model = null;
+            }
+        }
+
+        [Fact]
+        public void ABarRemovedByItsIndexLeavesTheView()
+        {
+            using (BarStatusView view = new BarStatusView())
+            {
+                LinkInfo link = new LinkInfo(1);
+                link.Update("DGNSS 1", 6, 5, 2.0, 30, LinkTypes.LT_RTCM_FMT, LinkStatus.OK);
+                view.SetItem(1, link);
+                view.RemoveStatusBarItemAtIndex(0);
+                Assert.Equal(0, view.StatusBarItemCount);
+                Assert.Empty(view.Controls.OfType<BarMeter>());
             }
         }
     }
