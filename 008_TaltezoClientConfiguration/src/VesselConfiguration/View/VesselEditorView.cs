@@ -177,6 +177,7 @@ namespace Taltezo.ClientConfiguration.VesselConfiguration.View
 
         private void OnVesselConfigurationEditorViewDisposed(object sender, EventArgs e)
         {
+            CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
             foreach(var equipment in _equipment.Values)
             {
                 equipment.Dispose();
