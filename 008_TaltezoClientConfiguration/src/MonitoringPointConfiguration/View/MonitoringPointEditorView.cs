@@ -205,6 +205,7 @@ namespace Taltezo.ClientConfiguration.MonitoringPointConfiguration.View
 
         private void OnMonitoringPointConfigurationEditorViewDisposed(object sender, EventArgs e)
         {
+            CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
             foreach (IMonitoringPointScreenObject monitoringPoint in _monitoringPoints.Values)
             {
                 // Points are owned by this panel and disposed with it.
