@@ -92,6 +92,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common
         protected override void OnResize(EventArgs e)
         {
             ResizePanels();
+            base.OnResize(e);
         }
 
         /// <summary>
