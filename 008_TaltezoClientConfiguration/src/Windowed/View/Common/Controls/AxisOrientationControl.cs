@@ -253,6 +253,7 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Common.Controls
 
 			this._positiveAxisZ.Size = remainingButtonsSize;
 			this._positiveAxisZ.Location = new Point(MidXButtonPosition(this._positiveAxisZ), (this.ClientRectangle.Top));
+			base.OnResize(e);
 		}
 
 		/// <summary>
