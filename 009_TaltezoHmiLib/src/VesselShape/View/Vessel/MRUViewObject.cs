@@ -103,9 +103,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel
         /// </summary>
         public override object Clone()
         {
-            // The angle is not passed on, so a clone of an object made with EulerAngles has the
-            // base's default orientation.
-            return new MRUViewObject(this.Location, this.Size, this.Id, this.Name, this.Direction);
+            return new MRUViewObject(this.Location, this.Size, this.Id, this.Name, this.Direction, this.Angle);
         }
     }
 }
