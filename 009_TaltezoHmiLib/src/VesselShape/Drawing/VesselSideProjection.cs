@@ -22,9 +22,11 @@ namespace Taltezo.HmiLib.VesselShape.Drawing
 		{
 			public int Compare(PointF3D x, PointF3D y)
 			{
-				if (float.IsNaN(y.Y) || x.Y > y.Y)
+				if (float.IsNaN(x.Y) || float.IsNaN(y.Y))
+					return float.IsNaN(x.Y).CompareTo(float.IsNaN(y.Y));
+				if (x.Y > y.Y)
 					return -1;
-				return 1;
+				return x.Y < y.Y ? 1 : 0;
 			}
 		}
 
