@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Linq;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Drawing;
+using Taltezo.HmiLib.VesselShape.View;
 using Xunit;
 
 namespace Taltezo.HmiLib.Tests
@@ -54,6 +56,44 @@ namespace Taltezo.HmiLib.Tests
             Assert.Equal(4, top.Length);
             Assert.Equal(100f, top.Max(p => p.X) - top.Min(p => p.X), 2);
             Assert.Equal(20f, top.Max(p => p.Y) - top.Min(p => p.Y), 2);
+        }
+
+        [Fact]
+        public void EquipmentSortsByViewDepthWhenSomeHasNoDepth()
+        {
+            // 20 points at depth 1 or 2, every third with no depth (NaN), sorted as the editors
+            // sort equipment before drawing it: nearest first, those without depth last.
+            float[] expected = Enumerable.Repeat(2f, 6).Concat(Enumerable.Repeat(1f, 7)).Concat(Enumerable.Repeat(float.NaN, 7)).ToArray();
+            foreach (IVesselProjection projection in new IVesselProjection[] { new VesselTopProjection(), new VesselSideProjection() })
+            {
+                List<PointF3D> points = Enumerable.Range(0, 20).Select(i => i % 3 == 0 ? new PointF3D(i, float.NaN, float.NaN) : new PointF3D(i, i % 3, i % 3)).ToList();
+                points.Sort(projection.ViewDepthComparer);
+                Assert.Equal(expected, points.Select(p => projection is VesselTopProjection ? p.Z : p.Y).ToArray());
+            }
+        }
+
+        [Fact]
+        public void SizingHandlesAreGrabbedWhereTheyAreDrawn()
+        {
+            // A 40 x 20 x 10 pixel box around (100, 50, 30). Draw centres the handles on the
+            // corners of the outline grown by the 3 pixel margin: x 77 and 123, y 37 and 63, z 22 and 38.
+            SelectionBox box = new SelectionBox(null, new PointF3D(100, 50, 30), new SizeF3D(40, 20, 10));
+            box.SupportsSizing = true;
+            SelectionBoxActions entered = SelectionBoxActions.None;
+            box.SelectionHandleEnter += (sender, e) => entered = e.Action;
+            var handles = new Dictionary<SelectionBoxActions, PointF3D>
+            {
+                { SelectionBoxActions.SizeTopLeft, new PointF3D(77, 37, 0) },
+                { SelectionBoxActions.SizeTopRight, new PointF3D(123, 37, 0) },
+                { SelectionBoxActions.SizeLowerLeft, new PointF3D(77, 63, 0) },
+                { SelectionBoxActions.SizeLowerRight, new PointF3D(123, float.NaN, 38) },
+            };
+            foreach (var handle in handles)
+            {
+                entered = SelectionBoxActions.None;
+                box.MouseOver(handle.Value);
+                Assert.Equal(handle.Key, entered);
+            }
         }
     }
 }
