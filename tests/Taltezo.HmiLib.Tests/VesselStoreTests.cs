@@ -6,6 +6,7 @@ using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Common.Utility;
 using Taltezo.HmiLib.VesselShape.Controller;
 using Taltezo.HmiLib.VesselShape.Model;
+using Taltezo.HmiLib.VesselShape.Model.MonitoringPoint;
 using Taltezo.HmiLib.VesselShape.Model.Vessel;
 using Taltezo.HmiLib.VesselShape.View;
 using Taltezo.Services.Configuration.Configlib;
@@ -106,6 +107,24 @@ namespace Taltezo.HmiLib.Tests
             Reopen(config);
             Assert.Equal("95.2500", config.GetParamByName("LOA", config.GetContextByName("Vessel", null)).Value);
             Assert.Equal("16", config.GetParamByName("Beam", config.GetContextByName("Vessel", null)).Value);
+        }
+
+        [Fact]
+        public void MruSensorSavedAndLoadedAgainKeepsItsMruType()
+        {
+            Config config = ConfigWrapper.Instance;
+            Assert.True(config.Init(_engine));
+            ConfigContext mru = config.AddContext("Mru1", null);
+            config.AddParam("Location", "1.0 2.0 3.0", mru);
+            config.AddParam("Type", "MRU_3", mru);
+            MruSensorModelObject sensor = new MruSensorModelObject("Mru1");
+            Assert.True(sensor.Load(ContextStorageContainer.Create(mru), null));
+            Assert.True(sensor.Save(ContextStorageContainer.Create(mru), null));
+            Reopen(config);
+
+            MruSensorModelObject reloaded = new MruSensorModelObject("Mru1");
+            Assert.True(reloaded.Load(ContextStorageContainer.Create(config.GetContextByName("Mru1", null)), null));
+            Assert.Equal(IMUType.MRU_3, reloaded.MruType);
         }
     }
 }
