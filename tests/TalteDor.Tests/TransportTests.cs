@@ -92,6 +92,31 @@ namespace TalteDor.Tests
             }
         }
 
+        private static Peak.Can.Basic.TPCANMsg Frame(uint id, params byte[] data)
+        {
+            return new Peak.Can.Basic.TPCANMsg { ID = id, MSGTYPE = Peak.Can.Basic.TPCANMessageType.PCAN_MESSAGE_EXTENDED, LEN = 8, DATA = data };
+        }
+
+        [Fact]
+        public void CanPositionSplitByACourseFrameIsStillRead()
+        {
+            var port = new GPSCANPort();
+            byte[] pos = new byte[47];
+            BitConverter.GetBytes((long)(52.5 * 1e16)).CopyTo(pos, 7);
+            var frames = new System.Collections.Generic.List<Peak.Can.Basic.TPCANMsg>();
+            frames.Add(Frame(0x0DF80580, 0x20, 47, pos[0], pos[1], pos[2], pos[3], pos[4], pos[5]));
+            frames.Add(Frame(0x09F80280, 0, 0xFC, 0x10, 0x27, 100, 0, 0xFF, 0xFF));      // COG/SOG between the frames
+            for (int n = 1, at = 6; at < 47; n++, at += 7)
+            {
+                byte[] d = { (byte)(0x20 | n), 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+                Array.Copy(pos, at, d, 1, Math.Min(7, 47 - at));
+                frames.Add(Frame(0x0DF80580, d));
+            }
+            foreach (var f in frames)
+                Screen.Call(port, "CANdataProcessor", port, f);
+            Assert.InRange(db.Latitude, 52.49, 52.51);
+        }
+
         [Fact]
         public void TcpConnectionDeliversTheSameData()
         {
