@@ -118,6 +118,24 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void SignalBarIsDrawnToItsValueOnTheBarPanel()
+        {
+            using (var bars = new CustomControls.VerticalProgressBarHeaderText { Bars = 1, Value1 = 50 })
+            {
+                var panel = Screen.Get<System.Windows.Forms.Control>(bars, "panelBars");
+                using (var bitmap = new System.Drawing.Bitmap(panel.Width, panel.Height))
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    Screen.Call(panel, "OnPaint", new System.Windows.Forms.PaintEventArgs(g, panel.ClientRectangle));
+                    int blue = 0;
+                    for (int y = 0; y < bitmap.Height; y++)
+                        if (bitmap.GetPixel(5, y).ToArgb() == System.Drawing.Color.Blue.ToArgb()) blue++;
+                    Assert.InRange(blue, panel.Height / 2 - 2, panel.Height / 2);
+                }
+            }
+        }
+
+        [Fact]
         public void TcpConnectionDeliversTheSameData()
         {
             var factory = new SocketFactory();
