@@ -139,6 +139,22 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void SatellitesInfoHidesTheBarOfASatelliteNoLongerTracked()
+        {
+            var view = new SatellitesInfoControlView(connection);
+            using (Screen.Show(view, 0))
+            {
+                Until(() => view.vGPSProgressBars[9].Visible && view.vGPSProgressBars[9].HeaderText == "29");
+                sim.Server.Receiver.Silent = true;
+                Screen.Pump(1.5);
+                db.PRN[9] = 0;      // the tenth of the ten satellites drops out
+                Until(() => !view.vGPSProgressBars[9].Visible);
+                Assert.False(view.vGPSProgressBars[9].Visible);
+                Assert.True(view.vGPSProgressBars[8].Visible);
+            }
+        }
+
+        [Fact]
         public void SBASInfoShowsTheSatellitesAndBitErrorRates()
         {
             var view = new SBASInfoControlView(connection);
