@@ -179,6 +179,26 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void LBandInfoNamesTheSpotBeamWhereTheDecimalSeparatorIsAComma()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var view = new LBandInfoControlView();
+                using (Screen.Show(view, 0))
+                {
+                    Until(() => view.textBoxSpotBeam_Text == "Eastern U.S. - MSV-E");
+                    Assert.Equal("Eastern U.S. - MSV-E", view.textBoxSpotBeam_Text);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void BeaconInfoShowsTheBeacon()
         {
             var view = new BeaconInfoControlView();
