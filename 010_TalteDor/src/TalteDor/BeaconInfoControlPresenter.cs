@@ -51,13 +51,13 @@ namespace TalteDor
         }
 
         /// <summary>
-        /// Only clears the flag; the timer keeps firing, but each tick does nothing afterwards, so
-        /// nothing touches the disposed view.
+        /// Clears the flag and releases the timer, so nothing touches the disposed view.
         /// </summary>
         void view_ControlDisposed(object sender, EventArgs e)
         {
             
             TimerEnabled = false;
+            timer1.Dispose();
         }
 
         void timer1_Tick(object sender, EventArgs e)
