@@ -50,6 +50,7 @@ namespace TalteDor
 		{
 		    // Stops the periodic refresh once the view is gone.
 		    TimerEnabled = false;
+		    timer1.Dispose();
 		}
 		
 		void view_comboBoxRegionSelectedIndexChanged(object sender, EventArgs e)
