@@ -309,8 +309,8 @@ namespace TalteDor
 
     private void view_ControlDisposed(object sender, EventArgs e)
     {
-      // The timer keeps running after this; ticks just skip their work once the flag is cleared.
       TimerEnabled = false;
+      timer1.Dispose();
     }
     //------------------------------------------------------------------------------
 
