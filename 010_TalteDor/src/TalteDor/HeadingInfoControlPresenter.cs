@@ -81,9 +81,11 @@ namespace TalteDor
 
         private void view_ControlDisposed(object sender, EventArgs e)
         {
-            // Ticks can still arrive after the control is disposed. This flag makes both tick
-            // handlers do nothing, so they never touch the disposed view.
+            // Both timers are released with the control; this flag makes both tick handlers do
+            // nothing, so they never touch the disposed view.
             this.TimerEnabled = false;
+            timer1.Dispose();
+            timer2.Dispose();
         }
 
         private void timer1_Tick(object sender, EventArgs e)
