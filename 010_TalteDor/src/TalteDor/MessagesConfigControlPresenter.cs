@@ -107,12 +107,12 @@ namespace TalteDor
             timer1_Tick(null, null);
         }
         /// <summary>
-        /// Disposal only clears the flag and does not stop timer1, so any later Tick is turned into
-        /// a no-op by the check in timer1_Tick instead of reaching the view.
+        /// Disposal clears the flag and releases timer1, so no later Tick reaches the view.
         /// </summary>
         private void view_ControlDisposed(object sender, EventArgs e)
         {
             TimerEnabled = false;
+            timer1.Dispose();
         }
         /// <summary>
         /// Every 2 seconds the rows of all three ports are refreshed, so values changed in the
