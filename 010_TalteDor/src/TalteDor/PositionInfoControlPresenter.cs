@@ -25,9 +25,8 @@ namespace TalteDor
 
         void view_ControlDisposed(object sender, EventArgs e)
         {
-            // Only the flag is cleared here; timer1 stays enabled and its Tick handler stays
-            // attached.
             this.TimerEnabled = false;
+            timer1.Dispose();
         }
 
         void view_ControlLoad(object sender, EventArgs e)
@@ -178,9 +177,7 @@ namespace TalteDor
 
         void timer1_Tick(object sender, EventArgs e)
         {
-            // Timer ticks that arrive after the control is disposed do nothing, because disposal
-            // clears this flag. The timer itself is never stopped or detached, so it keeps firing
-            // on the UI thread after disposal.
+            // Disposal clears this flag and releases the timer.
             if (TimerEnabled)
             {
                 view.propertiesControlView1_UpdateRows();
