@@ -100,6 +100,7 @@ namespace TalteDor
         void view_ControlDisposed(object sender, EventArgs e)
         {
             this.TimerEnabled = false;
+            timer1.Dispose();
         }
 
         private void AddColumnsToPropertyControl()
