@@ -26,8 +26,7 @@ namespace TalteDor
         private int iMouseDownX = 0;
         private int iMouseDownY = 0;
         /// <summary>
-        /// Cleared on dispose so the timer ticks stop touching the view after it is gone; the timer
-        /// itself keeps running.
+        /// Cleared on dispose, when the timer is released, so no tick touches the view after it is gone.
         /// </summary>
         private bool TimerEnabled = false;
 
@@ -137,6 +136,7 @@ namespace TalteDor
         private void view_ControlDisposed(object sender, EventArgs e)
         {
             TimerEnabled = false;
+            timer1.Dispose();
         }
 
 
