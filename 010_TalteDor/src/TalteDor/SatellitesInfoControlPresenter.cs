@@ -109,9 +109,8 @@ namespace TalteDor
 
         private void view_ControlDisposed(object sender, EventArgs e)
         {
-            // The timer keeps firing after disposal; this flag turns every later tick into a
-            // no-op.
             TimerEnabled = false;
+            timer1.Dispose();
         }
 
         private void view_SatelliteDataChanged(object sender, EventArgs e)
