@@ -32,8 +32,7 @@ namespace TalteDor
         private HotKeyRegistryHandler hotKeys = HotKeyRegistryHandler.Instance;
         private Timer timer1 = new Timer();
         /// <summary>
-        /// Gate checked on every tick. Disposal only clears this flag and never stops timer1, so
-        /// ticks after disposal do nothing instead of touching the disposed view.
+        /// Gate checked on every tick. Disposal clears this flag and releases timer1.
         /// </summary>
         private bool TimerEnabled;
 
@@ -345,6 +344,7 @@ namespace TalteDor
             this.db.VerboseTerminalEnabledChanged -= this.db_VerboseTerminalEnabledChanged;
             this.db.SaveStatusStringChanged -= this.db_SaveStatusStringChanged;
             this.TimerEnabled = false;
+            this.timer1.Dispose();
         }
         #endregion //ITerminalConfigControlView
 
