@@ -137,14 +137,11 @@ namespace System.IO.Ports
         void ISerialPort.Open()
         { base.Open(); }
 
-        /// <summary>
-        /// The parameters are named b, e and s here; e is the offset and s is the count.
-        /// </summary>
-        int ISerialPort.Read(byte[] b, int e, int s)
-        { return base.Read(b, e, s); }
+        int ISerialPort.Read(byte[] buffer, int offset, int count)
+        { return base.Read(buffer, offset, count); }
 
-        int ISerialPort.Read(char[] b, int e, int s)
-        { return base.Read(b, e, s); }
+        int ISerialPort.Read(char[] buffer, int offset, int count)
+        { return base.Read(buffer, offset, count); }
 
         int ISerialPort.ReadByte()
         { return base.ReadByte(); }
@@ -158,20 +155,20 @@ namespace System.IO.Ports
         string ISerialPort.ReadLine()
         { return base.ReadLine(); }
 
-        string ISerialPort.ReadTo(string b)
-        { return base.ReadTo(b); }
+        string ISerialPort.ReadTo(string value)
+        { return base.ReadTo(value); }
 
-        void ISerialPort.Write(string b)
-        { base.Write(b); }
+        void ISerialPort.Write(string text)
+        { base.Write(text); }
 
-        void ISerialPort.Write(byte[] b, int e, int s)
-        { base.Write(b, e, s); }
+        void ISerialPort.Write(byte[] buffer, int offset, int count)
+        { base.Write(buffer, offset, count); }
 
-        void ISerialPort.Write(char[] b, int e, int s)
-        { base.Write(b, e, s); }
+        void ISerialPort.Write(char[] buffer, int offset, int count)
+        { base.Write(buffer, offset, count); }
 
-        void ISerialPort.WriteLine(string b)
-        { base.WriteLine(b); }
+        void ISerialPort.WriteLine(string text)
+        { base.WriteLine(text); }
 
         #endregion
     }
