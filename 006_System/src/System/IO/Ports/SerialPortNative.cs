@@ -342,7 +342,7 @@ namespace System.IO.Ports
             {
                 if (_buffer.Length > 0)
                 {
-                    int data = (int)_buffer[0];
+                    int data = _buffer[0];
                     Array.Copy(_buffer, 1, _buffer, 0, _buffer.Length - 1);
                     Array.Resize<byte>(ref _buffer, _buffer.Length - 1);
                     return data;
@@ -356,7 +356,7 @@ namespace System.IO.Ports
             {
                 if (_buffer.Length > 0)
                 {
-                    int data = (int)_buffer[0];
+                    int data = _buffer[0];
                     Array.Copy(_buffer, 1, _buffer, 0, _buffer.Length - 1);
                     Array.Resize<byte>(ref _buffer, _buffer.Length - 1);
                     return data;
