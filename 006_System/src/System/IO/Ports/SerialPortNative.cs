@@ -200,13 +200,13 @@ namespace System.IO.Ports
         /// Handler for the native receive event. Any exception here is swallowed, so a failed
         /// append or a throwing subscriber never reaches the native receive thread.
         /// </summary>
-        private void port_DataReceived(byte[] obj)
+        private void port_DataReceived(byte[] data)
         {
             try
             {
                 // The bytes are appended before subscribers are notified, so a handler that reads
                 // in response already sees them.
-                MoveMemory(obj, obj.Length);
+                MoveMemory(data, data.Length);
                 InvokeDataReceived();
             }
             catch { }
@@ -292,8 +292,8 @@ namespace System.IO.Ports
         {
             _port.Overlapped = Overlapped;
             // The session open counter increases only when the native open reports success.
-            bool b = _port.Open(0);
-            if (b && HasStatSession)
+            bool opened = _port.Open(0);
+            if (opened && HasStatSession)
                 Session.Opened++;
         }
         public int Read(byte[] buffer, int offset, int count)
@@ -376,13 +376,13 @@ namespace System.IO.Ports
                 {
                     if (_buffer.Length > 0)
                     {
-                        byte line = 0x0d;
+                        byte carriageReturn = 0x0d;
                         int pos = 0;
                         int index = 0;
                         // Scans for carriage return (0x0d). A CR at index 0 or 1 is skipped by
                         // starting the next search one byte further on, so a leading CR or CRLF
                         // left over from the previous line does not end a new line empty.
-                        while ((index = Array.IndexOf(_buffer, line, pos)) >= 0)
+                        while ((index = Array.IndexOf(_buffer, carriageReturn, pos)) >= 0)
                         {
                             if (index == 0 || index == 1)
                             {
