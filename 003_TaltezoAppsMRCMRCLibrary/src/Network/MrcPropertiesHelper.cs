@@ -21,11 +21,11 @@ namespace Taltezo.Apps.MRC.MRCLibrary.Network
         /// An absent, empty or whitespace-only group gives an empty string, and any other value is
         /// trimmed.
         /// </summary>
-        public static string ParseStringFromGroup(Match match, string talkerid)
+        public static string ParseStringFromGroup(Match match, string groupName)
         {
-            if (match.Groups[talkerid].Success && match.Groups[talkerid].Length > 0)
+            if (match.Groups[groupName].Success && match.Groups[groupName].Length > 0)
             {
-                string retVal = match.Groups[talkerid].Value;
+                string retVal = match.Groups[groupName].Value;
                 if (!string.IsNullOrWhiteSpace(retVal))
                 {
                     return retVal.Trim();
