@@ -268,12 +268,12 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
       {
          if (InvalidSerialPortClick != null)
          {
-            var dpps464 = ((DgnssProperties)SelectedInterface).Radio;
-            var ea = new SharedPropertiesCancelEventArgs(dpps464);
+            var radio = ((DgnssProperties)SelectedInterface).Radio;
+            var ea = new SharedPropertiesCancelEventArgs(radio);
             InvalidSerialPortClick(this, ea);
             if (!ea.Cancel)
             {
-               InitializeConfigurationDetails(dpps464);
+               InitializeConfigurationDetails(radio);
                OnConfigurationChanged(sender, e);
             }
          }
@@ -741,35 +741,35 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
                }
                else if (interfaceBase is RadioLinkProperties)
                {
-                  var redessProps = interfaceBase as RadioLinkProperties;
+                  var radioLinkProps = interfaceBase as RadioLinkProperties;
                   if (_radioLinkControl.Timeout.IsDirty)
                   {
-                     redessProps.TimeOut.Value = _radioLinkControl.Timeout.Value;
+                     radioLinkProps.TimeOut.Value = _radioLinkControl.Timeout.Value;
                      _radioLinkControl.Timeout.ResetDirtyFlag();
                   }
                   if (_radioLinkControl.InterfaceName.IsDirty)
                   {
-                     redessProps.Name.Value = _radioLinkControl.InterfaceName.Value;
+                     radioLinkProps.Name.Value = _radioLinkControl.InterfaceName.Value;
                      _radioLinkControl.InterfaceName.ResetDirtyFlag();
                   }
                   if (_radioLinkControl.VesselID.IsDirty)
                   {
-                     redessProps.VesselID.Value = _radioLinkControl.VesselID.Value;
+                     radioLinkProps.VesselID.Value = _radioLinkControl.VesselID.Value;
                      _radioLinkControl.VesselID.ResetDirtyFlag();
                   }
                   if (_radioLinkControl.MonitoringPoint.IsDirty)
                   {
-                     redessProps.MonitoringPoint.Value = _radioLinkControl.MonitoringPoint.Value;
+                     radioLinkProps.MonitoringPoint.Value = _radioLinkControl.MonitoringPoint.Value;
                      _radioLinkControl.MonitoringPoint.ResetDirtyFlag();
                   }
                   if (_radioLinkControl.Frequency.IsDirty)
                   {
-                     redessProps.Frequency.Value = _radioLinkControl.Frequency.Value;
+                     radioLinkProps.Frequency.Value = _radioLinkControl.Frequency.Value;
                      _radioLinkControl.Frequency.ResetDirtyFlag();
                   }
                   if (_radioLinkControl.SlotNumber.IsDirty)
                   {
-                     redessProps.SlotNumber.Value = _radioLinkControl.SlotNumber.Value;
+                     radioLinkProps.SlotNumber.Value = _radioLinkControl.SlotNumber.Value;
                      _radioLinkControl.SlotNumber.ResetDirtyFlag();
                   }
                }
@@ -1791,9 +1791,9 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          {
             _radioLinkControl.ConfigurationChanged -= OnConfigurationChanged;
 
-            var redessProps = (RadioLinkProperties)SelectedInterface;
+            var radioLinkProps = (RadioLinkProperties)SelectedInterface;
             LocalizePropertiesControl(_radioLinkControl);
-            var interfaceType = new DataSourceRequestEventArgs(redessProps, DataSourceType.RadioLink);
+            var interfaceType = new DataSourceRequestEventArgs(radioLinkProps, DataSourceType.RadioLink);
             OnDataSourceRequest(interfaceType);
             // The presenter must answer with the radio link enum type; any other answer throws
             // ArgumentException.
@@ -1801,22 +1801,22 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
             {
                throw new System.ArgumentException("Data source has the wrong type");
             }
-            var mp = new MonitoringPointCollectionRequestEventArgs(redessProps);
+            var mp = new MonitoringPointCollectionRequestEventArgs(radioLinkProps);
             OnMonitoringPointCollectionRequest(mp);
 
             _radioLinkControl.Visible = true;
             _radioLinkControl.Enabled = !IsInvalid(SelectedInterface);
-            _radioLinkControl.InterfaceName.InitialValue = redessProps.Name.Value;
-            _radioLinkControl.Timeout.InitialValue = redessProps.TimeOut.Value;
+            _radioLinkControl.InterfaceName.InitialValue = radioLinkProps.Name.Value;
+            _radioLinkControl.Timeout.InitialValue = radioLinkProps.TimeOut.Value;
             _radioLinkControl.ShowTimeout = TaltezoProductUtils.IsSeadiff(Product);
-            _radioLinkControl.VesselID.InitialValue = redessProps.VesselID.Value;
+            _radioLinkControl.VesselID.InitialValue = radioLinkProps.VesselID.Value;
 
             _radioLinkControl.MonitoringPointDataSource = mp.MonitoringPoints;
-            _radioLinkControl.MonitoringPoint.InitialValue = redessProps.MonitoringPoint.Value;
-            _radioLinkControl.Frequency.InitialValue = redessProps.Frequency.Value;
+            _radioLinkControl.MonitoringPoint.InitialValue = radioLinkProps.MonitoringPoint.Value;
+            _radioLinkControl.Frequency.InitialValue = radioLinkProps.Frequency.Value;
             _radioLinkControl.SlotNumberDataSource = RadioLinkProperties.SlotNumbers;
-            _radioLinkControl.SlotNumber.InitialValue = redessProps.SlotNumber.Value;
-            _radioLinkControl.Type = redessProps.Type;
+            _radioLinkControl.SlotNumber.InitialValue = radioLinkProps.SlotNumber.Value;
+            _radioLinkControl.Type = radioLinkProps.Type;
             if (_configurationDetails.grpConfigurationDetails.Expanded)
             {
                pnlConfiguration.Controls.Add(_radioLinkControl);
@@ -2038,12 +2038,12 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          _telegramOutControl.Visible = true;
          _telegramOutControl.Enabled = !IsInvalid(telegramOut);
 
-         var facotData = new FormatCollectionRequestEventArgs(EventArgument.PropertyType.TelegramOut, telegramOut);
-         OnFormatCollectionRequested(facotData);
+         var formatData = new FormatCollectionRequestEventArgs(EventArgument.PropertyType.TelegramOut, telegramOut);
+         OnFormatCollectionRequested(formatData);
          _telegramOutControl.AllowUserEdit = telegramOut.AllowUserEdit;
          _telegramOutControl.Product = Product;
 
-         _telegramOutControl.FormatDataSource = ConvertToTelegramOutFormatSource(facotData.FormatList);
+         _telegramOutControl.FormatDataSource = ConvertToTelegramOutFormatSource(formatData.FormatList);
 
          _telegramOutControl.Format.InitialValue = telegramOut.Output.Value;
          var dataEventArgs = new DataSourceRequestEventArgs(telegramOut, DataSourceType.Datum);
@@ -2265,10 +2265,10 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          if (!control.CheckNetworkTypeMatch(properties.UdpType))
          {
             ISharedProperties selectedInterface = SelectedInterface;
-            var acea = new RequestPortSetupTranslationEventArgs(selectedInterface, false);
-            OnRequestPortSetupTranslation(acea);
+            var eData = new RequestPortSetupTranslationEventArgs(selectedInterface, false);
+            OnRequestPortSetupTranslation(eData);
 
-            control.TypeMismatchError = "Unsupported configuration: " + acea.TranslatedPortString;
+            control.TypeMismatchError = "Unsupported configuration: " + eData.TranslatedPortString;
          }
          else
          {
@@ -2689,8 +2689,8 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
          row.ForeColor = CaldeviaColours.DisabledControlText;
          row.Checked = false;
 
-         var eff = row.Tag as ISharedProperties;
-         if (eff.PortSetup.Value.IsNone)
+         var interfaceBase = row.Tag as ISharedProperties;
+         if (interfaceBase.PortSetup.Value.IsNone)
          {
             row.ImageKey = CommunicationConfigurationGrid.Status.Disabled.ToString();
          }
