@@ -232,14 +232,14 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             if (storageContainer != null)
             {
-                bool killer = storageContainer.SetInteger(
+                bool saved = storageContainer.SetInteger(
                     "MonitoringPoint1", AnchorPoint1);
                 // The non-short-circuit &= still writes the second key after the first write
                 // fails.
-                killer &= storageContainer.SetInteger(
+                saved &= storageContainer.SetInteger(
                     "MonitoringPoint2", AnchorPoint2);
                 
-                return killer;
+                return saved;
             }
 
             return false;
@@ -249,9 +249,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         {
             if (storageContainer != null)
             {
-                bool killer = storageContainer.SetInteger("Enabled",
+                bool saved = storageContainer.SetInteger("Enabled",
                     (EnableBridgeWingDisplay ? 1 : 0));
-                return killer;
+                return saved;
             }
 
             return false;
@@ -263,17 +263,17 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
             {
                 // Every write runs even after a failure, and the result is true only if all
                 // combined writes succeeded.
-                bool killer = storageContainer.SetInteger(
+                bool saved = storageContainer.SetInteger(
                     "OwnDarpsID", Convert.ToInt32(Identifier));
-                killer &= storageContainer.SetInteger(
+                saved &= storageContainer.SetInteger(
                     "MonitoringPoint", SelectedMonitoringPoint);
                 storageContainer.SetInteger("AnchorPoint1", AnchorPoint1);
                 storageContainer.SetInteger("AnchorPoint2", AnchorPoint2);
-                killer &= storageContainer.SetInteger("Number", DarpsNumber);
-                killer &= storageContainer.SetInteger("Location", 
+                saved &= storageContainer.SetInteger("Number", DarpsNumber);
+                saved &= storageContainer.SetInteger("Location", 
                     (AntennaLocation == MonitorOrientation.Starboard ? 0 : 1));
                 
-                return killer;
+                return saved;
             }
 
             return false;

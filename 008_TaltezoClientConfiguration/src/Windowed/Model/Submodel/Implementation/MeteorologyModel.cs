@@ -51,17 +51,17 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 		public bool Load(IStorageContainer storageContainer) {
 			bool isLoaded = false;
 			if (storageContainer != null) {
-				bool t1 = false;
-				bool t2 = false;
-				bool t3 = false;
+				bool periodOk = false;
+				bool pressureHelideckOk = false;
+				bool pressureOffsetOk = false;
 				try {
-					String observationPeriod = storageContainer.GetString("WindObservationPeriod", "TwoMinutes", out t1);
+					String observationPeriod = storageContainer.GetString("WindObservationPeriod", "TwoMinutes", out periodOk);
 					// Unrecognised text throws here. The wind period and both pressures then keep
 					// their previous values, and Load returns false.
 					this._windObservationPeriod = WindObservationPeriodFromString(observationPeriod);
-					this._pressureHelideck = storageContainer.GetDouble("PressureMSLToHelideck", 0, out t2);
-					this._pressureOffset = storageContainer.GetDouble("PressureHelideckOffset", 0, out t3);
-					isLoaded = t1 && t2 && t3;
+					this._pressureHelideck = storageContainer.GetDouble("PressureMSLToHelideck", 0, out pressureHelideckOk);
+					this._pressureOffset = storageContainer.GetDouble("PressureHelideckOffset", 0, out pressureOffsetOk);
+					isLoaded = periodOk && pressureHelideckOk && pressureOffsetOk;
 				}
 				catch (FormatException) {
 					isLoaded = false;
