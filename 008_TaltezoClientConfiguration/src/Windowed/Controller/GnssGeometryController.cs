@@ -784,23 +784,23 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
                     if (!TaltezoProductUtils.SupportsDualReceivers(Product) && !TaltezoProductUtils.IsMrc(Product))
                     {
-                        bool tmp = false;
+                        bool gnssSaved = false;
 
                         if (IsHeadingLinkEnabled(Product, externals))
                         {
-                            tmp = _model.SaveHeadingLinkGnssSensor(gnssContainer, storageContainer, defaultTranslator);
+                            gnssSaved = _model.SaveHeadingLinkGnssSensor(gnssContainer, storageContainer, defaultTranslator);
                         }
 
                         else
                         {
-                            tmp = _model.GnssAntenna.Save(gnssContainer, defaultTranslator);
+                            gnssSaved = _model.GnssAntenna.Save(gnssContainer, defaultTranslator);
                         }
 
                         // The copy to the vessel geometry happens only if the save into the
                         // detached container succeeded.
                         if (mustTransferAfter)
                         {
-                            if (tmp)
+                            if (gnssSaved)
                             {
                                 success = TransferFakeGnssContainer(gnssContainer, geometry);
                             }
@@ -808,7 +808,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
 
                         else
                         {
-                            success = tmp;
+                            success = gnssSaved;
                         }
                     }
 
