@@ -284,9 +284,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 if (Math.Abs(_model.CalculateArmToReferencePoint(newPoint).Z) > MAX_MRU_ARM)
                 {
                     isPositionAccepted = false;
-                    // The message uses the literal 150, not MAX_MRU_ARM, so changing the constant
-                    // alone leaves this text out of step. The same holds for the Y and X messages.
-                    errorMessage = string.Format(ENFormat.FrameworkCulture, "Arm from {0} to MRU cannot exceed {1}{2}", _model.NavReferencePoint.Name, Distance.FormatDistance(150), Distance.Unit(1));
+                    errorMessage = string.Format(ENFormat.FrameworkCulture, "Arm from {0} to MRU cannot exceed {1}{2}", _model.NavReferencePoint.Name, Distance.FormatDistance(MAX_MRU_ARM), Distance.Unit(1));
                 }
                 else
                 {
@@ -314,7 +312,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 if (Math.Abs(_model.CalculateArmToReferencePoint(newPoint).Y) > MAX_MRU_ARM)
                 {
                     isPositionAccepted = false;
-                    errorMessage = string.Format(ENFormat.FrameworkCulture, "Arm from {0} to MRU cannot exceed {1}{2}", _model.NavReferencePoint.Name, Distance.FormatDistance(150), Distance.Unit(1));
+                    errorMessage = string.Format(ENFormat.FrameworkCulture, "Arm from {0} to MRU cannot exceed {1}{2}", _model.NavReferencePoint.Name, Distance.FormatDistance(MAX_MRU_ARM), Distance.Unit(1));
                 }
                 else
                 {
@@ -342,7 +340,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller
                 if (Math.Abs(_model.CalculateArmToReferencePoint(newPoint).X) > MAX_MRU_ARM)
                 {
                     isPositionAccepted = false;
-                    errorMessage = string.Format(ENFormat.FrameworkCulture, "Arm from {0} to MRU cannot exceed {1}{2}", _model.NavReferencePoint.Name, Distance.FormatDistance(150), Distance.Unit(1));
+                    errorMessage = string.Format(ENFormat.FrameworkCulture, "Arm from {0} to MRU cannot exceed {1}{2}", _model.NavReferencePoint.Name, Distance.FormatDistance(MAX_MRU_ARM), Distance.Unit(1));
                 }
                 else
                 {
