@@ -98,8 +98,7 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.Model
 
                         // The property name picks which items the owner offers.
                         LookupItem[] lookupItems = owner.GetLookupItems(pd.Name);
-                        TypeConverter.StandardValuesCollection svc = new TypeConverter.StandardValuesCollection(lookupItems);
-                        return svc;
+                        return new TypeConverter.StandardValuesCollection(lookupItems);
                     }
                 }
                 else
