@@ -80,7 +80,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 
                 // Index becomes the RowIndex in validation errors, so it must equal the row's
                 // position. Rows are added below in the order 0, 1, 2, 3.
-                OperationalLimitProperty AddOpLimit = new OperationalLimitProperty
+                OperationalLimitProperty mediumDayOpLimit = new OperationalLimitProperty
                 {
                     Index = 0,
                     HelicopterCategory = FindHelicopterTypeText(heliMediumDay.Parent.Identifier),
@@ -94,7 +94,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                             heliMediumDay.Parameters.First(x => x.Identifier == "Inclination").Value),
                 };
 
-                OperationalLimitProperty MmdOpLimit = new OperationalLimitProperty
+                OperationalLimitProperty mediumNightOpLimit = new OperationalLimitProperty
                 {
                     Index = 1,
                     HelicopterCategory = FindHelicopterTypeText(heliMediumNight.Parent.Identifier),
@@ -111,7 +111,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                             heliMediumNight.Parameters.First(x => x.Identifier == "Inclination").Value),
                 };
 
-                OperationalLimitProperty HhdOpLimit = new OperationalLimitProperty
+                OperationalLimitProperty heavyDayOpLimit = new OperationalLimitProperty
                 {
                     Index = 2,
                     HelicopterCategory = FindHelicopterTypeText(heliHeavyDay.Parent.Identifier),
@@ -125,7 +125,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                             heliHeavyDay.Parameters.First(x => x.Identifier == "Inclination").Value),
                 };
 
-                OperationalLimitProperty HhnOpLimit = new OperationalLimitProperty
+                OperationalLimitProperty heavyNightOpLimit = new OperationalLimitProperty
                 {
                     Index = 3,
                     HelicopterCategory = FindHelicopterTypeText(heliHeavyNight.Parent.Identifier),
@@ -142,10 +142,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                             heliHeavyNight.Parameters.First(x => x.Identifier == "Inclination").Value),
                 };
 
-                Limits.Value.Add(AddOpLimit);
-                Limits.Value.Add(MmdOpLimit);
-                Limits.Value.Add(HhdOpLimit);
-                Limits.Value.Add(HhnOpLimit);
+                Limits.Value.Add(mediumDayOpLimit);
+                Limits.Value.Add(mediumNightOpLimit);
+                Limits.Value.Add(heavyDayOpLimit);
+                Limits.Value.Add(heavyNightOpLimit);
             }
             catch
             {
@@ -185,7 +185,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                         return false;
 
                     //Workaround: an empty HeliCategory takes the value of the previous row.
-                    string dirtyFix = string.Empty;
+                    string lastCategory = string.Empty;
                     // Fill-down: a row whose HelicopterCategory is null or empty takes the
                     // category of the nearest earlier non-empty row. If the first row is empty it
                     // gets string.Empty and will not be found by FindOpLimitProperty below, so
@@ -194,59 +194,59 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
                     {
                         if (string.IsNullOrEmpty(opLimitProperty.HelicopterCategory))
                         {
-                            opLimitProperty.HelicopterCategory = dirtyFix;
+                            opLimitProperty.HelicopterCategory = lastCategory;
                         }
                         else
                         {
-                            dirtyFix = opLimitProperty.HelicopterCategory;
+                            lastCategory = opLimitProperty.HelicopterCategory;
                         }
                     }
 
                     // Each lookup must match exactly one category text ("A" or "B") and a
                     // DayOrNight of "Day" or "Night". No match throws from First, which is caught
                     // and makes Save return false before anything is written.
-                    OperationalLimitProperty addOpLimit = FindOpLimitProperty("AircraftA", "Day");
-                    OperationalLimitProperty mmdOpLimit = FindOpLimitProperty("AircraftA", "Night");
-                    OperationalLimitProperty hhdOpLimit = FindOpLimitProperty("AircraftB", "Day");
-                    OperationalLimitProperty hhnOpLimit = FindOpLimitProperty("AircraftB", "Night");
+                    OperationalLimitProperty mediumDayOpLimit = FindOpLimitProperty("AircraftA", "Day");
+                    OperationalLimitProperty mediumNightOpLimit = FindOpLimitProperty("AircraftA", "Night");
+                    OperationalLimitProperty heavyDayOpLimit = FindOpLimitProperty("AircraftB", "Day");
+                    OperationalLimitProperty heavyNightOpLimit = FindOpLimitProperty("AircraftB", "Night");
 
                     // Single & rather than && so all four rows are validated and every failing
                     // cell raises its own error event, not just the cells of the first bad row.
-                    bool validationSuccess = ValidateOpLimit(addOpLimit) &
-                                             ValidateOpLimit(mmdOpLimit) &
-                                             ValidateOpLimit(hhdOpLimit) &
-                                             ValidateOpLimit(hhnOpLimit);
+                    bool validationSuccess = ValidateOpLimit(mediumDayOpLimit) &
+                                             ValidateOpLimit(mediumNightOpLimit) &
+                                             ValidateOpLimit(heavyDayOpLimit) &
+                                             ValidateOpLimit(heavyNightOpLimit);
                     if (!validationSuccess)
                     {
                         return false;
                     }
                     // Save oprational limits here
-                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "Pitch").Value = addOpLimit.Pitch;
-                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "Roll").Value = addOpLimit.Roll;
-                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "Inclination").Value = addOpLimit.
+                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "Pitch").Value = mediumDayOpLimit.Pitch;
+                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "Roll").Value = mediumDayOpLimit.Roll;
+                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "Inclination").Value = mediumDayOpLimit.
                                                                                                                 Inclination;
-                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "HeaveRate").Value = addOpLimit.
+                    externals["HeliMediumDay"].Parameters.First(p => p.Identifier == "HeaveRate").Value = mediumDayOpLimit.
                                                                                                               HeaveRate;
 
-                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "Pitch").Value = mmdOpLimit.Pitch;
-                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "Roll").Value = mmdOpLimit.Roll;
-                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "Inclination").Value = mmdOpLimit.
+                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "Pitch").Value = mediumNightOpLimit.Pitch;
+                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "Roll").Value = mediumNightOpLimit.Roll;
+                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "Inclination").Value = mediumNightOpLimit.
                                                                                                                   Inclination;
-                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "HeaveRate").Value = mmdOpLimit.
+                    externals["HeliMediumNight"].Parameters.First(p => p.Identifier == "HeaveRate").Value = mediumNightOpLimit.
                                                                                                                 HeaveRate;
 
-                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "Pitch").Value = hhdOpLimit.Pitch;
-                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "Roll").Value = hhdOpLimit.Roll;
-                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "Inclination").Value = hhdOpLimit.
+                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "Pitch").Value = heavyDayOpLimit.Pitch;
+                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "Roll").Value = heavyDayOpLimit.Roll;
+                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "Inclination").Value = heavyDayOpLimit.
                                                                                                                Inclination;
-                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "HeaveRate").Value = hhdOpLimit.
+                    externals["HeliHeavyDay"].Parameters.First(p => p.Identifier == "HeaveRate").Value = heavyDayOpLimit.
                                                                                                              HeaveRate;
 
-                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "Pitch").Value = hhnOpLimit.Pitch;
-                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "Roll").Value = hhnOpLimit.Roll;
-                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "Inclination").Value = hhnOpLimit.
+                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "Pitch").Value = heavyNightOpLimit.Pitch;
+                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "Roll").Value = heavyNightOpLimit.Roll;
+                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "Inclination").Value = heavyNightOpLimit.
                                                                                                                  Inclination;
-                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "HeaveRate").Value = hhnOpLimit.
+                    externals["HeliHeavyNight"].Parameters.First(p => p.Identifier == "HeaveRate").Value = heavyNightOpLimit.
                                                                                                                HeaveRate;
                 }
             }
