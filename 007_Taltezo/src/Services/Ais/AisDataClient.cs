@@ -52,7 +52,7 @@ namespace Taltezo.Services.Ais
                     return true;
                 }
 
-                int ipaddr = (int)System.BitConverter.ToInt32(address.GetAddressBytes(), 0);
+                int ipaddr = System.BitConverter.ToInt32(address.GetAddressBytes(), 0);
 
                 // If this is a VDL message 4 (base station report) 
                 // and no ZDA sentence message is received for 2.0 seconds 

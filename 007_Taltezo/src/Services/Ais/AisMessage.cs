@@ -392,42 +392,42 @@ namespace Taltezo.Services.Ais
             // Every field is read even after an earlier one fails, so the cursor always advances a
             // full 40 bits.
             if (itemp > 0 && itemp <= 9999)
-                iYear = (int)itemp;
+                iYear = itemp;
             else bDTValid = false;
 
             // month is 4 bits
             itemp = 0;
             bab = breakbyte(vdlmsg, ref itemp, 0, 4, bab.ucCurrentPos, bab.ucCurrentByte);
             if (itemp > 0 && itemp <= 12)
-                iMonth = (int)itemp;
+                iMonth = itemp;
             else bDTValid = false;
 
             // day is 5 bits
             itemp = 0;
             bab = breakbyte(vdlmsg, ref itemp, 0, 5, bab.ucCurrentPos, bab.ucCurrentByte);
             if (itemp > 0 && itemp <= 31)
-                iDay = (int)itemp;
+                iDay = itemp;
             else bDTValid = false;
 
             // hour is 5 bits
             itemp = 0;
             bab = breakbyte(vdlmsg, ref itemp, 0, 5, bab.ucCurrentPos, bab.ucCurrentByte);
             if (itemp >= 0 && itemp < 24)
-                iHour = (int)itemp;
+                iHour = itemp;
             else bDTValid = false;
 
             // minute is 6 bits
             itemp = 0;
             bab = breakbyte(vdlmsg, ref itemp, 0, 6, bab.ucCurrentPos, bab.ucCurrentByte);
             if (itemp >= 0 && itemp <= 59)
-                iMinute = (int)itemp;
+                iMinute = itemp;
             else bDTValid = false;
 
             // second is 6 bits
             itemp = 0;
             bab = breakbyte(vdlmsg, ref itemp, 0, 6, bab.ucCurrentPos, bab.ucCurrentByte);
             if (itemp >= 0 && itemp <= 59)
-                iSecond = (int)itemp;
+                iSecond = itemp;
             else bDTValid = false;
 
             // Any invalid field yields default(DateTime). Day is also checked against the length
@@ -794,20 +794,20 @@ namespace Taltezo.Services.Ais
                     bab = breakbyte(data, ref temp, 0, 24, bab.ucCurrentPos, bab.ucCurrentByte);
                     // Sign-extends the 24-bit latitude; units are 1/1000 minute, e.g. 60000 -> 1
                     // degree.
-                    if (temp > (int)(8388607))
+                    if (temp > 8388607)
                     {
                         uint tmp = (uint)(temp | -16777216);
-                        temp = (int)BitConverter.ToInt32(BitConverter.GetBytes(tmp), 0);
+                        temp = BitConverter.ToInt32(BitConverter.GetBytes(tmp), 0);
                     }
                     targets[i].Latitude = Units.DegToRad( temp/60000.0); // Convert from 1/1000 minutes to degrees
 
                     temp = 0;
                     bab = breakbyte(data, ref temp, 0, 25, bab.ucCurrentPos, bab.ucCurrentByte);
                     // The same sign extension, for the 25-bit longitude.
-                    if (temp > (int)(16777215))
+                    if (temp > 16777215)
                     {
                         uint tmp = (uint)(temp | -33554432);
-                        temp = (int)BitConverter.ToInt32(BitConverter.GetBytes(tmp), 0);
+                        temp = BitConverter.ToInt32(BitConverter.GetBytes(tmp), 0);
                     }
                     targets[i].Longitude = Units.DegToRad( temp/60000.0); // Convert from 1/1000 minutes to degrees
 

@@ -151,7 +151,7 @@ namespace Taltezo.Services.Ais
 			int o = 0;
 			bab = VdlMessage.breakbyte( vdlmsg, ref o, 0, 6, bab.ucCurrentPos, bab.ucCurrentByte );
 			// The six-bit value is at most 63, so the modulo by 255 never changes it.
-			return  (byte)((int)(o) % 0xff);
+			return  (byte)(o % 0xff);
 		}
 
 		/// <summary>

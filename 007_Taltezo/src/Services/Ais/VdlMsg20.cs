@@ -84,11 +84,11 @@ namespace Taltezo.Services.Ais
 			// Bits left = total bits minus bits consumed; a further allocation is read only when
 			// at least 30 remain. For example 9 bytes = 72 bits, 70 consumed after the first
 			// block, 2 left, so slots 1 to 3 stay zero.
-			if((int)(vdlmsg.Length * 8 - (bab.ucCurrentByte * 8 + bab.ucCurrentPos)) >= 30)
+			if(vdlmsg.Length * 8 - (bab.ucCurrentByte * 8 + bab.ucCurrentPos) >= 30)
 				alloc[1] = GetAllocation(ref bab);
-			if((int)(vdlmsg.Length * 8 - (bab.ucCurrentByte * 8 + bab.ucCurrentPos)) >= 30)
+			if(vdlmsg.Length * 8 - (bab.ucCurrentByte * 8 + bab.ucCurrentPos) >= 30)
 				alloc[2] = GetAllocation(ref bab);
-			if((int)(vdlmsg.Length * 8 - (bab.ucCurrentByte * 8 + bab.ucCurrentPos)) >= 30)
+			if(vdlmsg.Length * 8 - (bab.ucCurrentByte * 8 + bab.ucCurrentPos) >= 30)
 				alloc[3] = GetAllocation(ref bab);
 
 			return true;

@@ -123,37 +123,37 @@ namespace Taltezo.Services.Ais {
 	   */
     protected int GetChannelNumber(ref VdlMessage.bitsandbytes bab) {
       // 12-bit field.
-      int val = (int)0;
+      int val = 0;
       bab = VdlMessage.breakbyte(vdlmsg, ref val, 0, 12, bab.ucCurrentPos, bab.ucCurrentByte);
       return (val);
     }
     protected byte GetChannelMode(ref VdlMessage.bitsandbytes bab) {
       // 4-bit field, 0 to 15.
-      int val = (int)0;
+      int val = 0;
       bab = VdlMessage.breakbyte(vdlmsg, ref val, 0, 4, bab.ucCurrentPos, bab.ucCurrentByte);
       return ((byte)(val & 255));
     }
     protected bool GetBit(ref VdlMessage.bitsandbytes bab) {
       // Only a bit value of exactly 1 gives true.
-      int val = (int)0;
+      int val = 0;
       bab = VdlMessage.breakbyte(vdlmsg, ref val, 0, 1, bab.ucCurrentPos, bab.ucCurrentByte);
       return (val == 1);
     }
     protected int GetLongitude(ref VdlMessage.bitsandbytes bab) {
       // 18-bit field.
-      int val = (int)0;
+      int val = 0;
       bab = VdlMessage.breakbyte(vdlmsg, ref val, 0, 18, bab.ucCurrentPos, bab.ucCurrentByte);
       return (val);
     }
     protected int GetLatitude(ref VdlMessage.bitsandbytes bab) {
       // 17-bit field.
-      int val = (int)0;
+      int val = 0;
       bab = VdlMessage.breakbyte(vdlmsg, ref val, 0, 17, bab.ucCurrentPos, bab.ucCurrentByte);
       return (val);
     }
     protected byte GetTransitionalZoneSize(ref VdlMessage.bitsandbytes bab) {
       // 3-bit field, 0 to 7.
-      int val = (int)0;
+      int val = 0;
       bab = VdlMessage.breakbyte(vdlmsg, ref val, 0, 3, bab.ucCurrentPos, bab.ucCurrentByte);
       return ((byte)(val & 255));
     }
