@@ -809,7 +809,7 @@ namespace Taltezo.Services.DataPool
 				address = new DataPoolAddress();
 				address.SourceAddress = sourceId;
 				// InstanceID receives the chosen pool's sender id, not a structure instance.
-				address.InstanceID = (ushort)localInfo.SenderID;
+				address.InstanceID = localInfo.SenderID;
 				address.PoolId = localInfo.PoolID;
 				return true;
 			}

@@ -176,7 +176,7 @@ namespace Taltezo.Services.Ipc
                 {
                     // Keeps draining until 100 ms pass with no signal, so a burst is handled in
                     // one round. Handlers run while the cache is locked.
-                    while (result != ((int)WaitHandle.WaitTimeout) )
+                    while (result != WaitHandle.WaitTimeout )
                     {
                         foreach (IpcEvent evt in events.Values)
                         {

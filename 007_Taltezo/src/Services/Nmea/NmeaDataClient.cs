@@ -439,7 +439,7 @@ namespace Taltezo.Services.Nmea
         /// 
         protected virtual bool ProcessSpecificNmeaSentence(NmeaSentence sentence, IPAddress address, int port)
         {
-            int ipaddr = (int)System.BitConverter.ToInt32(address.GetAddressBytes(), 0);
+            int ipaddr = System.BitConverter.ToInt32(address.GetAddressBytes(), 0);
             if (sentence.SentenceFormatter.Equals("ALR"))
             {
                 RaiseAlrSentenceArrived(this, new NmeaSentenceEventArgs(sentence, ipaddr) { Port = port });

@@ -18,7 +18,7 @@ namespace Taltezo.UI.Controls
 		/// <summary>
 		/// Spacing is the margin above the first entry and below the last one.
 		/// </summary>
-		private const int HalfSpacing = (int)Spacing / 2;
+		private const int HalfSpacing = Spacing / 2;
 		
 		private List<CaldeviaMenuItem> items;
 		private List<CaldeviaMenuItem> activeItems;
