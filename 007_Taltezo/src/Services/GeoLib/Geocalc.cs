@@ -585,18 +585,15 @@ namespace Taltezo.Services.GeoLib{
 
          
         /// <summary>
-        /// The result is only read from the array that was handed to the native call; tsp2 is the
-        /// same array as tsp, not a copy.
+        /// The result is only read from the array that was handed to the native call.
         /// </summary>
         public static Cart TransformSpeed(Cart vel, double[] angvel, Cart arm, double[] att) {
             double[] sp       = new double[] { vel.X, vel.Y, vel.Z };
             double[] tsp      = new double[3];
-            double[] tsp2;
-            tsp2=tsp;
 
-            gl_TransformSpeed(sp, angvel, arm.Coordinates, att, tsp2);
+            gl_TransformSpeed(sp, angvel, arm.Coordinates, att, tsp);
 
-            return new Cart(tsp2[0], tsp2[1], tsp2[2]);
+            return new Cart(tsp[0], tsp[1], tsp[2]);
         }
         #endregion
 

@@ -78,8 +78,7 @@ namespace Taltezo.Services.MRU
         public int Receive(byte[] buffer, uint timeoutMs)
         {
             if (_socket.Poll ((int)timeoutMs*1000, SelectMode.SelectRead)) {
-                IPEndPoint tmpIpEndPoint = new IPEndPoint (IPAddress.Any, 0);
-                EndPoint ep = (EndPoint)tmpIpEndPoint;
+                EndPoint ep = new IPEndPoint (IPAddress.Any, 0);
                 int bRead = _socket.ReceiveFrom (_tmpBuffer, ref ep);
 
                 // The datagram has already been consumed at this point, so a packet from another

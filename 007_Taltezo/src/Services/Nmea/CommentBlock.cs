@@ -126,8 +126,7 @@ namespace Taltezo.Services.Nmea
 			// Substring throw instead of returning false.
 			string valC = message.Substring(message.IndexOf('*') + 1, 2);
 			string computedC = CalcCheckSum(message);
-			bool res1C = (valC == computedC);
-			return res1C;
+			return (valC == computedC);
 		}
 
 		/// <summary>
