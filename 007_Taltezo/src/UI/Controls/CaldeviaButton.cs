@@ -20,7 +20,7 @@ namespace Taltezo.UI.Controls
 		private CaldeviaFontTypes fonttype = CaldeviaFontTypes.Small;
 		private bool toggle = false;
 		private bool pushed = false;
-		private event EventHandler bd;
+		private event EventHandler pushedChanged;
 		
 		public CaldeviaButton()
 		{
@@ -66,11 +66,11 @@ namespace Taltezo.UI.Controls
 		{
 			add
 			{
-				bd += value;
+				pushedChanged += value;
 			}
 			remove
 			{
-				bd -= value;
+				pushedChanged -= value;
 			}
 		}
 
@@ -89,8 +89,8 @@ namespace Taltezo.UI.Controls
 				pushed = value;
 				
 
-				if(bd != null)
-					bd(this, EventArgs.Empty);
+				if(pushedChanged != null)
+					pushedChanged(this, EventArgs.Empty);
 			}
 		}
 

@@ -47,7 +47,7 @@ namespace Taltezo.UI.Controls.PositionEditor
         #region Variables
 
         Size currentsize = Size.Empty;
-        private EventHandler cl;
+        private EventHandler valueChanged;
         private PositionFormat position_format;
         private bool read_only = false;
         private bool imperial_units = false;
@@ -1122,7 +1122,7 @@ namespace Taltezo.UI.Controls.PositionEditor
                 || Geog.IsValid(position) && !position.Equals(newval))
             {
                 position = newval;
-                if (cl != null) cl(this, EventArgs.Empty);
+                if (valueChanged != null) valueChanged(this, EventArgs.Empty);
             }
         }
 
@@ -1233,7 +1233,7 @@ namespace Taltezo.UI.Controls.PositionEditor
                 if (!ReadOnly)
                 {
                     position = GetPosition();
-                    if (cl != null) cl(this, EventArgs.Empty);
+                    if (valueChanged != null) valueChanged(this, EventArgs.Empty);
                 }
                 ShowValue();
             }
@@ -1460,12 +1460,12 @@ namespace Taltezo.UI.Controls.PositionEditor
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                cl += value;
+                valueChanged += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                cl -= value;
+                valueChanged -= value;
             }
         }
 
