@@ -38,7 +38,7 @@ namespace Taltezo.Services.Nmea
         public NmeaDataClient(string name)
         {
             thread_name = name;
-            bc = new NmeaBufferScanner();
+            scanner = new NmeaBufferScanner();
             ipFilter = new IpAddressFilter();
             ipFilter.FilterChanged += new EventHandler(RaiseIpFilterChanged);
         }
@@ -103,7 +103,7 @@ namespace Taltezo.Services.Nmea
         {
             set
             {
-                bc.UseCommentBlock = value;
+                scanner.UseCommentBlock = value;
             }
         }
 
@@ -363,11 +363,11 @@ namespace Taltezo.Services.Nmea
         /// </summary>
         protected virtual void AddDataToStore(byte[] inbuffer, int len, IPAddress ipaddr)
         {
-            bc.AppendBuffer(inbuffer, len);
+            scanner.AppendBuffer(inbuffer, len);
 
             RaiseDataArrived(this, new DataArrivedEventArgs(inbuffer, len, ipaddr, port));
 
-            NmeaSentence sentence = bc.GetNextSentence();
+            NmeaSentence sentence = scanner.GetNextSentence();
 
             while (sentence != null)
             {
@@ -381,12 +381,12 @@ namespace Taltezo.Services.Nmea
                     {
                         // extended follows the scanner's IsExtended, and StatusChanged is raised
                         // only when it flips.
-                        if (bc.IsExtended && !extended)
+                        if (scanner.IsExtended && !extended)
                         {
                             extended = true;
                             RaiseStatusChanged(this, EventArgs.Empty);
                         }
-                        else if (!bc.IsExtended && extended)
+                        else if (!scanner.IsExtended && extended)
                         {
                             extended = false;
                             RaiseStatusChanged(this, EventArgs.Empty);
@@ -394,7 +394,7 @@ namespace Taltezo.Services.Nmea
 
                         // Extended data reports the scanner's address and port. Otherwise the
                         // sender's address is used with port 0.
-                        ProcessSentence(sentence, extended ? bc.CurrentAddress : ipaddr, extended ? bc.Port : 0);
+                        ProcessSentence(sentence, extended ? scanner.CurrentAddress : ipaddr, extended ? scanner.Port : 0);
                     }
                 }
                 else
@@ -402,10 +402,10 @@ namespace Taltezo.Services.Nmea
                     Trace.WriteLine("Invalid sentence: " + sentence.ToString());
                 }
 
-                sentence = bc.GetNextSentence();
+                sentence = scanner.GetNextSentence();
             }
 
-            bc.Purge();
+            scanner.Purge();
 
         }
 
@@ -667,7 +667,7 @@ namespace Taltezo.Services.Nmea
 
         private IpAddressFilter ipFilter;
         private NmeaFilter filter;
-        private NmeaBufferScanner bc;
+        private NmeaBufferScanner scanner;
         #endregion
 
         #region Additional properties
@@ -691,11 +691,11 @@ namespace Taltezo.Services.Nmea
         {
             get
             {
-                return bc.NonconformingSentencesAllowed;
+                return scanner.NonconformingSentencesAllowed;
             }
             set
             {
-                bc.NonconformingSentencesAllowed = value;
+                scanner.NonconformingSentencesAllowed = value;
             }
         }
 

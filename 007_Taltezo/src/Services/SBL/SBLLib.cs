@@ -16,8 +16,8 @@ namespace Taltezo.Services.SBL
         private SBLLibStructs.SBLSrvReturnCode _errorCode;
 
         private byte[] _buffer;
-        private byte[] h;
-        private byte[] a;
+        private byte[] headerBytes;
+        private byte[] actionBytes;
         private byte[] bufAction;
         private byte[] bufHeader;
         private object state;
@@ -306,8 +306,8 @@ namespace Taltezo.Services.SBL
 		{			
 			lock(_sync)
 			{
-			h = RawSerialize(cmd.header);
-			a = RawSerialize(cmd.action);
+			headerBytes = RawSerialize(cmd.header);
+			actionBytes = RawSerialize(cmd.action);
 
 			int dataSize = 0;
 			if (cmd.data != null)
@@ -315,14 +315,14 @@ namespace Taltezo.Services.SBL
 
 			// Datagram layout is header, action struct, then optional data; the five extra bytes
 			// are never written or sent, since Send uses bufAddr as the length.
-			_buffer = new byte[h.Length + a.Length + dataSize + 5];
+			_buffer = new byte[headerBytes.Length + actionBytes.Length + dataSize + 5];
 			
-			Array.Copy(h, 0, _buffer, 0, h.Length);
+			Array.Copy(headerBytes, 0, _buffer, 0, headerBytes.Length);
 
-			int bufAddr = h.Length;
-			Array.Copy(a, 0, _buffer, bufAddr, a.Length);
+			int bufAddr = headerBytes.Length;
+			Array.Copy(actionBytes, 0, _buffer, bufAddr, actionBytes.Length);
 
-			bufAddr += a.Length;
+			bufAddr += actionBytes.Length;
 
 			if (cmd.data != null)
 			{
