@@ -276,17 +276,17 @@ namespace Taltezo.Services.Ais.Targets
                 {
                     // 511 is the "heading not available" value in these reports and becomes NaN;
                     // otherwise degrees are converted to radians, e.g. 90 gives about 1.5708.
-                    if (msg1.HDG == 511) return double.NaN;
+                    if (msg1.HDG == AisMessage.INVALID_HEADING_DEG) return double.NaN;
                     else return Conversion.Units.DegToRad(msg1.HDG);
                 }
                 else if (msg18 != null)
                 {
-                    if (msg18.HDG == 511) return double.NaN;
+                    if (msg18.HDG == AisMessage.INVALID_HEADING_DEG) return double.NaN;
                     else return Conversion.Units.DegToRad(msg18.HDG);
                 }
                 else if (msg19 != null)
                 {
-                    if (msg19.HDG == 511) return double.NaN;
+                    if (msg19.HDG == AisMessage.INVALID_HEADING_DEG) return double.NaN;
                     else return Conversion.Units.DegToRad(msg19.HDG);
                 }
                 else return 0.0;
