@@ -29,9 +29,9 @@ namespace Taltezo.Services.Conversion
 		/// <summary>
 		/// 1852 m / 3600 s ≈ 0.5144 m/s per knot.
 		/// </summary>
-		public const  double knots2mps = (double) 1852.0 / (3600.0);
+		public const  double knots2mps = NauticalMile / (3600.0);
 		public const  double mps2knots = 1 / knots2mps;
-		public const  double mph2mps = (double) 1609.344 / (3600.0);
+		public const  double mph2mps = StatuteMile / (3600.0);
 		public const  double mps2mph = 1 / mph2mps;
 
 		#endregion
