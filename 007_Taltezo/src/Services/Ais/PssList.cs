@@ -285,31 +285,31 @@ namespace Taltezo.Services.Ais
 				{
 					// Line layout: MMSI, name, BST1, BST2, BSC, APC, router or description, then
 					// height or description.
-					string[] audi = line.Split(",".ToCharArray(), 8);
+					string[] fields = line.Split(",".ToCharArray(), 8);
 
 					if ((line.Length > 0) && !line.StartsWith("!"))
 					{
 						// A disable line flags every station that follows it in the file, not
 						// those before.
-						if (audi[0] == "BSC disable")
+						if (fields[0] == "BSC disable")
 						{
 							bscd = true;
 						}
 
-						if (audi[0] == "AUX disable")
+						if (fields[0] == "AUX disable")
 						{
 							auxd = true;
 						}
 
-						if (audi.Length > 1)
+						if (fields.Length > 1)
 						{
-							if ((audi[0] != null) && (audi[0].Length > 0) &&
-								  (audi[1] != null) && (audi[1].Length > 0))
+							if ((fields[0] != null) && (fields[0].Length > 0) &&
+								  (fields[1] != null) && (fields[1].Length > 0))
 							{
 								PssInfo info;
 								// Throws FormatException on a non-numeric first field, which
 								// aborts the whole load.
-								uint mmsi = uint.Parse(audi[0].Trim());
+								uint mmsi = uint.Parse(fields[0].Trim());
 
 								// A repeated MMSI updates the earlier entry instead of adding a
 								// second one.
@@ -333,59 +333,59 @@ namespace Taltezo.Services.Ais
 									info.AUXUnit = true;
 								}
 
-								if (audi.Length > 1)
+								if (fields.Length > 1)
 								{
-									info.Name = audi[1];
+									info.Name = fields[1];
 								}
 
-								if (audi.Length > 2)
+								if (fields.Length > 2)
 								{
-									info.IPAddr_BST1 = audi[2].Trim();
+									info.IPAddr_BST1 = fields[2].Trim();
 								}
 
-								if (audi.Length > 3)
+								if (fields.Length > 3)
 								{
-									info.IPAddr_BST2 = audi[3].Trim();
+									info.IPAddr_BST2 = fields[3].Trim();
 								}
 
-								if (audi.Length > 4)
+								if (fields.Length > 4)
 								{
-									info.IPAddr_BSC = audi[4].Trim();
+									info.IPAddr_BSC = fields[4].Trim();
 								}
 
-								if (audi.Length > 5)
+								if (fields.Length > 5)
 								{
-									info.IPAddr_APC = audi[5].Trim();
+									info.IPAddr_APC = fields[5].Trim();
 								}
 
 								// A seventh field that is not an address is taken as the
 								// description and the router is cleared.
-								if (audi.Length > 6)
+								if (fields.Length > 6)
 								{
-									if (IPAddressUtil.IsValid(audi[6].Trim()))
+									if (IPAddressUtil.IsValid(fields[6].Trim()))
 									{
-										info.IPAddr_Router = audi[6].Trim();
+										info.IPAddr_Router = fields[6].Trim();
 									}
 									else
 									{
-										info.Description = audi[6].Trim();
+										info.Description = fields[6].Trim();
 										info.IPAddr_Router = "";
 									}
 								}
-								if (audi.Length > 7)
+								if (fields.Length > 7)
 								{
 									// TryParse sets height to 0 on failure, so a text field yields
 									// height 0 plus a description.
 									int height = -1;
-									if (!int.TryParse(audi[7], out height))
+									if (!int.TryParse(fields[7], out height))
 									{
-										info.Description = audi[7].Trim();
+										info.Description = fields[7].Trim();
 									}
 									info.Height = height;
 								}
 
-								if (audi.Length > 8)
-									info.Description = audi[8].Trim();
+								if (fields.Length > 8)
+									info.Description = fields[8].Trim();
 
 								this[mmsi] = info;
 							}

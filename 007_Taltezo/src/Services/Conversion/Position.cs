@@ -249,8 +249,8 @@ namespace Taltezo.Services.Conversion
                 return ENFormat.DoubleToString(pos.Altitude, "0." + new string('0', ndec));
             case DistanceUnit.Feet:
             case DistanceUnit.Miles:
-                double foo = Units.M2ft(pos.Altitude);
-                return ENFormat.DoubleToString(foo, "0." + new string('0', ndec));
+                double feet = Units.M2ft(pos.Altitude);
+                return ENFormat.DoubleToString(feet, "0." + new string('0', ndec));
             }
 
             return ENFormat.DoubleToString(pos.Altitude, "0." + new string('0', ndec));
