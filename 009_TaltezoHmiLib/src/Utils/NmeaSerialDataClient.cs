@@ -77,7 +77,7 @@ namespace Taltezo.HmiLib.Utils
         /// <summary>
         /// Only used from the reading thread, through AddDataToStore.
         /// </summary>
-        private readonly NmeaBufferScanner bc;
+        private readonly NmeaBufferScanner scanner;
 
         /// <summary>
         /// Null means every valid sentence is passed on.
@@ -101,7 +101,7 @@ namespace Taltezo.HmiLib.Utils
         {
             // The name is also the trace category and the prefix of the reading thread's name.
             this.thread_name = name;
-            this.bc = new NmeaBufferScanner();
+            this.scanner = new NmeaBufferScanner();
         }
 
         /// <summary>
@@ -501,12 +501,12 @@ namespace Taltezo.HmiLib.Utils
         {
             // Raw bytes are reported through DataArrived before any sentence built from them is
             // raised.
-            this.bc.AppendBuffer(inbuffer, len);
+            this.scanner.AppendBuffer(inbuffer, len);
 
             // The event args copy the bytes, so handlers may keep the array.
             this.RaiseDataArrived(this, new SerialDataArrivedEventArgs(inbuffer, len));
 
-            var sentence = this.bc.GetNextSentence();
+            var sentence = this.scanner.GetNextSentence();
             while (sentence != null)
             {
                 if (sentence.IsValid)
@@ -520,12 +520,12 @@ namespace Taltezo.HmiLib.Utils
                     {
                         // ExtendedData is updated before the sentence is raised, so StatusChanged
                         // handlers see the new value first.
-                        if (this.bc.IsExtended && !this.extended)
+                        if (this.scanner.IsExtended && !this.extended)
                         {
                             this.extended = true;
                             this.RaiseStatusChanged(this, EventArgs.Empty);
                         }
-                        else if (!this.bc.IsExtended && this.extended)
+                        else if (!this.scanner.IsExtended && this.extended)
                         {
                             this.extended = false;
                             this.RaiseStatusChanged(this, EventArgs.Empty);
@@ -539,10 +539,10 @@ namespace Taltezo.HmiLib.Utils
                     Trace.WriteLine("Invalid sentence: " + sentence);
                 }
 
-                sentence = this.bc.GetNextSentence();
+                sentence = this.scanner.GetNextSentence();
             }
             // Called once, after every complete sentence in this batch has been taken.
-            this.bc.Purge();
+            this.scanner.Purge();
         }
 
         /// <summary>
