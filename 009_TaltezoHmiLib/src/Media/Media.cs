@@ -135,11 +135,11 @@ namespace Taltezo.HmiLib.Media {
             if(MoCollection3.Count!=1) {
                 return "";
             }
-            string tempDiskDriveId="";
+            string diskInterfaceType="";
             foreach(ManagementObject mo in MoCollection3) {
-                tempDiskDriveId=mo["InterfaceType"].ToString();
+                diskInterfaceType=mo["InterfaceType"].ToString();
             }
-            return(tempDiskDriveId);
+            return(diskInterfaceType);
         }
         public bool Update(DriveInfo di) {
             // Only a DriveInfo with the same root name is accepted. On false nothing is changed.
