@@ -370,8 +370,8 @@ namespace Taltezo.HmiLib.Views.Controls
                 e.Graphics.FillEllipse(CaldeviaBrushes.WindowBackground, inner);
                 e.Graphics.FillPath(CaldeviaBrushes.WindowBackground, roundBorder);
 
-                using (Pen whiteLinePen2 = new Pen(CaldeviaColours.DarkDarkLine, 2))
-                    e.Graphics.DrawEllipse(whiteLinePen2, _clientRectangle);
+                using (Pen outlinePen = new Pen(CaldeviaColours.DarkDarkLine, 2))
+                    e.Graphics.DrawEllipse(outlinePen, _clientRectangle);
             }
 
         }
