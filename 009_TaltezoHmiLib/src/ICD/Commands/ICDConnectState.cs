@@ -228,9 +228,9 @@ namespace Taltezo.HmiLib.ICD.Commands
 				socket.Bind(new IPEndPoint(localInterface, 0));
 				socketStatus = (Connect(socket, remoteEP, 2000) && socket.Connected);
 			}
-			catch (SocketException sex)
+			catch (SocketException socketException)
 			{
-				Trace.WriteLine("Connect failed: " + sex.Message, "ICDConnectState.ConnectSocket");
+				Trace.WriteLine("Connect failed: " + socketException.Message, "ICDConnectState.ConnectSocket");
 			}
 			catch (Exception ex)
 			{
