@@ -117,17 +117,17 @@ namespace Taltezo.HmiLib.Models.DataEntities
                 EngineSensorInfo sgi = new EngineSensorInfo(si.Receiver[i]);
                 if (sgi.IsValid)
                 {
-                    if (gnss_receivers.ContainsKey((int)sgi.Key))
+                    if (gnss_receivers.ContainsKey(sgi.Key))
                     {
-                        if (!gnss_receivers[(int)sgi.Key].Equals(sgi))
+                        if (!gnss_receivers[sgi.Key].Equals(sgi))
                         {
                             update = true;
-                            gnss_receivers[(int)sgi.Key] = sgi;
+                            gnss_receivers[sgi.Key] = sgi;
                         }
                     }
                     else
                     {
-                        gnss_receivers.Add((int)sgi.Key, sgi);
+                        gnss_receivers.Add(sgi.Key, sgi);
                         update = true;
                     }
                 }

@@ -128,7 +128,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
             {
                 if (_unmanagedHandle == IntPtr.Zero)
                 {
-                    return (float) 0;
+                    return 0;
                 }
                 return VesselShapeDLL_GetLength(_unmanagedHandle);
             }
@@ -139,7 +139,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
             {
                 if (_unmanagedHandle == IntPtr.Zero)
                 {
-                    return (float) 0;
+                    return 0;
                 }
                 return VesselShapeDLL_GetWidth(_unmanagedHandle);
             }
@@ -150,7 +150,7 @@ namespace Taltezo.HmiLib.VesselShape.Common
             {
                 if (_unmanagedHandle == IntPtr.Zero)
                 {
-                    return (float) 0;
+                    return 0;
                 }
                 return VesselShapeDLL_GetHeight(_unmanagedHandle);
             }

@@ -434,7 +434,7 @@ namespace Taltezo.HmiLib.Views.Controls
                 Rectangle clnt = ClientRectangle;
                 // The circle takes 97.4% of the shorter client side, which leaves a margin for the
                 // shadow and outline.
-                return (float)Math.Min(clnt.Height * 0.974f, (ClientRectangle.Width * 0.974f));
+                return Math.Min(clnt.Height * 0.974f, (ClientRectangle.Width * 0.974f));
             }
         }
 

@@ -265,7 +265,7 @@ namespace Taltezo.HmiLib.Views.StatusView
                 float minAgeLabelWidthConstraint = _items[0].LinkButtonBounds.Width + _items[0].BarDiagramBounds.Width / 2f;
                 float maxAgeLabelWidthConstraint = _items[0].StationBounds.Width + _items[0].BarDiagramBounds.Width / 2f;
                 
-                RectangleF minAgeNameConstraint = new RectangleF((float)_items[0].LinkButtonBounds.Left, containerLayout.Top,
+                RectangleF minAgeNameConstraint = new RectangleF(_items[0].LinkButtonBounds.Left, containerLayout.Top,
                     minAgeLabelWidthConstraint, heightOffset);
                 RectangleF maxAgeNameConstraint = new RectangleF(minAgeNameConstraint.Right, containerLayout.Top,
                     maxAgeLabelWidthConstraint,heightOffset);

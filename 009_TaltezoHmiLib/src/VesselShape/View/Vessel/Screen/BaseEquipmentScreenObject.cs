@@ -594,7 +594,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
     {
       // There is a 2 px margin. Example: length 30 and width 12 give 32, or 160 in design mode,
       // and negative sizes fall back to 5.
-      int maxLength = (int)Math.Round((double)Math.Max(Math.Max(size.Length, size.Width), size.Height)) + 2;
+      int maxLength = (int)Math.Round(Math.Max(Math.Max(size.Length, size.Width), size.Height)) + 2;
       if (designMode)
       {
         maxLength *= 5;

@@ -73,7 +73,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
                 gSide.SmoothingMode = SmoothingMode.AntiAlias;
                 gSide.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 // Move centre of system to bottom centre
-                gSide.TranslateTransform( (float) ( r.Width / 2 ), (float) r.Bottom );
+                gSide.TranslateTransform( r.Width / 2, r.Bottom );
                 // The side view uses the X and Z components from the bottom centre. The top view
                 // uses X and Y from the centre.
                 gSide.DrawLine( ForegroundPen, 0, 0, beamVector.X, beamVector.Z );
@@ -109,7 +109,7 @@ namespace Taltezo.HmiLib.VesselShape.View.Vessel.Screen
                 GraphicsContainer gCont = gTop.BeginContainer();
                 gTop.SmoothingMode = SmoothingMode.AntiAlias;
                 gTop.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                gTop.TranslateTransform( (float) ( r.Width / 2 ), (float) ( r.Height / 2 ) );
+                gTop.TranslateTransform( r.Width / 2, r.Height / 2 );
                 gTop.DrawLine( ForegroundPen, 0, 0, beamVector.X, beamVector.Y );
                 gTop.EndContainer( gCont );
             }
