@@ -92,8 +92,7 @@ namespace Taltezo.HmiLib.PdfReport {
                 }
                 this._paragraphs.Clear();
             }
-            PageLayer layer = _layers.AddNewLayer(name);
-            return layer;
+            return _layers.AddNewLayer(name);
         }
 
         public void Render() {

@@ -21,8 +21,7 @@ namespace Taltezo.HmiLib.PdfReport
 
         public Paragraph AddNewParagraph()
         {
-            Paragraph paragraph = _paragraphs.AddNewParagraph();
-            return paragraph;
+            return _paragraphs.AddNewParagraph();
         }
 
         public void AddParagraph(Paragraph paragraph)

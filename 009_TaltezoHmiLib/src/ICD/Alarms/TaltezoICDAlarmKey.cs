@@ -96,8 +96,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
 			// EVTHIST sentences carry two extra fields. These move time tag, identifier and
 			// instance from fields 3, 5 and 6 to fields 5, 7 and 8.
 			int ix = nmea[2].Equals("EVTHIST") ? 2 : 0;
-			TaltezoICDAlarmKey _result = Parse(nmea[3+ix], nmea[5+ix], nmea[6+ix]);
-			return _result;
+			return Parse(nmea[3+ix], nmea[5+ix], nmea[6+ix]);
 		}
 
 		public static TaltezoICDAlarmKey Parse(string tt_str, string id_str, string inst_str)
@@ -114,8 +113,7 @@ namespace Taltezo.HmiLib.ICD.Alarms
 			}
 			else
 			{
-				TaltezoICDAlarmKey _result = new TaltezoICDAlarmKey(id, inst, tt);
-				return _result;
+				return new TaltezoICDAlarmKey(id, inst, tt);
 			}
 		}
 

@@ -33,8 +33,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
 			//Remove "\r\n" at the end of the message!!
 			if (candidate.Length > 2 && String.Equals(candidate.Substring(candidate.Length - 2), "\r\n", StringComparison.Ordinal))
 				candidate = candidate.Substring(0, candidate.Length - 2);
-			KsReportEntry r = new KsReportEntry(DateTime.Now, candidate);
-			return r;
+			return new KsReportEntry(DateTime.Now, candidate);
 		}
 	}
 }
