@@ -409,15 +409,15 @@ namespace Taltezo.HmiLib.ICD.Commands
         /// </summary>
         private static DateTime RetrieveDateTime(string response)
         {
-            Taltezo.Services.Nmea.NmeaSentence RR = new Taltezo.Services.Nmea.NmeaSentence(response);
-            if (RR.FieldCount == 9)
+            Taltezo.Services.Nmea.NmeaSentence sentence = new Taltezo.Services.Nmea.NmeaSentence(response);
+            if (sentence.FieldCount == 9)
             {
-                double seconds = RR.GetValue<double>( 8);
+                double seconds = sentence.GetValue<double>( 8);
                 int sec = (int)seconds;
                 // For example, 12.9996 s gives sec = 12 and fraction = 1000. The fraction is added
                 // afterwards, so 1000 ms carries into the next second.
                 int fraction = (int)(Math.Round(((seconds - sec) * 1000.0))); // Convert from seconds to milliseconds and round to nearest millisecond as resolution
-                return new DateTime(RR.GetValue<int>(3), RR.GetValue<int>(4), RR.GetValue<int>(5), RR.GetValue<int>(6), RR.GetValue<int>(7), sec, 0, DateTimeKind.Utc).AddMilliseconds(fraction);
+                return new DateTime(sentence.GetValue<int>(3), sentence.GetValue<int>(4), sentence.GetValue<int>(5), sentence.GetValue<int>(6), sentence.GetValue<int>(7), sec, 0, DateTimeKind.Utc).AddMilliseconds(fraction);
             }
             else
                 return DateTime.MinValue;
