@@ -51,9 +51,9 @@ def time_fields(t):
     return [t.year, t.month, t.day, t.hour, t.minute, '%06.3f' % (t.second + t.microsecond / 1e6)]
 
 
-def answer(f):
+def answer(fields):
     """Returns the reply sentences for one command (fields without the address)."""
-    seq, cmd, args = f[0], f[1].upper(), f[2:]
+    seq, cmd, args = fields[0], fields[1].upper(), fields[2:]
     ok = lambda *rest: [sentence([seq, cmd] + list(rest))]
     if cmd == 'PING':
         return ok()
