@@ -135,7 +135,7 @@ namespace Taltezo.HmiLib.OptionPages.ChildControls
       set
       {
         // Any value other than 7 selects N-8-1.
-        cmbParityDataStopBits.SelectedIndex = (byte) (value == 7 ? 1 : 0);
+        cmbParityDataStopBits.SelectedIndex = (value == 7 ? 1 : 0);
       }
     }
 
@@ -151,7 +151,7 @@ namespace Taltezo.HmiLib.OptionPages.ChildControls
       }
       set
       {
-        cmbParityDataStopBits.SelectedIndex = (byte) (value == 2 ? 1 : 0);
+        cmbParityDataStopBits.SelectedIndex = (value == 2 ? 1 : 0);
       }
     }
 

@@ -74,7 +74,7 @@ namespace Taltezo.HmiLib.VesselShape.Model.Vessel
         public int Id
         {
             // Shares its id with the navigation reference object.
-            get { return (int)NavigationReferenceModelObject.NavigationReferenceId; }
+            get { return NavigationReferenceModelObject.NavigationReferenceId; }
         }
 
         public string Description { get; set; }
