@@ -46,7 +46,7 @@ namespace Taltezo.HmiLib.Utils {
             // The connection is opened from IPAddress.Any toward the command interface of the
             // given engine. If it does not initialize, nothing is built here and _mappingTable
             // stays null.
-            ICD.Commands.ICDConnectState connectState = ICD.Commands.TaltezoICD.BeginTransaction(IPAddress.Any, navEngineAddress, (int)NavEngineConnection.CommandIF, 2);
+            ICD.Commands.ICDConnectState connectState = ICD.Commands.TaltezoICD.BeginTransaction(IPAddress.Any, navEngineAddress, NavEngineConnection.CommandIF, 2);
             if (connectState.Initialized) {
                 // The overload checks Initialized again, so it can also be called directly with a
                 // state built elsewhere.

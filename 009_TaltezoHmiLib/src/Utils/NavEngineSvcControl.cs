@@ -99,7 +99,7 @@ namespace Taltezo.HmiLib.Utils
 
                 if (!string.IsNullOrEmpty(sourceIPAddress))
                 {
-                    var connection = TaltezoICD.BeginTransaction(sourceIPAddress, (int)NavEngineConnection.ApplicationControl);
+                    var connection = TaltezoICD.BeginTransaction(sourceIPAddress, NavEngineConnection.ApplicationControl);
 
                     if (connection != null)
                     {
@@ -159,7 +159,7 @@ namespace Taltezo.HmiLib.Utils
                 }
 
                 res = false;
-                ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, (int)NavEngineConnection.ApplicationControl);
+                ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, NavEngineConnection.ApplicationControl);
 
                 if (TaltezoICD.SendPing(state, _time_limit))
                 {
@@ -218,7 +218,7 @@ namespace Taltezo.HmiLib.Utils
                     }
 
                     res = false;
-                    ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, (int)NavEngineConnection.ApplicationControl);
+                    ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, NavEngineConnection.ApplicationControl);
 
                     if (TaltezoICD.SendPing(state, _time_limit))
                     {
@@ -298,7 +298,7 @@ namespace Taltezo.HmiLib.Utils
                     {
                         msg.ShowPUShutdown();
                         res = false;
-                        ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, (int)NavEngineConnection.ApplicationControl);
+                        ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, NavEngineConnection.ApplicationControl);
 
                         if (TaltezoICD.SendPing(state, _time_limit))
                         {
@@ -366,7 +366,7 @@ namespace Taltezo.HmiLib.Utils
                     {
                         msg.ShowPURestart();
                         res = false;
-                        ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, (int)NavEngineConnection.ApplicationControl);
+                        ICDConnectState state = TaltezoICD.BeginTransaction(localIPAddress, NavEngineConnection.ApplicationControl);
 
                         if (TaltezoICD.SendPing(state, _time_limit))
                         {

@@ -515,7 +515,7 @@ namespace Taltezo.HmiLib.DataModel.Alarms.NavEngine
                 List<NmeaSentence> alarms = new List<NmeaSentence>();
                 foreach (IPAddress filter in DataSource.IpAddressFilter.Filters)
                 {
-                    ICDConnectState states = TaltezoICD.BeginTransaction(filter.ToString(), (int)NavEngineConnection.CommandIF);
+                    ICDConnectState states = TaltezoICD.BeginTransaction(filter.ToString(), NavEngineConnection.CommandIF);
                     // Only filter addresses that answer the ping are asked for their event list.
                     // Each transaction is ended whether or not the ping succeeded.
                     if (TaltezoICD.SendPing(states, 50))
