@@ -678,7 +678,7 @@ namespace CommonCode
                 {
                     // The product code is sent as 2 little-endian bytes, so the range is -32768 to
                     // 32767.
-                    short u = (short)Int16.Parse(SubSentence[2]);
+                    short u = Int16.Parse(SubSentence[2]);
                     byte[] b = BitConverter.GetBytes(u);
 
                     rxCANport.WriteGenericMessage(PribeTro.RxCANPort.ReceiverCANPort.eProprietaryCANMessageIDs.n2k_pcode, b);
@@ -2695,22 +2695,22 @@ namespace CommonCode
 
                             // 0x7FFF is the "not available" value for a signed DOP, which is in
                             // hundredths: 150 is 1.5.
-                            if ((Int16)(BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 34)) == 0x7fff)
+                            if (BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 34) == 0x7fff)
                             {
                                 db.HDOP = 0.0f;
                             }
                             else
                             {
-                                db.HDOP = (float)((Int16)(BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 34)) / 100.0f);
+                                db.HDOP = BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 34) / 100.0f;
                             }
 
-                            if ((Int16) (BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 36)) == 0x7fff)
+                            if (BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 36) == 0x7fff)
                             {
                                 db.PDOP = 0.0f;
                             }
                             else
                             {
-                                db.PDOP = (float)((Int16)(BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 36)) / 100.0f);
+                                db.PDOP = BitConverter.ToInt16(lbMultiFrameMessage.ToArray(), 36) / 100.0f;
                             }
 
                             Int32 tempage = BitConverter.ToInt32(lbMultiFrameMessage.ToArray(), 38);    /* age of diff in 0.01 second */
@@ -2883,7 +2883,7 @@ namespace CommonCode
                         }
                         else
                         {
-                            db.HDOP = (float)((Int16)(BitConverter.ToInt16(canMsg.DATA, 2)) / 100.0f);
+                            db.HDOP = BitConverter.ToInt16(canMsg.DATA, 2) / 100.0f;
                         }
 
                         if (BitConverter.ToUInt16(canMsg.DATA, 4) == 0x7FFF)
@@ -2892,7 +2892,7 @@ namespace CommonCode
                         }
                         else
                         {
-                            db.VDOP = (float)((Int16)(BitConverter.ToInt16(canMsg.DATA, 4)) / 100.0f);
+                            db.VDOP = BitConverter.ToInt16(canMsg.DATA, 4) / 100.0f;
                         }
 
                         ClearMultiFrameAndReleaseMutex();
@@ -2909,7 +2909,7 @@ namespace CommonCode
                         }
                         else
                         {
-                            db.DataVectorConfig.dPitch = (RAD2DEG((Int16)(BitConverter.ToInt16(canMsg.DATA, 3)) / 10000.0));
+                            db.DataVectorConfig.dPitch = (RAD2DEG(BitConverter.ToInt16(canMsg.DATA, 3) / 10000.0));
                         }
 
                         if (BitConverter.ToUInt16(canMsg.DATA, 5) == 0x7FFF)
@@ -2918,7 +2918,7 @@ namespace CommonCode
                         }
                         else
                         {
-                            db.DataVectorConfig.dRoll = (RAD2DEG((Int16)(BitConverter.ToInt16(canMsg.DATA, 5)) / 10000.0));
+                            db.DataVectorConfig.dRoll = (RAD2DEG(BitConverter.ToInt16(canMsg.DATA, 5) / 10000.0));
                         }
 
                         ClearMultiFrameAndReleaseMutex();

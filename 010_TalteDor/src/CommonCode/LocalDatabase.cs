@@ -26,7 +26,7 @@ namespace CommonCode
             AddItem("General:bHasMenuProcessor", false);
             
             // Setup the SerialConnection database table
-            AddItem("SerialConnection:PortName", (string)"");
+            AddItem("SerialConnection:PortName", "");
             // The "bValid" flags start false so that nothing counts as received from the receiver
             // until it is actually read.
             AddItem("SerialConnection:bValidThisport", false);
@@ -161,7 +161,7 @@ namespace CommonCode
         {
             // Restores the values set by Initialize; it uses Set, so Initialize must have run
             // first or the first line throws.
-            SetItem("SerialConnection:PortName", (string)"");
+            SetItem("SerialConnection:PortName", "");
             SetItem("SerialConnection:bValidThisport", false);
             SetItem("SerialConnection:bValidJSHOW", false);
             SetItem("SerialConnection:bValidJNP", false);

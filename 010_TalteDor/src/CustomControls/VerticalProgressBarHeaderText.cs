@@ -429,7 +429,7 @@ namespace CustomControls
                 source.Height = (int)(source.Height * height_scale);
                 source.Y = panelBars.ClientRectangle.Height - source.Height;
                 source.Width = (int)(source.Width * bar_scale);
-                source.X = source.X + ((int)(2 * (int)(panelBars.Width * bar_scale)));
+                source.X = source.X + (2 * (int)(panelBars.Width * bar_scale));
 
                 offScreenGraphics.FillRectangle(bs, source);
 

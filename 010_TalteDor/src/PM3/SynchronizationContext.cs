@@ -30,7 +30,7 @@ namespace PM3
         // Invoke needs.
         if (SynchronizationContext.contextControl.Handle != null)
           return SynchronizationContext.context;
-        return (SynchronizationContext) null;
+        return null;
       }
     }
 
@@ -40,7 +40,7 @@ namespace PM3
         public void Post(SynchronizationContext.SendOrPostCallback d, object state)
     {
       if (SynchronizationContext.contextControl != null)
-        SynchronizationContext.contextControl.BeginInvoke((System.Delegate) d, new object[1]
+        SynchronizationContext.contextControl.BeginInvoke(d, new object[1]
         {
           state
         });
@@ -52,7 +52,7 @@ namespace PM3
     public void Send(SynchronizationContext.SendOrPostCallback d, object state)
     {
       if (SynchronizationContext.contextControl != null)
-        SynchronizationContext.contextControl.Invoke((System.Delegate) d, new object[1]
+        SynchronizationContext.contextControl.Invoke(d, new object[1]
         {
           state
         });

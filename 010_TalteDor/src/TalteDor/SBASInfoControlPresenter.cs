@@ -324,7 +324,7 @@ namespace TalteDor
                     // Sample i is placed (count - i) steps from the right edge; samples older than
                     // the visible span get negative X and are clipped.
                     pPoints1[i].X = Bounds.Width - (int)(fScaleX * (pPoints1.Length - i));
-                    pPoints1[i].Y = (int)((500 - (int)db.lSBASBER1[i]) * fScaleY);
+                    pPoints1[i].Y = (int)((500 - db.lSBASBER1[i]) * fScaleY);
                 }
                 // DrawLines is only called when there are points; any failure just leaves that
                 // curve out of this paint.

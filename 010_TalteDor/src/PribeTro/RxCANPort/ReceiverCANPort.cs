@@ -245,7 +245,7 @@ namespace PribeTro.RxCANPort
             {
                 // SDO upload request for object 0x1000, the device type, sent to each possible
                 // node ID so that every CANopen node replies.
-                canTxMsg.ID = (uint)(0x600 + i);            //SDO request
+                canTxMsg.ID = 0x600 + i;            //SDO request
                 canTxMsg.MSGTYPE = Peak.Can.Basic.TPCANMessageType.PCAN_MESSAGE_STANDARD;
                 canTxMsg.DATA[0] = 0x40;
                 canTxMsg.DATA[1] = 0;
@@ -265,7 +265,7 @@ namespace PribeTro.RxCANPort
 
         private void CANopen_SendQuery_VendorID(uint uiNodeID)
         {
-            canTxMsg.ID = (uint)(0x600 + uiNodeID);         //SDO request
+            canTxMsg.ID = 0x600 + uiNodeID;         //SDO request
             canTxMsg.MSGTYPE = Peak.Can.Basic.TPCANMessageType.PCAN_MESSAGE_STANDARD;
             canTxMsg.DATA[0] = 0x40;
             // SDO upload of object 0x1018 subindex 1, the vendor ID, whose reply is checked in the
@@ -287,7 +287,7 @@ namespace PribeTro.RxCANPort
         {
             // Sent as RPDO1 to the node; the payload asks it to change its bus protocol to NMEA
             // 2000, which takes effect after a power cycle.
-            canTxMsg.ID = (uint)(0x300 + uiNodeID);
+            canTxMsg.ID = 0x300 + uiNodeID;
             canTxMsg.MSGTYPE = Peak.Can.Basic.TPCANMessageType.PCAN_MESSAGE_STANDARD;
             canTxMsg.DATA[0] = 0x02;                //GenericCANMessages
             canTxMsg.DATA[1] = 0x48;                //H
@@ -1115,7 +1115,7 @@ namespace PribeTro.RxCANPort
             {
                 lbMultiFrameMessage.Clear();
                 iMultiframe_ExpectedBytes = canMsg.DATA[1] - 2;
-                iMultiFrame_MessageID = (int)(canMsg.DATA[2] + (canMsg.DATA[3] << 8));
+                iMultiFrame_MessageID = canMsg.DATA[2] + (canMsg.DATA[3] << 8);
 
                 lbMultiFrameMessage.Add(canMsg.DATA[4]);
                 lbMultiFrameMessage.Add(canMsg.DATA[5]);
@@ -1189,7 +1189,7 @@ namespace PribeTro.RxCANPort
                         // source address of 0x05.
                         uint uiSource        = (canMsg.ID & 0x1FFFF00) >> 8;
     
-                        uint uiSourceAddress = (uint)(canMsg.ID & 0xFF);
+                        uint uiSourceAddress = canMsg.ID & 0xFF;
 
                         // Address claims come back either to this tool's own address or to the
                         // global address 255, so both destinations are accepted.
@@ -1478,8 +1478,8 @@ namespace PribeTro.RxCANPort
 
                                     rightARM_Command.msgHeader.wMsgSeqNumber = 0;
 
-                                    rightARM_Command.cmdHeader.bId = (byte)canMsg.DATA[2];
-                                    rightARM_Command.cmdHeader.bUndefine = (byte)canMsg.DATA[3];
+                                    rightARM_Command.cmdHeader.bId = canMsg.DATA[2];
+                                    rightARM_Command.cmdHeader.bUndefine = canMsg.DATA[3];
                                     rightARM_Command.cmdHeader.wStatus = (ushort)(canMsg.DATA[4] + (canMsg.DATA[5] << 8));
 
                                     rightARM_Command.abData[0] = 0x3;
