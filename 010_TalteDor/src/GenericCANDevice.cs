@@ -637,18 +637,13 @@ public class GenericCANDevice
 				    syncMode != 1)
             {
 
-                // chOpen is overwritten by the reopen result, so the number to reopen is saved
-                // first.
-                int tempCh = ch;
-
-
                 Canlib.canClose(chOpen);
 
-                chOpen = Canlib.canOpenChannel(tempCh, Canlib.canOPEN_REQUIRE_INIT_ACCESS | Canlib.canOPEN_ACCEPT_VIRTUAL);
+                chOpen = Canlib.canOpenChannel(ch, Canlib.canOPEN_REQUIRE_INIT_ACCESS | Canlib.canOPEN_ACCEPT_VIRTUAL);
                 if (chOpen < 0)
                 {
                     notProperlyInit = true;
-                    chOpen = Canlib.canOpenChannel(tempCh, Canlib.canOPEN_NO_INIT_ACCESS | Canlib.canOPEN_ACCEPT_VIRTUAL);
+                    chOpen = Canlib.canOpenChannel(ch, Canlib.canOPEN_NO_INIT_ACCESS | Canlib.canOPEN_ACCEPT_VIRTUAL);
                     if (chOpen < 0)
                     {
                         return;

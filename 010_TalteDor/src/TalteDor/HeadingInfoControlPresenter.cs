@@ -267,8 +267,7 @@ namespace TalteDor
                 // heading line
                 graph.DrawLine(bluePen, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, x, y);
 
-                float temp = db.fCOG;
-                radianIndex = Math.PI / 2 - temp * Math.PI / 180;
+                radianIndex = Math.PI / 2 - db.fCOG * Math.PI / 180;
 
                 // The COG line uses a third of the width, so it stays shorter than the heading
                 // line and both remain visible when they point the same way.
