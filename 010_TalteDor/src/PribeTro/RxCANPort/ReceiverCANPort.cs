@@ -817,10 +817,10 @@ namespace PribeTro.RxCANPort
                             {
                                 //find out who our DORMETRA CANopen node is by asking all nodes for their Motor PIC Vendor ID
 
-                                foreach (String sTemp in lsCANopenDeviceList)
+                                foreach (String sNodeID in lsCANopenDeviceList)
                                 {
-                                    uint uiTemp = uint.Parse(sTemp);
-                                    CANopen_SendQuery_VendorID(uiTemp);
+                                    uint uiNodeID = uint.Parse(sNodeID);
+                                    CANopen_SendQuery_VendorID(uiNodeID);
                                 }
                             }
                             else
@@ -1356,9 +1356,9 @@ namespace PribeTro.RxCANPort
                         {
                             // Generic replies carry their message ID little-endian in the first
                             // two bytes, with the write flag (0x20) absent from replies.
-                            int iTempPGN = canMsg.DATA[0] + (canMsg.DATA[1] << 8);
+                            int iReplyMessageID = canMsg.DATA[0] + (canMsg.DATA[1] << 8);
 
-                            switch (iTempPGN)
+                            switch (iReplyMessageID)
                             {
                                 case 0x06:
                                     break;
@@ -1497,8 +1497,8 @@ namespace PribeTro.RxCANPort
                                 case 0x64:              //UHF radio frequency response
                                     // The frequency arrives as a little-endian 32-bit count in Hz;
                                     // 915000000 is shown as 915.0 MHz.
-                                    long lTemp = BitConverter.ToInt32(canMsg.DATA, 2);
-                                    dUHFradioFrequency = (double)lTemp / 1000000.0;
+                                    long lFrequencyHz = BitConverter.ToInt32(canMsg.DATA, 2);
+                                    dUHFradioFrequency = (double)lFrequencyHz / 1000000.0;
                                     break;
                             }
                         }
@@ -1511,20 +1511,20 @@ namespace PribeTro.RxCANPort
                         // Standard frames are taken as CANopen traffic, and the node ID is the low
                         // seven bits of the COB-ID after the 0x180 offset, so 0x185 gives node 5
                         // and an SDO reply at 0x585 also gives 5.
-                        uint uiTemp         = (canMsg.ID - (uint)0x180) & 0x7F;
-                        string sTemp        = uiTemp.ToString();
+                        uint uiNodeID         = (canMsg.ID - (uint)0x180) & 0x7F;
+                        string sNodeID        = uiNodeID.ToString();
 
-                        if(!lsCANopenDeviceList.Contains(sTemp))
-                            lsCANopenDeviceList.Add(sTemp);
+                        if(!lsCANopenDeviceList.Contains(sNodeID))
+                            lsCANopenDeviceList.Add(sNodeID);
 
-                        if( canMsg.ID == (uint)0x580 + uiTemp  )
+                        if( canMsg.ID == (uint)0x580 + uiNodeID  )
                         {
-                            byte byTemp = canMsg.DATA[3];
+                            byte bySubIndex = canMsg.DATA[3];
                             // An SDO response for subindex 1 whose value is 907 marks the node to
                             // be switched to NMEA 2000.
-                            if (byTemp == 0x01 && BitConverter.ToUInt32( canMsg.DATA, 4) == 907)
+                            if (bySubIndex == 0x01 && BitConverter.ToUInt32( canMsg.DATA, 4) == 907)
                             {
-                                uiHGNSSCANopenNodeID = uiTemp;
+                                uiHGNSSCANopenNodeID = uiNodeID;
                             }
                         }
                     }
@@ -1683,22 +1683,22 @@ namespace PribeTro.RxCANPort
                             int iTotalBytesSent = 0;
                             do
                             {
-                                byte[] abTemp;
+                                byte[] abPacket;
 
                                 // The config is cut into chunks of at most 240 bytes, so a
                                 // 500-byte file goes out as 240, 240 and 20, each as its own raw
                                 // stream.
                                 if ((abUpgradeFile.Length - iTotalBytesSent) < c_iTransmitPacketLength)
-                                    abTemp = new byte[(abUpgradeFile.Length - iTotalBytesSent)];
+                                    abPacket = new byte[(abUpgradeFile.Length - iTotalBytesSent)];
                                 else
-                                    abTemp = new byte[c_iTransmitPacketLength];
+                                    abPacket = new byte[c_iTransmitPacketLength];
 
-                                for (int i = 0; i < abTemp.Length; i++)
+                                for (int i = 0; i < abPacket.Length; i++)
                                 {
-                                    abTemp[i] = abUpgradeFile[i + iTotalBytesSent];
+                                    abPacket[i] = abUpgradeFile[i + iTotalBytesSent];
                                 }
-                                TransmitRawBytes(abTemp, ReceiverCANPort.eProprietaryCANMessageIDs.gnss_generic_command);
-                                iTotalBytesSent += abTemp.Length;
+                                TransmitRawBytes(abPacket, ReceiverCANPort.eProprietaryCANMessageIDs.gnss_generic_command);
+                                iTotalBytesSent += abPacket.Length;
                             } while (iTotalBytesSent < abUpgradeFile.Length);
 
                             sStatusString = Resources.SentConfigToTheReceiver;
@@ -1800,19 +1800,19 @@ namespace PribeTro.RxCANPort
 
         public string GetPercentComplete()
         {
-            string sTemp;
+            string sPercent;
             try
             {
                 // Integer percentage, capped at 100; with no total (0 packets) the division throws
                 // and 100% is shown.
-                sTemp = Math.Min((GetCurrentUpgradeTransmitPacket() * 100 / GetTotalUpgradeTransmitPackets()), 100).ToString() + "%";
+                sPercent = Math.Min((GetCurrentUpgradeTransmitPacket() * 100 / GetTotalUpgradeTransmitPackets()), 100).ToString() + "%";
             }
             catch (DivideByZeroException)
             {
-                sTemp = "100%";
+                sPercent = "100%";
             }
 
-            return sTemp;
+            return sPercent;
         }
 
 
@@ -1893,10 +1893,10 @@ namespace PribeTro.RxCANPort
 
         public System.Collections.Generic.List<string> GetValidAutoSearchRates()
         {
-            System.Collections.Generic.List<string> lasTemp = new System.Collections.Generic.List<string>();
-            lasTemp.Add("500kbps");
-            lasTemp.Add("250kbps");
-            return lasTemp;
+            System.Collections.Generic.List<string> lasRates = new System.Collections.Generic.List<string>();
+            lasRates.Add("500kbps");
+            lasRates.Add("250kbps");
+            return lasRates;
         }
 
 
