@@ -228,7 +228,7 @@ namespace CommonCode
         private void ParseReply(string[] f)
         {
             string cmd = f[0].Substring(2);
-            string v1 = f.Length > 1 ? f[1] : "";
+            string firstValue = f.Length > 1 ? f[1] : "";
             switch (cmd)
             {
                 case "JI":
@@ -241,8 +241,8 @@ namespace CommonCode
                     db.DSPVersion = f[8];
                     db.bValidJI = true;
                     break;
-                case "JT": db.ReceiverEngine = v1; db.bValidJT = true; break;
-                case "JSYSVER": db.Sysver = v1; break;
+                case "JT": db.ReceiverEngine = firstValue; db.bValidJT = true; break;
+                case "JSYSVER": db.Sysver = firstValue; break;
                 case "JVERSION": db.ControlVersion = string.Join(",", f, 1, f.Length - 1); db.bValidJVersion = true; break;
                 case "JAPP":
                     if (f.Length < 4) return;
@@ -253,28 +253,28 @@ namespace CommonCode
                     break;
                 case "JK":
                     int k;
-                    if (int.TryParse(v1, NumberStyles.HexNumber, Inv, out k)) db.RxSubscriptionValue = k;
+                    if (int.TryParse(firstValue, NumberStyles.HexNumber, Inv, out k)) db.RxSubscriptionValue = k;
                     db.bValidJK = true;
                     break;
-                case "JDIFF": db.DataRxConfig.DiffSource = v1; break;
-                case "JAGE": db.DataRxConfig.MaxDiffAge = v1; break;
-                case "JMASK": db.DataRxConfig.MaskAngle = v1; break;
-                case "JNP": db.DataRxConfig.Decimals = v1; db.bValidJNP = true; break;
-                case "JSMOOTH": db.DataRxConfig.SmoothingTime = v1; break;
+                case "JDIFF": db.DataRxConfig.DiffSource = firstValue; break;
+                case "JAGE": db.DataRxConfig.MaxDiffAge = firstValue; break;
+                case "JMASK": db.DataRxConfig.MaskAngle = firstValue; break;
+                case "JNP": db.DataRxConfig.Decimals = firstValue; db.bValidJNP = true; break;
+                case "JSMOOTH": db.DataRxConfig.SmoothingTime = firstValue; break;
                 case "JSBASPRN":
                     db.DataRxConfig.SBASPRNS = string.Join(",", f, 1, f.Length - 1);
-                    db.bSBAS_AutoMode = v1 == "AUTO";
+                    db.bSBAS_AutoMode = firstValue == "AUTO";
                     break;
                 case "JBAUD":
                     // "$>JBAUD,baud,port": the port the program talks on, as Receiver Info and $JASC name it
-                    db.DataConfigPortA.iBaudRate = (int)Num(v1);
+                    db.DataConfigPortA.iBaudRate = (int)Num(firstValue);
                     if (f.Length > 2) db.DataRxConfig.Thisport = f[2];
                     break;
                 case "JSHOW":
                     // "$>JSHOW,ASC,message,rate,port": a message's output rate on a port, as $JASC sets it
                     string port = f[f.Length - 1];
                     PortConfig p = port == "PORTA" ? db.DataConfigPortA : port == "PORTB" ? db.DataConfigPortB : port == "PORTC" ? db.DataConfigPortC : null;
-                    if (v1 == "ASC" && f.Length >= 5 && p != null)
+                    if (firstValue == "ASC" && f.Length >= 5 && p != null)
                         SerialConfigurator.SetRate(p, string.Join(",", f, 2, f.Length - 4), Num(f[f.Length - 2]));
                     break;
                 case "JRAIM":
