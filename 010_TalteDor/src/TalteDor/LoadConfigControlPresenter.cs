@@ -88,36 +88,36 @@ namespace TalteDor
                             // check for delay
                             try
                             {
-                                string strtemp = szLine.Trim().TrimEnd("\r\n".ToCharArray());
+                                string waitText = szLine.Trim().TrimEnd("\r\n".ToCharArray());
 
                                 int delay = 0;
                                 // parse out delay amount
-                                strtemp = strtemp.ToUpper();
-                                if (strtemp.StartsWith("WAIT,")==true)
+                                waitText = waitText.ToUpper();
+                                if (waitText.StartsWith("WAIT,")==true)
                                 {
-                                    strtemp = strtemp.Substring(5);
+                                    waitText = waitText.Substring(5);
                                 }
                                 
                                 // parse to see if in terms of seconds, minutes, or hours
-                                if (strtemp.EndsWith("M")==true)
+                                if (waitText.EndsWith("M")==true)
                                 {
-                                    strtemp = strtemp.TrimEnd("M".ToCharArray());
-                                    delay = Int32.Parse(strtemp);
+                                    waitText = waitText.TrimEnd("M".ToCharArray());
+                                    delay = Int32.Parse(waitText);
                                     // Minutes become milliseconds; 2M gives 120000. Large hour
                                     // values overflow int and fall through to being sent as a
                                     // command.
                                     delay=delay*60000;
                                 }
-                                else if (strtemp.EndsWith("H")==true)
+                                else if (waitText.EndsWith("H")==true)
                                 {
-                                    strtemp = strtemp.TrimEnd("H".ToCharArray());
-                                    delay = Int32.Parse(strtemp);
+                                    waitText = waitText.TrimEnd("H".ToCharArray());
+                                    delay = Int32.Parse(waitText);
                                     delay=delay*3600000;
                                 }
-                                else if (strtemp.EndsWith("S")==true)
+                                else if (waitText.EndsWith("S")==true)
                                 {
-                                    strtemp = strtemp.TrimEnd("S".ToCharArray());
-                                    delay = Int32.Parse(strtemp);
+                                    waitText = waitText.TrimEnd("S".ToCharArray());
+                                    delay = Int32.Parse(waitText);
                                     delay=delay*1000;
                                 }
                                 
