@@ -313,7 +313,7 @@ namespace TalteDor
             // A new bitmap is made on every paint; a zero-size client area makes this constructor
             // throw.
             Bitmap offscreenBitmap = new Bitmap(clientRect.Width, view.panelSatellitePolarPlot_ClientRectangle.Height);
-            Graphics g2 = Graphics.FromImage(offscreenBitmap);
+            Graphics offscreenGraphics = Graphics.FromImage(offscreenBitmap);
 
             // calculate size of circle   
             Rectangle circle = view.panelSatellitePolarPlot_ClientRectangle;
@@ -325,10 +325,10 @@ namespace TalteDor
             int height = circle.Height;
 
             // make background the color of the form
-            g2.FillRectangle(backgroundBrush, 0, 0, view.panelSatellitePolarPlot_ClientRectangle.Width, view.panelSatellitePolarPlot_ClientRectangle.Height);
+            offscreenGraphics.FillRectangle(backgroundBrush, 0, 0, view.panelSatellitePolarPlot_ClientRectangle.Width, view.panelSatellitePolarPlot_ClientRectangle.Height);
             // fill circle with highlight color and outline with shadow
-            g2.FillEllipse(grayBrush, circle);
-            g2.DrawEllipse(blackPen, circle);
+            offscreenGraphics.FillEllipse(grayBrush, circle);
+            offscreenGraphics.DrawEllipse(blackPen, circle);
             // Each pass moves in by a sixth of the full size; with width 300 the rings are 250,
             // 200, 150, 100 and 50 wide.
             for (int i = 1; i <= 5; i++)
@@ -340,7 +340,7 @@ namespace TalteDor
                 circle.Height -= (int)((double)height * 0.16666666666666666);
 
                 // draw the circle again
-                g2.DrawEllipse(whitePen, circle);
+                offscreenGraphics.DrawEllipse(whitePen, circle);
             }
 
             // give circle back to its original size
@@ -349,8 +349,8 @@ namespace TalteDor
             circle.Height -= 1;
 
             // Draw Crosshair
-            g2.DrawLine(whitePen, circle.X + (circle.Width / 2), circle.Y, circle.X + (circle.Width / 2), circle.Y + circle.Height);
-            g2.DrawLine(whitePen, circle.X, circle.Y + (circle.Height / 2), circle.X + circle.Width,circle.Y + (circle.Height / 2));
+            offscreenGraphics.DrawLine(whitePen, circle.X + (circle.Width / 2), circle.Y, circle.X + (circle.Width / 2), circle.Y + circle.Height);
+            offscreenGraphics.DrawLine(whitePen, circle.X, circle.Y + (circle.Height / 2), circle.X + circle.Width,circle.Y + (circle.Height / 2));
 
             // Satellite markers are a thirteenth of the plot width; 260 px gives 20 px dots.
             int size = circle.Width / 13;
@@ -381,19 +381,19 @@ namespace TalteDor
                         {
                             // Satellites with PRN 120 or above are drawn yellow. The rest are
                             // white at or below the mask angle and orange above it.
-                            g2.FillEllipse(whiteBrush, satRect);
+                            offscreenGraphics.FillEllipse(whiteBrush, satRect);
                         }else{
-                            g2.FillEllipse(orangeBrush, satRect);
+                            offscreenGraphics.FillEllipse(orangeBrush, satRect);
                         }
                     }
                     else
                     {
                         // must be a SBAS satellite, so fill it in yellow
-                        g2.FillEllipse(yellowBrush, satRect);
+                        offscreenGraphics.FillEllipse(yellowBrush, satRect);
                     }
 
                     // draw outline of circle around point
-                    g2.DrawEllipse(blackPen, satRect);
+                    offscreenGraphics.DrawEllipse(blackPen, satRect);
                 }
             }
 
@@ -417,15 +417,15 @@ namespace TalteDor
                     if (db.GLOElevations[i] <= db.DataRxConfig.iMaskAngle)
                     {
                         // at or below the mask angle, fill it in white
-                        g2.FillEllipse(whiteBrush, satRect);
+                        offscreenGraphics.FillEllipse(whiteBrush, satRect);
                     }
                     else
                     {
                         // above the mask angle, fill it in brown
-                        g2.FillEllipse(GLONASSBrush, satRect);
+                        offscreenGraphics.FillEllipse(GLONASSBrush, satRect);
                     }
                     // draw outline of circle around point
-                    g2.DrawEllipse(blackPen, satRect);
+                    offscreenGraphics.DrawEllipse(blackPen, satRect);
                     
                 }
             }
@@ -434,7 +434,7 @@ namespace TalteDor
             g.DrawImage(offscreenBitmap, 0, 0);
             // The graphics and bitmap are disposed by hand; an exception during drawing would
             // leave them undisposed.
-            g2.Dispose();
+            offscreenGraphics.Dispose();
             offscreenBitmap.Dispose();
         }
         #endregion
