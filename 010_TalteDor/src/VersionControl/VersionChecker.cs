@@ -68,8 +68,8 @@ namespace VersionControl
         {
             string sXmlVersion = "";
 
-            string[] sa1 = null;
-            string[] sa2 = null;
+            string[] currentVersionParts = null;
+            string[] xmlVersionParts = null;
 
             // compare the current version with the latest version 
             m_CurrentVersion = sCurrentVersion;
@@ -79,16 +79,16 @@ namespace VersionControl
 
             for (int node_i = 0; node_i < nodes.Count; node_i++)
             {
-                XmlNodeList nodes1 = nodes[node_i].ChildNodes;
+                XmlNodeList childNodes = nodes[node_i].ChildNodes;
 
                 bool bThisNodeVersionNewerThanApp = false;
                 bool bHandleThisNode = false;
 
-                for (int node_j = 0; node_j < nodes1.Count; node_j++)
+                for (int node_j = 0; node_j < childNodes.Count; node_j++)
                 {
-                    if (nodes1[node_j].Name == "assemblyIdentity")
+                    if (childNodes[node_j].Name == "assemblyIdentity")
                     {
-                        XmlAttributeCollection attributes = nodes1[node_j].Attributes;
+                        XmlAttributeCollection attributes = childNodes[node_j].Attributes;
                         foreach (XmlAttribute attributei in attributes)
                         {
                             if (attributei.Name == "name")
@@ -111,20 +111,20 @@ namespace VersionControl
                                     sXmlVersion = attributei.Value;
 
                                     // break it apart and evaluate if the string is newer than ours
-                                    sa1 = sCurrentVersion.Split(".".ToCharArray());
-                                    sa2 = sXmlVersion.Split(".".ToCharArray());
+                                    currentVersionParts = sCurrentVersion.Split(".".ToCharArray());
+                                    xmlVersionParts = sXmlVersion.Split(".".ToCharArray());
 
-                                    if (sa1.Length == sa2.Length)
+                                    if (currentVersionParts.Length == xmlVersionParts.Length)
                                     {
-                                        for (int i = 0; i < sa1.Length; i++)
+                                        for (int i = 0; i < currentVersionParts.Length; i++)
                                         {
                                             try
                                             {
-                                                if (int.Parse(sa1[i]) < int.Parse(sa2[i]))
+                                                if (int.Parse(currentVersionParts[i]) < int.Parse(xmlVersionParts[i]))
                                                 {
                                                     bThisNodeVersionNewerThanApp = true; // new version is available
                                                 }
-                                                else if (int.Parse(sa1[i]) > int.Parse(sa2[i]))
+                                                else if (int.Parse(currentVersionParts[i]) > int.Parse(xmlVersionParts[i]))
                                                 {// our local version is newer than the published one
                                                     break;
                                                 }
@@ -162,10 +162,10 @@ namespace VersionControl
                         {
 
                             string sLink = "http://updates.example/download/TalteDor1/Application Files/" + sCurrentAppName + "_" +
-                                sa2[0].ToString() + "_" + sa2[1].ToString() + "_" + sa2[2].ToString() + "_" +
-                                sa2[3].ToString() + "/" + sCurrentAppName + "_v" +
-                                sa2[0].ToString() + "." + sa2[1].ToString() + "." +
-                                sa2[2].ToString() + "." + sa2[3].ToString() + ".msi";
+                                xmlVersionParts[0].ToString() + "_" + xmlVersionParts[1].ToString() + "_" + xmlVersionParts[2].ToString() + "_" +
+                                xmlVersionParts[3].ToString() + "/" + sCurrentAppName + "_v" +
+                                xmlVersionParts[0].ToString() + "." + xmlVersionParts[1].ToString() + "." +
+                                xmlVersionParts[2].ToString() + "." + xmlVersionParts[3].ToString() + ".msi";
 
                             // test if the link actually worked by doing a request to it first.
                             WebRequest request = WebRequest.Create(sLink);
