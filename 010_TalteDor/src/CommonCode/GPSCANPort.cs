@@ -1372,10 +1372,10 @@ namespace CommonCode
                 try
                 {
                     /* extract traffic count from command */
-                    string str2 = str.Substring(str.LastIndexOf(',') + 1);
+                    string sLastField = str.Substring(str.LastIndexOf(',') + 1);
 
                     /* if number is 1, then traffic is 1 off, 10 yields every 10th, etc. */
-                    iTrafficCount = int.Parse(str2);
+                    iTrafficCount = int.Parse(sLastField);
                 }
                 catch (Exception)
                 {
@@ -1397,7 +1397,7 @@ namespace CommonCode
             #region JRADIO,MODE, JRADIO,FREQUENCY
             else if (str.Contains("$JRADIO,MODE"))
             {
-                string str2 = str.Substring(str.LastIndexOf(',') + 1);
+                string sLastField = str.Substring(str.LastIndexOf(',') + 1);
 
                 try
                 {
@@ -1405,7 +1405,7 @@ namespace CommonCode
                     byte[] outBytes = new byte[3];
                     // Numbers go straight into byte 0. (byte) keeps only the low 8 bits, so 257 is
                     // sent as 1.
-                    outBytes[0] = (byte)int.Parse(str2);
+                    outBytes[0] = (byte)int.Parse(sLastField);
                     outBytes[1] = 0;
                     outBytes[2] = 0;
                     rxCANport.WriteGenericMessage(PribeTro.RxCANPort.ReceiverCANPort.eProprietaryCANMessageIDs.UHFradio_Mode, outBytes);
@@ -1413,11 +1413,11 @@ namespace CommonCode
                 catch (Exception)
                 {
                     /* strip a trailing \r\n before matching the option names */
-                    str2 = str2.TrimEnd("\r\n".ToCharArray());
+                    sLastField = sLastField.TrimEnd("\r\n".ToCharArray());
 
                     // The literal "MODE" means the command had no value, so nothing is written and
                     // only the read-back runs.
-                    if (str2 != "MODE") /* can happen on intermittent reads */
+                    if (sLastField != "MODE") /* can happen on intermittent reads */
                     {
                         byte[] outBytes = new byte[3];
                         outBytes[0] = 0;
@@ -1428,33 +1428,33 @@ namespace CommonCode
                         {
 
                             /* special conversions for non-numbers */
-                            if (str2 == "PC1")
+                            if (sLastField == "PC1")
                                 outBytes[0] = 0;
-                            else if (str2 == "PC2")
+                            else if (sLastField == "PC2")
                                 outBytes[0] = 1;
-                            else if (str2 == "PC3")
+                            else if (sLastField == "PC3")
                                 outBytes[0] = 2;
-                            else if (str2 == "PC4")
+                            else if (sLastField == "PC4")
                                 outBytes[0] = 3;
-                            else if (str2 == "PC5")
+                            else if (sLastField == "PC5")
                                 outBytes[0] = 4;
-                            else if (str2 == "PC6")
+                            else if (sLastField == "PC6")
                                 outBytes[0] = 5;
-                            else if (str2 == "TRIMTALK1")
+                            else if (sLastField == "TRIMTALK1")
                                 outBytes[0] = 6;
-                            else if (str2 == "TRIMTALK2")
+                            else if (sLastField == "TRIMTALK2")
                                 outBytes[0] = 7;
-                            else if (str2 == "SATEL1")
+                            else if (sLastField == "SATEL1")
                                 outBytes[0] = 8;
-                            else if (str2 == "SATEL2")
+                            else if (sLastField == "SATEL2")
                                 outBytes[0] = 9;
-                            else if (str2 == "SATEL3")
+                            else if (sLastField == "SATEL3")
                                 outBytes[0] = 10;
-                            else if (str2 == "SATEL4")
+                            else if (sLastField == "SATEL4")
                                 outBytes[0] = 11;
-                            else if (str2 == "HGNSS")
+                            else if (sLastField == "HGNSS")
                                 outBytes[0] = 12;
-                            else if (str2 == "AUTO")
+                            else if (sLastField == "AUTO")
                             {
                                 // AUTO clears byte 0 and sets byte 1. An unknown name falls
                                 // through to send all zeros, which is the same as PC1.
@@ -1483,10 +1483,10 @@ namespace CommonCode
                 try
                 {
                     /* get string following comman, convert to int */
-                    string str2 = str.Substring(str.LastIndexOf(',') + 1);
+                    string sLastField = str.Substring(str.LastIndexOf(',') + 1);
                     // MHz is converted to Hz and sent as a 32-bit little-endian value. 450.125
                     // becomes 450125000.
-                    int iFrequency = (int)(double.Parse(str2) * 1000000);
+                    int iFrequency = (int)(double.Parse(sLastField) * 1000000);
 
                     byte[] outBytes = new byte[5];
 
