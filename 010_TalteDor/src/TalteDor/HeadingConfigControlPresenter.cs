@@ -188,38 +188,38 @@ namespace TalteDor
         {
           // Headings are averaged as unit vectors so that wrap-around works: 359 and 1 average to
           // 0, where an arithmetic mean would give 180.
-          double headingSum1 = 0;
+          double headingCosSum = 0;
           for (int p = 0; p < listHeadings.Count; p++)
           {
-            headingSum1 += Math.Cos(listHeadings[p] * DegreesToRadians);
+            headingCosSum += Math.Cos(listHeadings[p] * DegreesToRadians);
           }
 
-          double headingSum2 = 0;
+          double headingSinSum = 0;
           for (int p = 0; p < listHeadings.Count; p++)
           {
-            headingSum2 += Math.Sin(listHeadings[p] * DegreesToRadians);
+            headingSinSum += Math.Sin(listHeadings[p] * DegreesToRadians);
           }
 
           // Atan2 returns a value in (-180, 180] degrees; values below zero are moved into 0–360
           // further down.
-          double HeadingAverage = Math.Atan2(headingSum2 / listHeadings.Count, headingSum1 / listHeadings.Count) * RadiansToDegrees;
+          double HeadingAverage = Math.Atan2(headingSinSum / listHeadings.Count, headingCosSum / listHeadings.Count) * RadiansToDegrees;
 
           //---Calculate the COG average---
-          double cogSum1 = 0;
+          double cogCosSum = 0;
           for (int p = 0; p < listCOGS.Count; p++)
           {
-            cogSum1 += Math.Cos(listCOGS[p] * DegreesToRadians);
+            cogCosSum += Math.Cos(listCOGS[p] * DegreesToRadians);
           }
 
-          double cogSum2 = 0;
+          double cogSinSum = 0;
           for (int p = 0; p < listCOGS.Count; p++)
           {
-            cogSum2 += Math.Sin(listCOGS[p] * DegreesToRadians);
+            cogSinSum += Math.Sin(listCOGS[p] * DegreesToRadians);
           }
 
           // An example: COG samples of 350 and 10 give sin sum 0 and a positive cos sum, so the
           // average is 0.
-          double cogAverage = Math.Atan2(cogSum2 / listCOGS.Count, cogSum1 / listCOGS.Count) * RadiansToDegrees;
+          double cogAverage = Math.Atan2(cogSinSum / listCOGS.Count, cogCosSum / listCOGS.Count) * RadiansToDegrees;
           if (cogAverage < 0.0)
           {
             cogAverage += 360.0;
