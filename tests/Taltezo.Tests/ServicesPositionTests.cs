@@ -1,6 +1,7 @@
 using System;
 using Taltezo.Services.Conversion;
 using Taltezo.Services.GeoLib;
+using Taltezo.Services.i18n;
 using Xunit;
 
 namespace Taltezo.Tests
@@ -40,6 +41,23 @@ namespace Taltezo.Tests
                 Assert.Equal(south.Easting, moved.Easting, 3);
             }
             finally { Position.SetUTMOptions(saved); }
+        }
+
+        [Fact]
+        public void HeightIsWrittenInTheUnitItIsLabelledWith()
+        {
+            UnitsDefinition units = ENFormat.FrameworkCulture.Units;
+            DistanceUnit saved = units.ShortDistance;
+            try
+            {
+                foreach (DistanceUnit unit in new[] { DistanceUnit.Fathoms, DistanceUnit.Cables })
+                {
+                    units.ShortDistance = unit;
+                    Assert.Equal("ft", Position.HeightUnit);
+                    Assert.Equal("32.81", Position.FormatHeight(10.0));    // 10 m in feet
+                }
+            }
+            finally { units.ShortDistance = saved; }
         }
     }
 }

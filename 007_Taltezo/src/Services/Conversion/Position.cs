@@ -229,15 +229,16 @@ namespace Taltezo.Services.Conversion
             }
 
             // The short distance unit decides first. The long distance unit is consulted only when
-            // the short unit is not one of those listed, and metres are the last fallback.
+            // the short unit is not one of those listed, and metres are the last fallback. Cables
+            // and fathoms give feet, the unit HeightUnit shows for them.
             switch (ENFormat.FrameworkCulture.Units.ShortDistance)
             {
             case DistanceUnit.Feet:
+            case DistanceUnit.Cables:
+            case DistanceUnit.Fathoms:
                 double foot = Units.M2ft(pos.Altitude);
                 return ENFormat.DoubleToString(foot, "0." + new string('0', ndec));
             case DistanceUnit.Meters:
-            case DistanceUnit.Cables:
-            case DistanceUnit.Fathoms:
             case DistanceUnit.NauticalMiles:
                 return ENFormat.DoubleToString(pos.Altitude, "0." + new string('0', ndec));
             }
