@@ -24,5 +24,17 @@ namespace Taltezo.Tests
             Assert.Equal(Math.Sqrt(18), speed.SL, 9);        // all of it along the ship
             Assert.Equal(0, speed.ST, 9);
         }
+
+        [Fact]
+        public void EteBelowTheSpeedLimitIsNeverReached()
+        {
+            var speed = new SmoothSpeed(new Loxodrome());
+            speed.Update(new Cart(0.01, 0, 0), 0, GPSTime.GPSNow);   // below the 0.1 ETE limit
+            bool onCourse;
+            double ete = speed.ETE(new Geog(Units.DegToRad(59), Units.DegToRad(10), 0),
+                new Geog(Units.DegToRad(60), Units.DegToRad(10), 0), out onCourse);
+            Assert.Equal(double.MaxValue, ete);
+            Assert.False(onCourse);
+        }
     }
 }

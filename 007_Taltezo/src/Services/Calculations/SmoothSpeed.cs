@@ -258,6 +258,12 @@ namespace Taltezo.Services.Calculations
             // negative limit is used as given.
             double low_limit = (sog_limit_ete == 0.0) ? SOG_DEFAULT_LIMIT_ETE : sog_limit_ete;
 
+            // Below the speed limit the destination is never reached.
+            if (SOG < low_limit)
+            {
+                return double.MaxValue;
+            }
+
             // if target is between -90..90 degrees relative ship vessel axis and SOG is over threshold and inverse is OK
             if (!double.IsNaN(SOG) && !double.IsNaN(COG) && !double.IsNaN(low_limit) && (SOG >= low_limit) &&
                 (geocalc.AzElDist(origin, dest, out az_src, out ps_back, out dist) == Taltezo.Services.GeoLib.NAVAPIErr.NO_ERROR))
@@ -285,8 +291,8 @@ namespace Taltezo.Services.Calculations
                     }
                 }
             }
-            // NaN when there is no geodesic calculator, a position is invalid, speed is too low,
-            // the inverse fails or the target lies 90° or more off course.
+            // NaN when there is no geodesic calculator, a position is invalid, the speed is
+            // unknown, the inverse fails or the target lies 90° or more off course.
             return sec;
         }
 
