@@ -22,5 +22,18 @@ namespace Taltezo.Tests
             Assert.Equal(3, q.Max);
             Assert.Equal(Math.Sqrt(5), q.RMS, 9);
         }
+
+        [Fact]
+        public void PeakSearchMeasuresEveryExcursionAboveTheThreshold()
+        {
+            var q = new StatisticQueue(0, 1, 0);
+            DateTime t0 = new DateTime(2020, 1, 1, 12, 0, 0);
+            double[] values = { 0, 5, 5, 0, 0, 8, 8, 8, 0 };   // peaks of 2 s and 3 s
+            for (int i = 0; i < values.Length; i++)
+                q.AddSample(values[i], t0.AddSeconds(i));
+            double peak = 0;
+            Assert.Equal(3, q.FindPeakTimespanSec(1, 2, ref peak));
+            Assert.Equal(8, peak);
+        }
     }
 }

@@ -773,7 +773,7 @@ namespace Taltezo.Services.Statistics
 									peak = peakValue;
 								}
 							}
-							peakValue=Double.NaN;
+							peakValue=Double.NegativeInfinity;
 							inPeak=false;
 						}
 					}
