@@ -100,5 +100,27 @@ namespace RS232.Tests
                 b.Close();
             }
         }
+
+        [Fact]
+        public void SerialPortNative_Read_chars_takes_at_most_the_buffered_bytes_and_keeps_the_rest()
+        {
+            using (var pair = new PtyPair())
+            {
+                var a = new SerialPortNative(pair.A);
+                var b = new SerialPortNative(pair.B);
+                a.Open();
+                b.Open();
+                a.Write("abcdef");
+                WaitFor(b, 6);
+                char[] chars = new char[4];
+                Assert.Equal(4, b.Read(chars, 0, 4));
+                Assert.Equal("abcd", new string(chars));
+                Assert.Equal(2, b.BytesToRead);
+                Assert.Equal(2, b.Read(chars, 0, 4));
+                Assert.Equal("ef", new string(chars, 0, 2));
+                a.Close();
+                b.Close();
+            }
+        }
     }
 }

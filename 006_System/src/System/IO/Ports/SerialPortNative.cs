@@ -325,11 +325,13 @@ namespace System.IO.Ports
         {
             lock (syncLock)
             {
-                // Copies exactly count bytes and then clears the whole buffer, so any bytes beyond
-                // count are lost.
-                Array.Copy(_buffer, 0, buffer, offset, count);
-                _buffer = new byte[] { };
-                return count;
+                // Copies at most count bytes, each as a raw byte value, then shifts the rest to the
+                // front and shrinks the buffer, as the byte overload does.
+                int length = _buffer.Length < count ? _buffer.Length : count;
+                Array.Copy(_buffer, 0, buffer, offset, length);
+                Array.Copy(_buffer, length, _buffer, 0, _buffer.Length - length);
+                Array.Resize<byte>(ref _buffer, _buffer.Length - length);
+                return length;
             }
         }
         /// <summary>
