@@ -102,6 +102,24 @@ namespace RS232.Tests
         }
 
         [Fact]
+        public void SerialPortNative_ReadLine_ends_a_one_character_line_at_its_carriage_return()
+        {
+            using (var pair = new PtyPair())
+            {
+                var a = new SerialPortNative(pair.A);
+                var b = new SerialPortNative(pair.B);
+                a.Open();
+                b.Open();
+                a.Write("x\r\nyz\r\n");
+                WaitFor(b, 7);
+                Assert.Equal("x", b.ReadLine());
+                Assert.Equal("yz", b.ReadLine());
+                a.Close();
+                b.Close();
+            }
+        }
+
+        [Fact]
         public void SerialPortNative_Read_chars_takes_at_most_the_buffered_bytes_and_keeps_the_rest()
         {
             using (var pair = new PtyPair())

@@ -381,12 +381,13 @@ namespace System.IO.Ports
                         byte carriageReturn = 0x0d;
                         int pos = 0;
                         int index = 0;
-                        // Scans for carriage return (0x0d). A CR at index 0 or 1 is skipped by
-                        // starting the next search one byte further on, so a leading CR or CRLF
-                        // left over from the previous line does not end a new line empty.
+                        // Scans for carriage return (0x0d). A CR at index 0, or at index 1 after a
+                        // leading CR or LF, is skipped by starting the next search one byte further
+                        // on, so a line end left over from the previous line does not end a new line
+                        // empty, while a one-character line still ends at its CR.
                         while ((index = Array.IndexOf(_buffer, carriageReturn, pos)) >= 0)
                         {
-                            if (index == 0 || index == 1)
+                            if (index == 0 || (index == 1 && (_buffer[0] == 0x0a || _buffer[0] == carriageReturn)))
                             {
                                 pos++;
                                 continue;
