@@ -34,9 +34,7 @@ namespace CustomControls
 
         public static Image Crop(this Image Img, Size imgSize, Rectangle CropRectangle, InterpolationMode InterpolationMode)
         {
-            // This overload ignores the InterpolationMode argument and always passes
-            // InterpolationMode.Default.
-            return Crop(Img, imgSize.Width, imgSize.Height, CropRectangle, InterpolationMode.Default);
+            return Crop(Img, imgSize.Width, imgSize.Height, CropRectangle, InterpolationMode);
         }
 
         /// <summary>
