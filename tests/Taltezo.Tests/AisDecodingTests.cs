@@ -93,6 +93,19 @@ namespace Taltezo.Tests
         }
 
         [Fact]
+        public void StatusSentenceReadsAllItsFields()
+        {
+            // ADS: tag block, UID, time, alarm, sync state, position source, timing source.
+            ADS ads = new ADS(Sentence("$AIADS,,UID1,123456.50,A,1,E,I*4B"), 0);
+            Assert.Equal("UID1", ads.Uid);
+            Assert.Equal(new TimeSpan(0, 12, 34, 56, 500), ads.Time.TimeOfDay);
+            Assert.Equal(AlarmStatus.Active, ads.AlarmStatus);
+            Assert.Equal(SyncState.UtcIndirect, ads.SyncState);
+            Assert.Equal(PositionSource.External, ads.PositionSource);
+            Assert.Equal(TimingSource.Internal, ads.TimingSource);
+        }
+
+        [Fact]
         public void PartsJoinOnlyInOrderAndWithinTheirSequence()
         {
             AisMessageStore store = new AisMessageStore();

@@ -37,7 +37,7 @@ namespace Taltezo.Services.Ais
 
         public override int NumberOfFieldsInMessage
         {
-            get { return 6; }
+            get { return 8; }
         }
 
 
