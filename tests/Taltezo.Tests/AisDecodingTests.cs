@@ -18,6 +18,8 @@ namespace Taltezo.Tests
             return new NmeaSentence(text + "\r\n");
         }
 
+        private class Clock : AisTime { }
+
         [Fact]
         public void SignedFieldsAndNotAvailableValuesDecode()
         {
@@ -103,6 +105,15 @@ namespace Taltezo.Tests
             Assert.Equal(SyncState.UtcIndirect, ads.SyncState);
             Assert.Equal(PositionSource.External, ads.PositionSource);
             Assert.Equal(TimingSource.Internal, ads.TimingSource);
+        }
+
+        [Fact]
+        public void AveragingClockWithoutSamplesGivesTheBaseTime()
+        {
+            AisTime clock = new Clock();
+            clock.AverageTime = true;
+            DateTime now = new DateTime(2024, 6, 15, 12, 30, 0, DateTimeKind.Utc);
+            Assert.Equal(now, clock.GetAdjustedTime(now));
         }
 
         [Fact]

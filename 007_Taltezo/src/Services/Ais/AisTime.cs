@@ -106,9 +106,9 @@ namespace Taltezo.Services.Ais
         {
             if ( average_time )
             {
-                // Needs at least one sample first: average stays null until AdjustTime or SetTime
-                // has run.
-                return basetime.AddMilliseconds( average.Average );
+                // average stays null until AdjustTime or SetTime has run; with no sample there is
+                // no offset to add.
+                return basetime.AddMilliseconds( average != null ? average.Average : 0 );
             }
             else
             {
