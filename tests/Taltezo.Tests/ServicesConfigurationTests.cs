@@ -35,6 +35,17 @@ namespace Taltezo.Tests
         }
 
         [Fact]
+        public void XmlConfigurationGivesTheDefaultForAValueThatDoesNotConvertWhenAskedTo()
+        {
+            using (IConfiguration cfg = new ApplicationFileConfiguration("SvcTest", dir))
+            {
+                cfg.SetString("Port", "none");
+                XmlConfiguration.ReturnDefaultOnException = true;
+                Assert.Equal(5000, cfg.GetInt("Port", 5000));
+            }
+        }
+
+        [Fact]
         public void IniFileKeepsValuesPerSection()
         {
             string path = Path.Combine(dir, "settings");

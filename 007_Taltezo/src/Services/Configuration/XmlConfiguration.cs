@@ -68,9 +68,9 @@ namespace Taltezo.Services.Configuration
             this.ApplicationName = applicationName;
             this.ConfigurationType = configurationType;
 
-            // ReturnDefaultOnException is static, so every new instance resets it to false for all
+            // ReturnDefaultOnException is static, so every new instance resets it to true for all
             // instances.
-            ReturnDefaultOnException = false;
+            ReturnDefaultOnException = true;
 
             configFileName = ApplicationName + ".config";
 
@@ -553,7 +553,7 @@ namespace Taltezo.Services.Configuration
             }
             catch (Exception)
             {
-                if (ReturnDefaultOnException)
+                if (!ReturnDefaultOnException)
                 {
                     throw new Exception("Could not convert configsetting " + key + " to " + typeof(T));
                 }
