@@ -5,9 +5,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.VesselConfiguration.View;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.DataEntity;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.HmiLib.VesselShape.Common;
+using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.Services.Utils;
 using Xunit;
 
@@ -36,6 +38,34 @@ namespace Taltezo.ClientConfiguration.Tests
         {
             typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
+        /// <summary>A sensor's container that takes every write but the location's.</summary>
+        private sealed class LocationNotWritten : ConfigurationStorageContainer, IStorageContainer
+        {
+            public LocationNotWritten(string identifier) : base(identifier) { }
+
+            bool IStorageContainer.SetString(string identifier, string value)
+            {
+                return identifier != "Location" && SetString(identifier, value);
+            }
+        }
+
+        [Fact]
+        public void AMotionSensorWhoseLocationIsNotWrittenIsNotSaved()
+        {
+            ConfigurationStorageContainer sensors = new ConfigurationStorageContainer("Sensors");
+            LocationNotWritten motion = new LocationNotWritten("Motion1");
+            motion.AddParameter(new ConfigurationParameter("Name", "MRU 1"));
+            motion.AddParameter(new ConfigurationParameter("Description", "MRU 1"));
+            motion.AddParameter(new ConfigurationParameter("Location", "20.000 2.000 0.500"));
+            sensors.AddChildContainer(motion);
+            SensorsGeometryModel model = new SensorsGeometryModel(TaltezoProduct.DPS232);
+            Assert.True(model.LoadSensors(sensors, null));
+
+            Assert.True(model.UpdateSensor(1, new PointF3D(10f, 2f, 0.5f), "MRU 1"));     // moved, name kept
+            Assert.False(model.SaveSensors(sensors, null));
+            Assert.Equal("20.000 2.000 0.500", motion.GetString("Location"));
         }
 
         [Fact]

@@ -149,11 +149,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.DataEntity.VMS
 
                 if (ValueComparison.ValueHasChanged(Name, container, "Name"))
                 {
-                    success = container.SetString("Name", Name);
-                }
-                else
-                {
-                    success = true;
+                    success &= container.SetString("Name", Name);
                 }
             }
 
