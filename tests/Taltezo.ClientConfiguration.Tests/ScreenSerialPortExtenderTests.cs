@@ -1,5 +1,6 @@
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
+using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Interface;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
 using Taltezo.Services.Conversion;
 using Xunit;
@@ -63,6 +64,24 @@ namespace Taltezo.ClientConfiguration.Tests
                 ScreenStore.TypeInto(view, "cmbType", "Moxa NPort");
                 Assert.True(store.Save(controller));
                 Assert.Equal("1", store.Stored("CommunicationInterface:SerialPortExtender", "Type"));
+            }
+        }
+
+        [Fact]
+        public void OnTheLinuxOperatingSystemTheStoredExtenderTypeIsShownAndAChosenOneStored()
+        {
+            using (ScreenStore store = new ScreenStore(Extender.Replace("\"Type\" value=\"0\"", "\"Type\" value=\"1\"")))
+            {
+                SerialPortExtenderView view = new SerialPortExtenderView();
+                SerialPortExtenderController controller = new SerialPortExtenderController(new SerialPortExtenderModel(), view);
+                controller.OperatingSystem = EngineNetworkInterfaceMapper.EOS.Linux;
+                store.Show<SerialPortExtenderView>(controller);
+                Assert.True(view.ExtenderTypeVisible);
+                Assert.Equal(SerialPortExtenderType.MoxaNPort, view.ExtenderType.Value);
+
+                ScreenStore.TypeInto(view, "cmbType", "Disabled");
+                Assert.True(store.Save(controller));
+                Assert.Equal("0", store.Stored("CommunicationInterface:SerialPortExtender", "Type"));
             }
         }
     }

@@ -15,9 +15,9 @@ using Taltezo.UI.Controls;
 namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation
 {
     /// <summary>
-    /// Panel for the serial port extender: its IP address and, where the model reads it (the GNSS
-    /// operating system), its type. "Open configuration" shows the extender's own web pages at the
-    /// address.
+    /// Panel for the serial port extender: its IP address and, where the model reads it (the Linux
+    /// and GNSS operating systems), its type. "Open configuration" shows the extender's own web
+    /// pages at the address.
     /// </summary>
     public class SerialPortExtenderController : BaseController, ISubController
     {
@@ -54,9 +54,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implemen
                 ErrorStatusMessage = "Serial port extender: Loading parameters failed.";
                 return null;
             }
-            // The model reads and stores the type only for the GNSS operating system. No part names
-            // the application that adds and removes the extender's ports, so its button stays hidden.
-            _view.ExtenderTypeVisible = OperatingSystem == EngineNetworkInterfaceMapper.EOS.GNSS;
+            // The model reads and stores the type only for the Linux and GNSS operating systems. No
+            // part names the application that adds and removes the extender's ports, so its button
+            // stays hidden.
+            _view.ExtenderTypeVisible = OperatingSystem == EngineNetworkInterfaceMapper.EOS.Linux || OperatingSystem == EngineNetworkInterfaceMapper.EOS.GNSS;
             _view.AddRemovePortButtonVisible = false;
             _view.Address.InitialValue = _model.Address;
             _view.ExtenderType.InitialValue = _model.Type;

@@ -32,11 +32,11 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
         bool ok;
         Address = container.GetString("IpAddress", "0.0.0.0", out ok);
 
-        // Get type from container, only for one operating system
+        // Get type from container, only for two operating systems
         bool typeOk;
-        // The Type key is used only for the GNSS operating system. Any other system always gets
-        // Disabled, and the type counts as read.
-        if (operatingSystem == EngineNetworkInterfaceMapper.EOS.GNSS)
+        // The Type key is used only for the Linux and GNSS operating systems. Any other system
+        // always gets Disabled, and the type counts as read.
+        if (operatingSystem == EngineNetworkInterfaceMapper.EOS.Linux || operatingSystem == EngineNetworkInterfaceMapper.EOS.GNSS)
         {
           Type = ParseSerialPortExtenderType(container.GetInteger("Type", 0, out typeOk));
         }
@@ -57,10 +57,10 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
       bool retVal = false;
       if (container != null)
       {
-        // The address is written for every operating system but the type only for GNSS, matching
-        // Load.
+        // The address is written for every operating system but the type only for Linux and GNSS,
+        // matching Load.
         retVal = container.SetString("IpAddress", Address);
-        if (operatingSystem == EngineNetworkInterfaceMapper.EOS.GNSS)
+        if (operatingSystem == EngineNetworkInterfaceMapper.EOS.Linux || operatingSystem == EngineNetworkInterfaceMapper.EOS.GNSS)
         {
           retVal &= container.SetInteger("Type", SerialPortExtenderTypeToInt(Type));
         }
