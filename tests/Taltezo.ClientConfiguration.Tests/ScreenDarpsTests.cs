@@ -1,3 +1,6 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
@@ -40,6 +43,28 @@ namespace Taltezo.ClientConfiguration.Tests
                 Assert.Equal("102", store.Stored("Sensors:DARPS", "OwnDarpsID"));
                 Assert.Equal("2", store.Stored("Sensors:DARPS:AnchorPoints", "MonitoringPoint2"));
                 Assert.Equal("1", store.Stored("Sensors:DARPS", "Location"));
+            }
+        }
+
+        [Fact]
+        public void AnIdentifierAbove65535StaysMarkedWhenLeftAndIsNotStored()
+        {
+            using (ScreenStore store = new ScreenStore(
+                "<context name=\"Sensors\"><context name=\"DARPS\"><param name=\"OwnDarpsID\" value=\"101\"/>" +
+                "<param name=\"MonitoringPoint\" value=\"1\"/><param name=\"Number\" value=\"1\"/><param name=\"Location\" value=\"0\"/></context></context>" +
+                "<context name=\"MonitoringPoints\"><context name=\"MP1\"><param name=\"Name\" value=\"Bridge\"/><param name=\"Location\" value=\"10.0 0.0 -15.0\"/></context></context>"))
+            {
+                DarpsView view = new DarpsView();
+                DarpsController controller = new DarpsController(new DarpsModel(), view);
+                store.Show<DarpsView>(controller);
+
+                ScreenStore.TypeInto(view, "txtIdentifier", "70000");
+                Control box = ScreenStore.Named(view, "txtIdentifier");
+                typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { EventArgs.Empty });
+                ErrorProvider provider = (ErrorProvider)typeof(DarpsView).GetField("idErrorProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                Assert.Equal("DARPS identifier cannot exceed 65535", provider.GetError(box));
+                Assert.True(store.Save(controller));
+                Assert.Equal("101", store.Stored("Sensors:DARPS", "OwnDarpsID"));
             }
         }
     }

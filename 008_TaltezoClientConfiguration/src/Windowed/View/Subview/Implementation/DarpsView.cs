@@ -244,14 +244,14 @@ namespace Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation
         {
             if (!EventsSuspended)
             {
-                // A value above 65535 is not stored, so Identifier keeps its previous value. For
-                // example, "70000" leaves it unchanged.
+                // A value above 65535 is not stored, so Identifier keeps its previous value and the
+                // error stays shown. For example, "70000" leaves it unchanged.
                 int id = Int32.Parse(txtIdentifier.Text, ENFormat.FrameworkCulture);
                 if (id <= UInt16.MaxValue)
                 {
                     Identifier.Value = Convert.ToUInt16(id);
+                    idErrorProvider.SetError(txtIdentifier, String.Empty);
                 }
-                idErrorProvider.SetError(txtIdentifier, String.Empty);
             }
         }
 
