@@ -17,6 +17,8 @@ namespace Taltezo.ClientConfiguration.GenericConfiguration.View
 			{
 				components.Dispose();
 			}
+			if (disposing)
+				Taltezo.UI.Drawing.CaldeviaColours.SystemColoursChanged -= OnSystemColoursChanged;
 			base.Dispose(disposing);
 		}
 
