@@ -1,11 +1,15 @@
 using System;
 using System.Globalization;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Taltezo.ClientConfiguration.Windowed.Controller.Subcontroller.Implementation;
 using Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation;
 using Taltezo.ClientConfiguration.Windowed.View;
 using Taltezo.ClientConfiguration.Windowed.View.Subview.Implementation;
+using Taltezo.HmiLib.VesselShape.Common;
+using Taltezo.HmiLib.VesselShape.Common.Utility;
+using Taltezo.Services.Configuration.Configlib;
 using Taltezo.Services.Utils;
 using Xunit;
 
@@ -109,6 +113,32 @@ namespace Taltezo.ClientConfiguration.Tests
                 string[] location = store.Stored("Interrogators:Interrogator1", "Location").Split(' ');
                 Assert.Equal(30.0, double.Parse(location[0], CultureInfo.InvariantCulture), 3);
                 Assert.Equal(6.0, double.Parse(location[2], CultureInfo.InvariantCulture), 3);
+            }
+        }
+
+        [Fact]
+        public void AnAddedInterrogatorIsStoredAndADeletedOnesEntryRemoved()
+        {
+            using (ScreenStore store = new ScreenStore(
+                "<context name=\"Vessel\"><context name=\"Geometry\"><param name=\"LOA\" value=\"78.5\"/><param name=\"Beam\" value=\"17.2\"/>" +
+                "<param name=\"Height\" value=\"14.0\"/><param name=\"Shape\" value=\"Ship\"/><param name=\"ShapeFormat\" value=\"Basic\"/>" +
+                "<param name=\"NavRef\" value=\"0.0 0.0 0.0\"/></context></context><context name=\"Sensors\"/>" +
+                "<context name=\"Interrogators\"><context name=\"Interrogator1\"><param name=\"Name\" value=\"Interrogator 1\"/>" +
+                "<param name=\"Location\" value=\"30.0 0.0 6.0\"/><param name=\"Size\" value=\"0.5 0.1 0.4\"/><param name=\"Orientation\" value=\"0\"/>" +
+                "<param name=\"DPID\" value=\"1\"/><param name=\"Serial\" value=\"1001\"/><param name=\"IPAddress\" value=\"127.0.0.1\"/></context></context>"))
+            {
+                InterrogatorModel model = new InterrogatorModel(TaltezoProduct.DPS232);
+                InterrogatorController controller = new InterrogatorController(model, new InterrogatorView());
+                controller.Product = TaltezoProduct.DPS232;
+                store.Show<InterrogatorView>(controller);
+
+                Assert.True(model.DeleteInterrogator(1));
+                Assert.True(model.AddNewInterrogator(2, 5, "2002", "Interrogator 2", IPAddress.Parse("127.0.0.2"), 0f, new PointF3D(10f, 0f, 5f)));
+                Assert.True(store.Save(controller));
+                Assert.Equal("2002", store.Stored("Interrogators:Interrogator2", "Serial"));
+                Assert.Equal("5", store.Stored("Interrogators:Interrogator2", "DPID"));
+                Config config = ConfigWrapper.Instance;
+                Assert.Null(config.GetContextByName("Interrogator1", config.GetContextByName("Interrogators", config.RootContext)));
             }
         }
     }

@@ -92,6 +92,8 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 						IEquipmentModelObject me = SensorList.FirstOrDefault(e => e.Id == id);
 						if (me != null)
 						{ //already exist, just update
+							// An entry marked deleted by an earlier save is kept again.
+							UndeleteStorageContainer(ssbCtx);
 							// Stops at the first existing unit that fails to save; children
 							// already written keep their new values.
 							if (!me.Save(ssbCtx, translator))
@@ -101,10 +103,18 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.Implementation
 						}
 						else
 						{
-							//new one, so add it
-							me = new InterrogatorModelObject(ssbCtx.Identifier);
-							me.Save(ssbCtx, translator);
+							//no longer in the model, so it was deleted: remove its entry
+							DeleteStorageContainer(ssbCtx);
 						}
+					}
+				}
+
+				// Interrogators added since loading have no entry yet: one is made for each.
+				foreach (IEquipmentModelObject me in SensorList)
+				{
+					if (container.GetChildContainer(me.ContextName, false) == null && !me.Save(container.GetChildContainer(me.ContextName, true), translator))
+					{
+						return false;
 					}
 				}
 			}
