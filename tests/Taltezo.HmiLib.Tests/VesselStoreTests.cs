@@ -1,10 +1,15 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Common.Utility;
 using Taltezo.HmiLib.VesselShape.Controller;
+using Taltezo.HmiLib.VesselShape.Drawing;
 using Taltezo.HmiLib.VesselShape.Model;
 using Taltezo.HmiLib.VesselShape.Model.MonitoringPoint;
 using Taltezo.HmiLib.VesselShape.Model.Vessel;
@@ -107,6 +112,50 @@ namespace Taltezo.HmiLib.Tests
             Reopen(config);
             Assert.Equal("95.2500", config.GetParamByName("LOA", config.GetContextByName("Vessel", null)).Value);
             Assert.Equal("16", config.GetParamByName("Beam", config.GetContextByName("Vessel", null)).Value);
+        }
+
+        [Fact]
+        public void CustomShapeOfARemoteVesselIsFetchedWithTheFtpLoginOfTheSettings()
+        {
+            // The PU's FTP server on 127.0.0.1 with the login of App.config (VesselFtpUser,
+            // VesselFtpPassword); an address with a port is not a local one, so the shape is remote.
+            string root = Path.Combine(Path.GetTempPath(), "vessel-img-" + Guid.NewGuid().ToString("N"));
+            string misc = Path.Combine(root, "user", "system", "cfg", "misc");
+            Directory.CreateDirectory(misc);
+            File.WriteAllText(Path.Combine(misc, "vessel.img"), "VSHAPE 1\n50 10 5\nTOP 4\n-25 -5\n25 -5\n25 5\n-25 5\nEND\n");
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                "-m pyftpdlib -i 127.0.0.1 -p " + port + " -u vessel -P hull -d " + root) { UseShellExecute = false, RedirectStandardError = true });
+            // A failed fetch shows a message box: closed, the test fails instead of waiting.
+            var closer = new System.Windows.Forms.Timer { Interval = 1000 };
+            closer.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) box.Close(); };
+            closer.Start();
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }, 30000));
+                Config config = ConfigWrapper.Instance;
+                Assert.True(config.Init(_engine));
+                ConfigContext vessel = config.AddContext("Vessel", null);
+                config.AddParam("LOA", "50", vessel);
+                config.AddParam("Beam", "10", vessel);
+                config.AddParam("Height", "5", vessel);
+                config.AddParam("ShapeFormat", "Text", vessel);
+                config.AddParam("Shape", "Custom", vessel);
+
+                CustomVesselModel model = new CustomVesselModel();
+                Assert.True(model.LoadVessel(vessel, "127.0.0.1:" + port));
+                Assert.IsType<TextBasedVesselShapeSpecification>(model.Vessel.VesselSpecification);
+            }
+            finally
+            {
+                closer.Dispose();
+                if (!server.HasExited) server.Kill();
+                server.WaitForExit();
+                Directory.Delete(root, true);
+            }
         }
 
         [Fact]

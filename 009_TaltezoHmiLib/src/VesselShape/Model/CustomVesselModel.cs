@@ -10,6 +10,7 @@ namespace Taltezo.HmiLib.VesselShape.Model
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Configuration;
     using System.IO;
     using System.Security;
     using System.Text.RegularExpressions;
@@ -600,7 +601,9 @@ namespace Taltezo.HmiLib.VesselShape.Model
                 {
                     try
                     {
-                        externalSource = new FTPSource(ipAddress, "navigator", "navigator", filePath, bExecutable, true);
+                        // The login is the host's appSettings VesselFtpUser and VesselFtpPassword;
+                        // where the host sets none, the PU's navigator account.
+                        externalSource = new FTPSource(ipAddress, ConfigurationManager.AppSettings["VesselFtpUser"] ?? "navigator", ConfigurationManager.AppSettings["VesselFtpPassword"] ?? "navigator", filePath, bExecutable, true);
                     }
                     catch (VesselSpecificationException ex)
                     {
