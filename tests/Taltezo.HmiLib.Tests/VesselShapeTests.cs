@@ -6,6 +6,9 @@ using System.Linq;
 using Taltezo.HmiLib.VesselShape.Common;
 using Taltezo.HmiLib.VesselShape.Drawing;
 using Taltezo.HmiLib.VesselShape.View;
+using Taltezo.HmiLib.VesselShape.View.MonitoringPoint;
+using Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen;
+using Taltezo.Services.Sensors;
 using Xunit;
 
 namespace Taltezo.HmiLib.Tests
@@ -70,6 +73,16 @@ namespace Taltezo.HmiLib.Tests
                 points.Sort(projection.ViewDepthComparer);
                 Assert.Equal(expected, points.Select(p => projection is VesselTopProjection ? p.Z : p.Y).ToArray());
             }
+        }
+
+        [Fact]
+        public void SensorMovesByTheDeltaWhenTheHostSetsNoPixelConversion()
+        {
+            // Without conversions pixels and metres are the same: a sensor at (10, 4, 2) moved 5 along x.
+            SensorViewObject sensor = new SensorViewObject(1, SensorType.Mru, IMUType.MRU_5, "MRU 1", "MRU1") { Location = new PointF3D(10, 4, 2) };
+            SensorScreenObject screenObject = new SensorScreenObject(sensor);
+            screenObject.PerformMove(new PointF3D(5, float.NaN, float.NaN));
+            Assert.Equal(new PointF3D(15, 4, 2), sensor.Location);
         }
 
         [Fact]

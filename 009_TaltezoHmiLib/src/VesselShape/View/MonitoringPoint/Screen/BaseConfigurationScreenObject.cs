@@ -402,10 +402,9 @@ namespace Taltezo.HmiLib.VesselShape.View.MonitoringPoint.Screen
             {
                 location.Z += delta.Z;
             }
-            // Requires ConvertPixelsToMeters to be set, as the delegate is called directly rather
-            // than through the forwarder. Only the location of the result is used, so the default
-            // size is passed.
-            Location = ConvertPixelsToMeters(location, SizeF3D.Default).Location;
+            // Goes through the forwarder, so without a ConvertPixelsToMeters the location is taken
+            // unchanged. Only the location of the result is used, so the default size is passed.
+            Location = ConvertPixelsToMetersForwarder(location, SizeF3D.Default).Location;
         }
 
         /// <summary>
