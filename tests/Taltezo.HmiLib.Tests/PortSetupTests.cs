@@ -73,5 +73,27 @@ namespace Taltezo.HmiLib.Tests
             Assert.Equal("GNSSA1 38400 n 8 1", setup.ToDisplayString());
             Assert.Equal("ttyS3 38400 n 8 1", setup.ToConfigString());
         }
+
+        [Fact]
+        public void InterfaceNamesInUseStayWhileTheEngineIsAskedAndWhenItListsNoSerialPort()
+        {
+            // Another thread reads the names while the engine is asked; the engine lists its LAN
+            // interfaces but rejects ASYNCLIST, so no table is built from it.
+            string[] namesDuringBuild = null;
+            using (LoopbackIcdServer engine = new LoopbackIcdServer(command =>
+            {
+                namesDuringBuild = NavEngineInterfaceMapper.Instance.GetLogicalNames(false);
+                return command[2] == "ETHERLIST" ? LoopbackIcdServer.Reply(command[1], "ETHERLIST", "1", "1", "eth1", "LAN3", "127.0.0.1", "255.0.0.0")
+                    : LoopbackIcdServer.Reply(command[1], "INVALID");
+            }))
+            {
+                ICDConnectState state = TaltezoICD.BeginTransaction("127.0.0.1", engine.Port);
+                Assert.Throws<NavEngineNetworkInterfaceMapperException>(() => NavEngineInterfaceMapper.InitializeOnline(state));
+                TaltezoICD.EndTransaction(state);
+            }
+
+            Assert.Contains("GNSSA1", namesDuringBuild);
+            Assert.Contains("GNSSA1", NavEngineInterfaceMapper.Instance.GetLogicalNames(false));
+        }
     }
 }

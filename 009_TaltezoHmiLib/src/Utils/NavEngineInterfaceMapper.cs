@@ -44,8 +44,8 @@ namespace Taltezo.HmiLib.Utils {
         /// <exception cref="NavEngineNetworkInterfaceMapperException">Throws this type of exception if the interfaces could not be queried from the NAV Engine.</exception>
         private void BuildOnlineMapping(string navEngineAddress) {
             // The connection is opened from IPAddress.Any toward the command interface of the
-            // given engine. If it does not initialize, nothing is built here and _mappingTable
-            // stays null.
+            // given engine. If it does not initialize, nothing is built and this throws, as the
+            // overload does.
             ICD.Commands.ICDConnectState connectState = ICD.Commands.TaltezoICD.BeginTransaction(IPAddress.Any, navEngineAddress, NavEngineConnection.CommandIF, 2);
             if (connectState.Initialized) {
                 // The overload checks Initialized again, so it can also be called directly with a
@@ -54,7 +54,8 @@ namespace Taltezo.HmiLib.Utils {
                 // The transaction is ended only after the overload returns. If that overload
                 // throws, this call is not reached.
                 ICD.Commands.TaltezoICD.EndTransaction(connectState);
-            }
+            } else
+                throw new NavEngineNetworkInterfaceMapperException("Could not connect to NAV Engine.");
         }
 
         /// <summary>
@@ -265,11 +266,11 @@ namespace Taltezo.HmiLib.Utils {
         /// <param name="navEngineAddress">Network address of the NAV Engine. Typically, this is the IP address of the Main NAV Engine.</param>
         /// <exception cref="NavEngineNetworkInterfaceMapperException">Throws this type of exception if the interfaces could not be queried from the NAV Engine.</exception>
         public static void InitializeOnline(string navEngineAddress) {
-            // The instance is assigned before the mapping is built. If building throws,
-            // Initialized is already true and Instance returns an object whose table is null, so
-            // the getters return empty arrays or null.
-            _instance = new NavEngineInterfaceMapper();
-            _instance.BuildOnlineMapping(navEngineAddress);
+            // The instance is assigned only once its mapping is built, so readers on other
+            // threads keep the previous table meanwhile, and a failed build leaves it in place.
+            NavEngineInterfaceMapper mapper = new NavEngineInterfaceMapper();
+            mapper.BuildOnlineMapping(navEngineAddress);
+            _instance = mapper;
         }
 
         /// <summary>
@@ -280,10 +281,10 @@ namespace Taltezo.HmiLib.Utils {
         /// <param name="connection">An open connection to a NAV Engine used as a basis for querying interface mappings.</param>
         /// <exception cref="NavEngineNetworkInterfaceMapperException">Throws this type of exception if the interfaces could not be queried from the NAV Engine.</exception>
         public static void InitializeOnline(ICD.Commands.ICDConnectState connection) {
-            // As in the address overload, a failed build leaves a non-null instance with a null
-            // table.
-            _instance = new NavEngineInterfaceMapper();
-            _instance.BuildOnlineMapping(connection);
+            // As in the address overload, the instance is assigned only once its mapping is built.
+            NavEngineInterfaceMapper mapper = new NavEngineInterfaceMapper();
+            mapper.BuildOnlineMapping(connection);
+            _instance = mapper;
         }
 
         /// <summary>
