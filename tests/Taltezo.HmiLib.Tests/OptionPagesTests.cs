@@ -38,6 +38,24 @@ namespace Taltezo.HmiLib.Tests
         }
 
         [Fact]
+        public void AisPageReloadedWithTheMulticastDefaultStaysMulticast()
+        {
+            using (var form = new Form())
+            using (var page = new AisTargetConfig())
+            {
+                form.Controls.Add(page);
+                RadioButton multicast = (RadioButton)page.Controls.Find("rbMulticast", true).Single();
+                multicast.Checked = true;                           // the operator's choice, with its default group
+                string host = page.Host;
+                page.Protocol = ProtocolType.Tcp;                   // another page state, then the settings read back
+                page.Host = host;
+                page.Protocol = ProtocolType.Udp;
+                Assert.True(multicast.Checked);
+                Assert.Equal(host, page.Host);
+            }
+        }
+
+        [Fact]
         public void UtmPageEditsACopyOfThePresentationOptions()
         {
             UTMOptions saved = new UTMOptions(Position.UTMOptions);

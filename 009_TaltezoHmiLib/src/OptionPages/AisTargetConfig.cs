@@ -136,7 +136,7 @@ namespace Taltezo.HmiLib.OptionPages
             {
                 txtHost.Visible = true;
                 lblAddress.Visible = true;
-                txtHost.Text = "242.42.42.1";
+                txtHost.Text = "239.42.42.1";
             }
         }
 
