@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
+using O2S.Components.PDF4NET.Graphics;
 using Taltezo.HmiLib.PdfReport;
 using Taltezo.HmiLib.PdfReport.Element;
 using Xunit;
@@ -15,6 +17,21 @@ namespace Taltezo.HmiLib.Tests
     {
         public static int Main(string[] args)
         {
+            if (args[0] == "layer")
+            {
+                // Two paragraphs on a layer, the first 20 high with margins of 10 above and 5 below:
+                // the exit code is where the second starts.
+                Page layered = new Document("Layers", "Test").AddNewPage();
+                PageLayer layer = layered.AddNewLayer("Overlay");
+                ProbeParagraph first = new ProbeParagraph(layered, 1, 20);
+                first.Margin.Top = 10;
+                first.Margin.Bottom = 5;
+                ProbeParagraph second = new ProbeParagraph(layered, 2, 20);
+                layer.AddParagraph(first);
+                layer.AddParagraph(second);
+                layered.Render();
+                return (int)second.Drawn.Y;
+            }
             Document document = new Document("Alarm report", "Test");
             Page page = document.AddNewPage();
             page.AddHeader().AddNewTextElement().AddLine("Header line");
@@ -26,6 +43,37 @@ namespace Taltezo.HmiLib.Tests
             table.NewRow();
             document.Save(args[0]);
             return 0;
+        }
+
+        /// <summary>A paragraph of one element of the given height that notes where it is drawn.</summary>
+        private sealed class ProbeParagraph : Paragraph
+        {
+            public RectangleF Drawn;
+
+            public ProbeParagraph(IOwner owner, int index, float height) : base(owner, index)
+            {
+                Elements.Add(new Probe(this, height));
+            }
+
+            private sealed class Probe : ParagraphElement
+            {
+                private readonly float _height;
+
+                public Probe(ProbeParagraph owner, float height) : base(owner, 0)
+                {
+                    _height = height;
+                }
+
+                public override float Height
+                {
+                    get { return _height; }
+                }
+
+                public override void Render(PDFCanvas canvas, RectangleF bounds)
+                {
+                    ((ProbeParagraph)OwnerParagraph).Drawn = bounds;
+                }
+            }
         }
     }
 
@@ -57,6 +105,20 @@ namespace Taltezo.HmiLib.Tests
             string[] pages = Directory.GetFiles(dir, "page*.png");
             Assert.Single(pages);
             Assert.True(new FileInfo(pages[0]).Length > 100);
+        }
+
+        [Fact]
+        public void ParagraphOnALayerStartsBelowTheMarginsOfTheOneAbove()
+        {
+            AppDomain domain = AppDomain.CreateDomain("layer", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                Assert.Equal(35, domain.ExecuteAssembly(typeof(ReportHost).Assembly.Location, new[] { "layer" }));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
     }
 }

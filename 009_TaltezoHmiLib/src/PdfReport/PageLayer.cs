@@ -41,8 +41,8 @@ namespace Taltezo.HmiLib.PdfReport
             {
                 paragraph.Render(_layer.Canvas, canditate);
                 // The offset uses the paragraph's Height only after Render has run, so these two
-                // steps must stay in this order.
-                canditate = OffsetRectangle(canditate, paragraph.Height);
+                // steps must stay in this order. Height leaves out the margins, so they are added.
+                canditate = OffsetRectangle(canditate, paragraph.Height + paragraph.Margin.Vertical);
             }
         }
 
