@@ -44,6 +44,8 @@ namespace Taltezo.HmiLib.Tests
                 Assert.Equal(CaldeviaColourTypes.Warning, compass.HeadingColour);
                 controller.UpdateHeading(Units.DegToRad(270.0), SensorStatus.Invalid);
                 Assert.NotEqual(east, Render(compass));
+                controller.UpdateHeading(Units.DegToRad(270.0), SensorStatus.Normal);    // valid again: the label's own colour
+                Assert.Equal(CaldeviaColourTypes.DarkLine, compass.HeadingColour);
 
                 controller.Clear();
                 Assert.True(double.IsNaN(view.Heading) && double.IsNaN(compass.Heading));

@@ -191,8 +191,8 @@ namespace Taltezo.HmiLib.Views
         #region Helper methods
 
         /// <summary>
-        /// Faulty and NotAvailable get their own colour types. Every other status falls through to
-        /// the default branch.
+        /// Normal (valid) gives the heading label's own colour, and Invalid and NotAvailable get
+        /// their own colour types. Every other status falls through to the default branch.
         /// </summary>
         private static CaldeviaColourTypes HeadingStatusToStxColourType(SensorStatus status)
         {
@@ -208,6 +208,8 @@ namespace Taltezo.HmiLib.Views
                     return CaldeviaColourTypes.StatusNotAvailable;
 
                 case SensorStatus.Normal:
+                    return CaldeviaColourTypes.DarkLine;
+
                 default:
                     return CaldeviaColourTypes.Invalid;
             }
