@@ -34,7 +34,10 @@ namespace Taltezo.HmiLib.Tests
             }
             Document document = new Document("Alarm report", "Test");
             Page page = document.AddNewPage();
-            page.AddHeader().AddNewTextElement().AddLine("Header line");
+            Paragraph header = page.AddHeader();
+            if (args.Length > 1)
+                header.Margin.Top = 100;                    // a header set down the page
+            header.AddNewTextElement().AddLine("Header line");
             TextElement body = page.AddNewParagraph().AddNewTextElement();
             body.AddLine("First line of the report body");
             body.AddLine("A second line of the report body");
@@ -105,6 +108,27 @@ namespace Taltezo.HmiLib.Tests
             string[] pages = Directory.GetFiles(dir, "page*.png");
             Assert.Single(pages);
             Assert.True(new FileInfo(pages[0]).Length > 100);
+        }
+
+        [Fact]
+        public void BodyStartsBelowAHeaderWithMargins()
+        {
+            string pdf = Path.Combine(Path.GetTempPath(), "hmi-pdf-" + Path.GetRandomFileName() + ".pdf");
+            AppDomain domain = AppDomain.CreateDomain("margins", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                Assert.Equal(0, domain.ExecuteAssembly(typeof(ReportHost).Assembly.Location, new[] { pdf, "margins" }));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+            using (Process p = Process.Start(new ProcessStartInfo("pdftotext", "-bbox \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string words = p.StandardOutput.ReadToEnd();
+                Func<string, double> top = word => double.Parse(System.Text.RegularExpressions.Regex.Match(words, "yMin=\"([0-9.]+)\"[^>]*>" + word + "<").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+                Assert.True(top("First") > top("Header"));
+            }
         }
 
         [Fact]

@@ -109,18 +109,18 @@ namespace Taltezo.HmiLib.PdfReport {
                 
                 foreach (Paragraph paragraph in _paragraphs) {
                     // Paragraphs render in collection order. Header and body paragraphs push the
-                    // space left for later ones down by their height. For example, a 40-high
-                    // header on an 842-high page leaves a body area at Y 40 that is 802 high.
+                    // space left for later ones down by their height and margins. For example, a
+                    // 40-high header on an 842-high page leaves a body area at Y 40 that is 802 high.
                     if (paragraph.Type == ParagraphType.Header) {
                         RectangleF margin = new RectangleF(offset, this.PageSize);
                         paragraph.Render(_page.Canvas, margin);
-                        availableSpace = OffsetRectangle(availableSpace, paragraph.Height);
+                        availableSpace = OffsetRectangle(availableSpace, paragraph.Height + paragraph.Margin.Vertical);
                     } else if (paragraph.Type == ParagraphType.Footer) {
                             RectangleF margin = new RectangleF(availableSpace.X, this.PageSize.Height - paragraph.Height, availableSpace.Width, paragraph.Height);
                             paragraph.Render(_page.Canvas, margin);
                     } else {
                         paragraph.Render(_page.Canvas, availableSpace);
-                        availableSpace = OffsetRectangle(availableSpace, paragraph.Height);
+                        availableSpace = OffsetRectangle(availableSpace, paragraph.Height + paragraph.Margin.Vertical);
                     }
                 }
             }
