@@ -35,5 +35,18 @@ namespace Taltezo.Tests
             Assert.Equal(3, q.FindPeakTimespanSec(1, 2, ref peak));
             Assert.Equal(8, peak);
         }
+
+        [Fact]
+        public void PeakSearchKeepsTheHighestValueOfARisingPeak()
+        {
+            var q = new StatisticQueue(0, 1, 0);
+            DateTime t0 = new DateTime(2020, 1, 1, 12, 0, 0);
+            double[] values = { 0, 3, 9, 4, 0 };
+            for (int i = 0; i < values.Length; i++)
+                q.AddSample(values[i], t0.AddSeconds(i));
+            double peak = 0;
+            Assert.Equal(3, q.FindPeakTimespanSec(1, 2, ref peak));
+            Assert.Equal(9, peak);
+        }
     }
 }

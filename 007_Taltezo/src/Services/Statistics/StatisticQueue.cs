@@ -760,6 +760,10 @@ namespace Taltezo.Services.Statistics
 							inPeak = true;
 							peakValue = s.Val;
 						}
+						else if (s.Val > peakValue)
+						{
+							peakValue = s.Val;
+						}
 					}
 					else
 					{
