@@ -48,5 +48,19 @@ namespace Taltezo.Tests
             Assert.Equal(3, q.FindPeakTimespanSec(1, 2, ref peak));
             Assert.Equal(9, peak);
         }
+
+        [Fact]
+        public void AverageHeadingFindsMinAndMaxAcrossNorth()
+        {
+            var q = new StatisticQueue(0, 1, 0);
+            DateTime t0 = new DateTime(2020, 1, 1, 12, 0, 0);
+            double[] values = { 355, 5, 30 };        // average near 10
+            for (int i = 0; i < values.Length; i++)
+                q.AddSample(values[i], t0.AddSeconds(i));
+            double sd = 0, min = 0, max = 0;
+            q.AverageHeading(ref sd, ref min, ref max);
+            Assert.Equal(355, min);
+            Assert.Equal(30, max);
+        }
     }
 }

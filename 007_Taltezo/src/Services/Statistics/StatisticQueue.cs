@@ -475,7 +475,7 @@ namespace Taltezo.Services.Statistics
 					dif = s.Val - avHdg;
 					if (Math.Abs(dif)>180) 
 					{
-						dif = -(360-s.Val-avHdg);
+						dif -= Math.Sign(dif)*360;
 					}
 					if (dif > maxDif) 
 					{
