@@ -62,5 +62,16 @@ namespace Taltezo.Tests
             Assert.Equal(355, min);
             Assert.Equal(30, max);
         }
+
+        [Fact]
+        public void FrequencyDistributionStartsAtTheLowerLimit()
+        {
+            var q = new StatisticQueue(0, 1, 0);
+            DateTime t0 = new DateTime(2020, 1, 1, 12, 0, 0);
+            double[] values = { 11, 12, 12, 13 };
+            for (int i = 0; i < values.Length; i++)
+                q.AddSample(values[i], t0.AddSeconds(i));
+            Assert.Equal(new[] { 127, 255, 127 }, q.ComputeFrequencyDistribution(3, 10, 13));
+        }
     }
 }

@@ -700,9 +700,9 @@ namespace Taltezo.Services.Statistics
 				// normalize and convert to int
 				foreach (Sample s in _queue) 
 				{
-					// The bin comes from Val/range alone, so loLimit does not shift the bins; e.g.
+					// The bin comes from the distance above loLimit in bin widths; e.g. loLimit 0,
 					// range 1 and Val 3.4 give bin 2.
-					int idx = (int)Math.Round(s.Val/range) - 1;
+					int idx = (int)Math.Round((s.Val-loLimit)/range) - 1;
 					if (idx >= 0 && idx <= bins-1) 
 					{
 						dist[idx]++;
