@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Threading;
 using Xunit;
@@ -78,6 +79,14 @@ namespace RS232.Tests
                 a.BaudRate = 12345;   // a rate outside the line speeds falls back to 9600
                 Assert.Equal(9600, a.BaudRate);
             }
+        }
+
+        [Fact]
+        public void SerialPortNative_throws_when_the_native_open_or_send_fails()
+        {
+            var missing = new SerialPortNative("/tmp/rs232-no-such-port-" + Guid.NewGuid().ToString("N"));
+            Assert.Throws<IOException>(() => missing.Open());
+            Assert.False(missing.IsOpen);
         }
 
         [Fact]

@@ -291,8 +291,11 @@ namespace System.IO.Ports
         public void Open()
         {
             _port.Overlapped = Overlapped;
-            // The session open counter increases only when the native open reports success.
+            // A failed native open (port missing, busy or already open) throws, as the framework
+            // port does; the session open counter increases only when the native open succeeds.
             bool opened = _port.Open(0);
+            if (!opened)
+                throw new IOException("The port " + PortName + " could not be opened.");
             if (opened && HasStatSession)
                 Session.Opened++;
         }
