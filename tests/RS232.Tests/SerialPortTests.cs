@@ -87,6 +87,7 @@ namespace RS232.Tests
             var missing = new SerialPortNative("/tmp/rs232-no-such-port-" + Guid.NewGuid().ToString("N"));
             Assert.Throws<IOException>(() => missing.Open());
             Assert.False(missing.IsOpen);
+            Assert.Throws<InvalidOperationException>(() => missing.Write("not sent"));   // the port is not open
         }
 
         [Fact]

@@ -445,26 +445,22 @@ namespace System.IO.Ports
         }
         public void Write(byte[] buffer, int offset, int count)
         {
-            try
+            lock (syncLock)
             {
-                lock (syncLock)
+                if (offset != 0 || count != buffer.Length)
                 {
-                    if (offset != 0 || count != buffer.Length)
-                    {
-                        // A sub-range is first moved to the start of the caller's array. Because
-                        // Array.Resize gives the local a new array, the caller's array keeps the
-                        // shifted bytes but not its length.
-                        Array.Copy(buffer, offset, buffer, 0, count);
-                        Array.Resize<byte>(ref buffer, count);
-                    }
-                    _port.Send(buffer);
-                    // The byte counter is updated only when Send returns without throwing, since
-                    // any exception skips this line and is swallowed.
-                    if (HasStatSession)
-                        Session.BytesWrite += count;
+                    // A sub-range is first moved to the start of the caller's array. Because
+                    // Array.Resize gives the local a new array, the caller's array keeps the
+                    // shifted bytes but not its length.
+                    Array.Copy(buffer, offset, buffer, 0, count);
+                    Array.Resize<byte>(ref buffer, count);
                 }
+                _port.Send(buffer);
+                // The byte counter is updated only when Send returns without throwing; a failed
+                // send (port not open, device error) throws to the caller, as the framework port does.
+                if (HasStatSession)
+                    Session.BytesWrite += count;
             }
-            catch { }
         }
         public void Write(char[] buffer, int offset, int count)
         {
