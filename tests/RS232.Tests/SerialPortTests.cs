@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Ports;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -88,6 +89,26 @@ namespace RS232.Tests
             Assert.Throws<IOException>(() => missing.Open());
             Assert.False(missing.IsOpen);
             Assert.Throws<InvalidOperationException>(() => missing.Write("not sent"));   // the port is not open
+        }
+
+        [Fact]
+        public void SerialPortNative_Write_of_a_sub_range_sends_it_and_leaves_the_callers_array_as_it_was()
+        {
+            using (var pair = new PtyPair())
+            {
+                var a = new SerialPortNative(pair.A);
+                var b = new SerialPortNative(pair.B);
+                a.Open();
+                b.Open();
+                byte[] bytes = Encoding.ASCII.GetBytes("xxabcx"), got = new byte[3];
+                a.Write(bytes, 2, 3);
+                WaitFor(b, 3);
+                b.Read(got, 0, 3);
+                Assert.Equal("abc", Encoding.ASCII.GetString(got));
+                Assert.Equal("xxabcx", Encoding.ASCII.GetString(bytes));
+                a.Close();
+                b.Close();
+            }
         }
 
         [Fact]

@@ -449,9 +449,9 @@ namespace System.IO.Ports
             {
                 if (offset != 0 || count != buffer.Length)
                 {
-                    // A sub-range is first moved to the start of the caller's array. Because
-                    // Array.Resize gives the local a new array, the caller's array keeps the
-                    // shifted bytes but not its length.
+                    // A sub-range is moved to the start of a copy, so the caller's array is left
+                    // as it was, and the copy is cut to count bytes.
+                    buffer = (byte[])buffer.Clone();
                     Array.Copy(buffer, offset, buffer, 0, count);
                     Array.Resize<byte>(ref buffer, count);
                 }
