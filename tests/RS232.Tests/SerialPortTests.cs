@@ -60,6 +60,18 @@ namespace RS232.Tests
         }
 
         [Fact]
+        public void SerialPortNative_Dispose_closes_the_port()
+        {
+            using (var pair = new PtyPair())
+            {
+                var a = new SerialPortNative(pair.A);
+                using (a)
+                    a.Open();
+                Assert.False(a.IsOpen);
+            }
+        }
+
+        [Fact]
         public void SerialPortNative_settings_read_back_and_reach_the_line()
         {
             using (var pair = new PtyPair())

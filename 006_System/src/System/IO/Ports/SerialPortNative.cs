@@ -257,6 +257,7 @@ namespace System.IO.Ports
         #region Methods
         public void Dispose()
         {
+            Close();
         }
         public void Close()
         {
