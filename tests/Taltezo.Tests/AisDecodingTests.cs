@@ -95,6 +95,28 @@ namespace Taltezo.Tests
         }
 
         [Fact]
+        public void PredictedPathFollowsANewPositionAndCourse()
+        {
+            Geog start = new Geog();
+            start.Latitude = Units.DegToRad(60.0);
+            start.Longitude = Units.DegToRad(10.0);
+            VesselInformation vi = new VesselInformation();
+            vi.ReferencePoint = start;
+            vi.SOG = 10;
+            vi.COG = 0;
+            Assert.True(vi.PredictedPath[1].Latitude > start.Latitude);   // heading north
+
+            vi.COG = Math.PI;
+            Assert.True(vi.PredictedPath[1].Latitude < start.Latitude);   // now south
+
+            Geog moved = new Geog();
+            moved.Latitude = Units.DegToRad(61.0);
+            moved.Longitude = Units.DegToRad(10.0);
+            vi.ReferencePoint = moved;
+            Assert.Same(moved, vi.PredictedPath[0]);
+        }
+
+        [Fact]
         public void StatusSentenceReadsAllItsFields()
         {
             // ADS: tag block, UID, time, alarm, sync state, position source, timing source.

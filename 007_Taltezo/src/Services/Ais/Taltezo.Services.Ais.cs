@@ -15,6 +15,7 @@ namespace Taltezo.Services.Ais {
             }
             set {
                 refpt = value;
+                UpdateVars();
             }
         }
         public Taltezo.Services.GeoLib.Geog[] Track {
@@ -26,8 +27,7 @@ namespace Taltezo.Services.Ais {
             }
         }
         /// <summary>
-        /// Built lazily and cached. Setting COG, SOG or ROT does not clear path, so the cached
-        /// result stays until the object is replaced.
+        /// Built lazily and cached until ReferencePoint, COG, SOG, HDG or ROT is set.
         /// </summary>
         public Taltezo.Services.GeoLib.Geog[] PredictedPath {
             get {
@@ -50,11 +50,12 @@ namespace Taltezo.Services.Ais {
             }
         }
         /// <summary>
-        /// Clears the cached rotation centre when the motion inputs change. HDG does not trigger
-        /// this.
+        /// Clears the cached rotation centre and predicted path when the position or motion inputs
+        /// change.
         /// </summary>
         private void UpdateVars() {
             center = null;
+            path = null;
         }
         public double COG {
             get {
@@ -80,6 +81,7 @@ namespace Taltezo.Services.Ais {
             }
             set {
                 hdg = value;
+                UpdateVars();
             }
         }
         public double ROT {
