@@ -161,8 +161,8 @@ namespace Taltezo.Services.Ais
 
         protected override bool ProcessMessage()
         {
-            // A payload under 20 characters (20 x 6 = 120 bits) cannot reach the ship-type field,
-            // so no field is read.
+            // vdlmsg holds the unpacked payload bytes: under 20 bytes (160 bits, the whole
+            // message) no field is read.
             if ( vdlmsg.Length < 20 )
             {
                 return false;
