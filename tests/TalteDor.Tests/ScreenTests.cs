@@ -91,6 +91,28 @@ namespace TalteDor.Tests
         }
 
         [Fact]
+        public void HeadingInfoRateOfTurnNeedleFollowsTheDialLabels()
+        {
+            var view = new HeadingInfoControlView(connection);
+            using (Screen.Show(view, 0))
+            {
+                view.comboBoxROTUnits_SelectedIndex = 0;
+                Assert.True(Until(() => view.textBoxROT_Text == "3.0°/s"));
+                var panel = Screen.Get<Control>(view, "panelVectorDashboardROT");
+                using (var bmp = new System.Drawing.Bitmap(panel.Width, panel.Height))
+                using (var g = System.Drawing.Graphics.FromImage(bmp))
+                {
+                    Screen.Call(panel, "OnPaint", new PaintEventArgs(g, panel.ClientRectangle));
+                    // 3 °/s lies halfway between the labels 2 (45° right) and 4 (90° right): halfway out
+                    // from the dial's centre (c, c) the needle, 67.5° right, passes (c + 0.46c, c - 0.19c).
+                    int c = (panel.Height + (int)(panel.Height * 0.2)) / 2;
+                    int x = c + (int)(c * 0.46), y = c - (int)(c * 0.19);
+                    Assert.Contains(new[] { y - 1, y, y + 1 }, py => bmp.GetPixel(x, py).ToArgb() == System.Drawing.Color.Black.ToArgb());
+                }
+            }
+        }
+
+        [Fact]
         public void ReceiverInfoShowsTheReceiverIdentity()
         {
             db.DataRxConfig.Thisport = "";      // as a new connection starts (a demo run before sets PORTA)

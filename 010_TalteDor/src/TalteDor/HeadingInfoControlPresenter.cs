@@ -382,11 +382,15 @@ namespace TalteDor
             graph.DrawString((displayRange / 2).ToString("0"), stringFont, stringBrush, numberRect5, stringFormat);
             graph.DrawString(displayRange.ToString("0"), stringFont, stringBrush, numberRect6, stringFormat);
 
-            // The integer 270 / 2 gives 135 degrees of sweep for each side of zero. With a range
-            // of 8 °/s that is 16.875° per unit, so 4 °/s swings the needle 67.5° right of
-            // vertical.
-            float degsPerValue = (270 / 2) / displayRange;      // 270 = degree range; 2 = -Range/2 to +Range/2;
+            // The needle follows the labels, 45° apart: up to half the range each unit is
+            // 180 / range degrees (with a range of 8 °/s, 4 °/s points 90° right, at its label),
+            // from there to the range half that, so the range itself points 135° right.
+            float degsPerValue = 180 / displayRange;
             float displayBarAngle = degsPerValue * displayValue;
+            if (Math.Abs(displayValue) > displayRange / 2)
+            {
+                displayBarAngle = Math.Sign(displayValue) * 45 + displayBarAngle / 2;
+            }
 
             // Values beyond the range are clamped to the ends of the 270° arc, so the needle stops
             // at the end stop and never wraps around the dial.
