@@ -26,19 +26,28 @@ namespace Taltezo.ClientConfiguration.Tests
             return container;
         }
 
+        /// <summary>The model loaded from a root holding these inputs.</summary>
+        private static CommunicationModel LoadedWithInputs(ConfigurationStorageContainer root, params ConfigurationStorageContainer[] inputs)
+        {
+            NavEngineInterfaceMapper.InitializeOffline(EngineNetworkInterfaceMapper.EOS.Standard);
+            ConfigurationStorageContainer input = new ConfigurationStorageContainer("Input");
+            root.AddChildContainer(input);
+            foreach (ConfigurationStorageContainer container in inputs)
+            {
+                input.AddChildContainer(container);
+            }
+            CommunicationModel model = new CommunicationModel();
+            model.InitializeData(root, new Dictionary<string, IStorageContainer>());
+            return model;
+        }
+
         [Fact]
         public void TwoEnabledInterfacesOnOneSerialPortAreReportedAsAConflictAndAnotherPortIsNot()
         {
-            NavEngineInterfaceMapper.InitializeOffline(EngineNetworkInterfaceMapper.EOS.Standard);
-            ConfigurationStorageContainer root = new ConfigurationStorageContainer("CommunicationInterface");
-            ConfigurationStorageContainer input = new ConfigurationStorageContainer("Input");
-            root.AddChildContainer(input);
-            input.AddChildContainer(Interface("GyroIn1", "Gyro 1", "ttyS0 9600 n 8 1 rs-232"));
-            input.AddChildContainer(Interface("GyroIn2", "Gyro 2", "ttyS0 4800 n 8 1 rs-232"));
-            input.AddChildContainer(Interface("GyroIn3", "Gyro 3", "ttyS1 4800 n 8 1 rs-232"));
-
-            CommunicationModel model = new CommunicationModel();
-            model.InitializeData(root, new Dictionary<string, IStorageContainer>());
+            CommunicationModel model = LoadedWithInputs(new ConfigurationStorageContainer("CommunicationInterface"),
+                Interface("GyroIn1", "Gyro 1", "ttyS0 9600 n 8 1 rs-232"),
+                Interface("GyroIn2", "Gyro 2", "ttyS0 4800 n 8 1 rs-232"),
+                Interface("GyroIn3", "Gyro 3", "ttyS1 4800 n 8 1 rs-232"));
             List<ISharedProperties> gyros = model.OutList.OfType<GyroProperties>().Cast<ISharedProperties>().ToList();
             Assert.Equal(3, gyros.Count);
 
@@ -88,6 +97,18 @@ namespace Taltezo.ClientConfiguration.Tests
             Assert.Equal(0.5, input.ExtInterval.Value);
             input.Save(dp, new Dictionary<string, IStorageContainer>());
             Assert.Equal("5", dp.GetString("InType"));
+        }
+
+        [Fact]
+        public void TheEditedDescriptionOfAGyroInputIsStoredOverTheOneItHad()
+        {
+            ConfigurationStorageContainer root = new ConfigurationStorageContainer("CommunicationInterface");
+            ConfigurationStorageContainer gyro = Interface("Gyro1", "Gyro 1", "ttyS0 4800 n 8 1 rs-232");
+            gyro.AddParameter(new ConfigurationParameter("Description", "Gyro 1"));
+            CommunicationModel model = LoadedWithInputs(root, gyro);
+            model.OutList.OfType<GyroProperties>().Single().Description.Value = "Gyro aft";
+            Assert.True(model.Save(root, new Dictionary<string, IStorageContainer>()));
+            Assert.Equal("Gyro aft", gyro.GetString("Description"));
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
             var name = InterfaceName;
 
             // A "Description" parameter is created only if the container lacks one. An existing
-            // one is not written here.
+            // one is written by base.Save.
             if (Description.IsDirty)
             {
                 string descriptorValue = Description.Value;
@@ -66,9 +66,9 @@ namespace Taltezo.ClientConfiguration.Windowed.Model.Submodel.DataEntity
                 {
                     IStorageParameter descriptor = new ConfigurationParameter("Description", descriptorValue);
                     container.AddParameter(descriptor);
+                    // The new parameter already holds the value, so base.Save need not write it.
+                    Description.ResetDirtyFlag();
                 }
-                // The flag is reset before base.Save runs, so base.Save sees Description as clean.
-                Description.ResetDirtyFlag();
             }
 
             bool result = base.Save(container, externals);
